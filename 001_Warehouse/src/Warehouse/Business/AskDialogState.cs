@@ -1,0 +1,16 @@
+namespace Warehouse.Business
+{
+    /// <summary>
+    /// Saved answer of a confirmation dialog; NotSaved (-1) means nothing has been stored yet.
+    /// </summary>
+    public enum AskDialogState
+    {
+        NotSaved = -1,
+        No = 0,
+        Yes = 1,
+        /// <summary>
+        /// PerDocument means the user is asked again for every document.
+        /// </summary>
+        PerDocument = 2
+    }
+}

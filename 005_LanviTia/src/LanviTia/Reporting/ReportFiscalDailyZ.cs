@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using Warehouse.Business;
+using Warehouse.Business.Devices;
+using Warehouse.Data;
+
+namespace LanviTia.Reporting
+{
+	public class ReportFiscalDailyZ : ReportFiscalBase
+	{
+		public override string ReportType
+		{
+			get { return typeof(ReportFiscalDailyZ).FullName; }
+		}
+
+		public override string ReportTypeName
+		{
+			get { return "Z Report"; }
+		}
+
+		public ReportFiscalDailyZ()
+		{
+			Name = Translator.GetString("Z Report");
+		}
+
+		public override DataQueryResult ExecuteReport(DataQuery dataQuery)
+		{
+			ExecuteReport(delegate (ICashReceiptPrinterController cashReceiptDriver)
+			{
+                // The article list is left out, and both out values are discarded. The result is
+                // always empty.
+                cashReceiptDriver.DailyZReport(includeArticleList: false, out var _, out Dictionary<FiscalPrinterTaxGroup, double> _);
+			});
+			return Android.Business.Reporting.AndroidDataQueryResult.Empty;
+		}
+	}
+}

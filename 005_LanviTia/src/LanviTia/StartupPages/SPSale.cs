@@ -1,0 +1,25 @@
+using Android.Content;
+using Warehouse.Business;
+using Mono.Addins;
+using Warehouse.Data;
+
+namespace LanviTia.StartupPages
+{
+	[Extension("/Warehouse/Presentation/WorkBook")]
+	class SPSale : StartupPage
+	{
+		public const string CLASS_NAME = "Warehouse.Presentation.WbpSale";
+
+		public override string Name => Translator.GetString("Sale");
+
+		public override string ClassName => CLASS_NAME;
+
+		/// <summary>
+		/// Opens a sale through the shared operation intent, with direct passed unchanged.
+		/// </summary>
+		public override Intent GetLaunchIntent(Context context, bool direct)
+		{
+			return Activities.BaseActivity.GetOpenOperationIntent(context, OperationType.Sale, direct);
+		}
+	}
+}
