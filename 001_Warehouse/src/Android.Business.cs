@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Warehouse.AdvancedOperations.Business.Data;
-using Warehouse.Business.BusinessDomain;
+using static Warehouse.Business.BusinessDomain;
 using Warehouse.Data;
 using Warehouse.Data.Model;
 

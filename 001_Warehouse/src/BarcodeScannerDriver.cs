@@ -4,6 +4,7 @@ using Mono.Addins;
 using Warehouse.Business;
 using Warehouse.Business.Devices;
 using Warehouse.Data;
+using Android.Business;
 using Android.Business.Hardware.Sybedor.SDK;
 
 /// <summary>

@@ -172,7 +172,7 @@ sealed class BluetoothPrinterConnector : Warehouse.Business.Devices.DeviceConnec
     public override void Dispose() {
         Disconnect();
     }
-    public void ConfigureFromParameters(ConnectParametersCollection parameters) {
+    public override void ConfigureFromParameters(ConnectParametersCollection parameters) {
         SetMacAddress((string) parameters[ConnectParameters.MacAddress]);
     }
 }

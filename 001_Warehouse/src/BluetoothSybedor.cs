@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Android.Business;
 using Android.Business.Hardware.Sybedor.SDK;
 using Warehouse.Business;
 using Warehouse.Business.Devices;

@@ -69,7 +69,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
     do
     {
       locationIdList = dataProvider.ExecuteList<ObjectsContainer<int, long>>(StringTable.GetString2(-1981883043), parameter1);
-      this.DeleteLocalPeriodAdjustments(locationIdList.ToList<ObjectsContainer<int, long>>(), new Action<string, DbParam[], string, DbParam[]>(DeleteAdjustmentRows));
+      this.ProcessInBatches(locationIdList.ToList<ObjectsContainer<int, long>>(), new Action<string, DbParam[], string, DbParam[]>(DeleteAdjustmentRows));
     }
     while (locationIdList.Count > 0);
     // The two final statements run once, after the batch loop has drained, and take the same -100

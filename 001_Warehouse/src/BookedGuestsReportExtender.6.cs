@@ -273,7 +273,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 
 	public DataField[] GetTransformationFields()
 	{
-			return dje_zNDXE433F25CDX5JFJSWVYN3BP58A_ejd;
+			return BookingInExtraFields;
 	}
 
 	public LazyListModel<T> GetAllWarrantyCards<T>(DataQuery query)

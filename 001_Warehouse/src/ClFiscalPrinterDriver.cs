@@ -1,7 +1,6 @@
 using Warehouse.Hardware.Drivers;
 using Warehouse.Business.Devices;
 using Warehouse.Data;
-using Warehouse.Data.Sales;
 
 internal class ClFiscalPrinterDriver<TConnector> : ClPrinterDriverBase<TConnector> where TConnector : Warehouse.Business.Devices.DeviceConnector, new()
 {

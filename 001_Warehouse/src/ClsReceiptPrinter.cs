@@ -9,7 +9,7 @@ using Warehouse.Business.Operations;
 using Warehouse.Data;
 using TextAlign = Warehouse.Business.Devices.DriverBase.TextAlign;
 
-internal sealed class ClsReceiptPrinter<TConnector> : ReceiptPrinterBase<TConnector> where TConnector : DeviceConnector, new()
+internal sealed class ClsReceiptPrinter<TConnector> : LocalizedReceiptPrinter<TConnector> where TConnector : DeviceConnector, new()
 {
     List<KeyValuePair<string, TextAlign>> pendingLines;
 
@@ -29,7 +29,7 @@ internal sealed class ClsReceiptPrinter<TConnector> : ReceiptPrinterBase<TConnec
             Printer.SetDoubleText(false, false);
 
             var signature = (operation as Sale).Signature;
-            var deviceInfo = new FiscalDeviceInfo();
+            var deviceInfo = new FiscalReceipt();
 
             Printer.PrintFreeText("Semnatura fiscala");
             Printer.PrintBitmap(LogoResources.GetLogoBitmap(), LogoResources.GetLogoWidth(), LogoResources.GetLogoHeight(), 70);
@@ -192,7 +192,7 @@ internal sealed class ClsReceiptPrinter<TConnector> : ReceiptPrinterBase<TConnec
             var code = String.IsNullOrWhiteSpace(vatGroup.Key.Code) ? "1" : vatGroup.Key.Code;
 
             double rate;
-            if (FiscalDeviceInfo.GetResponse().GetTaxCodes().TryGetValue(code, out rate))
+            if (FiscalReceipt.GetResponse().GetTaxCodes().TryGetValue(code, out rate))
             {
                 var label = "TVA " + code + " " + Percent.ToString(rate);
                 var amount = Currency.ToString(vatGroup.Value, PriceType.Sale);

@@ -11,6 +11,7 @@ using Warehouse.Business;
 using Warehouse.Business.Devices;
 using Warehouse.Data;
 using Warehouse.Hardware;
+using DeviceInfo = Warehouse.Business.Devices.DeviceInfo;
 
 [Extension("/Warehouse/Business/Drivers")]
 internal class DalvalinPrinterDriver : DriverPrintOutBase<EmptyDeviceConnector>, IReceiptPrinter

@@ -74,7 +74,7 @@ internal sealed class MicroSTAR2301 : ICLPrinter<UsbDeviceConnector>
             Connector.SetClassFilter(Android.Hardware.Usb.UsbClass.Comm);
             Connector.SetVendorIdFilter(1155);
             Connector.SetProductIdFilter(22336);
-            Connector.SetAddressingFilter(Android.Hardware.Usb.UsbAddressing.XferBulk);
+            Connector.SetEndpointTypeFilter(Android.Hardware.Usb.UsbAddressing.XferBulk);
             SetPassword(parameters);
             // The encoding passed here is WINDOWS_CEE_CODE_PAGE, while the attributes below
             // advertise "CP866" as the default encoding.

@@ -5,6 +5,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Xml.Linq;
 using Warehouse.Business;
 using Warehouse.Business.Devices;
+using Warehouse.Business.Documents;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
 using Warehouse.Data;

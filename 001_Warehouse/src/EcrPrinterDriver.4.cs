@@ -4,10 +4,10 @@ using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Linq;
 using Warehouse.Business;
+using Warehouse.Business.Documents;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
-using Warehouse.Hardware.Abstraction;
 using Warehouse.Hardware.Drivers;
 using Warehouse.Hardware.Obrarix.Tanzania;
 

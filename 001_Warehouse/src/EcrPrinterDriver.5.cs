@@ -8,7 +8,6 @@ using Warehouse.Business;
 using Warehouse.Business.Devices;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
-using Warehouse.Data.Adapters;
 using Warehouse.Hardware.Drivers;
 using Warehouse.Hardware.Obrarix.Tanzania;
 using System.Collections.Generic;

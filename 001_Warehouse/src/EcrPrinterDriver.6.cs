@@ -15,23 +15,14 @@ using Warehouse.Business.Operations;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Resources;
 using Warehouse.Hardware.Drivers;
-using Warehouse.Hardware.NSLite;
-using Warehouse.Hardware.Vanguard;
 using Warehouse.Business.Documents;
 
 using Mono.Addins;
 using Warehouse.Hardware;
-using Warehouse.Business.Integrations;
 using Warehouse.Hardware.Obrarix.Tanzania;
 
 internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDeviceConnector>, IECRLConnector
 {
-    private RegistrationResponse registration;
-    private AccessToken accessToken;
-    private Thread workerThread;
-    private bool stopRequested;
-    private string certificateThumbprint;
-    private readonly AutoResetEvent wakeSignal = new AutoResetEvent(false);
 
     private void SendZReport(string token, string receiptJSON)
     {

@@ -3,7 +3,6 @@ using Mono.Addins;
 using Warehouse.Business.Devices;
 using Warehouse.Data;
 using Warehouse.Hardware;
-using Warehouse.Interfaces;
 
 /// <summary>
 /// Serial fiscal driver. The values below are defaults that the user's saved settings can override.

@@ -11,7 +11,6 @@ using Mono.Addins;
 using Warehouse.Business;
 using Warehouse.Business.Devices;
 using Warehouse.Business.Licensing;
-using Warehouse.Business.Manager;
 using Warehouse.Data;
 using Warehouse.Hardware;
 

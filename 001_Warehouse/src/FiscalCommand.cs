@@ -1,5 +1,5 @@
 using Warehouse.Business.Devices;
-using Warehouse.Business.Devices.DriverBase;
+using static Warehouse.Business.Devices.DriverBase;
 using Warehouse.Data;
 
 /// <summary>

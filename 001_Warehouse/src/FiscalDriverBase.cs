@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using Warehouse.Business.BusinessDomain;
+using static Warehouse.Business.BusinessDomain;
 using Warehouse.Business.Devices;
 using Warehouse.Data;
 

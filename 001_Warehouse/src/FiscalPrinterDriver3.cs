@@ -610,7 +610,7 @@ internal abstract class FiscalPrinterDriver3<TConnector> : EscPOSPrinter<TConnec
 	{
 		SendPrintStart();
 
-		receiptPrinter.PrintFiscalReceiptTitle(receiptTitle, operation);
+		receiptPrinter.PrintHeader(receiptTitle, operation);
 		PaperFeed();
 
 		// The counters and the command log reset only here, so every receipt must start with

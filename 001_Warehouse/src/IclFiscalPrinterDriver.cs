@@ -6,7 +6,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Warehouse.Business.BarcodeGenerators;
 using Warehouse.Business.Devices;
-using Warehouse.Business.Devices.Printers;
 using Warehouse.Data;
 using Warehouse.Hardware.Drivers;
 using Str = Warehouse.Data.Str;

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using Warehouse.Data;
-using Warehouse.Business.BusinessDomain;
+using static Warehouse.Business.BusinessDomain;
 using Warehouse.Business.Devices;
 using Warehouse.Hardware;
 using Warehouse.Hardware.Drivers;
@@ -156,9 +156,9 @@ internal class IclUsnFiscalDriver<TConnector> : ClPrinterDriverBase<TConnector> 
 
 
 [Extension("/Warehouse/Business/Drivers")]
-internal sealed class UsbSerialPrinterDriver : FramedPrinterDriverBase<PrinterConnector>
+internal sealed class FramedUsbSerialPrinterDriver : FramedPrinterDriverBase<PrinterConnector>
 {
-    public UsbSerialPrinterDriver()
+    public FramedUsbSerialPrinterDriver()
     {
     }
 

@@ -4,7 +4,6 @@ using Mono.Addins;
 using Warehouse.Business;
 using Warehouse.Business.Licensing;
 using Warehouse.Business.Devices;
-using Warehouse.Business.Manager;
 using Warehouse.Data;
 using Warehouse.Hardware;
 
@@ -12,9 +11,11 @@ using Warehouse.Hardware;
 // *********************************************************
 
 [Extension("/Warehouse/Business/LicenseConsumer")]
-sealed class LicenseConsumer : ILicenseConsumer
+public sealed class LicenseConsumer : ILicenseConsumer
 {
 	License _license;
+
+	public static LicenseConsumer Current => BusinessDomain.GetLicenseConsumer<LicenseConsumer> ();
 
 	public LicenseConsumer()
 	{

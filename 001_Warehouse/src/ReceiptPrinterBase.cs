@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Warehouse.Business.Devices;
-using Warehouse.Business.Drivers;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
 using Warehouse.Data;

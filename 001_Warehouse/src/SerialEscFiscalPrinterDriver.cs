@@ -1,8 +1,6 @@
 using Warehouse.Business.Fiscal;
-using Warehouse.Core;
 using Warehouse.Data;
 using Warehouse.Business.Devices;
-using Warehouse.Fiscal.Model;
 using Warehouse.Hardware;
 using Warehouse.Hardware.Drivers;
 

@@ -38,7 +38,7 @@ internal sealed class UsbCommunicationDriver : DriverBase2<UsbDeviceConnector>, 
 			Connector.SetClassFilter(UsbClass.Comm);
 			Connector.SetVendorIdFilter(1155);
 			Connector.SetProductIdFilter(22336);
-			Connector.SetTransferTypeFilter(UsbAddressing.XferBulk);
+			Connector.SetEndpointTypeFilter(UsbAddressing.XferBulk);
 
 			this.SetPassword(parameters);
 			this.SetEncoding(parameters);

@@ -59,7 +59,7 @@ internal sealed class UsbDisplayDriver : CharacterDisplayDriverBase<UsbDeviceCon
             this.Connector.SetVendorIdFilter(2727);
             this.Connector.SetProductIdFilter(512);
             this.Connector.SetInterfaceNameFilter(StringTable.GetString2(-1981895580));
-            this.Connector.SetEndpointType(UsbAddressing.XferInterrupt);
+            this.Connector.SetEndpointTypeFilter(UsbAddressing.XferInterrupt);
             // The read thread is turned off, so frames are written with no reply read back.
             this.Connector.SetReadThreadDisabled(true);
             this.SetEncoding(WINDOWS_CEE_CODE_PAGE);

@@ -48,7 +48,7 @@ internal sealed class UsbFiscalPrinterDriver :
             Connector.SetClassFilter(UsbClass.Comm);
             Connector.SetVendorIdFilter(3386);
             Connector.SetProductIdFilter(874);
-            Connector.SetTransferTypeFilter(UsbAddressing.XferBulk);
+            Connector.SetEndpointTypeFilter(UsbAddressing.XferBulk);
             Connector.SetReadThreadTimeout(10);
             SetEncoding(DOS_RUS_CODE_PAGE);
             // IO and access failures become a hardware error; any failure, including those,

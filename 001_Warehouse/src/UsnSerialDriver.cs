@@ -1,5 +1,4 @@
 using Mono.Addins;
-using Warehouse.Business.Drivers;
 using Warehouse.Business.Devices;
 using Warehouse.Data;
 using Warehouse.Business;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Warehouse.Core;
 using Warehouse.Data;
 using Warehouse.Business.Devices;
 using Warehouse.Hardware;

@@ -1,4 +1,3 @@
-using Warehouse.Fiscal.Model;
 using Warehouse.Data;
 using Warehouse.Business.Devices;
 using Warehouse.Hardware;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Warehouse.Core;
 using Warehouse.Data;
 using Warehouse.Business.Devices;
 using Warehouse.Hardware;

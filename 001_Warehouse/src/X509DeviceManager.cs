@@ -24,7 +24,7 @@ internal sealed class X509DeviceManager : DeviceManagerBase
     /// <returns></returns>
     protected override Type[] GetAllDriverTypes()
     {
-        return Mono.Addins.ExtensionAttribute.GetAllTypes(GetType().Assembly, "AndroidAttribute");
+        return Mono.Addins.ExtensionAttribute.GetAllTypes(GetType().Assembly, "/Warehouse/Business/Drivers");
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ namespace Warehouse.Sync.Common
 		/// <summary>
 		/// onReprovision is passed in for the case where provisioning has to be redone.
 		/// </summary>
-		bool CheckProvisioned(bool shouldUseBigIds, Action onReprovision, Action<double> progress);
+		bool CheckProvisioned(bool shouldUseBigIds, Action onReprovision, Action<double> progress = null);
 
 		/// <summary>
 		/// offset and step are passed as a pair with the replica id that provisioning is for.

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
 using Warehouse.Data;
-using Warehouse.Models.RsGe;
 using WarehouseBusiness.Models;
 #pragma warning disable CS0618 
 #pragma warning disable CS0169
@@ -541,7 +540,7 @@ namespace Warehouse.Sync.Common.RsGe
         {
             return new WayBills
             {
-                Url = "https://services.rs.ge/WayBillService/WayBillService.asmx",
+                Url = RsGeConfiguration.Addin.RsGeServiceUrl,
                 Timeout = 60 * 1000
             };
         }

@@ -10,10 +10,8 @@ using System;
 using System.Threading;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
-using Warehouse.Business.Resources.Localization;
 using Warehouse.Data;
 using Warehouse.Sync;
-using Warehouse.Sync.Adapters;
 using Warehouse.Sync.Common;
 using LanviTia.Activities;
 using Android.Database;
@@ -295,8 +293,8 @@ namespace LanviTia
       // Replaces any handlers already on the adapter with the period delete and restore commands.
       adapter.CustomSyncCommandHandlers = new ISyncCommandHandler[]
         {
-          new Warehouse.AdvancedOperations.Operations.SyncDeletePeriod(),
-          new Warehouse.AdvancedOperations.Operations.SyncRestoreDeletedPeriod()
+          new Warehouse.AdvancedOperations.Sync.SyncDeletePeriod(),
+          new Warehouse.AdvancedOperations.Sync.SyncRestoreDeletedPeriod()
         };
 
       return adapter;

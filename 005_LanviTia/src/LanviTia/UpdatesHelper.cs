@@ -54,7 +54,7 @@ namespace LanviTia
                 ServicePointManager.Expect100Continue = false;
                 UpdateServer.UpdateServer us = new UpdateServer.UpdateServer
                 {
-                    Url = "http://updates.example/Admin/UpdateServer.asmx"
+                    Url = UpdateServerConfiguration.Addin.UpdateServerUrl
                 };
                 byte[] encryptedResult = us.GetUpdates(serializedIV, serializedKey, serializedParameters);
 

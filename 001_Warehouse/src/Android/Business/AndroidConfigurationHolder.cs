@@ -5,9 +5,7 @@ using System.Net.NetworkInformation;
 using Android.Content;
 using Android.Net.Wifi;
 using Android.Preferences;
-using Domain.Entities.Business;
 using Warehouse.Business;
-using Warehouse.Business.PaymentProcessor;
 using Warehouse.Data;
 
 namespace Android.Business

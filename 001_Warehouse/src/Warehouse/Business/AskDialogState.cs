@@ -11,6 +11,11 @@ namespace Warehouse.Business
         /// <summary>
         /// PerDocument means the user is asked again for every document.
         /// </summary>
-        PerDocument = 2
+        PerDocument = 2,
+        /// <summary>
+        /// Names the settings list (Translator.GetAskDialogStates) gives to Yes and No.
+        /// </summary>
+        Visible = Yes,
+        Hidden_ButShowNext = No
     }
 }

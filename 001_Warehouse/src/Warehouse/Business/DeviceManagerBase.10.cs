@@ -199,7 +199,7 @@ namespace Warehouse.Business
             {
                 return;
             }
-            this.customerOrderPrinter.Owner = this.dje_zFV7W5RS4DCPHQMQNDYUPP4BFUN9A_ejd;
+            this.customerOrderPrinter.Owner = this.customerOrderPrinterDevice;
             TryDeviceCommand(() => printer.CloseNonFiscal(), false, true);
         }
 
@@ -218,9 +218,9 @@ namespace Warehouse.Business
 
         private void RaiseProgressStep(double maximum, FinalizeOperationOptions options)
         {
-            if (!options.SilentMode && this.dje_zBEBT54PW4ZS42DZ_ejd != null)
+            if (!options.SilentMode && this.receiptPrintStep != null)
             {
-                this.dje_zBEBT54PW4ZS42DZ_ejd(this, new ProgressStepEventArgs(maximum));
+                this.receiptPrintStep(this, new ProgressStepEventArgs(maximum));
             }
         }
 

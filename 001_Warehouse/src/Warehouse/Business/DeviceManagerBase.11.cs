@@ -363,7 +363,7 @@ namespace Warehouse.Business
 						{
 							this.lastException = null;
 							this.pendingCommand = cwDelegate;
-							this.dje_z3YZE9YKS6EBKENA_ejd = TransactionContext.GetCurrent(BusinessDomain.DataAccessProvider);
+							this.mDriverContext = TransactionContext.GetCurrent(BusinessDomain.DataAccessProvider);
 							this.commandDone.Reset();
 							this.readerSignal.Set();
 						}
@@ -407,7 +407,7 @@ namespace Warehouse.Business
 						{
 							this.lastException = null;
 							this.pendingCommand = null;
-							this.dje_z3YZE9YKS6EBKENA_ejd = null;
+							this.mDriverContext = null;
 						}
 						finally
 						{
@@ -506,7 +506,7 @@ namespace Warehouse.Business
 								// The command runs under the caller's transaction context, which
 								// is always reset to null afterwards so it does not stick to this
 								// thread.
-								Warehouse.Data.TransactionContext.SetCurrent(this.dje_z3YZE9YKS6EBKENA_ejd, BusinessDomain.DataAccessProvider);
+								Warehouse.Data.TransactionContext.SetCurrent(this.mDriverContext, BusinessDomain.DataAccessProvider);
 								object obj2;
 								Monitor.Enter(obj2 = commandLock);
 								try
@@ -608,7 +608,7 @@ namespace Warehouse.Business
 						}
 						// Secondary devices are pinged only if their locks are free right now, so
 						// polling never waits behind a running print or display command.
-						if (Monitor.TryEnter(dje_zLSNXCFYREUVETTJ8N3HF7VD8LDFA_ejd))
+						if (Monitor.TryEnter(customerOrderPrinterLock))
 						{
 							try
 							{
@@ -621,7 +621,7 @@ namespace Warehouse.Business
 							}
 							finally
 							{
-								Monitor.Exit(dje_zLSNXCFYREUVETTJ8N3HF7VD8LDFA_ejd);
+								Monitor.Exit(customerOrderPrinterLock);
 							}
 						}
 						if (Monitor.TryEnter(cashDrawerLock))

@@ -308,7 +308,7 @@ namespace Warehouse.Business
 			}
 		}
 
-		private sealed class ItemPrintContext
+		private sealed partial class ItemPrintContext
 		{
 			public DeviceManagerBase manager;
 			public string itemName;

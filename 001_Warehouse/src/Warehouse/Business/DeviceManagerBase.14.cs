@@ -172,7 +172,7 @@ namespace Warehouse.Business
 			public ReceiptContext receiptContext;
 		}
 
-		private sealed class PendingOperation
+		private sealed partial class PendingOperation
 		{
 			private IKitchenPrinterController kitchenPrinter;
 			private ICashReceiptPrinterController cashReceiptPrinter;

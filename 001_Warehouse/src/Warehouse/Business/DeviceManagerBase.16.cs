@@ -194,7 +194,7 @@ namespace Warehouse.Business
 			}
 		}
 
-		private sealed class ReceiptContext
+		private sealed partial class ReceiptContext
 		{
 			public ICashReceiptPrinterController printer;
 

@@ -220,7 +220,7 @@ namespace Warehouse.Business
 
 		#region Order receipt printing
 
-		private sealed class OrderInfoHolder
+		private sealed partial class OrderInfoHolder
 		{
 			public IKitchenPrinterController Printer;
 			public string LeadingText;

@@ -201,14 +201,14 @@ namespace Warehouse.Business
                         }
                         if (printerDevice == customerOrderPrinter)
                         {
-                            Monitor.Enter(dje_zLSNXCFYREUVETTJ8N3HF7VD8LDFA_ejd);
+                            Monitor.Enter(customerOrderPrinterLock);
                             logoLocked = true;
                         }
                         DisconnectDevice(printerDevice);
                         if (logoLocked)
                         {
                             customerOrderPrinter = null;
-                            dje_zFV7W5RS4DCPHQMQNDYUPP4BFUN9A_ejd = null;
+                            customerOrderPrinterDevice = null;
                         }
                         if (printerLocked)
                         {
@@ -220,7 +220,7 @@ namespace Warehouse.Business
                     {
                         if (logoLocked)
                         {
-                            Monitor.Exit(dje_zLSNXCFYREUVETTJ8N3HF7VD8LDFA_ejd);
+                            Monitor.Exit(customerOrderPrinterLock);
                         }
                         if (printerLocked)
                         {
@@ -735,11 +735,11 @@ namespace Warehouse.Business
         {
             get
             {
-                return dje_zH8SMBABCLU7P4VZ_ejd ?? (dje_zH8SMBABCLU7P4VZ_ejd = GetAllDriverTypes());
+                return mDriverTypes ?? (mDriverTypes = GetAllDriverTypes());
             }
             set
             {
-                dje_zH8SMBABCLU7P4VZ_ejd = value;
+                mDriverTypes = value;
             }
         }
 

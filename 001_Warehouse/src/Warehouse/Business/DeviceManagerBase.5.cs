@@ -219,7 +219,7 @@ namespace Warehouse.Business
             try
             {
                 OnReceiptPrintStart(Translator.GetString(TranslationKey.DeviceManagerProgressCustomerOrderPrint), options, customerOrderPrinter);
-                customerOrderPrinter.Owner = dje_zFV7W5RS4DCPHQMQNDYUPP4BFUN9A_ejd;
+                customerOrderPrinter.Owner = customerOrderPrinterDevice;
 
                 // Бележки по поръчки за клиенти за поддържащите ги устройства се печатат през драйверите за касови апарати
                 ICashReceiptPrinterController cashReceiptPrinter = customerOrderPrinter as ICashReceiptPrinterController;

@@ -194,7 +194,7 @@ namespace Warehouse.Business
                     printer.SupportedCommands.Contains(DeviceCommands.BeginNonFiscalReceipt) &&
                     printer.SupportedCommands.Contains(DeviceCommands.BeginPrint))
                 {
-                    printer.Owner = dje_zFV7W5RS4DCPHQMQNDYUPP4BFUN9A_ejd;
+                    printer.Owner = customerOrderPrinterDevice;
                     var inv = o.CustomerOrderInvoice;
                     // The original prints first, then the requested number of copies.
                     if (inv.PrintOriginal) // сначало отпечатва оригинал
@@ -211,7 +211,7 @@ namespace Warehouse.Business
                     printer2.SupportedCommands.Contains(DeviceCommands.BeginKitchenReceipt) &&
                     printer2.SupportedCommands.Contains(DeviceCommands.EndKitchenReceipt))
                 {
-                    printer2.Owner = dje_zFV7W5RS4DCPHQMQNDYUPP4BFUN9A_ejd;
+                    printer2.Owner = customerOrderPrinterDevice;
                     var inv = o.CustomerOrderInvoice;
                     if (inv.PrintOriginal) // сначало отпечатва оригинал
                         PrintCustomerOrderReceipts(o, printer2, true);

@@ -10,7 +10,6 @@ namespace Warehouse.Business
 {
     public abstract partial class DeviceManagerBase : IDisposable
     {
-        private ICashReceiptPrinterController cashReceiptPrinter;
         
         private void PrintOperation(FinalizeOperationOptions options, Operation operation, string saleCodeTemplate, bool isSaleCodePrinted, string proformaFormat, Action beforePrint)
         {

@@ -305,7 +305,7 @@ namespace Warehouse.Business
 		/// <summary>
 		/// Zwraca urządzenie aktualnej drukarki zamówień klienta.
 		/// </summary>
-		public Device CustomerOrderDevice => dje_zFV7W5RS4DCPHQMQNDYUPP4BFUN9A_ejd;
+		public Device CustomerOrderDevice => customerOrderPrinterDevice;
 
 		/// <summary>
 		/// Określa czy drukarka zamówień klienta jest podłączona.
@@ -389,7 +389,7 @@ namespace Warehouse.Business
 				return;
 			}
 
-			lock (dje_zLSNXCFYREUVETTJ8N3HF7VD8LDFA_ejd)
+			lock (customerOrderPrinterLock)
 			{
 				if (customerOrderPrinter != null)
 				{
@@ -417,7 +417,7 @@ namespace Warehouse.Business
 					}
 
 					this.customerOrderPrinter = newConnectedDevice;
-					this.dje_zFV7W5RS4DCPHQMQNDYUPP4BFUN9A_ejd = defaultCustomerOrderPrinter;
+					this.customerOrderPrinterDevice = defaultCustomerOrderPrinter;
 				}
 			}
 		}
@@ -442,7 +442,7 @@ namespace Warehouse.Business
 		/// </summary>
 		public void DisconnectCustomerOrderPrinter()
 		{
-			lock (dje_zLSNXCFYREUVETTJ8N3HF7VD8LDFA_ejd)
+			lock (customerOrderPrinterLock)
 			{
 				if (customerOrderPrinter == null)
 				{
@@ -825,7 +825,7 @@ namespace Warehouse.Business
 				return;
 			}
 
-			lock (dje_zDBRA7DH5KR6NTYYC476AW_ejd)
+			lock (cardReaderLock)
 			{
 				if (cardReader != null)
 				{
@@ -893,7 +893,7 @@ namespace Warehouse.Business
 			// The reader is disconnected first. The handler is then detached and the field cleared
 			// under the reader lock.
 			DisconnectDevice(cardReader);
-			lock (dje_zDBRA7DH5KR6NTYYC476AW_ejd)
+			lock (cardReaderLock)
 			{
 				this.cardReader.CardRecognized -= OnCardRecognized;
 				this.cardReader = null;

@@ -6,8 +6,13 @@ namespace Warehouse.Business
     public enum ErrorSeverity
     {
         Information,
+        Notice,
+        Low,
+        Minor,
         Warning,
+        Important,
         Error,
+        Critical,
         FatalError
     }
 }

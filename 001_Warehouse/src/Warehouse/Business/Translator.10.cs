@@ -697,15 +697,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981815242), null);
 			}
 
-			/// <summary>
-			/// The run from LocalizedLabel1092 to here is repeated from LocalizedLabel1232 to
-			/// LocalizedLabel1312, except for LocalizedLabel124. Keep the two runs in step when
-			/// keys change.
-			/// </summary>
-			internal string LocalizedText119()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981859431), null);
-			}
 
 			internal string LocalizedText120()
 			{

@@ -29,25 +29,9 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981858157), null);
 			}
 
-			internal string LocalizedText004()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981858189), null);
-			}
 
-			internal string LocalizedText005()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981814793), null);
-			}
 
-			internal string LocalizedText006()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981858218), null);
-			}
 
-			internal string LocalizedText007()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981858264), null);
-			}
 
 			internal string LocalizedText008()
 			{
@@ -59,20 +43,12 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981816575), null);
 			}
 
-			internal string LocalizedText010()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981858298), null);
-			}
 
 			internal string LocalizedText0112()
 			{
 				return Translator.GetString(StringTable.GetString2(-1981858273), null);
 			}
 
-			internal string LocalizedText012()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860171), null);
-			}
 
 			internal string LocalizedText0132()
 			{
@@ -144,10 +120,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981858029), null);
 			}
 
-			internal string LocalizedText027()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981858581), null);
-			}
 
 			internal string LocalizedText0282()
 			{
@@ -549,10 +521,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981873350), null);
 			}
 
-			internal string LocalizedText077()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981873378), null);
-			}
 
 			internal string LocalizedText078()
 			{
@@ -579,11 +547,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981916985), null);
 			}
 
-			internal string LocalizedText083()
-			{
-				// Shares its key with LocalizedText0282.
-				return Translator.GetString(StringTable.GetString2(-1981858619), null);
-			}
 
 			internal string LocalizedText0842()
 			{
@@ -615,10 +578,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981874057), null);
 			}
 
-			internal string LocalizedText090()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981874055), null);
-			}
 
 			internal string LocalizedText091()
 			{
@@ -649,15 +608,7 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981917005), null);
 			}
 
-			internal string LocalizedText096()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981915550), null);
-			}
 
-			internal string LocalizedText097()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981874094), null);
-			}
 
 			internal string LocalizedText0982()
 			{
@@ -689,10 +640,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981935103), null);
 			}
 
-			internal string LocalizedText104()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981936274), null);
-			}
 
 			internal string LocalizedText1053()
 			{
@@ -773,11 +720,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981858629), StringTable.GetString2(-1981863785));
 			}
 
-			internal string LocalizedText120()
-			{
-				// Shares its key with LocalizedText050.
-				return Translator.GetString(StringTable.GetString2(-1981858364), null);
-			}
 
 			internal string LocalizedText1212()
 			{

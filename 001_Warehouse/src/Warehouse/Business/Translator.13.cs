@@ -11,7 +11,7 @@ namespace Warehouse.Business
         /// next call.
         /// </summary>
         [System.Serializable]
-        private sealed class LocalizedStrings
+        private sealed partial class LocalizedStrings
         {
             /// <summary>
             /// The integer is a key into StringTable and is turned into the lookup text only when
@@ -249,38 +249,25 @@ namespace Warehouse.Business
             /// Shares its key with LocalizedText30, so both accessors return the same text.
             /// </summary>
             internal string LocalizedText1032() => Translator.GetString(StringTable.GetString2(-1981871984), null);
-            internal string LocalizedText104() => Translator.GetString(StringTable.GetString2(-1981860395), null);
             internal string LocalizedText1052() => Translator.GetString(StringTable.GetString2(-1981827960), null);
-            internal string LocalizedText106() => Translator.GetString(StringTable.GetString2(-1981860446), null);
-            internal string LocalizedText107() => Translator.GetString(StringTable.GetString2(-1981860171), null);
             internal string LocalizedText108() => Translator.GetString(StringTable.GetString2(-1981868872), null);
             internal string LocalizedText1092() => Translator.GetString(StringTable.GetString2(-1981860470), null);
             internal string LocalizedText110() => Translator.GetString(StringTable.GetString2(-1981907318), null);
             internal string LocalizedText111() => Translator.GetString(StringTable.GetString2(-1981860453), null);
             internal string LocalizedText1122() => Translator.GetString(StringTable.GetString2(-1981868908), null);
-            internal string LocalizedText113() => Translator.GetString(StringTable.GetString2(-1981868959), null);
             internal string LocalizedText1142() => Translator.GetString(StringTable.GetString2(-1981860498), null);
             internal string LocalizedText1153() => Translator.GetString(StringTable.GetString2(-1981868933), null);
             internal string LocalizedText1162() => Translator.GetString(StringTable.GetString2(-1981860496), null);
             internal string LocalizedText1173() => Translator.GetString(StringTable.GetString2(-1981860544), null);
-            internal string LocalizedText118() => Translator.GetString(StringTable.GetString2(-1981868971), null);
             internal string LocalizedText1192() => Translator.GetString(StringTable.GetString2(-1981871414), null);
-            internal string LocalizedText120() => Translator.GetString(StringTable.GetString2(-1981860606), null);
-            internal string LocalizedText121() => Translator.GetString(StringTable.GetString2(-1981869016), null);
-            internal string LocalizedText122() => Translator.GetString(StringTable.GetString2(-1981869056), null);
-            internal string LocalizedText123() => Translator.GetString(StringTable.GetString2(-1981869028), null);
             internal string LocalizedText1242() => Translator.GetString(StringTable.GetString2(-1981868557), null);
-            internal string LocalizedText125() => Translator.GetString(StringTable.GetString2(-1981868595), null);
-            internal string LocalizedText126() => Translator.GetString(StringTable.GetString2(-1981868581), null);
             /// <summary>
             /// This accessor and the five that follow reuse, in the same order, the keys of
             /// LocalizedText85 through LocalizedText90. Each pair returns identical text, and
             /// editing one key does not update its twin.
             /// </summary>
             internal string LocalizedText1272() => Translator.GetString(StringTable.GetString2(-1981859972), null);
-            internal string LocalizedText128() => Translator.GetString(StringTable.GetString2(-1981916239), null);
             internal string LocalizedText129() => Translator.GetString(StringTable.GetString2(-1981868191), null);
-            internal string LocalizedText130() => Translator.GetString(StringTable.GetString2(-1981868162), null);
             internal string LocalizedText131() => Translator.GetString(StringTable.GetString2(-1981868205), null);
             internal string LocalizedText132() => Translator.GetString(StringTable.GetString2(-1981868256), null);
         }

@@ -80,10 +80,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981860780), null);
 			}
 
-			internal string LocalizedLabel013()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860774), null);
-			}
 
 			/// <summary>
 			/// Same VAT/sales-tax split as TaxAwareLabel009. The first key is used when
@@ -149,10 +145,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981860171), null);
 			}
 
-			internal string LocalizedLabel022()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981868872), null);
-			}
 
 			internal string LocalizedLabel023()
 			{
@@ -164,10 +156,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981907318), null);
 			}
 
-			internal string LocalizedLabel025()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860453), null);
-			}
 
 			internal string LocalizedLabel026()
 			{
@@ -189,10 +177,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981860496), null);
 			}
 
-			internal string LocalizedLabel030()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860544), null);
-			}
 
 			internal string LocalizedLabel031()
 			{
@@ -285,10 +269,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981868283), null);
 			}
 
-			internal string LocalizedLabel048()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981840894), null);
-			}
 
 			internal string LocalizedLabel0492()
 			{
@@ -333,20 +313,12 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981860743), null);
 			}
 
-			internal string LocalizedLabel056()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860785), null);
-			}
 
 			internal string LocalizedLabel0572()
 			{
 				return Translator.GetString(StringTable.GetString2(-1981860780), null);
 			}
 
-			internal string LocalizedLabel058()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860774), null);
-			}
 
 			/// <summary>
 			/// Uses the same key pair as TaxAwareLabel014, with VAT wording first.
@@ -394,10 +366,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981860395), null);
 			}
 
-			internal string LocalizedLabel064()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981827960), null);
-			}
 
 			/// <summary>
 			/// Key differs from the matching LocalizedLabel020 in the first group, so this label
@@ -408,10 +376,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981868707), null);
 			}
 
-			internal string LocalizedLabel066()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860171), null);
-			}
 
 			internal string LocalizedLabel067()
 			{
@@ -496,10 +460,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981867322), null);
 			}
 
-			internal string LocalizedLabel082()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981867304), null);
-			}
 
 			internal string LocalizedLabel083()
 			{
@@ -541,25 +501,12 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981868256), null);
 			}
 
-			/// <summary>
-			/// From here, the keys again repeat those of LocalizedLabel001 onward. The exceptions
-			/// are LocalizedLabel1102, LocalizedLabel116 and the run from LocalizedLabel1242 to the
-			/// end, which use keys of their own.
-			/// </summary>
-			internal string LocalizedLabel091()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981840835), null);
-			}
 
 			internal string LocalizedLabel092()
 			{
 				return Translator.GetString(StringTable.GetString2(-1981868283), null);
 			}
 
-			internal string LocalizedLabel093()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981840894), null);
-			}
 
 			internal string LocalizedLabel094()
 			{
@@ -576,10 +523,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981868820), null);
 			}
 
-			internal string LocalizedLabel097()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860734), null);
-			}
 
 			internal string LocalizedLabel0982()
 			{
@@ -609,10 +552,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981860785), null);
 			}
 
-			internal string LocalizedLabel102()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860780), null);
-			}
 
 			internal string LocalizedLabel103()
 			{
@@ -679,10 +618,6 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981867037), null);
 			}
 
-			internal string LocalizedLabel111()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981860171), null);
-			}
 
 			internal string LocalizedLabel112()
 			{
@@ -762,20 +697,12 @@ namespace Warehouse.Business
 				return Translator.GetString(StringTable.GetString2(-1981867079), null);
 			}
 
-			internal string LocalizedLabel126()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981867108), null);
-			}
 
 			internal string LocalizedLabel127()
 			{
 				return Translator.GetString(StringTable.GetString2(-1981867142), null);
 			}
 
-			internal string LocalizedLabel128()
-			{
-				return Translator.GetString(StringTable.GetString2(-1981867173), null);
-			}
 
 			internal string LocalizedLabel129()
 			{

@@ -42,25 +42,13 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981873783), null);
 			}
 
-			internal string LocalizedText006()
-			{
-				return GetString(StringTable.GetString2(-1981867248), null);
-			}
 
 			internal string LocalizedText0072()
 			{
 				return GetString(StringTable.GetString2(-1981873807), null);
 			}
 
-			internal string LocalizedText008()
-			{
-				return GetString(StringTable.GetString2(-1981819012), null);
-			}
 
-			internal string LocalizedText009()
-			{
-				return GetString(StringTable.GetString2(-1981867798), null);
-			}
 
 			internal string LocalizedText0102()
 			{
@@ -82,20 +70,8 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981867891), null);
 			}
 
-			internal string LocalizedText014()
-			{
-				return GetString(StringTable.GetString2(-1981867930), null);
-			}
 
-			internal string LocalizedText015()
-			{
-				return GetString(StringTable.GetString2(-1981867908), null);
-			}
 
-			internal string LocalizedText016()
-			{
-				return GetString(StringTable.GetString2(-1981867939), null);
-			}
 
 			internal string LocalizedText0172()
 			{
@@ -107,30 +83,14 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981868001), null);
 			}
 
-			internal string LocalizedText019()
-			{
-				return GetString(StringTable.GetString2(-1981867536), null);
-			}
 
 			internal string LocalizedText020()
 			{
 				return GetString(StringTable.GetString2(-1981867567), null);
 			}
 
-			internal string LocalizedText021()
-			{
-				return GetString(StringTable.GetString2(-1981867598), null);
-			}
 
-			internal string LocalizedText022()
-			{
-				return GetString(StringTable.GetString2(-1981867629), null);
-			}
 
-			internal string LocalizedText023()
-			{
-				return GetString(StringTable.GetString2(-1981867660), null);
-			}
 
 			internal string LocalizedText0242()
 			{
@@ -187,10 +147,6 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981866394), null);
 			}
 
-			internal string LocalizedText031()
-			{
-				return GetString(StringTable.GetString2(-1981866373), null);
-			}
 
 			internal string LocalizedText0322()
 			{
@@ -221,45 +177,16 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981906913), null);
 			}
 
-			internal string LocalizedText037()
-			{
-				return GetString(StringTable.GetString2(-1981916985), null);
-			}
 
-			/// <summary>
-			/// This shares its key number with LocalizedText0362. Other pairs below repeat keys in
-			/// the same way, for example 0402 and 054, 042 and 056, 043 and 0572, 0442 and 058, 045
-			/// and 1113, and the run 048 to 0532 against 061 to 066.
-			/// </summary>
-			internal string LocalizedText038()
-			{
-				return GetString(StringTable.GetString2(-1981906913), null);
-			}
 
-			internal string LocalizedText039()
-			{
-				return GetString(StringTable.GetString2(-1981859990), null);
-			}
 
 			internal string LocalizedText0402()
 			{
 				return GetString(StringTable.GetString2(-1981859807), null);
 			}
 
-			internal string LocalizedText041()
-			{
-				return GetString(StringTable.GetString2(-1981916244), null);
-			}
 
-			internal string LocalizedText042()
-			{
-				return GetString(StringTable.GetString2(-1981815214), null);
-			}
 
-			internal string LocalizedText043()
-			{
-				return GetString(StringTable.GetString2(-1981866489), null);
-			}
 
 			internal string LocalizedText0442()
 			{
@@ -271,40 +198,12 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981860171), null);
 			}
 
-			internal string LocalizedText046()
-			{
-				return GetString(StringTable.GetString2(-1981866013), null);
-			}
 
-			internal string LocalizedText047()
-			{
-				return GetString(StringTable.GetString2(-1981860470), null);
-			}
 
-			internal string LocalizedText048()
-			{
-				return GetString(StringTable.GetString2(-1981866000), null);
-			}
 
-			internal string LocalizedText049()
-			{
-				return GetString(StringTable.GetString2(-1981866037), null);
-			}
 
-			internal string LocalizedText050()
-			{
-				return GetString(StringTable.GetString2(-1981866022), null);
-			}
 
-			internal string LocalizedText051()
-			{
-				return GetString(StringTable.GetString2(-1981866060), null);
-			}
 
-			internal string LocalizedText052()
-			{
-				return GetString(StringTable.GetString2(-1981866111), null);
-			}
 
 			internal string LocalizedText0532()
 			{
@@ -331,10 +230,6 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981866489), null);
 			}
 
-			internal string LocalizedText058()
-			{
-				return GetString(StringTable.GetString2(-1981866476), null);
-			}
 
 			internal string LocalizedText059()
 			{
@@ -361,20 +256,12 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981866022), null);
 			}
 
-			internal string LocalizedText064()
-			{
-				return GetString(StringTable.GetString2(-1981866060), null);
-			}
 
 			internal string LocalizedText065()
 			{
 				return GetString(StringTable.GetString2(-1981866111), null);
 			}
 
-			internal string LocalizedText066()
-			{
-				return GetString(StringTable.GetString2(-1981866094), null);
-			}
 
 			internal string LocalizedText067()
 			{
@@ -401,10 +288,6 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981866803), null);
 			}
 
-			internal string LocalizedText072()
-			{
-				return GetString(StringTable.GetString2(-1981866846), null);
-			}
 
 			internal string LocalizedText073()
 			{
@@ -421,10 +304,6 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981866941), null);
 			}
 
-			internal string LocalizedText076()
-			{
-				return GetString(StringTable.GetString2(-1981866920), null);
-			}
 
 			internal string LocalizedText0772()
 			{
@@ -441,15 +320,7 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981866510), null);
 			}
 
-			internal string LocalizedText080()
-			{
-				return GetString(StringTable.GetString2(-1981866540), null);
-			}
 
-			internal string LocalizedText081()
-			{
-				return GetString(StringTable.GetString2(-1981866570), null);
-			}
 
 			internal string LocalizedText0822()
 			{
@@ -466,10 +337,6 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981866677), null);
 			}
 
-			internal string LocalizedText085()
-			{
-				return GetString(StringTable.GetString2(-1981866709), null);
-			}
 
 			internal string LocalizedText086()
 			{
@@ -481,15 +348,7 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981848845), null);
 			}
 
-			internal string LocalizedText088()
-			{
-				return GetString(StringTable.GetString2(-1981848865), null);
-			}
 
-			internal string LocalizedText089()
-			{
-				return GetString(StringTable.GetString2(-1981848897), null);
-			}
 
 			internal string LocalizedText0902()
 			{
@@ -501,10 +360,6 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981848974), null);
 			}
 
-			internal string LocalizedText092()
-			{
-				return GetString(StringTable.GetString2(-1981872847), null);
-			}
 
 			internal string LocalizedText0932()
 			{
@@ -572,29 +427,13 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981848685), null);
 			}
 
-			internal string LocalizedText102()
-			{
-				return GetString(StringTable.GetString2(-1981848723), null);
-			}
 
 			internal string LocalizedText103()
 			{
 				return GetString(StringTable.GetString2(-1981827960), null);
 			}
 
-			internal string LocalizedText104()
-			{
-				return GetString(StringTable.GetString2(-1981934832), null);
-			}
 
-			/// <summary>
-			/// This returns the same wording as LocalizedText0022, and LocalizedText1062 below
-			/// returns the same as LocalizedText0012.
-			/// </summary>
-			internal string LocalizedText105()
-			{
-				return GetString(StringTable.GetString2(-1981870493), null);
-			}
 
 			internal string LocalizedText1062()
 			{
@@ -611,15 +450,7 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981848766), StringTable.GetString2(-1981821999));
 			}
 
-			internal string LocalizedText108()
-			{
-				return GetString(StringTable.GetString2(-1981872751), null);
-			}
 
-			internal string LocalizedText109()
-			{
-				return GetString(StringTable.GetString2(-1981848752), null);
-			}
 
 			internal string LocalizedText1103()
 			{
@@ -631,10 +462,6 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981860171), null);
 			}
 
-			internal string LocalizedText112()
-			{
-				return GetString(StringTable.GetString2(-1981848830), null);
-			}
 
 			/// <summary>
 			/// The order of LocalizedText114 and LocalizedText113 does not follow their names.
@@ -646,10 +473,6 @@ namespace Warehouse.Business
 				return GetString(StringTable.GetString2(-1981849346), null);
 			}
 
-			internal string LocalizedText113()
-			{
-				return GetString(StringTable.GetString2(-1981849370), null);
-			}
 
 			internal string LocalizedText1152()
 			{

@@ -10,7 +10,6 @@ namespace Warehouse.Business
         static CultureInfo culture;
         static ConfigurationHolderBase configuration;
         static ITranslationProvider translationProvider;
-        static Dictionary<DataFilterLabel, Func<string>> labelResolvers;
         static Dictionary<DbField, Func<string>> fieldResolvers;
         static Dictionary<OperationType, string> operationNames;
         static Dictionary<OperationType, string> operationLabels;

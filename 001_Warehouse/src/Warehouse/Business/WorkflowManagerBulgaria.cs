@@ -8,6 +8,7 @@ namespace Warehouse.Business
     using Warehouse.Business.Operations;
     using Warehouse.Data;
     using Warehouse.Data.Model;
+    using Warehouse.Hardware.Obrarix.Receipts;
 
     /// <summary>
     /// Workflow manager for Bulgaria without SUPTO support.

@@ -183,7 +183,7 @@ namespace Warehouse.Hardware
 			// present to show what was available.
 			if (string.IsNullOrWhiteSpace(this.PortName) || !usbManager.DeviceList.TryGetValue(this.PortName, out UsbDevice device))
 			{
-				throw new System.IO.IOException("Хардуерот не е познат, недостапен или не е иницијализиран. " + this.PortName + " nema pristap. List: " + string.Join(',', usbManager.DeviceList.Select(entry => entry.Key)));
+				throw new System.IO.IOException("Хардуерот не е познат, недостапен или не е иницијализиран. " + this.PortName + " nema pristap. List: " + string.Join(",", usbManager.DeviceList.Select(entry => entry.Key)));
 			}
 
 			// The first table entry matching both vendor and product id decides the driver; a

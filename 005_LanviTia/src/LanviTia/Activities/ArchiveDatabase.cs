@@ -16,11 +16,9 @@ using LanviTia.Controls;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Data;
-using Warehouse.Scanning;
 using Com.Refractored.FabLib;
 using Java.Util;
 using LanviTia.Adapters;
-using Warehouse.Reports;
 using Android.Database;
 using Warehouse.Data.SQLite;
 using Warehouse.Business.Operations;
@@ -29,7 +27,6 @@ using Android.Animation;
 using Java.Security;
 using Android.Provider;
 using Android.Icu.Text;
-using TypeConverter = Warehouse.Business.TypeConverter;
 using SQLiteProvider = Warehouse.Data.SQLite.DataProvider;
 
 namespace LanviTia.Activities
@@ -240,7 +237,7 @@ namespace LanviTia.Activities
                     BusinessDomain.LoggedInUser.UserLevel == UserAccessLevel.Owner)
                 {
                     Intent managerLoginIntent = new Intent(this, typeof(Login));
-                    managerLoginIntent.PutExtra("LoginAction", (int)LoginActionType.Login);
+                    managerLoginIntent.PutExtra("LoginAction", (int)Login.LoginAction.ConfirmPassword);
                     ProxyCallStartActivityForResult(managerLoginIntent);
                     ProxyCallActivityResultEvent.WaitOne();
 
@@ -254,7 +251,7 @@ namespace LanviTia.Activities
                     ComponentHelper.ShowAlertAndWait(this, () => Translator.GetString("Only owners can manage the database archives!"));
 
                     Intent managerLoginIntent = new Intent(this, typeof(Login));
-                    managerLoginIntent.PutExtra("LoginAction", (int)LoginActionType.CheckAccess);
+                    managerLoginIntent.PutExtra("LoginAction", (int)Login.LoginAction.Impersonate);
                     ProxyCallStartActivityForResult(managerLoginIntent);
                     ProxyCallActivityResultEvent.WaitOne();
 
@@ -265,7 +262,7 @@ namespace LanviTia.Activities
 
                     // Uses -1 when the login result carries no user id. A user that is not found
                     // counts as having no access.
-                    var managerUser = User.Cache.GetById(ProxyCallResultData.GetIntExtra("userId", -1));
+                    var managerUser = User.Cache.GetById(ProxyCallResultData.GetLongExtra("userId", -1));
                     var hasAccess = managerUser != null && managerUser.HasAccess(nameof(Resource.Id.mnuOperTouchScreenManagerEndOfDayReports));
 
                     if (!hasAccess)

@@ -145,7 +145,7 @@ namespace LanviTia.Activities
 
                 onSuccess?.Invoke();
 
-            }, delayMilliseconds: 500);
+            }, waitBeforeMessage: 500);
         }
 
         #region SearchView listeners
@@ -205,7 +205,7 @@ namespace LanviTia.Activities
 
                 isFiltering = false;
 
-            }, delayMilliseconds: 500);
+            }, waitBeforeMessage: 500);
         }
 
         #endregion

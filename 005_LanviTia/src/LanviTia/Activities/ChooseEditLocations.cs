@@ -17,7 +17,6 @@ using LanviTia.Adapters;
 using Warehouse.Business.Operations;
 using Warehouse.Business.Entities;
 using Warehouse.Data;
-using Warehouse.Business.Printing;
 
 namespace LanviTia.Activities
 {

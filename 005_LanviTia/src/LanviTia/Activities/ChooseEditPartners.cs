@@ -110,7 +110,7 @@ namespace LanviTia.Activities
 		{
 			// The lookup runs off the UI thread; null and 500 are passed straight to the domain's
 			// background invoker.
-			this.ApplicationDomain.InvokeBackgroundAction(
+			ApplicationDomain.InvokeBackgroundAction(
 				delegate
 				{
 					Partner partner = Partner.GetByCard(value);

@@ -18,7 +18,6 @@ using LanviTia.Controls;
 using Warehouse.Business.Operations;
 using LanviTia.Reporting;
 using Warehouse.Business.Reporting;
-using Warehouse.Business.Logistics;
 
 namespace LanviTia.Activities
 {

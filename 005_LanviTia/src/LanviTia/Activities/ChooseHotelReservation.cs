@@ -277,7 +277,7 @@ namespace LanviTia.Activities
 
                     SetAdapter(result);
 
-                }, delayMilliseconds: 500);
+                }, waitBeforeMessage: 500);
         }
 
         private void SetAdapter(HotelReservation[] result)

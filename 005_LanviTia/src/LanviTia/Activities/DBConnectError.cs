@@ -9,7 +9,6 @@ using Warehouse.Business;
 using Warehouse.Data;
 using Warehouse.Sync.Exchange;
 using Android.Business;
-using Warehouse.Sync.Common.Services;
 using LanviTia.Controls;
 using Warehouse.Sync.Common.Exchange;
 using Newtonsoft.Json;

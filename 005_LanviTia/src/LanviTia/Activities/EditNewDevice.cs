@@ -25,7 +25,6 @@ using Android.Transitions;
 using Android.Views.InputMethods;
 using Warehouse.Business.Resources;
 using Warehouse.Hardware;
-using LanviTia.Barcodes;
 using Newtonsoft.Json;
 
 namespace LanviTia.Activities

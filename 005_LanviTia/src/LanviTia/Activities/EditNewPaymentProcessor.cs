@@ -13,7 +13,6 @@
 	using LanviTia;
 	using Warehouse.Business;
 	using Warehouse.Business.Entities;
-	using Warehouse.Business.Payments;
 	using Warehouse.Data;
 	using Warehouse.Hardware;
 

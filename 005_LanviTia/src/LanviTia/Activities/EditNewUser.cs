@@ -12,7 +12,6 @@ using Warehouse.Business;
 using Warehouse.Business.Devices;
 using Warehouse.Business.Entities;
 using Warehouse.Data;
-using LanviTia.Utils;
 using Android.Widget;
 using Exception = System.Exception;
 using ActionBarDrawerToggle = Android.Support.V7.App.ActionBarDrawerToggle;

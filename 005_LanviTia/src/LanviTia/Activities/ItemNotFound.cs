@@ -10,7 +10,6 @@
 	using Android.Views;
 	using Android.Views.InputMethods;
 	using Android.Widget;
-	using LanviTia.Resources;
 	using Warehouse.Business;
 	using Warehouse.Business.Entities;
 

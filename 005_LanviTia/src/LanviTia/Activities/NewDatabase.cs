@@ -6,7 +6,7 @@ using LanviTia.Controls;
 using System;
 using System.Reflection;
 using Warehouse.Business;
-using Warehouse.Business.BusinessDomain;
+using static Warehouse.Business.BusinessDomain;
 using Warehouse.Data;
 using Warehouse.Sync;
 

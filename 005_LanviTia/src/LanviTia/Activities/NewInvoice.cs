@@ -427,7 +427,7 @@ namespace LanviTia.Activities
 				{
 					savingSync = false;
 				}
-			}, priority: 500);
+			}, waitBeforeMessage: 500);
 		}
 
 		/// <summary>

@@ -11,11 +11,9 @@ using Warehouse.AdvancedOperations.Business.Entities;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
-using Warehouse.Business.Reports;
 using Warehouse.Data;
 using LanviTia.Adapters;
 using LanviTia.Controls;
-using LanviTia.Helpers;
 
 namespace LanviTia.Activities
 {
@@ -224,7 +222,7 @@ namespace LanviTia.Activities
 
 		protected override bool ApplyPriceRulesBeforeOperationSaved()
 		{
-			if(PriceRule.ApplyBeforeOperationSaved(this.operation) == PriceRule.Result.Failed)
+			if(PriceRule.ApplyBeforeOperationSaved(this.operation) == PriceRule.Result.StopOperation)
 			{
 				return false;
 			}

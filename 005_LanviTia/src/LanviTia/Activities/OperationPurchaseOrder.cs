@@ -8,11 +8,8 @@ using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
-using Warehouse.Business.Entities.Combos;
 using Warehouse.Business.Licensing;
 using Warehouse.Business.Operations;
-using Warehouse.Exchange;
-using Warehouse.Scanning;
 using Warehouse.AdvancedOperations.Business.Operations;
 using Warehouse.AdvancedOperations.Business.Entities;
 using Android.App;
@@ -24,9 +21,7 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Graphics.Drawables.Shapes;
 using LanviTia.Adapters;
-using LanviTia.Bluetooth;
 using LanviTia.Controls;
-using LanviTia.Scanning;
 using Java.IO;
 using Warehouse.Data;
 using Warehouse.Data.SQLite;
@@ -191,7 +186,7 @@ namespace LanviTia.Activities
         protected override bool ApplyPriceRulesBeforeOperationSaved()
         {
             // A NoAction result from the rules blocks saving.
-            if (PriceRule.ApplyBeforeOperationSaved(operation) == PriceRule.Result.NoAction)
+            if (PriceRule.ApplyBeforeOperationSaved(operation) == PriceRule.Result.StopOperation)
             {
                 return false;
             }
@@ -199,7 +194,7 @@ namespace LanviTia.Activities
             var license = LicenseConsumer.Current;
 
             // With no license or an inactive one, the user is told and the operation is not saved.
-            if (license == null || license.Status != LicenseConsumerStatus.Active)
+            if (license == null || license.Status != LicenseConsumerStatus.Licensed)
             {
                 new AlertDialog.Builder(this).SetMessage(Translator.GetString("This is a free version of the Purchase Order operation! To save your operation please purchase a license."))
                             .SetNeutralButton(Translator.GetString("OK"), (sender, args) => { }).Show();

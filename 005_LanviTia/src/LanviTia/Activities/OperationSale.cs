@@ -185,7 +185,7 @@ namespace LanviTia.Activities
 					}
 				}
 
-				if (PriceRule.ApplyBeforeOperationSaved(operation) == PriceRule.Result.Failure)
+				if (PriceRule.ApplyBeforeOperationSaved(operation) == PriceRule.Result.StopOperation)
 					return;
 
 				if (operation.CheckForSavedModification(showAppropriateMessage: false, silently: true))
@@ -849,7 +849,7 @@ namespace LanviTia.Activities
 
 		protected override bool ApplyPriceRulesBeforeOperationSaved()
 		{
-			if (PriceRule.ApplyBeforeOperationSaved(operation, null, true) == PriceRule.Result.Failure)
+			if (PriceRule.ApplyBeforeOperationSaved(operation, null, true) == PriceRule.Result.StopOperation)
 				return false;
 
 			if (operation.CheckForSavedModification(showAppropriateMessage: false, silently: true))

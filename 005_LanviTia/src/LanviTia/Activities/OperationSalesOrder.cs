@@ -10,10 +10,8 @@ using System.Linq;
 using Warehouse.AdvancedOperations.Business.Operations;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
-using Warehouse.Business.Exceptions;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
-using Warehouse.Exchange;
 
 namespace LanviTia.Activities
 {
@@ -175,12 +173,12 @@ namespace LanviTia.Activities
         protected override bool ApplyPriceRulesBeforeOperationSaved()
         {
             if (PriceRule.ApplyBeforeOperationSaved(operation) 
-                == PriceRule.Result.Failed)
+                == PriceRule.Result.StopOperation)
                 return false;
 
             var currentConsumer = LicenseConsumer.Current;
             // A missing or non-activated licence blocks saving; the order is kept on screen.
-            if (currentConsumer == null || currentConsumer.Status != Warehouse.Business.Licensing.LicenseConsumerStatus.Activated)
+            if (currentConsumer == null || currentConsumer.Status != Warehouse.Business.Licensing.LicenseConsumerStatus.Licensed)
             {
                 new AlertDialog.Builder(this)
                     .SetMessage(Translator.GetString("This is a free version of the Sales Order operation! To save your operation please purchase a license."))

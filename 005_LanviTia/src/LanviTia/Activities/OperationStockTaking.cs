@@ -13,7 +13,6 @@ using System.Linq;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
-using Warehouse.Business.Printing;
 using Android.Graphics.Drawables;
 using Warehouse.Data;
 using Uri = System.Uri;
@@ -151,7 +150,7 @@ namespace LanviTia.Activities
                     // negative availability has no lots to split into.
                     if (stDetail.ExpectedQuantity > 0)
                         LotsEvaluate(detail, codeLot);
-                }, intervalMs: 500);
+                }, waitBeforeMessage: 500);
             }
         }
 

@@ -151,7 +151,7 @@ namespace LanviTia.Activities
 
 		protected override bool ApplyPriceRulesBeforeOperationSaved()
 		{
-			if (PriceRule.ApplyBeforeOperationSaved(operation, null, true, null) == PriceRule.Result.ActionCanceled)
+			if (PriceRule.ApplyBeforeOperationSaved(operation, null, true, null) == PriceRule.Result.StopOperation)
 				return false;
 
 			// Stops a save over a version already changed and saved elsewhere.

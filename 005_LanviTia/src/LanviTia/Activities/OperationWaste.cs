@@ -11,10 +11,8 @@ using System.Linq;
 using Warehouse.AdvancedOperations.Business.Operations;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
-using Warehouse.Business.Exceptions;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
-using Warehouse.Exchange;
 
 namespace LanviTia.Activities
 {
@@ -177,12 +175,12 @@ namespace LanviTia.Activities
         protected override bool ApplyPriceRulesBeforeOperationSaved()
         {
             if (Warehouse.Business.Entities.PriceRule.ApplyBeforeOperationSaved(operation)
-             == Warehouse.Business.Entities.PriceRule.Result.Failed)
+             == Warehouse.Business.Entities.PriceRule.Result.StopOperation)
                 return false;
 
             var currentConsumer = LicenseConsumer.Current;
             // Without an activated licence the write-off is not saved and the user is told why.
-            if (currentConsumer == null || currentConsumer.Status != Warehouse.Business.Licensing.LicenseConsumerStatus.Activated)
+            if (currentConsumer == null || currentConsumer.Status != Warehouse.Business.Licensing.LicenseConsumerStatus.Licensed)
             {
                 new AlertDialog.Builder(this)
                     .SetMessage(Translator.GetString("This is a free version of the Waste operation! To save your operation please purchase a license."))

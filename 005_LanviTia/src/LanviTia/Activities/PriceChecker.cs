@@ -62,7 +62,7 @@ namespace LanviTia.Activities
                 var loginIntent = new Intent(this, typeof(Login));
                 // Exiting the kiosk goes through a login with the Purge action; only after it
                 // succeeds is the action bar, hidden in OnCreate, shown again.
-                loginIntent.PutExtra("LoginAction", (int)LoginAction.Purge);
+                loginIntent.PutExtra("LoginAction", (int)Login.LoginAction.Login);
                 ProxyCallStartActivityForResult(loginIntent);
                 ProxyCallActivityResultEvent.WaitOne();
                 if (ProxyCallResultCode == Result.Ok)
@@ -109,7 +109,7 @@ namespace LanviTia.Activities
                     ItemImage.Cache.EnsureByIds(new ObjectsContainer<Int64, Int32, Boolean>(item.Id, 0, false));
                 }
                 StartVerifiedActivity(intent);
-            }, intervalMs: 500, ensureVisible: true);
+            }, waitBeforeMessage: 500);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using Android.Content;
 using Android.OS;
 using Android.Views;
-using LanviTia.Data;
 using Warehouse.Business;
 using Warehouse.Data;
 using Warehouse.Sync;
@@ -205,7 +204,7 @@ namespace LanviTia.Activities
                 // Marks the opened screen as started through Root.
                 intent.PutExtra("startedByRoot", true);
                 StartActivity(intent);
-            }, delay: 500, embedException: true);
+            }, waitBeforeMessage: 500);
         }
 
         protected override void OnResume()

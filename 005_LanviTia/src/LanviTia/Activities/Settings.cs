@@ -14,7 +14,6 @@ using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Data;
 using Warehouse.Data.Model;
-using Warehouse.Data.XmlSerialization;
 using Warehouse.TouchScreen;
 
 namespace LanviTia.Activities

@@ -10,7 +10,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using LanviTia.Resources;
 using Newtonsoft.Json;
 using Warehouse.Business;
 using Warehouse.Data;
@@ -230,7 +229,7 @@ namespace LanviTia.Activities
 			// previous settings; only optimize availability comes from the group's services.
 			Load(description, new ReplicaDescription
 				{
-					OptimizeAvailable = description?.Services?.FirstOrDefault(s => s.Type == ServiceType.DatabaseOptimization)?.IsEnabled == true
+					OptimizeAvailable = description?.Services?.FirstOrDefault(s => s.Type == ServiceType.DatabaseOptimizer)?.IsEnabled == true
 				});
 		}
 		private void Load(GroupDescription groupDescription, ReplicaDescription replica)

@@ -7,7 +7,6 @@ using Android.Widget;
 using Refractored.Fab;
 using Warehouse.Business;
 using Warehouse.Business.Operations;
-using Warehouse.Settings;
 using Math = Java.Lang.Math;
 using Warehouse.Business.Suggestion;
 

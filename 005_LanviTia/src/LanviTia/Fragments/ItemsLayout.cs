@@ -20,7 +20,7 @@ using Warehouse.Business.Operations;
 using Warehouse.Data;
 using Warehouse.TouchScreen;
 using Fragment = Android.Support.V4.App.Fragment;
-using Warehouse.Reporting;
+using Orientation = Android.Widget.Orientation;
 using System.Reflection;
 using Warehouse.Data.Model;
 

@@ -124,7 +124,7 @@ namespace LanviTia.Fragments
 					// highlight happens here rather than in OnResume.
 					this.RefreshButtonIcons();
 				});
-			}, progressDelayMillis: 500);
+			}, waitBeforeMessage: 500);
 		}
 
 		private void layout_Touch(object sender, View.TouchEventArgs e)
@@ -190,7 +190,7 @@ namespace LanviTia.Fragments
 						this.SetButtonIconAndText(location, hasOrders);
 					}
 				});
-			}, progressDelayMillis: 500, showErrorDialog: false);
+			}, waitBeforeMessage: 500);
 		}
 
 		private void SetButtonIconAndText(TextView location, bool hasOrders)
@@ -395,7 +395,7 @@ namespace LanviTia.Fragments
 				{
 					this.SelectLocation(locationId);
 				}
-			}, progressDelayMillis: 500, showErrorDialog: false);
+			}, waitBeforeMessage: 500);
 		}
 
 		private void button_LongClick(object sender, View.LongClickEventArgs e)
@@ -512,10 +512,10 @@ namespace LanviTia.Fragments
 									view.SetCompoundDrawablesWithIntrinsicBounds(null, null, null, d);
 									break;
 							}
-						}, progressDelayMillis: 500, showErrorDialog: false);
+						}, waitBeforeMessage: 500);
 					}).Show();
 				});
-			}, progressDelayMillis: 500, showErrorDialog: false);
+			}, waitBeforeMessage: 500);
 		}
 
 		/// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
-using Warehouse.Business.Payments;
 using Warehouse.Data;
 using Warehouse.Payments.Processors;
 using LanviTia.Activities;
@@ -37,9 +36,11 @@ namespace LanviTia.Payments
 
         /// <summary>
         /// Blocks the caller until Cancel or the completion callback sets exitEvent. Both run on
-        /// the UI thread, so calling this from the UI thread would never return.
+        /// the UI thread, so calling this from the UI thread would never return. With allowRetry a
+        /// failed action asks the cashier whether to try again; retrying shows the prompt again
+        /// and runs the action once more.
         /// </summary>
-        public override PaymentProcessorResult ShowSwipeCardPromptAndWait(Payment payment, Action<ManualResetEvent, Action<bool>> action, bool useOriginalQuantity = false, bool canCancel = true, EventHandler<CardSwipedEventArgs> cardSwiped = null)
+        public override PaymentProcessorResult ShowSwipeCardPromptAndWait(Payment payment, Action<ManualResetEvent, Action<bool>> action, bool useOriginalQuantity = false, bool canCancel = true, EventHandler<CardSwipedEventArgs> cardSwiped = null, bool promptForCard = true, bool allowRetry = false)
         {
             bool timerWasRunning = ApplicationDomain.HideBackgroundActionDialog();
             // The transaction context is captured on the calling thread, set on the worker, and
@@ -51,9 +52,18 @@ namespace LanviTia.Payments
             // Canceled.
             PaymentProcessorResult passFailResult = PaymentProcessorResult.Canceled;
             var currentActivity = ApplicationDomain.CurrentActivity;
-            currentActivity.RunOnUiThread(delegate
+            string title = string.Format(Translator.GetString("Processing payment for {0}"), Currency.ToString(useOriginalQuantity ? payment.OriginalQuantity : payment.Quantity));
+
+            Action showPrompt = null;
+            Action runAction = null;
+
+            showPrompt = delegate
             {
-                AlertDialog.Builder builder = new AlertDialog.Builder(currentActivity).SetTitle(string.Format(Translator.GetString("Processing payment for {0}"), Currency.ToString(useOriginalQuantity ? payment.OriginalQuantity : payment.Quantity))).SetMessage(Translator.GetString("Please scan card")).SetCancelable(canCancel);
+                AlertDialog.Builder builder = new AlertDialog.Builder(currentActivity).SetTitle(title).SetCancelable(canCancel);
+                if (promptForCard)
+                {
+                    builder.SetMessage(Translator.GetString("Please scan card"));
+                }
                 if (canCancel)
                 {
                     builder.SetNegativeButton(Translator.GetString("Cancel"), delegate
@@ -65,31 +75,60 @@ namespace LanviTia.Payments
                     });
                 }
                 alert = builder.Show();
-            });
-            DataHelper.FireAndForget(delegate
+            };
+
+            runAction = delegate
             {
-                try
+                DataHelper.FireAndForget(delegate
                 {
-                    TransactionContext.SetCurrent(context, BusinessDomain.DataAccessProvider);
-                    // The action gets exitEvent so it can watch for a cancel, plus a callback that
-                    // reports success.
-                    action(exitEvent, delegate (bool success)
+                    try
                     {
-                        currentActivity.RunOnUiThread(delegate
+                        TransactionContext.SetCurrent(context, BusinessDomain.DataAccessProvider);
+                        // The action gets exitEvent so it can watch for a cancel, plus a callback
+                        // that reports success.
+                        action(exitEvent, delegate (bool success)
                         {
-                            if (success)
+                            currentActivity.RunOnUiThread(delegate
                             {
-                                passFailResult = PaymentProcessorResult.Approved;
-                            }
-                            alert?.Dismiss();
-                            exitEvent.Set();
+                                alert?.Dismiss();
+                                alert = null;
+                                if (success)
+                                {
+                                    passFailResult = PaymentProcessorResult.Approved;
+                                }
+                                else if (allowRetry && !exitEvent.WaitOne(0))
+                                {
+                                    new AlertDialog.Builder(currentActivity)
+                                        .SetTitle(title)
+                                        .SetMessage(Translator.GetString("The payment was not completed. Do you want to try again?"))
+                                        .SetCancelable(false)
+                                        .SetPositiveButton(Translator.GetString("Retry"), delegate
+                                        {
+                                            showPrompt();
+                                            runAction();
+                                        })
+                                        .SetNegativeButton(Translator.GetString("Cancel"), delegate
+                                        {
+                                            exitEvent.Set();
+                                        })
+                                        .Show();
+                                    return;
+                                }
+                                exitEvent.Set();
+                            });
                         });
-                    });
-                }
-                finally
-                {
-                    TransactionContext.SetCurrent(null, BusinessDomain.DataAccessProvider);
-                }
+                    }
+                    finally
+                    {
+                        TransactionContext.SetCurrent(null, BusinessDomain.DataAccessProvider);
+                    }
+                });
+            };
+
+            currentActivity.RunOnUiThread(delegate
+            {
+                showPrompt();
+                runAction();
             });
             exitEvent.WaitOne();
             alert = null;

@@ -62,7 +62,7 @@ namespace LanviTia.TouchScreen
 					if (LayoutConfigurationBase.AllowManagerEndOfDayReports)
 					{
 						var login = new Intent(context, typeof(Login));
-						login.PutExtra("LoginAction", (int)Login.LoginActions.AccessReports);
+						login.PutExtra("LoginAction", (int)Login.LoginAction.ConfirmPassword);
 						context.ProxyCallStartActivityForResult(login);
 						// Blocks until the login activity returns a result; anything other than Ok
 						// aborts the run.
@@ -73,12 +73,12 @@ namespace LanviTia.TouchScreen
 					{
 						ComponentHelper.ShowAlertAndWait(context, () => Translator.GetString("A user with permission to run manager end of day report needs to login."));
 						var login = new Intent(context, typeof(Login));
-						login.PutExtra("LoginAction", (int)Login.LoginActions.Normal);
+						login.PutExtra("LoginAction", (int)Login.LoginAction.Impersonate);
 						context.ProxyCallStartActivityForResult(login);
 						context.ProxyCallActivityResultEvent.WaitOne();
 						if (context.ProxyCallResultCode != Result.Ok) return;
 						// -1 when the login result carries no userId.
-						int loggedInUserId = context.ProxyCallResultData.GetIntExtra("userId", -1);
+						long loggedInUserId = context.ProxyCallResultData.GetLongExtra("userId", -1);
 						User loggedInUser = User.Cache.GetById(loggedInUserId);
 						bool allowed = loggedInUser != null && loggedInUser.HasAccess("mnuOperTouchScreenManagerEndOfDayReports");
 						if (!allowed)
@@ -93,7 +93,7 @@ namespace LanviTia.TouchScreen
 					if (LayoutConfigurationBase.AllowOperatorEndOfDayReports)
 					{
 						var login = new Intent(context, typeof(Login));
-						login.PutExtra("LoginAction", (int)Login.LoginActions.AccessReports);
+						login.PutExtra("LoginAction", (int)Login.LoginAction.ConfirmPassword);
 						context.ProxyCallStartActivityForResult(login);
 						context.ProxyCallActivityResultEvent.WaitOne();
 						if (context.ProxyCallResultCode != Result.Ok) return;
@@ -102,11 +102,11 @@ namespace LanviTia.TouchScreen
 					{
 						ComponentHelper.ShowAlertAndWait(context, () => Translator.GetString("A user with permission to run operator end of day report needs to login."));
 						var login = new Intent(context, typeof(Login));
-						login.PutExtra("LoginAction", (int)Login.LoginActions.Normal);
+						login.PutExtra("LoginAction", (int)Login.LoginAction.Impersonate);
 						context.ProxyCallStartActivityForResult(login);
 						context.ProxyCallActivityResultEvent.WaitOne();
 						if (context.ProxyCallResultCode != Result.Ok) return;
-						int loggedInUserId = context.ProxyCallResultData.GetIntExtra("userId", -1);
+						long loggedInUserId = context.ProxyCallResultData.GetLongExtra("userId", -1);
 						User loggedInUser = User.Cache.GetById(loggedInUserId);
 						bool allowed = loggedInUser != null && loggedInUser.HasAccess("mnuOperTouchScreenOperatorEndOfDayReports");
 						if (!allowed)
@@ -201,7 +201,7 @@ namespace LanviTia.TouchScreen
 				}
 
 				// Keeps the device awake for up to 30000 ms while printing.
-				ApplicationDomain.AcquireWakeLock(timeout: 30000);
+				ApplicationDomain.AcquireWakeLock(interval: 30000);
 				try
 				{
 					((Activity)context).RunOnUiThread(() =>

@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 using Warehouse.AdvancedOperations.Business.Operations;
 using Warehouse.Business;
-using Warehouse.Business.Base;
 using Warehouse.Business.Documents;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Warehouse.Business;
 using Warehouse.Sync.Common;
-using Warehouse.Sync.Common.Logging;
 using Warehouse.Sync.ManageService;
 
 namespace Warehouse.Sync
@@ -276,7 +275,7 @@ namespace Warehouse.Sync
 
 		protected abstract bool Download();
 
-		public void ConvertToBigIds(Action<double> onProgress, Data.SQL.DataProvider dProvider)
+		public void ConvertToBigIds(Action<double> onProgress, Warehouse.Data.SQL.DataProvider dProvider)
 		{
 			IClientManagingAdapter adapter = SyncHelper.GetSyncAdapter();
 			adapter.ConvertToBigIds(onProgress, dProvider);

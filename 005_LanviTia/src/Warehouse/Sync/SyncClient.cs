@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Threading;
 using Warehouse.Business;
-using Warehouse.Business.Base;
 using Warehouse.Data;
 using Warehouse.Sync.Common;
 using Warehouse.Sync.ManageService;
@@ -26,7 +25,7 @@ namespace Warehouse.Sync
 		private static SyncClientStatus status = SyncClientStatus.Disconnected;
 		private static object statusArgument;
 
-		private static Data.DataProvider dataProvider;
+		private static Warehouse.Data.DataProvider dataProvider;
 		private static AdapterProxyServerRest proxyServer;
 		/// <summary>
 		/// Groups bursts of write commands so a single ReSync runs after DB_SYNC_WAIT ms of quiet.

@@ -156,7 +156,7 @@ namespace Warehouse.Sync {
 
             // Data protection is fetched only when its service is enabled in the configuration;
             // otherwise there is nothing to load and that counts as success.
-            bool gdprAppEnabled = ConfigEntry.GetBoolValue($"ICS{ServiceType.PersonalDataProtection}Enabled", null, null, false);
+            bool gdprAppEnabled = ConfigEntry.GetBoolValue($"ICS{ServiceType.GDPRCompliance}Enabled", null, null, false);
             if (!gdprAppEnabled)
                 return true;
 

@@ -18,7 +18,7 @@ namespace Warehouse.TouchScreen
             {
                 // Locations may be stored under either type name, so both are matched.
                 DeleteEntity(locationId,
-                    e => e.Type == nameof(Location) || e.Type == nameof(LocationGroup));
+                    e => e.Type == nameof(Location) || e.Type == "LocationGroup");
             }
 
             return result;

@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Warehouse.Data;
 using Android.Support.V4.View;
-using Warehouse.Business.Entries;
 using Android.Support.V7.Widget;
 using System.Timers;
 using Warehouse.Business;

@@ -9,7 +9,6 @@ using Android.OS;
 using Android.Widget;
 using Android.Graphics;
 using Android.Views;
-using Warehouse.Business.Entries;
 using Android.Views.InputMethods;
 using Android.Runtime;
 using System.Net.NetworkInformation;

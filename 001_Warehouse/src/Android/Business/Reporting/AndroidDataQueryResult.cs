@@ -5,10 +5,12 @@ using Warehouse.Business;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
 using Warehouse.Data.Model;
-using Entities = Warehouse.Business.Entities;
 
 namespace Android.Business.Reporting
 {
+	// Inside the namespace block, so that it is found before the namespace Android.Business.Entities.
+	using Entities = Warehouse.Business.Entities;
+
 	/// <summary>
 	/// Wraps a base query result so each row can be turned into formatted text cells and export
 	/// values, either one header and one value cell per column or a caller-chosen layout.

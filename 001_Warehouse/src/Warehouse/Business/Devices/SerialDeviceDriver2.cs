@@ -2,7 +2,6 @@ using Mono.Addins;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
 using Warehouse.Hardware;
-using Warehouse.Tools;
 
 namespace Warehouse.Business.Devices
 {

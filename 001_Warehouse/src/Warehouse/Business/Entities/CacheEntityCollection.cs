@@ -11,7 +11,7 @@ namespace Warehouse.Business.Entities
 	/// DataCachingContext.Current, and lookups return clones so callers never change the cached
 	/// instances.
 	/// </summary>
-	public class CacheEntityCollection<T> where T : class, ICacheableEntity<T>, new()
+	public partial class CacheEntityCollection<T> where T : class, ICacheableEntity<T>, new()
 	{
 		/// <summary>
 		/// The key is the type name, so every instance for the same T shares the timestamp, the

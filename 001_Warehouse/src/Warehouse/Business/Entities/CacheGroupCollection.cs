@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Warehouse.Business.Data;
 
 namespace Warehouse.Business.Entities
 {

@@ -1,9 +1,6 @@
 namespace Warehouse.Business.Entities
 {
 	using System;
-    using Warehouse.Data.Cache;
-    using Warehouse.Business.DataAccess;
-    using Warehouse.Data.CachedDataAccess;
 
     /// <summary>
     /// Detects cache changes signalled by other clients through a shared config entry named

@@ -3,11 +3,9 @@ namespace Warehouse.Business.Entities
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Warehouse.Data.CachedDataAccess;
     using System.Text.RegularExpressions;
     using Warehouse.Data;
     using System.Globalization;
-    using Warehouse.Business.DataAccess;
 
     /// <summary>
     /// Caches assigned/not-assigned results per entity, tag and connection type in the shared
@@ -41,7 +39,7 @@ namespace Warehouse.Business.Entities
             return string.Format("{1}_{0}_{2}", tagId.ToString(CultureInfo.InvariantCulture), entityId.ToString(CultureInfo.InvariantCulture), connectionType);
         }
 
-        public bool CheckIfAssigned(long entityId, long tagId, TagConnectionType connectionType)
+        public bool CheckIfAssigned(long entityId, long tagId, TagConnectionType connectionType = TagConnectionType.Direct)
         {
             var collection = GetCollection();
             lock (collection)

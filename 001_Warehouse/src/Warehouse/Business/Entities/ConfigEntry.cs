@@ -189,7 +189,7 @@ namespace Warehouse.Business.Entities
             return this;
         }
 
-        public static void Delete(string key, long? userId)
+        public static void Delete(string key = null, long? userId = null)
         {
             BusinessDomain.DataAccessProvider.DeleteConfiguration(key, userId);
         }
@@ -291,7 +291,7 @@ namespace Warehouse.Business.Entities
             return SaveValue(key, value ? "true" : "false", userId, workstationId);
         }
 
-        public static List<ConfigEntry> GetAllByPrefix(string keyPrefix, long? userId = null, long? workstationId = null)
+        public static List<ConfigEntry> GetAllByPrefix(string keyPrefix = null, long? userId = null, long? workstationId = null)
         {
             // A null prefix is treated as an empty prefix.
             return BusinessDomain.DataAccessProvider.GetConfigurationByKeyPrefix<ConfigEntry>(keyPrefix ?? string.Empty, userId, workstationId);

@@ -8,12 +8,11 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Warehouse.Data;
 
-using Warehouse.Data.CloudBased;
 using System.Threading;
 
 namespace Warehouse.Business.Entities
 {
-	public class CustomConfig
+	public partial class CustomConfig
 	{
 		// hidden members
 		long _deleted_Id;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Warehouse.Business.Validation;
 using Warehouse.Data;
 using Warehouse.Data.Model;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Warehouse.Business.Validation;
 using Warehouse.Data.Model;
 
 namespace Warehouse.Business.Entities

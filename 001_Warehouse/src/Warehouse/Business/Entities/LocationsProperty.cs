@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Warehouse.Business.Validation;
 using Warehouse.Data;
 using Warehouse.Data.Model;
 

@@ -10,7 +10,7 @@ namespace Warehouse.Business.Entities
 	/// <summary>
 	/// Represents a tag which is attached to locations
 	/// </summary>
-	public class LocationsTag : GroupBase<LocationsTag>, ICacheableEntity<LocationsTag>, ICloneable, IIdentifiableEntity, ICacheableTag
+	public partial class LocationsTag : GroupBase<LocationsTag>, ICacheableEntity<LocationsTag>, ICloneable, IIdentifiableEntity, ICacheableTag
 	{
 		#region Fields
 	
@@ -123,27 +123,27 @@ namespace Warehouse.Business.Entities
 			BusinessDomain.DataAccessProvider.AttachLocationTagToLocation(locationId, tagId, connectionType);
 			// A direct location attachment changes one known pair, so only that cache entry is
 			// marked assigned.
-			ConnectionCache.SetIfAssigned(locationId, tagId, connectionType, true);
+			ConnectionCache.SetIfAssigned(locationId, tagId, connectionType, true, true);
 		}
 		public static void AttachToGroup(long groupId, long tagId, TagConnectionType connectionType)
 		{
 			BusinessDomain.DataAccessProvider.AttachLocationTagToGroup(groupId, tagId, connectionType);
 			// Group attachments are not recorded per location here, so cached lookups are cleared
 			// instead of updated.
-			ConnectionCache.ClearRequest();
+			ConnectionCache.ClearRequest(true);
 		}
 		public static Boolean RemoveFromLocation(long locationId, long tagId, TagConnectionType connectionType)
 		{
 			// True only when the store removed at least one row; the cache entry is marked
 			// unassigned either way.
 			var result = BusinessDomain.DataAccessProvider.RemoveLocationTagFromLocation(locationId, tagId, connectionType) > 0;
-			ConnectionCache.SetIfAssigned(locationId, tagId, connectionType, false);
+			ConnectionCache.SetIfAssigned(locationId, tagId, connectionType, false, true);
 			return result;
 		}
 		public static void RemoveFromGroup(long groupId, long tagId, TagConnectionType connectionType)
 		{
 			BusinessDomain.DataAccessProvider.RemoveLocationTagFromGroup(groupId, tagId, connectionType);
-			ConnectionCache.ClearRequest();
+			ConnectionCache.ClearRequest(true);
 		}
 
 		public static DeletePermission RequestDelete(long tagId)
@@ -182,7 +182,7 @@ namespace Warehouse.Business.Entities
 			return BusinessDomain.DataAccessProvider.GetAllLocationsTags<LocationsTag>(tagType).ToList();
 		}
 
-		public static LocationsTag[] GetAllForLocation(Int64 locationId, GroupType tagType, TagConnectionType connectionType)
+		public static LocationsTag[] GetAllForLocation(Int64 locationId, GroupType tagType = GroupType.Standard, TagConnectionType connectionType = TagConnectionType.Direct)
 		{
 			return BusinessDomain.DataAccessProvider.GetAllLocationTagsForLocation<LocationsTag>(locationId, tagType, connectionType);
 		}

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Warehouse.Data;
 using Warehouse.Data.Model;
-using Warehouse.Business.DataAccess;
 using System.ComponentModel;
 
 namespace Warehouse.Business.Entities

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
 using Warehouse.Data.Model;
-using Warehouse.Data.Protocol;
 
 namespace Warehouse.Business.Entities
 {

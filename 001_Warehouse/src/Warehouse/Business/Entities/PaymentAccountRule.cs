@@ -5,12 +5,8 @@ using System.Linq;
 using System.Text;
 
 using Warehouse.Business.Operations;
-using Warehouse.Business.Scripting;
 using Warehouse.Data;
 using Warehouse.Data.Model;
-using Warehouse.Data.Model.DocumentManagement;
-using Warehouse.Data.Model.Operations;
-using Warehouse.Data.Visitors;
 
 using Encoding = System.Text.Encoding;
 

@@ -11,11 +11,10 @@ using Warehouse.Data.Model;
 using Newtonsoft.Json;
 using static Warehouse.Business.Entities.PriceRule;
 using Warehouse.Business.Operations;
-using Warehouse.Data.Globalization;
 
 namespace Warehouse.Business.Entities
 {
-	public class PriceRule : IStrongEntity, ICloneable
+	public partial class PriceRule : IStrongEntity, ICloneable
 	{
 		public PriceRule()
 		{
@@ -424,7 +423,7 @@ namespace Warehouse.Business.Entities
 				throw new InvalidOperationException("Price rule must contain at least one operation type!");
 			}
 
-			Formula = $"If ({PriceRuleCondition.GetFormula(conditions)}) For Operations({string.Join(",", operations.Cast<int>())}) Then ({PriceRuleAction.GetActionsFormula(actions)}";
+			Formula = $"If ({PriceRuleCondition.GetFormula(conditions)}) Then ({PriceRuleAction.GetActionsFormula(actions)}) For Operations({string.Join(",", operations.Cast<int>())})";
 
 			// The Formula column holds up to 1000 characters. Longer text moves to a CustomConfig,
 			// and the column keeps only the DataFormat marker.
@@ -814,7 +813,7 @@ namespace Warehouse.Business.Entities
 			});
 		}
 
-		public static bool ReapplyOnPartnerChanged<T, T2>(Operation<T, T2> operation, Partner oldPartner, Action<string, Action> reapplyConfirmation, bool applyOnSavedDetailsToo) where T : OperationDetail, new() where T2 : OperationDetail, new()
+		public static bool ReapplyOnPartnerChanged<T, T2>(Operation<T, T2> operation, Partner oldPartner, Action<string, Action> reapplyConfirmation, bool applyOnSavedDetailsToo = false) where T : OperationDetail, new() where T2 : OperationDetail, new()
 		{
 			if (operation.Details.Count == 0)
 			{

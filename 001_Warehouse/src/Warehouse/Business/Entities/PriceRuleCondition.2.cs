@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using Warehouse.Business.Operations;
 using Warehouse.Business.Reporting;
 using Warehouse.Data;
-using Warehouse.Data.Calculator;
 
 
 namespace Warehouse.Business.Entities

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Warehouse.Data;
-using Warehouse.Data.Calculator;
 
 namespace Warehouse.Business.Entities
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using Warehouse.Business.Operations;
 using Warehouse.Business.Reporting;
 using Warehouse.Data;
-using Warehouse.Data.Calculator;
 
 namespace Warehouse.Business.Entities
 {
@@ -481,7 +480,7 @@ namespace Warehouse.Business.Entities
 						DateTime? nullable2 = (DateTime?)conditionParameters[0];
 						DateTime? nullable3 = (DateTime?)conditionParameters[1];
 						DateRanges dateRanges = (DateRanges)conditionParameters[2];
-						if (dateRanges != DateRanges.None)
+						if (dateRanges != DateRanges.Custom)
 						{
 							return string.Format(Translator.GetString(StringTable.GetString2(-1981811036), null), formatString(FilterDateRange.GetDateRangeName(dateRanges)));
 						}
@@ -565,7 +564,7 @@ namespace Warehouse.Business.Entities
 							DateTime? nullable6 = (DateTime?)conditionParameters[3];
 							DateRanges item1 = (DateRanges)conditionParameters[4];
 							string str4 = null;
-							if (item1 != DateRanges.None)
+							if (item1 != DateRanges.Custom)
 							{
 								str4 = string.Format(Translator.GetString(StringTable.GetString2(-1981811036), null), formatString(FilterDateRange.GetDateRangeName(item1)));
 							}
@@ -837,7 +836,7 @@ namespace Warehouse.Business.Entities
 					{
 						// Non-event parameters become null before being passed to the name
 						// delegate. There is no null filter here.
-						string[] array20 = conditionParameters.Select<object, Warehouse.Data.PriceRuleEvent>((object v) => v as Warehouse.Data.PriceRuleEvent).Select<Warehouse.Data.PriceRuleEvent, string>(resolver.TransformPriceRuleEventName).ToArray<string>();
+						string[] array20 = conditionParameters.Select<object, Warehouse.Data.PriceRuleEvent>(ToPriceRuleEvent).Select<Warehouse.Data.PriceRuleEvent, string>(resolver.TransformPriceRuleEventName).ToArray<string>();
 						if (array20.Length > 0)
 						{
 							return string.Format((isNegated ? Translator.GetString(StringTable.GetString2(-1981810286), null) : Translator.GetString(StringTable.GetString2(-1981810247), null)), string.Join(StringTable.GetString2(-1981893726) + Translator.GetString(StringTable.GetString2(-1981814113), null) + StringTable.GetString2(-1981893726), array20));

@@ -407,7 +407,7 @@ public partial class PriceRuleCondition
             return LocationsGroup.Cache.GetById(parsedId);
         }
 
-        internal string TransformLocationsGroupCaption(LocationsGroup group)
+        internal string TransformLocationsGroupTitle(LocationsGroup group)
         {
             return Transform(group.Name);
         }

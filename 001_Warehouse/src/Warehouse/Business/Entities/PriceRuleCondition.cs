@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Integration;
 using Newtonsoft.Json;
 using Warehouse.Business.Operations;
 using Warehouse.Data;

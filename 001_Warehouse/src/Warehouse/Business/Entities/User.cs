@@ -13,7 +13,7 @@ namespace Warehouse.Business.Entities
     /// preferences live in separate config stores and are read lazily on first access. Some
     /// preferences are flushed by CommitChanges; others are written as soon as they are set.
     /// </summary>
-    public class User: ICacheableEntity<User>, ICloneable, IIdentifiableEntity, IPersistableEntity<User>, IStrongEntity, IHierarchicalEntity, INotifyPropertyChanged, ISerializationNotifiableObject, IAutoCompleteCustomFormatEntity
+    public partial class User: ICacheableEntity<User>, ICloneable, IIdentifiableEntity, IPersistableEntity<User>, IStrongEntity, IHierarchicalEntity, INotifyPropertyChanged, ISerializationNotifiableObject, IAutoCompleteCustomFormatEntity
     {
         #region PropertyChangedEvent
 

@@ -9,7 +9,7 @@ using Warehouse.Data.Model;
 
 namespace Warehouse.Business.Entities
 {
-    public class Voucher : ICacheableEntity<Voucher>, ICloneable, IIdentifiableEntity, IStrongEntity
+    public partial class Voucher : ICacheableEntity<Voucher>, ICloneable, IIdentifiableEntity, IStrongEntity
     {
         public Voucher()
         {
@@ -213,7 +213,7 @@ namespace Warehouse.Business.Entities
 
             // The cache entry is refreshed only after the database write and the log entry, and
             // the timestamp is bumped only here; lookups below cache with updateTimestamp false.
-            return cache.Set(this, updateTimestamp: true);
+            return cache.Set(this, entitySaved: true);
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace Warehouse.Business.Entities
 
             // The loaded voucher is cached without touching its timestamp, so reads never look
             // like edits.
-            cache.Set(voucher, updateTimestamp: false);
+            cache.Set(voucher, entitySaved: false);
 
             return voucher;
         }
@@ -258,7 +258,7 @@ namespace Warehouse.Business.Entities
         {
             var voucher = BusinessDomain.DataAccessProvider.GetVoucherByCode<Voucher>(voucherCode);
 
-            cache.Set(voucher, updateTimestamp: false);
+            cache.Set(voucher, entitySaved: false);
 
             return voucher;
         }
@@ -267,7 +267,7 @@ namespace Warehouse.Business.Entities
         {
             var voucher = BusinessDomain.DataAccessProvider.GetVoucherByName<Voucher>(voucherName);
 
-            cache.Set(voucher, updateTimestamp: false);
+            cache.Set(voucher, entitySaved: false);
 
             return voucher;
         }

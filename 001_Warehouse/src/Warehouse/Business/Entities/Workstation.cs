@@ -13,7 +13,7 @@ namespace Warehouse.Business.Entities
 	/// Workstation register entry. Identifies a machine by its network card addresses and remembers
 	/// the current one per database in local settings.
 	/// </summary>
-	public class Workstation: ICacheableEntity<Workstation>, IPersistableEntity<Workstation>
+	public partial class Workstation: ICacheableEntity<Workstation>, IPersistableEntity<Workstation>
 	{
 		private const string singleColon = ":";
 

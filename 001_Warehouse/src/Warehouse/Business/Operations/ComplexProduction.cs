@@ -7,7 +7,6 @@ using Warehouse.Business.Entities;
 using Warehouse.Data;
 using Warehouse.Data.DataBinding;
 using Warehouse.Data.Model;
-using Warehouse.Data.Mutators;
 
 namespace Warehouse.Business.Operations
 {

@@ -3,7 +3,7 @@ namespace Warehouse.Business.Operations
     /// <summary>
     /// An operation with both detail lists of the same type.
     /// </summary>
-    public class Operation<T> : Operation<T, T> where T : OperationDetail, new()
+    public partial class Operation<T> : Operation<T, T> where T : OperationDetail, new()
     {
     }
 }

@@ -19,10 +19,10 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public DateTime? Start
         {
-            get { return GetDateTimePropertyValue(Operation.Properties.Start); }
+            get { return GetDateTimePropertyValue(Operation.PropertyKeys.Start); }
             set
             {
-                if (SetPropertyValue(Operation.Properties.Start, value))
+                if (SetPropertyValue(Operation.PropertyKeys.Start, value))
                     OnPropertyChanged(nameof(Start));
             }
         }
@@ -30,10 +30,10 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public DateTime? End
         {
-            get { return GetDateTimePropertyValue(Operation.Properties.End); }
+            get { return GetDateTimePropertyValue(Operation.PropertyKeys.End); }
             set
             {
-                if (SetPropertyValue(Operation.Properties.End, value))
+                if (SetPropertyValue(Operation.PropertyKeys.End, value))
                     OnPropertyChanged(nameof(End));
             }
         }
@@ -42,10 +42,10 @@ namespace Warehouse.Business.Operations
         public PriceGroup PriceGroup
         {
             // The price group is stored in IntValue01; when it is unset, it reads as group 1.
-            get { return (PriceGroup)(GetIntPropertyValue(Operation.Properties.IntValue01) ?? 1L); }
+            get { return (PriceGroup)(GetIntPropertyValue(Operation.PropertyKeys.IntValue01) ?? 1L); }
             set
             {
-                if (SetPropertyValue(Operation.Properties.IntValue01, (long)value))
+                if (SetPropertyValue(Operation.PropertyKeys.IntValue01, (long)value))
                     OnPropertyChanged(nameof(PriceGroup));
             }
         }
@@ -103,15 +103,15 @@ namespace Warehouse.Business.Operations
         private long? GetPromotionIdByDatesAndItemID(DateTime? fromDateTime, DateTime? toDateTime, PriceGroup priceGroup, long itemId, long id)
         {
             return BusinessDomain.DataAccessProvider.GetPromotionIdForItemId(fromDateTime, toDateTime, (int)priceGroup, itemId, id,
-                Operation.Properties.Start,
-                Operation.Properties.End,
-                Operation.Properties.IntValue01);
+                Operation.PropertyKeys.Start,
+                Operation.PropertyKeys.End,
+                Operation.PropertyKeys.IntValue01);
         }
 
         public static IManageableListModel<Promotion> GetAll(DateTime? from = null, DateTime? to = null)
         {
-            return BusinessDomain.DataAccessProvider.GetAllPromotions<Promotion>(from, to, Operation.Properties.Start,
-                Operation.Properties.End);
+            return BusinessDomain.DataAccessProvider.GetAllPromotions<Promotion>(from, to, Operation.PropertyKeys.Start,
+                Operation.PropertyKeys.End);
         }
 
         public static Promotion GetById(long id)

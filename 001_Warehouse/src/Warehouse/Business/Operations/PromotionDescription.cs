@@ -5,7 +5,7 @@ using Warehouse.Data;
 
 namespace Warehouse.Business.Operations
 {
-    public class PromotionDescription : ICloneable
+    public partial class PromotionDescription : ICloneable
     {
         /// <summary>
         /// This cache is shared by all callers and filled per item id by GetAllActive.
@@ -36,9 +36,9 @@ namespace Warehouse.Business.Operations
             // active today.
             var results = BusinessDomain.DataAccessProvider.GetAllPromotionDescriptions<PromotionDescription>(
                 fromDateTime ?? today, toDateTime ?? today, itemId,
-                Operation.Properties.Start,
-                Operation.Properties.End,
-                Operation.Properties.IntValue01);
+                Operation.PropertyKeys.Start,
+                Operation.PropertyKeys.End,
+                Operation.PropertyKeys.IntValue01);
 
             // The cache is refreshed only for a single item with default dates, so it holds that
             // item's promotions for today; ranged queries leave it untouched.

@@ -65,7 +65,7 @@ namespace Warehouse.Business.Operations
             set
             {
                 persons = value;
-                OnPropertyChanged(Operation.Properties.Persons);
+                OnPropertyChanged(Operation.PropertyKeys.Persons);
             }
         }
 
@@ -115,7 +115,7 @@ namespace Warehouse.Business.Operations
             {
                 Note = value;
                 Lot = value;
-                OnPropertyChanged(Operation.Properties.Description);
+                OnPropertyChanged(Operation.PropertyKeys.Description);
             }
         }
 
@@ -144,7 +144,7 @@ namespace Warehouse.Business.Operations
                     return;
 
                 options = value;
-                OnPropertyChanged(Operation.Properties.Options);
+                OnPropertyChanged(Operation.PropertyKeys.Options);
             }
         }
 
@@ -160,7 +160,7 @@ namespace Warehouse.Business.Operations
                     return;
 
                 createdAt = value;
-                OnPropertyChanged(Operation.Properties.CreatedAt);
+                OnPropertyChanged(Operation.PropertyKeys.CreatedAt);
             }
         }
 
@@ -173,7 +173,7 @@ namespace Warehouse.Business.Operations
             set
             {
                 arrival = value;
-                OnPropertyChanged(Operation.Properties.Arrival);
+                OnPropertyChanged(Operation.PropertyKeys.Arrival);
                 // Setting Arrival also moves the operation Date to the arrival day, without the
                 // time.
                 Date = value.Date;
@@ -188,7 +188,7 @@ namespace Warehouse.Business.Operations
                 // When no departure is stored, it is derived from the arrival plus
                 // DefaultReservationStay minutes and written back, so this getter can change
                 // properties. For example, an arrival at 19:00 with a stay of 90 gives 20:30.
-                DateTime? value = GetDateTimePropertyValue(Operation.Properties.Departure);
+                DateTime? value = GetDateTimePropertyValue(Operation.PropertyKeys.Departure);
 
                 if (value == null)
                 {
@@ -200,7 +200,7 @@ namespace Warehouse.Business.Operations
             }
             set
             {
-                if (SetPropertyValue(Operation.Properties.Departure, value))
+                if (SetPropertyValue(Operation.PropertyKeys.Departure, value))
                     OnPropertyChanged(nameof(Departure));
             }
         }
@@ -227,7 +227,7 @@ namespace Warehouse.Business.Operations
                 // committing.
                 bool newOperation = true;
 
-                if (State == RecordState.New)
+                if (State == OperationState.New)
                 {
                     id = CreateNewId();
                     newOperation = false;
@@ -326,7 +326,7 @@ namespace Warehouse.Business.Operations
         public static LazyListModel<Reservation> GetAll(long? locationId, long? customerId, long? userId, DateTime? from,
             DateTime? to, bool includeCompleted)
         {
-            return BusinessDomain.DataAccessProvider.GetReservations<Reservation>(locationId, customerId, userId, from, to, includeCompleted, Operation.Properties.Departure);
+            return BusinessDomain.DataAccessProvider.GetReservations<Reservation>(locationId, customerId, userId, from, to, includeCompleted, Operation.PropertyKeys.Departure);
         }
 
         public static Reservation GetById(long reservationId)

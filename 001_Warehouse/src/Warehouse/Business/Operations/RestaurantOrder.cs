@@ -105,7 +105,7 @@ public class RestaurantOrder : OperationWithPropertiesBase<RestaurantOrderDetail
         }
 
         // Only operation types below ShiftMark get a new id here.
-        var isNew = State == RecordState.New && operationType < OperationType.ShiftMark;
+        var isNew = State == OperationState.New && operationType < OperationType.ShiftMark;
 
         if (isNew)
         {
@@ -398,7 +398,7 @@ public class RestaurantOrder : OperationWithPropertiesBase<RestaurantOrderDetail
 
             if (additionalDetailIds.Length > 0)
             {
-                allProperties.AddRange(OperationProperty.GetAll(operationDetailIds: additionalDetailIds));
+                allProperties.AddRange(OperationProperty.GetAll(detailIds: additionalDetailIds));
             }
 
             if (operationType == OperationType.WholesaleOrder)

@@ -84,7 +84,7 @@ namespace Warehouse.Business.Operations
                 // Header properties are kept only if their StringValue matches this location,
                 // partner and user, and they have no detail id.
                 string pattern = string.Format("^{0}-{1}:{2}$", this.locationId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.partnerId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.userId.ToString((IFormatProvider)CultureInfo.InvariantCulture));
-                operationPropertyList = OperationProperty.GetAll(new OperationType?(this.operationType), new long?(this.id), new DateTime?(), new DateTime?(), new long?(), new OperationProperty.StatusType?(), null, new DateTime?(), new DateTime?(), new OperationProperty.StatusType?(), new DateTime?(), new DateTime?());
+                operationPropertyList = OperationProperty.GetAll(new OperationType?(this.operationType), new long?(this.id));
                 this.properties = operationPropertyList.Where<OperationProperty>((Func<OperationProperty, bool>)(property => property.StringValue != null && Regex.IsMatch(property.StringValue, pattern) && !property.OperationDetailId.HasValue)).Select<OperationProperty, OperationProperty>(property => this.AfterPropertyLoad(property)).ToList<OperationProperty>();
             }
             else

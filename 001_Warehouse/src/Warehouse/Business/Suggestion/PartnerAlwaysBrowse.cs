@@ -1,7 +1,6 @@
 using System.Text;
 using Warehouse.Business.Operations;
 using Mono.Addins;
-using Warehouse.Business.Rights;
 using Warehouse.Data;
 
 namespace Warehouse.Business.Suggestion

@@ -11,9 +11,9 @@ namespace Warehouse.Business.Suggestion
 	{
 		protected abstract int Order { get; }
 
-		public abstract bool CheckAvailableFor(
+		public virtual bool CheckAvailableFor(
 			string value, OperationDetail operDetail,
-			SuggestionEntityType entityType);
+			SuggestionEntityType entityType) => true;
 
 		/// <summary>
 		/// Each provider returns its own proposals for the typed value; the detail, operation and

@@ -8,7 +8,7 @@ namespace Android.PT.Printer {
 	/// at run time, or the first member access fails.
 	/// </summary>
 	[global::Android.Runtime.Register ("android/pt/printer/Printer", DoNotGenerateAcw=true)]
-	public class Printer : global::Java.Lang.Object {
+	public partial class Printer : global::Java.Lang.Object {
 		/// <summary>
 		/// JNI handle of the Java class, taken from _members. The class is resolved the first time
 		/// this is read.

@@ -237,7 +237,7 @@ namespace Warehouse.AdvancedOperations.Entities
 				return;
 			}
 
-			Business.Devices.HardwareErrorResponse response = new Business.Devices.HardwareErrorResponse();
+			Warehouse.Business.Devices.HardwareErrorResponse response = new Warehouse.Business.Devices.HardwareErrorResponse();
 			double quantity = 0;
 
 			do
@@ -248,7 +248,7 @@ namespace Warehouse.AdvancedOperations.Entities
 				{
 					quantity = GetWeightFromElectronicScale(detail.PriceOut, detail.ItemId);
 				}
-				catch (Business.Devices.HardwareErrorException exception)
+				catch (Warehouse.Business.Devices.HardwareErrorException exception)
 				{
 					response = BusinessDomain.DeviceManager.HandleHardwareError(exception, MessageButtons.RetryCancel);
 

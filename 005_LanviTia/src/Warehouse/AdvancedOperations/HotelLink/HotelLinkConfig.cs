@@ -159,6 +159,18 @@ namespace Warehouse.AdvancedOperations.HotelLink
             set => SetClassConfig(ref accessSecret, value);
         }
 
+        private string mewsServerUrl;
+        /// <summary>
+        /// Address of the Mews connector API; the public Mews server by default.
+        /// </summary>
+        [ConfigurationMemberAttribute("https://www.mews.li", DbKey = "HotelLinkMewsServerUrl", PerWorkstation = true)]
+        [System.Reflection.Obfuscation(Feature = "renaming")]
+        public string MewsServerUrl
+        {
+            get => mewsServerUrl;
+            set => SetClassConfig(ref mewsServerUrl, value);
+        }
+
         private string serviceId;
         [ConfigurationMemberAttribute("", DbKey = "HotelLinkServiceId", PerWorkstation = true)]
         [System.Reflection.Obfuscation(Feature = "renaming")]

@@ -53,7 +53,7 @@ namespace Warehouse.AdvancedOperations.HotelLink
 		
 		#region SearchForReservations
 
-		protected override HotelReservationSearchType[] AvailableSearchTypes => new[] { HotelReservationSearchType.RoomNumber };
+		protected override HotelReservationSearchType[] AvailableSearchTypes => new[] { HotelReservationSearchType.Room };
 
 		protected override HotelReservation[] SearchForReservations(string searchTerm, HotelReservationSearchType searchType)
 		{

@@ -5,7 +5,6 @@ using System.Linq;
 using System;
 using System.Net;
 using Warehouse.AdvancedOperations.HotelLink.Model;
-using Warehouse.AdvancedOperations.Model;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
@@ -19,7 +18,7 @@ namespace Warehouse.AdvancedOperations.HotelLink
         #region Constants
 
         private const string CLIENT_TOKEN = "YOUR_MEWS_CLIENT_TOKEN";
-        private const string SERVER_URL = "https://www.mews.li";
+        private const string DEFAULT_SERVER_URL = "https://www.mews.li";
 
         public const string TYPE_NAME = "MewsSystemsConnectorApi";
 
@@ -464,6 +463,16 @@ namespace Warehouse.AdvancedOperations.HotelLink
         }
 
         /// <summary>
+        /// The configured Mews address without a trailing slash; the public server when none is
+        /// set.
+        /// </summary>
+        private static string GetServerUrl()
+        {
+            var url = HotelLinkConfig.Addin.MewsServerUrl;
+            return (string.IsNullOrWhiteSpace(url) ? DEFAULT_SERVER_URL : url.Trim()).TrimEnd('/');
+        }
+
+        /// <summary>
         /// Posts the request as JSON to the hotel server and deserializes the reply into T. Every
         /// failure comes back as default(T), so callers must treat null as "no answer". A blank
         /// access secret returns default before any network call. An exception is logged as a
@@ -494,7 +503,7 @@ namespace Warehouse.AdvancedOperations.HotelLink
                     // request object carries the credentials.
                     request["ClientToken"] = CLIENT_TOKEN;
                     request["AccessToken"] = secret;
-                    var response = client.UploadString($"{SERVER_URL}{endpoint}", JsonConvert.SerializeObject(request));
+                    var response = client.UploadString($"{GetServerUrl()}{endpoint}", JsonConvert.SerializeObject(request));
                     return JsonConvert.DeserializeObject<T>(response);
                 }
             }

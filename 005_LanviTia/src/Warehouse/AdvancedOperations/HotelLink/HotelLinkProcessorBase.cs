@@ -8,7 +8,6 @@ using Warehouse.AdvancedOperations.HotelLink.Model;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
-using Warehouse.Business.Payments;
 using Warehouse.Data;
 
 namespace Warehouse.AdvancedOperations.HotelLink

@@ -13,6 +13,7 @@ using Warehouse.AdvancedOperations.HotelLink.Model;
 using Warehouse.Business;
 using Warehouse.Business.Operations;
 using Warehouse.Business.Entities;
+using Warehouse.Data;
 
 namespace Warehouse.AdvancedOperations.HotelLink
 {

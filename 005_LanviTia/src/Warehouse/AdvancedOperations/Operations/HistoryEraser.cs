@@ -1,4 +1,4 @@
-using Warehouse.AdvancedOperations.Business.Configuration;
+using static Warehouse.AdvancedOperations.Business.Configuration;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
@@ -9,6 +9,7 @@ using System.Data;
 using System.Linq;
 using System.Threading;
 using Warehouse.AdvancedOperations.Business;
+using BusinessDomain = Warehouse.Business.BusinessDomain;
 
 namespace Warehouse.AdvancedOperations.Operations {
 	

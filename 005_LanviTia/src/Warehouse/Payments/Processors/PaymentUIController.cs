@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
-using Warehouse.Business.Payments;
 
 namespace Warehouse.Payments.Processors {
     /// <summary>
@@ -14,11 +13,13 @@ namespace Warehouse.Payments.Processors {
 
         /// <summary>
         /// This blocks until the prompt finishes. The action gets an event that can be signalled to
-        /// finish, plus a callback taking a bool.
+        /// finish, plus a callback taking a bool. With promptForCard false the prompt does not ask
+        /// for the card (the terminal does). With allowRetry a failed action can be run again
+        /// when the cashier chooses to retry.
         /// </summary>
         public abstract PaymentProcessorResult ShowSwipeCardPromptAndWait(Payment payment,
             Action<ManualResetEvent, Action<bool>> action, bool useOriginalQuantity = false, bool canCancel = true,
-            EventHandler<CardSwipedEventArgs> cardSwiped = null);
+            EventHandler<CardSwipedEventArgs> cardSwiped = null, bool promptForCard = true, bool allowRetry = false);
 
         public abstract void ShowSwipeCardPrompt(Payment payment, bool useOriginalQuantity = false,
             bool canCancel = true, ManualResetEvent onCancel = null,

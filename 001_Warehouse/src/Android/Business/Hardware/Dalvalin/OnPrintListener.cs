@@ -7,7 +7,7 @@ namespace Android.Business.Hardware.Dalvalin
 	/// <summary>
 	/// Adapts the Dalvalin print callback to a .NET Action.
 	/// </summary>
-	public class OnPrintListener : Object, IOnPrintListener
+	public class OnPrintListener : Java.Lang.Object, IOnPrintListener
 	{
 		private readonly Action<int> m_handler;
 

@@ -14,7 +14,7 @@ namespace Warehouse.AdvancedOperations.Business.Bookings
     /// a static cache, so list settings read from a cached profile are seen by every caller of
     /// GetAll.
     /// </summary>
-    public class BookingProfile : XmlEntityBase<BookingProfile>
+    public partial class BookingProfile : XmlEntityBase<BookingProfile>
     {
         private string m_name;
         private string m_locationSingleCustomName;
@@ -185,9 +185,9 @@ namespace Warehouse.AdvancedOperations.Business.Bookings
         /// Hourly billing gets a wider zoom range than other intervals: 3 to 150 instead of 1 to
         /// 50.
         /// </summary>
-        public int BookingSheetMinZoom => m_billingInterval == BillingInterval.HOUR ? 3 : 1;
+        public int BookingSheetMinZoom => m_billingInterval == BillingInterval.Hourly ? 3 : 1;
 
-        public int BookingSheetMaxZoom => m_billingInterval == BillingInterval.HOUR ? 150 : 50;
+        public int BookingSheetMaxZoom => m_billingInterval == BillingInterval.Hourly ? 150 : 50;
 
         public List<LocationTypeSettings> LocationTypesSettings
         {

@@ -9,7 +9,7 @@ namespace Warehouse.AdvancedOperations.Business.Bookings
     /// <summary>
     /// One item line in a package; raises PropertyChanged only when a value actually changes.
     /// </summary>
-    public class PackageItemSettings : ICloneable, INotifyPropertyChanged
+    public partial class PackageItemSettings : ICloneable, INotifyPropertyChanged
     {
         private long m_itemId;
         private string m_itemName;

@@ -9,7 +9,7 @@ namespace Warehouse.AdvancedOperations.Business.Bookings
     /// <summary>
     /// Holds the package settings
     /// </summary>
-    public class PackageSettings: ICloneable
+    public partial class PackageSettings: ICloneable
     {
         #region Fields
 

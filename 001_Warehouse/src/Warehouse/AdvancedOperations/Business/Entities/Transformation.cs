@@ -2,7 +2,6 @@ namespace Warehouse.AdvancedOperations.Business.Entities
 {
     using System;
 
-    using Warehouse.Business.Entity;
     using Warehouse.Data;
     using Warehouse.Data.Model;
 

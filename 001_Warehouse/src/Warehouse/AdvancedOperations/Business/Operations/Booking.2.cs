@@ -6,20 +6,11 @@ using System.Xml.Schema;
 using Mono.Addins;
 using Newtonsoft.Json;
 using Warehouse.AdvancedOperations.Business.Bookings;
-using Warehouse.AdvancedOperations.Business.Entities.Taxes;
-using Warehouse.AdvancedOperations.Business.Entities.Taxes.Calculators;
-using Warehouse.AdvancedOperations.Business.Entities.Taxes.Engine;
-using Warehouse.AdvancedOperations.Business.Merchandise;
-using Warehouse.AdvancedOperations.Business.Reservations;
 using Warehouse.Business;
 using Warehouse.Business.Documents;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
 using Warehouse.Business.Entities;
-using Warehouse.Business.Notifications;
-using Warehouse.Business.Reports;
-using Warehouse.Data.Notifications;
-using Warehouse.Data.Reports;
 
 namespace Warehouse.AdvancedOperations.Business.Operations
 {

@@ -6,7 +6,6 @@ using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
 using Warehouse.Data.Model;
-using Warehouse.Data.Model.Synchronization;
 
 namespace Warehouse.AdvancedOperations.Business.Operations
 {
@@ -18,7 +17,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
         /// </summary>
         public static Tuple<long, long?>[] GetAllSaleIdsById(long bookingId)
         {
-            return OperationProperty.GetAll(OperationType.Booking, null, null, StringTable.GetString2(-1981936129), bookingId).Select(p => new Tuple<long?, long?>(p.OperationId, p.OperationDetailId))
+            return OperationProperty.GetAll(OperationType.Booking, null, null, StringTable.GetString2(-1981936129), bookingId).Select(p => new Tuple<long?, long?>(p.OperationNumber, p.OperationDetailId))
                 .Where(t => t.Item1.HasValue).Select(t => new Tuple<long, long?>(t.Item1.Value, t.Item2)).Distinct().ToArray();
         }
 

@@ -4,24 +4,15 @@ using System.Collections.Generic;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
-using Warehouse.Business.Calculators;
 using Warehouse.Data.DataBinding;
 using Warehouse.Data.Model;
 using Warehouse.Data;
 
-using Warehouse.Communication;
-using Warehouse.Data.EDesk.Intents;
 using Newtonsoft.Json;
 using System.Text;
 using Warehouse.AdvancedOperations.Business.Bookings;
 using Warehouse.AdvancedOperations.Business.Entities;
-using Warehouse.Data.EDesk.Intents.Models;
-using Warehouse.Business.Managers;
-using Warehouse.Business.Operations.Combos;
-using Warehouse.Data.EDesk.Intents.Filters;
 using Newtonsoft.Json.Linq;
-using Warehouse.Data.EDesk;
-using Warehouse.Business.Operations.OrderHandling.POSLike;
 
 namespace Warehouse.AdvancedOperations.Business.Operations
 {

@@ -14,7 +14,6 @@ using Warehouse.Business;
 using Warehouse.Data.DataBinding;
 using System.Linq.Expressions;
 using System.Data;
-using Configuration;
 
 namespace Warehouse.AdvancedOperations.Business.Operations
 {

@@ -7,7 +7,6 @@ using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
 using Warehouse.AdvancedOperations.Business.Bookings;
 using Warehouse.Data;
-using Warehouse.Data.Sql;
 
 namespace Warehouse.AdvancedOperations.Business.Operations
 {

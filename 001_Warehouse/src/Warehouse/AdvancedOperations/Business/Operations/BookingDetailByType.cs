@@ -15,7 +15,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
     /// Groups booked units that share arrival, departure, location type and rate item; setting
     /// dates or location type here writes the value through to every unit in the group.
     /// </summary>
-    public class BookingDetailByType : INotifyPropertyChanged
+    public partial class BookingDetailByType : INotifyPropertyChanged
     {
         private readonly Booking _parentBooking;
         private PropertyChangedEventHandler _propertyChangedEventHandler;

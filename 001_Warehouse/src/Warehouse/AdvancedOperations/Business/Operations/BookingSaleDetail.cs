@@ -13,7 +13,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
     /// A sale line linked to a booking. It carries the sale's date, users and location, and it can
     /// refuse edits once an invoice has been issued.
     /// </summary>
-    public class BookingSaleDetail : SaleDetail
+    public partial class BookingSaleDetail : SaleDetail
     {
         private long _locationId = -1;
         private string _locationName = string.Empty;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Configuration;
 using Warehouse.Data;
 
 namespace Warehouse.AdvancedOperations.Business.Operations {
@@ -8,7 +7,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations {
 	/// One row per booking detail in a period, filled from the columns named by the DbColumn
 	/// attributes; arrival and departure may be absent, so both are nullable.
 	/// </summary>
-	public class BookingUsage {
+	public partial class BookingUsage {
 
 		#region Properties
 
@@ -40,7 +39,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations {
 		/// <param name="from">Start period</param>
 		/// <param name="to">End period </param>
 		/// <returns>booking usages</returns>
-		public static Data.Model.LazyListModelBase<BookingUsage> GetAllUsages(DateTime? from, DateTime? to) {
+		public static Warehouse.Data.Model.LazyListModelBase<BookingUsage> GetAllUsages(DateTime? from, DateTime? to) {
 			// Either bound may be null; the four string-table values are passed through unchanged
 			// to the data provider query.
 			return DataProviderExtender.GetAllBookingUsages<BookingUsage>(from, to, StringTable.GetString2(-1981936237), StringTable.GetString2(-1981936272), StringTable.GetString2(-1981934629), StringTable.GetString2(-1981934901));

@@ -7,9 +7,7 @@ using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
 using Warehouse.Data.Model;
-using Warehouse.Business.Helpers.ReceiptHelpers;
 using Warehouse.AdvancedOperations.Business.Bookings;
-using Warehouse.AdvancedOperations.Business.Bookings.Helpers;
 
 namespace Warehouse.AdvancedOperations.Business.Operations
 {

@@ -1,4 +1,3 @@
-using Configuration;
 using Warehouse.Data;
 using Warehouse.Data.Model;
 using System.Linq;

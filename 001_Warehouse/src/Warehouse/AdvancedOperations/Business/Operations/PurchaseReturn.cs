@@ -7,7 +7,6 @@ using Warehouse.Business.Operations;
 using Warehouse.Data;
 using Warehouse.Business.Entities;
 using Warehouse.Data.Model;
-using Configuration;
 
 namespace Warehouse.AdvancedOperations.Business.Operations {
 	[Mono.Addins.Extension("/Warehouse/Business/Operations")]

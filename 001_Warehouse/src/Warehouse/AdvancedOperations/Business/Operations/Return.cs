@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Warehouse.Data;
 using Warehouse.Data.Model;
-using Configuration;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;

@@ -3,7 +3,6 @@ using Mono.Addins;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using Configuration;
 using Newtonsoft.Json;
 using Warehouse.Business;
 using Warehouse.Business.Entities;

@@ -10,9 +10,6 @@ using Warehouse.Business;
 using UD = Warehouse.Data;
 using AO = Warehouse.AdvancedOperations.Business.Operations;
 using BK = Warehouse.AdvancedOperations.Business.Bookings;
-using LO = Warehouse.AdvancedOperations.Business.LocationOperations;
-using CO = Warehouse.AdvancedOperations.Business.Cars;
-using DESC = Warehouse.AdvancedOperations.Business.Promotions;
 
 namespace Warehouse.AdvancedOperations.Business.Operations
 {

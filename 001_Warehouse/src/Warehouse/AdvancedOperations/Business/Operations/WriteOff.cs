@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using Android.Business;
 using Mono.Addins;
-using Configuration;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;

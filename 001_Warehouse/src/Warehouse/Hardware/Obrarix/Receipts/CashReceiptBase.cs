@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Warehouse.Business;
-using Warehouse.Business.DataAccessObjects;
 using Warehouse.Business.Documents;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
-using Warehouse.Data.QueryEngine;
 
 namespace Warehouse.Hardware.Obrarix.Receipts
 {
@@ -15,7 +13,7 @@ namespace Warehouse.Hardware.Obrarix.Receipts
     /// Receipt data bound to printable layouts; each FormMemberMapping property supplies one named
     /// field, and values that should not print are returned as empty strings rather than null.
     /// </summary>
-    public abstract class CashReceiptBase : DocumentBase
+    public abstract partial class CashReceiptBase : DocumentBase
     {
         private long documentNumberValue;
         private DateTime documentDate;

@@ -2,10 +2,8 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Android.Content;
-using Warehouse.Application;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
-using Warehouse.Business.Payments;
 using Warehouse.Data;
 using Warehouse.Payments.Processors.BGBank;
 

@@ -96,7 +96,7 @@ namespace Warehouse.Payments.Processors.Sybedor
 
         public bool CanBeVoided()
         {
-            if (GetResult() != TRANSACTION_RESULT.OК)
+            if (GetResult() != TRANSACTION_RESULT.APPROVED)
                 return false;
 
             return (GetVoidTransactionType() != BoricaTransactionType.UNKNOWN);

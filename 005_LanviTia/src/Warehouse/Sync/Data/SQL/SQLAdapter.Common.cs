@@ -6,6 +6,7 @@ using Warehouse.Data;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Warehouse.Data.SQL;
+using SQLDataProvider = Warehouse.Data.SQL.DataProvider;
 using Warehouse.Sync.Common;
 using Warehouse.Business.Operations;
 

@@ -7,12 +7,11 @@ using System.Text.RegularExpressions;
 using System.Globalization;
 using Warehouse.Data;
 using Warehouse.Data.SQL;
+using DataProvider = Warehouse.Data.SQL.DataProvider;
 using Warehouse.Business;
 using Warehouse.Business.Operations;
 using Warehouse.Sync.Common;
 using Warehouse.Business.Entities;
-using Warehouse.Common.Handlers;
-using Warehouse.Sync.Data.Properties;
 
 namespace Warehouse.Sync.Data.SQL
 {
@@ -962,7 +961,7 @@ namespace Warehouse.Sync.Data.SQL
 
             if (restorePeriodHandler == null)
             {
-                return OptimizationResultType.NotSupported;
+                return OptimizationResultType.CommandNotSupported;
             }
 
             OptimizationResultType result;

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a receipt printer driver of the Warehouse printer family.
+/// </summary>
+internal interface IWarehouseDriver
+{
+}

@@ -1,0 +1,7 @@
+namespace Warehouse.Business.Devices
+{
+    public interface ICashDrawerController : IConnectableDevice
+    {
+        void OpenCashDrawer ();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Warehouse.Business.Devices
+{
+    /// <summary>
+    /// A sales data controller that records the sales the fiscal authority needs.
+    /// </summary>
+    public interface ISalesDataController : IConnectableDevice
+    {
+        void KitchenPrinterStartDocument ();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Warehouse.Business.Devices
+{
+    /// <summary>
+    /// When a pro forma slip is printed.
+    /// </summary>
+    public enum ProformaPrint
+    {
+        Never,
+        AfterOnReport
+    }
+}

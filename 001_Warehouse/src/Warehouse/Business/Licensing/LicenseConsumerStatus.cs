@@ -1,0 +1,10 @@
+namespace Warehouse.Business.Licensing
+{
+    public enum LicenseConsumerStatus
+    {
+        Free,
+        Licensed,
+        Activated,
+        Active
+    }
+}

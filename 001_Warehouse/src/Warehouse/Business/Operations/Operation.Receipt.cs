@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+using Warehouse.Business.Entities;
+
+namespace Warehouse.Business.Operations
+{
+    public abstract partial class Operation
+    {
+        /// <summary>
+        /// The receipt printed for the operation, if any.
+        /// </summary>
+        [JsonIgnore]
+        public ECRReceipt Receipt { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Warehouse.Business.Suggestion
+{
+    public enum SuggestionEntityIcon
+    {
+        None,
+        Add,
+        Partner,
+        ReassignTo,
+        Custom0
+    }
+}

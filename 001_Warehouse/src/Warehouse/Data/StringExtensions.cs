@@ -1,0 +1,27 @@
+using System;
+using System.Globalization;
+
+namespace Warehouse.Data
+{
+    public static class StringExtensions
+    {
+        /// <summary>
+        /// The text with its first letter in upper case (current culture); null and empty stay as they are.
+        /// </summary>
+        public static string ToFirstUpper ( this string text )
+        {
+            if (string.IsNullOrEmpty ( text ))
+                return text;
+
+            return char.ToUpper ( text [0], CultureInfo.CurrentCulture ) + text.Substring ( 1 );
+        }
+
+        /// <summary>
+        /// Splits on one separator (string.Split ( char, StringSplitOptions ) is not in .NET Framework).
+        /// </summary>
+        public static string [] Split ( this string text, char separator, StringSplitOptions options )
+        {
+            return text.Split ( new [] { separator }, options );
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): the style of a Typeface.
+namespace Android.Graphics;
+
+public enum TypefaceStyle
+{
+	Normal = 0,
+	Bold = 1,
+	Italic = 2,
+	BoldItalic = 3,
+}

@@ -1,0 +1,17 @@
+// Stand-in for the Android host (Mono.Android): android.os.IBinder, the handle a bound service gives
+// its clients, and Binder, the managed implementation of it.
+using Android.Runtime;
+
+namespace Android.OS;
+
+public interface IBinder : IJavaObject
+{
+}
+
+[Register ("android/os/Binder", DoNotGenerateAcw = true)]
+public class Binder : Java.Lang.Object, IBinder
+{
+	public Binder ()
+	{
+	}
+}

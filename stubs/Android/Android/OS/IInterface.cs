@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): android.os.IInterface, the base of AIDL service
+// interfaces.
+using Android.Runtime;
+
+namespace Android.OS;
+
+[Register ("android/os/IInterface", "", "Android.OS.IInterfaceInvoker")]
+public interface IInterface : IJavaObject
+{
+}

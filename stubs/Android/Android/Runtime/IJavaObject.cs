@@ -1,0 +1,9 @@
+// Stand-in for the Android host (Mono.Android): a managed object with a JNI handle.
+using System;
+
+namespace Android.Runtime;
+
+public interface IJavaObject : IDisposable
+{
+	IntPtr Handle { get; }
+}
