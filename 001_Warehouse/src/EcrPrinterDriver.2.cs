@@ -19,7 +19,7 @@ internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDev
 {
     void RegisterClient(X509Certificate2 certificate)
     {
-        var request = (HttpWebRequest)WebRequest.Create("https://vfd.efd.go.tz/efdmsrv/api/taxpayer/client");
+        var request = (HttpWebRequest)WebRequest.Create(VfdServerUrl + "/efdmsrv/api/taxpayer/client");
 
         request.Method = "POST";
         request.ContentType = "application/json";
@@ -123,7 +123,7 @@ internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDev
         if (accessToken != null && !accessToken.IsExpired)
             return true;
 
-        var request = (HttpWebRequest)WebRequest.Create("https://vfd.efd.go.tz/efdmsrentsrv/api/user/login");
+        var request = (HttpWebRequest)WebRequest.Create(VfdServerUrl + "/efdmsrentsrv/api/user/login");
 
         request.Method = "POST";
         request.ContentType = "application/x-www-form-urlencoded";
@@ -167,10 +167,10 @@ internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDev
     bool ReadStateHeaders(WebResponse response)
     {
         deviceState = response == null ? null : response.Headers["DZJsobtWK_"];
-        dje_zRMPJQ6BAGTAL6C6FRCKD3_ejd = response == null ? null : response.Headers["RHVMeDSFD_"];
+        lastServerResponseDesc = response == null ? null : response.Headers["RHVMeDSFD_"];
 
         // True only when both headers were present; a null response clears both fields.
-        return deviceState != null && dje_zRMPJQ6BAGTAL6C6FRCKD3_ejd != null;
+        return deviceState != null && lastServerResponseDesc != null;
     }
 
     void SubmitReceipt(X509Certificate2 certificate, Sale sale)
@@ -180,7 +180,7 @@ internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDev
         if (!EnsureAccessToken())
             return;
 
-        var request = (HttpWebRequest)WebRequest.Create("https://vfd.efd.go.tz/efdmsrentsrv/api/invoice");
+        var request = (HttpWebRequest)WebRequest.Create(VfdServerUrl + "/efdmsrentsrv/api/invoice");
 
         request.Method = "POST";
         request.ContentType = "application/json";

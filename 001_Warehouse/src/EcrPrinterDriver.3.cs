@@ -58,7 +58,7 @@ sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDeviceConnec
 		}
 
 		if (sale.Payments.Count == 0)
-			sale.Payments.AddRange(Payment.GetForOperation(sale, PaymentMode.Paid));
+			sale.Payments.AddRange(Warehouse.Business.Entities.Payment.GetForOperation(sale, PaymentMode.Paid));
 
 		var netVatSales = new Dictionary<string, double>();
 		var netSales = new Dictionary<string, double>();

@@ -75,7 +75,7 @@ internal sealed partial class EcrPrinterDriver
         taxDetails = taxDetails.OrderBy(t => t.GetLabel()).ToList();
         // Payments are summed per payment type across all sales; a type with no payments has no
         // key and is written as the no-amount constant further down.
-        var paymentDetails = counterSales.SelectMany(sa => sa.Payments).GroupBy(p => p.PaymentType, p => p.Amount).ToDictionary(p => p.Key, p => p.Sum());
+        var paymentDetails = counterSales.SelectMany(sa => sa.Payments).GroupBy(p => p.BasePaymentType, p => p.Amount).ToDictionary(p => p.Key, p => p.Sum());
         var zReportNetAmount = Number.Round(counterSales.Sum(s => s.TotalValue), 2);
 
         // When all five gross counters are set, the unknown tax groups are recomputed from this
@@ -187,7 +187,7 @@ internal sealed partial class EcrPrinterDriver
         }));
 
         zReportDetails = new ZReportDocument(registration);
-        zReportDetails.SetReportDate(now);
+        zReportDetails.SetDate(now);
         zReportDetails.ZNumber = counters.CurrentZReportNumber.ToString(numberFormat);
         // An empty string marks that no earlier Z report was run.
         zReportDetails.PreviousZReportExecution = counters.LastZReportExecution?.ToString(Warehouse.Business.Fiscal.ECR.MessageFormat) ?? string.Empty;

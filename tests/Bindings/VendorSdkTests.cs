@@ -7,7 +7,8 @@ using Xunit;
 namespace Tests.Bindings
 {
     /// <summary>The vendor SDK bindings (002_Com, 003_Com) reach the recording stand-in of the Android host.</summary>
-    [Collection ( "JavaStandIn" )]
+    // JavaStandIn is global and the device tests (Database collection) use it too, so the two never run at once.
+    [Collection ( "Database" )]
     public class VendorSdkTests
     {
         [Fact]

@@ -1394,7 +1394,7 @@ namespace LanviTia
         }
         #endregion
 
-        internal static void ReinitializeHardware(Device oldItem, Device newItem)
+        internal static void ReinitializeHardware(Device oldItem, Device newItem = null)
         {
             DataHelper.FireAndForget(() =>
             {

@@ -23,6 +23,7 @@ using static Warehouse.Business.BusinessDomain;
 using Warehouse.Business.Geometry;
 using Warehouse.Component;
 using Warehouse.Component.Documenting;
+using Warehouse.Component.Managers;
 using Warehouse.Data;
 using Warehouse.Data.DataBinding;
 using Warehouse.Sync.Common;
@@ -63,6 +64,13 @@ namespace LanviTia
         public static int ToPixels(this Context context, int dips)
         {
             return (int)((dips * context.Resources.DisplayMetrics.Density) + 0.5f);
+        }
+        /// <summary>
+        /// The same conversion written from the number: 10.ToPixels(context).
+        /// </summary>
+        public static int ToPixels(this int dips, Context context)
+        {
+            return context.ToPixels(dips);
         }
         public static int ToDips(this Fragment context, int pixels)
         {

@@ -56,7 +56,7 @@ namespace LanviTia
 
             UserProfileDescription profile = SyncHelper.RequestUserProfile(null, false, false, true);
 
-            var admins = profile?.GetGroup(GroupAccessLevel.AtLeastManager, thisReplicaId);
+            var admins = profile?.GetGroup(GroupAccessLevel.Manager, thisReplicaId);
             if (admins == null)
             {
                 ShowErrorDialog(Translator.GetString("You don't have Manager or higher level access to the group that this database is part of. Another manager or administrator can give you such accees and let you annul transfers to locations managed by SeldaNex."));
@@ -117,7 +117,7 @@ namespace LanviTia
 
             UserProfileDescription profile = SyncHelper.RequestUserProfile(null, false, false, true);
 
-            var admins = profile?.GetGroup(GroupAccessLevel.AtLeastManager, thisReplicaId);
+            var admins = profile?.GetGroup(GroupAccessLevel.Manager, thisReplicaId);
             if (admins == null)
             {
                 ShowErrorDialog(Translator.GetString("You don't have Manager or higher level access to the group that this database is part of. Another manager or administrator can give you such accees and let you annul sales for locations managed by SeldaNex."));
@@ -178,7 +178,7 @@ namespace LanviTia
 
             UserProfileDescription profile = SyncHelper.RequestUserProfile(null, false, false, true);
 
-            var admins = profile?.GetGroup(GroupAccessLevel.AtLeastManager, thisReplicaId);
+            var admins = profile?.GetGroup(GroupAccessLevel.Manager, thisReplicaId);
             if (admins == null)
             {
                 ShowErrorDialog(Translator.GetString("You don't have Manager or higher level access to the group that this database is part of. Another manager or administrator can give you such accees and let you annul stock-takings for locations managed by SeldaNex."));

@@ -1,4 +1,3 @@
-using ApplicationBase;
 using Warehouse.AdvancedOperations.Entities;
 
 namespace LanviTia

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using Android.App;
 using Warehouse;
+using Warehouse.Data;
 
 namespace LanviTia
 {

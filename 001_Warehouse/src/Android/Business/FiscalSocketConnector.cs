@@ -112,6 +112,8 @@ internal sealed class FiscalSocketConnector : DeviceConnector
         dataListenerThread = new Thread(ReadDataThread)
         {
             Name = "ExpressPosDataListener",
+            // The reader never ends on its own; as a background thread it does not keep the process alive.
+            IsBackground = true,
         };
         dataListenerThread.Start();
     }

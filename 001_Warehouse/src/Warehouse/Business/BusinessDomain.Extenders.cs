@@ -64,13 +64,17 @@ namespace Warehouse.Business
             return true;
         }
 
+        /// <summary>
+        /// True when an extender has sent the edit as a request to the database that owns it, so
+        /// the caller does not save it here.
+        /// </summary>
         public static bool RequestOperationEdit ( Operation operation )
         {
             foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( !extender.RequestOperationEdit ( operation ) )
-                    return false;
+                if ( extender.RequestOperationEdit ( operation ) )
+                    return true;
 
-            return true;
+            return false;
         }
 
         public static bool CanEditPayment ( Payment payment, out string message )
@@ -83,13 +87,17 @@ namespace Warehouse.Business
             return true;
         }
 
+        /// <summary>
+        /// True when an extender has sent the edit as a request to the database that owns it, so
+        /// the caller does not save it here.
+        /// </summary>
         public static bool RequestPaymentEdit ( Payment payment )
         {
             foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( !extender.RequestPaymentEdit ( payment ) )
-                    return false;
+                if ( extender.RequestPaymentEdit ( payment ) )
+                    return true;
 
-            return true;
+            return false;
         }
 
         public static bool CanIncreaseStoreAvailabilityOnTransfer ( object transfer )

@@ -370,6 +370,14 @@ namespace Warehouse.Business
             }
         }
 
+        /// <summary>
+        /// Saves the settings locally only (as Save(false)); Save(true) also writes them to the database.
+        /// </summary>
+        public void Save()
+        {
+            Save(false);
+        }
+
         public void Save(bool saveToDb, Workstation workstation = null)
         {
             if (workstation == null) workstation = BusinessDomain.CurrentWorkstation;

@@ -528,6 +528,12 @@ namespace Warehouse.Business
         InvoicePartnersGroupsId,
         InvoicePartnersGroupsName,
         InvoicePartnersGroupsCode,
-        ReportType
+        ReportType,
+        /// <summary>The date range of the fiscal memory reports (LanviTia ReportFiscal*ByDates).</summary>
+        Date,
+        /// <summary>The Z report number range of the fiscal memory reports (LanviTia ReportFiscal*ByNumbers).</summary>
+        InvoiceRange,
+        /// <summary>The document date range of the short fiscal memory report by dates.</summary>
+        f_DocDate
     }
 }

@@ -11,5 +11,13 @@ namespace Warehouse.Business
         {
             ErrorHandling.LogException ( ex, null, severity );
         }
+
+        /// <summary>
+        /// Writes the exception to the error log with a context object, as <see cref="ErrorHandling.LogException"/>.
+        /// </summary>
+        public static void LogException ( this Exception ex, object context, ErrorSeverity severity )
+        {
+            ErrorHandling.LogException ( ex, context, severity );
+        }
     }
 }

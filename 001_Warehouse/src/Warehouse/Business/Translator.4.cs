@@ -466,7 +466,10 @@ namespace Warehouse.Business
             { DataFilterLabel.InvoicePartnersGroupsId, Translate.InvoicePartnersGroupsId},
             { DataFilterLabel.InvoicePartnersGroupsName, Translate.InvoicePartnersGroupsName },
             { DataFilterLabel.InvoicePartnersGroupsCode, Translate.InvoicePartnersGroupsCode},
-            { DataFilterLabel.ReportType , Translate.ReportType }
+            { DataFilterLabel.ReportType , Translate.ReportType },
+            { DataFilterLabel.Date, () => GetString ( "Date" ) },
+            { DataFilterLabel.InvoiceRange, () => GetString ( "Number" ) },
+            { DataFilterLabel.f_DocDate, () => GetString ( "Document date" ) }
         });
     }
 }

@@ -381,6 +381,12 @@ namespace Warehouse.Business
         /// <param name="callback">The callback used for the notification of the validation errors.</param>
         /// <param name="state">If there were some additional objects to be sent with the validation errors, the should fit in this parameter.</param>
         /// <returns></returns>
+        /// <summary>UserValidate without a state object (as the app calls it).</summary>
+        public Boolean UserValidate(User entity, ValidateCallback callback)
+        {
+            return UserValidate(entity, callback, null);
+        }
+
         public virtual Boolean UserValidate(User entity, ValidateCallback callback, StateHolder state)
         {
             return true;
@@ -405,6 +411,12 @@ namespace Warehouse.Business
         /// <param name="callback">The callback used for the notification of the validation errors.</param>
         /// <param name="state">If there were some additional objects to be sent with the validation errors, the should fit in this parameter.</param>
         /// <returns></returns>
+        /// <summary>DeviceValidate without a state object (as the app calls it).</summary>
+		public Boolean DeviceValidate(Device entity, ValidateCallback callback)
+        {
+            return DeviceValidate(entity, callback, null);
+        }
+
 		public virtual Boolean DeviceValidate(Device entity, ValidateCallback callback, StateHolder state)
         {
             return true;

@@ -23,5 +23,21 @@ namespace Warehouse.Data
         {
             return text.Split ( new [] { separator }, options );
         }
+
+        /// <summary>
+        /// Splits on one separator string (string.Split ( string, StringSplitOptions ) is not in .NET Framework).
+        /// </summary>
+        public static string [] Split ( this string text, string separator, StringSplitOptions options )
+        {
+            return text.Split ( new [] { separator }, options );
+        }
+
+        /// <summary>
+        /// string.Format with this text as the format (current culture).
+        /// </summary>
+        public static string FormatStr ( this string format, params object [] args )
+        {
+            return string.Format ( CultureInfo.CurrentCulture, format, args );
+        }
     }
 }

@@ -298,7 +298,7 @@ namespace LanviTia.Activities
 			return null;
 		}
 
-		public static bool IsLocationAllowed(BaseActivity context, OperationType operationType, long locationId, long sourceLocationId)
+		public static bool IsLocationAllowed(BaseActivity context, OperationType operationType, long locationId, long sourceLocationId = -1)
 		{
 			// Any positive source means the destination side of a transfer, which is not checked
 			// again here.

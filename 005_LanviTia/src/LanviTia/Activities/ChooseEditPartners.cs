@@ -249,12 +249,8 @@ namespace LanviTia.Activities
 					LazyListModel<RestaurantOrder> orders =
 						RestaurantOrder.Get(
 							locationId,
-							orderTypeId: null,
-							operatorId: operatorId,
-							minDate: null,
-							maxDate: null,
-							showCustomers: true,
-							showSuppliers: false);
+							customerId: null,
+							userId: operatorId);
 
 					if (orders.Count == 1)
 						return GetSelectedCustomerIntent(context, operationType, locationId, orders[0].PartnerId);
@@ -304,12 +300,8 @@ namespace LanviTia.Activities
 					LazyListModel<RestaurantOrder> orders =
 						RestaurantOrder.Get(
 							locationId,
-							orderTypeId: null,
-							operatorId: operatorId,
-							minDate: null,
-							maxDate: null,
-							showCustomers: true,
-							showSuppliers: false);
+							customerId: null,
+							userId: operatorId);
 
 					Entity top =
 						Entity.Get(forEntryPage: true)

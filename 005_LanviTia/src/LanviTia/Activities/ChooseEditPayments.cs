@@ -703,8 +703,8 @@ namespace LanviTia.Activities
 			Operation operation = Operation.GetById(selectedPayment.OperationType, selectedPayment.OperationId);
 			// When the operation is gone, the method returns with no message.
 			if (operation == null) { return; }
-			Payment[] oldDebt = Payment.GetForOperation(operation, PaymentMode.Debt);
-			if (oldDebt.Length > 0)
+			List<Payment> oldDebt = Payment.GetForOperation(operation, PaymentMode.Debt);
+			if (oldDebt.Count > 0)
 			{
 				// The first debt payment is attached so the dialog can show the remaining debt.
 				operation.Debt = oldDebt[0];
@@ -750,7 +750,7 @@ namespace LanviTia.Activities
 															IEnumerable<ECRReceipt> receipts = ECRReceipt.GetForOperation(operation);
 															// If a full receipt already exists for this sale, no
 															// second one is printed.
-															if (receipts.All(r => r.ReceiptType != ECRReceiptType.Full))
+															if (receipts.All(r => r.ReceiptType != Warehouse.Business.Devices.ECRReceiptType.Full))
 															{
 																// Print full receipt for the rest of the sale.
 																info.PrintPayments(operation.Payments, operation);

@@ -96,7 +96,7 @@ namespace LanviTia.Activities
 
 		protected override void RefreshModel()
 		{
-			this.model = VATGroup.GetAll();
+			this.model = new BindingListModel<VATGroup>(VATGroup.GetAll());
 			// Sort, filter fields and the last search text are set again on every reload, so a
 			// refresh keeps the current search.
 			this.model.Sort("Name", SortDirection.Ascending);

@@ -107,7 +107,7 @@ namespace LanviTia.Activities
                     // The dialog items are built in a fixed Room, Guest, Key, Company, Event
                     // order, so this index is only right when AvailableSearchTypes is given in
                     // that same order.
-                    var lastIdx = AvailableSearchTypes.IndexOf(lConfig.LastSearchType);
+                    var lastIdx = Array.IndexOf(AvailableSearchTypes, lConfig.LastSearchType);
 
                     new AlertDialog.Builder(this).SetTitle(Translator.GetString("Search By"))
                         .SetSingleChoiceItems(allSearchTypes.Select(l => l.Value).ToArray(), lastIdx, (o, eventArgs) =>
@@ -268,7 +268,7 @@ namespace LanviTia.Activities
                     {
                         // A failed search keeps lastResult and the displayed list unchanged; the
                         // user only sees a toast.
-                        ex.LogException(null, Warehouse.Business.ErrorSeverity.Debug);
+                        ex.LogException(null, Warehouse.Business.ErrorSeverity.Information);
                         LongToast(Translator.GetString("An error occurred while searching for a reservation!"));
                         return;
                     }

@@ -228,7 +228,7 @@ namespace LanviTia.Activities
             // Titles are sorted by their display string, so the fields appear in alphabetical
             // order of the default title and not in enum order.
             customReceiptTitles = Enum.GetValues(typeof(ReceiptTitleType)).Cast<ReceiptTitleType>().Where(t => t != ReceiptTitleType.None)
-                .Select(e => new ObjectsContainer<ReceiptTitleType, string, EditText>(e, DeviceManagerBase.GetReceiptTitleString(e))).OrderBy(t => t.Value2)
+                .Select(e => new ObjectsContainer<ReceiptTitleType, string, EditText>(e, DeviceManagerBase.GetReceiptTitleString(e, null), null)).OrderBy(t => t.Value2)
                 .ToArray();
 
             // The title fields are built on every create, including recreation. Their saved text

@@ -111,7 +111,7 @@ namespace LanviTia.Activities
                     // without the locationId extra.
                     if (location.Validate((a) =>
                         {
-                            if (a.Severity == ErrorSeverity.Question)
+                            if (a.Severity == ErrorSeverity.Warning)
                             {
                                 var dialog = new AlertDialog.Builder(this);
                                 dialog.SetMessage(a.Message);

@@ -280,7 +280,7 @@ namespace LanviTia.Activities
                     // leaves the form open. Any other severity only shows a toast.
                     if (partner.Validate((a) =>
                         {
-                            if (a.Severity == ErrorSeverity.Question)
+                            if (a.Severity == ErrorSeverity.Warning)
                             {
                                 var dialog = new AlertDialog.Builder(this);
                                 dialog.SetMessage(a.Message);

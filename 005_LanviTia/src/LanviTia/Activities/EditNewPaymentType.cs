@@ -144,7 +144,7 @@ namespace LanviTia.Activities
                         {
                             // An error of Normal severity is only a warning. Answering Yes saves
                             // anyway. Any other severity is shown as a toast and blocks the save.
-                            if (a.Severity == ErrorSeverity.Normal)
+                            if (a.Severity == ErrorSeverity.Warning)
                             {
                                 RunOnUiThread(() =>
                                 {

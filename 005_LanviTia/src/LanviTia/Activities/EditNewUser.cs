@@ -351,7 +351,7 @@ namespace LanviTia.Activities
                     // on its own, outside this check; any other problem only shows a toast.
                     if (!user.Validate(a =>
                     {
-                        if (a.Severity == ErrorSeverity.Confirm)
+                        if (a.Severity == ErrorSeverity.Warning)
                         {
                             new AlertDialog.Builder(this)
                                 .SetMessage(a.Message)

@@ -67,7 +67,7 @@ namespace LanviTia.Activities
         {
             // Saves the chosen code so the spinner can be reloaded with the same item after the
             // activity is recreated.
-            outState.PutString("selectedCode", ComponentHelper.GetSelectedValue(spnCode));
+            outState.PutString("selectedCode", ComponentHelper.GetSelectedValue(spnCode)?.ToString());
             base.OnSaveInstanceState(outState);
         }
 
@@ -98,7 +98,7 @@ namespace LanviTia.Activities
                         // callback fired.
                         if (vatGroup.Validate(a =>
                         {
-                            if (a.Severity == ErrorSeverity.Yes)
+                            if (a.Severity == ErrorSeverity.Warning)
                             {
                                 // For a problem of severity Yes the user may still save; that path
                                 // returns Ok without the group id, unlike the normal save.

@@ -15,6 +15,7 @@ using Warehouse.Data;
 using Warehouse.Sync;
 using Warehouse.Sync.Common;
 using Helper = Warehouse.Sync.Common.Helper;
+using ManageService = Warehouse.Sync.ManageService;
 
 namespace LanviTia.Activities
 {
@@ -621,7 +622,7 @@ namespace LanviTia.Activities
 
 				// A null profile is replaced by an empty one, so a failed request reaches the
 				// error toast instead of throwing.
-				var profile = SyncHelper.RequestUserProfile(checkHasLicense: true, getLicensingStatus: true) ?? new UserProfileDescription();
+				var profile = SyncHelper.RequestUserProfile(withLicensingStatus: true) ?? new UserProfileDescription();
 				RunOnUiThread(() =>
 				{
 					progressDialog.Dismiss();
@@ -707,7 +708,7 @@ namespace LanviTia.Activities
 					progressDialog.SetMessage(Translator.GetString("Getting new licensing information..."));
 				});
 
-				var profile = SyncHelper.RequestUserProfile(checkHasLicense: true, getLicensingStatus: true) ?? new UserProfileDescription();
+				var profile = SyncHelper.RequestUserProfile(withLicensingStatus: true) ?? new UserProfileDescription();
 				RunOnUiThread(() =>
 				{
 					progressDialog.Dismiss();

@@ -5,7 +5,6 @@ using Android.Widget;
 using Android.OS;
 using System;
 using System.Collections.Generic;
-using Android.Sync.Common;
 using Warehouse.Business.Entities;
 using Warehouse.Business;
 using System.Linq;

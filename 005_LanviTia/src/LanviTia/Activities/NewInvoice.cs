@@ -253,7 +253,7 @@ namespace LanviTia.Activities
 			{
 				// Runs on the background thread, so UI feedback for a used number is posted back
 				// through ApplicationDomain.Invoke.
-				if (InvoiceBase.IsNumberUsed(number))
+				if (InvoiceBase.IsNumberUsed(numberValue))
 				{
 					ApplicationDomain.Invoke(() =>
 					{
@@ -296,7 +296,7 @@ namespace LanviTia.Activities
 				var payments = Payment.GetForOperation(sale, PaymentMode.Credit);
 				// The first credit payment of the sale sets the payment method; otherwise the
 				// caller's "paymentType" extra is used, defaulting to 1.
-				document.PaymentMethod = payments.Length > 0 ? payments[0].Type.Id : this.Intent.GetLongExtra("paymentType", 1);
+				document.PaymentMethod = payments.Count > 0 ? payments[0].Type.Id : this.Intent.GetLongExtra("paymentType", 1);
 
 				var finalizeOptions = new FinalizeOperationOptions
 				{

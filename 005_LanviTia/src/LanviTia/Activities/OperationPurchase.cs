@@ -234,7 +234,7 @@ namespace LanviTia.Activities
 				return false;
 			}
 
-			return PriceRule.TryAddServiceCharge(this.operation);
+			return PriceRule.TryAddServiceCharge<Purchase, PurchaseDetail, PurchaseDetail>(this.operation);
 		}
 
 		public override AutoSavePageState GetCurrentState()

@@ -210,7 +210,7 @@ namespace LanviTia.Activities
                 return false;
             }
 
-            return PriceRule.TryAddServiceCharge(operation);
+            return PriceRule.TryAddServiceCharge<PurchaseOrder, PurchaseOrderDetail, PurchaseOrderDetail>(operation);
         }
 
         public override AutoSavePageState GetCurrentState()

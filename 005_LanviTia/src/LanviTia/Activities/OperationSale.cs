@@ -83,7 +83,7 @@ namespace LanviTia.Activities
 				long? locationId = this.locationId;
 				long? partnerId = Intent.GetLongExtra("customerId", 1);
 				long? forCreatedByUserId = LayoutConfigurationBase.AllowOperatorsManage ? null : (long?)BusinessDomain.LoggedInUser.Id;
-				LazyListModel<RestaurantOrder> lazyListModel = RestaurantOrder.Get(locationId, partnerId, forCreatedByUserId, null, null, showOnlyNonPaidOrders: true);
+				LazyListModel<RestaurantOrder> lazyListModel = RestaurantOrder.Get(locationId, partnerId, forCreatedByUserId, null, null);
 				if (((LazyListModelBase<RestaurantOrder>)(object)lazyListModel).Count > 0)
 					restaurantOrder = ((LazyListModelBase<RestaurantOrder>)(object)lazyListModel)[0];
 			}
@@ -177,7 +177,7 @@ namespace LanviTia.Activities
 
 				if (LayoutConfiguration.Addin.DisableItemButtonsWithNoAvailabilityAndDisabledAutoProduction)
 				{
-					var item = operation.Details.FirstOrDefault(d => d.InsufficientAvailability && !d.CheckAutoProduceItemAllowed());
+					var item = operation.Details.FirstOrDefault(d => d.InsufficientAvailability && !d.ItemCanBeAutoProduced());
 					if (item != null)
 					{
 						LongToast(string.Format(Translator.GetString("The order cannot be saved due to insufficient availability of item \"{0}\"."), item.ItemName));
@@ -211,7 +211,7 @@ namespace LanviTia.Activities
 					// record as saleBase.Sale; only this copy receives the service charge.
 					customerOrderSale.Id = saleBase.Sale.Id;
 
-					if (!PriceRule.TryAddServiceCharge(customerOrderSale, null))
+					if (!PriceRule.TryAddServiceCharge<Sale, SaleDetail, SaleDetail>(customerOrderSale, null))
 					{
 						DismissSavingDialog();
 						return;
@@ -308,7 +308,7 @@ namespace LanviTia.Activities
 
 		protected internal override void RemoveOperationDetail(int row)
 		{
-			this.operation.RemoveDetail(row, createLogIfFailed: false);
+			this.operation.RemoveDetail(row, false);
 			DisplayDetail(null);
 		}
 
@@ -411,7 +411,7 @@ namespace LanviTia.Activities
 		void ReloadFromSavedOrder()
 		{
 			var savedOperation = RestaurantOrder.Get(operation.LocationId, operation.PartnerId,
-				LayoutConfigurationBase.AllowOperatorsManage ? null : (long?)BusinessDomain.LoggedInUser.Id, null, null, showOnlyNonPaidOrders: true).FirstOrDefault();
+				LayoutConfigurationBase.AllowOperatorsManage ? null : (long?)BusinessDomain.LoggedInUser.Id, null, null).FirstOrDefault();
 			if (savedOperation == null)
 				return;
 
@@ -537,7 +537,7 @@ namespace LanviTia.Activities
 
 				// remove dynamic lines from the restaurant order, if needed
 				for (int i = kitchenOrder.Details.Count - 1; i >= 0; i--)
-					if ((kitchenOrder.Details[i].AppliedPriceRules & AppliedPriceRules.SKU) != 0)
+					if ((kitchenOrder.Details[i].AppliedPriceRules & PriceRule.AppliedActions.AutomaticallyAdded) != 0)
 						kitchenOrder.RemoveDetail(i, true);
 
 				var options = new FinalizeOperationOptions
@@ -865,7 +865,7 @@ namespace LanviTia.Activities
 
 			BusinessDomain.WorkflowManager.OnPrepareOrderForSave(operation);
 
-			return PriceRule.TryAddServiceCharge(operation, null);
+			return PriceRule.TryAddServiceCharge<RestaurantOrder, RestaurantOrderDetail, RestaurantOrderDetail>(operation, null);
 		}
 
 		protected override void DetailLotsEvaluate(OperationDetail detail, Lot lot)

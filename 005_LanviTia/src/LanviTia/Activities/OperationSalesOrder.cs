@@ -128,7 +128,7 @@ namespace LanviTia.Activities
             // prices.
             if (editMode) return;
 
-            detail.ApplyPriceRules<SalesOrderDetail, SalesOrderDetail>(operation, partner.PriceGroup, location.PriceGroup);
+            detail.ApplyPriceRules(operation, partner.PriceGroup, location.PriceGroup);
         }
 
         protected override void DetailLotsEvaluate(OperationDetail detail, Lot lot)

@@ -128,7 +128,7 @@ namespace LanviTia.Activities
             // Skipped in edit mode so saved lines keep their stored prices.
             if (editMode) return;
 
-            detail.ApplyPriceRules<WasteDetail, WasteDetail>(operation, partner.PriceGroup, location.PriceGroup);
+            detail.ApplyPriceRules(operation, partner.PriceGroup, location.PriceGroup);
         }
 
         protected override void DetailLotsEvaluate(OperationDetail detail, Lot lot)

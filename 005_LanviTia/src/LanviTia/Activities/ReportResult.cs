@@ -17,6 +17,7 @@ using System.Data;
 using Warehouse.Data;
 using Warehouse.Business;
 using Android.Business;
+using Android.Business.Hardware;
 using Warehouse.Business.Entities;
 using Warehouse.Business.Licensing;
 using Warehouse.Business.Devices;
@@ -457,7 +458,7 @@ namespace LanviTia.Activities
 
             // The entity id is read from the pressed row using the report's id fields, plus the
             // constants the report was filtered by, such as the operation type.
-            var dim = new SourceItemId(table, new RowReader(reportResult.Result[position], reportResult.Columns), idFields);
+            var dim = new SourceItemId(table.Value, new RowReader(reportResult.Result[position], reportResult.Columns), idFields);
             dim.AddConstants(reportResult.IdConstants);
 
             BusinessDomain.FeedbackProvider.TrackEvent("Feature", "Open Entity from Report");
@@ -543,7 +544,7 @@ namespace LanviTia.Activities
                                                             DataHelper.FireAndForget(() =>
                                                             {
                                                                 // will retry printing only if user wants it
-                                                                HardwareErrorResponse response;
+                                                                HardwareErrorResponse response = new HardwareErrorResponse();
                                                                 // Printing repeats only while the device manager's
                                                                 // response asks to retry. Retry is cleared at the
                                                                 // start of each pass, so any exit through break ends

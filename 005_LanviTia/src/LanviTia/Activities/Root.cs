@@ -171,9 +171,9 @@ namespace LanviTia.Activities
                     if (AutoLoginUser())
                         return;
 
-                    // Opens cloud management and syncs without starting any screen from here, so
+                    // Opens cloud management (signing in if needed) without starting any screen from here, so
                     // this branch returns before the startedByRoot mark.
-                    DataHelper.FireAndForget(() => SyncHelper.OpenManagement(performSync: true));
+                    DataHelper.FireAndForget(() => SyncHelper.OpenManagement(true));
                     return;
                 }
                 else if (Intent.HasExtra("doLogin"))

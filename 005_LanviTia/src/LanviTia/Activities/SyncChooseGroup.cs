@@ -263,18 +263,18 @@ namespace LanviTia.Activities
 			// cannot loosen it; unknown levels fall back to read only.
 			switch (groupDescription.Access)
 			{
-				case GroupAccessLevel.Owner:
-				case GroupAccessLevel.Full:
+				case GroupAccessLevel.Administrator:
+				case GroupAccessLevel.Manager:
 				case GroupAccessLevel.ReadWrite:
 					chkReadOnlyMode.Checked = false;
 					chkLocalDataOnly.Checked = false;
 					break;
-				case GroupAccessLevel.LocalData:
+				case GroupAccessLevel.LocalDataOnly:
 					chkReadOnlyMode.Checked = false;
 					chkLocalDataOnly.Checked = true;
 					chkLocalDataOnly.Enabled = false;
 					break;
-				case GroupAccessLevel.LocalDataReadOnly:
+				case GroupAccessLevel.ReadOnlyLocalDataOnly:
 					chkReadOnlyMode.Checked = true;
 					chkReadOnlyMode.Enabled = false;
 					chkLocalDataOnly.Checked = true;
@@ -297,7 +297,7 @@ namespace LanviTia.Activities
 		/// </summary>
 		private void Save(ReplicaDescription replica)
 		{
-			replica.Mode = chkReadOnlyMode.Checked ? ReplicationMode.ReadOnly : ReplicationMode.Full;
+			replica.Mode = chkReadOnlyMode.Checked ? ReplicationMode.ReadOnly : ReplicationMode.FullSync;
 			replica.LocalDataOnly = chkLocalDataOnly.Checked;
 			// A checked but hidden box (service unavailable) does not enable optimization.
 			replica.Optimize = chkOptimize.Checked && chkOptimize.Visibility == ViewStates.Visible;

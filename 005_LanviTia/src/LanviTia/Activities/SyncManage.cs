@@ -205,7 +205,7 @@ namespace LanviTia.Activities
             List<KeyValuePair<int, string>> items = new List<KeyValuePair<int, string>>();
             // Only owners may rename or delete a group; for any other access level no menu is
             // shown.
-            if (group.Access == GroupAccessLevel.Owner)
+            if (group.Access == GroupAccessLevel.Administrator)
             {
                 items.Add(new KeyValuePair<int, string>(idEditName, Translator.GetString("Edit")));
                 items.Add(new KeyValuePair<int, string>(idDelete, Translator.GetString("Delete")));
@@ -297,8 +297,9 @@ namespace LanviTia.Activities
             {
                 IClientManagingAdapter client = SyncHelper.GetSyncAdapter();
                 // Provision reports progress from the worker thread, so the message update is
-                // posted to the UI thread.
-                client.Provision(prov => RunOnUiThread(() => progressDialog.SetMessage(Translator.GetString("Preparing database for synchronization..."))));
+                // posted to the UI thread. The new group's first replica takes the default id
+                // ranges (offset 1, step 100, as DatabaseCreatorBase when the service gives none).
+                client.Provision(1, 100, false, prov => RunOnUiThread(() => progressDialog.SetMessage(Translator.GetString("Preparing database for synchronization..."))), Guid.Empty);
                 // After provisioning this database has a replica, so the add button is
                 // re-evaluated and is hidden.
                 RunOnUiThread(() => { progressDialog.Dismiss(); SetAddVisibility(); RefreshAdapter(false); });

@@ -116,8 +116,8 @@ namespace LanviTia.Activities
         void livBaseList_ItemClick(Object sender, AdapterView.ItemClickEventArgs e)
         {
             // Reassigning needs at least two replicas to choose from, and is blocked when Access
-            // is ranked above AddOperations.
-            if (groupDescription.Replicas.Length < 2 || groupDescription.Access > DatabaseRight.AddOperations)
+            // is weaker than ReadWrite (adding operations).
+            if (groupDescription.Replicas.Length < 2 || groupDescription.Access > GroupAccessLevel.ReadWrite)
                 return;
             if (!BusinessDomain.AppConfiguration.DocumentNumbersPerLocation && !SyncClient.IsSupport)
             {

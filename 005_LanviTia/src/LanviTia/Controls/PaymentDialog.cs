@@ -52,7 +52,7 @@ namespace LanviTia.Controls
 				var balance = operation.TotalPlusVAT - operation.Payments.Where(p => p.Id > 0).Sum(p => p.Quantity);
 
 				var lblPayment = dlgView.FindViewById<TextView>(Resource.Id.lblPayment);
-				lblPayment.Text = BusinessDomain.AppConfiguration.DefaultPaymentAmount == DefaultPaymentAmount.Balance ? Currency.ToEditString(balance, PriceType.Default) : "0";
+				lblPayment.Text = BusinessDomain.AppConfiguration.DefaultPaymentAmount == DefaultPaymentAmount.TotalOwed ? Currency.ToEditString(balance, PriceType.Default) : "0";
 				var np = new NumpadPanel(context, lblPayment, false, true);
 				var lytNumpad = dlgView.FindViewById<LinearLayout>(Resource.Id.lytNumpad);
 				lytNumpad.AddView(np);
@@ -266,7 +266,7 @@ namespace LanviTia.Controls
 				}
 
 				var lblPayment = dlgView.FindViewById<TextView>(Resource.Id.lblPayment);
-				lblPayment.Text = BusinessDomain.AppConfiguration.DefaultPaymentAmount == DefaultPaymentAmount.Balance ? Currency.ToEditString(Math.Abs(debt), PriceType.Default) : "0";
+				lblPayment.Text = BusinessDomain.AppConfiguration.DefaultPaymentAmount == DefaultPaymentAmount.TotalOwed ? Currency.ToEditString(Math.Abs(debt), PriceType.Default) : "0";
 				var np = new NumpadPanel(context, lblPayment, false, true);
 				var lytNumpad = dlgView.FindViewById<LinearLayout>(Resource.Id.lytNumpad);
 				lytNumpad.AddView(np);

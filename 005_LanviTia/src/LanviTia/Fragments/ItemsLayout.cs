@@ -652,15 +652,15 @@ namespace LanviTia.Fragments
 			// the price, or both, depending on which were computed.
 			if (quantity != null && price != null)
 			{
-				itemName += $"{Environment.NewLine}{quantity} {item.MUnit} x {price}";
+				itemName += $"{System.Environment.NewLine}{quantity} {item.MUnit} x {price}";
 			}
 			else if (quantity != null)
 			{
-				itemName += $"{Environment.NewLine}{quantity} {item.MUnit}";
+				itemName += $"{System.Environment.NewLine}{quantity} {item.MUnit}";
 			}
 			else if (price != null)
 			{
-				itemName += $"{Environment.NewLine}{price}";
+				itemName += $"{System.Environment.NewLine}{price}";
 			}
 
 			btnItem.Text = itemName;
@@ -938,7 +938,7 @@ namespace LanviTia.Fragments
 
 			if (!string.IsNullOrWhiteSpace(operationNote))
 			{
-				noteText += $"{Environment.NewLine}{operationNote}";
+				noteText += $"{System.Environment.NewLine}{operationNote}";
 			}
 
 			btnItem.Text = noteText;

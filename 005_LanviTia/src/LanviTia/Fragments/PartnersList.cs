@@ -263,7 +263,7 @@ namespace LanviTia.Fragments
 				// id means orders from all employees.
 				var employeeId = LayoutConfigurationBase.AllowOperatorsManage ? (long?)null : BusinessDomain.LoggedInUser.Id;
 				var locationId = Activity.Intent.GetLongExtra("locationId", 1);
-				var orders = RestaurantOrder.Get(locationId: locationId, employeeId: employeeId);
+				var orders = RestaurantOrder.Get(locationId, customerId: null, userId: employeeId);
 
 				// Loads every partner referenced by the orders in one batch before the per-order
 				// lookups below.
@@ -273,7 +273,7 @@ namespace LanviTia.Fragments
 
 				// Orders whose partner is not in the cache or not on the quick list are dropped.
 				// The search also matches the operation number and operator text, and the rows are
-				// then ordered by SortOrder.
+				// then ordered by their quick-list Order.
 				var cm = new BindingListModel<Partner>(customers.Where(c => c.Partner != null && lookup.ContainsKey(c.Partner.Id)).TokenSearch(
 						c =>
 							new[]
@@ -290,7 +290,8 @@ namespace LanviTia.Fragments
 								c.OperationNumberText,
 								c.OperatorText
 							}, LastSearchQuery)
-					.OrderBy(c => c.SortOrder));
+					.OrderBy(c => lookup[c.Partner.Id].Order ?? int.MaxValue)
+					.Select(c => c.Partner));
 
 				ApplicationDomain.Invoke(() =>
 				{
@@ -305,7 +306,7 @@ namespace LanviTia.Fragments
 				{
 					var employeeId = LayoutConfigurationBase.AllowOperatorsManage ? (long?)null : BusinessDomain.LoggedInUser.Id;
 					var locationId = Activity.Intent.GetLongExtra("locationId", 1);
-					var orders = RestaurantOrder.Get(locationId: locationId, employeeId: employeeId);
+					var orders = RestaurantOrder.Get(locationId, customerId: null, userId: employeeId);
 
 					var usedPartnerIds = new HashSet<long>(orders.Select(o => o.PartnerId));
 

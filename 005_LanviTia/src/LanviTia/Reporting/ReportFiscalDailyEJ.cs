@@ -28,7 +28,7 @@ namespace LanviTia.Reporting
 			{
                 // The article list is left out, and both out values from the driver are discarded.
                 // The result is always empty.
-                cashReceiptDriver.DailyEJReport(includeArticleList: false, out var _, out Dictionary<FiscalPrinterTaxGroup, double> _);
+                cashReceiptDriver.DailyEJReport(false, out var _, out Dictionary<FiscalPrinterTaxGroup, double> _);
 			});
 			return Android.Business.Reporting.AndroidDataQueryResult.Empty;
 		}

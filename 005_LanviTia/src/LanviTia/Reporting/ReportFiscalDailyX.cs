@@ -28,7 +28,7 @@ namespace LanviTia.Reporting
 			{
                 // The article list is left out, and both out values are discarded. The result is
                 // always empty.
-                cashReceiptDriver.DailyXReport(includeArticleList: false, out var _, out Dictionary<FiscalPrinterTaxGroup, double> _);
+                cashReceiptDriver.DailyXReport(false, out var _, out Dictionary<FiscalPrinterTaxGroup, double> _);
 			});
 			return Android.Business.Reporting.AndroidDataQueryResult.Empty;
 		}

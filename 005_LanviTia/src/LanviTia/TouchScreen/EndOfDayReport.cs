@@ -28,7 +28,7 @@ namespace LanviTia.TouchScreen
 				if (customActions == null)
 				{
 					customActions = new List<Warehouse.Presentation.ICustomEndOfDayAction>();
-					foreach (Type type in typeof(EndOfDayReport).Assembly.GetAllTypes("/Warehouse/Presentation/CustomEndOfDayAction"))
+					foreach (Type type in Mono.Addins.ExtensionAttribute.GetAllTypes(typeof(EndOfDayReport).Assembly, "/Warehouse/Presentation/CustomEndOfDayAction"))
 					{
 						Warehouse.Presentation.ICustomEndOfDayAction custAction = null;
 						try
@@ -123,7 +123,7 @@ namespace LanviTia.TouchScreen
 				AutoResetEvent waitHandle = new AutoResetEvent(false);
 				CustomProgressDialog progress = null;
 
-				if (entity.ReportIds.Contains((int)Actions.EndTheDay))
+				if (entity.ReportIds.Contains((int)Actions.EndShift))
 				{
 					if (entity.Type == "ItemManagerReport")
 					{
@@ -141,7 +141,7 @@ namespace LanviTia.TouchScreen
 								.OrderBy(n => n.Item2)
 								.ToList();
 						}
-						var restaurants = RestaurantOrder.Get();
+						var restaurants = RestaurantOrder.Get((long?)null, null, null);
 						if (restaurants.Count > 0)
 						{
 							var allLocations = new HashSet<long>(Entity.Get()
@@ -244,7 +244,7 @@ namespace LanviTia.TouchScreen
 				}
 
 				// Shifts are closed only after every report has printed.
-				if (entity.ReportIds.Contains((int)Actions.EndTheDay))
+				if (entity.ReportIds.Contains((int)Actions.EndShift))
 				{
 					ComponentHelper.ShortToast(context, Translator.GetString("Processing operations..."));
 					// A manager report closes the location's shift; an operator report closes only
@@ -261,7 +261,7 @@ namespace LanviTia.TouchScreen
 		private static bool CheckForOpenOrders(BaseActivity context, long userId)
 		{
 			List<string> locations = new List<string>();
-			var orders = RestaurantOrder.Get(userId: userId);
+			var orders = RestaurantOrder.Get((long?)null, null, userId);
 			if (orders.Count > 0)
 			{
 				locations = orders

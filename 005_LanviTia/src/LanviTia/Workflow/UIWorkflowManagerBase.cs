@@ -126,7 +126,7 @@ namespace LanviTia.Workflow
         // Cleared so device errors are not mixed with user errors.
         errors.Clear();
 
-        var devices = CustomConfig.Get<Device>("devices");
+        var devices = Device.GetAll();
         for(int i = 0; i < devices.Length; i++)
         {
           var device = devices[i];

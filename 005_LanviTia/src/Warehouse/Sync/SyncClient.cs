@@ -70,7 +70,9 @@ namespace Warehouse.Sync
 					var helper = new AsyncHelper<GetAccessTokenTimeStampCompletedEventArgs>();
 					var service = helper.GetManagingInstance();
 					service.GetAccessTokenTimeStampCompleted += helper.CompletedHandler;
-					helper.Run(service.GetAccessTokenTimeStampAsync);
+					// Sent without the access token and time stamp: adding the time stamp reads
+					// SyncClient.Now, which would come back here before the offset is known.
+					helper.Run(service.GetAccessTokenTimeStampAsync, null, false);
 					string timeStamp = null;
 					if (!helper.Error)
 						helper.GetDescryptedResult().TryGetValue("TimeStamp", out timeStamp);

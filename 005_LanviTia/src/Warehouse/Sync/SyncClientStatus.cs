@@ -26,6 +26,10 @@ namespace Warehouse.Sync
         WorkProgressChanged,
         LicenseLimitationReached,
         NoSessionToken,
-        ClientUpdateRequired
+        ClientUpdateRequired,
+        Authorizing,
+        NoAccess,
+        HostingEnvironmentRequestFailed,
+        InvalidHostingEnvironmentName
     }
 }

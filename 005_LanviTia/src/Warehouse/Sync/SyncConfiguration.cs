@@ -6,7 +6,7 @@ namespace Warehouse.Sync
 {
     /// <summary>
     /// The sync settings as a configuration add-in: the members of SyncConfigurationBase plus the address of the
-    /// SeldaNex sync service, which is a setting whose default is the built-in address.
+    /// SeldaNex sync service and its public key, settings whose defaults are the built-in address and key.
     /// </summary>
     [Extension ( "/Warehouse/Business/Config" )]
     internal class SyncConfiguration : SyncConfigurationBase, IConfigurationAddin
@@ -14,6 +14,7 @@ namespace Warehouse.Sync
         private const string DefaultSyncServiceUrl = "http://service.example/Api/SyncPoll.asmx";
 
         private string icSyncServiceUrl;
+        private string icSyncPublicKey;
 
         /// <summary>
         /// The single instance the configuration provider created for this add-in.
@@ -36,6 +37,22 @@ namespace Warehouse.Sync
             {
                 SetClassConfig ( ref icSyncServiceUrl, value );
                 SyncServiceUrl = string.IsNullOrWhiteSpace ( value ) ? null : value;
+            }
+        }
+
+        /// <summary>
+        /// The RSA public key (XML) of the sync service, with which the session keys are sent;
+        /// the built-in key by default.
+        /// </summary>
+        [ConfigurationMember ( DefaultSyncPublicKey )]
+        [Obfuscation ( Feature = "renaming" )]
+        public string ICSyncPublicKey
+        {
+            get { return icSyncPublicKey; }
+            set
+            {
+                SetClassConfig ( ref icSyncPublicKey, value );
+                SyncPublicKey = string.IsNullOrWhiteSpace ( value ) ? null : value;
             }
         }
     }

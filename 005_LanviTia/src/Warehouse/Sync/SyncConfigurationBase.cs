@@ -285,11 +285,18 @@ namespace Warehouse.Sync {
 
         #region Sync Key
 
+        internal const string DefaultSyncPublicKey = "<RSAKeyValue>\r\n  <Modulus>r4EFJuGm8IYTM2i530s0ye4KvuOEePVpzAns00KRn66giKUAY9BiHitCvPz2vPiumPVR90OffDsdabyN+3poXXkabaM19p3SPp6sEi6n8As8Ld0Ihu0awKDLlLIYdPrxkcJWauONjIBPTeE2hkk4CiHZ6X02FrCoaLYBuHQVMk0=</Modulus>\r\n  <Exponent>AQAB</Exponent>\r\n</RSAKeyValue>";
+
+        private static string syncPublicKey;
+
         /// <summary>
         /// Public half only; used to wrap each generated AES key and IV before they are sent.
+        /// The built-in key unless the ICSyncPublicKey setting names another (e.g. the key of the
+        /// stand-in server in stubs/SeldaNexServer).
         /// </summary>
         internal static string SyncPublicKey {
-            get { return "<RSAKeyValue>\r\n  <Modulus>r4EFJuGm8IYTM2i530s0ye4KvuOEePVpzAns00KRn66giKUAY9BiHitCvPz2vPiumPVR90OffDsdabyN+3poXXkabaM19p3SPp6sEi6n8As8Ld0Ihu0awKDLlLIYdPrxkcJWauONjIBPTeE2hkk4CiHZ6X02FrCoaLYBuHQVMk0=</Modulus>\r\n  <Exponent>AQAB</Exponent>\r\n</RSAKeyValue>"; }
+            get { return syncPublicKey ?? DefaultSyncPublicKey; }
+            set { syncPublicKey = value; }
         }
 
         #endregion

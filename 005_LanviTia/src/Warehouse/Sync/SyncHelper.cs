@@ -23,7 +23,7 @@ namespace Warehouse.Sync {
     /// <summary>
     /// Helper class for synchronization
     /// </summary>
-    internal static class SyncHelper {
+    internal static partial class SyncHelper {
 
         #region Internal variables
 
@@ -425,12 +425,12 @@ namespace Warehouse.Sync {
         internal static KeyValuePair<VendingMachineType, string>[] GetAllVendingMachineTypes() {
 
             return new KeyValuePair<VendingMachineType, string>[] {
-                new KeyValuePair<VendingMachineType, string>(VendingMachineType.Incotex_181F, "Incotex 181F"),
-                new KeyValuePair<VendingMachineType, string>(VendingMachineType.Zanussi_FSE_600, "Zanussi FSE 600"),
-                new KeyValuePair<VendingMachineType, string>(VendingMachineType.Zanussi_Venezia_LX, "Zanussi Venezia LX"),
-                new KeyValuePair<VendingMachineType, string>(VendingMachineType.Zanussi_Venezia_LXe, "Zanussi Venezia"),
-                new KeyValuePair<VendingMachineType, string>(VendingMachineType.Zanussi_Brio, "Zanussi Brio"),
-                new KeyValuePair<VendingMachineType, string>(VendingMachineType.Zanussi_Zenith, "Zanussi Zenith"),
+                new KeyValuePair<VendingMachineType, string>(VendingMachineType.Incotex181F, "Incotex 181F"),
+                new KeyValuePair<VendingMachineType, string>(VendingMachineType.ZanussiFSE600, "Zanussi FSE 600"),
+                new KeyValuePair<VendingMachineType, string>(VendingMachineType.ZanussiVeneziaLX, "Zanussi Venezia LX"),
+                new KeyValuePair<VendingMachineType, string>(VendingMachineType.ZanussiVenezia, "Zanussi Venezia"),
+                new KeyValuePair<VendingMachineType, string>(VendingMachineType.ZanussiBrio, "Zanussi Brio"),
+                new KeyValuePair<VendingMachineType, string>(VendingMachineType.ZanussiZenith, "Zanussi Zenith"),
             };
         }
 
@@ -441,7 +441,7 @@ namespace Warehouse.Sync {
         internal static KeyValuePair<FiscalDeviceType, string>[] GetAllFiscalDeviceTypes() {
 
             return new KeyValuePair<FiscalDeviceType, string>[] {
-                new KeyValuePair<FiscalDeviceType, string>(FiscalDeviceType.Incotex, "Incotex FVC KL")
+                new KeyValuePair<FiscalDeviceType, string>(FiscalDeviceType.IncotexFVCKL, "Incotex FVC KL")
             };
         }
 

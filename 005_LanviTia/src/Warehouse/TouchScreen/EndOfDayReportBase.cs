@@ -292,7 +292,7 @@ namespace Warehouse.TouchScreen
                 return;
             }
             // The dialog offers every button except Yes.
-            BusinessDomain.DeviceManager.TryReceiptPrinterCommand(_ =>
+            BusinessDomain.DeviceManager.TryReceiptPrinterCommand(response =>
             {
                 BusinessDomain.DeviceManager.TryDeviceCommand(() =>
                 {
@@ -310,7 +310,7 @@ namespace Warehouse.TouchScreen
             {
                 return;
             }
-            BusinessDomain.DeviceManager.TryReceiptPrinterCommand(_ =>
+            BusinessDomain.DeviceManager.TryReceiptPrinterCommand(response =>
             {
                 BusinessDomain.DeviceManager.TryDeviceCommand(() =>
                 {

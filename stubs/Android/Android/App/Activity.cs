@@ -57,6 +57,14 @@ public class Activity : ContextThemeWrapper
 
 	public virtual Window Window => window ??= new Window (this);
 
+	/// <summary>Stand-in: whether the title-bar spinner (SetProgressBarIndeterminateVisibility) is shown.</summary>
+	public bool ProgressBarIndeterminateVisible { get; private set; }
+
+	public void SetProgressBarIndeterminateVisibility (bool visible)
+	{
+		ProgressBarIndeterminateVisible = visible;
+	}
+
 	public virtual IWindowManager WindowManager => Window.WindowManager;
 
 	public virtual MenuInflater MenuInflater => menuInflater ??= new MenuInflater (this);

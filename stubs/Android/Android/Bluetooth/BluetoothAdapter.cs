@@ -87,6 +87,16 @@ public class BluetoothAdapter : Java.Lang.Object
 		return true;
 	}
 
+	/// <summary>The BLE scanner over the devices this adapter knows (a phone without Bluetooth has no adapter).</summary>
+	public Android.Bluetooth.LE.BluetoothLeScanner? BluetoothLeScanner {
+		get {
+			List<BluetoothDevice> known;
+			lock (devices)
+				known = new List<BluetoothDevice> (devices.Values);
+			return IsEnabled ? new Android.Bluetooth.LE.BluetoothLeScanner (known) : null;
+		}
+	}
+
 	public bool CancelDiscovery ()
 	{
 		IsDiscovering = false;

@@ -34,6 +34,36 @@ public class Object : IJavaObject, IJavaPeerable
 	/// <summary>An int where a Java object is wanted is a java.lang.Integer.</summary>
 	public static implicit operator Object (int value) => new Integer (value);
 
+	/// <summary>A long where a Java object is wanted is a java.lang.Long.</summary>
+	public static implicit operator Object (long value) => new Long (value);
+
+	/// <summary>A string where a Java object is wanted is a java.lang.String (null stays null).</summary>
+	public static implicit operator Object? (string? value) => value == null ? null : new String (value);
+
+	/// <summary>A bool where a Java object is wanted is a java.lang.Boolean.</summary>
+	public static implicit operator Object (bool value) => new Boolean (value);
+
+	/// <summary>The bool of a boxed java.lang.Boolean (InvalidCastException for other objects).</summary>
+	public static explicit operator bool (Object value) => value is Boolean b ? b.Value
+		: throw new InvalidCastException ($"{value?.GetType ().FullName ?? "null"} is not a java.lang.Boolean");
+
+	/// <summary>The int of a boxed java.lang.Integer or java.lang.Long (InvalidCastException for other objects).</summary>
+	public static explicit operator int (Object value) => value switch {
+		Integer i => i.Value,
+		Long l => checked ((int) l.Value),
+		_ => throw new InvalidCastException ($"{value?.GetType ().FullName ?? "null"} is not a java.lang.Integer"),
+	};
+
+	/// <summary>The long of a boxed java.lang.Long or java.lang.Integer (InvalidCastException for other objects).</summary>
+	public static explicit operator long (Object value) => value switch {
+		Long l => l.Value,
+		Integer i => i.Value,
+		_ => throw new InvalidCastException ($"{value?.GetType ().FullName ?? "null"} is not a java.lang.Long"),
+	};
+
+	/// <summary>The text of a java.lang.String (any other object: its ToString); null stays null.</summary>
+	public static explicit operator string? (Object? value) => value?.ToString ();
+
 	public JniObjectReference PeerReference => new JniObjectReference (Handle);
 
 	public virtual JniPeerMembers JniPeerMembers => _members;

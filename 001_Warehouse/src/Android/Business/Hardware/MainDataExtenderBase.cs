@@ -47,9 +47,10 @@ namespace Android.Business.Hardware
             return true;
         }
 
+        /// <summary>No request is sent: the edit is saved here (false).</summary>
         public bool RequestOperationEdit ( Operation operation )
         {
-            return true;
+            return false;
         }
 
         public bool CanAnnulOperation ( object operation, out string error, out string warning )
@@ -79,9 +80,10 @@ namespace Android.Business.Hardware
             return true;
         }
 
+        /// <summary>No request is sent: the edit is saved here (false).</summary>
         public bool RequestPaymentEdit ( Payment payment )
         {
-            return true;
+            return false;
         }
 
         public HashSet<string> GetAllPaymentEditRequests ()

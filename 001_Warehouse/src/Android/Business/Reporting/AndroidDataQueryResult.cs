@@ -32,6 +32,35 @@ namespace Android.Business.Reporting
 
 		public static AndroidDataQueryResult Empty { get { return emptyAndroidDataQueryResult; } }
 
+		/// <summary>
+		/// The table the rows come from (the query's IdTable); null when the rows have no id.
+		/// </summary>
+		public DbTable? Table
+		{
+			get { return IdTable; }
+		}
+
+		/// <summary>
+		/// The fixed parts of the row id with the id fields they belong to: the IdValues paired with the
+		/// last IdFields, so SetComplexId(table, number, type, OperationType.Sale) gives (type, Sale).
+		/// </summary>
+		public List<KeyValuePair<DbField, object>> IdConstants
+		{
+			get
+			{
+				var constants = new List<KeyValuePair<DbField, object>>();
+				var fields = IdFields ?? new DbField[0];
+				var values = IdValues ?? new object[0];
+				var first = fields.Length - values.Length;
+				for (var i = 0; i < values.Length; i++)
+				{
+					if (first + i >= 0)
+						constants.Add(new KeyValuePair<DbField, object>(fields[first + i], values[i]));
+				}
+				return constants;
+			}
+		}
+
 		private readonly List<KeyValuePair<int, Func<object, string>>> cellViewModelBuilder = new List<KeyValuePair<int, Func<object, string>>>();
 
 		private readonly List<KeyValuePair<int, Func<object, string>>> columnsViewModelBuilder = new List<KeyValuePair<int, Func<object, string>>>();

@@ -52,6 +52,25 @@ namespace Android.Business.Reporting
         }
 
         /// <summary>
+        /// Gives the id fields that the row has no column for the constant of the same field.
+        /// </summary>
+        public void AddConstants ( IEnumerable<KeyValuePair<DbField, object>> constants )
+        {
+            if (constants == null)
+                return;
+
+            foreach (var constant in constants)
+            {
+                var field = missing.FirstOrDefault ( f => constant.Key != null && f.Field == constant.Key.Field );
+                if (field == null)
+                    continue;
+
+                values [field.Field] = constant.Value;
+                missing.Remove ( field );
+            }
+        }
+
+        /// <summary>
         /// The value of an id field; null when it has none.
         /// </summary>
         public object this [DbField field]

@@ -8,6 +8,8 @@ namespace Warehouse.Business.Devices
         Standard,
         RegisterReceipt,
         CancelingReceipt,
-        Purchase
+        Purchase,
+        /// <summary>A receipt for the whole (rest of the) sale, after partial receipts.</summary>
+        Full
     }
 }

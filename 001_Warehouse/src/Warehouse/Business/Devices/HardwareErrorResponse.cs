@@ -3,7 +3,7 @@ namespace Warehouse.Business.Devices
     /// <summary>
     /// What the user chose when a device error was shown: the button pressed and what to do next.
     /// </summary>
-    public class HardwareErrorResponse
+    public struct HardwareErrorResponse
     {
         public MessageButtons Button { get; set; }
 

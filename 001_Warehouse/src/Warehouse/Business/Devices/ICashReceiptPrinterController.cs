@@ -37,6 +37,9 @@ namespace Warehouse.Business.Devices
 
         void FiscalReceiptCopyText ();
 
+        /// <summary>Prints a duplicate of the last receipt (DeviceCommands.PrintDuplicate; DriverBase implements it).</summary>
+        void PrintDuplicate ();
+
         void PrintSignature (SaleSignature signature);
 
         void PrintBarcode (BarcodeType barcodeType, string data, bool printNumber);

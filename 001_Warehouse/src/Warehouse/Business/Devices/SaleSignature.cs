@@ -15,9 +15,9 @@ namespace Warehouse.Business.Devices
         public string CustomerName { get; set; }
         public string CustomerTaxNumber { get; set; }
         public string CustomerTelephone { get; set; }
-        public string DailyReceiptId { get; set; }
-        public string ReceiptId { get; set; }
-        public string ZReportId { get; set; }
+        public long DailyReceiptId { get; set; }
+        public long ReceiptId { get; set; }
+        public long ZReportId { get; set; }
         public DateTime FiscalDateTime { get; set; }
         public string ReceiptVerificationCode { get; set; }
         public string ReceiptVerificationQRCode { get; set; }

@@ -139,6 +139,12 @@ namespace Warehouse.Business.Entities
          return ent;
       }
 
+      /// <summary>The full-size image at the position (not the thumbnail).</summary>
+      public T Get(long entityId, Int32 position)
+      {
+         return Get(entityId, position, false);
+      }
+
       public T Get(long entityId, Int32 position, bool thumbnail)
       {
          var pool = Collection;

@@ -60,6 +60,15 @@ namespace Warehouse.Business.Entities
         public string ECRReceiptID { get; set; }
 
         /// <summary>
+        /// True when the receipt carries everything a fiscal annulment must refer to: the receipt number,
+        /// the device serial number, its fiscal memory number and the unique sale number.
+        /// </summary>
+        public bool CheckContainsFullUniqueSaleNumberInfo ()
+        {
+            return ReceiptId > 0 && !string.IsNullOrEmpty ( ECRID ) && !string.IsNullOrEmpty ( ECRFMemoryID ) && !string.IsNullOrEmpty ( ECRReceiptID );
+        }
+
+        /// <summary>
         /// The fiscal text of the receipt (for example the unique sale number).
         /// </summary>
         [DbColumn ( DataField.ECRReceiptDescription, 1000 )]

@@ -55,6 +55,8 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public abstract class GroupBase<T> : GroupBase, ICloneable where T : GroupBase<T>, ICacheableEntity<T>, new()
     {
+        private static readonly CacheGroupCollection<T> cache = new CacheGroupCollection<T> ();
+
         protected long id = -1;
         protected string name = string.Empty;
         protected string code = string.Empty;
@@ -99,17 +101,159 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public T Parent { get; set; }
 
-        public abstract void CommitChanges ();
+        /// <summary>
+        /// The cache of the groups of type T.
+        /// </summary>
+        public static CacheGroupCollection<T> Cache
+        {
+            get { return cache; }
+        }
+
+        public virtual void CommitChanges ()
+        {
+            DbAddUpdate ();
+            cache.Set ( (T) this, true );
+            CommitParentChanges ( cache );
+            CommitChildrenChanges ();
+        }
 
         /// <summary>
         /// Links this group with its parent and children from the group's cache.
         /// </summary>
-        protected abstract void GetGroupTree ();
+        protected virtual void GetGroupTree ()
+        {
+            GetGroupTree ( cache, (T) this );
+        }
 
         public object Clone ()
         {
             return MemberwiseClone ();
         }
+
+        #region Data access
+
+        // The database calls of the concrete group type, used by the shared members below. The
+        // static members call them on an empty instance.
+
+        protected virtual void DbAddUpdate ()
+        {
+            throw new NotSupportedException ();
+        }
+
+        protected virtual DeletePermission DbCanDelete ( long groupId )
+        {
+            throw new NotSupportedException ();
+        }
+
+        protected virtual void DbDelete ( long groupId )
+        {
+            throw new NotSupportedException ();
+        }
+
+        protected virtual IEnumerable<T> DbGetAll ()
+        {
+            throw new NotSupportedException ();
+        }
+
+        protected virtual T DbGetById ( long groupId )
+        {
+            throw new NotSupportedException ();
+        }
+
+        protected virtual T DbGetByCode ( string groupCode )
+        {
+            throw new NotSupportedException ();
+        }
+
+        protected virtual T DbGetByName ( string groupName )
+        {
+            throw new NotSupportedException ();
+        }
+
+        public static DeletePermission RequestDelete ( long groupId )
+        {
+            return new T ().DbCanDelete ( groupId );
+        }
+
+        public static void Delete ( long groupId )
+        {
+            new T ().DbDelete ( groupId );
+            cache.Remove ( groupId );
+        }
+
+        /// <summary>
+        /// Every group, with the tree links made.
+        /// </summary>
+        public static T [] GetAll ()
+        {
+            List<T> groups = GetAllFlat ();
+            MakeGroupTree ( groups, 0 );
+            return groups.ToArray ();
+        }
+
+        public static List<T> GetAllFlat ()
+        {
+            if ( BusinessDomain.DataAccessProvider == null )
+                return new List<T> ();
+
+            return new T ().DbGetAll ().ToList ();
+        }
+
+        public static T GetById ( long groupId )
+        {
+            if ( BusinessDomain.DataAccessProvider == null )
+                return null;
+
+            T group = new T ().DbGetById ( groupId );
+            cache.Set ( group );
+            return group;
+        }
+
+        public static T GetByCode ( string groupCode )
+        {
+            if ( BusinessDomain.DataAccessProvider == null )
+                return null;
+
+            T group = new T ().DbGetByCode ( groupCode );
+            cache.Set ( group );
+            return group;
+        }
+
+        public static T GetByName ( string groupName )
+        {
+            if ( BusinessDomain.DataAccessProvider == null )
+                return null;
+
+            T group = new T ().DbGetByName ( groupName );
+            cache.Set ( group );
+            return group;
+        }
+
+        #endregion
+
+        #region ICacheableEntity
+
+        public T GetEntityById ( long entityId )
+        {
+            return GetById ( entityId );
+        }
+
+        public T GetEntityByCode ( string entityCode )
+        {
+            return GetByCode ( entityCode );
+        }
+
+        public T GetEntityByName ( string entityName )
+        {
+            return GetByName ( entityName );
+        }
+
+        public IEnumerable<T> GetAllEntities ()
+        {
+            return GetAllFlat ();
+        }
+
+        #endregion
 
         #region Tree
 

@@ -242,6 +242,14 @@ namespace Warehouse.Business.Entities
         }
 
         /// <summary>
+        /// True when the saved item has add-on properties (ItemProperty rows, read through ItemProperty.Cache).
+        /// </summary>
+        public bool HasAddonProperties
+        {
+            get { return Id > 0 && ItemProperty.Cache.Get ( Id ).Count > 0; }
+        }
+
+        /// <summary>
         /// The path of the item's group, e.g. "Drinks\Juices".
         /// </summary>
         public string GroupPath
@@ -580,25 +588,10 @@ namespace Warehouse.Business.Entities
 
         public bool Validate ( ValidateCallback callback, StateHolder state = null )
         {
-            if ( callback == null )
-                throw new ArgumentNullException ( nameof ( callback ) );
-
-            if ( string.IsNullOrWhiteSpace ( Name ) && !callback ( new ValidationErrorArgs ( Translator.GetString ( "Name is empty" ),
-                                                                                           ErrorSeverity.Error, (int) ErrorCodes.NameEmpty, state ) ) )
+            if ( !EntityValidation.ValidateNameAndCode ( this, callback, state, (int) ErrorCodes.NameEmpty,
+                                                         "Item {0} already exists", ErrorSeverity.Warning, (int) ErrorCodes.NameExists,
+                                                         "Item code {0} is already in use", ErrorSeverity.Warning, (int) ErrorCodes.CodeExists ) )
                 return false;
-
-            Item duplicate = GetByName ( Name );
-            if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Item {0} already exists" ), Name ),
-                                                                                              ErrorSeverity.Warning, (int) ErrorCodes.NameExists, state, duplicate ) ) )
-                return false;
-
-            if ( !string.IsNullOrWhiteSpace ( Code ) )
-            {
-                duplicate = GetByCode ( Code );
-                if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Item code {0} is already in use" ), Code ),
-                                                                                                  ErrorSeverity.Warning, (int) ErrorCodes.CodeExists, state, duplicate ) ) )
-                    return false;
-            }
 
             if ( !ValidateBarCode ( BarCode, ErrorCodes.BarCodeExists, callback, state ) ||
                  !ValidateBarCode ( BarCode2, ErrorCodes.BarCode2Exists, callback, state ) ||

@@ -1,16 +1,14 @@
 using System.Collections.Generic;
-using System.Linq;
 using Warehouse.Data;
 
 namespace Warehouse.Business.Entities
 {
     /// <summary>
-    /// A group of items. Groups form a tree through their codes (see <see cref="GroupBase"/>).
+    /// A group of items. Groups form a tree through their codes (see <see cref="GroupBase"/>);
+    /// the cache, the look-ups and the saving are shared in <see cref="GroupBase{T}"/>.
     /// </summary>
     public class ItemsGroup : GroupBase<ItemsGroup>, ICacheableEntity<ItemsGroup>, IIdentifiableEntity
     {
-        private static readonly CacheGroupCollection<ItemsGroup> cache = new CacheGroupCollection<ItemsGroup> ();
-
         public ItemsGroup ()
         {
         }
@@ -47,113 +45,46 @@ namespace Warehouse.Business.Entities
                 if ( parentCode == null )
                     return -1;
 
-                ItemsGroup parent = cache.GetByCode ( parentCode );
+                ItemsGroup parent = Cache.GetByCode ( parentCode );
                 return parent != null ? parent.Id : -1;
             }
         }
 
-        public static CacheGroupCollection<ItemsGroup> Cache
-        {
-            get { return cache; }
-        }
+        #region Data access
 
-        public override void CommitChanges ()
+        protected override void DbAddUpdate ()
         {
             BusinessDomain.DataAccessProvider.AddUpdateItemsGroup ( this );
-            cache.Set ( this, true );
-            CommitParentChanges ( cache );
-            CommitChildrenChanges ();
         }
 
-        public static DeletePermission RequestDelete ( long groupId )
+        protected override DeletePermission DbCanDelete ( long groupId )
         {
             return BusinessDomain.DataAccessProvider.CanDeleteItemsGroup ( groupId );
         }
 
-        public static void Delete ( long groupId )
+        protected override void DbDelete ( long groupId )
         {
             BusinessDomain.DataAccessProvider.DeleteItemsGroup ( groupId );
-            cache.Remove ( groupId );
         }
 
-        /// <summary>
-        /// Every group, with the tree links made.
-        /// </summary>
-        public static ItemsGroup [] GetAll ()
+        protected override IEnumerable<ItemsGroup> DbGetAll ()
         {
-            List<ItemsGroup> groups = GetAllFlat ();
-            MakeGroupTree ( groups, 0 );
-            return groups.ToArray ();
+            return BusinessDomain.DataAccessProvider.GetAllItemsGroups<ItemsGroup> ();
         }
 
-        public static List<ItemsGroup> GetAllFlat ()
+        protected override ItemsGroup DbGetById ( long groupId )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new List<ItemsGroup> ();
-
-            return BusinessDomain.DataAccessProvider.GetAllItemsGroups<ItemsGroup> ().ToList ();
+            return BusinessDomain.DataAccessProvider.GetItemsGroupById<ItemsGroup> ( groupId );
         }
 
-        public static ItemsGroup GetById ( long groupId )
+        protected override ItemsGroup DbGetByCode ( string groupCode )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            ItemsGroup group = BusinessDomain.DataAccessProvider.GetItemsGroupById<ItemsGroup> ( groupId );
-            cache.Set ( group );
-            return group;
+            return BusinessDomain.DataAccessProvider.GetItemsGroupByCode<ItemsGroup> ( groupCode );
         }
 
-        public static ItemsGroup GetByCode ( string groupCode )
+        protected override ItemsGroup DbGetByName ( string groupName )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            ItemsGroup group = BusinessDomain.DataAccessProvider.GetItemsGroupByCode<ItemsGroup> ( groupCode );
-            cache.Set ( group );
-            return group;
-        }
-
-        public static ItemsGroup GetByName ( string groupName )
-        {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            ItemsGroup group = BusinessDomain.DataAccessProvider.GetItemsGroupByName<ItemsGroup> ( groupName );
-            cache.Set ( group );
-            return group;
-        }
-
-        protected override void GetGroupTree ()
-        {
-            GetGroupTree ( cache, this );
-        }
-
-        #region ICacheableEntity
-
-        public new object Clone ()
-        {
-            return MemberwiseClone ();
-        }
-
-        public ItemsGroup GetEntityById ( long entityId )
-        {
-            return GetById ( entityId );
-        }
-
-        public ItemsGroup GetEntityByCode ( string entityCode )
-        {
-            return GetByCode ( entityCode );
-        }
-
-        public ItemsGroup GetEntityByName ( string entityName )
-        {
-            return GetByName ( entityName );
-        }
-
-        public IEnumerable<ItemsGroup> GetAllEntities ()
-        {
-            return GetAllFlat ();
+            return BusinessDomain.DataAccessProvider.GetItemsGroupByName<ItemsGroup> ( groupName );
         }
 
         #endregion

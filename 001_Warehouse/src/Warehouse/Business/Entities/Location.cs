@@ -217,27 +217,9 @@ namespace Warehouse.Business.Entities
 
         public bool Validate ( ValidateCallback callback, StateHolder state = null )
         {
-            if ( callback == null )
-                throw new ArgumentNullException ( nameof ( callback ) );
-
-            if ( string.IsNullOrWhiteSpace ( Name ) && !callback ( new ValidationErrorArgs ( Translator.GetString ( "Name is empty" ),
-                                                                                           ErrorSeverity.Error, (int) ErrorCodes.NameEmpty, state ) ) )
-                return false;
-
-            Location duplicate = GetByName ( Name );
-            if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Location {0} already exists" ), Name ),
-                                                                                              ErrorSeverity.Warning, (int) ErrorCodes.NameInUse, state, duplicate ) ) )
-                return false;
-
-            if ( !string.IsNullOrWhiteSpace ( Code ) )
-            {
-                duplicate = GetByCode ( Code );
-                if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Location code {0} is already in use" ), Code ),
-                                                                                                  ErrorSeverity.Warning, (int) ErrorCodes.CodeInUse, state, duplicate ) ) )
-                    return false;
-            }
-
-            return true;
+            return EntityValidation.ValidateNameAndCode ( this, callback, state, (int) ErrorCodes.NameEmpty,
+                                                          "Location {0} already exists", ErrorSeverity.Warning, (int) ErrorCodes.NameInUse,
+                                                          "Location code {0} is already in use", ErrorSeverity.Warning, (int) ErrorCodes.CodeInUse );
         }
 
         #endregion

@@ -1,16 +1,14 @@
 using System.Collections.Generic;
-using System.Linq;
 using Warehouse.Data;
 
 namespace Warehouse.Business.Entities
 {
     /// <summary>
-    /// A group of locations. Groups form a tree through their codes (see <see cref="GroupBase"/>).
+    /// A group of locations. Groups form a tree through their codes (see <see cref="GroupBase"/>);
+    /// the cache, the look-ups and the saving are shared in <see cref="GroupBase{T}"/>.
     /// </summary>
     public class LocationsGroup : GroupBase<LocationsGroup>, ICacheableEntity<LocationsGroup>, IIdentifiableEntity
     {
-        private static readonly CacheGroupCollection<LocationsGroup> cache = new CacheGroupCollection<LocationsGroup> ();
-
         public LocationsGroup ()
         {
         }
@@ -36,108 +34,41 @@ namespace Warehouse.Business.Entities
             set { code = value; }
         }
 
-        public static CacheGroupCollection<LocationsGroup> Cache
-        {
-            get { return cache; }
-        }
+        #region Data access
 
-        public override void CommitChanges ()
+        protected override void DbAddUpdate ()
         {
             BusinessDomain.DataAccessProvider.AddUpdateLocationsGroup ( this );
-            cache.Set ( this, true );
-            CommitParentChanges ( cache );
-            CommitChildrenChanges ();
         }
 
-        public static DeletePermission RequestDelete ( long groupId )
+        protected override DeletePermission DbCanDelete ( long groupId )
         {
             return BusinessDomain.DataAccessProvider.CanDeleteLocationsGroup ( groupId );
         }
 
-        public static void Delete ( long groupId )
+        protected override void DbDelete ( long groupId )
         {
             BusinessDomain.DataAccessProvider.DeleteLocationsGroup ( groupId );
-            cache.Remove ( groupId );
         }
 
-        /// <summary>
-        /// Every group, with the tree links made.
-        /// </summary>
-        public static LocationsGroup [] GetAll ()
+        protected override IEnumerable<LocationsGroup> DbGetAll ()
         {
-            List<LocationsGroup> groups = GetAllFlat ();
-            MakeGroupTree ( groups, 0 );
-            return groups.ToArray ();
+            return BusinessDomain.DataAccessProvider.GetAllLocationsGroups<LocationsGroup> ();
         }
 
-        public static List<LocationsGroup> GetAllFlat ()
+        protected override LocationsGroup DbGetById ( long groupId )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new List<LocationsGroup> ();
-
-            return BusinessDomain.DataAccessProvider.GetAllLocationsGroups<LocationsGroup> ().ToList ();
+            return BusinessDomain.DataAccessProvider.GetLocationsGroupById<LocationsGroup> ( groupId );
         }
 
-        public static LocationsGroup GetById ( long groupId )
+        protected override LocationsGroup DbGetByCode ( string groupCode )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            LocationsGroup group = BusinessDomain.DataAccessProvider.GetLocationsGroupById<LocationsGroup> ( groupId );
-            cache.Set ( group );
-            return group;
+            return BusinessDomain.DataAccessProvider.GetLocationsGroupByCode<LocationsGroup> ( groupCode );
         }
 
-        public static LocationsGroup GetByCode ( string groupCode )
+        protected override LocationsGroup DbGetByName ( string groupName )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            LocationsGroup group = BusinessDomain.DataAccessProvider.GetLocationsGroupByCode<LocationsGroup> ( groupCode );
-            cache.Set ( group );
-            return group;
-        }
-
-        public static LocationsGroup GetByName ( string groupName )
-        {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            LocationsGroup group = BusinessDomain.DataAccessProvider.GetLocationsGroupByName<LocationsGroup> ( groupName );
-            cache.Set ( group );
-            return group;
-        }
-
-        protected override void GetGroupTree ()
-        {
-            GetGroupTree ( cache, this );
-        }
-
-        #region ICacheableEntity
-
-        public new object Clone ()
-        {
-            return MemberwiseClone ();
-        }
-
-        public LocationsGroup GetEntityById ( long entityId )
-        {
-            return GetById ( entityId );
-        }
-
-        public LocationsGroup GetEntityByCode ( string entityCode )
-        {
-            return GetByCode ( entityCode );
-        }
-
-        public LocationsGroup GetEntityByName ( string entityName )
-        {
-            return GetByName ( entityName );
-        }
-
-        public IEnumerable<LocationsGroup> GetAllEntities ()
-        {
-            return GetAllFlat ();
+            return BusinessDomain.DataAccessProvider.GetLocationsGroupByName<LocationsGroup> ( groupName );
         }
 
         #endregion

@@ -315,29 +315,14 @@ namespace Warehouse.Business.Entities
 
         public bool Validate ( ValidateCallback callback, StateHolder state = null )
         {
-            if ( callback == null )
-                throw new ArgumentNullException ( nameof ( callback ) );
-
-            if ( string.IsNullOrWhiteSpace ( Name ) && !callback ( new ValidationErrorArgs ( Translator.GetString ( "Name is empty" ),
-                                                                                           ErrorSeverity.Error, (int) ErrorCodes.NameEmpty, state ) ) )
+            if ( !EntityValidation.ValidateNameAndCode ( this, callback, state, (int) ErrorCodes.NameEmpty,
+                                                         "Partner {0} already exists", ErrorSeverity.Warning, (int) ErrorCodes.NameInUse,
+                                                         "Partner code {0} is already in use", ErrorSeverity.Warning, (int) ErrorCodes.CodeInUse ) )
                 return false;
-
-            Partner duplicate = GetByName ( Name );
-            if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Partner {0} already exists" ), Name ),
-                                                                                              ErrorSeverity.Warning, (int) ErrorCodes.NameInUse, state, duplicate ) ) )
-                return false;
-
-            if ( !string.IsNullOrWhiteSpace ( Code ) )
-            {
-                duplicate = GetByCode ( Code );
-                if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Partner code {0} is already in use" ), Code ),
-                                                                                                  ErrorSeverity.Warning, (int) ErrorCodes.CodeInUse, state, duplicate ) ) )
-                    return false;
-            }
 
             if ( !string.IsNullOrWhiteSpace ( CardNumber ) )
             {
-                duplicate = GetByCard ( CardNumber );
+                Partner duplicate = GetByCard ( CardNumber );
                 if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Card number {0} is already registered for another partner" ), CardNumber ),
                                                                                                   ErrorSeverity.Error, (int) ErrorCodes.CardInUse, state, duplicate ) ) )
                     return false;

@@ -18,7 +18,13 @@ namespace Warehouse.Business.Entities
             IDCard,
             DriverLicense,
             Passport,
-            VoterNumber
+            VoterNumber,
+            BirthCertificate,
+
+            /// <summary>
+            /// The national identity card: the same stored value as IDCard.
+            /// </summary>
+            NationalID = IDCard
         }
 
         public static Guid StaticTypeId = new Guid("50616E6E-6572-4162-6972-746864617903");

@@ -9,7 +9,7 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class PartnerPreferredCurrencyProperty : PartnerProperty
     {
-        public static Guid StaticTypeId = new Guid("50616E6E-6572-4162-6972-746864617904");
+        public static Guid StaticTypeId = new Guid("50616E6E-6572-4162-6972-746864617906");
 
         public PartnerPreferredCurrencyProperty()
             : base()

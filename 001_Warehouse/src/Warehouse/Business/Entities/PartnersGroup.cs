@@ -1,16 +1,14 @@
 using System.Collections.Generic;
-using System.Linq;
 using Warehouse.Data;
 
 namespace Warehouse.Business.Entities
 {
     /// <summary>
-    /// A group of partners. Groups form a tree through their codes (see <see cref="GroupBase"/>).
+    /// A group of partners. Groups form a tree through their codes (see <see cref="GroupBase"/>);
+    /// the cache, the look-ups and the saving are shared in <see cref="GroupBase{T}"/>.
     /// </summary>
     public class PartnersGroup : GroupBase<PartnersGroup>, ICacheableEntity<PartnersGroup>, IIdentifiableEntity
     {
-        private static readonly CacheGroupCollection<PartnersGroup> cache = new CacheGroupCollection<PartnersGroup> ();
-
         public PartnersGroup ()
         {
         }
@@ -36,108 +34,41 @@ namespace Warehouse.Business.Entities
             set { code = value; }
         }
 
-        public static CacheGroupCollection<PartnersGroup> Cache
-        {
-            get { return cache; }
-        }
+        #region Data access
 
-        public override void CommitChanges ()
+        protected override void DbAddUpdate ()
         {
             BusinessDomain.DataAccessProvider.AddUpdatePartnersGroup ( this );
-            cache.Set ( this, true );
-            CommitParentChanges ( cache );
-            CommitChildrenChanges ();
         }
 
-        public static DeletePermission RequestDelete ( long groupId )
+        protected override DeletePermission DbCanDelete ( long groupId )
         {
             return BusinessDomain.DataAccessProvider.CanDeletePartnersGroup ( groupId );
         }
 
-        public static void Delete ( long groupId )
+        protected override void DbDelete ( long groupId )
         {
             BusinessDomain.DataAccessProvider.DeletePartnersGroup ( groupId );
-            cache.Remove ( groupId );
         }
 
-        /// <summary>
-        /// Every group, with the tree links made.
-        /// </summary>
-        public static PartnersGroup [] GetAll ()
+        protected override IEnumerable<PartnersGroup> DbGetAll ()
         {
-            List<PartnersGroup> groups = GetAllFlat ();
-            MakeGroupTree ( groups, 0 );
-            return groups.ToArray ();
+            return BusinessDomain.DataAccessProvider.GetAllPartnersGroups<PartnersGroup> ();
         }
 
-        public static List<PartnersGroup> GetAllFlat ()
+        protected override PartnersGroup DbGetById ( long groupId )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new List<PartnersGroup> ();
-
-            return BusinessDomain.DataAccessProvider.GetAllPartnersGroups<PartnersGroup> ().ToList ();
+            return BusinessDomain.DataAccessProvider.GetPartnersGroupById<PartnersGroup> ( groupId );
         }
 
-        public static PartnersGroup GetById ( long groupId )
+        protected override PartnersGroup DbGetByCode ( string groupCode )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            PartnersGroup group = BusinessDomain.DataAccessProvider.GetPartnersGroupById<PartnersGroup> ( groupId );
-            cache.Set ( group );
-            return group;
+            return BusinessDomain.DataAccessProvider.GetPartnersGroupByCode<PartnersGroup> ( groupCode );
         }
 
-        public static PartnersGroup GetByCode ( string groupCode )
+        protected override PartnersGroup DbGetByName ( string groupName )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            PartnersGroup group = BusinessDomain.DataAccessProvider.GetPartnersGroupByCode<PartnersGroup> ( groupCode );
-            cache.Set ( group );
-            return group;
-        }
-
-        public static PartnersGroup GetByName ( string groupName )
-        {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            PartnersGroup group = BusinessDomain.DataAccessProvider.GetPartnersGroupByName<PartnersGroup> ( groupName );
-            cache.Set ( group );
-            return group;
-        }
-
-        protected override void GetGroupTree ()
-        {
-            GetGroupTree ( cache, this );
-        }
-
-        #region ICacheableEntity
-
-        public new object Clone ()
-        {
-            return MemberwiseClone ();
-        }
-
-        public PartnersGroup GetEntityById ( long entityId )
-        {
-            return GetById ( entityId );
-        }
-
-        public PartnersGroup GetEntityByCode ( string entityCode )
-        {
-            return GetByCode ( entityCode );
-        }
-
-        public PartnersGroup GetEntityByName ( string entityName )
-        {
-            return GetByName ( entityName );
-        }
-
-        public IEnumerable<PartnersGroup> GetAllEntities ()
-        {
-            return GetAllFlat ();
+            return BusinessDomain.DataAccessProvider.GetPartnersGroupByName<PartnersGroup> ( groupName );
         }
 
         #endregion

@@ -13,6 +13,12 @@ namespace Warehouse.Business.Entities
     public partial class Payment
     {
         /// <summary>
+        /// Prefix of the internal log entries that carry payment edits between devices
+        /// (as <see cref="Operation.InvalidationDataType"/> does for operations).
+        /// </summary>
+        public const string InvalidationDataType = "@@P";
+
+        /// <summary>
         /// The amount of the payment.
         /// </summary>
         [JsonIgnore]

@@ -221,27 +221,9 @@ namespace Warehouse.Business.Entities
 
         public bool Validate ( ValidateCallback callback, StateHolder state = null )
         {
-            if ( callback == null )
-                throw new ArgumentNullException ( nameof ( callback ) );
-
-            if ( string.IsNullOrWhiteSpace ( Name ) && !callback ( new ValidationErrorArgs ( Translator.GetString ( "Name is empty" ),
-                                                                                           ErrorSeverity.Error, (int) ErrorCodes.EmptyName, state ) ) )
-                return false;
-
-            PaymentType duplicate = GetByName ( Name );
-            if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Payment type {0} already exists" ), Name ),
-                                                                                              ErrorSeverity.Error, (int) ErrorCodes.DuplicatedName, state, duplicate ) ) )
-                return false;
-
-            if ( !string.IsNullOrWhiteSpace ( Code ) )
-            {
-                duplicate = GetByCode ( Code );
-                if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Payment type code {0} is already in use" ), Code ),
-                                                                                                  ErrorSeverity.Error, (int) ErrorCodes.DuplicatedCode, state, duplicate ) ) )
-                    return false;
-            }
-
-            return true;
+            return EntityValidation.ValidateNameAndCode ( this, callback, state, (int) ErrorCodes.EmptyName,
+                                                          "Payment type {0} already exists", ErrorSeverity.Error, (int) ErrorCodes.DuplicatedName,
+                                                          "Payment type code {0} is already in use", ErrorSeverity.Error, (int) ErrorCodes.DuplicatedCode );
         }
 
         #endregion

@@ -373,7 +373,13 @@ namespace Warehouse.Business.Entities
 
 		private bool ParseOperations(string expression)
 		{
-			string relatedIdsString = expression.Substring(expression.IndexOf('=') + 1);
+			// CommitChanges writes "For Operations(1,2)" with no '=': the list then starts after '('.
+			int start = expression.IndexOf('=');
+			if (start < 0)
+			{
+				start = expression.IndexOf('(');
+			}
+			string relatedIdsString = expression.Substring(start + 1);
 			// Entries may be names, matched case-insensitively, or numbers. One unrecognised entry
 			// rejects the whole rule.
 			string[] relatedIdsStrings = relatedIdsString.Split(new[] { ',', ')' }, StringSplitOptions.RemoveEmptyEntries);

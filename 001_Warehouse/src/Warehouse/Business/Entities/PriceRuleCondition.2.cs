@@ -64,8 +64,9 @@ namespace Warehouse.Business.Entities
             {
                 case ConditionType.Good:
                     {
-                        return isNegated ? conditionParameters.All(p => ((Item)p).Id != operationDetail.ItemId)
-                            : conditionParameters.Any(p => ((Item)p).Id == operationDetail.ItemId);
+                        // SetConditionValue keeps the item ids (long), not items.
+                        return isNegated ? conditionParameters.All(p => Convert.ToInt64(p) != operationDetail.ItemId)
+                            : conditionParameters.Any(p => Convert.ToInt64(p) == operationDetail.ItemId);
                     }
 
                 case ConditionType.GoodGroup:

@@ -2081,6 +2081,12 @@ namespace Warehouse.Business.Entities
         /// Runs the checks in order and passes each problem to callback. A false return from
         /// callback stops validation and returns false; true continues. Workflow rules run last.
         /// </summary>
+        /// <summary>Validate without a state object (as the app calls it).</summary>
+        public bool Validate ( ValidateCallback callback )
+        {
+            return Validate ( callback, null );
+        }
+
         public bool Validate ( ValidateCallback callback, StateHolder state )
         {
             if ( callback == null )

@@ -1,16 +1,14 @@
 using System.Collections.Generic;
-using System.Linq;
 using Warehouse.Data;
 
 namespace Warehouse.Business.Entities
 {
     /// <summary>
-    /// A group of users. Groups form a tree through their codes (see <see cref="GroupBase"/>).
+    /// A group of users. Groups form a tree through their codes (see <see cref="GroupBase"/>);
+    /// the cache, the look-ups and the saving are shared in <see cref="GroupBase{T}"/>.
     /// </summary>
     public class UsersGroup : GroupBase<UsersGroup>, ICacheableEntity<UsersGroup>, IIdentifiableEntity
     {
-        private static readonly CacheGroupCollection<UsersGroup> cache = new CacheGroupCollection<UsersGroup> ();
-
         public UsersGroup ()
         {
         }
@@ -36,108 +34,41 @@ namespace Warehouse.Business.Entities
             set { code = value; }
         }
 
-        public static CacheGroupCollection<UsersGroup> Cache
-        {
-            get { return cache; }
-        }
+        #region Data access
 
-        public override void CommitChanges ()
+        protected override void DbAddUpdate ()
         {
             BusinessDomain.DataAccessProvider.AddUpdateUsersGroup ( this );
-            cache.Set ( this, true );
-            CommitParentChanges ( cache );
-            CommitChildrenChanges ();
         }
 
-        public static DeletePermission RequestDelete ( long groupId )
+        protected override DeletePermission DbCanDelete ( long groupId )
         {
             return BusinessDomain.DataAccessProvider.CanDeleteUsersGroup ( groupId );
         }
 
-        public static void Delete ( long groupId )
+        protected override void DbDelete ( long groupId )
         {
             BusinessDomain.DataAccessProvider.DeleteUsersGroup ( groupId );
-            cache.Remove ( groupId );
         }
 
-        /// <summary>
-        /// Every group, with the tree links made.
-        /// </summary>
-        public static UsersGroup [] GetAll ()
+        protected override IEnumerable<UsersGroup> DbGetAll ()
         {
-            List<UsersGroup> groups = GetAllFlat ();
-            MakeGroupTree ( groups, 0 );
-            return groups.ToArray ();
+            return BusinessDomain.DataAccessProvider.GetAllUsersGroups<UsersGroup> ();
         }
 
-        public static List<UsersGroup> GetAllFlat ()
+        protected override UsersGroup DbGetById ( long groupId )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new List<UsersGroup> ();
-
-            return BusinessDomain.DataAccessProvider.GetAllUsersGroups<UsersGroup> ().ToList ();
+            return BusinessDomain.DataAccessProvider.GetUsersGroupById<UsersGroup> ( groupId );
         }
 
-        public static UsersGroup GetById ( long groupId )
+        protected override UsersGroup DbGetByCode ( string groupCode )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            UsersGroup group = BusinessDomain.DataAccessProvider.GetUsersGroupById<UsersGroup> ( groupId );
-            cache.Set ( group );
-            return group;
+            return BusinessDomain.DataAccessProvider.GetUsersGroupByCode<UsersGroup> ( groupCode );
         }
 
-        public static UsersGroup GetByCode ( string groupCode )
+        protected override UsersGroup DbGetByName ( string groupName )
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            UsersGroup group = BusinessDomain.DataAccessProvider.GetUsersGroupByCode<UsersGroup> ( groupCode );
-            cache.Set ( group );
-            return group;
-        }
-
-        public static UsersGroup GetByName ( string groupName )
-        {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return null;
-
-            UsersGroup group = BusinessDomain.DataAccessProvider.GetUsersGroupByName<UsersGroup> ( groupName );
-            cache.Set ( group );
-            return group;
-        }
-
-        protected override void GetGroupTree ()
-        {
-            GetGroupTree ( cache, this );
-        }
-
-        #region ICacheableEntity
-
-        public new object Clone ()
-        {
-            return MemberwiseClone ();
-        }
-
-        public UsersGroup GetEntityById ( long entityId )
-        {
-            return GetById ( entityId );
-        }
-
-        public UsersGroup GetEntityByCode ( string entityCode )
-        {
-            return GetByCode ( entityCode );
-        }
-
-        public UsersGroup GetEntityByName ( string entityName )
-        {
-            return GetByName ( entityName );
-        }
-
-        public IEnumerable<UsersGroup> GetAllEntities ()
-        {
-            return GetAllFlat ();
+            return BusinessDomain.DataAccessProvider.GetUsersGroupByName<UsersGroup> ( groupName );
         }
 
         #endregion

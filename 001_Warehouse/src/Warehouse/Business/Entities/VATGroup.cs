@@ -192,27 +192,9 @@ namespace Warehouse.Business.Entities
 
         public bool Validate ( ValidateCallback callback, StateHolder state = null )
         {
-            if ( callback == null )
-                throw new ArgumentNullException ( nameof ( callback ) );
-
-            if ( string.IsNullOrWhiteSpace ( Name ) && !callback ( new ValidationErrorArgs ( Translator.GetString ( "Name is empty" ),
-                                                                                           ErrorSeverity.Error, (int) ErrorCodes.NameEmpty, state ) ) )
-                return false;
-
-            VATGroup duplicate = GetByName ( Name );
-            if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "VAT group {0} already exists" ), Name ),
-                                                                                              ErrorSeverity.Warning, (int) ErrorCodes.NameInUse, state, duplicate ) ) )
-                return false;
-
-            if ( !string.IsNullOrWhiteSpace ( Code ) )
-            {
-                duplicate = GetByCode ( Code );
-                if ( duplicate != null && duplicate.Id != Id && !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "VAT group code {0} is already in use" ), Code ),
-                                                                                                  ErrorSeverity.Error, (int) ErrorCodes.CodeInUse, state, duplicate ) ) )
-                    return false;
-            }
-
-            return true;
+            return EntityValidation.ValidateNameAndCode ( this, callback, state, (int) ErrorCodes.NameEmpty,
+                                                          "VAT group {0} already exists", ErrorSeverity.Warning, (int) ErrorCodes.NameInUse,
+                                                          "VAT group code {0} is already in use", ErrorSeverity.Error, (int) ErrorCodes.CodeInUse );
         }
 
         #endregion

@@ -359,6 +359,12 @@ namespace Warehouse.Business.Entities
 		/// Each problem is reported through callback. A false return from the callback stops
 		/// validation and returns false, while true continues to the next check.
 		/// </summary>
+		/// <summary>Validate without a state object (as the app calls it).</summary>
+		public bool Validate(ValidateCallback callback)
+		{
+			return Validate(callback, null);
+		}
+
 		public bool Validate(ValidateCallback callback, StateHolder state)
 		{
 			if (callback == null)

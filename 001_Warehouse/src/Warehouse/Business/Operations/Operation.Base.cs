@@ -13,7 +13,7 @@ namespace Warehouse.Business.Operations
     /// Header of every document: who, where, when and in which state. The detail lists live in
     /// Operation&lt;T1, T2&gt;; code that does not know the detail type works through DetailsBase.
     /// </summary>
-    public abstract partial class Operation : ICloneable, INotifyPropertyChanged
+    public partial class Operation : ICloneable, INotifyPropertyChanged
     {
         /// <summary>
         /// Keys of the operation properties that several operation kinds keep in the property table.
@@ -278,6 +278,15 @@ namespace Warehouse.Business.Operations
             set { userName2 = value; }
         }
 
+        /// <summary>
+        /// The name of the operation's user: the name read with the operation, else the user's current name.
+        /// </summary>
+        [JsonIgnore]
+        public string UserName
+        {
+            get { return userName2 ?? User.Cache.GetById ( userId )?.Name; }
+        }
+
         [DbColumn ( DataField.OperationDetailReferenceId, true )]
         public virtual long ReferenceDocumentId
         {
@@ -377,11 +386,21 @@ namespace Warehouse.Business.Operations
 
         #region Details and totals
 
+        /// <summary>
+        /// The lines of the operation; a plain operation (one made only to carry its type, e.g. for
+        /// a location check) has none.
+        /// </summary>
         [JsonIgnore]
-        public abstract IList<OperationDetail> DetailsBase { get; }
+        public virtual IList<OperationDetail> DetailsBase
+        {
+            get { return new List<OperationDetail> (); }
+        }
 
         [JsonIgnore]
-        public abstract IList<OperationDetail> AdditionalDetailsBase { get; }
+        public virtual IList<OperationDetail> AdditionalDetailsBase
+        {
+            get { return new List<OperationDetail> (); }
+        }
 
         [JsonIgnore]
         public virtual PriceType TotalsPriceType
@@ -624,25 +643,51 @@ namespace Warehouse.Business.Operations
 
         #endregion
 
-        #region Abstract operations
+        #region Operations of each kind
 
-        public abstract void Commit ();
+        // A plain Operation (new Operation { OperationType = ... }) only carries its type and
+        // header for checks such as BusinessDomain.CanUseLocationInOperation; the operation
+        // classes (Sale, Purchase, ...) override these members with their own saving.
 
-        public abstract void LoadDetails ( bool loadCorrections );
+        /// <summary>
+        /// Saves the operation; only an operation of a given kind (Sale, Purchase, ...) can be saved.
+        /// </summary>
+        public virtual void Commit ()
+        {
+            throw new NotSupportedException ( "Only an operation of a given kind can be saved." );
+        }
 
-        public abstract object Clone ();
+        public virtual void LoadDetails ( bool loadCorrections )
+        {
+        }
 
-        public abstract bool RemoveDetail ( int index, bool logChange = true );
+        public virtual object Clone ()
+        {
+            return MemberwiseClone ();
+        }
 
-        public abstract bool RemoveAdditionalDetail ( int index );
+        public virtual bool RemoveDetail ( int index, bool logChange = true )
+        {
+            return false;
+        }
 
-        public abstract void CommitPayments ();
+        public virtual bool RemoveAdditionalDetail ( int index )
+        {
+            return false;
+        }
+
+        public virtual void CommitPayments ()
+        {
+        }
 
         /// <summary>
         /// Annuls the operation: its quantities go back to zero and it is saved, so stock and
-        /// payments are restored.
+        /// payments are restored. Only an operation of a given kind can be annulled.
         /// </summary>
-        public abstract void Annul ();
+        public virtual void Annul ()
+        {
+            throw new NotSupportedException ( "Only an operation of a given kind can be annulled." );
+        }
 
         /// <summary>
         /// True when the saved copy differs from this one (another device changed it). When

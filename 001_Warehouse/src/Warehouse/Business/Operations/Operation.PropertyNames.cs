@@ -1,6 +1,6 @@
 namespace Warehouse.Business.Operations
 {
-    public abstract partial class Operation
+    public partial class Operation
     {
         /// <summary>
         /// Keys (by name) of the properties a booking's lines keep of their assortment.

@@ -3,7 +3,7 @@ using Warehouse.Business.Entities;
 
 namespace Warehouse.Business.Operations
 {
-    public abstract partial class Operation
+    public partial class Operation
     {
         /// <summary>
         /// The receipt printed for the operation, if any.

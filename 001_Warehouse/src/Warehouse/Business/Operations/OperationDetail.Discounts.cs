@@ -59,6 +59,16 @@ namespace Warehouse.Business.Operations
         }
 
         /// <summary>
+        /// The discount percent that takes the given amount off the line: the inverse of DiscountValue
+        /// (amount * 100 / (quantity * original price with VAT)); 0 when the line has no value.
+        /// </summary>
+        public double CalculateDiscountPercent ( double discountValue )
+        {
+            double lineValue = quantity * OriginalPricePlusVAT;
+            return Number.IsZero ( lineValue ) ? 0 : discountValue * 100 / lineValue;
+        }
+
+        /// <summary>
         /// The amount the discount takes off the whole quantity, at the prices of the given kind.
         /// </summary>
         public double QtyDiscountTotalPrice ( PriceType priceType )

@@ -17,8 +17,9 @@ namespace Warehouse.Data.SQLite
         /// <summary>Folder that holds the database files.</summary>
         public string DataFolder { get; set; }
 
+        /// <summary>Keeps the files in the folder the host gave StoragePaths (the app's files folder).</summary>
         public DataProvider ()
-            : this ( Environment.GetFolderPath ( Environment.SpecialFolder.Personal ) )
+            : this ( StoragePaths.UserAppDataFolder ?? Environment.GetFolderPath ( Environment.SpecialFolder.Personal ) )
         {
         }
 

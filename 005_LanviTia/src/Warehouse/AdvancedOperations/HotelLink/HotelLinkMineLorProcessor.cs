@@ -116,8 +116,8 @@ namespace Warehouse.AdvancedOperations.HotelLink
             if (!long.TryParse(reservationId, out var longReservationId))
                 return false;
 
-            parentOperation.SetPropertyValue(nameof(Sale.ParentOperation), longReservationId);
-            parentOperation.SetPropertyValue(nameof(Sale.ParentOperation), locationId);
+            parentOperation.SetPropertyValue(OperationProperty.PARENT_OPERATION_KEY, longReservationId);
+            parentOperation.SetPropertyValue(OperationProperty.PARENT_OPERATION_KEY, locationId);
             // The sale's properties are committed before the payment that points at it is saved.
             parentOperation.CommitProperties();
 

@@ -408,7 +408,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
             detailsLoaded = true;
         }
 
-        public void LoadAdditionalDetails(bool loadProperties)
+        public void LoadAdditionalDetails(bool loadProperties = false)
         {
             if (additionalDetailsLoaded)
                 return;

@@ -1,0 +1,152 @@
+using System.Linq;
+using System.Net.Sockets;
+using Java.Interop;
+using Warehouse.Business;
+using Warehouse.Business.Devices;
+using Warehouse.Data;
+using Xunit;
+
+namespace Tests.Devices
+{
+    /// <summary>Devices saved as the settings screen saves them, connected by the device manager, each running one job on a stand-in device.</summary>
+    [Collection ( "Database" )]
+    public class DeviceJobTests : IClassFixture<DeviceServerFixture>
+    {
+        private readonly DeviceServerFixture server;
+
+        public DeviceJobTests ( DeviceServerFixture server )
+        {
+            this.server = server;
+        }
+
+        [Fact]
+        public void TcpFiscalPrinterConnectsWithStatusAndPrintsDailyXAndZReports ()
+        {
+            var device = server.Save ( "EthernetIclPrinter", d => { d.NetworkAddress = "127.0.0.1"; d.NetworkPort = server.Ports ["icl"]; d.PrintCashReceipts = true; } );
+
+            string received = server.Run<ICashReceiptPrinterController> ( device, p =>
+            {
+                p.DailyXReport ( false, out _, out _ );
+                p.DailyZReport ( false, out _, out _ );
+            } );
+
+            // Status (J) on connect, then E with 2 (X report) and E with 0 (Z report).
+            Assert.Equal ( "01 24 21 4A 05 30 30 39 34 03 01 25 22 45 32 05 30 30 3C 33 03 01 25 23 45 30 05 30 30 3C 32 03", received );
+        }
+
+        [Fact]
+        public void UsbSerialFiscalPrinterPrintsASaleReceipt ()
+        {
+            var device = server.Save ( "SerialFiscalPrinter2", d => { d.SerialPort = "/dev/bus/usb/001/002"; d.SerialPortBaudRate = 115200; d.PrintCashReceipts = true; } );
+
+            string received = server.Run<ICashReceiptPrinterController> ( device, p =>
+            {
+                p.OpenFiscal ();
+                p.AddItem ( "1", "Soup", 2, "pcs", 1.5, 20, 0, FiscalPrinterTaxGroup.A );
+                p.Payment ( 3, BasePaymentType.Cash );
+                p.CloseFiscal ( out _ );
+            } );
+
+            // Status; open (0) for operator 1; item (1) Soup, group A, 1.50 x 2; payment (5) 3.00; close (8).
+            Assert.StartsWith ( "01 24 21 4A 05 30 30 39 34 03 01 28 22 30 31 2C 2C 31 05 30 31 33 39 03 01 30 23 31 " + DeviceServerFixture.Hex ( "Soup\t" ) + " C0 " + DeviceServerFixture.Hex ( "1.50*2" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "3.00" ), received );
+            Assert.EndsWith ( "01 24 25 38 05 30 30 38 36 03", received );
+        }
+
+        [Fact]
+        public void UsbFiscalPrinterConnectsWithStatus ()
+        {
+            var device = server.Save ( "UsbIclFiscalPrinter", d => d.PrintCashReceipts = true );
+
+            string received = server.Run<ICashReceiptPrinterController> ( device, p => { } );
+
+            Assert.Equal ( "01 24 21 4A 05 30 30 39 34 03", received );
+        }
+
+        [Fact]
+        public void TcpEscPosPrinterPrintsNonFiscalText ()
+        {
+            var device = server.Save ( "EthernetPrinterDriver4", d => { d.NetworkAddress = "127.0.0.1"; d.NetworkPort = server.Ports ["escpos"]; d.PrintCustomerOrders = true; } );
+
+            string received = server.Run<DriverBase> ( device, p =>
+            {
+                p.OpenNonFiscal ( false );
+                p.PrintTextNonFiscal ( "Hello" );
+                p.CloseNonFiscal ();
+            } );
+
+            // ESC @, the text, two feeds, GS V B 0 (cut).
+            Assert.Equal ( "1B 40 " + DeviceServerFixture.Hex ( "Hello" ) + " 0A 0A 1D 56 42 00", received );
+        }
+
+        [Fact]
+        public void TcpKitchenPrinterPrintsAnOrderLine ()
+        {
+            var device = server.Save ( "EthernetReceiptPrinterDriver", d => { d.NetworkAddress = "127.0.0.1"; d.NetworkPort = server.Ports ["escpos"]; d.CharactersInLine = 16; d.PrintKitchenOrders = true; } );
+
+            string received = server.Run<IKitchenPrinterController> ( device, p => p.KitchenPrinterPrintText ( "2 x Soup", "3.00", false ) );
+
+            // ESC @ and the driver's start bytes 11 30, then the line filled to 16 characters.
+            Assert.Equal ( "1B 40 11 30 " + DeviceServerFixture.Hex ( "2 x Soup    3.00" ) + " 0A", received );
+        }
+
+        [Fact]
+        public void UsbSerialScaleReadsTheWeight ()
+        {
+            var device = server.Save ( "SerialElectronicScale", d => { d.SerialPort = "/dev/bus/usb/001/004"; d.SerialPortBaudRate = 9600; d.MeasureWeight = true; } );
+            double weight = 0;
+
+            string received = server.Run<IElectronicScaleController> ( device, s => weight = s.GetWeight () );
+
+            Assert.Equal ( "05 0D 0A", received );
+            Assert.Equal ( 1.234, weight );
+        }
+    
+        [Fact]
+        public void UsbCustomerDisplayShowsALineAndTheTotal ()
+        {
+            var device = server.Save ( "Zebra25", d => d.DisplaySaleInfo = true );
+
+            string received = server.Run<IExternalDisplayController> ( device, p =>
+            {
+                p.DisplayUpperText ( "Soup 2 x 1.50" );
+                p.DisplayLowerText ( "Total 3.00" );
+            } );
+
+            // Clear (0C) on connect, each line from its start (0D 0B, lower line 0A), filled to 20 characters.
+            Assert.Equal ( "0C 0D 0B " + DeviceServerFixture.Hex ( "Soup 2 x 1.50       " ) + " 0D 0B 0A " + DeviceServerFixture.Hex ( "Total 3.00          " ), received );
+        }
+
+        [Fact]
+        public void SdkFiscalModuleConnectsThroughTheBindingWithStatus ()
+        {
+            var device = server.Save ( "BluetoothSybedor", d => d.PrintCashReceipts = true );
+            var link = new SocketStream ( new TcpClient ( "127.0.0.1", server.Ports ["icl"] ).Client );
+            JavaStandIn.Reset ();
+            JavaStandIn.Register ( "com/android/fiscal/FiscalManager", "getInstance.(Landroid/content/Context;)Lcom/android/fiscal/FiscalManager;",
+                args => new JavaStandIn ( "com/android/fiscal/FiscalManager" ) );
+            JavaStandIn.Register ( "com/android/fiscal/FiscalManager", "openDevice.()Lcom/android/fiscal/FiscalSocket;",
+                args => new JavaStandIn ( "com/android/fiscal/FiscalSocket" ) );
+            JavaStandIn.Register ( "com/android/fiscal/FiscalSocket", "getOutputStream.()Ljava/io/OutputStream;", args => link );
+            JavaStandIn.Register ( "com/android/fiscal/FiscalSocket", "getInputStream.()Ljava/io/InputStream;", args => link );
+
+            string received = server.Run<ICashReceiptPrinterController> ( device, p => { } );
+
+            Assert.Equal ( "01 24 21 4A 05 30 30 39 34 03", received );
+            // The module was off (status 0), so it was turned on before the socket was opened.
+            string [] calls = JavaStandIn.Calls.Select ( c => c.MemberId ).ToArray ();
+            Assert.True ( System.Array.IndexOf ( calls, "turnOn.()V" ) < System.Array.IndexOf ( calls, "openDevice.()Lcom/android/fiscal/FiscalSocket;" ) );
+            Assert.Contains ( "turnOn.()V", calls );
+        }
+    
+        /// <summary>The module's socket stream: Length is the count of bytes waiting, as the connector reads it.</summary>
+        private sealed class SocketStream : NetworkStream
+        {
+            public SocketStream ( Socket socket ) : base ( socket, true )
+            {
+            }
+
+            public override long Length => Socket.Available;
+        }
+    }
+}
