@@ -800,5 +800,192 @@ namespace Warehouse.Data
         }
 
         #endregion
+
+        #region End of day reports
+
+        /// <summary>The user who made the operation: its operating user, else the operation's user.</summary>
+        private const string ReportOperationUserId = "COALESCE(NULLIF(o.OperationsUser, 0), o.UserId)";
+
+        /// <summary>
+        /// The scope columns of the end of day reports. The report asks for the user who created
+        /// the sale (the operation's user column) and the restaurant location (the operation's
+        /// location). Their filters apply to these columns; the OperationOption filter has no
+        /// column in the schema and is left out.
+        /// </summary>
+        private static IEnumerable<ReportColumn> ReportEndOfDayScopeColumns ()
+        {
+            yield return RCol ( DataField.CreatedByUserId, "o.UserId" );
+            yield return RCol ( DataField.RestaurantLocationId, "o.LocationId" );
+        }
+
+        /// <summary>
+        /// The sales, one row per sale: the user who made it, its time and location, its cost
+        /// (purchase value), value before discount (TotalGross), value (Total), VAT, value with
+        /// VAT and margin (value less cost).
+        /// </summary>
+        public DataQueryResult ReportSalesByUser ( DataQuery dataQuery )
+        {
+            var parameters = new List<DbParam> ();
+            var columns = new List<ReportColumn>
+                {
+                    RCol ( DataField.OperationNumber, "o.OperationNumber" ),
+                    RCol ( DataField.OperationUserId, ReportOperationUserId ),
+                    RCol ( DataField.OperationTime, "o.OperationDate" ),
+                    RCol ( DataField.RestaurantLocationName, "l.LocationName" )
+                };
+            columns.AddRange ( ReportEndOfDayScopeColumns () );
+            columns.Add ( RSum ( DataField.Cost, ReportPurchaseValue ( dataQuery, false ) ) );
+            columns.Add ( RSum ( DataField.Margin, ReportSaleValue ( dataQuery, false ) + " - " + ReportPurchaseValue ( dataQuery, false ) ) );
+            // The stored price is after the line's discount percent; the gross value is before it.
+            columns.Add ( RSum ( DataField.TotalGross, "CASE WHEN COALESCE(o.OperationDetailDiscount, 0) < 100 THEN " +
+                ReportSaleValue ( dataQuery, false ) + " * 100.0 / (100 - COALESCE(o.OperationDetailDiscount, 0)) ELSE 0 END" ) );
+            columns.Add ( RSum ( DataField.Vat, ReportQuantity + " * COALESCE(o.OperationDetailVatOut, 0)" ) );
+            columns.Add ( RSum ( DataField.TotalWithVat, ReportSaleValue ( dataQuery, true ) ) );
+            columns.Add ( RSum ( DataField.Total, ReportSaleValue ( dataQuery, false ) ) );
+
+            return ExecuteReport ( dataQuery, ReportOperationsFrom, ReportOperationsWhere ( parameters, new [] { OperationType.Sale } ), columns,
+                new DbField [] { DataField.OperationTime, DataField.OperationNumber }, parameters );
+        }
+
+        /// <summary>The sold value per location of the sales.</summary>
+        public DataQueryResult ReportSalesByRestaurantLocations ( DataQuery dataQuery )
+        {
+            var parameters = new List<DbParam> ();
+            var columns = new List<ReportColumn> { RCol ( DataField.RestaurantLocationName, "l.LocationName" ) };
+            columns.AddRange ( ReportEndOfDayScopeColumns () );
+            columns.Add ( RSum ( DataField.Total, ReportSaleValue ( dataQuery, false ) ) );
+
+            return ExecuteReport ( dataQuery, ReportOperationsFrom, ReportOperationsWhere ( parameters, new [] { OperationType.Sale } ), columns,
+                new DbField [] { DataField.RestaurantLocationName }, parameters );
+        }
+
+        /// <summary>
+        /// The sold quantity and the number of sales per main item group: the top level group of
+        /// the item's group, whose code is the first level (3 characters) of the group's code.
+        /// </summary>
+        public DataQueryResult ReportSalesByMainItemGroups ( DataQuery dataQuery )
+        {
+            var parameters = new List<DbParam> ();
+            const string from = ReportOperationsFrom + " LEFT JOIN ItemsGroups mg ON mg.ItemsGroupCode = SUBSTR(ig.ItemsGroupCode, 1, 3)";
+            var columns = new List<ReportColumn> { RCol ( DataField.ItemGroupName, "COALESCE(mg.ItemsGroupName, ig.ItemsGroupName)" ) };
+            columns.AddRange ( ReportEndOfDayScopeColumns () );
+            columns.Add ( RSum ( DataField.Quantity, ReportQuantity ) );
+            columns.Add ( new ReportColumn ( DataField.Count, "COUNT(DISTINCT o.OperationNumber)", true ) );
+
+            return ExecuteReport ( dataQuery, from, ReportOperationsWhere ( parameters, new [] { OperationType.Sale } ), columns,
+                new DbField [] { DataField.ItemGroupName }, parameters );
+        }
+
+        /// <summary>
+        /// The corrections, one row per correcting operation (void, voided quantity, sales
+        /// return): its type, its operating user (0 when it has none) and its value. The filters
+        /// give the scope; <paramref name="option"/> names the same scope and adds nothing.
+        /// </summary>
+        public DataQueryResult ReportCorrectionsByTotal ( DataQuery dataQuery, Warehouse.Business.Entities.OperationOption option )
+        {
+            var parameters = new List<DbParam> ();
+            var columns = new List<ReportColumn>
+                {
+                    RCol ( DataField.OperationNumber, "o.OperationNumber" ),
+                    RCol ( DataField.OperationType, "o.OperationType" ),
+                    RCol ( DataField.OperationUserId, "COALESCE(o.OperationsUser, 0)" )
+                };
+            columns.AddRange ( ReportEndOfDayScopeColumns () );
+            columns.Add ( RSum ( DataField.Total, ReportSaleValue ( dataQuery, false ) ) );
+
+            return ExecuteReport ( dataQuery, ReportOperationsFrom,
+                ReportOperationsWhere ( parameters, new [] { OperationType.Void, OperationType.VoidQty, OperationType.SalesReturn } ), columns,
+                new DbField [] { DataField.OperationType, DataField.OperationNumber }, parameters );
+        }
+
+        /// <summary>
+        /// The sold quantity per discount of the sale lines that have one. The schema keeps no
+        /// discount names, so a discount is named by its percent.
+        /// </summary>
+        public DataQueryResult ReportSalesByDiscount ( DataQuery dataQuery )
+        {
+            var parameters = new List<DbParam> ();
+            var columns = new List<ReportColumn>
+                {
+                    RCol ( DataField.SaleDiscount_Name, "o.OperationDetailDiscount" ),
+                    RCol ( DataField.SaleDiscount_Percent, "o.OperationDetailDiscount" )
+                };
+            columns.AddRange ( ReportEndOfDayScopeColumns () );
+            columns.Add ( RSum ( DataField.Quantity, ReportQuantity ) );
+
+            return ExecuteReport ( dataQuery, ReportOperationsFrom,
+                ReportOperationsWhere ( parameters, new [] { OperationType.Sale } ) + " AND COALESCE(o.OperationDetailDiscount, 0) <> 0", columns,
+                new DbField [] { DataField.SaleDiscount_Percent }, parameters );
+        }
+
+        /// <summary>
+        /// The paid payments with their payment type and the user and location they belong to
+        /// (p). With <paramref name="useOperationUser"/> the user is the one who made the
+        /// operation, else the one who took the payment.
+        /// </summary>
+        private static string ReportEndOfDayPaymentsFrom ( bool useOperationUser, out string userId )
+        {
+            var from = "Payments pay " +
+                "LEFT JOIN PaymentTypes pt ON pt.PaymentTypeId = pay.PaymentType";
+            userId = "pay.PaymentUserId";
+            if (useOperationUser)
+            {
+                from += " LEFT JOIN ( SELECT OperationType, OperationNumber, MIN(" + ReportOperationUserId.Replace ( "o.", string.Empty ) + ") AS OperUserId FROM Operations GROUP BY OperationType, OperationNumber ) ou " +
+                    "ON ou.OperationType = pay.PaymentOperationType AND ou.OperationNumber = pay.PaymentOperationId";
+                userId = "COALESCE(ou.OperUserId, pay.PaymentUserId)";
+            }
+            return from + " LEFT JOIN Users pu ON pu.UserId = " + userId;
+        }
+
+        /// <summary>
+        /// The scope columns of the turnover reports: the payment's user and location. The
+        /// PaymentType_Type filter (payment, paid in, safe leave cash) has no column in the
+        /// schema, where every payment is a payment, and is left out.
+        /// </summary>
+        private static IEnumerable<ReportColumn> ReportEndOfDayPaymentScopeColumns ( string userId )
+        {
+            yield return RCol ( DataField.PaymentType_UserId, userId );
+            yield return RCol ( DataField.PaymentType_RestaurantLocationId, "pay.PaymentLocationId" );
+        }
+
+        /// <summary>
+        /// The paid amounts per payment type. The filters give the scope;
+        /// <paramref name="option"/> names the same scope and adds nothing.
+        /// </summary>
+        public DataQueryResult ReportTurnoverByPaymentType ( DataQuery dataQuery, Warehouse.Business.Entities.OperationOption option, bool useOperationUser )
+        {
+            var parameters = new List<DbParam> { new DbParam ( "@eodPaid", PaymentMode.Paid ) };
+            string userId;
+            var from = ReportEndOfDayPaymentsFrom ( useOperationUser, out userId );
+            var columns = new List<ReportColumn> { RCol ( DataField.PaymentType_Name, "pt.PaymentType_Name" ) };
+            columns.AddRange ( ReportEndOfDayPaymentScopeColumns ( userId ) );
+            columns.Add ( RSum ( DataField.Total, "pay.PaymentQuantity" ) );
+
+            return ExecuteReport ( dataQuery, from, "pay.PaymentMode = @eodPaid", columns, new DbField [] { DataField.PaymentType_Name }, parameters );
+        }
+
+        /// <summary>
+        /// The paid amounts per user: taken (positive) and given back (negative) in cash and in
+        /// the other payment types, and their total. The filters give the scope;
+        /// <paramref name="option"/> names the same scope and adds nothing.
+        /// </summary>
+        public DataQueryResult ReportTurnoverByUserAndPaymentType ( DataQuery dataQuery, Warehouse.Business.Entities.OperationOption option, bool useOperationUser )
+        {
+            var parameters = new List<DbParam> { new DbParam ( "@eodPaid", PaymentMode.Paid ), new DbParam ( "@eodCash", BasePaymentType.Cash ) };
+            string userId;
+            var from = ReportEndOfDayPaymentsFrom ( useOperationUser, out userId );
+            const string cash = "pt.PaymentType_Type = @eodCash";
+            var columns = new List<ReportColumn> { RCol ( DataField.PaymentType_UserName, "pu.UserName" ) };
+            columns.AddRange ( ReportEndOfDayPaymentScopeColumns ( userId ) );
+            columns.Add ( RSum ( DataField.PaymentType_TurnoverInCash, "CASE WHEN " + cash + " AND pay.PaymentQuantity >= 0 THEN pay.PaymentQuantity ELSE 0 END" ) );
+            columns.Add ( RSum ( DataField.PaymentType_TurnoverOutCash, "CASE WHEN " + cash + " AND pay.PaymentQuantity < 0 THEN pay.PaymentQuantity ELSE 0 END" ) );
+            columns.Add ( RSum ( DataField.PaymentType_TurnoverInOtherType, "CASE WHEN NOT (" + cash + ") AND pay.PaymentQuantity >= 0 THEN pay.PaymentQuantity ELSE 0 END" ) );
+            columns.Add ( RSum ( DataField.PaymentType_TurnoverOutOtherTypes, "CASE WHEN NOT (" + cash + ") AND pay.PaymentQuantity < 0 THEN pay.PaymentQuantity ELSE 0 END" ) );
+            columns.Add ( RSum ( DataField.Total, "pay.PaymentQuantity" ) );
+
+            return ExecuteReport ( dataQuery, from, "pay.PaymentMode = @eodPaid", columns, new DbField [] { DataField.PaymentType_UserName }, parameters );
+        }
+
+        #endregion
     }
 }

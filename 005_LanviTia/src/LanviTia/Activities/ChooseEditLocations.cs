@@ -254,6 +254,10 @@ namespace LanviTia.Activities
 				return null;
 			switch(operType)
 			{
+				case OperationType.Sale:
+				case OperationType.Purchase:
+				case OperationType.SalesOrder:
+				case OperationType.PurchaseOrder:
 				case OperationType.Receipt:
 				case OperationType.Issue:
 				case OperationType.Return:

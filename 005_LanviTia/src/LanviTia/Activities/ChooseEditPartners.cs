@@ -241,7 +241,7 @@ namespace LanviTia.Activities
 			// with orders.
 			if (LayoutConfiguration.Addin.AutoChooseSingleDefaultCustomer)
 			{
-				if (operationType == OperationType.Output || operationType == OperationType.InvoiceOrder)
+				if (operationType == OperationType.Sale || operationType == OperationType.Output || operationType == OperationType.InvoiceOrder)
 				{
 					// When operators cannot be managed, only the logged in user's orders count.
 					long? operatorId = !LayoutConfigurationBase.AllowOperatorsManage ? BusinessDomain.LoggedInUser.Id : (long?)null;
@@ -293,7 +293,7 @@ namespace LanviTia.Activities
 			}
 			else if (LayoutConfiguration.Addin.AutoChooseFirstUnusedCustomer)
 			{
-				if (operationType == OperationType.Output || operationType == OperationType.InvoiceOrder)
+				if (operationType == OperationType.Sale || operationType == OperationType.Output || operationType == OperationType.InvoiceOrder)
 				{
 					long? operatorId = !LayoutConfigurationBase.AllowOperatorsManage ? BusinessDomain.LoggedInUser.Id : (long?)null;
 
@@ -345,10 +345,12 @@ namespace LanviTia.Activities
 					activityType = typeof(OperationPurchase);
 					break;
 
+				case OperationType.SalesOrder:
 				case OperationType.OutputOrder:
 					activityType = typeof(OperationSalesOrder);
 					break;
 
+				case OperationType.Sale:
 				case OperationType.Output:
 				case OperationType.InvoiceOrder:
 					activityType = typeof(OperationSale);
