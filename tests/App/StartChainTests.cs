@@ -9,7 +9,7 @@ namespace Tests.App
     public class StartChainTests
     {
         [Fact]
-        public void NewUserCreatesADatabaseNamesTheDeviceLogsInAndReachesTheLocationChoice ()
+        public void NewUserCreatesADatabaseNamesTheDeviceLogsInAndOpensASaleForALocationAndPartner ()
         {
             var dir = new DirectoryInfo ( AppDomain.CurrentDomain.BaseDirectory );
             while ( !Directory.Exists ( Path.Combine ( dir.FullName, "stubs" ) ) )
@@ -20,7 +20,8 @@ namespace Tests.App
             using ( var host = Process.Start ( start ) )
             {
                 host.StandardInput.Write ( "wait 2000\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nwait 4000\n" +
-                    "type txtCreateNew till1\nmenu mnuDone\nwait 3000\nclick btnLOGLogin\nwait 3000\nquit\n" );
+                    "type txtCreateNew till1\nmenu mnuDone\nwait 3000\nclick btnLOGLogin\nwait 3000\n" +
+                    "item android:list 0\nwait 3000\nitem android:list 0\nwait 4000\nquit\n" );
                 host.StandardInput.Close ();
                 string output = host.StandardOutput.ReadToEnd ();
                 Assert.True ( host.WaitForExit ( 60000 ) );
@@ -29,8 +30,11 @@ namespace Tests.App
                 int workstation = output.IndexOf ( "== LanviTia.Activities.ChooseWorkstation", StringComparison.Ordinal );
                 int login = output.IndexOf ( "spnLOGUser Spinner selected 0 \"Owner\"", StringComparison.Ordinal );
                 int locations = output.IndexOf ( "== LanviTia.Activities.ChooseEditLocations", StringComparison.Ordinal );
-                Assert.True ( 0 <= newDatabase && newDatabase < workstation && workstation < login && login < locations, output );
-                Assert.Contains ( "label \"Default\"", output.Substring ( locations ) );
+                int partners = output.IndexOf ( "== LanviTia.Activities.ChooseEditPartners", StringComparison.Ordinal );
+                int sale = output.IndexOf ( "== LanviTia.Activities.OperationSale", StringComparison.Ordinal );
+                Assert.True ( 0 <= newDatabase && newDatabase < workstation && workstation < login && login < locations && locations < partners && partners < sale, output );
+                Assert.Contains ( "label \"Default\"", output.Substring ( locations, partners - locations ) );
+                Assert.Contains ( "btnOrderCustomer Button \"Default\"", output.Substring ( sale ) );
                 Assert.True ( File.Exists ( Path.Combine ( data, "shop.db3" ) ) || Directory.GetFiles ( data, "shop*", SearchOption.AllDirectories ).Length > 0 );
             }
         }
