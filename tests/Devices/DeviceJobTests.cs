@@ -3,7 +3,10 @@ using System.Net.Sockets;
 using Java.Interop;
 using Warehouse.Business;
 using Warehouse.Business.Devices;
+using Warehouse.Business.Entities;
+using Warehouse.Business.Operations;
 using Warehouse.Data;
+using Warehouse.Data.DataBinding;
 using Xunit;
 
 namespace Tests.Devices
@@ -35,22 +38,49 @@ namespace Tests.Devices
         }
 
         [Fact]
-        public void UsbSerialFiscalPrinterPrintsASaleReceipt ()
+        public void UsbSerialFiscalPrinterPrintsASaleReceiptWhenTheSaleIsFinalized ()
         {
             var device = server.Save ( "SerialFiscalPrinter2", d => { d.SerialPort = "/dev/bus/usb/001/002"; d.SerialPortBaudRate = 115200; d.PrintCashReceipts = true; } );
+            BusinessDomain.AppConfiguration.CashReceiptPrinterEnabled = true;
+            Item item = new Item { Name = "Soup", RetailPrice = 1.5, WholesalePrice = 1.5, MUnit = "pcs" }.CommitChanges ();
+            var purchase = new Purchase { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
+            purchase.AddNewDetail ().ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } );
+            purchase.Details [0].Quantity = 2;
+            purchase.Commit ();
+            var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
+            SaleDetail detail = sale.AddNewDetail ();
+            detail.ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } );
+            detail.Quantity = 2;
+            var payment = new Payment ( sale, PaymentType.CashId, PaymentMode.Paid ) { Quantity = sale.TotalPlusVAT };
+            sale.Payments.Add ( payment );
 
-            string received = server.Run<ICashReceiptPrinterController> ( device, p =>
+            // As the sale screen finalizes a paid sale: saved to sales with the cash receipt on the workstation's printer.
+            string received = server.Received ( () =>
             {
-                p.OpenFiscal ();
-                p.AddItem ( "1", "Soup", 2, "pcs", 1.5, 20, 0, FiscalPrinterTaxGroup.A );
-                p.Payment ( 3, BasePaymentType.Cash );
-                p.CloseFiscal ( out _ );
+                try
+                {
+                    BusinessDomain.DeviceManager.FinalizeOperation ( new FinalizeOperationOptions
+                    {
+                        Action = FinalizeAction.SaveToSales | FinalizeAction.PrintCashReceipt,
+                        Sale = sale,
+                        FinalPayments = new BindList<Payment> { payment },
+                        PrimaryPaymentTypeId = PaymentType.CashId
+                    } );
+                }
+                finally
+                {
+                    BusinessDomain.DeviceManager.DeinitCashReceiptPrinter ();
+                    BusinessDomain.AppConfiguration.CashReceiptPrinterEnabled = false;
+                    device.Delete ();
+                }
             } );
 
-            // Status; open (0) for operator 1; item (1) Soup, group A, 1.50 x 2; payment (5) 3.00; close (8).
-            Assert.StartsWith ( "01 24 21 4A 05 30 30 39 34 03 01 28 22 30 31 2C 2C 31 05 30 31 33 39 03 01 30 23 31 " + DeviceServerFixture.Hex ( "Soup\t" ) + " C0 " + DeviceServerFixture.Hex ( "1.50*2" ), received );
-            Assert.Contains ( DeviceServerFixture.Hex ( "3.00" ), received );
+            // Status on connect; open (0) for operator 1; item (1) Soup, its tax group, 1.50 x 2; payment (5) 3.00; close (8).
+            Assert.StartsWith ( "01 24 21 4A 05 30 30 39 34 03 01 28 22 30 31 2C 2C 31 05 30 31 33 39 03 01 30 23 31 " + DeviceServerFixture.Hex ( "Soup\t" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "1.50*2" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "3.00" ) + " 05", received );
             Assert.EndsWith ( "01 24 25 38 05 30 30 38 36 03", received );
+            Assert.Equal ( 2, Sale.GetById ( sale.Id ).Details.Sum ( d => d.Quantity ) );
         }
 
         [Fact]

@@ -31,8 +31,14 @@ namespace Warehouse.Business.Entities
         /// <summary>The document committed with CommitDocument.</summary>
         public Document Document { get; set; }
 
-        /// <summary>The sale printed on the fiscal printer.</summary>
-        public Sale CashReceiptSale { get; set; }
+        private Sale cashReceiptSale;
+
+        /// <summary>The sale printed on the fiscal printer: the committed Sale unless another one is set.</summary>
+        public Sale CashReceiptSale
+        {
+            get { return cashReceiptSale ?? Sale; }
+            set { cashReceiptSale = value; }
+        }
 
         public Invoice CashReceiptInvoice { get; set; }
 
