@@ -11,9 +11,4 @@ internal sealed class AddinDeviceDriverForTelverio : DriverEntry
     }
 
     public Type DriverType { get; private set; }
-
-    public Warehouse.Business.Devices.DriverBase CreateDriver ()
-    {
-        return Activator.CreateInstance ( DriverType ) as Warehouse.Business.Devices.DriverBase;
-    }
 }

@@ -244,16 +244,6 @@ namespace Warehouse.Data
             }
         }
 
-        /// <summary>True while a transaction is running.</summary>
-        public bool IsInTransaction
-        {
-            get
-            {
-                lock ( syncRoot )
-                    return transactionDepth > 0;
-            }
-        }
-
         /// <summary>Turns off the change tracking columns (timestamps) until EnableTracking.</summary>
         public void DisableTracking ()
         {

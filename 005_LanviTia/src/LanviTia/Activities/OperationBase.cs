@@ -732,20 +732,6 @@ namespace LanviTia.Activities
             } );
         }
 
-        /// <summary>
-        /// Moves the operation to another location (e.g. chosen again on the location screen).
-        /// </summary>
-        protected void ChangeLocation ( Location newLocation )
-        {
-            Location oldLocation = location;
-            location = newLocation;
-            locationId = newLocation.Id;
-            SetNewLocation ( newLocation );
-            OnLocationChanged ( oldLocation );
-            PagerAdapter?.OnLocationOrPartnerChanged ( Operation );
-            RefreshOperationAdapter ();
-        }
-
         protected void OnOperationPropertyChanged ( object sender, PropertyChangedEventArgs e )
         {
             Invoke ( () =>

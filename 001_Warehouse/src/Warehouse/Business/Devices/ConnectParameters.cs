@@ -47,7 +47,6 @@ namespace Warehouse.Business.Devices
         public const string UsesCustomDrawerCommand = "USES_DRAWER_COMMAND";
         public const string HasCharsPerLine = "USES_CHARS_IN_LINE";
         public const string CharsPerLine = "DEFAULT_CHARS_IN_LINE";
-        public const string RequiresLicense = "REQUIRES_LICENSE";
 
         // Driver attributes read by the drivers and the business layer.
         public const string APIRequireManualInputOfOptions = "APIRequireManualInputOfOptions";

@@ -682,15 +682,10 @@ namespace Warehouse.Business.Devices
         public static class CodePageNames
         {
             public const int IBM866 = 866;
-            public const int Windows1251 = 1251;
         }
 
         public static class BaudRates
         {
-            public const int BAUD_RATE_9600 = 9600;
-            public const int BAUD_RATE_19200 = 19200;
-            public const int BAUD_RATE_38400 = 38400;
-            public const int BAUD_RATE_57600 = 57600;
             public const int BAUD_RATE_115200 = 115200;
         }
 

@@ -58,11 +58,6 @@ namespace Warehouse.Business.Devices
             set { receiveRetryWait = value; }
         }
 
-        public bool IsDataLogging
-        {
-            get { return dataLog != null; }
-        }
-
         public abstract void Connect ();
 
         public abstract void Disconnect ();

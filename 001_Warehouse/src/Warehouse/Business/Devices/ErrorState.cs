@@ -123,11 +123,6 @@ namespace Warehouse.Business.Devices
             return errors.Remove ( code );
         }
 
-        public bool UnsetWarning (string code)
-        {
-            return warnings.Remove ( code );
-        }
-
         /// <summary>
         /// True if the code is held, as an error, a warning or information.
         /// </summary>
@@ -161,11 +156,6 @@ namespace Warehouse.Business.Devices
             return codes.Any ( warnings.Contains );
         }
 
-        public bool CheckInformation (string code)
-        {
-            return information.Contains ( code );
-        }
-
         /// <summary>
         /// Replaces the codes held with those of another state.
         /// </summary>
@@ -188,16 +178,6 @@ namespace Warehouse.Business.Devices
             warnings.Clear ();
             information.Clear ();
             DeviceCommand = null;
-        }
-
-        public void ClearErrors ()
-        {
-            errors.Clear ();
-        }
-
-        public void ClearWarnings ()
-        {
-            warnings.Clear ();
         }
 
         public override string ToString ()

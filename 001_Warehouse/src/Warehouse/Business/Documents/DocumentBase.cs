@@ -49,27 +49,6 @@ namespace Warehouse.Business.Documents
         /// </summary>
         public string Localization { get; set; }
 
-        /// <summary>
-        /// The form field values of the document: each FormMemberMapping member with its text.
-        /// </summary>
-        public Dictionary<string, object> GetFormValues ()
-        {
-            var values = new Dictionary<string, object> ();
-            const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-            foreach (MemberInfo member in GetType ().GetMembers ( flags ))
-            {
-                var mapping = member.GetCustomAttribute<FormMemberMappingAttribute> ();
-                if (mapping == null)
-                    continue;
-
-                var property = member as PropertyInfo;
-                var field = member as FieldInfo;
-                values [mapping.MemberName] = property != null ? property.GetValue ( this ) : field?.GetValue ( this );
-            }
-
-            return values;
-        }
-
         public virtual object Clone ()
         {
             return MemberwiseClone ();

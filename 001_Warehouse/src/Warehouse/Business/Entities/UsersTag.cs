@@ -69,13 +69,6 @@ namespace Warehouse.Business.Entities
             connectionCache.SetIfAssigned ( userId, tagId, TagConnectionType.Default, true, true );
         }
 
-        public static bool RemoveFromUser ( long userId, long tagId )
-        {
-            bool result = BusinessDomain.DataAccessProvider.RemoveUserTagFromUser ( userId, tagId ) > 0;
-            connectionCache.SetIfAssigned ( userId, tagId, TagConnectionType.Default, false, true );
-            return result;
-        }
-
         public static DeletePermission RequestDelete ( long tagId )
         {
             return BusinessDomain.DataAccessProvider.CanDeleteUsersTag ( tagId );

@@ -516,11 +516,6 @@ namespace Warehouse.Business.Operations
             return GetProperty ( key )?.IntValue;
         }
 
-        public double? GetNumberPropertyValue ( string key )
-        {
-            return GetProperty ( key )?.NumberValue;
-        }
-
         public DateTime? GetDateTimePropertyValue ( string key )
         {
             return GetProperty ( key )?.DateValue;

@@ -275,17 +275,6 @@ namespace Warehouse.Business.Operations
             OnSignReset?.Invoke ( this, EventArgs.Empty );
         }
 
-        /// <summary>
-        /// Asks the item type managers whether the quantity is valid for the item; true when none
-        /// objects.
-        /// </summary>
-        public bool ValidateQuantity ()
-        {
-            var args = new OperationDetailArgs ();
-            OnValidateQuantity?.Invoke ( this, args );
-            return args.Result ?? quantity > 0;
-        }
-
         [JsonIgnore]
         public bool InsufficientAvailability { get; set; }
 
@@ -459,11 +448,6 @@ namespace Warehouse.Business.Operations
         public virtual bool GetUsePriceIn ()
         {
             return usePriceIn ?? false;
-        }
-
-        public void SetUsePriceIn ( bool? value )
-        {
-            usePriceIn = value;
         }
 
         [JsonIgnore]

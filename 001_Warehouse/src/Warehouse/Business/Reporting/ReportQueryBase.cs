@@ -119,42 +119,6 @@ namespace Warehouse.Business.Reporting
         }
 
         /// <summary>
-        /// Sets the filters from a query made by <see cref="GetDataQuery"/> (such as the last one
-        /// run).
-        /// </summary>
-        public void SetDataQuery ( DataQuery dataQuery )
-        {
-            if (dataQuery == null)
-                return;
-
-            foreach (var filter in filters)
-            {
-                var dataFilter = dataQuery.Filters.FirstOrDefault ( f => f != null && filter.AppliesTo ( f ) );
-                if (dataFilter != null)
-                    filter.SetDataFilter ( dataFilter );
-            }
-
-            foreach (var order in orders)
-                if (dataQuery.OrderBy != null && order.Fields.Contains ( dataQuery.OrderBy ))
-                {
-                    order.Selected = dataQuery.OrderBy;
-                    order.Direction = dataQuery.OrderDirection;
-                }
-        }
-
-        /// <summary>
-        /// Clears every filter and order.
-        /// </summary>
-        public void ClearFilters ()
-        {
-            foreach (var filter in filters)
-                filter.Clear ();
-
-            foreach (var order in orders)
-                order.Clear ();
-        }
-
-        /// <summary>
         /// Runs the report for the query (see <see cref="GetDataQuery"/>) and returns its rows.
         /// </summary>
         public abstract DataQueryResult ExecuteReport ( DataQuery dataQuery );

@@ -62,15 +62,6 @@ namespace Warehouse.Data.Model
             rows = null;
         }
 
-        /// <summary>
-        /// Replaces the source of the rows; they are read again on next use.
-        /// </summary>
-        protected void SetSource ( IEnumerable<T> newSource )
-        {
-            source = newSource ?? Enumerable.Empty<T> ();
-            Restart ();
-        }
-
         #region IList<T>
 
         public T this [int index]
