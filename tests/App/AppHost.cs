@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+namespace Tests.App
+{
+    /// <summary>Runs the app in the Android host stand-in with console commands and returns what the screens showed.</summary>
+    public static class AppHost
+    {
+        public static readonly string Repo = FindRepo ();
+
+        static readonly Lazy<string> shop = new Lazy<string> ( CreateShop );
+
+        static string FindRepo ()
+        {
+            var dir = new DirectoryInfo ( AppDomain.CurrentDomain.BaseDirectory );
+            while ( !Directory.Exists ( Path.Combine ( dir.FullName, "stubs" ) ) )
+                dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        public static string NewDataFolder ()
+        {
+            return Path.Combine ( Path.GetTempPath (), "lanvitia-app-" + Guid.NewGuid ().ToString ( "N" ) );
+        }
+
+        /// <summary>Starts the app on the data folder, types the commands and returns the output once it has ended.</summary>
+        public static string Run ( string data, string commands, IDictionary<string, string> settings = null )
+        {
+            var start = new ProcessStartInfo ( "mono", "\"" + Path.Combine ( Repo, "stubs/AndroidHost/bin/Debug/net48/AndroidHost.exe" ) + "\" --files \"" + data + "\"" )
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            if ( settings != null )
+                foreach ( var setting in settings )
+                    start.EnvironmentVariables [ setting.Key ] = setting.Value;
+            using ( var host = Process.Start ( start ) )
+            {
+                host.StandardInput.Write ( commands + "\nquit\n" );
+                host.StandardInput.Close ();
+                string output = host.StandardOutput.ReadToEnd ();
+                if ( !host.WaitForExit ( 120000 ) )
+                    host.Kill ();
+                return output;
+            }
+        }
+
+        /// <summary>A data folder holding a database "shop" made by a new user on workstation "till1", copied for the caller.
+        /// The app starts on it at the login screen.</summary>
+        public static string Shop ()
+        {
+            string data = NewDataFolder ();
+            Copy ( shop.Value, data );
+            return data;
+        }
+
+        /// <summary>Like <see cref="Shop"/>, and logs in as the owner with <paramref name="then"/> as the next commands.</summary>
+        public static string LoggedIn ( string then, IDictionary<string, string> settings = null )
+        {
+            return Run ( Shop (), "wait 1500\nclick btnLOGLogin\nwait 2500\n" + then, settings );
+        }
+
+        static string CreateShop ()
+        {
+            string data = NewDataFolder ();
+            Run ( data, "wait 2000\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nwait 4000\n" +
+                "type txtCreateNew till1\nmenu mnuDone\nwait 3000" );
+            return data;
+        }
+
+        static void Copy ( string from, string to )
+        {
+            Directory.CreateDirectory ( to );
+            foreach ( string file in Directory.GetFiles ( from ) )
+                File.Copy ( file, Path.Combine ( to, Path.GetFileName ( file ) ) );
+            foreach ( string dir in Directory.GetDirectories ( from ) )
+                Copy ( dir, Path.Combine ( to, Path.GetFileName ( dir ) ) );
+        }
+    }
+}
