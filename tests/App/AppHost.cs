@@ -56,7 +56,13 @@ namespace Tests.App
         /// <summary>Like <see cref="Shop"/>, and logs in as the owner with <paramref name="then"/> as the next commands.</summary>
         public static string LoggedIn ( string then, IDictionary<string, string> settings = null )
         {
-            return Run ( Shop (), "wait 1500\nclick btnLOGLogin\nwait 2500\n" + then, settings );
+            return LoggedIn ( Shop (), then, settings );
+        }
+
+        /// <summary>Logs in as the owner on the data folder (one from <see cref="Shop"/>) with <paramref name="then"/> as the next commands.</summary>
+        public static string LoggedIn ( string data, string then, IDictionary<string, string> settings = null )
+        {
+            return Run ( data, "wait 1500\nclick btnLOGLogin\nwait 2500\n" + then, settings );
         }
 
         static string CreateShop ()
