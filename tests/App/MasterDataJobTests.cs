@@ -44,5 +44,21 @@ namespace Tests.App
             Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Items" ) );
             Assert.Equal ( "4600000000011|pcs|1.1|2.75", Scalar ( data, "SELECT ItemBarcode1 || '|' || ItemMeasUnit || '|' || ItemTradePrice || '|' || ItemRegularPrice FROM Items WHERE ItemCode = 'A1'" ) );
         }
+
+        [Fact]
+        public void VatGroupsAreCreatedAndEditedAndADuplicateCodeIsRefused ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "item left_drawer 10\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtName Reduced\nselect spnCode 1\ntype txtValue 9\nmenu mnuSave\nwait 500\nselect spnCode 2\nmenu mnuSave\nwait 1500\n" +
+                "item livBaseList 1\nwait 1000\ntype txtValue 10\nmenu mnuSave\nwait 1500\nscreen" );
+
+            Assert.Contains ( "toast: \"VAT group code B is already in use\"", output );
+            string list = After ( output, "screen" );
+            Assert.Contains ( "textView1 \"Reduced\" | textView3 \"10%\"", list );
+            Assert.Contains ( "textView1 \"Standard\" | textView3 \"20%\"", list );
+            Assert.Equal ( "B|20.0;C|10.0", Scalar ( data, "SELECT group_concat(VATGroupCode || '|' || VATGroupValue, ';') FROM (SELECT * FROM VATGroups WHERE VATGroupId > 1 ORDER BY VATGroupCode)" ) );
+        }
     }
 }
