@@ -18,11 +18,13 @@ namespace Tests.App
             }
         }
 
-        static string After ( string output, string command )
+        /// <summary>What the host printed from the last <paramref name="command"/> on (up to the next <paramref name="until"/>).</summary>
+        static string After ( string output, string command, string until = null )
         {
             int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
             Assert.True ( at >= 0, output );
-            return output.Substring ( at );
+            int end = until == null ? -1 : output.IndexOf ( "> " + until, at, StringComparison.Ordinal );
+            return end < 0 ? output.Substring ( at ) : output.Substring ( at, end - at );
         }
 
         [Fact]
@@ -59,6 +61,27 @@ namespace Tests.App
             Assert.Contains ( "textView1 \"Reduced\" | textView3 \"10%\"", list );
             Assert.Contains ( "textView1 \"Standard\" | textView3 \"20%\"", list );
             Assert.Equal ( "B|20.0;C|10.0", Scalar ( data, "SELECT group_concat(VATGroupCode || '|' || VATGroupValue, ';') FROM (SELECT * FROM VATGroups WHERE VATGroupId > 1 ORDER BY VATGroupCode)" ) );
+        }
+
+        [Fact]
+        public void UsersAreCreatedAndEditedAndTheNewUserLogsInAfterAWrongPassword ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "item left_drawer 11\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtName Anna\ntype txtCode U1\ntype txtPassword1 1234\ntype txtPassword2 1234\nmenu menu_save\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtName Anna\ntype txtPassword1 55\ntype txtPassword2 55\nmenu menu_save\nwait 500\ndialog negative\ntype txtName Boris\nmenu menu_save\nwait 1500\n" +
+                "item livBaseList 1\nwait 1000\ntype txtDisplayName \"Boris B.\"\nmenu menu_save\nwait 1500\nscreen\n" +
+                "item left_drawer 18\nwait 2000\nselect spnLOGUser 1\ntype txtLOGPassword 56\nclick btnLOGLogin\nwait 2000\ntype txtLOGPassword 55\nclick btnLOGLogin\nwait 3000" );
+
+            Assert.Contains ( "message: \"User Anna already exists\"", output );
+            string users = After ( output, "screen" );
+            Assert.Contains ( "textView1 \"Anna\" | textView2 \"Owner\"", users );
+            Assert.Contains ( "textView1 \"Boris\" | textView2 \"Operator\"", users );
+            Assert.Contains ( "toast: \"Invalid user name or password!\"", After ( output, "type txtLOGPassword 56", "type txtLOGPassword 55" ) );
+            Assert.Contains ( "== LanviTia.Activities.ChooseEditLocations", After ( output, "type txtLOGPassword 55" ) );
+            Assert.Equal ( "Boris B.|0", Scalar ( data, "SELECT UserName2 || '|' || UserLevel FROM Users WHERE UserName = 'Boris'" ) );
+            Assert.Equal ( "Login failed.;Successful login.", Scalar ( data, "SELECT group_concat(substr(AppLogMessage, 1, instr(AppLogMessage, '.')), ';') FROM (SELECT * FROM ApplicationLog " +
+                "WHERE AppLogUserId = (SELECT UserId FROM Users WHERE UserName = 'Boris') ORDER BY AppLogId)" ) );
         }
     }
 }
