@@ -221,15 +221,6 @@ namespace LanviTia.Activities
             }, waitBeforeMessage: 500);
         }
 
-        protected override void OnNewIntent(Intent intent)
-        {
-            base.OnNewIntent(intent);
-
-            // A request delivered to this Root (ClearTop with SingleTop) is routed like the first one.
-            Intent = intent;
-            Recreate();
-        }
-
         protected override void OnResume()
         {
             // When the user has come back here with the back key, the business layer is torn down

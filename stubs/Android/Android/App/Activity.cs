@@ -287,12 +287,6 @@ public class Activity : ContextThemeWrapper
 		ResultData = data;
 	}
 
-	/// <summary>Creates this activity anew (after the current UI-thread work) from its Intent, in its place.</summary>
-	public virtual void Recreate ()
-	{
-		ActivityThread.Recreate (this);
-	}
-
 	/// <summary>Closes this activity (after the current UI-thread work); the caller gets the result set by SetResult.</summary>
 	public virtual void Finish ()
 	{

@@ -345,35 +345,6 @@ public static class ActivityThread
 		}
 	}
 
-	/// <summary>Replaces the activity with a new instance made from its Intent, as Activity.recreate does.</summary>
-	internal static void Recreate (Activity activity)
-	{
-		Post (() => {
-			int index;
-			lock (gate)
-				index = stack.IndexOf (activity);
-			if (index < 0 || activity.IsFinishing)
-				return;
-			bool top = CurrentActivity == activity;
-			var fresh = (Activity) Activator.CreateInstance (activity.GetType (), nonPublic: true)!;
-			fresh.Attach (Application, activity.Intent!, activity.Caller, activity.RequestCode);
-			activity.MarkFinishing ();
-			activity.PerformDestroy ();
-			lock (gate)
-				stack [index] = fresh;
-			fresh.PerformCreate (null);
-			if (fresh.IsFinishing) {
-				Destroy (fresh, resumeNext: top);
-				return;
-			}
-			fresh.PerformStart ();
-			if (top)
-				fresh.PerformResume (restart: false);
-			else
-				fresh.PerformStop ();
-		});
-	}
-
 	/// <summary>Finishes the activity (on the UI thread, after the current work): it leaves the stack and its caller gets the result.</summary>
 	internal static void Finish (Activity activity)
 	{
