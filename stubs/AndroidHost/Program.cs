@@ -17,7 +17,8 @@
 //   wait MS             waits MS milliseconds (for work the app does in the background)
 //   quit                ends the program (so does the end of the input)
 // ID is a name from the resources (@+id/NAME), or "TEXT" in quotes: the first shown view with that text
-// (for views the app makes in code, without an id). A view must be shown (and enabled) to be used, and
+// (for views the app makes in code, without an id), or a view class the screen prints without an id
+// ("- FloatingActionButton"): the first shown view of that class. A view must be shown (and enabled) to be used, and
 // while a dialog is open only the dialog on top can be used (as on Android).
 // Empty lines and lines starting with # are skipped.
 //
@@ -361,6 +362,10 @@ static class Program
 			ActivityThread.Send (() => found = Roots ().Select (root => WithText (root, text)).FirstOrDefault (v => v != null));
 			if (found == null)
 				throw new HostError ($"no view shows the text {name}");
+		} else if (resources.IdOf ("id", name) == null && name.Length > 0 && char.IsUpper (name [0])) {
+			ActivityThread.Send (() => found = Roots ().Select (root => OfClass (root, name)).FirstOrDefault (v => v != null));
+			if (found == null)
+				throw new HostError ($"no view of class {name} is shown");
 		} else {
 			var id = resources.IdOf ("id", name) ?? throw new HostError ($"no id called {name} in the app's resources");
 			ActivityThread.Send (() => found = Roots ().Select (root => root.FindViewById (id)).FirstOrDefault (v => v != null));
@@ -384,6 +389,19 @@ static class Program
 		} else if (ActivityThread.CurrentActivity is Activity activity) {
 			yield return activity.Window.DecorView;
 		}
+	}
+
+	static View? OfClass (View view, string name)
+	{
+		if (view.Visibility != ViewStates.Visible)
+			return null;
+		if (view.GetType ().Name == name)
+			return view;
+		if (view is ViewGroup group)
+			foreach (var child in group.Children)
+				if (OfClass (child, name) is View found)
+					return found;
+		return null;
 	}
 
 	static View? WithText (View view, string text)

@@ -83,5 +83,22 @@ namespace Tests.App
             Assert.Equal ( "Login failed.;Successful login.", Scalar ( data, "SELECT group_concat(substr(AppLogMessage, 1, instr(AppLogMessage, '.')), ';') FROM (SELECT * FROM ApplicationLog " +
                 "WHERE AppLogUserId = (SELECT UserId FROM Users WHERE UserName = 'Boris') ORDER BY AppLogId)" ) );
         }
+
+        [Fact]
+        public void PartnersAreCreatedAndEditedFromThePartnerListAndAnEmptyNameIsRefused ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "item android:list 0\nwait 2500\nclick FloatingActionButton\nwait 1500\nclick FloatingActionButton\nwait 1500\n" +
+                "type txtName \"Acme Ltd\"\ntype txtCode C1\ntype txtCity Sofia\ntype txtTelephone 555-0101\nmenu muSave\nwait 1500\n" +
+                "click FloatingActionButton\nwait 1500\ntype txtCode C2\nmenu muSave\nwait 500\ntype txtName \"Beta Trade\"\ntype txtTaxNo BG123456789\nselect spnPartnerPriceGroup 1\nmenu muSave\nwait 1500\n" +
+                "longitem android:list 0\ndialog 0\nwait 1500\ntype txtCity Plovdiv\nmenu muSave\nwait 1500\nscreen" );
+
+            Assert.Contains ( "toast: \"Name is empty\"", output );
+            string list = After ( output, "screen" );
+            Assert.Contains ( "textView1 \"Acme Ltd\" | textView1Right \"C1\" | textView2 \"Plovdiv\" | textView2Right \"555-0101\"", list );
+            Assert.Contains ( "textView1 \"Beta Trade\" | textView1Right \"C2\"", list );
+            Assert.Equal ( "C1|Plovdiv|1;C2|BG123456789|2", Scalar ( data, "SELECT group_concat(PartnerCode || '|' || COALESCE(NULLIF(PartnerCity, ''), PartnerTaxNumber) || '|' || PartnerPriceGroup, ';') " +
+                "FROM (SELECT * FROM Partners WHERE PartnerId > 1 ORDER BY PartnerCode)" ) );
+        }
     }
 }
