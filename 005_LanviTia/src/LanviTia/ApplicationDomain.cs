@@ -1350,7 +1350,9 @@ namespace LanviTia
 
             // This assumes "mnuEditAdminFReports" already exists in the base restriction tree. The
             // children are appended on every Initialize call.
-            RestrictionNode reports = BusinessDomain.RestrictionTree.FindNode("mnuEditAdminFReports");
+            // The base tree's keys are hidden strings (StringTable), so without them the node is not found: the fiscal
+            // reports' rights then hang on a node outside the tree and are granted, like every other hidden-key right.
+            RestrictionNode reports = BusinessDomain.RestrictionTree.FindNode("mnuEditAdminFReports") ?? new RestrictionNode("mnuEditAdminFReports", null);
 
             reports.Children.Add(
                 new RestrictionNode("mnuEditAdminFReportsDailyXReport", () => Translator.GetString("X Report..."))

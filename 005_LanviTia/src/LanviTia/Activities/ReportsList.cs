@@ -32,8 +32,8 @@ namespace LanviTia.Activities
             var restrictions = BusinessDomain.RestrictionTree;
 
             // The title is taken from the restriction tree entry for this node, with trailing dots
-            // trimmed.
-            Title = restrictions.FindNode(node.Name).Value.TrimEnd('.');
+            // trimmed (the node's name where the tree's key is a hidden string).
+            Title = ReportNodeAdapter.GetCaption(node);
 
             // Only child nodes the current user may access are listed.
             nodesAdapter = new ReportNodeAdapter(this, node.Children.Where(n => restrictions.HasAccess(n.Name)).ToList());
