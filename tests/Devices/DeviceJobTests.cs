@@ -133,18 +133,37 @@ namespace Tests.Devices
         }
     
         [Fact]
-        public void UsbCustomerDisplayShowsALineAndTheTotal ()
+        public void UsbCustomerDisplayShowsASaleLineAndTheTotalThroughTheDeviceManager ()
         {
-            var device = server.Save ( "Zebra25", d => d.DisplaySaleInfo = true );
+            var device = server.Save ( "BuiltInCustomerDisplayDriver", d => d.DisplaySaleInfo = true );
+            var sale = new Sale ();
+            SaleDetail detail = sale.AddNewDetail ();
+            detail.ItemName = "Soup";
+            detail.PriceOut = 1.5;
+            detail.Quantity = 2;
 
-            string received = server.Run<IExternalDisplayController> ( device, p =>
+            // As the sale screen does: the display connects when the hardware starts, shows each line and the total.
+            string received = server.Received ( () =>
             {
-                p.DisplayUpperText ( "Soup 2 x 1.50" );
-                p.DisplayLowerText ( "Total 3.00" );
+                try
+                {
+                    Assert.True ( BusinessDomain.DeviceManager.InitExternalDisplay () );
+                    BusinessDomain.DeviceManager.DisplaySaleDetail ( sale, sale.Details.Cast<OperationDetail> ().ToList (), detail );
+                    BusinessDomain.DeviceManager.DisplayTotal ( 3 );
+                }
+                finally
+                {
+                    BusinessDomain.DeviceManager.DeinitExternalDisplay ();
+                    BusinessDomain.AppConfiguration.ExternalDisplayEnabled = false;
+                    device.Delete ();
+                }
             } );
 
-            // Clear (0C) on connect, each line from its start (0D 0B, lower line 0A), filled to 20 characters.
-            Assert.Equal ( "0C 0D 0B " + DeviceServerFixture.Hex ( "Soup 2 x 1.50       " ) + " 0D 0B 0A " + DeviceServerFixture.Hex ( "Total 3.00          " ), received );
+            // Clear and code page on connect; the line on the lower row right-aligned to 20; the screen cleared for the
+            // total on the upper row, its label (a hidden string) filled to put the amount at the end.
+            Assert.StartsWith ( "0C 1B 74 06 0D 0B 0A " + DeviceServerFixture.Hex ( "     2 x 1.50 = 3.00" ) + " 0C 0C 0D 0B ", received );
+            Assert.EndsWith ( DeviceServerFixture.Hex ( " 3.00" ), received );
+            Assert.Equal ( 4 + 3 + 20 + 2 + 2 + 20, received.Split ( ' ' ).Length );
         }
 
         [Fact]

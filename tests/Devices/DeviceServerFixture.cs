@@ -18,7 +18,7 @@ namespace Tests.Devices
     /// <summary>
     /// The device stand-in server (stubs/Devices) as a child process on free ports, its devices also attached as USB
     /// devices /dev/bus/usb/001/002 (icl), 003 (escpos), 004 (scale) of a CDC serial chip and 005 (display) of a CP210x
-    /// chip, and the host's USB handlers as ApplicationDomain sets them. The server's log is what the devices received.
+    /// chip and 006 (display) of another maker, and the host's USB handlers as ApplicationDomain sets them. The server's log is what the devices received.
     /// </summary>
     public class DeviceServerFixture : IDisposable
     {
@@ -38,7 +38,7 @@ namespace Tests.Devices
                         throw new InvalidOperationException ( "The device stand-in did not start: build stubs/Devices." );
 
             // The stand-in reads LANVITIA_USB_DEVICES when Mono.Android loads, which may have happened already.
-            Environment.SetEnvironmentVariable ( "LANVITIA_USB_DEVICES", string.Join ( ";", kinds.Select ( k => ( k == "display" ? "4292:60000" : "1155:22336" ) + "=127.0.0.1:" + Ports [k] ) ) );
+            Environment.SetEnvironmentVariable ( "LANVITIA_USB_DEVICES", string.Join ( ";", kinds.Select ( k => ( k == "display" ? "4292:60000" : "1155:22336" ) + "=127.0.0.1:" + Ports [k] ) ) + ";3386:544=127.0.0.1:" + Ports ["display"] );
             typeof ( Context ).Assembly.GetType ( "Android.Hardware.Usb.UsbLoopback" ).GetMethod ( "Initialize", BindingFlags.NonPublic | BindingFlags.Static ).Invoke ( null, null );
             BusinessDomain.RequestUsbManager += ( s, e ) => e.UsbManager = (UsbManager) new Context ().GetSystemService ( Context.UsbService );
             BusinessDomain.UsbDeviceConnectRequested += ( s, e ) => e.Success = true;

@@ -76,25 +76,19 @@ namespace Warehouse.Data
         DetailFiscalReportByNumber,
         DeviceName,
         DisplayClear,
-        DisplayClearRequest,
-        DisplayClearScreenId,
         DisplayControl,
         DisplayLine2Text,
         DisplayLowerText,
-        DisplayLowerTextRequest,
-        DisplayPaymentReceivedId,
         DisplaySetBrightness,
         DisplayShowChange,
         DisplayShowDateTime,
         DisplayShowPrice,
         DisplayShowText,
         DisplayShowTotal,
-        DisplayStartNewSaleId,
         DisplayStartPaymentId,
         DisplayText,
         DisplayUpdatePaymentId,
         DisplayUpperText,
-        DisplayUpperTextRequest,
         DisplayWelcomeText,
         Duplicate,
         ElectronicScaleGetWeightForPriceId,
@@ -104,7 +98,6 @@ namespace Warehouse.Data
         EmergencyStop,
         EndKitchenReceipt,
         ExtDisplayOpen,
-        ExternalDisplayLowerText,
         ExternalDisplayPlayVideo,
         ExternalDisplaySelectFont,
         ExternalDisplayUpperFontText,
@@ -383,6 +376,16 @@ namespace Warehouse.Data
         PURCHASE_PRINT,
         REFUND_OFF,
         RETURN_ON,
-        SUBTOTAL
+        SUBTOTAL,
+
+        // The device manager and some drivers name the display commands differently from the
+        // display drivers that list them: the same command under each name.
+        DisplayClearScreenId = DisplayClear,
+        DisplayClearRequest = DisplayClear,
+        DisplayStartNewSaleId = DisplayUpperText,
+        DisplayUpperTextRequest = DisplayUpperText,
+        DisplayPaymentReceivedId = DisplayLowerText,
+        ExternalDisplayLowerText = DisplayLowerText,
+        DisplayLowerTextRequest = DisplayLowerText
     }
 }
