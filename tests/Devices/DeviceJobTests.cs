@@ -167,6 +167,36 @@ namespace Tests.Devices
         }
 
         [Fact]
+        public void BluetoothLePrinterReachesItsDeviceOverGattAndStopsAtItsHiddenCharacteristic ()
+        {
+            var device = server.Save ( "BluetoothPrinterDriver", d => { d.MacAddress = DeviceServerFixture.BluetoothPrinter; d.PrintCashReceipts = true; } );
+
+            HardwareErrorException error = null;
+            string received = server.Received ( () =>
+            {
+                try
+                {
+                    BusinessDomain.DeviceManager.ConnectDevice ( device );
+                }
+                catch (HardwareErrorException ex)
+                {
+                    error = ex;
+                }
+                finally
+                {
+                    device.Delete ();
+                }
+            } );
+
+            // The GATT link is up and its services found; the driver picks its write characteristic by a UUID part
+            // that is a hidden string, finds none, and its first command (ESC @) cannot be sent.
+            Assert.Contains ( "icl:" + server.Ports ["icl"] + "#", server.LastLog );
+            Assert.Contains ( " connected from ", server.LastLog );
+            Assert.Equal ( "", received );
+            Assert.Contains ( "EscPOSPrinter", error.InnerException.StackTrace );
+        }
+
+        [Fact]
         public void SdkFiscalModuleConnectsThroughTheBindingWithStatus ()
         {
             var device = server.Save ( "BluetoothSybedor", d => d.PrintCashReceipts = true );

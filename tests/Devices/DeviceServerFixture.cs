@@ -18,7 +18,8 @@ namespace Tests.Devices
     /// <summary>
     /// The device stand-in server (stubs/Devices) as a child process on free ports, its devices also attached as USB
     /// devices /dev/bus/usb/001/002 (icl), 003 (escpos), 004 (scale) of a CDC serial chip and 005 (display) of a CP210x
-    /// chip and 006 (display) of another maker, and the host's USB handlers as ApplicationDomain sets them. The server's log is what the devices received.
+    /// chip and 006 (display) of another maker, the icl device also as Bluetooth device
+    /// <see cref="BluetoothPrinter"/>, and the host's USB handlers as ApplicationDomain sets them. The server's log is what the devices received.
     /// </summary>
     public class DeviceServerFixture : IDisposable
     {
@@ -26,6 +27,10 @@ namespace Tests.Devices
         private readonly Process server;
         private readonly StringBuilder log = new StringBuilder ();
         public Dictionary<string, int> Ports { get; } = new Dictionary<string, int> ();
+        /// <summary>A Bluetooth device on the icl port.</summary>
+        public const string BluetoothPrinter = "00:11:22:33:44:66";
+        /// <summary>All the stand-ins logged during the last <see cref="Received"/>.</summary>
+        public string LastLog { get; private set; }
 
         public DeviceServerFixture ()
         {
@@ -40,6 +45,8 @@ namespace Tests.Devices
             // The stand-in reads LANVITIA_USB_DEVICES when Mono.Android loads, which may have happened already.
             Environment.SetEnvironmentVariable ( "LANVITIA_USB_DEVICES", string.Join ( ";", kinds.Select ( k => ( k == "display" ? "4292:60000" : "1155:22336" ) + "=127.0.0.1:" + Ports [k] ) ) + ";3386:544=127.0.0.1:" + Ports ["display"] );
             typeof ( Context ).Assembly.GetType ( "Android.Hardware.Usb.UsbLoopback" ).GetMethod ( "Initialize", BindingFlags.NonPublic | BindingFlags.Static ).Invoke ( null, null );
+            Environment.SetEnvironmentVariable ( "LANVITIA_BT_DEVICES", BluetoothPrinter + "/Printer=127.0.0.1:" + Ports ["icl"] );
+            typeof ( Context ).Assembly.GetType ( "Android.Bluetooth.BluetoothLoopback" ).GetMethod ( "Initialize", BindingFlags.NonPublic | BindingFlags.Static ).Invoke ( null, null );
             BusinessDomain.RequestUsbManager += ( s, e ) => e.UsbManager = (UsbManager) new Context ().GetSystemService ( Context.UsbService );
             BusinessDomain.UsbDeviceConnectRequested += ( s, e ) => e.Success = true;
         }
@@ -94,7 +101,7 @@ namespace Tests.Devices
             job ();
             Thread.Sleep ( 300 );
             lock ( log )
-                return string.Join ( " ", Regex.Matches ( log.ToString (), @"<< ((?:[0-9A-F]{2} )+)" ).Cast<Match> ().Select ( m => m.Groups [1].Value.Trim () ) );
+                return ( LastLog = log.ToString () ) == null ? null : string.Join ( " ", Regex.Matches ( log.ToString (), @"<< ((?:[0-9A-F]{2} )+)" ).Cast<Match> ().Select ( m => m.Groups [1].Value.Trim () ) );
         }
 
         public static string Hex ( string text )

@@ -35,13 +35,16 @@ public class BluetoothDevice : Java.Lang.Object, Android.OS.IParcelable
 
 	public BluetoothSocket CreateInsecureRfcommSocketToServiceRecord (Java.Util.UUID? uuid) => new BluetoothSocket (this, uuid, false);
 
+	/// <summary>Stand-in: makes the GATT connection to a device (null: nothing answers there).</summary>
+	public static Func<BluetoothDevice, BluetoothGattCallback?, BluetoothGatt?>? GattConnector { get; set; }
+
 	/// <summary>
-	/// A GATT client for the device. Callbacks are not raised by the stand-in: nothing answers, so
-	/// the connection never finds services (a device stand-in can derive and fill Services).
+	/// A GATT client for the device, through GattConnector. Where nothing answers, no callbacks are
+	/// raised and the connection never finds services.
 	/// </summary>
 	public virtual BluetoothGatt? ConnectGatt (Android.Content.Context? context, bool autoConnect, BluetoothGattCallback? callback)
 	{
-		return new BluetoothGatt (this, callback);
+		return GattConnector?.Invoke (this, callback) ?? new BluetoothGatt (this, callback);
 	}
 
 	public override string ToString () => Address;

@@ -1,7 +1,7 @@
 // Stand-in for the Android host (Mono.Android): Bluetooth LE GATT (a client connection, its services
-// and characteristics, and the callback class). The stand-in's connection finds no services and
-// raises no callbacks; a device stand-in adds services (BluetoothGatt.AddService) and calls the
-// callback itself.
+// and characteristics, and the callback class). This base connection finds no services and raises no
+// callbacks; a device stand-in (BluetoothDevice.GattConnector) derives from it, or adds services
+// (BluetoothGatt.AddService) and calls the callback itself.
 using System;
 using System.Collections.Generic;
 using Android.Runtime;

@@ -5,8 +5,9 @@
 // Bluetooth (feature android.hardware.bluetooth; an adapter in BluetoothAdapter.StandIn unless one
 // is set), each device is bonded and found by discovery, and an RFCOMM socket to it talks over a
 // TCP stream to its port (BluetoothSocket.Connector; sockets to other addresses go to the connector
-// set before, if any). A port nothing listens on fails as a device out of range. Read when the
-// assembly loads.
+// set before, if any). A GATT connection to it (BluetoothDevice.GattConnector) is a LoopbackGatt over
+// such a stream. A port nothing listens on fails as a device out of range. Read when the assembly
+// loads.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +47,113 @@ static class BluetoothLoopback
 		var previous = BluetoothSocket.Connector;
 		BluetoothSocket.Connector = socket =>
 			ports.TryGetValue (socket.RemoteDevice.Address, out var target) ? LoopbackEndpoint.Open (target.host, target.port) : previous?.Invoke (socket);
+		var previousGatt = BluetoothDevice.GattConnector;
+		BluetoothDevice.GattConnector = (device, callback) => {
+			if (!ports.TryGetValue (device.Address, out var target))
+				return previousGatt?.Invoke (device, callback);
+			var stream = LoopbackEndpoint.Open (target.host, target.port);
+			return stream == null ? null : new LoopbackGatt (device, callback, stream);
+		};
+	}
+}
+
+/// <summary>
+/// A GATT connection to a loopback device, as a serial-over-BLE printer offers it: discovery finds one
+/// service with a write characteristic and a notify characteristic. A written value goes to the port;
+/// bytes from the port come back as notifications once they are enabled. The callbacks are raised in
+/// order on a thread of the connection, as Android raises them off the caller's thread: connected,
+/// services discovered, characteristic written, characteristic changed, disconnected.
+/// </summary>
+sealed class LoopbackGatt : BluetoothGatt
+{
+	public static readonly Java.Util.UUID ServiceUuid = Java.Util.UUID.FromString ("49535343-fe7d-4ae5-8fa9-9fafd205e455");
+	public static readonly Java.Util.UUID WriteUuid = Java.Util.UUID.FromString ("49535343-8841-43f4-a8d4-ecbe34729bb3");
+	public static readonly Java.Util.UUID NotifyUuid = Java.Util.UUID.FromString ("49535343-1e4d-4bd7-ba61-43c4e3bb2a0b");
+
+	readonly Stream stream;
+	readonly BluetoothGattService service = new BluetoothGattService (ServiceUuid, GattServiceType.Primary);
+	readonly BluetoothGattCharacteristic notify = new BluetoothGattCharacteristic (NotifyUuid, GattProperty.Notify, GattPermission.Read);
+	readonly System.Collections.Concurrent.BlockingCollection<Action<BluetoothGattCallback>> events = new System.Collections.Concurrent.BlockingCollection<Action<BluetoothGattCallback>> ();
+
+	public LoopbackGatt (BluetoothDevice device, BluetoothGattCallback? callback, Stream stream) : base (device, callback)
+	{
+		this.stream = stream;
+		service.AddCharacteristic (new BluetoothGattCharacteristic (WriteUuid, GattProperty.Write | GattProperty.WriteNoResponse, GattPermission.Write));
+		service.AddCharacteristic (notify);
+		new System.Threading.Thread (Dispatch) { IsBackground = true, Name = "gatt " + device.Address }.Start ();
+		new System.Threading.Thread (Read) { IsBackground = true, Name = "gatt read " + device.Address }.Start ();
+		Raise (c => c.OnConnectionStateChange (this, GattStatus.Success, ProfileState.Connected));
+	}
+
+	public override bool DiscoverServices ()
+	{
+		if (IsClosed)
+			return false;
+		lock (service)
+			if (Services.Count == 0)
+				AddService (service);
+		Raise (c => c.OnServicesDiscovered (this, GattStatus.Success));
+		return true;
+	}
+
+	public override bool WriteCharacteristic (BluetoothGattCharacteristic? characteristic)
+	{
+		if (characteristic == null || IsClosed || characteristic.Service != service || characteristic == notify)
+			return false;
+		var value = characteristic.GetValue () ?? new byte [0];
+		try {
+			stream.Write (value, 0, value.Length);
+		} catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException) {
+			return false;
+		}
+		Raise (c => c.OnCharacteristicWrite (this, characteristic, GattStatus.Success));
+		return true;
+	}
+
+	public override void Disconnect ()
+	{
+		stream.Dispose ();
+	}
+
+	public override void Close ()
+	{
+		base.Close ();
+		stream.Dispose ();
+		events.CompleteAdding ();
+	}
+
+	void Raise (Action<BluetoothGattCallback> callbackEvent)
+	{
+		if (Callback != null && !events.IsAddingCompleted)
+			try {
+				events.Add (callbackEvent);
+			} catch (InvalidOperationException) {
+			}
+	}
+
+	void Dispatch ()
+	{
+		foreach (var callbackEvent in events.GetConsumingEnumerable ())
+			callbackEvent (Callback!);
+	}
+
+	void Read ()
+	{
+		var buffer = new byte [512];
+		try {
+			int count;
+			while ((count = stream.Read (buffer, 0, buffer.Length)) > 0) {
+				var value = new byte [count];
+				Array.Copy (buffer, value, count);
+				if (notify.Notifying)
+					Raise (c => {
+						notify.SetValue (value);
+						c.OnCharacteristicChanged (this, notify);
+					});
+			}
+		} catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException) {
+		}
+		Raise (c => c.OnConnectionStateChange (this, GattStatus.Success, ProfileState.Disconnected));
 	}
 }
 
