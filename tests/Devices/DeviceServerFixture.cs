@@ -65,13 +65,14 @@ namespace Tests.Devices
                 }
         }
 
-        /// <summary>Saves the device as the settings screen does: make and model of the driver's first supported device.</summary>
+        /// <summary>Saves the device as the settings screen does (make and model of the driver's first supported device) and
+        /// returns it as read back from the database.</summary>
         public Device Save ( string driverType, Action<Device> settings )
         {
             DriverInfo info = BusinessDomain.DeviceManager.AllDrivers.First ( d => d.DriverTypeName.StartsWith ( driverType + "," ) );
             var device = new Device { Name = driverType, DeviceMake = info.SupportedDevices [0].Make, DeviceModel = info.SupportedDevices [0].Model, Enabled = true };
             settings ( device );
-            return device.CommitChanges ();
+            return Device.GetById ( device.CommitChanges ().Id );
         }
 
         /// <summary>Runs the job on the device connected through the device manager, deletes the device and returns the hex the stand-ins received.</summary>
