@@ -47,6 +47,9 @@ namespace Tests.Devices
             typeof ( Context ).Assembly.GetType ( "Android.Hardware.Usb.UsbLoopback" ).GetMethod ( "Initialize", BindingFlags.NonPublic | BindingFlags.Static ).Invoke ( null, null );
             Environment.SetEnvironmentVariable ( "LANVITIA_BT_DEVICES", BluetoothPrinter + "/Printer=127.0.0.1:" + Ports ["icl"] );
             typeof ( Context ).Assembly.GetType ( "Android.Bluetooth.BluetoothLoopback" ).GetMethod ( "Initialize", BindingFlags.NonPublic | BindingFlags.Static ).Invoke ( null, null );
+            // Apps the other tests start must not inherit these devices.
+            Environment.SetEnvironmentVariable ( "LANVITIA_USB_DEVICES", null );
+            Environment.SetEnvironmentVariable ( "LANVITIA_BT_DEVICES", null );
             BusinessDomain.RequestUsbManager += ( s, e ) => e.UsbManager = (UsbManager) new Context ().GetSystemService ( Context.UsbService );
             BusinessDomain.UsbDeviceConnectRequested += ( s, e ) => e.Success = true;
         }

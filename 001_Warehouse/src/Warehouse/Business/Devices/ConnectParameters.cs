@@ -40,7 +40,7 @@ namespace Warehouse.Business.Devices
         public const string PortBaudRate = "DEFAULT_BAUD_RATE";
         public const string SupportsBluetoothConnection = "USES_BLUETOOTH";
         public const string SupportsNetworkConnection = "USES_NETWORK_ADDRESS";
-        public const string PortNetworkPort = "DEFAULT_NETWORK_PORT";
+        public const string PortNetworkPort = "USES_NETWORK_PORT";
         public const string UsesPassword = "USES_PASSWORD";
         public const string UsesCustomEncoding = "USES_ENCODING";
         public const string EncodingCodePage = "DEFAULT_ENCODING";

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Mono.Data.Sqlite;
+using Tests.Devices;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>Devices set up from the app's Devices screen against the device stand-ins.</summary>
+    public class DeviceJobTests : IClassFixture<DeviceServerFixture>
+    {
+        private readonly DeviceServerFixture server;
+
+        public DeviceJobTests ( DeviceServerFixture server )
+        {
+            this.server = server;
+        }
+
+        [Fact]
+        public void NewDevicesAreTestedOnTheirStandInsFoundByBluetoothDiscoveryAndSaved ()
+        {
+            string data = AppHost.Shop ();
+            var settings = new Dictionary<string, string>
+            {
+                { "LANVITIA_USB_DEVICES", "1155:22336=127.0.0.1:" + server.Ports ["scale"] },
+                { "LANVITIA_BT_DEVICES", DeviceServerFixture.BluetoothPrinter + "/Printer=127.0.0.1:" + server.Ports ["icl"] }
+            };
+            string output = null;
+            server.Received ( () => output = AppHost.Run ( data, "wait 3000\nclick btnLOGLogin\nwait 2500\n" +
+                "item left_drawer 12\nwait 1000\nclick btnFab\nwait 1000\n" +
+                // A network fiscal printer (Элвисти PP50 Ethernet) at the stand-in's port, tested.
+                "select spnMake 33\nwait 500\ntype txtDeviceName Till printer\ntype txtNetworkAddress 127.0.0.1\n" +
+                "type txtNetworkPort " + server.Ports ["icl"] + "\ntype txtDevicePassword 0000\nclick btnDeviceTest\nwait 2000\ndialog negative\n" +
+                // A Bluetooth display: its address picked from the discovered devices.
+                "select spnMake 6\nwait 500\nselect spnModel 4\nwait 500\nclick btnMacAddress\nwait 1000\nitem livBaseList 0\nwait 500\n" +
+                // A scale on the USB serial port, tested and saved.
+                "select spnMake 29\nwait 500\ntype txtDeviceName Scale\ncheck chkMeasureWeight\nclick btnDeviceTest\nwait 1500\nmenu menu_ok\nwait 2500",
+                settings ) );
+
+            int edit = output.IndexOf ( "== LanviTia.Activities.EditNewDevice", StringComparison.Ordinal );
+            int discovery = output.IndexOf ( "== LanviTia.Activities.BluetoothDiscovery", StringComparison.Ordinal );
+            int list = output.LastIndexOf ( "== LanviTia.Activities.ChooseEditDevices", StringComparison.Ordinal );
+            Assert.True ( 0 < edit && edit < discovery && discovery < list, output );
+            // The printer's test reached the stand-in; the driver then stops at its check of the country (a hidden string).
+            Assert.Contains ( "icl:" + server.Ports ["icl"] + "#", server.LastLog );
+            Assert.Contains ( "[0] textView1 \"Printer\" | textView1Right \"" + DeviceServerFixture.BluetoothPrinter + "\"", output );
+            Assert.Contains ( "txtMacAddress EditText \"" + DeviceServerFixture.BluetoothPrinter + "\"", output.Substring ( discovery ) );
+            Assert.Contains ( "scale:" + server.Ports ["scale"] + "#", server.LastLog );
+            Assert.Contains ( "toast: \"Connection parameters seem correct. Device test can not be performed!\"", output );
+
+            using ( var db = new SqliteConnection ( "Data Source=" + Path.Combine ( data, "shop.db3" ) ) )
+            {
+                db.Open ();
+                var command = new SqliteCommand ( "SELECT Data FROM CustomConfig WHERE Category = 'devices'", db );
+                string devices = System.Text.Encoding.UTF8.GetString ( (byte []) command.ExecuteScalar () );
+                Assert.Contains ( "\"Name\":\"Scale\"", devices );
+                Assert.Contains ( "\"SerialPort\":\"/dev/bus/usb/001/002\"", devices );
+                Assert.Contains ( "\"MeasureWeight\":true", devices );
+                Assert.DoesNotContain ( "Till printer", devices );
+            }
+        }
+    }
+}
