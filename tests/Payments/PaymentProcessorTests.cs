@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Sockets;
+using Java.Interop;
 using System.Threading;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
@@ -46,6 +48,64 @@ namespace Tests.Payments
             processor.Disconnect ();
 
             Assert.Contains ( "[borica] end of day, period 1: 1 payment(s), 12.34", closed );
+        }
+
+        [Fact]
+        public void BGBankTerminalApprovesForDskBankAndDeclinesForFIBank ()
+        {
+            // The BGBank protocol has no end-of-day message: nothing to reconcile on these terminals.
+            var settings = new PaymentProcessor { SerialPort = standIn.BGBankPort, BaudRate = 9600, LocationId = "TEST0100", PaymentTypeIds = new long [] { 3 } };
+            PaymentProcessorBase dsk = PaymentStandInFixture.Processor ( "DSKBank", settings ), fibank = PaymentStandInFixture.Processor ( "FIBank", settings );
+            Payment approved = CardPayment ( 12.34 ), declined = CardPayment ( 5.13 );
+
+            string logged = standIn.Logged ( () =>
+            {
+                Assert.Equal ( PaymentProcessorResult.Approved, dsk.ProcessPayment ( approved ) );
+                dsk.Disconnect ();
+                Assert.Equal ( PaymentProcessorResult.Cancelled, fibank.ProcessPayment ( declined ) );
+                fibank.Disconnect ();
+            } );
+
+            Assert.StartsWith ( "DSKCC:A", approved.TransactionNumber );
+            Assert.Contains ( "The transaction was declined!", prompt.Warnings );
+            Assert.Contains ( "[bgbank] payment of 1234 minor units approved", logged );
+            Assert.Contains ( "[bgbank] payment of 513 minor units declined", logged );
+        }
+
+        [Fact]
+        public void BlueCash50PinpadApprovesDeclinesAndClosesTheDay ()
+        {
+            // The pinpad SDK (com.android.pinpad, 002_Com) answers through the Java stand-in: the pinpad's socket is a
+            // connection to the Sybedor stand-in.
+            JavaStandIn.Reset ();
+            const string manager = "com/android/pinpad/PinpadManager", socket = "com/android/pinpad/PinpadSocket";
+            var sockets = new Dictionary<JavaStandIn, TcpClient> ();
+            JavaStandIn.Register ( manager, "getInstance.(Landroid/content/Context;)Lcom/android/pinpad/PinpadManager;", args => new JavaStandIn ( manager ) );
+            JavaStandIn.Register ( manager, "getStatus.()I", args => 1 );
+            JavaStandIn.Register ( manager, "openPinpad.()Lcom/android/pinpad/PinpadSocket;", args =>
+            {
+                var opened = new JavaStandIn ( socket );
+                lock ( sockets )
+                    sockets [opened] = new TcpClient ( "127.0.0.1", standIn.Ports ["sybedor"] );
+                return opened;
+            } );
+            Func<TcpClient> current = () => { lock ( sockets ) return sockets.Last ().Value; };
+            JavaStandIn.Register ( socket, "getInputStream.()Ljava/io/InputStream;", args => current ().GetStream () );
+            JavaStandIn.Register ( socket, "getOutputStream.()Ljava/io/OutputStream;", args => current ().GetStream () );
+            JavaStandIn.Register ( socket, "close.()V", args => { current ().Close (); return null; } );
+
+            var processor = (Warehouse.Payments.Processors.Sybedor.SybedorPayProcessorBase) PaymentStandInFixture.Processor ( "BlueCash50",
+                new PaymentProcessor { PaymentTypeIds = new long [] { 3 } } );
+            Payment approved = CardPayment ( 12.34 ), declined = CardPayment ( 5.13 );
+
+            Assert.Equal ( PaymentProcessorResult.Approved, processor.ProcessPayment ( approved ) );
+            Assert.StartsWith ( "BC50:", approved.TransactionNumber );
+            Assert.Equal ( PaymentProcessorResult.Failed, processor.ProcessPayment ( declined ) );
+            Assert.Equal ( new [] { "Отказана транзакция (5)" }, prompt.Warnings );
+            string closed = standIn.Logged ( processor.Reconciliation );
+            processor.Disconnect ();
+
+            Assert.Contains ( "[sybedor] end of day, period 1: 1 payment(s), 12.34", closed );
         }
 
         /// <summary>The cashier's prompt: runs the processor's terminal step on a worker as the Android prompt does and keeps the warnings shown.</summary>
