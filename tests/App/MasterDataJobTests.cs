@@ -100,5 +100,22 @@ namespace Tests.App
             Assert.Equal ( "C1|Plovdiv|1;C2|BG123456789|2", Scalar ( data, "SELECT group_concat(PartnerCode || '|' || COALESCE(NULLIF(PartnerCity, ''), PartnerTaxNumber) || '|' || PartnerPriceGroup, ';') " +
                 "FROM (SELECT * FROM Partners WHERE PartnerId > 1 ORDER BY PartnerCode)" ) );
         }
+
+        [Fact]
+        public void LocationsAreCreatedAndEditedFromTheLocationListAndADuplicateNameIsQuestioned ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "click FloatingActionButton\nwait 1500\ntype txtLocationName Warehouse\ntype txtLocationCode W1\nmenu muSave\nwait 1500\n" +
+                "click FloatingActionButton\nwait 1500\ntype txtLocationName Warehouse\ntype txtLocationCode S2\nselect spnLocationPriceGroup 1\nmenu muSave\nwait 500\n" +
+                "dialog negative\ntype txtLocationName \"Shop 2\"\nmenu muSave\nwait 1500\n" +
+                "longitem android:list 2\ndialog 0\nwait 1500\ntype txtLocationDisplayName \"Main warehouse\"\nmenu muSave\nwait 1500\nscreen" );
+
+            Assert.Contains ( "message: \"Location Warehouse already exists\"", output );
+            string list = After ( output, "screen" );
+            Assert.Contains ( "label \"Shop 2\"", list );
+            Assert.Contains ( "label \"Warehouse\"", list );
+            Assert.Equal ( "S2|Shop 2|2;W1|Main warehouse|1", Scalar ( data, "SELECT group_concat(LocationCode || '|' || LocationName2 || '|' || LocationPriceGroup, ';') " +
+                "FROM (SELECT * FROM Locations WHERE LocationId > 1 ORDER BY LocationCode)" ) );
+        }
     }
 }

@@ -65,6 +65,20 @@ namespace LanviTia.Fragments
             ListView.ItemLongClick += ListView_ItemLongClick;
         }
 
+        public override void OnViewCreated ( View view, Bundle savedInstanceState )
+        {
+            base.OnViewCreated ( view, savedInstanceState );
+
+            // The full list offers a new location (the custom layout places existing ones).
+            if ( showAllLocations && BusinessDomain.RestrictionTree.HasAccess ( "mnuEditObjectsbtnNew" ) )
+                btnFab.Visibility = ViewStates.Visible;
+        }
+
+        protected override void OnBtnFabClicked ( object sender, EventArgs e )
+        {
+            StartActivity ( new Intent ( Activity, typeof ( EditNewLocation ) ) );
+        }
+
         protected override void RefreshModel ()
         {
             var operationType = (OperationType) Activity.Intent.GetIntExtra ( "operationType", (int) OperationType.Undefined );
