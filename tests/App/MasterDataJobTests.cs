@@ -117,5 +117,22 @@ namespace Tests.App
             Assert.Equal ( "S2|Shop 2|2;W1|Main warehouse|1", Scalar ( data, "SELECT group_concat(LocationCode || '|' || LocationName2 || '|' || LocationPriceGroup, ';') " +
                 "FROM (SELECT * FROM Locations WHERE LocationId > 1 ORDER BY LocationCode)" ) );
         }
+
+        [Fact]
+        public void PaymentTypesAreCreatedAndEditedFromSettingsAndADuplicateCodeIsRefused ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "item left_drawer 14\nwait 2000\nclick lblPaymentTypes\nwait 2000\n" +
+                "click btnFab\nwait 1500\ntype txtName Card\ntype txtCode P2\nselect spnType 2\nmenu mnuDone\nwait 1500\n" +
+                "click btnFab\nwait 1500\ntype txtName Voucher\ntype txtCode P2\nselect spnType 3\nmenu mnuDone\nwait 1000\ntype txtCode P3\nmenu mnuDone\nwait 1500\n" +
+                "item livBaseList 2\nwait 1500\ntype txtName \"Gift voucher\"\ncheck chkPrintCashReceiptByDefault\nmenu mnuDone\nwait 1500\nscreen" );
+
+            Assert.Contains ( "toast: \"Payment type code P2 is already in use\"", output );
+            string list = After ( output, "screen" );
+            Assert.Contains ( "title \"Card\"", list );
+            Assert.Contains ( "title \"Gift voucher\"", list );
+            Assert.Equal ( "P2|Card|2|1;P3|Gift voucher|7|0", Scalar ( data, "SELECT group_concat(PaymentTypeCode || '|' || PaymentType_Name || '|' || PaymentType_Type || '|' || PaymentTypePrintCashReceiptByDefault, ';') " +
+                "FROM (SELECT * FROM PaymentTypes WHERE PaymentTypeId > 1 ORDER BY PaymentTypeCode)" ) );
+        }
     }
 }
