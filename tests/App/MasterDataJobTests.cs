@@ -28,11 +28,12 @@ namespace Tests.App
         }
 
         [Fact]
-        public void ItemsAreCreatedEditedAndDeletedAndAnEmptyNameIsRefused ()
+        public void ItemsAreCreatedWithVatGroupPricesAndBarcodeEditedAndDeletedAndAnEmptyNameIsRefused ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "item left_drawer 9\nwait 1500\n" +
-                "click btnFab\nwait 1000\ntype txtCode A1\ntype txtName Apple\ntype txtBarCode1 4600000000011\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\nmenu Save\nwait 1500\n" +
+            string output = AppHost.LoggedIn ( data, "item left_drawer 10\nwait 1500\nclick btnFab\nwait 1000\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nwait 1500\n" +
+                "item left_drawer 9\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtCode A1\ntype txtName Apple\ntype txtBarCode1 4600000000011\ntype txtMesUnit pcs\nselect spnVATGroup 1\ntype txtRegularPrice 2.50\nmenu Save\nwait 1500\n" +
                 "click btnFab\nwait 1000\ntype txtCode P1\ntype txtMesUnit kg\nmenu Save\nwait 500\ndialog positive\ntype txtName Pear\ntype txtRegularPrice 3.20\nmenu Save\nwait 1500\n" +
                 "click btnFab\nwait 1000\ntype txtCode U1\ntype txtName Plum\ntype txtMesUnit kg\nmenu Save\nwait 1500\n" +
                 "item livBaseList 0\nwait 1500\ntype txtRegularPrice 2.75\ntype txtTradePrice 1.10\nmenu Save\nwait 1500\n" +
@@ -40,11 +41,13 @@ namespace Tests.App
 
             Assert.Contains ( "message: \"Name is empty\"", output );
             string list = After ( output, "screen" );
-            Assert.Contains ( "text1 \"Apple\" | text2 \"A1\" | text3 \"0 x 2.75\"", list );
+            // the list shows the price with the 20% VAT of the item's group
+            Assert.Contains ( "text1 \"Apple\" | text2 \"A1\" | text3 \"0 x 3.30\"", list );
             Assert.Contains ( "text1 \"Pear\" | text2 \"P1\" | text3 \"0 x 3.20\"", list );
             Assert.DoesNotContain ( "Plum", list );
             Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Items" ) );
-            Assert.Equal ( "4600000000011|pcs|1.1|2.75", Scalar ( data, "SELECT ItemBarcode1 || '|' || ItemMeasUnit || '|' || ItemTradePrice || '|' || ItemRegularPrice FROM Items WHERE ItemCode = 'A1'" ) );
+            Assert.Equal ( "4600000000011|pcs|1.1|2.75|Standard", Scalar ( data, "SELECT ItemBarcode1 || '|' || ItemMeasUnit || '|' || ItemTradePrice || '|' || ItemRegularPrice || '|' || VATGroupName " +
+                "FROM Items JOIN VATGroups ON ItemVatGroupId = VATGroupId WHERE ItemCode = 'A1'" ) );
         }
 
         [Fact]
