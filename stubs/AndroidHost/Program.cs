@@ -19,7 +19,8 @@
 //   quit                ends the program (so does the end of the input)
 // ID is a name from the resources (@+id/NAME), or "TEXT" in quotes: the first shown view with that text
 // (for views the app makes in code, without an id), or a view class the screen prints without an id
-// ("- FloatingActionButton"): the first shown view of that class. A view must be shown (and enabled) to be used, and
+// ("- FloatingActionButton"): the first shown view of that class (CLASS:N the one after N others, in the
+// order the screen prints them). A view must be shown (and enabled) to be used, and
 // while a dialog is open only the dialog on top can be used (as on Android).
 // Empty lines and lines starting with # are skipped.
 //
@@ -374,7 +375,9 @@ static class Program
 			if (found == null)
 				throw new HostError ($"no view shows the text {name}");
 		} else if (resources.IdOf ("id", name) == null && name.Length > 0 && char.IsUpper (name [0])) {
-			ActivityThread.Send (() => found = Roots ().Select (root => OfClass (root, name)).FirstOrDefault (v => v != null));
+			var parts = name.Split (':');
+			int n = parts.Length == 2 && int.TryParse (parts [1], out var index) ? index : 0;
+			ActivityThread.Send (() => found = Roots ().SelectMany (root => OfClass (root, parts [0])).Skip (n).FirstOrDefault ());
 			if (found == null)
 				throw new HostError ($"no view of class {name} is shown");
 		} else {
@@ -402,17 +405,16 @@ static class Program
 		}
 	}
 
-	static View? OfClass (View view, string name)
+	static IEnumerable<View> OfClass (View view, string name)
 	{
 		if (view.Visibility != ViewStates.Visible)
-			return null;
+			yield break;
 		if (view.GetType ().Name == name)
-			return view;
+			yield return view;
 		if (view is ViewGroup group)
 			foreach (var child in group.Children)
-				if (OfClass (child, name) is View found)
-					return found;
-		return null;
+				foreach (var found in OfClass (child, name))
+					yield return found;
 	}
 
 	static View? WithText (View view, string text)

@@ -31,12 +31,12 @@ namespace Tests.App
         public void ItemsAreCreatedWithVatGroupPricesAndBarcodeEditedAndDeletedAndAnEmptyNameIsRefused ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "item left_drawer 10\nwait 1500\nclick btnFab\nwait 1000\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nwait 1500\n" +
-                "item left_drawer 9\nwait 1500\n" +
-                "click btnFab\nwait 1000\ntype txtCode A1\ntype txtName Apple\ntype txtBarCode1 4600000000011\ntype txtMesUnit pcs\nselect spnVATGroup 1\ntype txtRegularPrice 2.50\nmenu Save\nwait 1500\n" +
-                "click btnFab\nwait 1000\ntype txtCode P1\ntype txtMesUnit kg\nmenu Save\nwait 500\ndialog positive\ntype txtName Pear\ntype txtRegularPrice 3.20\nmenu Save\nwait 1500\n" +
-                "click btnFab\nwait 1000\ntype txtCode U1\ntype txtName Plum\ntype txtMesUnit kg\nmenu Save\nwait 1500\n" +
-                "item livBaseList 0\nwait 1500\ntype txtRegularPrice 2.75\ntype txtTradePrice 1.10\nmenu Save\nwait 1500\n" +
+            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nitem left_drawer 10\nuntil ChooseEditVATGroups\nclick btnFab\nuntil EditNewVATGroup\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nuntil ChooseEditVATGroups\n" +
+                "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\n" +
+                "click btnFab\nuntil EditNewItem\ntype txtCode A1\ntype txtName Apple\ntype txtBarCode1 4600000000011\ntype txtMesUnit pcs\nselect spnVATGroup 1\ntype txtRegularPrice 2.50\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
+                "click btnFab\nuntil EditNewItem\ntype txtCode P1\ntype txtMesUnit kg\nmenu Save\nwait 500\ndialog positive\ntype txtName Pear\ntype txtRegularPrice 3.20\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
+                "click btnFab\nuntil EditNewItem\ntype txtCode U1\ntype txtName Plum\ntype txtMesUnit kg\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
+                "item livBaseList 0\nuntil EditNewItem\ntype txtRegularPrice 2.75\ntype txtTradePrice 1.10\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
                 "longitem livBaseList 2\ndialog 1\ndialog positive\nwait 1500\nscreen" );
 
             Assert.Contains ( "message: \"Name is empty\"", output );
@@ -54,10 +54,10 @@ namespace Tests.App
         public void VatGroupsAreCreatedAndEditedAndADuplicateCodeIsRefused ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "item left_drawer 10\nwait 1500\n" +
-                "click btnFab\nwait 1000\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nwait 1500\n" +
-                "click btnFab\nwait 1000\ntype txtName Reduced\nselect spnCode 1\ntype txtValue 9\nmenu mnuSave\nwait 500\nselect spnCode 2\nmenu mnuSave\nwait 1500\n" +
-                "item livBaseList 1\nwait 1000\ntype txtValue 10\nmenu mnuSave\nwait 1500\nscreen" );
+            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nitem left_drawer 10\nuntil ChooseEditVATGroups\n" +
+                "click btnFab\nuntil EditNewVATGroup\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nuntil ChooseEditVATGroups\nwait 1000\n" +
+                "click btnFab\nuntil EditNewVATGroup\ntype txtName Reduced\nselect spnCode 1\ntype txtValue 9\nmenu mnuSave\nwait 500\nselect spnCode 2\nmenu mnuSave\nuntil ChooseEditVATGroups\nwait 1000\n" +
+                "item livBaseList 1\nuntil EditNewVATGroup\ntype txtValue 10\nmenu mnuSave\nuntil ChooseEditVATGroups\nwait 1000\nscreen" );
 
             Assert.Contains ( "toast: \"VAT group code B is already in use\"", output );
             string list = After ( output, "screen" );
@@ -70,11 +70,11 @@ namespace Tests.App
         public void UsersAreCreatedAndEditedAndTheNewUserLogsInAfterAWrongPassword ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "item left_drawer 11\nwait 1500\n" +
-                "click btnFab\nwait 1000\ntype txtName Anna\ntype txtCode U1\ntype txtPassword1 1234\ntype txtPassword2 1234\nmenu menu_save\nwait 1500\n" +
-                "click btnFab\nwait 1000\ntype txtName Anna\ntype txtPassword1 55\ntype txtPassword2 55\nmenu menu_save\nwait 500\ndialog negative\ntype txtName Boris\nmenu menu_save\nwait 1500\n" +
-                "item livBaseList 1\nwait 1000\ntype txtDisplayName \"Boris B.\"\nmenu menu_save\nwait 1500\nscreen\n" +
-                "item left_drawer 18\nwait 2000\nselect spnLOGUser 1\ntype txtLOGPassword 56\nclick btnLOGLogin\nwait 2000\ntype txtLOGPassword 55\nclick btnLOGLogin\nwait 3000" );
+            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nitem left_drawer 11\nuntil ChooseEditUsers\n" +
+                "click btnFab\nuntil EditNewUser\ntype txtName Anna\ntype txtCode U1\ntype txtPassword1 1234\ntype txtPassword2 1234\nmenu menu_save\nuntil ChooseEditUsers\nwait 1000\n" +
+                "click btnFab\nuntil EditNewUser\ntype txtName Anna\ntype txtPassword1 55\ntype txtPassword2 55\nmenu menu_save\nwait 500\ndialog negative\ntype txtName Boris\nmenu menu_save\nuntil ChooseEditUsers\nwait 1000\n" +
+                "item livBaseList 1\nuntil EditNewUser\ntype txtDisplayName \"Boris B.\"\nmenu menu_save\nuntil ChooseEditUsers\nwait 1000\nscreen\n" +
+                "item left_drawer 18\nuntil Login\nselect spnLOGUser 1\ntype txtLOGPassword 56\nclick btnLOGLogin\nwait 2000\ntype txtLOGPassword 55\nclick btnLOGLogin\nuntil ChooseEditLocations" );
 
             Assert.Contains ( "message: \"User Anna already exists\"", output );
             string users = After ( output, "screen" );
@@ -91,10 +91,10 @@ namespace Tests.App
         public void PartnersAreCreatedAndEditedFromThePartnerListAndAnEmptyNameIsRefused ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "item android:list 0\nwait 2500\nclick FloatingActionButton\nwait 1500\nclick FloatingActionButton\nwait 1500\n" +
-                "type txtName \"Acme Ltd\"\ntype txtCode C1\ntype txtCity Sofia\ntype txtTelephone 555-0101\nmenu muSave\nwait 1500\n" +
-                "click FloatingActionButton\nwait 1500\ntype txtCode C2\nmenu muSave\nwait 500\ntype txtName \"Beta Trade\"\ntype txtTaxNo BG123456789\nselect spnPartnerPriceGroup 1\nmenu muSave\nwait 1500\n" +
-                "longitem android:list 0\ndialog 0\nwait 1500\ntype txtCity Plovdiv\nmenu muSave\nwait 1500\nscreen" );
+            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nwait 1000\nitem android:list 0\nuntil ChooseEditPartners\nwait 1500\nclick FloatingActionButton\nwait 1500\nclick FloatingActionButton\nuntil EditNewPartner\n" +
+                "type txtName \"Acme Ltd\"\ntype txtCode C1\ntype txtCity Sofia\ntype txtTelephone 555-0101\nmenu muSave\nuntil ChooseEditPartners\nwait 1000\n" +
+                "click FloatingActionButton\nuntil EditNewPartner\ntype txtCode C2\nmenu muSave\nwait 500\ntype txtName \"Beta Trade\"\ntype txtTaxNo BG123456789\nselect spnPartnerPriceGroup 1\nmenu muSave\nuntil ChooseEditPartners\nwait 1000\n" +
+                "longitem android:list 0\ndialog 0\nuntil EditNewPartner\ntype txtCity Plovdiv\nmenu muSave\nuntil ChooseEditPartners\nwait 1000\nscreen" );
 
             Assert.Contains ( "toast: \"Name is empty\"", output );
             string list = After ( output, "screen" );
@@ -108,10 +108,10 @@ namespace Tests.App
         public void LocationsAreCreatedAndEditedFromTheLocationListAndADuplicateNameIsQuestioned ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "click FloatingActionButton\nwait 1500\ntype txtLocationName Warehouse\ntype txtLocationCode W1\nmenu muSave\nwait 1500\n" +
-                "click FloatingActionButton\nwait 1500\ntype txtLocationName Warehouse\ntype txtLocationCode S2\nselect spnLocationPriceGroup 1\nmenu muSave\nwait 500\n" +
-                "dialog negative\ntype txtLocationName \"Shop 2\"\nmenu muSave\nwait 1500\n" +
-                "longitem android:list 2\ndialog 0\nwait 1500\ntype txtLocationDisplayName \"Main warehouse\"\nmenu muSave\nwait 1500\nscreen" );
+            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nwait 1000\nclick FloatingActionButton\nuntil EditNewLocation\ntype txtLocationName Warehouse\ntype txtLocationCode W1\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\n" +
+                "click FloatingActionButton\nuntil EditNewLocation\ntype txtLocationName Warehouse\ntype txtLocationCode S2\nselect spnLocationPriceGroup 1\nmenu muSave\nwait 500\n" +
+                "dialog negative\ntype txtLocationName \"Shop 2\"\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\n" +
+                "longitem android:list 2\ndialog 0\nuntil EditNewLocation\ntype txtLocationDisplayName \"Main warehouse\"\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\nscreen" );
 
             Assert.Contains ( "message: \"Location Warehouse already exists\"", output );
             string list = After ( output, "screen" );
@@ -125,10 +125,10 @@ namespace Tests.App
         public void PaymentTypesAreCreatedAndEditedFromSettingsAndADuplicateCodeIsRefused ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "item left_drawer 14\nwait 2000\nclick lblPaymentTypes\nwait 2000\n" +
-                "click btnFab\nwait 1500\ntype txtName Card\ntype txtCode P2\nselect spnType 2\nmenu mnuDone\nwait 1500\n" +
-                "click btnFab\nwait 1500\ntype txtName Voucher\ntype txtCode P2\nselect spnType 3\nmenu mnuDone\nwait 1000\ntype txtCode P3\nmenu mnuDone\nwait 1500\n" +
-                "item livBaseList 2\nwait 1500\ntype txtName \"Gift voucher\"\ncheck chkPrintCashReceiptByDefault\nmenu mnuDone\nwait 1500\nscreen" );
+            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nitem left_drawer 14\nuntil Settings\nclick lblPaymentTypes\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
+                "click btnFab\nuntil EditNewPaymentType\ntype txtName Card\ntype txtCode P2\nselect spnType 2\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
+                "click btnFab\nuntil EditNewPaymentType\ntype txtName Voucher\ntype txtCode P2\nselect spnType 3\nmenu mnuDone\nwait 1500\ntype txtCode P3\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
+                "item livBaseList 2\nuntil EditNewPaymentType\ntype txtName \"Gift voucher\"\ncheck chkPrintCashReceiptByDefault\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\nscreen" );
 
             Assert.Contains ( "toast: \"Payment type code P2 is already in use\"", output );
             string list = After ( output, "screen" );
@@ -136,6 +136,21 @@ namespace Tests.App
             Assert.Contains ( "title \"Gift voucher\"", list );
             Assert.Equal ( "P2|Card|2|1;P3|Gift voucher|7|0", Scalar ( data, "SELECT group_concat(PaymentTypeCode || '|' || PaymentType_Name || '|' || PaymentType_Type || '|' || PaymentTypePrintCashReceiptByDefault, ';') " +
                 "FROM (SELECT * FROM PaymentTypes WHERE PaymentTypeId > 1 ORDER BY PaymentTypeCode)" ) );
+        }
+
+        [Fact]
+        public void AnItemMadeFromTheSaleGridIsPlacedOnTheGridAndSold ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nwait 1000\nitem android:list 0\nuntil ChooseEditPartners\nwait 1500\nitem android:list 0\nuntil OperationSale\nwait 2000\n" +
+                "longclick Button:2\ndialog 0\nuntil ChooseEditItems\nclick btnFab\nuntil EditNewItem\ntype txtCode M1\ntype txtName Milk\ntype txtMesUnit l\ntype txtRegularPrice 1.80\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
+                "item livBaseList 0\nuntil OperationSale\nwait 1000\nclick \"Milk\"\nwait 1500\nscreen" );
+
+            string sale = After ( output, "screen" );
+            Assert.Contains ( "== LanviTia.Activities.OperationSale", sale );
+            Assert.Contains ( "- Button \"Milk\"", sale );
+            Assert.Contains ( "text1 \"Milk\" | text3 \"1.80\"", sale );
+            Assert.Equal ( "M1|l|1.8", Scalar ( data, "SELECT ItemCode || '|' || ItemMeasUnit || '|' || ItemRegularPrice FROM Items WHERE ItemName = 'Milk'" ) );
         }
     }
 }
