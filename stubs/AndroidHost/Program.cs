@@ -12,7 +12,11 @@
 //   longitem ID N       a long press on row N of the list
 //   menu ID             the options-menu item, by id name or title (ID "home": the action bar's up button)
 //   dialog positive|negative|neutral|N   a button of the dialog on top, or its list row N
-//   back                the back key (cancels the dialog on top, else the activity's OnBackPressed)
+//   camera CODE         the camera sees the barcode CODE: the app's next camera scan reads it (else a scan is cancelled)
+//   pick [NAME]         the open document picker (ACTION_OPEN_DOCUMENT / ACTION_CREATE_DOCUMENT) returns the file
+//                       NAME in <data folder>/Download (to create: made empty; NAME defaults to the suggested title)
+//   back                the back key (closes the document picker unpicked, cancels the dialog on top, else the
+//                       activity's OnBackPressed)
 //   screen              prints the screen again
 //   wait MS             waits MS milliseconds (for work the app does in the background)
 //   quit                ends the program (so does the end of the input)
@@ -51,6 +55,7 @@ static class Program
 	static Screen screen = null!;
 	static int settleMillis = 50;
 	static readonly List<string> notes = new List<string> ();
+	static readonly Queue<string> cameraCodes = new Queue<string> ();
 
 	static int Main (string [] args)
 	{
@@ -235,7 +240,27 @@ static class Program
 			Thread.Sleep (millis);
 			return;
 		case "back":
-			ActivityThread.PressBack ();
+			if (ActivityThread.DocumentRequest != null)
+				ActivityThread.AnswerDocumentRequest (null, false);
+			else
+				ActivityThread.PressBack ();
+			return;
+		case "camera":
+			if (rest.Length == 0)
+				throw new HostError ("usage: camera CODE");
+			lock (cameraCodes)
+				cameraCodes.Enqueue (rest);
+			ZXing.Mobile.MobileBarcodeScanner.CameraStandIn = () => {
+				lock (cameraCodes)
+					return cameraCodes.Count > 0 ? new ZXing.Mobile.BarcodeResult (cameraCodes.Dequeue (), "EAN_13") : null;
+			};
+			return;
+		case "pick":
+			try {
+				ActivityThread.AnswerDocumentRequest (rest.Length == 0 ? null : rest, true);
+			} catch (InvalidOperationException e) {
+				throw new HostError (e.Message);
+			}
 			return;
 		case "click": {
 			var view = FindView (rest, enabled: true);
@@ -326,7 +351,7 @@ static class Program
 			DialogCommand (rest);
 			return;
 		default:
-			throw new HostError ($"unknown command '{verb}' (click, longclick, type, check, select, item, longitem, menu, dialog, back, screen, wait, quit)");
+			throw new HostError ($"unknown command '{verb}' (click, longclick, type, check, select, item, longitem, menu, dialog, camera, pick, back, screen, wait, quit)");
 		}
 	}
 

@@ -57,6 +57,9 @@ sealed class Screen
 		var intents = ActivityThread.ExternalIntents;
 		for (; intentsSeen < intents.Count; intentsSeen++)
 			sb.Append ("intent (outside the app): ").AppendLine (intents [intentsSeen].ToString ());
+		if (ActivityThread.DocumentRequest is Intent document)
+			sb.Append ("document picker (pick NAME | back): ").Append (document.Action == Intent.ActionCreateDocument ? "create " + Quote (document.GetStringExtra (Intent.ExtraTitle)) : "open")
+				.Append (" in ").AppendLine (ActivityThread.DocumentsFolder);
 		return sb.ToString ();
 	}
 

@@ -33,6 +33,8 @@ namespace Tests.Business
         [Fact]
         public void PurchaseAndSaleMoveStockAndPayments ()
         {
+            // The purchase price comes from the item (on by default is the last purchase price, and there is none yet).
+            BusinessDomain.AppConfiguration.UseLastPurchasePriceByDefaultInPurchases = false;
             Item item = NewItem ( "Tea" );
             Purchase purchase = Build<Purchase, PurchaseDetail> ( new Purchase (), item, 10 );
             purchase.Commit ();

@@ -65,6 +65,50 @@ public static class ActivityThread
 		}
 	}
 
+	static (Activity caller, int requestCode, Intent intent)? documentRequest;
+
+	/// <summary>The document picker (ACTION_OPEN_DOCUMENT / ACTION_CREATE_DOCUMENT) the app opened for a result and waits on, if any.</summary>
+	public static Intent? DocumentRequest {
+		get {
+			lock (gate)
+				return documentRequest?.intent;
+		}
+	}
+
+	/// <summary>The picker's folder: "Download" in the data folder (FilesDir).</summary>
+	public static string DocumentsFolder => System.IO.Directory.CreateDirectory (System.IO.Path.Combine (Application!.FilesDir.AbsolutePath, global::Android.OS.Environment.DirectoryDownloads)).FullName;
+
+	/// <summary>
+	/// Answers the open document picker as the user does, on the UI thread: the file NAME in
+	/// DocumentsFolder (to open: it must exist; to create: it is made empty, NAME defaults to the
+	/// suggested title), or nothing picked (null: Result.Canceled).
+	/// </summary>
+	public static void AnswerDocumentRequest (string? name, bool pick)
+	{
+		(Activity caller, int requestCode, Intent intent) request;
+		lock (gate) {
+			if (documentRequest == null)
+				throw new InvalidOperationException ("no document picker is open");
+			request = documentRequest.Value;
+		}
+		Intent? data = null;
+		if (pick) {
+			var create = request.intent.Action == Intent.ActionCreateDocument;
+			name ??= create ? request.intent.GetStringExtra (Intent.ExtraTitle) : null;
+			if (string.IsNullOrEmpty (name))
+				throw new InvalidOperationException ("name the file to pick");
+			var path = System.IO.Path.Combine (DocumentsFolder, System.IO.Path.GetFileName (name));
+			if (create)
+				System.IO.File.Create (path).Dispose ();
+			else if (!System.IO.File.Exists (path))
+				throw new InvalidOperationException ($"no file {name} in {DocumentsFolder}");
+			data = new Intent ().SetData (global::Android.Net.Uri.FromFile (new Java.IO.File (path)));
+		}
+		lock (gate)
+			documentRequest = null;
+		Post (() => request.caller.DeliverResult (request.requestCode, pick ? Result.Ok : Result.Canceled, data));
+	}
+
 	/// <summary>
 	/// Called with an exception that escaped a UI-thread action. Set Handled to keep the app
 	/// running; otherwise, as on Android, the app dies (the message goes to stderr, exit code 1).
@@ -259,6 +303,11 @@ public static class ActivityThread
 		if (type == null) {
 			lock (gate)
 				externalIntents.Add (intent);
+			if ((intent.Action == Intent.ActionOpenDocument || intent.Action == Intent.ActionCreateDocument) && caller != null && requestCode >= 0) {
+				lock (gate)
+					documentRequest = (caller, requestCode, intent);
+				return;
+			}
 			if (caller != null && requestCode >= 0 && !caller.IsFinishing)
 				caller.DeliverResult (requestCode, Result.Canceled, null);
 			return;
