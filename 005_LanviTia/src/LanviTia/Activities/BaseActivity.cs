@@ -736,6 +736,12 @@ namespace LanviTia.Activities
         public static Intent GetOpenStartupIntent ( Context context )
         {
             var pages = ApplicationDomain.StartupPages;
+
+            // A page the user left auto-saved (e.g. an imported autosave) opens first, directly, and continues.
+            var saved = AutoSavePageState.GetAllCurrent ().FirstOrDefault ( s => pages.Any ( p => p.ClassName == s.ClassName ) );
+            if ( saved != null )
+                return pages.First ( p => p.ClassName == saved.ClassName ).GetLaunchIntent ( context, true ).PutExtra ( "autosaveId", saved.Id.ToString () );
+
             string className = BusinessDomain.AppConfiguration.StartupPageClass;
             var page = pages.FirstOrDefault ( p => p.ClassName == className ) ??
                 pages.FirstOrDefault ( p => p.ClassName == StartupPages.SPSale.CLASS_NAME ) ??

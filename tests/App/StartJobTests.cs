@@ -1,0 +1,178 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Mono.Data.Sqlite;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The start and session jobs: databases, lost connection, login and password checks, price checker, settings,
+    /// database and autosave export/import, about.</summary>
+    public class StartJobTests
+    {
+        static object Scalar ( string file, string sql )
+        {
+            using ( var connection = new SqliteConnection ( "Data Source=" + file ) )
+            {
+                connection.Open ();
+                using ( var command = new SqliteCommand ( sql, connection ) )
+                    return command.ExecuteScalar ();
+            }
+        }
+
+        static string After ( string output, string command )
+        {
+            int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
+            Assert.True ( at >= 0, output );
+            return output.Substring ( at );
+        }
+
+        /// <summary>The output from the command up to the next one given.</summary>
+        static string Between ( string output, string command, string next )
+        {
+            int at = output.IndexOf ( "> " + command, StringComparison.Ordinal );
+            int end = output.IndexOf ( "> " + next, at + 1, StringComparison.Ordinal );
+            Assert.True ( at >= 0 && end > at, output );
+            return output.Substring ( at, end - at );
+        }
+
+        static string Preferences ( string data )
+        {
+            return File.ReadAllText ( Path.Combine ( data, "shared_prefs", "lanvitia.app_preferences.xml" ) );
+        }
+
+        /// <summary>Makes an item with a barcode on the item screen (drawer "Items") after login.</summary>
+        const string NewCola = "item left_drawer 9\nwait 1500\nclick btnFab\nwait 1000\ntype txtName Cola\ntype txtBarCode1 4001234567890\n" +
+            "type txtMesUnit pcs\ntype txtRegularPrice 2.50\nmenu Save\nwait 1500\n";
+
+        [Fact]
+        public void ASampleRestaurantDatabaseIsAddedAndEitherDatabaseIsChosenAfterARestart ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.Run ( data, "wait 1500\nmenu MenuLOGChangeDatabase\nwait 1500\nclick btnFab\nwait 1000\n" +
+                "type txtNewDatabaseName cafe\ncheck rbnSampleRestaurant\nclick btnNewDatabaseOK\nwait 6000\n" +
+                "type txtCreateNew till2\nmenu mnuDone\nwait 3000" );
+
+            Assert.Contains ( "== LanviTia.Activities.Login", After ( output, "menu mnuDone" ) );
+            Assert.Contains ( "<string name=\"DbDatabase\">cafe</string>", Preferences ( data ) );
+            // The sample restaurant's touch-screen layout: its item groups and tables.
+            string layout = (string) Scalar ( Path.Combine ( data, "cafe.db3" ), "SELECT CAST(Data AS TEXT) FROM CustomConfig WHERE Category = 'touchscreenentities'" );
+            Assert.Contains ( "\"Name\":\"Alcoholic\"", layout );
+            Assert.Equal ( "till2", Scalar ( Path.Combine ( data, "cafe.db3" ), "SELECT WorkstationName FROM Workstations" ) );
+
+            output = AppHost.Run ( data, "wait 1500\nmenu MenuLOGChangeDatabase\nwait 1500\nitem livBaseList 1\nwait 3000" );
+
+            string list = After ( output, "menu MenuLOGChangeDatabase" );
+            Assert.Contains ( "[0] \"cafe\"", list );
+            Assert.Contains ( "[1] \"shop\"", list );
+            Assert.Contains ( "== LanviTia.Activities.Login", After ( output, "item livBaseList 1" ) );
+            Assert.Contains ( "<string name=\"DbDatabase\">shop</string>", Preferences ( data ) );
+        }
+
+        [Fact]
+        public void AnUnreachableDatabaseShowsTheErrorScreenAndRetryConnectsOnceItIsBack ()
+        {
+            string data = AppHost.Shop ();
+            string file = Path.Combine ( data, "shop.db3" );
+            byte [] database = File.ReadAllBytes ( file );
+            File.WriteAllBytes ( file, Encoding.ASCII.GetBytes ( new string ( 'x', 8192 ) ) );
+
+            var start = new ProcessStartInfo ( "mono", "\"" + Path.Combine ( AppHost.Repo, "stubs/AndroidHost/bin/Debug/net48/AndroidHost.exe" ) + "\" --files \"" + data + "\"" )
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            var output = new StringBuilder ();
+            using ( var host = Process.Start ( start ) )
+            {
+                host.OutputDataReceived += ( sender, e ) => { lock ( output ) output.AppendLine ( e.Data ); };
+                host.BeginOutputReadLine ();
+                host.StandardInput.Write ( "wait 2000\nclick btnRetry\nwait 2000\nscreen\n" );
+                host.StandardInput.Flush ();
+                for ( int i = 0; i < 600 && !output.ToString ().Contains ( "> screen" ); i++ )
+                    Thread.Sleep ( 100 );
+
+                File.WriteAllBytes ( file, database );
+                host.StandardInput.Write ( "click btnRetry\nwait 3000\nquit\n" );
+                host.StandardInput.Close ();
+                if ( !host.WaitForExit ( 120000 ) )
+                    host.Kill ();
+                host.WaitForExit ();
+            }
+
+            string text = output.ToString ();
+            string broken = After ( text, "wait 2000" );
+            Assert.Contains ( "== LanviTia.Activities.DBConnectError", broken );
+            Assert.Contains ( "lblMessage TextView \"The connection with database was interrupted!\"", broken );
+            Assert.Contains ( "== LanviTia.Activities.DBConnectError", After ( text, "screen" ) );
+            Assert.Contains ( "== LanviTia.Activities.Login", After ( text, "wait 3000" ) );
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefusedWithTheProgramsMessageAndLogged ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.Run ( data, "wait 1500\ntype txtLOGPassword nope\nclick btnLOGLogin\nwait 1500" );
+
+            string after = After ( output, "click btnLOGLogin" );
+            Assert.Contains ( "toast: \"Invalid user name or password!\"", after );
+            Assert.DoesNotContain ( "== LanviTia.Activities.OperationSale", after );
+            Assert.Equal ( 1L, Scalar ( Path.Combine ( data, "shop.db3" ), "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE 'Login failed%'" ) );
+        }
+
+        [Fact]
+        public void TheOwnerConfirmsThePasswordToExportTheDatabaseAndToImportAnother ()
+        {
+            string data = AppHost.Shop ();
+            Directory.CreateDirectory ( Path.Combine ( data, "Download" ) );
+            File.Copy ( Path.Combine ( data, "shop.db3" ), Path.Combine ( data, "Download", "cafe.bin" ) );
+
+            string output = AppHost.LoggedIn ( data, "item left_drawer 15\nwait 1500\n" +
+                "click lblSaveToStorage\nwait 1500\ntype txtLOGPassword nope\nclick btnLOGLogin\nwait 1000\ntype txtLOGPassword \"\"\nclick btnLOGLogin\nwait 1500\npick\nwait 1500\n" +
+                "click lblLoadFromStorage\nwait 1500\nclick btnLOGLogin\nwait 1500\npick cafe.bin\nwait 2000" );
+
+            string confirm = After ( output, "click lblSaveToStorage" );
+            Assert.Contains ( "== LanviTia.Activities.Login \"Confirm Your Password\"", confirm );
+            Assert.Contains ( "toast: \"Invalid password!\"", Between ( output, "type txtLOGPassword nope", "type txtLOGPassword \"\"" ) );
+            Assert.Contains ( "document picker (pick NAME | back): create \"shop.bin\"", confirm );
+            Assert.Equal ( "Owner", Scalar ( Path.Combine ( data, "Download", "shop.bin" ), "SELECT UserName FROM Users WHERE UserId = 1" ) );
+
+            Assert.Contains ( "toast: \"Database imported successfully!\"", After ( output, "pick cafe.bin" ) );
+            Assert.Equal ( "Owner", Scalar ( Path.Combine ( data, "cafe.db3" ), "SELECT UserName FROM Users WHERE UserId = 1" ) );
+        }
+
+        [Fact]
+        public void SettingsAreReadBackAfterARestartAndThePriceCheckerFindsAnItemByItsBarcode ()
+        {
+            string data = AppHost.Shop ();
+            AppHost.LoggedIn ( data, NewCola + "item left_drawer 14\nwait 2000\nclick ctvShowScanBarcodeInPriceChecker\nwait 500\n" +
+                "click lilStartupPage\nwait 1000\ndialog 0\nwait 1000" );
+
+            string output = AppHost.LoggedIn ( data, "camera 4001234567890\nclick btnScan\nwait 2000\nback\nwait 1000\n" +
+                "camera 999\nclick btnScan\nwait 2000\nback\nwait 1000\nitem left_drawer 14\nwait 2000" );
+
+            string checker = Between ( output, "wait 2500", "camera 4001234567890" );
+            Assert.Contains ( "== LanviTia.Activities.PriceChecker", checker );
+            Assert.Contains ( "btnScan Button \"Scan using camera\"", checker );
+            Assert.DoesNotContain ( "btnScan Button \"Scan using camera\" (gone)", checker );
+            string found = Between ( output, "camera 4001234567890", "camera 999" );
+            Assert.Contains ( "== LanviTia.Activities.ItemInfo", found );
+            Assert.Contains ( "lblItemName TextView \"Cola\"", found );
+            Assert.Contains ( "lblPrice TextView \"2.50\"", found );
+            Assert.Contains ( "== LanviTia.Activities.ItemNotFound", Between ( output, "camera 999", "item left_drawer 14" ) );
+            string settings = After ( output, "item left_drawer 14" );
+            Assert.Contains ( "ctvShowScanBarcodeInPriceChecker CheckedTextView [x]", settings );
+            Assert.Contains ( "lblStartupPageValue TextView \"Price Checker\"", settings );
+        }
+
+        [Fact]
+        public void AboutShowsTheProductAndVersionAndOpensTheCompanySite ()
+        {
+            string output = AppHost.LoggedIn ( "item left_drawer 17\nwait 1500\nclick lilCompany" );
+
+            string about = After ( output, "item left_drawer 17" );
+            Assert.Contains ( "lblProductName TextView \"MineLor Android Universal\"", about );
+            Assert.Contains ( "lblVersion TextView \"23.5.9.1\"", about );
+            Assert.Contains ( "intent (outside the app): Intent { act=android.intent.action.VIEW dat=https://examplesoftware.example", After ( output, "click lilCompany" ) );
+        }
+    }
+}
