@@ -51,7 +51,7 @@ namespace Tests.App
         public void ASampleRestaurantDatabaseIsAddedAndEitherDatabaseIsChosenAfterARestart ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.Run ( data, "wait 1500\nmenu MenuLOGChangeDatabase\nwait 1500\nclick btnFab\nwait 1000\n" +
+            string output = AppHost.Run ( data, "until Login\nmenu MenuLOGChangeDatabase\nwait 1500\nclick btnFab\nwait 1000\n" +
                 "type txtNewDatabaseName cafe\ncheck rbnSampleRestaurant\nclick btnNewDatabaseOK\nwait 6000\n" +
                 "type txtCreateNew till2\nmenu mnuDone\nwait 3000" );
 
@@ -62,7 +62,7 @@ namespace Tests.App
             Assert.Contains ( "\"Name\":\"Alcoholic\"", layout );
             Assert.Equal ( "till2", Scalar ( Path.Combine ( data, "cafe.db3" ), "SELECT WorkstationName FROM Workstations" ) );
 
-            output = AppHost.Run ( data, "wait 1500\nmenu MenuLOGChangeDatabase\nwait 1500\nitem livBaseList 1\nwait 3000" );
+            output = AppHost.Run ( data, "until Login\nmenu MenuLOGChangeDatabase\nwait 1500\nitem livBaseList 1\nwait 3000" );
 
             string list = After ( output, "menu MenuLOGChangeDatabase" );
             Assert.Contains ( "[0] \"cafe\"", list );
@@ -111,7 +111,7 @@ namespace Tests.App
         public void AWrongPasswordIsRefusedWithTheProgramsMessageAndLogged ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.Run ( data, "wait 1500\ntype txtLOGPassword nope\nclick btnLOGLogin\nwait 1500" );
+            string output = AppHost.Run ( data, "until Login\ntype txtLOGPassword nope\nclick btnLOGLogin\nwait 1500" );
 
             string after = After ( output, "click btnLOGLogin" );
             Assert.Contains ( "toast: \"Invalid user name or password!\"", after );
