@@ -1351,6 +1351,8 @@ namespace LanviTia
             // This assumes "mnuEditAdminFReports" already exists in the base restriction tree. The
             // children are appended on every Initialize call.
             RestrictionNode reports = BusinessDomain.RestrictionTree.FindNode("mnuEditAdminFReports");
+            if (reports == null)
+                BusinessDomain.RestrictionTree.Children.Add(reports = new RestrictionNode("mnuEditAdminFReports", () => Translator.GetString("Fiscal Reports")));
 
             reports.Children.Add(
                 new RestrictionNode("mnuEditAdminFReportsDailyXReport", () => Translator.GetString("X Report..."))

@@ -174,5 +174,5 @@ public class Intent : Java.Lang.Object, IParcelable
 	public string? GetStringExtra (string? name) => extras?.GetString (name);
 	public Java.Lang.Object? GetParcelableExtra (string? name) => extras?.GetParcelable (name);
 
-	public override string ToString () => $"Intent {{ act={Action} cmp={Component?.ClassName} {extras} }}";
+	public override string ToString () => $"Intent {{ act={Action} dat={Data} cmp={Component?.ClassName} {extras} }}";
 }
