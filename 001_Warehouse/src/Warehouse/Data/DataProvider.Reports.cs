@@ -129,16 +129,22 @@ namespace Warehouse.Data
             if (order.Count > 0)
                 sql += " ORDER BY " + string.Join ( ", ", order );
 
-            var table = ExecuteDataTable ( sql, parameters.ToArray () );
             var names = shown.Select ( c => c.Name ).ToArray ();
-            var rows = table.Rows.Cast<DataRow> ()
-                .Select ( r => new LazyTableDataRow ( r.ItemArray.Select ( ToReportValue ).ToArray () ) )
-                .ToList ();
+            // Read now, and again after Restart (the report screen's refresh after a document was annulled).
+            var rows = new ArrayTableModel ( ReadReportRows ( sql, parameters ), names );
+            _ = rows.Count;
             return new DataQueryResult ( dataQuery )
                 {
                     Columns = names.Select ( n => new ColumnInfo { Field = new DbField ( n ) } ).ToArray (),
-                    Result = new ArrayTableModel ( rows, names )
+                    Result = rows
                 };
+        }
+
+        /// <summary>The rows of a report's SQL, read each time they are enumerated.</summary>
+        private IEnumerable<LazyTableDataRow> ReadReportRows ( string sql, List<DbParam> parameters )
+        {
+            foreach (DataRow row in ExecuteDataTable ( sql, parameters.ToArray () ).Rows)
+                yield return new LazyTableDataRow ( row.ItemArray.Select ( ToReportValue ).ToArray () );
         }
 
         /// <summary>
@@ -412,6 +418,9 @@ namespace Warehouse.Data
                 };
             columns.AddRange ( ReportDocumentItemColumns () );
             columns.Add ( RSum ( totalField, totalExpression ) );
+            // A row is the document (number and type) that the report screen's long press opens.
+            columns.Add ( RCol ( DataField.OPERATION_INT_ID, "o.OperationNumber" ) );
+            dataQuery.SetComplexId ( DbTable.TB_OPERATION, DataField.OPERATION_INT_ID, DataField.OPERATION_TYPE, types [0] );
 
             return ExecuteReport ( dataQuery, ReportOperationsFrom, ReportOperationsWhere ( parameters, types ), columns,
                 new DbField [] { DataField.OPER_NO, DataField.OPER_DATE, DataField.OPDET_ITEM_NAME }, parameters );

@@ -94,17 +94,6 @@ namespace LanviTia.Activities
             }
         }
 
-        /// <summary>
-        /// ClearTop | SingleTop brings back the Root below the screens (ComponentHelper.DoLogin, the drawer) with a new
-        /// intent whose extras name the next screen: the screen takes the intent and starts over with it.
-        /// </summary>
-        protected override void OnNewIntent ( Intent intent )
-        {
-            base.OnNewIntent ( intent );
-            Intent = intent;
-            OnCreate ( null );
-        }
-
         protected override void OnPostCreate ( Bundle savedInstanceState )
         {
             base.OnPostCreate ( savedInstanceState );

@@ -644,6 +644,7 @@ namespace LanviTia.Activities
                         .Show();
                         break;
 
+                    case OperationType.Purchase:
                     case OperationType.Delivery:
                         // Each document type needs its own edit right. Without it the long press
                         // does nothing.

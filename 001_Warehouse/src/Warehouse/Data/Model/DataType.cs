@@ -19,8 +19,9 @@ namespace Warehouse.Data.Model
         OperationType = 11,
         PaymentType = 12,
         UserAccessLevel = 13,
-        GrossQuantity = 14,
-        PurchaseValue = 15,
-        SalesValue = 16
+        // The report screen's totals sum the INT, MONEY, DECIMAL and RATE columns: quantities and values are those.
+        GrossQuantity = DECIMAL,
+        PurchaseValue = RATE,
+        SalesValue = MONEY
     }
 }
