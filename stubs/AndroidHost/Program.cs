@@ -15,6 +15,7 @@
 //   back                the back key (cancels the dialog on top, else the activity's OnBackPressed)
 //   screen              prints the screen again
 //   wait MS             waits MS milliseconds (for work the app does in the background)
+//   until NAME [MS]     waits until the activity on screen is the one called NAME, at most MS ms (default 30000)
 //   quit                ends the program (so does the end of the input)
 // ID is a name from the resources (@+id/NAME), or "TEXT" in quotes: the first shown view with that text
 // (for views the app makes in code, without an id). A view must be shown (and enabled) to be used, and
@@ -234,6 +235,16 @@ static class Program
 				throw new HostError ("wait MS: MS is a number of milliseconds");
 			Thread.Sleep (millis);
 			return;
+		case "until": {
+			var (name, limit) = Split (rest);
+			var deadline = DateTime.UtcNow.AddMilliseconds (int.TryParse (limit, out var most) ? most : 30000);
+			while (ActivityThread.CurrentActivity?.GetType ().Name != name || Dialog.OpenDialogs.Count > 0) {
+				if (DateTime.UtcNow > deadline)
+					throw new HostError ($"{name} did not come on screen in time");
+				Thread.Sleep (100);
+			}
+			return;
+		}
 		case "back":
 			ActivityThread.PressBack ();
 			return;
@@ -326,7 +337,7 @@ static class Program
 			DialogCommand (rest);
 			return;
 		default:
-			throw new HostError ($"unknown command '{verb}' (click, longclick, type, check, select, item, longitem, menu, dialog, back, screen, wait, quit)");
+			throw new HostError ($"unknown command '{verb}' (click, longclick, type, check, select, item, longitem, menu, dialog, back, screen, wait, until, quit)");
 		}
 	}
 

@@ -62,14 +62,14 @@ namespace Tests.App
         /// <summary>Logs in as the owner on the data folder (one from <see cref="Shop"/>) with <paramref name="then"/> as the next commands.</summary>
         public static string LoggedIn ( string data, string then, IDictionary<string, string> settings = null )
         {
-            return Run ( data, "wait 1500\nclick btnLOGLogin\nwait 2500\n" + then, settings );
+            return Run ( data, "until Login\nclick btnLOGLogin\nwait 2500\n" + then, settings );
         }
 
         static string CreateShop ()
         {
             string data = NewDataFolder ();
-            Run ( data, "wait 2000\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nwait 4000\n" +
-                "type txtCreateNew till1\nmenu mnuDone\nwait 3000" );
+            Run ( data, "until NewDatabase\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
+                "type txtCreateNew till1\nmenu mnuDone\nuntil Login" );
             return data;
         }
 
