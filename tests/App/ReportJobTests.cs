@@ -13,23 +13,30 @@ namespace Tests.App
     /// the report's long press acts on. The operations reported on are made in the shop's database by the business
     /// classes, as the program's screens save them (the database joined as tests/Business/DatabaseFixture.cs joins it).
     /// </summary>
+    /// <summary>
+    /// Reports run from the app (drawer "Reports", the report's filters, the rows and totals shown) and the documents
+    /// the report's long press acts on. The operations reported on are made in the shop's database by the business
+    /// classes, as the program's screens save them (the database joined as tests/Business/DatabaseFixture.cs joins it),
+    /// before the app starts on it.
+    /// </summary>
     [Collection ( "Database" )]
     public class ReportJobTests
     {
-        const string Open = "wait 1500\nclick btnLOGLogin\nwait 2500\nitem left_drawer 8\nwait 1500\n";
+        const string Reports = "item left_drawer 8\nuntil ReportsList\n";
 
-        /// <summary>A prepared shop whose database holds an item "Tea" (2.50), bought 10 from "Vera" and sold 2 to "Ana",
-        /// 3 to "Boris".</summary>
+        /// <summary>A prepared shop whose database holds an item "Tea" (2.50), bought 10 from "Vera" (purchase 1) and sold
+        /// 2 to "Ana", 3 to "Boris", 1 to "Ana" (sales 1, 2, 3).</summary>
         static string ShopWithSales ()
         {
             string data = AppHost.Shop ();
             InShop ( data, () =>
             {
                 var vat = new VATGroup { Name = "V20", VatValue = 20 }.CommitChanges ();
-                var tea = new Item { Name = "Tea", Code = "T1", RetailPrice = 2.5, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges ();
+                var tea = new Item { Name = "Tea", Code = "T1", RetailPrice = 2.5, Cost = 1, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges ();
                 Commit ( new Purchase (), tea, new Partner { Name = "Vera" }.CommitChanges (), 10 );
                 Commit ( new Sale (), tea, new Partner { Name = "Ana" }.CommitChanges (), 2 );
                 Commit ( new Sale (), tea, new Partner { Name = "Boris" }.CommitChanges (), 3 );
+                Commit ( new Sale (), tea, Partner.GetByName ( "Ana" ), 1 );
             } );
             return data;
         }
@@ -80,12 +87,69 @@ namespace Tests.App
             }
         }
 
+        /// <summary>Rows of the screen's list (or footer) as the host prints them.</summary>
+        static string [] Rows ( string screen )
+        {
+            return Array.FindAll ( screen.Split ( '\n' ), l => l.TrimStart ().StartsWith ( "[", StringComparison.Ordinal ) && l.Contains ( "textView1" ) );
+        }
+
+        static string After ( string output, string command )
+        {
+            int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
+            Assert.True ( at >= 0, output );
+            return output.Substring ( at );
+        }
+
         [Fact]
-        public void Scratch ()
+        public void SalesReportFilteredByNumberShowsTheDocumentsAndTheirTotal ()
+        {
+            string output = AppHost.LoggedIn ( ShopWithSales (), Reports + "item livBaseList 0\nuntil ReportFilter\n" +
+                "type \"\" 2\ntype \"\" 3\nclick btnRunReport\nuntil ReportResult\nmenu miTotals\nwait 500" );
+
+            string result = After ( output, "menu miTotals" );
+            string [] rows = Rows ( result.Substring ( 0, result.IndexOf ( "lilFooter", StringComparison.Ordinal ) ) );
+            Assert.Equal ( 2, rows.Length );
+            Assert.Contains ( "textView1 \"0000000002\" | textView2 \"" + DateTime.Today.ToString ( "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture ) +
+                "\" | textView3 \"Default\" | textView4 \"Boris\"", rows [0] );
+            Assert.EndsWith ( "textView6 \"7.50\"", rows [0] );
+            Assert.Contains ( "textView1 \"0000000003\"", rows [1] );
+            Assert.EndsWith ( "textView6 \"2.50\"", rows [1] );
+            Assert.Contains ( "textView6 TextView \"10.00\"", result.Substring ( result.IndexOf ( "lilFooter", StringComparison.Ordinal ) ) );
+        }
+
+        [Fact]
+        public void LongPressAnnulsASaleAndReopensAPurchaseForEdit ()
         {
             string data = ShopWithSales ();
-            string output = AppHost.Run ( data, Open + "item livBaseList 0\nwait 1500\nclick btnRunReport\nwait 2500\nmenu miTotals\nwait 500\nlongitem livBaseList 0\nwait 500\ndialog 0\nwait 500\ndialog positive\nwait 2000\nback\nback\nitem livBaseList 1\nwait 1500\nclick btnRunReport\nwait 2500\nlongitem livBaseList 0\nwait 500\ndialog 0\nwait 3000" );
-            File.WriteAllText ( "/tmp/rep-scratch.txt", output + "\n---\n" + data );
+            string output = AppHost.LoggedIn ( data, Reports + "item livBaseList 0\nuntil ReportFilter\nclick btnRunReport\nuntil ReportResult\n" +
+                "longitem livBaseList 0\nwait 500\ndialog 0\nwait 500\ndialog positive\nwait 2000\nscreen\nback\nback\nuntil ReportsList\n" +
+                "item livBaseList 1\nuntil ReportFilter\nclick btnRunReport\nuntil ReportResult\nlongitem livBaseList 0\nwait 500\ndialog 0\nuntil OperationPurchase\nwait 1000" );
+
+            Assert.Contains ( "-- dialog \"Sale No. 0000000001\" --", output );
+            Assert.Contains ( "message: \"Are you sure you want to annul this sale?\"", output );
+            string annulled = After ( output, "screen" );
+            string [] left = Rows ( annulled.Substring ( 0, annulled.IndexOf ( "> back", StringComparison.Ordinal ) ) );
+            Assert.Equal ( new [] { "0000000002", "0000000003" }, Array.ConvertAll ( left, r => r.Substring ( r.IndexOf ( "textView1 \"", StringComparison.Ordinal ) + 11, 10 ) ) );
+            Assert.Contains ( "-- dialog \"Purchase No. 0000000001\" --", output );
+            string purchase = After ( output, "wait 1000" );
+            Assert.Contains ( "== LanviTia.Activities.OperationPurchase", purchase );
+            Assert.Contains ( "text1 \"Tea\" | text3 \"10 pcs x 1.20\"", purchase );
+
+            // Sale 1 is annulled: its lines are gone and the application log holds the void.
+            Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171 AND OperationNumber = 1" ) );
+            Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171" ) );
+            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE '%0000000001 | void%'" ) );
+        }
+
+        [Fact]
+        public void ASalesOrderToConvertStopsAtTheLicenceForANewUser ()
+        {
+            string data = ShopWithSales ();
+            string output = AppHost.LoggedIn ( data, "item left_drawer 2\nwait 2500\nuntil ChooseEditLocations\nitem android:list 0\nuntil ChooseEditPartners\n" +
+                "item android:list 0\nuntil OperationSalesOrder\nwait 1000\nclick \"Tea\"\nwait 1500\nmenu btnFinish\nwait 1500" );
+
+            Assert.Contains ( "message: \"This is a free version of the Sales Order operation! To save your operation please purchase a license.\"", After ( output, "menu btnFinish" ) );
+            Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType NOT IN (143, 171)" ) );
         }
     }
 }
