@@ -1,0 +1,155 @@
+using System;
+using System.IO;
+using Mono.Data.Sqlite;
+using Warehouse.Business;
+using Warehouse.Business.Entities;
+using Warehouse.Business.Operations;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>
+    /// Reports run from the app (drawer "Reports", the report's filters, the rows and totals shown) and the documents
+    /// the report's long press acts on. The operations reported on are made in the shop's database by the business
+    /// classes, as the program's screens save them (the database joined as tests/Business/DatabaseFixture.cs joins it).
+    /// </summary>
+    /// <summary>
+    /// Reports run from the app (drawer "Reports", the report's filters, the rows and totals shown) and the documents
+    /// the report's long press acts on. The operations reported on are made in the shop's database by the business
+    /// classes, as the program's screens save them (the database joined as tests/Business/DatabaseFixture.cs joins it),
+    /// before the app starts on it.
+    /// </summary>
+    [Collection ( "Database" )]
+    public class ReportJobTests
+    {
+        const string Reports = "item left_drawer 8\nuntil ReportsList\n";
+
+        /// <summary>A prepared shop whose database holds an item "Tea" (2.50), bought 10 from "Vera" (purchase 1) and sold
+        /// 2 to "Ana", 3 to "Boris", 1 to "Ana" (sales 1, 2, 3).</summary>
+        static string ShopWithSales ()
+        {
+            string data = AppHost.Shop ();
+            InShop ( data, () =>
+            {
+                var vat = new VATGroup { Name = "V20", VatValue = 20 }.CommitChanges ();
+                var tea = new Item { Name = "Tea", Code = "T1", RetailPrice = 2.5, Cost = 1, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges ();
+                Commit ( new Purchase (), tea, new Partner { Name = "Vera" }.CommitChanges (), 10 );
+                Commit ( new Sale (), tea, new Partner { Name = "Ana" }.CommitChanges (), 2 );
+                Commit ( new Sale (), tea, new Partner { Name = "Boris" }.CommitChanges (), 3 );
+                Commit ( new Sale (), tea, Partner.GetByName ( "Ana" ), 1 );
+            } );
+            return data;
+        }
+
+        static void Commit<T> ( Operation<T> operation, Item item, Partner partner, double quantity ) where T : OperationDetail, new ()
+        {
+            operation.LocationId = 1;
+            operation.PartnerId = partner.Id;
+            operation.UserId = operation.LoggedInUserId = 1;
+            operation.Date = DateTime.Today;
+            var detail = operation.AddNewDetail ();
+            detail.ItemEvaluate ( new ItemEvaluateArgs { Item = Item.GetById ( item.Id ), LocationId = 1, UpdatePrice = true } );
+            detail.Quantity = quantity;
+            operation.Commit ();
+        }
+
+        /// <summary>Connects the business layer to the shop's database (BusinessDomain.SetCurrentDatabase, the owner and
+        /// the device's workstation), runs the action and goes back to the tests' database.</summary>
+        static void InShop ( string data, Action action )
+        {
+            var provider = (Warehouse.Data.SQLite.DataProvider) BusinessDomain.DataAccessProvider;
+            string folder = provider.DataFolder, database = provider.Database;
+            Workstation workstation = BusinessDomain.CurrentWorkstation;
+            try
+            {
+                provider.DataFolder = data;
+                Assert.True ( BusinessDomain.SetCurrentDatabase ( "shop" ) );
+                BusinessDomain.LoggedInUser = User.GetById ( 1 );
+                BusinessDomain.CurrentWorkstation = Workstation.GetByName ( "till1" );
+                action ();
+            }
+            finally
+            {
+                provider.DataFolder = folder;
+                BusinessDomain.SetCurrentDatabase ( database );
+                BusinessDomain.LoggedInUser = User.GetById ( 1 );
+                BusinessDomain.CurrentWorkstation = workstation;
+            }
+        }
+
+        static object Scalar ( string data, string sql )
+        {
+            using ( var connection = new SqliteConnection ( "Data Source=" + Path.Combine ( data, "shop.db3" ) ) )
+            {
+                connection.Open ();
+                using ( var command = new SqliteCommand ( sql, connection ) )
+                    return command.ExecuteScalar ();
+            }
+        }
+
+        /// <summary>Rows of the screen's list (or footer) as the host prints them.</summary>
+        static string [] Rows ( string screen )
+        {
+            return Array.FindAll ( screen.Split ( '\n' ), l => l.TrimStart ().StartsWith ( "[", StringComparison.Ordinal ) && l.Contains ( "textView1" ) );
+        }
+
+        static string After ( string output, string command )
+        {
+            int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
+            Assert.True ( at >= 0, output );
+            return output.Substring ( at );
+        }
+
+        [Fact]
+        public void SalesReportFilteredByNumberShowsTheDocumentsAndTheirTotal ()
+        {
+            string output = AppHost.LoggedIn ( ShopWithSales (), Reports + "item livBaseList 0\nuntil ReportFilter\n" +
+                "type \"\" 2\ntype \"\" 3\nclick btnRunReport\nuntil ReportResult\nmenu miTotals\nwait 500" );
+
+            string result = After ( output, "menu miTotals" );
+            string [] rows = Rows ( result.Substring ( 0, result.IndexOf ( "lilFooter", StringComparison.Ordinal ) ) );
+            Assert.Equal ( 2, rows.Length );
+            Assert.Contains ( "textView1 \"0000000002\" | textView2 \"" + DateTime.Today.ToString ( "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture ) +
+                "\" | textView3 \"Default\" | textView4 \"Boris\"", rows [0] );
+            Assert.EndsWith ( "textView6 \"7.50\"", rows [0] );
+            Assert.Contains ( "textView1 \"0000000003\"", rows [1] );
+            Assert.EndsWith ( "textView6 \"2.50\"", rows [1] );
+            Assert.Contains ( "textView6 TextView \"10.00\"", result.Substring ( result.IndexOf ( "lilFooter", StringComparison.Ordinal ) ) );
+        }
+
+        [Fact]
+        public void LongPressAnnulsASaleAndReopensAPurchaseForEdit ()
+        {
+            string data = ShopWithSales ();
+            string output = AppHost.LoggedIn ( data, Reports + "item livBaseList 0\nuntil ReportFilter\nclick btnRunReport\nuntil ReportResult\n" +
+                "longitem livBaseList 0\nwait 500\ndialog 0\nwait 500\ndialog positive\nwait 2000\nscreen\nback\nback\nuntil ReportsList\n" +
+                "item livBaseList 1\nuntil ReportFilter\nclick btnRunReport\nuntil ReportResult\nlongitem livBaseList 0\nwait 500\ndialog 0\nuntil OperationPurchase\nwait 1000" );
+
+            Assert.Contains ( "-- dialog \"Sale No. 0000000001\" --", output );
+            Assert.Contains ( "message: \"Are you sure you want to annul this sale?\"", output );
+            string annulled = After ( output, "screen" );
+            string [] left = Rows ( annulled.Substring ( 0, annulled.IndexOf ( "> back", StringComparison.Ordinal ) ) );
+            Assert.Equal ( new [] { "0000000002", "0000000003" }, Array.ConvertAll ( left, r => r.Substring ( r.IndexOf ( "textView1 \"", StringComparison.Ordinal ) + 11, 10 ) ) );
+            Assert.Contains ( "-- dialog \"Purchase No. 0000000001\" --", output );
+            string purchase = After ( output, "wait 1000" );
+            Assert.Contains ( "== LanviTia.Activities.OperationPurchase", purchase );
+            Assert.Contains ( "text1 \"Tea\" | text3 \"10 pcs x 1.20\"", purchase );
+
+            // Sale 1 is annulled: its lines are gone and the application log holds the void.
+            Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171 AND OperationNumber = 1" ) );
+            Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171" ) );
+            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE '%0000000001 | void%'" ) );
+        }
+
+        [Fact]
+        public void ASalesOrderToConvertStopsAtTheLicenceForANewUser ()
+        {
+            string data = ShopWithSales ();
+            string output = AppHost.LoggedIn ( data, "item left_drawer 2\nwait 2500\nuntil ChooseEditLocations\nitem android:list 0\nuntil ChooseEditPartners\n" +
+                "item android:list 0\nuntil OperationSalesOrder\nwait 1000\nclick \"Tea\"\nwait 1500\nmenu btnFinish\nwait 1500" );
+
+            Assert.Contains ( "message: \"This is a free version of the Sales Order operation! To save your operation please purchase a license.\"", After ( output, "menu btnFinish" ) );
+            Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType NOT IN (143, 171)" ) );
+        }
+    }
+}
