@@ -17,7 +17,7 @@
 //   wait MS             waits MS milliseconds (for work the app does in the background)
 //   quit                ends the program (so does the end of the input)
 // ID is a name from the resources (@+id/NAME), or "TEXT" in quotes: the first shown view with that text
-// (for views the app makes in code, without an id). A view must be shown (and enabled) to be used, and
+// (for views the app makes in code, without an id; \n in TEXT is a line break). A view must be shown (and enabled) to be used, and
 // while a dialog is open only the dialog on top can be used (as on Android).
 // Empty lines and lines starting with # are skipped.
 //
@@ -357,7 +357,7 @@ static class Program
 			throw new HostError ("an id is missing");
 		View? found = null;
 		if (name.Length >= 2 && name.StartsWith ("\"", StringComparison.Ordinal) && name.EndsWith ("\"", StringComparison.Ordinal)) {
-			var text = name.Substring (1, name.Length - 2);
+			var text = name.Substring (1, name.Length - 2).Replace ("\\n", "\n");
 			ActivityThread.Send (() => found = Roots ().Select (root => WithText (root, text)).FirstOrDefault (v => v != null));
 			if (found == null)
 				throw new HostError ($"no view shows the text {name}");

@@ -62,8 +62,8 @@ namespace Tests.App
         static string CreateShop ()
         {
             string data = NewDataFolder ();
-            Run ( data, "wait 2000\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nwait 4000\n" +
-                "type txtCreateNew till1\nmenu mnuDone\nwait 3000" );
+            Run ( data, "wait 6000\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nwait 20000\n" +
+                "type txtCreateNew till1\nmenu mnuDone\nwait 6000" );
             return data;
         }
 

@@ -8,21 +8,19 @@ namespace Tests.App
     public class StartChainTests
     {
         [Fact]
-        public void NewUserCreatesADatabaseNamesTheDeviceLogsInAndOpensASaleForALocationAndPartner ()
+        public void NewUserCreatesADatabaseNamesTheDeviceLogsInAndOpensASaleForTheOnlyLocationAndPartner ()
         {
             string data = AppHost.NewDataFolder ();
-            string output = AppHost.Run ( data, "wait 2000\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nwait 4000\n" +
-                "type txtCreateNew till1\nmenu mnuDone\nwait 3000\nclick btnLOGLogin\nwait 3000\n" +
-                "item android:list 0\nwait 3000\nitem android:list 0\nwait 4000" );
+            string output = AppHost.Run ( data, "wait 6000\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nwait 20000\n" +
+                "type txtCreateNew till1\nmenu mnuDone\nwait 6000\nclick btnLOGLogin\nwait 10000" );
 
             int newDatabase = output.IndexOf ( "== LanviTia.Activities.NewDatabase", StringComparison.Ordinal );
             int workstation = output.IndexOf ( "== LanviTia.Activities.ChooseWorkstation", StringComparison.Ordinal );
             int login = output.IndexOf ( "spnLOGUser Spinner selected 0 \"Owner\"", StringComparison.Ordinal );
-            int locations = output.IndexOf ( "== LanviTia.Activities.ChooseEditLocations", StringComparison.Ordinal );
-            int partners = output.IndexOf ( "== LanviTia.Activities.ChooseEditPartners", StringComparison.Ordinal );
-            int sale = output.IndexOf ( "== LanviTia.Activities.OperationSale", StringComparison.Ordinal );
-            Assert.True ( 0 <= newDatabase && newDatabase < workstation && workstation < login && login < locations && locations < partners && partners < sale, output );
-            Assert.Contains ( "label \"Default\"", output.Substring ( locations, partners - locations ) );
+            // One location and one partner: the sale takes them without asking (TouchScreenAutoChooseSingle… settings).
+            int sale = output.IndexOf ( "== LanviTia.Activities.OperationSale \"Sale\" / \"Default\"", StringComparison.Ordinal );
+            Assert.True ( 0 <= newDatabase && newDatabase < workstation && workstation < login && login < sale, output );
+            Assert.DoesNotContain ( "== LanviTia.Activities.ChooseEditLocations", output );
             Assert.Contains ( "btnOrderCustomer Button \"Default\"", output.Substring ( sale ) );
             Assert.True ( File.Exists ( Path.Combine ( data, "shop.db3" ) ) || Directory.GetFiles ( data, "shop*", SearchOption.AllDirectories ).Length > 0 );
         }

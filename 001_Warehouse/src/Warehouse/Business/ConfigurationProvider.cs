@@ -315,7 +315,7 @@ namespace Warehouse.Business
 
             if (typeName == "string")
                 SetValue(configHolder, member, value);
-            else if (typeName == "bool")
+            else if (typeName == "boolean")
                 SetValue(configHolder, member, Convert.ToBoolean(value));
             else if (typeName == "datetime")
             {

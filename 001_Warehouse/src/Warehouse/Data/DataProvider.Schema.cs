@@ -239,7 +239,7 @@ namespace Warehouse.Data
         }
 
         /// <summary>
-        /// The rows the program expects in every database: location, partner and VAT group 1,
+        /// The rows the program expects in every database: location, partner, item and VAT group 1,
         /// payment type 1 (cash), payment account 1 and the base turnover types (their ids are
         /// the BaseTurnoverType values).
         /// </summary>
@@ -247,6 +247,8 @@ namespace Warehouse.Data
         {
             InsertRow ( "Locations", Col ( "LocationId", 1L ), Col ( "LocationCode", string.Empty ), Col ( "LocationName", "Default" ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
             InsertRow ( "Partners", Col ( "PartnerId", 1L ), Col ( "PartnerCode", string.Empty ), Col ( "PartnerName", "Default" ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
+            InsertRow ( "Items", Col ( "ItemId", 1L ), Col ( "ItemCode", string.Empty ), Col ( "ItemName", "Default" ), Col ( "ItemMeasUnit", string.Empty ), Col ( "ItemMeasUnitRatio", 1.0 ),
+                Col ( "ItemType", Warehouse.Business.Entities.ItemType.Good ), Col ( "ItemVatGroupId", 1L ), Col ( "GroupId", 1L ), Col ( "ItemParentId", -1L ), Col ( "DeletedFlag", 0L ) );
             InsertRow ( "VATGroups", Col ( "VATGroupId", 1L ), Col ( "VATGroupCode", string.Empty ), Col ( "VATGroupName", "Default" ), Col ( "VATGroupValue", 0.0 ) );
             InsertRow ( "PaymentTypes", Col ( "PaymentTypeId", 1L ), Col ( "PaymentTypeCode", string.Empty ), Col ( "PaymentType_Name", "Cash" ),
                 Col ( "PaymentType_Type", BasePaymentType.Cash ), Col ( "PaymentTypePrintCashReceiptByDefault", true ) );
