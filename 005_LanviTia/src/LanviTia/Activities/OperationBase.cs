@@ -764,9 +764,12 @@ namespace LanviTia.Activities
             menuFinish?.SetEnabled ( enabled );
         }
 
+        /// <summary>
+        /// The operation type the screen was opened for (a sale screen holds a restaurant order).
+        /// </summary>
         public OperationType GetOperationType ()
         {
-            return Operation.OperationType;
+            return (OperationType) Intent.GetIntExtra ( "operationType", (int) Operation.OperationType );
         }
 
         public string GetOperationNote ()
