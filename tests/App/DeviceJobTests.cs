@@ -27,15 +27,14 @@ namespace Tests.App
                 { "LANVITIA_BT_DEVICES", DeviceServerFixture.BluetoothPrinter + "/Printer=127.0.0.1:" + server.Ports ["icl"] }
             };
             string output = null;
-            server.Received ( () => output = AppHost.Run ( data, "wait 3000\nclick btnLOGLogin\nwait 2500\n" +
-                "item left_drawer 12\nwait 1000\nclick btnFab\nwait 1000\n" +
+            server.Received ( () => output = AppHost.LoggedIn ( data, "item left_drawer 12\nuntil ChooseEditDevices\nclick btnFab\nuntil EditNewDevice\n" +
                 // A network fiscal printer (Элвисти PP50 Ethernet) at the stand-in's port, tested.
                 "select spnMake 33\nwait 500\ntype txtDeviceName Till printer\ntype txtNetworkAddress 127.0.0.1\n" +
                 "type txtNetworkPort " + server.Ports ["icl"] + "\ntype txtDevicePassword 0000\nclick btnDeviceTest\nwait 2000\ndialog negative\n" +
                 // A Bluetooth display: its address picked from the discovered devices.
-                "select spnMake 6\nwait 500\nselect spnModel 4\nwait 500\nclick btnMacAddress\nwait 1000\nitem livBaseList 0\nwait 500\n" +
+                "select spnMake 6\nwait 500\nselect spnModel 4\nwait 500\nclick btnMacAddress\nuntil BluetoothDiscovery\nitem livBaseList 0\nuntil EditNewDevice\n" +
                 // A scale on the USB serial port, tested and saved.
-                "select spnMake 29\nwait 500\ntype txtDeviceName Scale\ncheck chkMeasureWeight\nclick btnDeviceTest\nwait 1500\nmenu menu_ok\nwait 2500",
+                "select spnMake 29\nwait 500\ntype txtDeviceName Scale\ncheck chkMeasureWeight\nclick btnDeviceTest\nwait 1500\nmenu menu_ok\nuntil ChooseEditDevices",
                 settings ) );
 
             int edit = output.IndexOf ( "== LanviTia.Activities.EditNewDevice", StringComparison.Ordinal );
@@ -59,6 +58,24 @@ namespace Tests.App
                 Assert.Contains ( "\"MeasureWeight\":true", devices );
                 Assert.DoesNotContain ( "Till printer", devices );
             }
+        }
+
+        [Fact]
+        public void FiscalXReportIsPrintedFromTheReportsOnTheWorkstationsFiscalPrinter ()
+        {
+            var settings = new Dictionary<string, string> { { "LANVITIA_USB_DEVICES", "1155:22336=127.0.0.1:" + server.Ports ["icl"] } };
+            string output = null;
+            // The USB fiscal printer (first model of its make) saved from the Devices screen, then Reports → Fiscal
+            // reports (the last node) → X report → Show.
+            string received = server.Received ( () => output = AppHost.LoggedIn ( "item left_drawer 12\nuntil ChooseEditDevices\n" +
+                "click btnFab\nuntil EditNewDevice\nselect spnMake 6\nwait 500\ntype txtDeviceName Fiscal\nmenu menu_ok\nuntil ChooseEditDevices\n" +
+                "item left_drawer 8\nuntil ReportsList\nwait 1000\nitem livBaseList 12\nwait 1000\nitem livBaseList 0\nuntil ReportFilter\n" +
+                "click btnRunReport\nwait 2500", settings ) );
+
+            Assert.Contains ( "== LanviTia.Activities.ReportFilter \"mnuEditAdminFReportsDailyXReport\"", output );
+            // Status (J) on connect, then the daily report (E) with 2: the X report.
+            Assert.Contains ( " 4A 05 ", received );
+            Assert.Contains ( " 45 32 05 ", received );
         }
     }
 }

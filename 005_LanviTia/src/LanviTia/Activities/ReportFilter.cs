@@ -123,6 +123,9 @@ namespace LanviTia.Activities
             {
                 var result = report.ExecuteReport ( report.GetDataQuery () );
                 LastReportResult = result as AndroidDataQueryResult ?? ( result == null ? null : new AndroidDataQueryResult ( result ) );
+                // A report the device prints (the fiscal reports) gives the empty result: no rows to show.
+                if ( LastReportResult == AndroidDataQueryResult.Empty )
+                    return;
 
                 RunOnUiThread ( () =>
                 {
