@@ -493,6 +493,7 @@ namespace Warehouse.Business.Entities
 				case OperationType.ProductionOut:
 				case OperationType.Waste:
 					return -1;
+				case OperationType.Sale:
 				case OperationType.InitialStockCount:
 				case OperationType.WorksheetForStockCount:
 				case OperationType.Order:
