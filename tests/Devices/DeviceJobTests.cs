@@ -41,28 +41,59 @@ namespace Tests.Devices
         public void UsbSerialFiscalPrinterPrintsASaleReceiptWhenTheSaleIsFinalized ()
         {
             var device = server.Save ( "SerialFiscalPrinter2", d => { d.SerialPort = "/dev/bus/usb/001/002"; d.SerialPortBaudRate = 115200; d.PrintCashReceipts = true; } );
+
+            string received = FinalizePaidSale ( device, "Soup", out Sale sale );
+
+            // Status on connect; open (0) for operator 1; item (1) Soup, its tax group, 1.50 x 2; payment (5) 3.00; close (8).
+            Assert.StartsWith ( "01 24 21 4A 05 30 30 39 34 03 01 28 22 30 31 2C 2C 31 05 30 31 33 39 03 01 30 23 31 " + DeviceServerFixture.Hex ( "Soup\t" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "1.50*2" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "3.00" ) + " 05", received );
+            Assert.EndsWith ( "01 24 25 38 05 30 30 38 36 03", received );
+            Assert.Equal ( 2, Sale.GetById ( sale.Id ).Details.Sum ( d => d.Quantity ) );
+        }
+
+        [Fact]
+        public void TcpFiscalPrinterPrintsASaleReceiptWhenTheSaleIsFinalized ()
+        {
+            var device = server.Save ( "EthernetIclPrinter", d => { d.NetworkAddress = "127.0.0.1"; d.NetworkPort = server.Ports ["icl"]; d.PrintCashReceipts = true; } );
+
+            string received = FinalizePaidSale ( device, "Tea", out Sale sale );
+
+            // Status on connect, open (0), the item Tea at 1.50 x 2, the payment 3.00 and the close (8).
+            Assert.StartsWith ( "01 24 21 4A 05 30 30 39 34 03 01 28 22 30 ", received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "Tea\t" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "1.50*2" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "3.00" ) + " 05", received );
+            Assert.Contains ( " 38 05 ", received.Substring ( received.LastIndexOf ( "01 " ) ) );
+            Assert.Equal ( 2, Sale.GetById ( sale.Id ).Details.Sum ( d => d.Quantity ) );
+        }
+
+        /// <summary>A sale of 2 of a new item at 1.50, paid in cash, finalized as the sale screen does (saved to sales with
+        /// the cash receipt on the workstation's printer); returns the hex the device received.</summary>
+        private string FinalizePaidSale ( Device device, string itemName, out Sale sale )
+        {
             BusinessDomain.AppConfiguration.CashReceiptPrinterEnabled = true;
-            Item item = new Item { Name = "Soup", RetailPrice = 1.5, WholesalePrice = 1.5, MUnit = "pcs" }.CommitChanges ();
+            Item item = new Item { Name = itemName, RetailPrice = 1.5, WholesalePrice = 1.5, MUnit = "pcs" }.CommitChanges ();
             var purchase = new Purchase { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
             purchase.AddNewDetail ().ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } );
             purchase.Details [0].Quantity = 2;
             purchase.Commit ();
-            var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
-            SaleDetail detail = sale.AddNewDetail ();
+            var paid = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
+            SaleDetail detail = paid.AddNewDetail ();
             detail.ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } );
             detail.Quantity = 2;
-            var payment = new Payment ( sale, PaymentType.CashId, PaymentMode.Paid ) { Quantity = sale.TotalPlusVAT };
-            sale.Payments.Add ( payment );
+            var payment = new Payment ( paid, PaymentType.CashId, PaymentMode.Paid ) { Quantity = paid.TotalPlusVAT };
+            paid.Payments.Add ( payment );
+            sale = paid;
 
-            // As the sale screen finalizes a paid sale: saved to sales with the cash receipt on the workstation's printer.
-            string received = server.Received ( () =>
+            return server.Received ( () =>
             {
                 try
                 {
                     BusinessDomain.DeviceManager.FinalizeOperation ( new FinalizeOperationOptions
                     {
                         Action = FinalizeAction.SaveToSales | FinalizeAction.PrintCashReceipt,
-                        Sale = sale,
+                        Sale = paid,
                         FinalPayments = new BindList<Payment> { payment },
                         PrimaryPaymentTypeId = PaymentType.CashId
                     } );
@@ -74,13 +105,6 @@ namespace Tests.Devices
                     device.Delete ();
                 }
             } );
-
-            // Status on connect; open (0) for operator 1; item (1) Soup, its tax group, 1.50 x 2; payment (5) 3.00; close (8).
-            Assert.StartsWith ( "01 24 21 4A 05 30 30 39 34 03 01 28 22 30 31 2C 2C 31 05 30 31 33 39 03 01 30 23 31 " + DeviceServerFixture.Hex ( "Soup\t" ), received );
-            Assert.Contains ( DeviceServerFixture.Hex ( "1.50*2" ), received );
-            Assert.Contains ( DeviceServerFixture.Hex ( "3.00" ) + " 05", received );
-            Assert.EndsWith ( "01 24 25 38 05 30 30 38 36 03", received );
-            Assert.Equal ( 2, Sale.GetById ( sale.Id ).Details.Sum ( d => d.Quantity ) );
         }
 
         [Fact]
