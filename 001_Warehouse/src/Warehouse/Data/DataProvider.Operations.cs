@@ -77,6 +77,7 @@ namespace Warehouse.Data
                 case "ComplexProductionWithSupplierProd":
                     return 1;
                 case "Sale":
+                case "WholesaleOrder": // Sale's other name, the one ToString gives
                 case "TransferOut":
                 case "Waste":
                 case "WriteOff":

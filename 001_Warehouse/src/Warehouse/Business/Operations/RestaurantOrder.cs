@@ -199,7 +199,7 @@ public class RestaurantOrder : OperationWithPropertiesBase<RestaurantOrderDetail
             operation.Id = id;
         }
 
-        operation.OperationType = OperationType.Sale;
+        operation.OperationType = OperationType.WholesaleOrder;
         operation.BasePricesOnPricePlusVAT = true;
 
         foreach (var priceRuleId in AppliedPriceRules)
@@ -259,7 +259,7 @@ public class RestaurantOrder : OperationWithPropertiesBase<RestaurantOrderDetail
     public Sale CreateDeltaSale(bool skipNotes)
     {
         var operation = CloneOperationBody<Sale>();
-        operation.OperationType = OperationType.Sale;
+        operation.OperationType = OperationType.WholesaleOrder;
         operation.BasePricesOnPricePlusVAT = true;
 
         foreach (var detail in details)
