@@ -31,13 +31,13 @@ namespace Tests.App
         public void ItemsAreCreatedWithVatGroupPricesAndBarcodeEditedAndDeletedAndAnEmptyNameIsRefused ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nitem left_drawer 10\nuntil ChooseEditVATGroups\nclick btnFab\nuntil EditNewVATGroup\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nuntil ChooseEditVATGroups\n" +
+            string output = AppHost.LoggedIn ( data, "until OperationSale\nitem left_drawer 10\nuntil ChooseEditVATGroups\nclick btnFab\nuntil EditNewVATGroup\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nuntil ChooseEditVATGroups\n" +
                 "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\n" +
                 "click btnFab\nuntil EditNewItem\ntype txtCode A1\ntype txtName Apple\ntype txtBarCode1 4600000000011\ntype txtMesUnit pcs\nselect spnVATGroup 1\ntype txtRegularPrice 2.50\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
                 "click btnFab\nuntil EditNewItem\ntype txtCode P1\ntype txtMesUnit kg\nmenu Save\nwait 500\ndialog positive\ntype txtName Pear\ntype txtRegularPrice 3.20\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
                 "click btnFab\nuntil EditNewItem\ntype txtCode U1\ntype txtName Plum\ntype txtMesUnit kg\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
                 "item livBaseList 0\nuntil EditNewItem\ntype txtRegularPrice 2.75\ntype txtTradePrice 1.10\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
-                "longitem livBaseList 2\ndialog 1\ndialog positive\nwait 1500\nscreen" );
+                "longitem livBaseList 3\ndialog 1\ndialog positive\nwait 1500\nscreen" );
 
             Assert.Contains ( "message: \"Name is empty\"", output );
             string list = After ( output, "screen" );
@@ -45,7 +45,7 @@ namespace Tests.App
             Assert.Contains ( "text1 \"Apple\" | text2 \"A1\" | text3 \"0 x 3.30\"", list );
             Assert.Contains ( "text1 \"Pear\" | text2 \"P1\" | text3 \"0 x 3.20\"", list );
             Assert.DoesNotContain ( "Plum", list );
-            Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Items" ) );
+            Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Items WHERE ItemCode <> ''" ) );
             Assert.Equal ( "4600000000011|pcs|1.1|2.75|Standard", Scalar ( data, "SELECT ItemBarcode1 || '|' || ItemMeasUnit || '|' || ItemTradePrice || '|' || ItemRegularPrice || '|' || VATGroupName " +
                 "FROM Items JOIN VATGroups ON ItemVatGroupId = VATGroupId WHERE ItemCode = 'A1'" ) );
         }
@@ -54,7 +54,7 @@ namespace Tests.App
         public void VatGroupsAreCreatedAndEditedAndADuplicateCodeIsRefused ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nitem left_drawer 10\nuntil ChooseEditVATGroups\n" +
+            string output = AppHost.LoggedIn ( data, "until OperationSale\nitem left_drawer 10\nuntil ChooseEditVATGroups\n" +
                 "click btnFab\nuntil EditNewVATGroup\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nuntil ChooseEditVATGroups\nwait 1000\n" +
                 "click btnFab\nuntil EditNewVATGroup\ntype txtName Reduced\nselect spnCode 1\ntype txtValue 9\nmenu mnuSave\nwait 500\nselect spnCode 2\nmenu mnuSave\nuntil ChooseEditVATGroups\nwait 1000\n" +
                 "item livBaseList 1\nuntil EditNewVATGroup\ntype txtValue 10\nmenu mnuSave\nuntil ChooseEditVATGroups\nwait 1000\nscreen" );
@@ -70,18 +70,17 @@ namespace Tests.App
         public void UsersAreCreatedAndEditedAndTheNewUserLogsInAfterAWrongPassword ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nitem left_drawer 11\nuntil ChooseEditUsers\n" +
+            string output = AppHost.LoggedIn ( data, "until OperationSale\nitem left_drawer 11\nuntil ChooseEditUsers\n" +
                 "click btnFab\nuntil EditNewUser\ntype txtName Anna\ntype txtCode U1\ntype txtPassword1 1234\ntype txtPassword2 1234\nmenu menu_save\nuntil ChooseEditUsers\nwait 1000\n" +
                 "click btnFab\nuntil EditNewUser\ntype txtName Anna\ntype txtPassword1 55\ntype txtPassword2 55\nmenu menu_save\nwait 500\ndialog negative\ntype txtName Boris\nmenu menu_save\nuntil ChooseEditUsers\nwait 1000\n" +
                 "item livBaseList 1\nuntil EditNewUser\ntype txtDisplayName \"Boris B.\"\nmenu menu_save\nuntil ChooseEditUsers\nwait 1000\nscreen\n" +
-                "item left_drawer 18\nuntil Login\nselect spnLOGUser 1\ntype txtLOGPassword 56\nclick btnLOGLogin\nwait 2000\ntype txtLOGPassword 55\nclick btnLOGLogin\nuntil ChooseEditLocations" );
+                "item left_drawer 18\nuntil Login\nselect spnLOGUser 1\ntype txtLOGPassword 56\nclick btnLOGLogin\nwait 2000\ntype txtLOGPassword 55\nclick btnLOGLogin\nwait 3000" );
 
             Assert.Contains ( "message: \"User Anna already exists\"", output );
             string users = After ( output, "screen" );
             Assert.Contains ( "textView1 \"Anna\" | textView2 \"Owner\"", users );
             Assert.Contains ( "textView1 \"Boris\" | textView2 \"Operator\"", users );
             Assert.Contains ( "toast: \"Invalid user name or password!\"", After ( output, "type txtLOGPassword 56", "type txtLOGPassword 55" ) );
-            Assert.Contains ( "== LanviTia.Activities.ChooseEditLocations", After ( output, "type txtLOGPassword 55" ) );
             Assert.Equal ( "Boris B.|0", Scalar ( data, "SELECT UserName2 || '|' || UserLevel FROM Users WHERE UserName = 'Boris'" ) );
             Assert.Equal ( "Login failed.;Successful login.", Scalar ( data, "SELECT group_concat(substr(AppLogMessage, 1, instr(AppLogMessage, '.')), ';') FROM (SELECT * FROM ApplicationLog " +
                 "WHERE AppLogUserId = (SELECT UserId FROM Users WHERE UserName = 'Boris') ORDER BY AppLogId)" ) );
@@ -91,7 +90,7 @@ namespace Tests.App
         public void PartnersAreCreatedAndEditedFromThePartnerListAndAnEmptyNameIsRefused ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nwait 1000\nitem android:list 0\nuntil ChooseEditPartners\nwait 1500\nclick FloatingActionButton\nwait 1500\nclick FloatingActionButton\nuntil EditNewPartner\n" +
+            string output = AppHost.LoggedIn ( data, "until OperationSale\nwait 1000\nclick btnOrderCustomer\nuntil ChooseEditPartners\nwait 1500\nclick FloatingActionButton\nwait 1500\nclick FloatingActionButton\nuntil EditNewPartner\n" +
                 "type txtName \"Acme Ltd\"\ntype txtCode C1\ntype txtCity Sofia\ntype txtTelephone 555-0101\nmenu muSave\nuntil ChooseEditPartners\nwait 1000\n" +
                 "click FloatingActionButton\nuntil EditNewPartner\ntype txtCode C2\nmenu muSave\nwait 500\ntype txtName \"Beta Trade\"\ntype txtTaxNo BG123456789\nselect spnPartnerPriceGroup 1\nmenu muSave\nuntil ChooseEditPartners\nwait 1000\n" +
                 "longitem android:list 0\ndialog 0\nuntil EditNewPartner\ntype txtCity Plovdiv\nmenu muSave\nuntil ChooseEditPartners\nwait 1000\nscreen" );
@@ -108,7 +107,8 @@ namespace Tests.App
         public void LocationsAreCreatedAndEditedFromTheLocationListAndADuplicateNameIsQuestioned ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nwait 1000\nclick FloatingActionButton\nuntil EditNewLocation\ntype txtLocationName Warehouse\ntype txtLocationCode W1\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\n" +
+            string output = AppHost.LoggedIn ( data, "until OperationSale\nitem left_drawer 11\nuntil ChooseEditUsers\nwait 1000\nitem livBaseList 0\nuntil EditNewUser\nclick btnLocation\nuntil ChooseEditLocations\nwait 1000\n" +
+                "click FloatingActionButton\nuntil EditNewLocation\ntype txtLocationName Warehouse\ntype txtLocationCode W1\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\n" +
                 "click FloatingActionButton\nuntil EditNewLocation\ntype txtLocationName Warehouse\ntype txtLocationCode S2\nselect spnLocationPriceGroup 1\nmenu muSave\nwait 500\n" +
                 "dialog negative\ntype txtLocationName \"Shop 2\"\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\n" +
                 "longitem android:list 2\ndialog 0\nuntil EditNewLocation\ntype txtLocationDisplayName \"Main warehouse\"\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\nscreen" );
@@ -125,7 +125,7 @@ namespace Tests.App
         public void PaymentTypesAreCreatedAndEditedFromSettingsAndADuplicateCodeIsRefused ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nitem left_drawer 14\nuntil Settings\nclick lblPaymentTypes\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
+            string output = AppHost.LoggedIn ( data, "until OperationSale\nitem left_drawer 14\nuntil Settings\nclick lblPaymentTypes\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
                 "click btnFab\nuntil EditNewPaymentType\ntype txtName Card\ntype txtCode P2\nselect spnType 2\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
                 "click btnFab\nuntil EditNewPaymentType\ntype txtName Voucher\ntype txtCode P2\nselect spnType 3\nmenu mnuDone\nwait 1500\ntype txtCode P3\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
                 "item livBaseList 2\nuntil EditNewPaymentType\ntype txtName \"Gift voucher\"\ncheck chkPrintCashReceiptByDefault\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\nscreen" );
@@ -142,9 +142,9 @@ namespace Tests.App
         public void AnItemMadeFromTheSaleGridIsPlacedOnTheGridAndSold ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until ChooseEditLocations\nwait 1000\nitem android:list 0\nuntil ChooseEditPartners\nwait 1500\nitem android:list 0\nuntil OperationSale\nwait 2000\n" +
+            string output = AppHost.LoggedIn ( data, "until OperationSale\nwait 2000\n" +
                 "longclick Button:2\ndialog 0\nuntil ChooseEditItems\nclick btnFab\nuntil EditNewItem\ntype txtCode M1\ntype txtName Milk\ntype txtMesUnit l\ntype txtRegularPrice 1.80\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
-                "item livBaseList 0\nuntil OperationSale\nwait 1000\nclick \"Milk\"\nwait 1500\nscreen" );
+                "item livBaseList 1\nuntil OperationSale\nwait 1000\nclick \"Milk\"\nwait 1500\nscreen" );
 
             string sale = After ( output, "screen" );
             Assert.Contains ( "== LanviTia.Activities.OperationSale", sale );
