@@ -141,14 +141,42 @@ namespace Tests.App
         }
 
         [Fact]
-        public void SettingsAreReadBackAfterARestartAndThePriceCheckerFindsAnItemByItsBarcode ()
+        public void TheAutosaveIsExportedAndImportedAndTheImportedSaleContinuesAfterLogin ()
+        {
+            // The sale the owner lands on is auto-saved (every 10 s), then the autosave is exported.
+            string first = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( first, "wait 11000\nitem left_drawer 15\nwait 1500\n" +
+                "click lblSaveAutoSaveToStorage\nwait 1500\nclick btnLOGLogin\nwait 1500\npick\nwait 1500" );
+            Assert.Contains ( "document picker (pick NAME | back): create \"autosave.json\"", output );
+            string exported = File.ReadAllText ( Path.Combine ( first, "Download", "autosave.json" ) );
+            Assert.Contains ( "\"ClassName\":\"Warehouse.Presentation.WbpSale\"", exported );
+
+            // Another phone without "Auto select location" imports it: after the login the sale opens at once, continued.
+            string second = AppHost.Shop ();
+            Directory.CreateDirectory ( Path.Combine ( second, "Download" ) );
+            File.WriteAllText ( Path.Combine ( second, "Download", "autosave.json" ), exported );
+            output = AppHost.LoggedIn ( second, "item left_drawer 14\nwait 2000\nclick ctvAutoSelectLocation\nwait 500\nitem left_drawer 15\nwait 1500\n" +
+                "click lblLoadAutoSaveFromStorage\nwait 1500\nclick btnLOGLogin\nwait 1500\npick autosave.json\nwait 2500\nclick btnLOGLogin\nwait 3000" );
+
+            string imported = After ( output, "pick autosave.json" );
+            Assert.Contains ( "toast: \"Autosave imported successfully!\"", imported );
+            Assert.Contains ( "== LanviTia.Activities.Login", imported );
+            Assert.Contains ( "== LanviTia.Activities.OperationSale", After ( imported, "click btnLOGLogin" ) );
+            Assert.DoesNotContain ( "== LanviTia.Activities.ChooseEditLocations", imported );
+            string stamp = System.Text.RegularExpressions.Regex.Match ( exported, "\"Timestamp\":\"[^\"]*\"" ).Value;
+            Assert.StartsWith ( "\"Timestamp\":\"20", stamp );
+            Assert.Contains ( stamp, File.ReadAllText ( Path.Combine ( second, "autosave.json" ) ) );
+        }
+
+        [Fact]
+        public void SettingsAreReadBackAfterARestartAndThePriceCheckerFindsAnItemByItsBarcodeAndAsksALoginToExit ()
         {
             string data = AppHost.Shop ();
             AppHost.LoggedIn ( data, NewCola + "item left_drawer 14\nwait 2000\nclick ctvShowScanBarcodeInPriceChecker\nwait 500\n" +
                 "click lilStartupPage\nwait 1000\ndialog 0\nwait 1000" );
 
             string output = AppHost.LoggedIn ( data, "camera 4001234567890\nclick btnScan\nwait 2000\nback\nwait 1000\n" +
-                "camera 999\nclick btnScan\nwait 2000\nback\nwait 1000\nitem left_drawer 14\nwait 2000" );
+                "camera 999\nclick btnScan\nwait 2000\nback\nwait 1000\nclick btnExit\nwait 1500\nclick btnLOGLogin\nwait 1500\nitem left_drawer 14\nwait 2000" );
 
             string checker = Between ( output, "wait 2500", "camera 4001234567890" );
             Assert.Contains ( "== LanviTia.Activities.PriceChecker", checker );
@@ -158,7 +186,9 @@ namespace Tests.App
             Assert.Contains ( "== LanviTia.Activities.ItemInfo", found );
             Assert.Contains ( "lblItemName TextView \"Cola\"", found );
             Assert.Contains ( "lblPrice TextView \"2.50\"", found );
-            Assert.Contains ( "== LanviTia.Activities.ItemNotFound", Between ( output, "camera 999", "item left_drawer 14" ) );
+            Assert.Contains ( "== LanviTia.Activities.ItemNotFound", Between ( output, "camera 999", "click btnExit" ) );
+            // Leaving the kiosk asks for a login first.
+            Assert.Contains ( "== LanviTia.Activities.Login", Between ( output, "click btnExit", "item left_drawer 14" ) );
             string settings = After ( output, "item left_drawer 14" );
             Assert.Contains ( "ctvShowScanBarcodeInPriceChecker CheckedTextView [x]", settings );
             Assert.Contains ( "lblStartupPageValue TextView \"Price Checker\"", settings );
