@@ -145,9 +145,10 @@ namespace Tests.App
         {
             // The sale the owner lands on is auto-saved (every 10 s), then the autosave is exported.
             string first = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( first, "wait 11000\nitem left_drawer 15\nwait 1500\n" +
+            // (The shop's layout may not auto-choose the only location: then it and the partner are picked from the lists.)
+            string output = AppHost.LoggedIn ( first, "item android:list 0\nwait 2000\nitem android:list 0\nwait 2000\nuntil OperationSale\nwait 12000\nitem left_drawer 15\nwait 1500\n" +
                 "click lblSaveAutoSaveToStorage\nwait 1500\nclick btnLOGLogin\nwait 1500\npick\nwait 1500" );
-            Assert.Contains ( "document picker (pick NAME | back): create \"autosave.json\"", output );
+            Assert.Contains ( "document picker (pick NAME | back): create \"autosave.json\"", After ( output, "click lblSaveAutoSaveToStorage" ) );
             string exported = File.ReadAllText ( Path.Combine ( first, "Download", "autosave.json" ) );
             Assert.Contains ( "\"ClassName\":\"Warehouse.Presentation.WbpSale\"", exported );
 
