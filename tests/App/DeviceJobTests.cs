@@ -68,11 +68,11 @@ namespace Tests.App
             // The USB fiscal printer (first model of its make) saved from the Devices screen, then Reports → Fiscal
             // reports (the last node) → X report → Show.
             string received = server.Received ( () => output = AppHost.LoggedIn ( "item left_drawer 12\nuntil ChooseEditDevices\n" +
-                "click btnFab\nuntil EditNewDevice\nselect spnMake 6\nwait 500\ntype txtDeviceName Fiscal\nmenu menu_ok\nuntil ChooseEditDevices\n" +
-                "item left_drawer 8\nuntil ReportsList\nwait 1000\nitem livBaseList 12\nwait 1000\nitem livBaseList 0\nuntil ReportFilter\n" +
+                "click btnFab\nuntil EditNewDevice\nselect spnMake 6\nwait 500\ntype txtDeviceName Fiscal\nmenu menu_ok\nuntil ChooseEditDevices\nwait 3000\n" +
+                "item left_drawer 8\nuntil ReportsList\nwait 1000\nitem livBaseList 12\nwait 2500\nitem livBaseList 0\nuntil ReportFilter\n" +
                 "click btnRunReport\nwait 2500", settings ) );
 
-            Assert.Contains ( "== LanviTia.Activities.ReportFilter \"mnuEditAdminFReportsDailyXReport\"", output );
+            Assert.Contains ( "== LanviTia.Activities.ReportFilter \"X Report\"", output );
             // Status (J) on connect, then the daily report (E) with 2: the X report.
             Assert.Contains ( " 4A 05 ", received );
             Assert.Contains ( " 45 32 05 ", received );

@@ -1351,9 +1351,11 @@ namespace LanviTia
 
             // This assumes "mnuEditAdminFReports" already exists in the base restriction tree. The
             // children are appended on every Initialize call.
-            // The base tree's keys are hidden strings (StringTable), so without them the node is not found: the fiscal
-            // reports' rights then hang on a node outside the tree and are granted, like every other hidden-key right.
-            RestrictionNode reports = BusinessDomain.RestrictionTree.FindNode("mnuEditAdminFReports") ?? new RestrictionNode("mnuEditAdminFReports", null);
+            // The base tree's keys are hidden strings (StringTable), so without them the node is not found: it is then
+            // added to the tree under its own name, so the per-device restrictions below still reach the fiscal reports.
+            RestrictionNode reports = BusinessDomain.RestrictionTree.FindNode("mnuEditAdminFReports");
+            if (reports == null)
+                BusinessDomain.RestrictionTree.Children.Add(reports = new RestrictionNode("mnuEditAdminFReports", null));
 
             reports.Children.Add(
                 new RestrictionNode("mnuEditAdminFReportsDailyXReport", () => Translator.GetString("X Report..."))

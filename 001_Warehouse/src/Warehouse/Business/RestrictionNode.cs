@@ -204,16 +204,15 @@ namespace Warehouse.Business
         }
 
         /// <summary>
-        /// Drops the users' restrictions read so far, so they are read again from the database.
-        /// Restrictions set for everyone stay.
+        /// Drops the restrictions read or set so far, so the users' are read again from the database
+        /// (and those set for everyone, such as the device's fiscal reports, are set again by the caller).
         /// </summary>
         public void ReloadRestrictions ()
         {
             foreach ( RestrictionNode node in AllNodes () )
             {
                 node.loadedUsers.Clear ();
-                foreach ( long userId in node.restrictions.Keys.Where ( id => id != AllUsersId ).ToList () )
-                    node.restrictions.Remove ( userId );
+                node.restrictions.Clear ();
             }
         }
 
