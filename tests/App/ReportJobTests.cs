@@ -106,7 +106,13 @@ namespace Tests.App
             string output = AppHost.LoggedIn ( ShopWithSales (), Reports + "item livBaseList 0\nuntil ReportFilter\n" +
                 "type \"\" 2\ntype \"\" 3\nclick btnRunReport\nuntil ReportResult\nmenu miTotals\nwait 500" );
 
+            // The report tree: the 12 reports and the fiscal reports' folder.
+            string tree = After ( output, "until ReportsList" );
+            Assert.Contains ( "livBaseList ListView (13 rows)", tree );
+            Assert.Contains ( "[12] icon ImageView | label \"mnuEditAdminFReports\"", tree );
+
             string result = After ( output, "menu miTotals" );
+            Assert.DoesNotContain ( "miExport", result );
             string [] rows = Rows ( result.Substring ( 0, result.IndexOf ( "lilFooter", StringComparison.Ordinal ) ) );
             Assert.Equal ( 2, rows.Length );
             Assert.Contains ( "textView1 \"0000000002\" | textView2 \"" + DateTime.Today.ToString ( "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture ) +
