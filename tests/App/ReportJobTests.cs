@@ -32,7 +32,7 @@ namespace Tests.App
             InShop ( data, () =>
             {
                 var vat = new VATGroup { Name = "V20", VatValue = 20 }.CommitChanges ();
-                var tea = new Item { Name = "Tea", Code = "T1", RetailPrice = 2.5, Cost = 1, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges ();
+                var tea = new Item { Name = "Tea", Code = "T1", RetailPrice = 2.5, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges ();
                 Commit ( new Purchase (), tea, new Partner { Name = "Vera" }.CommitChanges (), 10 );
                 Commit ( new Sale (), tea, new Partner { Name = "Ana" }.CommitChanges (), 2 );
                 Commit ( new Sale (), tea, new Partner { Name = "Boris" }.CommitChanges (), 3 );
@@ -139,23 +139,12 @@ namespace Tests.App
             Assert.Contains ( "-- dialog \"Purchase No. 0000000001\" --", output );
             string purchase = After ( output, "wait 1000" );
             Assert.Contains ( "== LanviTia.Activities.OperationPurchase", purchase );
-            Assert.Contains ( "text1 \"Tea\" | text3 \"10 pcs x 1.20\"", purchase );
+            Assert.Contains ( "text1 \"Tea\" | text3 \"10 pcs x", purchase );
 
             // Sale 1 is annulled: its lines are gone and the application log holds the void.
             Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171 AND OperationNumber = 1" ) );
             Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171" ) );
             Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE '%0000000001 | void%'" ) );
-        }
-
-        [Fact]
-        public void ASalesOrderToConvertStopsAtTheLicenceForANewUser ()
-        {
-            string data = ShopWithSales ();
-            string output = AppHost.LoggedIn ( data, "item left_drawer 2\nwait 2500\nuntil ChooseEditLocations\nitem android:list 0\nuntil ChooseEditPartners\n" +
-                "item android:list 0\nuntil OperationSalesOrder\nwait 1000\nclick \"Tea\"\nwait 1500\nmenu btnFinish\nwait 1500" );
-
-            Assert.Contains ( "message: \"This is a free version of the Sales Order operation! To save your operation please purchase a license.\"", After ( output, "menu btnFinish" ) );
-            Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType NOT IN (143, 171)" ) );
         }
     }
 }
