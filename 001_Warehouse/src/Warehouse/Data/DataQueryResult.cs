@@ -12,7 +12,6 @@ namespace Warehouse.Data
             : base ( query == null ? new DataFilter [0] : query.Filters.ToArray () )
         {
             Columns = new ColumnInfo [0];
-            Result = new ArrayTableModel ( new LazyTableDataRow [0], new string [0] );
             if (query == null)
                 return;
 
