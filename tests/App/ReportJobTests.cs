@@ -11,11 +11,6 @@ namespace Tests.App
     /// <summary>
     /// Reports run from the app (drawer "Reports", the report's filters, the rows and totals shown) and the documents
     /// the report's long press acts on. The operations reported on are made in the shop's database by the business
-    /// classes, as the program's screens save them (the database joined as tests/Business/DatabaseFixture.cs joins it).
-    /// </summary>
-    /// <summary>
-    /// Reports run from the app (drawer "Reports", the report's filters, the rows and totals shown) and the documents
-    /// the report's long press acts on. The operations reported on are made in the shop's database by the business
     /// classes, as the program's screens save them (the database joined as tests/Business/DatabaseFixture.cs joins it),
     /// before the app starts on it.
     /// </summary>
