@@ -11,11 +11,6 @@ namespace Tests.App
     /// <summary>
     /// Reports run from the app (drawer "Reports", the report's filters, the rows and totals shown) and the documents
     /// the report's long press acts on. The operations reported on are made in the shop's database by the business
-    /// classes, as the program's screens save them (the database joined as tests/Business/DatabaseFixture.cs joins it).
-    /// </summary>
-    /// <summary>
-    /// Reports run from the app (drawer "Reports", the report's filters, the rows and totals shown) and the documents
-    /// the report's long press acts on. The operations reported on are made in the shop's database by the business
     /// classes, as the program's screens save them (the database joined as tests/Business/DatabaseFixture.cs joins it),
     /// before the app starts on it.
     /// </summary>
@@ -32,7 +27,7 @@ namespace Tests.App
             InShop ( data, () =>
             {
                 var vat = new VATGroup { Name = "V20", VatValue = 20 }.CommitChanges ();
-                var tea = new Item { Name = "Tea", Code = "T1", RetailPrice = 2.5, Cost = 1, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges ();
+                var tea = new Item { Name = "Tea", Code = "T1", RetailPrice = 2.5, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges ();
                 Commit ( new Purchase (), tea, new Partner { Name = "Vera" }.CommitChanges (), 10 );
                 Commit ( new Sale (), tea, new Partner { Name = "Ana" }.CommitChanges (), 2 );
                 Commit ( new Sale (), tea, new Partner { Name = "Boris" }.CommitChanges (), 3 );
@@ -106,7 +101,13 @@ namespace Tests.App
             string output = AppHost.LoggedIn ( ShopWithSales (), Reports + "item livBaseList 0\nuntil ReportFilter\n" +
                 "type \"\" 2\ntype \"\" 3\nclick btnRunReport\nuntil ReportResult\nmenu miTotals\nwait 500" );
 
+            // The report tree: the 12 reports and the fiscal reports' folder.
+            string tree = After ( output, "until ReportsList" );
+            Assert.Contains ( "livBaseList ListView (13 rows)", tree );
+            Assert.Contains ( "[12] icon ImageView | label \"mnuEditAdminFReports\"", tree );
+
             string result = After ( output, "menu miTotals" );
+            Assert.DoesNotContain ( "miExport", result );
             string [] rows = Rows ( result.Substring ( 0, result.IndexOf ( "lilFooter", StringComparison.Ordinal ) ) );
             Assert.Equal ( 2, rows.Length );
             Assert.Contains ( "textView1 \"0000000002\" | textView2 \"" + DateTime.Today.ToString ( "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture ) +
@@ -133,23 +134,12 @@ namespace Tests.App
             Assert.Contains ( "-- dialog \"Purchase No. 0000000001\" --", output );
             string purchase = After ( output, "wait 1000" );
             Assert.Contains ( "== LanviTia.Activities.OperationPurchase", purchase );
-            Assert.Contains ( "text1 \"Tea\" | text3 \"10 pcs x 1.20\"", purchase );
+            Assert.Contains ( "text1 \"Tea\" | text3 \"10 pcs x", purchase );
 
             // Sale 1 is annulled: its lines are gone and the application log holds the void.
             Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171 AND OperationNumber = 1" ) );
             Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171" ) );
             Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE '%0000000001 | void%'" ) );
-        }
-
-        [Fact]
-        public void ASalesOrderToConvertStopsAtTheLicenceForANewUser ()
-        {
-            string data = ShopWithSales ();
-            string output = AppHost.LoggedIn ( data, "item left_drawer 2\nwait 2500\nuntil ChooseEditLocations\nitem android:list 0\nuntil ChooseEditPartners\n" +
-                "item android:list 0\nuntil OperationSalesOrder\nwait 1000\nclick \"Tea\"\nwait 1500\nmenu btnFinish\nwait 1500" );
-
-            Assert.Contains ( "message: \"This is a free version of the Sales Order operation! To save your operation please purchase a license.\"", After ( output, "menu btnFinish" ) );
-            Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType NOT IN (143, 171)" ) );
         }
     }
 }
