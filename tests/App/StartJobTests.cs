@@ -52,8 +52,8 @@ namespace Tests.App
         {
             string data = AppHost.Shop ();
             string output = AppHost.Run ( data, "until Login\nmenu MenuLOGChangeDatabase\nwait 1500\nclick btnFab\nwait 1000\n" +
-                "type txtNewDatabaseName cafe\ncheck rbnSampleRestaurant\nclick btnNewDatabaseOK\nwait 6000\n" +
-                "type txtCreateNew till2\nmenu mnuDone\nwait 3000" );
+                "type txtNewDatabaseName cafe\ncheck rbnSampleRestaurant\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
+                "type txtCreateNew till2\nmenu mnuDone\nuntil Login\nwait 3000" );
 
             Assert.Contains ( "== LanviTia.Activities.Login", After ( output, "menu mnuDone" ) );
             Assert.Contains ( "<string name=\"DbDatabase\">cafe</string>", Preferences ( data ) );
@@ -86,7 +86,7 @@ namespace Tests.App
             {
                 host.OutputDataReceived += ( sender, e ) => { lock ( output ) output.AppendLine ( e.Data ); };
                 host.BeginOutputReadLine ();
-                host.StandardInput.Write ( "wait 2000\nclick btnRetry\nwait 2000\nscreen\n" );
+                host.StandardInput.Write ( "until DBConnectError\nclick btnRetry\nwait 2000\nscreen\n" );
                 host.StandardInput.Flush ();
                 for ( int i = 0; i < 600 && !output.ToString ().Contains ( "> screen" ); i++ )
                     Thread.Sleep ( 100 );
@@ -100,7 +100,7 @@ namespace Tests.App
             }
 
             string text = output.ToString ();
-            string broken = After ( text, "wait 2000" );
+            string broken = Between ( text, "until DBConnectError", "click btnRetry" );
             Assert.Contains ( "== LanviTia.Activities.DBConnectError", broken );
             Assert.Contains ( "lblMessage TextView \"The connection with database was interrupted!\"", broken );
             Assert.Contains ( "== LanviTia.Activities.DBConnectError", After ( text, "screen" ) );
