@@ -69,7 +69,7 @@ namespace Tests.App
         {
             string data = NewDataFolder ();
             Run ( data, "until NewDatabase\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
-                "type txtCreateNew till1\nmenu mnuDone\nuntil Login" );
+                "type txtCreateNew till1\nmenu mnuDone\nuntil Login\nwait 3000" );
             return data;
         }
 
