@@ -1,0 +1,126 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Tests.Business;
+using Warehouse.Business;
+using Warehouse.Business.Entities;
+using Warehouse.Business.Operations;
+using Warehouse.Data;
+using Warehouse.Sync;
+using Warehouse.Sync.Common;
+using Xunit;
+
+namespace Tests.Sync
+{
+    /// <summary>
+    /// The MySQL provider and sync adapter on the MariaDB server .ci/run starts. LANVITIA_MYSQL gives
+    /// server:port:user:password (default 127.0.0.1:3306 with the user .ci/run makes).
+    /// </summary>
+    [Collection ( "Database" )]
+    public class MySqlAdapterTests
+    {
+        private static readonly string [] Settings = ( Environment.GetEnvironmentVariable ( "LANVITIA_MYSQL" ) ?? "127.0.0.1:3306:lanvitia:lanvitia" ).Split ( new [] { ':' }, 4 );
+
+        private static readonly FieldInfo ProviderField = typeof ( BusinessDomain ).GetField ( "dataAccessProvider", BindingFlags.NonPublic | BindingFlags.Static );
+
+        private static string NewName ()
+        {
+            return "lanvitia_test_" + Guid.NewGuid ().ToString ( "N" ).Substring ( 0, 12 );
+        }
+
+        private static Warehouse.Data.MySQL.DataProvider NewMySqlProvider ()
+        {
+            return new Warehouse.Data.MySQL.DataProvider { Server = Settings [0], ServerPort = uint.Parse ( Settings [1] ), User = Settings [2], Password = Settings [3] };
+        }
+
+        /// <summary>
+        /// Runs the body with the program configured for the MySQL provider (DbProvider, DbServer, DbUser,
+        /// DbPassword) on a new database with a workstation and the owner logged in; then drops it and
+        /// goes back to the SQLite database of the fixture.
+        /// </summary>
+        private static void OnMySql ( Action body )
+        {
+            var config = BusinessDomain.AppConfiguration;
+            var sqlite = BusinessDomain.DataAccessProvider;
+            var workstation = BusinessDomain.CurrentWorkstation;
+            var name = NewName ();
+            try
+            {
+                config.DbProvider = "Warehouse.Data.MySQL.DataProvider";
+                config.DbServer = Settings [0];
+                config.DbUser = Settings [2];
+                config.DbPassword = Settings [3];
+                ProviderField.SetValue ( null, null );
+                BusinessDomain.DataAccessProvider.ServerPort = uint.Parse ( Settings [1] );
+                Assert.IsType<Warehouse.Data.MySQL.DataProvider> ( BusinessDomain.DataAccessProvider );
+
+                BusinessDomain.CreateDatabase ( name, CreateDatabaseType.Blank, null );
+                var till = new Workstation { Name = "Till 1" };
+                till.CommitChanges ();
+                till.SetAsCurrent ();
+                BusinessDomain.LoggedInUser = User.GetById ( 1 );
+                body ();
+            }
+            finally
+            {
+                BusinessDomain.DataAccessProvider.DropDatabase ( name );
+                config.DbProvider = config.DbServer = config.DbUser = config.DbPassword = string.Empty;
+                ProviderField.SetValue ( null, sqlite );
+                Assert.True ( BusinessDomain.SetCurrentDatabase ( "tests" ) );
+                workstation.SetAsCurrent ();
+                BusinessDomain.LoggedInUser = User.GetById ( 1 );
+            }
+        }
+
+        [Fact]
+        public void ProviderCreatesTheDatabaseAndRunsASale ()
+        {
+            OnMySql ( () =>
+            {
+                Assert.Contains ( "Items", BusinessDomain.DataAccessProvider is Warehouse.Data.SQL.DataProvider sql ? sql.GetAllTables () : new string [0], StringComparer.OrdinalIgnoreCase );
+                var item = new Item { Name = "Tea", RetailPrice = 2.5, WholesalePrice = 2, Cost = 1, MUnit = "pcs" }.CommitChanges ();
+                var purchase = new Purchase { LocationId = 1, PartnerId = 1, UserId = 1 };
+                var line = purchase.AddNewDetail ();
+                Assert.True ( line.ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } ) );
+                line.Quantity = 10;
+                purchase.Commit ();
+                var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = 1 };
+                var detail = sale.AddNewDetail ();
+                Assert.True ( detail.ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } ) );
+                detail.Quantity = 3;
+                sale.Payments.Add ( new Payment ( sale, 1, PaymentMode.Paid ) { Quantity = sale.TotalPlusVAT } );
+                sale.Commit ();
+
+                Assert.Equal ( 7, Item.GetAvailability ( item.Id, 1 ) );
+                Assert.Equal ( 7.5, Payment.GetForOperation ( sale, PaymentMode.Paid ).Sum ( p => p.Quantity ) );
+            } );
+        }
+    
+        /// <summary>
+        /// The adapter of the MySQL provider provisions MariaDB: its triggers give a saved item an id in the
+        /// replica's range (offset 7, step 100) and record the insert, which GetChangeSet reads back. The
+        /// provisioner runs on the Items table: DatabaseRegistry.TrackedTables names tables (objects, item, …)
+        /// that the schema of 001 doesn't have, so adapter.Provision stops at "objects" on every engine.
+        /// </summary>
+        [Fact]
+        public void ProvisionedDatabaseTracksASavedItem ()
+        {
+            OnMySql ( () =>
+            {
+                if ( SyncHelper.SyncHelperBase == null )
+                    LanviTia.SyncHelperAndroid.Configure ();
+                IClientManagingAdapter adapter = SyncHelper.GetSyncAdapter ();
+                Assert.IsType<Warehouse.Sync.Data.MySQL.DatabaseAdapter> ( adapter );
+                var provisioner = new Warehouse.Sync.Data.MySQL.Provisioner ( (Warehouse.Data.MySQL.DataProvider) BusinessDomain.DataAccessProvider );
+                provisioner.ProvisionDatabase ( false );
+                provisioner.ProvisionTable ( new TableDescriptor ( "Items", "ItemId" ), 7, 100, false );
+
+                var item = new Item { Name = "Coffee", RetailPrice = 3, MUnit = "pcs" }.CommitChanges ();
+
+                Assert.Equal ( 7, item.Id );
+                Assert.Equal ( "Coffee", Item.GetById ( 7 ).Name );
+                Assert.Contains ( adapter.GetChangeSet ( 0, 100 ), c => c.Table == "Items" && c.IdValue == "7" && c.ChangeType == ChangeType.Insert );
+            } );
+        }
+    }
+}
