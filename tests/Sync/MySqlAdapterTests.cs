@@ -122,5 +122,54 @@ namespace Tests.Sync
                 Assert.Contains ( adapter.GetChangeSet ( 0, 100 ), c => c.Table == "Items" && c.IdValue == "7" && c.ChangeType == ChangeType.Insert );
             } );
         }
+
+        /// <summary>
+        /// An item saved in a SQLite replica reaches the MariaDB replica the way the relay passes changes:
+        /// GetChangeSet and GetEntities on the SQLite adapter, SaveEntities on the MySQL adapter. The Items
+        /// table is named to DatabaseRegistry for the run (see ProvisionedDatabaseTracksASavedItem).
+        /// </summary>
+        [Fact]
+        public void ItemSavedInSqliteReplicaReachesMariaDbReplica ()
+        {
+            if ( SyncHelper.SyncHelperBase == null )
+                LanviTia.SyncHelperAndroid.Configure ();
+            var items = new TableDescriptor ( "Items", "ItemId" );
+            var mysql = NewMySqlProvider ();
+            var workstation = BusinessDomain.CurrentWorkstation;
+            var name = NewName ();
+            DatabaseRegistry.TrackedTables.Add ( items );
+            try
+            {
+                mysql.CreateDatabase ( name, CreateDatabaseType.Blank, null );
+                IClientManagingAdapter target = SyncHelper.GetSyncAdapter ( mysql );
+                var mysqlProvisioner = new Warehouse.Sync.Data.MySQL.Provisioner ( mysql );
+                mysqlProvisioner.ProvisionDatabase ( false );
+                mysqlProvisioner.ProvisionTable ( items, 2, 100, false );
+
+                BusinessDomain.CreateDatabase ( name, CreateDatabaseType.Blank, null );
+                IClientManagingAdapter source = SyncHelper.GetSyncAdapter ();
+                Assert.IsType<Warehouse.Sync.Data.SQLite.DatabaseAdapter> ( source );
+                var sqliteProvisioner = new Warehouse.Sync.Data.SQLite.Provisioner ( (Warehouse.Data.SQLite.DataProvider) BusinessDomain.DataAccessProvider );
+                sqliteProvisioner.ProvisionDatabase ( false );
+                sqliteProvisioner.ProvisionTable ( items, 1, 100, false );
+                var item = new Item { Name = "Green tea", RetailPrice = 4, MUnit = "pcs" }.CommitChanges ();
+
+                ChangeSet changes = source.GetChangeSet ( 0, 100 );
+                target.SaveEntities ( source.GetEntities ( changes ).Entities, false, false, 0, false );
+                source.CleanupChanges ( changes.First ().Id, changes.Last ().Id );
+
+                Assert.Equal ( 1, item.Id % 100 );
+                Assert.Equal ( "Green tea", mysql.ExecuteScalar<string> ( "SELECT ItemName FROM Items WHERE ItemId = @id", new DbParam ( "@id", item.Id ) ) );
+                Assert.Empty ( source.GetChangeSet ( 0, 100 ) );
+            }
+            finally
+            {
+                DatabaseRegistry.TrackedTables.Remove ( items );
+                mysql.DropDatabase ( name );
+                Assert.True ( BusinessDomain.SetCurrentDatabase ( "tests" ) );
+                workstation.SetAsCurrent ();
+                BusinessDomain.LoggedInUser = User.GetById ( 1 );
+            }
+        }
     }
 }

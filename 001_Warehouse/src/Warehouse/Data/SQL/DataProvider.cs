@@ -91,7 +91,8 @@ namespace Warehouse.Data.SQL
 
         /// <summary>
         /// Gives the SQL literal of a parameter that can be written into the statement itself
-        /// (numbers only), so that long lists do not exceed MaxParams.
+        /// (numbers only), so that long lists do not exceed MaxParams; for any other value it gives
+        /// the parameter's name, and the parameter is passed with the statement.
         /// </summary>
         public bool TryGetInlinedParameter ( DbParam parameter, out string value )
         {
@@ -108,7 +109,7 @@ namespace Warehouse.Data.SQL
                     value = d.ToString ( "R", System.Globalization.CultureInfo.InvariantCulture );
                     return true;
                 default:
-                    value = null;
+                    value = NormalizeParameterName ( parameter?.ParameterName );
                     return false;
             }
         }

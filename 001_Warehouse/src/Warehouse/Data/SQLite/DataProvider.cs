@@ -97,7 +97,11 @@ namespace Warehouse.Data.SQLite
             return ExecuteScalar<string> ( "SELECT sqlite_version()" );
         }
 
-        protected override string LastAutoIdStatement => "SELECT last_insert_rowid()";
+        /// <summary>In a database provisioned for sync the insert triggers give the id and keep it in syncdata (LastAutoID).</summary>
+        protected override string LastAutoIdStatement =>
+            ExecuteScalar<long> ( "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = 'syncdata'" ) > 0
+                ? "SELECT IFNULL((SELECT IntValue FROM syncdata WHERE Key = 'LastAutoID'), last_insert_rowid())"
+                : "SELECT last_insert_rowid()";
 
         protected override string AutoIdColumnType => "INTEGER PRIMARY KEY AUTOINCREMENT";
 
