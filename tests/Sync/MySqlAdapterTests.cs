@@ -44,6 +44,7 @@ namespace Tests.Sync
             var sqlite = BusinessDomain.DataAccessProvider;
             var workstation = BusinessDomain.CurrentWorkstation;
             var name = NewName ();
+            DataProvider mysql = null;
             try
             {
                 config.DbProvider = "Warehouse.Data.MySQL.DataProvider";
@@ -51,8 +52,9 @@ namespace Tests.Sync
                 config.DbUser = Settings [2];
                 config.DbPassword = Settings [3];
                 ProviderField.SetValue ( null, null );
-                BusinessDomain.DataAccessProvider.ServerPort = uint.Parse ( Settings [1] );
-                Assert.IsType<Warehouse.Data.MySQL.DataProvider> ( BusinessDomain.DataAccessProvider );
+                mysql = BusinessDomain.DataAccessProvider;
+                mysql.ServerPort = uint.Parse ( Settings [1] );
+                Assert.IsType<Warehouse.Data.MySQL.DataProvider> ( mysql );
 
                 BusinessDomain.CreateDatabase ( name, CreateDatabaseType.Blank, null );
                 var till = new Workstation { Name = "Till 1" };
@@ -63,12 +65,12 @@ namespace Tests.Sync
             }
             finally
             {
-                BusinessDomain.DataAccessProvider.DropDatabase ( name );
                 config.DbProvider = config.DbServer = config.DbUser = config.DbPassword = string.Empty;
                 ProviderField.SetValue ( null, sqlite );
                 Assert.True ( BusinessDomain.SetCurrentDatabase ( "tests" ) );
                 workstation.SetAsCurrent ();
                 BusinessDomain.LoggedInUser = User.GetById ( 1 );
+                mysql?.DropDatabase ( name );
             }
         }
 
@@ -165,10 +167,10 @@ namespace Tests.Sync
             finally
             {
                 DatabaseRegistry.TrackedTables.Remove ( items );
-                mysql.DropDatabase ( name );
                 Assert.True ( BusinessDomain.SetCurrentDatabase ( "tests" ) );
                 workstation.SetAsCurrent ();
                 BusinessDomain.LoggedInUser = User.GetById ( 1 );
+                mysql.DropDatabase ( name );
             }
         }
     }
