@@ -591,6 +591,7 @@ namespace LanviTia
                     // In these states sync cannot run at all, so both downloads below are skipped
                     // and the connection proceeds without them.
                     case SyncClientStatus.Disconnected:
+                    case SyncClientStatus.NotProvisioned:
                     case SyncClientStatus.ReplicaIdNotSet:
                     case SyncClientStatus.HostingEnvironmentRequestFailed:
                     case SyncClientStatus.InvalidHostingEnvironmentName:

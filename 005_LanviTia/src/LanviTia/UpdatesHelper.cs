@@ -37,7 +37,8 @@ namespace LanviTia
                 byte[] serializedIV, serializedKey;
                 using (RSACryptoServiceProvider rsaA = new RSACryptoServiceProvider())
                 {
-                    rsaA.FromXmlString("<RSAKeyValue><Modulus>UPDATE_SERVER_PUBLIC_KEY_PLACEHOLDER</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>");
+                    string publicKey = UpdateServerConfiguration.Addin.UpdateServerPublicKey;
+                    rsaA.FromXmlString(!string.IsNullOrWhiteSpace(publicKey) ? publicKey : "<RSAKeyValue><Modulus>UPDATE_SERVER_PUBLIC_KEY_PLACEHOLDER</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>");
                     serializedIV = rsaA.Encrypt(des.IV, false);
                     serializedKey = rsaA.Encrypt(des.Key, false);
                 }

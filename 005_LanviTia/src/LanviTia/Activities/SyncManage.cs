@@ -295,11 +295,47 @@ namespace LanviTia.Activities
 
             DataHelper.FireAndForget(() => //Careful on access to RunOnUiThread
             {
+                // The service has no call that makes a group: the account's group without databases
+                // takes the entered name and this database becomes its replica (as DatabaseCreatorBase
+                // does), with the id ranges and replica id the service gives.
+                GroupDescription group = profile.Groups.FirstOrDefault(g => g.Replicas == null || g.Replicas.Length == 0);
+                string errorMessage = group == null ? "InvalidGroupId" : null;
+                if (errorMessage == null && group.Name != txtGroup.Text.Trim())
+                {
+                    AsyncHelper<EditGroupInfoCompletedEventArgs> asyncEditGroup = new AsyncHelper<EditGroupInfoCompletedEventArgs>();
+                    Manage managing = asyncEditGroup.GetManagingInstance();
+                    managing.EditGroupInfoCompleted += asyncEditGroup.CompletedHandler;
+                    asyncEditGroup.Run(managing.EditGroupInfoAsync, new Dictionary<string, string> { { "GroupId", group.Id.ToString() }, { "Name", txtGroup.Text.Trim() } });
+                    errorMessage = asyncEditGroup.Error ? "Error" : asyncEditGroup.TryGetErrorMessage();
+                }
+                Dictionary<string, string> replica = null;
+                if (errorMessage == null)
+                {
+                    AsyncHelper<AddReplicaCompletedEventArgs> asyncAddReplica = new AsyncHelper<AddReplicaCompletedEventArgs>();
+                    Manage managing = asyncAddReplica.GetManagingInstance();
+                    managing.AddReplicaCompleted += asyncAddReplica.CompletedHandler;
+                    asyncAddReplica.Run(managing.AddReplicaAsync, new Dictionary<string, string> { { "Replica", txtDatabase.Text.Trim() }, { "GroupId", group.Id.ToString() }, { "IsMobile", bool.TrueString } });
+                    errorMessage = asyncAddReplica.Error ? "Error" : asyncAddReplica.TryGetErrorMessage();
+                    replica = asyncAddReplica.GetDescryptedResult();
+                }
+                if (errorMessage != null)
+                {
+                    RunOnUiThread(() =>
+                    {
+                        progressDialog.Dismiss();
+                        if (!SyncHelper.HandleCommonError(errorMessage))
+                            LongToast(Translator.GetString("An error occurred while saving the changes to SeldaNex"));
+                    });
+                    return;
+                }
+
                 IClientManagingAdapter client = SyncHelper.GetSyncAdapter();
+                bool useBigIds;
+                bool.TryParse(replica.TryGetValue("UseBigIds", out string bigIds) ? bigIds : null, out useBigIds);
                 // Provision reports progress from the worker thread, so the message update is
-                // posted to the UI thread. The new group's first replica takes the default id
-                // ranges (offset 1, step 100, as DatabaseCreatorBase when the service gives none).
-                client.Provision(1, 100, false, prov => RunOnUiThread(() => progressDialog.SetMessage(Translator.GetString("Preparing database for synchronization..."))), Guid.Empty);
+                // posted to the UI thread.
+                client.Provision(int.Parse(replica["IdOffset"]), int.Parse(replica["IdStep"]), useBigIds, prov => RunOnUiThread(() => progressDialog.SetMessage(Translator.GetString("Preparing database for synchronization..."))), Guid.Parse(replica["ReplicaId"]));
+                SyncAndroidService.Start(this);
                 // After provisioning this database has a replica, so the add button is
                 // re-evaluated and is hidden.
                 RunOnUiThread(() => { progressDialog.Dismiss(); SetAddVisibility(); RefreshAdapter(false); });

@@ -5,12 +5,14 @@ using Warehouse.Business;
 namespace LanviTia.UpdateServer
 {
     /// <summary>
-    /// Setting for the address of the update server; the default is the address the code used to name.
+    /// Settings for the address of the update server (the default is the address the code used to name)
+    /// and for its RSA public key (XML; empty: the key written in UpdatesHelper).
     /// </summary>
     [Extension ( "/Warehouse/Business/Config" )]
     internal class UpdateServerConfiguration : ConfigurationBase, IConfigurationAddin
     {
         private string updateServerUrl;
+        private string updateServerPublicKey;
 
         public static UpdateServerConfiguration Addin
         {
@@ -23,6 +25,14 @@ namespace LanviTia.UpdateServer
         {
             get { return updateServerUrl; }
             set { SetClassConfig ( ref updateServerUrl, value ); }
+        }
+
+        [ConfigurationMember ( "" )]
+        [Obfuscation ( Feature = "renaming" )]
+        public string UpdateServerPublicKey
+        {
+            get { return updateServerPublicKey; }
+            set { SetClassConfig ( ref updateServerPublicKey, value ); }
         }
     }
 }

@@ -1,0 +1,170 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Xml.Linq;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>SeldaNex login, management, licences and the update check, run from the app against the stand-in
+    /// (stubs/SeldaNexServer) that the settings ICSyncServiceUrl, ICSyncPublicKey, UpdateServerUrl and
+    /// UpdateServerPublicKey point at.</summary>
+    public class SyncJobTests
+    {
+        const string Login = "wait 1500\nclick btnLOGLogin\nwait 2500\n";
+        const string SeldaNex = "item left_drawer 16\nwait 2500\n";
+
+        static string SignIn ( string email, string password )
+        {
+            return "type txtSyncEmail " + email + "\ntype txtSyncPassword " + password + "\nclick btnLogin\nwait 2500\n";
+        }
+
+        [Fact]
+        public void FirstSignInOpensTheAccountsGroupsAndAfterLogoutAWrongPasswordShowsTheProgramsMessage ()
+        {
+            using ( var server = new StandIn () )
+            {
+                string output = server.Run ( Login + SeldaNex + SignIn ( "owner@shop.test", "secret1" ) +
+                    "menu mnuLogout\nwait 2500\n" + SignIn ( "owner@shop.test", "wrong" ) );
+
+                int manage = output.IndexOf ( "== LanviTia.Activities.SyncManage", StringComparison.Ordinal );
+                Assert.True ( manage > 0, output );
+                Assert.Contains ( "textView1 \"owner@shop.test\" | textView3 \"No databases\"", output.Substring ( manage ) );
+                int again = output.IndexOf ( "== LanviTia.Activities.SyncUserLogin", manage, StringComparison.Ordinal );
+                Assert.True ( again > manage, output );
+                Assert.Contains ( "toast: \"Login failed! Please check your e-mail and password.\"", output.Substring ( again ) );
+            }
+        }
+
+        [Fact]
+        public void TheGroupIsRenamedInSeldaNex ()
+        {
+            using ( var server = new StandIn () )
+            {
+                string output = server.Run ( Login + SeldaNex + SignIn ( "rename@shop.test", "secret1" ) +
+                    "longitem livBaseList 0\ndialog 0\ntype \"rename@shop.test\" Shops\ndialog positive\nwait 2500" );
+
+                Assert.Contains ( "textView1 \"Shops\" | textView3 \"No databases\"", output );
+                Assert.Contains ( "\"Name\": \"Shops\"", server.Store () );
+            }
+        }
+
+        [Fact]
+        public void ALicenceCodeTheServiceRefusesShowsTheProgramsMessage ()
+        {
+            using ( var server = new StandIn () )
+            {
+                string output = server.Run ( Login + SeldaNex + SignIn ( "licence@shop.test", "secret1" ) +
+                    "item livBaseList 1\nwait 1500\nmenu mnuiAddLicense\ntype txtLicenseCode ABCDE-12345-XYZ\ndialog positive\nwait 3000" );
+
+                int licensing = output.IndexOf ( "== LanviTia.Activities.Licensing", StringComparison.Ordinal );
+                Assert.True ( licensing > 0, output );
+                Assert.Contains ( "toast: \"There was an error while adding the license! Please try again later.\"", output.Substring ( licensing ) );
+                Assert.Contains ( "Manage.asmx/ActivateLicenseByCode", server.Output );
+            }
+        }
+
+        [Fact]
+        public void TheStartSendsTheInstalledLicencesToTheUpdateServer ()
+        {
+            using ( var server = new StandIn () )
+            {
+                string errors = Path.Combine ( server.Data, "errors.log" );
+                string before = File.ReadAllText ( errors );
+                server.Run ( "wait 3000" );
+
+                Assert.Contains ( "GetUpdates: the client has 0 licence file(s)", server.Output );
+                Assert.DoesNotContain ( "UpdatesHelper", File.ReadAllText ( errors ).Substring ( before.Length ) );
+            }
+        }
+
+        /// <summary>The SeldaNex stand-in on a free port, and a copy of the prepared shop whose settings point at it.</summary>
+        sealed class StandIn : IDisposable
+        {
+            readonly Process process;
+            readonly StringBuilder output = new StringBuilder ();
+            readonly int port;
+            public readonly string Data = AppHost.Shop ();
+
+            public StandIn ()
+            {
+                var listener = new TcpListener ( IPAddress.Loopback, 0 );
+                listener.Start ();
+                port = ((IPEndPoint) listener.LocalEndpoint).Port;
+                listener.Stop ();
+
+                string key = Path.Combine ( Data, "seldanex-public.xml" );
+                var start = new ProcessStartInfo ( "mono", "\"" + Path.Combine ( AppHost.Repo, "stubs/SeldaNexServer/bin/Debug/net48/SeldaNexServer.exe" ) +
+                    "\" --port " + port + " --public-key-out \"" + key + "\"" ) { UseShellExecute = false, RedirectStandardOutput = true };
+                process = Process.Start ( start );
+                var listening = new System.Threading.ManualResetEventSlim ();
+                process.OutputDataReceived += ( s, e ) => { lock ( output ) output.AppendLine ( e.Data ); if ( e.Data != null && e.Data.Contains ( "listening" ) ) listening.Set (); };
+                process.BeginOutputReadLine ();
+                Assert.True ( listening.Wait ( 20000 ) );
+
+                string prefs = Path.Combine ( Data, "shared_prefs", "lanvitia.app_preferences.xml" );
+                var map = XDocument.Load ( prefs );
+                string url = "http://127.0.0.1:" + port;
+                Set ( map, "ICSyncServiceUrl", url + "/Api/SyncPoll.asmx" );
+                Set ( map, "ICSyncPublicKey", File.ReadAllText ( key ) );
+                Set ( map, "UpdateServerUrl", url + "/Admin/UpdateServer.asmx" );
+                Set ( map, "UpdateServerPublicKey", File.ReadAllText ( key ) );
+                map.Save ( prefs );
+            }
+
+            static void Set ( XDocument map, string name, string value )
+            {
+                map.Root.Elements ( "string" ).Where ( e => (string) e.Attribute ( "name" ) == name ).Remove ();
+                map.Root.Add ( new XElement ( "string", new XAttribute ( "name", name ), value ) );
+            }
+
+            public string Output
+            {
+                get { lock ( output ) return output.ToString (); }
+            }
+
+            /// <summary>Like AppHost.Run, but ends the host once it has taken "quit": after the app has called the
+            /// SeldaNex services, the host's exit waits on the app's sync workers.</summary>
+            public string Run ( string commands )
+            {
+                var start = new ProcessStartInfo ( "mono", "\"" + Path.Combine ( AppHost.Repo, "stubs/AndroidHost/bin/Debug/net48/AndroidHost.exe" ) + "\" --files \"" + Data + "\"" )
+                    { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+                using ( var host = Process.Start ( start ) )
+                {
+                    host.StandardInput.Write ( commands + "\nquit\n" );
+                    host.StandardInput.Close ();
+                    var screens = new StringBuilder ();
+                    string line;
+                    while ( ( line = host.StandardOutput.ReadLine () ) != null && line != "> quit" )
+                        screens.AppendLine ( line );
+                    if ( !host.WaitForExit ( 3000 ) )
+                        host.Kill ();
+                    return screens.ToString ();
+                }
+            }
+
+            /// <summary>What the stand-in holds (its plain admin page).</summary>
+            public string Store ()
+            {
+                using ( var client = new WebClient () )
+                    return client.DownloadString ( "http://127.0.0.1:" + port + "/Admin/Store" );
+            }
+
+            public void Dispose ()
+            {
+                try
+                {
+                    process.Kill ();
+                    process.WaitForExit ( 10000 );
+                }
+                catch ( InvalidOperationException )
+                {
+                }
+            }
+        }
+    }
+}
