@@ -41,28 +41,59 @@ namespace Tests.Devices
         public void UsbSerialFiscalPrinterPrintsASaleReceiptWhenTheSaleIsFinalized ()
         {
             var device = server.Save ( "SerialFiscalPrinter2", d => { d.SerialPort = "/dev/bus/usb/001/002"; d.SerialPortBaudRate = 115200; d.PrintCashReceipts = true; } );
+
+            string received = FinalizePaidSale ( device, "Soup", out Sale sale );
+
+            // Status on connect; open (0) for operator 1; item (1) Soup, its tax group, 1.50 x 2; payment (5) 3.00; close (8).
+            Assert.StartsWith ( "01 24 21 4A 05 30 30 39 34 03 01 28 22 30 31 2C 2C 31 05 30 31 33 39 03 01 30 23 31 " + DeviceServerFixture.Hex ( "Soup\t" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "1.50*2" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "3.00" ) + " 05", received );
+            Assert.EndsWith ( "01 24 25 38 05 30 30 38 36 03", received );
+            Assert.Equal ( 2, Sale.GetById ( sale.Id ).Details.Sum ( d => d.Quantity ) );
+        }
+
+        [Fact]
+        public void TcpFiscalPrinterPrintsASaleReceiptWhenTheSaleIsFinalized ()
+        {
+            var device = server.Save ( "EthernetIclPrinter", d => { d.NetworkAddress = "127.0.0.1"; d.NetworkPort = server.Ports ["icl"]; d.PrintCashReceipts = true; } );
+
+            string received = FinalizePaidSale ( device, "Tea", out Sale sale );
+
+            // Status on connect, open (0), the item Tea at 1.50 x 2, the payment 3.00 and the close (8).
+            Assert.StartsWith ( "01 24 21 4A 05 30 30 39 34 03 01 28 22 30 ", received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "Tea\t" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "1.50*2" ), received );
+            Assert.Contains ( DeviceServerFixture.Hex ( "3.00" ) + " 05", received );
+            Assert.Contains ( " 38 05 ", received.Substring ( received.LastIndexOf ( "01 " ) ) );
+            Assert.Equal ( 2, Sale.GetById ( sale.Id ).Details.Sum ( d => d.Quantity ) );
+        }
+
+        /// <summary>A sale of 2 of a new item at 1.50, paid in cash, finalized as the sale screen does (saved to sales with
+        /// the cash receipt on the workstation's printer); returns the hex the device received.</summary>
+        private string FinalizePaidSale ( Device device, string itemName, out Sale sale )
+        {
             BusinessDomain.AppConfiguration.CashReceiptPrinterEnabled = true;
-            Item item = new Item { Name = "Soup", RetailPrice = 1.5, WholesalePrice = 1.5, MUnit = "pcs" }.CommitChanges ();
+            Item item = new Item { Name = itemName, RetailPrice = 1.5, WholesalePrice = 1.5, MUnit = "pcs" }.CommitChanges ();
             var purchase = new Purchase { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
             purchase.AddNewDetail ().ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } );
             purchase.Details [0].Quantity = 2;
             purchase.Commit ();
-            var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
-            SaleDetail detail = sale.AddNewDetail ();
+            var paid = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
+            SaleDetail detail = paid.AddNewDetail ();
             detail.ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } );
             detail.Quantity = 2;
-            var payment = new Payment ( sale, PaymentType.CashId, PaymentMode.Paid ) { Quantity = sale.TotalPlusVAT };
-            sale.Payments.Add ( payment );
+            var payment = new Payment ( paid, PaymentType.CashId, PaymentMode.Paid ) { Quantity = paid.TotalPlusVAT };
+            paid.Payments.Add ( payment );
+            sale = paid;
 
-            // As the sale screen finalizes a paid sale: saved to sales with the cash receipt on the workstation's printer.
-            string received = server.Received ( () =>
+            return server.Received ( () =>
             {
                 try
                 {
                     BusinessDomain.DeviceManager.FinalizeOperation ( new FinalizeOperationOptions
                     {
                         Action = FinalizeAction.SaveToSales | FinalizeAction.PrintCashReceipt,
-                        Sale = sale,
+                        Sale = paid,
                         FinalPayments = new BindList<Payment> { payment },
                         PrimaryPaymentTypeId = PaymentType.CashId
                     } );
@@ -74,13 +105,6 @@ namespace Tests.Devices
                     device.Delete ();
                 }
             } );
-
-            // Status on connect; open (0) for operator 1; item (1) Soup, its tax group, 1.50 x 2; payment (5) 3.00; close (8).
-            Assert.StartsWith ( "01 24 21 4A 05 30 30 39 34 03 01 28 22 30 31 2C 2C 31 05 30 31 33 39 03 01 30 23 31 " + DeviceServerFixture.Hex ( "Soup\t" ), received );
-            Assert.Contains ( DeviceServerFixture.Hex ( "1.50*2" ), received );
-            Assert.Contains ( DeviceServerFixture.Hex ( "3.00" ) + " 05", received );
-            Assert.EndsWith ( "01 24 25 38 05 30 30 38 36 03", received );
-            Assert.Equal ( 2, Sale.GetById ( sale.Id ).Details.Sum ( d => d.Quantity ) );
         }
 
         [Fact]
@@ -133,18 +157,67 @@ namespace Tests.Devices
         }
     
         [Fact]
-        public void UsbCustomerDisplayShowsALineAndTheTotal ()
+        public void UsbCustomerDisplayShowsASaleLineAndTheTotalThroughTheDeviceManager ()
         {
-            var device = server.Save ( "Zebra25", d => d.DisplaySaleInfo = true );
+            var device = server.Save ( "BuiltInCustomerDisplayDriver", d => d.DisplaySaleInfo = true );
+            var sale = new Sale ();
+            SaleDetail detail = sale.AddNewDetail ();
+            detail.ItemName = "Soup";
+            detail.PriceOut = 1.5;
+            detail.Quantity = 2;
 
-            string received = server.Run<IExternalDisplayController> ( device, p =>
+            // As the sale screen does: the display connects when the hardware starts, shows each line and the total.
+            string received = server.Received ( () =>
             {
-                p.DisplayUpperText ( "Soup 2 x 1.50" );
-                p.DisplayLowerText ( "Total 3.00" );
+                try
+                {
+                    Assert.True ( BusinessDomain.DeviceManager.InitExternalDisplay () );
+                    BusinessDomain.DeviceManager.DisplaySaleDetail ( sale, sale.Details.Cast<OperationDetail> ().ToList (), detail );
+                    BusinessDomain.DeviceManager.DisplayTotal ( 3 );
+                }
+                finally
+                {
+                    BusinessDomain.DeviceManager.DeinitExternalDisplay ();
+                    BusinessDomain.AppConfiguration.ExternalDisplayEnabled = false;
+                    device.Delete ();
+                }
             } );
 
-            // Clear (0C) on connect, each line from its start (0D 0B, lower line 0A), filled to 20 characters.
-            Assert.Equal ( "0C 0D 0B " + DeviceServerFixture.Hex ( "Soup 2 x 1.50       " ) + " 0D 0B 0A " + DeviceServerFixture.Hex ( "Total 3.00          " ), received );
+            // Clear and code page on connect; the line on the lower row right-aligned to 20; the screen cleared for the
+            // total on the upper row, its label (a hidden string) filled to put the amount at the end.
+            Assert.StartsWith ( "0C 1B 74 06 0D 0B 0A " + DeviceServerFixture.Hex ( "     2 x 1.50 = 3.00" ) + " 0C 0C 0D 0B ", received );
+            Assert.EndsWith ( DeviceServerFixture.Hex ( " 3.00" ), received );
+            Assert.Equal ( 4 + 3 + 20 + 2 + 2 + 20, received.Split ( ' ' ).Length );
+        }
+
+        [Fact]
+        public void BluetoothLePrinterReachesItsDeviceOverGattAndStopsAtItsHiddenCharacteristic ()
+        {
+            var device = server.Save ( "BluetoothPrinterDriver", d => { d.MacAddress = DeviceServerFixture.BluetoothPrinter; d.PrintCashReceipts = true; } );
+
+            HardwareErrorException error = null;
+            string received = server.Received ( () =>
+            {
+                try
+                {
+                    BusinessDomain.DeviceManager.ConnectDevice ( device );
+                }
+                catch (HardwareErrorException ex)
+                {
+                    error = ex;
+                }
+                finally
+                {
+                    device.Delete ();
+                }
+            } );
+
+            // The GATT link is up and its services found; the driver picks its write characteristic by a UUID part
+            // that is a hidden string, finds none, and its first command (ESC @) cannot be sent.
+            Assert.Contains ( "icl:" + server.Ports ["icl"] + "#", server.LastLog );
+            Assert.Contains ( " connected from ", server.LastLog );
+            Assert.Equal ( "", received );
+            Assert.Contains ( "EscPOSPrinter", error.InnerException.StackTrace );
         }
 
         [Fact]
