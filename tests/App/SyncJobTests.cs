@@ -16,7 +16,7 @@ namespace Tests.App
     public class SyncJobTests
     {
         const string Login = "wait 1500\nclick btnLOGLogin\nwait 2500\n";
-        const string SeldaNex = "item left_drawer 16\nwait 2500\n";
+        const string SeldaNex = "item left_drawer 16\nwait 2000\ndialog positive\nwait 1500\n";
 
         static string SignIn ( string email, string password )
         {

@@ -377,7 +377,7 @@ namespace LanviTia.Activities
                 GetIntent = context =>
                 {
                     var intent = new Intent ( context, typeof ( Root ) );
-                    intent.AddFlags ( ActivityFlags.ClearTop );
+                    intent.AddFlags ( ActivityFlags.ClearTop | ActivityFlags.SingleTop );
                     intent.PutExtra ( extra, true );
                     return intent;
                 }
