@@ -104,7 +104,11 @@ namespace Tests.App
                 var listening = new System.Threading.ManualResetEventSlim ();
                 process.OutputDataReceived += ( s, e ) => { lock ( output ) output.AppendLine ( e.Data ); if ( e.Data != null && e.Data.Contains ( "listening" ) ) listening.Set (); };
                 process.BeginOutputReadLine ();
-                Assert.True ( listening.Wait ( 20000 ) );
+                if ( !listening.Wait ( 20000 ) )
+                {
+                    Dispose ();
+                    Assert.Fail ( "The SeldaNex stand-in did not start: " + Output );
+                }
 
                 string prefs = Path.Combine ( Data, "shared_prefs", "lanvitia.app_preferences.xml" );
                 var map = XDocument.Load ( prefs );
