@@ -101,10 +101,9 @@ namespace Tests.App
             string output = AppHost.LoggedIn ( ShopWithSales (), Reports + "item livBaseList 0\nuntil ReportFilter\n" +
                 "type \"\" 2\ntype \"\" 3\nclick btnRunReport\nuntil ReportResult\nmenu miTotals\nwait 500" );
 
-            // The report tree: the 12 reports and the fiscal reports' folder.
+            // The report tree: the 12 reports (the fiscal reports' folder shows only with a fiscal device).
             string tree = After ( output, "until ReportsList" );
-            Assert.Contains ( "livBaseList ListView (13 rows)", tree );
-            Assert.Contains ( "[12] icon ImageView | label \"mnuEditAdminFReports\"", tree );
+            Assert.Contains ( "livBaseList ListView (12 rows)", tree );
 
             string result = After ( output, "menu miTotals" );
             Assert.DoesNotContain ( "miExport", result );
