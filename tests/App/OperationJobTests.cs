@@ -9,8 +9,6 @@ namespace Tests.App
     /// <summary>The operations other than sale, opened from the drawer after login, with items put on the grid.</summary>
     public class OperationJobTests
     {
-        const string Login = "wait 3000\nclick btnLOGLogin\nwait 2500\n";
-
         /// <summary>Two items made on the item screen: Apple (barcode 1001) and Pear (1002).</summary>
         const string Items = "item left_drawer 9\nwait 2000\n" +
             "click btnFab\nwait 1500\ntype txtName Apple\ntype txtBarCode1 1001\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\nmenu Save\nwait 2000\n" +
@@ -53,7 +51,7 @@ namespace Tests.App
         public void PurchaseOfTwoItemsRefusesANegativeQuantityThenSavesAndAddsTheStock ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.Run ( data, Login + Items + Open ( 1, true ) + Grid +
+            string output = AppHost.LoggedIn ( data, Items + Open ( 1, true ) + Grid +
                 "click \"Apple\"\nwait 800\nclick \"Pear\"\nwait 800\nclick \"Apple\"\nwait 800\n" +
                 "item listViewOrder 1\nwait 500\nclick btnQuantity\nclick btnNumpadMinus\nclick btnNumpad3\ndialog positive\nwait 500\nmenu btnFinish\nwait 1000\n" +
                 "click btnQuantity\nclick btnNumpadClear\nclick btnNumpad4\ndialog positive\nwait 500\nmenu btnFinish\nwait 3000" );
@@ -69,7 +67,7 @@ namespace Tests.App
         public void StockTakingOfTwoItemsSetsTheCountedStock ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.Run ( data, Login + Items + Open ( 6, false ) + Grid +
+            string output = AppHost.LoggedIn ( data, Items + Open ( 6, false ) + Grid +
                 "click \"Apple\"\nwait 800\nclick \"Pear\"\nwait 800\nitem listViewOrder 0\nwait 500\nclick btnQtyInc\nwait 500\nmenu btnFinish\nwait 3000" );
 
             Assert.Contains ( "text1 \"Apple\" | text3 \"2 pcs x 2.50\" | text4 \"Expected: 0 pcs\"", After ( output, "click btnQtyInc" ) );
@@ -87,7 +85,7 @@ namespace Tests.App
         public void UnlicensedOrderOrWasteStopsAtTheLicenceCheck ( int drawerRow, bool partner, string screen, string operation )
         {
             string data = AppHost.Shop ();
-            string output = AppHost.Run ( data, Login + Items + Open ( drawerRow, partner ) + Grid +
+            string output = AppHost.LoggedIn ( data, Items + Open ( drawerRow, partner ) + Grid +
                 "click \"Apple\"\nwait 800\nclick \"Pear\"\nwait 800\nmenu btnFinish\nwait 1500" );
 
             string finish = After ( output, "menu btnFinish" );
@@ -100,7 +98,7 @@ namespace Tests.App
         [Fact]
         public void TransferToTheSourceLocationIsRefused ()
         {
-            string output = AppHost.Run ( AppHost.Shop (), Login + Open ( 4, false ) + "item android:list 0\nwait 1000" );
+            string output = AppHost.LoggedIn ( Open ( 4, false ) + "item android:list 0\nwait 1000" );
 
             Assert.Contains ( "== LanviTia.Activities.ChooseEditLocations \"From Location\"", output );
             string destination = After ( output, "item android:list 0" );
@@ -112,7 +110,7 @@ namespace Tests.App
         public void EndOfDayReportFromTheGridButtonAsksForThePasswordAndEndsTheShift ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.Run ( data, Login + Items + Open ( 1, true ) + "wait 2500\n" +
+            string output = AppHost.LoggedIn ( data, Items + Open ( 1, true ) + "wait 2500\n" +
                 "longclick \"\"\ndialog 1\nwait 500\ndialog positive\nwait 1500\nclick \"Operator End Of Day Report\"\nwait 2000\n" +
                 "type txtLOGPassword 123\nclick btnLOGLogin\nwait 1000\ntype txtLOGPassword \"\"\nclick btnLOGLogin\nwait 4000" );
 
@@ -129,7 +127,7 @@ namespace Tests.App
         public void AdvanceFromAPartnerIsSavedAsAPaidAdvance ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.Run ( data, Login + "item left_drawer 13\nwait 2500\nclick btnFab\nwait 2500\nitem android:list 0\nwait 2000\n" +
+            string output = AppHost.LoggedIn ( data, "item left_drawer 13\nwait 2500\nclick btnFab\nwait 2500\nitem android:list 0\nwait 2000\n" +
                 "click btnNumpad2\nclick btnNumpad5\ndialog positive\nwait 3000" );
 
             Assert.Contains ( "== LanviTia.Activities.ChooseEditPartners \"All Partners\"", output );
