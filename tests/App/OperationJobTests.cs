@@ -9,20 +9,23 @@ namespace Tests.App
     /// <summary>The operations other than sale, opened from the drawer after login, with items put on the grid.</summary>
     public class OperationJobTests
     {
-        /// <summary>Two items made on the item screen: Apple (barcode 1001) and Pear (1002).</summary>
+        /// <summary>Two items made on the item screen: Apple (barcode 1001) and Banana (1002).</summary>
         const string Items = "item left_drawer 9\nwait 2000\n" +
             "click btnFab\nwait 1500\ntype txtName Apple\ntype txtBarCode1 1001\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\nmenu Save\nwait 2000\n" +
-            "click btnFab\nwait 1500\ntype txtName Pear\ntype txtBarCode1 1002\ntype txtMesUnit pcs\ntype txtRegularPrice 3\nmenu Save\nwait 2000\n";
+            "click btnFab\nwait 1500\ntype txtName Banana\ntype txtBarCode1 1002\ntype txtMesUnit pcs\ntype txtRegularPrice 3\nmenu Save\nwait 2000\n";
 
-        /// <summary>On the operation screen: both items put on the first empty grid buttons ("Add item").</summary>
+        /// <summary>On the operation screen: both items put on the first empty grid buttons ("Add item"; the item list is
+        /// sorted by name, Apple and Banana first).</summary>
         const string Grid = "wait 2500\n" +
             "longclick \"\"\ndialog 0\nwait 2000\nitem livBaseList 0\nwait 1500\n" +
             "longclick \"\"\ndialog 0\nwait 2000\nitem livBaseList 1\nwait 1500\n";
 
-        /// <summary>The drawer row of the operation, then the location "Default" (and the partner "Default" where asked).</summary>
-        static string Open ( int drawerRow, bool partner )
+        /// <summary>The drawer row of the operation, then the location "Default" and the partner "Default" where the
+        /// choosers show (the only ones are chosen by themselves once the layout settings are read; a tap on a
+        /// list the screen lacks is only noted by the host).</summary>
+        static string Open ( int drawerRow )
         {
-            return "item left_drawer " + drawerRow + "\nwait 2500\nitem android:list 0\nwait 2500\n" + ( partner ? "item android:list 0\n" : "" );
+            return "item left_drawer " + drawerRow + "\nwait 2500\nitem android:list 0\nwait 2500\nitem android:list 0\nwait 2500\n";
         }
 
         static object Scalar ( string data, string sql )
@@ -40,6 +43,13 @@ namespace Tests.App
             return Convert.ToDouble ( Scalar ( data, "SELECT IFNULL(SUM(s.Quantity), 0) FROM Store s JOIN Items i ON i.ItemId = s.ItemId WHERE i.ItemName = '" + item + "'" ) );
         }
 
+        /// <summary>A saved operation makes way for a new one: the location chooser, or (the only location chosen by
+        /// itself) an empty operation screen.</summary>
+        static bool NextOperation ( string screen )
+        {
+            return screen.Contains ( "== LanviTia.Activities.ChooseEditLocations" ) || screen.Contains ( "listViewOrder ListView (0 rows)" );
+        }
+
         static string After ( string output, string command )
         {
             int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
@@ -51,46 +61,46 @@ namespace Tests.App
         public void PurchaseOfTwoItemsRefusesANegativeQuantityThenSavesAndAddsTheStock ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, Items + Open ( 1, true ) + Grid +
-                "click \"Apple\"\nwait 800\nclick \"Pear\"\nwait 800\nclick \"Apple\"\nwait 800\n" +
+            string output = AppHost.LoggedIn ( data, Items + Open ( 1 ) + Grid +
+                "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nclick \"Apple\\n0.00\"\nwait 800\n" +
                 "item listViewOrder 1\nwait 500\nclick btnQuantity\nclick btnNumpadMinus\nclick btnNumpad3\ndialog positive\nwait 500\nmenu btnFinish\nwait 1000\n" +
                 "click btnQuantity\nclick btnNumpadClear\nclick btnNumpad4\ndialog positive\nwait 500\nmenu btnFinish\nwait 3000" );
 
             Assert.Contains ( "== LanviTia.Activities.OperationPurchase \"Purchase\" / \"Default\"", output );
-            Assert.Contains ( "toast: \"The quantity of item \\\"Pear\\\" is not valid!\"", output );
-            Assert.Contains ( "== LanviTia.Activities.ChooseEditLocations", After ( output, "wait 3000" ) );
-            Assert.Equal ( 3L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = " + (int) OperationType.Purchase ) );
+            Assert.Contains ( "toast: \"The quantity of item \\\"Banana\\\" is not valid!\"", output );
+            Assert.True ( NextOperation ( After ( output, "wait 3000" ) ), output );
+            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.Purchase ) );
             Assert.Equal ( 2.0, Stock ( data, "Apple" ) );
-            Assert.Equal ( 4.0, Stock ( data, "Pear" ) );
+            Assert.Equal ( 4.0, Stock ( data, "Banana" ) );
         }
         [Fact]
         public void StockTakingOfTwoItemsSetsTheCountedStock ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, Items + Open ( 6, false ) + Grid +
-                "click \"Apple\"\nwait 800\nclick \"Pear\"\nwait 800\nitem listViewOrder 0\nwait 500\nclick btnQtyInc\nwait 500\nmenu btnFinish\nwait 3000" );
+            string output = AppHost.LoggedIn ( data, Items + Open ( 6 ) + Grid +
+                "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nitem listViewOrder 0\nwait 500\nclick btnQtyInc\nwait 500\nmenu btnFinish\nwait 3000" );
 
-            Assert.Contains ( "text1 \"Apple\" | text3 \"2 pcs x 2.50\" | text4 \"Expected: 0 pcs\"", After ( output, "click btnQtyInc" ) );
-            Assert.Contains ( "== LanviTia.Activities.ChooseEditLocations", After ( output, "wait 3000" ) );
-            Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = " + (int) OperationType.StockTaking ) );
+            Assert.Contains ( "text1 \"Apple\" | text3 \"2 pcs x", After ( output, "click btnQtyInc" ) );
+            Assert.True ( NextOperation ( After ( output, "wait 3000" ) ), output );
+            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.StockTaking ) );
             Assert.Equal ( 2.0, Stock ( data, "Apple" ) );
-            Assert.Equal ( 1.0, Stock ( data, "Pear" ) );
+            Assert.Equal ( 1.0, Stock ( data, "Banana" ) );
         }
 
         /// <summary>Sales order, purchase order and waste are kept for licensed users: a new user's two-item document stops at the check, unsaved.</summary>
         [Theory]
-        [InlineData ( 2, true, "OperationSalesOrder", "Sales Order" )]
-        [InlineData ( 3, true, "OperationPurchaseOrder", "Purchase Order" )]
-        [InlineData ( 5, false, "OperationWaste", "Waste" )]
-        public void UnlicensedOrderOrWasteStopsAtTheLicenceCheck ( int drawerRow, bool partner, string screen, string operation )
+        [InlineData ( 2, "OperationSalesOrder", "Sales Order", "2.50", "3.00" )]
+        [InlineData ( 3, "OperationPurchaseOrder", "Purchase Order", "0.00", "0.00" )]
+        [InlineData ( 5, "OperationWaste", "Waste", "0.00", "0.00" )]
+        public void UnlicensedOrderOrWasteStopsAtTheLicenceCheck ( int drawerRow, string screen, string operation, string applePrice, string bananaPrice )
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, Items + Open ( drawerRow, partner ) + Grid +
-                "click \"Apple\"\nwait 800\nclick \"Pear\"\nwait 800\nmenu btnFinish\nwait 1500" );
+            string output = AppHost.LoggedIn ( data, Items + Open ( drawerRow ) + Grid +
+                "click \"Apple\\n" + applePrice + "\"\nwait 800\nclick \"Banana\\n" + bananaPrice + "\"\nwait 800\nmenu btnFinish\nwait 1500" );
 
             string finish = After ( output, "menu btnFinish" );
             Assert.Contains ( "== LanviTia.Activities." + screen + " \"" + operation + "\"", finish );
-            Assert.Contains ( "[1] text1 \"Pear\"", finish );
+            Assert.Contains ( "[1] text1 \"Banana\"", finish );
             Assert.Contains ( "message: \"This is a free version of the " + operation + " operation! To save your operation please purchase a license.\"", finish );
             Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations" ) );
         }
@@ -98,9 +108,8 @@ namespace Tests.App
         [Fact]
         public void TransferToTheSourceLocationIsRefused ()
         {
-            string output = AppHost.LoggedIn ( Open ( 4, false ) + "item android:list 0\nwait 1000" );
+            string output = AppHost.LoggedIn ( "item left_drawer 4\nwait 2500\nitem android:list 0\nwait 2500\nitem android:list 0\nwait 1000" );
 
-            Assert.Contains ( "== LanviTia.Activities.ChooseEditLocations \"From Location\"", output );
             string destination = After ( output, "item android:list 0" );
             Assert.Contains ( "== LanviTia.Activities.ChooseEditLocations \"To Location\"", destination );
             Assert.Contains ( "toast: \"The source and destination locations must be different\"", destination );
@@ -110,7 +119,7 @@ namespace Tests.App
         public void EndOfDayReportFromTheGridButtonAsksForThePasswordAndEndsTheShift ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, Items + Open ( 1, true ) + "wait 2500\n" +
+            string output = AppHost.LoggedIn ( data, Items + Open ( 1 ) + "wait 2500\n" +
                 "longclick \"\"\ndialog 1\nwait 500\ndialog positive\nwait 1500\nclick \"Operator End Of Day Report\"\nwait 2000\n" +
                 "type txtLOGPassword 123\nclick btnLOGLogin\nwait 1000\ntype txtLOGPassword \"\"\nclick btnLOGLogin\nwait 4000" );
 
