@@ -105,15 +105,25 @@ namespace Tests.App
             Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations" ) );
         }
 
+        /// <summary>A purchase brings two items to "Default"; the transfer from there refuses "Default" as destination, then
+        /// goes to a location made on the spot ("Shop 2") and moves one of each.</summary>
         [Fact]
-        public void TransferToTheSourceLocationIsRefused ()
+        public void TransferRefusesTheSourceAsDestinationThenMovesTwoItemsToANewLocation ()
         {
-            string output = AppHost.LoggedIn ( "item left_drawer 4\nwait 2500\nitem android:list 0\nwait 2500\nitem android:list 0\nwait 1000" );
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, Items + Open ( 1 ) + Grid +
+                "click \"Apple\\n0.00\"\nwait 800\nclick \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nmenu btnFinish\nwait 3000\n" +
+                "item left_drawer 4\nwait 2500\nitem android:list 0\nwait 2500\nitem android:list 0\nwait 1000\n" +
+                "click FloatingActionButton\nwait 1500\ntype txtLocationName \"Shop 2\"\ntype txtLocationCode S2\nmenu muSave\nwait 2000\nitem android:list 1\nwait 2500\n" + Grid +
+                "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nmenu btnFinish\nwait 3000" );
 
-            string destination = After ( output, "item android:list 0" );
-            Assert.Contains ( "== LanviTia.Activities.ChooseEditLocations \"To Location\"", destination );
-            Assert.Contains ( "toast: \"The source and destination locations must be different\"", destination );
+            Assert.Contains ( "toast: \"The source and destination locations must be different\"", After ( output, "item left_drawer 4" ) );
+            Assert.Contains ( "lblOperationDestination TextView \"Shop 2\"", After ( output, "click \"Banana\\n0.00\"" ) );
+            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.Transfer ) );
+            Assert.Equal ( "1.0|0.0|1.0|1.0", Scalar ( data, "SELECT group_concat(Quantity, '|') FROM (SELECT s.Quantity FROM Store s JOIN Locations l ON l.LocationId = s.LocationId " +
+                "JOIN Items i ON i.ItemId = s.ItemId WHERE i.ItemName IN ('Apple', 'Banana') ORDER BY l.LocationName <> 'Default', i.ItemName)" ) );
         }
+
         /// <summary>An operator end of day report button put on the grid (the first item stays on its button); a wrong password refused, then the report runs and ends the shift.</summary>
         [Fact]
         public void EndOfDayReportFromTheGridButtonAsksForThePasswordAndEndsTheShift ()

@@ -189,13 +189,15 @@ namespace LanviTia.Activities
             else
                 RestoreAutoSavedOperation ();
 
+            // The partner is read first: it makes the operation, which SetNewLocation of a subclass may use as a field.
+            long partnerId = Operation.PartnerId > 0 ? Operation.PartnerId : Intent.GetLongExtra ( "customerId", 1 );
+            if ( bundle != null )
+                partnerId = bundle.GetLong ( "partnerId", partnerId );
+
             location = Location.Cache.GetById ( locationId );
             if ( location != null )
                 SetNewLocation ( location );
 
-            long partnerId = Operation.PartnerId > 0 ? Operation.PartnerId : Intent.GetLongExtra ( "customerId", 1 );
-            if ( bundle != null )
-                partnerId = bundle.GetLong ( "partnerId", partnerId );
             partner = Partner.Cache.GetById ( partnerId ) ?? Partner.Cache.GetById ( 1 );
             if ( partner != null )
             {
