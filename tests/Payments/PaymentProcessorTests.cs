@@ -98,12 +98,20 @@ namespace Tests.Payments
                 new PaymentProcessor { PaymentTypeIds = new long [] { 3 } } );
             Payment approved = CardPayment ( 12.34 ), declined = CardPayment ( 5.13 );
 
-            Assert.Equal ( PaymentProcessorResult.Approved, processor.ProcessPayment ( approved ) );
-            Assert.StartsWith ( "BC50:", approved.TransactionNumber );
-            Assert.Equal ( PaymentProcessorResult.Failed, processor.ProcessPayment ( declined ) );
-            Assert.Equal ( new [] { "Отказана транзакция (5)" }, prompt.Warnings );
-            string closed = standIn.Logged ( processor.Reconciliation );
-            processor.Disconnect ();
+            string closed;
+            try
+            {
+                Assert.Equal ( PaymentProcessorResult.Approved, processor.ProcessPayment ( approved ) );
+                Assert.StartsWith ( "BC50:", approved.TransactionNumber );
+                Assert.Equal ( PaymentProcessorResult.Failed, processor.ProcessPayment ( declined ) );
+                Assert.Equal ( new [] { "Отказана транзакция (5)" }, prompt.Warnings );
+                closed = standIn.Logged ( processor.Reconciliation );
+                processor.Disconnect ();
+            }
+            finally
+            {
+                JavaStandIn.Reset ();
+            }
 
             Assert.Contains ( "[sybedor] end of day, period 1: 1 payment(s), 12.34", closed );
         }
