@@ -34,18 +34,18 @@ namespace Tests.Payments
         }
 
         [Fact]
-        public void BoricaApprovesDeclinesAndClosesTheDay ()
+        public void BoricaApprovesDeclinesAndIsReconciledAtEndOfDay ()
         {
-            var processor = (Warehouse.Payments.Processors.Borica.ProcessorBorica) PaymentStandInFixture.Processor ( "Borica",
-                new PaymentProcessor { SerialPort = standIn.BoricaPort, LocationId = "1", TerminalId = "7", PaymentTypeIds = new long [] { 3 } } );
             Payment approved = CardPayment ( 12.34 ), declined = CardPayment ( 5.13 );
-
-            Assert.Equal ( PaymentProcessorResult.Approved, processor.ProcessPayment ( approved ) );
-            Assert.StartsWith ( "BORCC:A", approved.TransactionNumber );
-            Assert.Equal ( PaymentProcessorResult.Cancelled, processor.ProcessPayment ( declined ) );
-            Assert.Contains ( "Rejected by Borica!", prompt.Warnings );
-            string closed = standIn.Logged ( processor.Reconciliation );
-            processor.Disconnect ();
+            string closed = null;
+            PaymentStandInFixture.InUse ( "Borica", new PaymentProcessor { SerialPort = standIn.BoricaPort, LocationId = "1", TerminalId = "7", PaymentTypeIds = new long [] { 3 } }, processor =>
+            {
+                Assert.Equal ( PaymentProcessorResult.Approved, processor.ProcessPayment ( approved ) );
+                Assert.StartsWith ( "BORCC:A", approved.TransactionNumber );
+                Assert.Equal ( PaymentProcessorResult.Cancelled, processor.ProcessPayment ( declined ) );
+                Assert.Contains ( "Rejected by Borica!", prompt.Warnings );
+                closed = standIn.Logged ( () => PaymentStandInFixture.EndOfDayAction ( " - Borica" ) );
+            } );
 
             Assert.Contains ( "[borica] end of day, period 1: 1 payment(s), 12.34", closed );
         }
@@ -73,7 +73,7 @@ namespace Tests.Payments
         }
 
         [Fact]
-        public void BlueCash50PinpadApprovesDeclinesAndClosesTheDay ()
+        public void BlueCash50PinpadApprovesDeclinesAndIsReconciledAtEndOfDay ()
         {
             // The pinpad SDK (com.android.pinpad, 002_Com) answers through the Java stand-in: the pinpad's socket is a
             // connection to the Sybedor stand-in.
@@ -94,19 +94,18 @@ namespace Tests.Payments
             JavaStandIn.Register ( socket, "getOutputStream.()Ljava/io/OutputStream;", args => current ().GetStream () );
             JavaStandIn.Register ( socket, "close.()V", args => { current ().Close (); return null; } );
 
-            var processor = (Warehouse.Payments.Processors.Sybedor.SybedorPayProcessorBase) PaymentStandInFixture.Processor ( "BlueCash50",
-                new PaymentProcessor { PaymentTypeIds = new long [] { 3 } } );
             Payment approved = CardPayment ( 12.34 ), declined = CardPayment ( 5.13 );
-
-            string closed;
+            string closed = null;
             try
             {
-                Assert.Equal ( PaymentProcessorResult.Approved, processor.ProcessPayment ( approved ) );
-                Assert.StartsWith ( "BC50:", approved.TransactionNumber );
-                Assert.Equal ( PaymentProcessorResult.Failed, processor.ProcessPayment ( declined ) );
-                Assert.Equal ( new [] { "Отказана транзакция (5)" }, prompt.Warnings );
-                closed = standIn.Logged ( processor.Reconciliation );
-                processor.Disconnect ();
+                PaymentStandInFixture.InUse ( "BlueCash50", new PaymentProcessor { PaymentTypeIds = new long [] { 3 } }, processor =>
+                {
+                    Assert.Equal ( PaymentProcessorResult.Approved, processor.ProcessPayment ( approved ) );
+                    Assert.StartsWith ( "BC50:", approved.TransactionNumber );
+                    Assert.Equal ( PaymentProcessorResult.Failed, processor.ProcessPayment ( declined ) );
+                    Assert.Equal ( new [] { "Отказана транзакция (5)" }, prompt.Warnings );
+                    closed = standIn.Logged ( () => PaymentStandInFixture.EndOfDayAction ( " - SybedorPay" ) );
+                } );
             }
             finally
             {

@@ -88,6 +88,34 @@ namespace Tests.Payments
             return processor;
         }
 
+        /// <summary>Saves the processor setting as Settings → Payment processors does, runs the job with the processor BusinessDomain
+        /// then uses, and removes the setting again.</summary>
+        public static void InUse ( string typeName, PaymentProcessor settings, Action<PaymentProcessorBase> job )
+        {
+            settings.Name = typeName;
+            settings.TypeName = typeName;
+            settings.Enabled = true;
+            PaymentProcessor saved = settings.CommitChanges ();
+            BusinessDomain.ReinitializePaymentProcessors ();
+            try
+            {
+                job ( BusinessDomain.PaymentProcessors.Single ( p => p.Settings.Id == saved.Id ) );
+            }
+            finally
+            {
+                PaymentProcessor.Delete ( saved.Id );
+                BusinessDomain.ReinitializePaymentProcessors ();
+            }
+        }
+
+        /// <summary>Runs the manager end-of-day report's action of that label, as the report does after its printed reports.</summary>
+        public static void EndOfDayAction ( string label )
+        {
+            Warehouse.Presentation.ICustomEndOfDayAction action = LanviTia.TouchScreen.EndOfDayReport.CustomActions.Single ( a => a.ActionLabel.EndsWith ( label ) );
+            Xunit.Assert.True ( action.Available && action.AvailableForManagerReport );
+            action.Run ( 1, p => { } );
+        }
+
         public void Dispose ()
         {
             if ( !server.HasExited )
