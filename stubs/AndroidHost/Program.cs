@@ -12,13 +12,18 @@
 //   longitem ID N       a long press on row N of the list
 //   menu ID             the options-menu item, by id name or title (ID "home": the action bar's up button)
 //   dialog positive|negative|neutral|N   a button of the dialog on top, or its list row N
-//   back                the back key (cancels the dialog on top, else the activity's OnBackPressed)
+//   camera CODE         the camera sees the barcode CODE: the app's next camera scan reads it (else a scan is cancelled)
+//   pick [NAME]         the open document picker (ACTION_OPEN_DOCUMENT / ACTION_CREATE_DOCUMENT) returns the file
+//                       NAME in <data folder>/Download (to create: made empty; NAME defaults to the suggested title)
+//   back                the back key (closes the document picker unpicked, cancels the dialog on top, else the
+//                       activity's OnBackPressed)
 //   screen              prints the screen again
 //   wait MS             waits MS milliseconds (for work the app does in the background)
 //   until NAME [MS]     waits until the activity on screen is the one called NAME, at most MS ms (default 30000)
 //   quit                ends the program (so does the end of the input)
 // ID is a name from the resources (@+id/NAME), or "TEXT" in quotes: the first shown view with that text
-// (for views the app makes in code, without an id). A view must be shown (and enabled) to be used, and
+// (for views the app makes in code, without an id; \n in TEXT is a line break), or a view class the screen prints without an id
+// ("- FloatingActionButton"): the first shown view of that class. A view must be shown (and enabled) to be used, and
 // while a dialog is open only the dialog on top can be used (as on Android).
 // Empty lines and lines starting with # are skipped.
 //
@@ -52,6 +57,7 @@ static class Program
 	static Screen screen = null!;
 	static int settleMillis = 50;
 	static readonly List<string> notes = new List<string> ();
+	static readonly Queue<string> cameraCodes = new Queue<string> ();
 
 	static int Main (string [] args)
 	{
@@ -246,7 +252,27 @@ static class Program
 			return;
 		}
 		case "back":
-			ActivityThread.PressBack ();
+			if (ActivityThread.DocumentRequest != null)
+				ActivityThread.AnswerDocumentRequest (null, false);
+			else
+				ActivityThread.PressBack ();
+			return;
+		case "camera":
+			if (rest.Length == 0)
+				throw new HostError ("usage: camera CODE");
+			lock (cameraCodes)
+				cameraCodes.Enqueue (rest);
+			ZXing.Mobile.MobileBarcodeScanner.CameraStandIn = () => {
+				lock (cameraCodes)
+					return cameraCodes.Count > 0 ? new ZXing.Mobile.BarcodeResult (cameraCodes.Dequeue (), "EAN_13") : null;
+			};
+			return;
+		case "pick":
+			try {
+				ActivityThread.AnswerDocumentRequest (rest.Length == 0 ? null : rest, true);
+			} catch (InvalidOperationException e) {
+				throw new HostError (e.Message);
+			}
 			return;
 		case "click": {
 			var view = FindView (rest, enabled: true);
@@ -337,7 +363,7 @@ static class Program
 			DialogCommand (rest);
 			return;
 		default:
-			throw new HostError ($"unknown command '{verb}' (click, longclick, type, check, select, item, longitem, menu, dialog, back, screen, wait, until, quit)");
+			throw new HostError ($"unknown command '{verb}' (click, longclick, type, check, select, item, longitem, menu, dialog, camera, pick, back, screen, wait, until, quit)");
 		}
 	}
 
@@ -368,10 +394,14 @@ static class Program
 			throw new HostError ("an id is missing");
 		View? found = null;
 		if (name.Length >= 2 && name.StartsWith ("\"", StringComparison.Ordinal) && name.EndsWith ("\"", StringComparison.Ordinal)) {
-			var text = name.Substring (1, name.Length - 2);
+			var text = name.Substring (1, name.Length - 2).Replace ("\\n", "\n");
 			ActivityThread.Send (() => found = Roots ().Select (root => WithText (root, text)).FirstOrDefault (v => v != null));
 			if (found == null)
 				throw new HostError ($"no view shows the text {name}");
+		} else if (resources.IdOf ("id", name) == null && name.Length > 0 && char.IsUpper (name [0])) {
+			ActivityThread.Send (() => found = Roots ().Select (root => OfClass (root, name)).FirstOrDefault (v => v != null));
+			if (found == null)
+				throw new HostError ($"no view of class {name} is shown");
 		} else {
 			var id = resources.IdOf ("id", name) ?? throw new HostError ($"no id called {name} in the app's resources");
 			ActivityThread.Send (() => found = Roots ().Select (root => root.FindViewById (id)).FirstOrDefault (v => v != null));
@@ -395,6 +425,19 @@ static class Program
 		} else if (ActivityThread.CurrentActivity is Activity activity) {
 			yield return activity.Window.DecorView;
 		}
+	}
+
+	static View? OfClass (View view, string name)
+	{
+		if (view.Visibility != ViewStates.Visible)
+			return null;
+		if (view.GetType ().Name == name)
+			return view;
+		if (view is ViewGroup group)
+			foreach (var child in group.Children)
+				if (OfClass (child, name) is View found)
+					return found;
+		return null;
 	}
 
 	static View? WithText (View view, string text)
