@@ -19,6 +19,20 @@ namespace LanviTia.Activities
             // requested.
             Window.RequestFeature(WindowFeatures.NoTitle);
 
+            Route();
+        }
+
+        protected override void OnNewIntent(Intent intent)
+        {
+            // The screens reach Root with ClearTop | SingleTop: the Root already at the bottom
+            // of the task gets the request here and routes it like a fresh start.
+            base.OnNewIntent(intent);
+            Intent = intent;
+            Route();
+        }
+
+        void Route()
+        {
             // The routing runs in the background after a 500 ms delay, with exceptions embedded
             // rather than thrown; every branch reads this activity's own Intent.
             ApplicationDomain.InvokeBackgroundAction(() =>
