@@ -23,7 +23,7 @@ namespace Tests.App
         public void BoricaTerminalIsConfiguredFromSettingsOnceEveryFieldIsFilled ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until OperationSale\nitem left_drawer 14\nuntil Settings\nclick lblPaymentProcessors\nwait 2000\nclick btnFab\nwait 2000\n" +
+            string output = AppHost.LoggedIn ( data, "wait 2000\nitem left_drawer 14\nuntil Settings\nclick lblPaymentProcessors\nwait 2000\nclick btnFab\nwait 2000\n" +
                 "type txtName Counter terminal\nselect spnProcessorType 1\nmenu mnuOpSave\nwait 1500\ndialog positive\n" +
                 "type txtLocationId 1\ntype txtTerminalId 7\nmenu mnuOpSave\nwait 2000",
                 new Dictionary<string, string> { ["LANVITIA_USB_DEVICES"] = "0x0403:0x6001=127.0.0.1:1" } );
@@ -43,12 +43,13 @@ namespace Tests.App
         public void CardPaymentOnThePinpadStopsAtTheLicenceCheckForANewUserAndTheSaleIsPaidWithoutIt ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until OperationSale\n" +
+            string output = AppHost.LoggedIn ( data, "wait 2000\n" +
                 // Settings: sales without stock allowed; a BlueCash-50 pinpad for cash payments.
                 "item left_drawer 14\nuntil Settings\nclick ctvAllowNegativeAvailability\nclick lblPaymentProcessors\nuntil ChooseEditPaymentProcessors\n" +
                 "click btnFab\nuntil EditNewPaymentProcessor\ntype txtName Pinpad\nselect spnProcessorType 0\nmenu mnuOpSave\nuntil ChooseEditPaymentProcessors\n" +
                 // The sale: a new item Tea 12.34 put on the grid, sold and finished with cash.
-                "item left_drawer 0\nuntil OperationSale\nwait 3000\nlongclick \"\"\nwait 2000\ndialog 0\nuntil ChooseEditItems\nwait 2000\nclick btnFab\nuntil EditNewItem\nwait 2000\n" +
+                // (the sale opens on the only location and partner, or after picking them)
+                "item left_drawer 0\nwait 3000\nitem android:list 0\nwait 3000\nitem android:list 0\nuntil OperationSale\nwait 3000\nlongclick \"\"\nwait 2000\ndialog 0\nuntil ChooseEditItems\nwait 2000\nclick btnFab\nuntil EditNewItem\nwait 2000\n" +
                 "type txtCode T1\ntype txtName Tea\ntype txtMesUnit pcs\ntype txtRegularPrice 12.34\nmenu Save\nuntil ChooseEditItems\nwait 3000\nitem livBaseList 1\nuntil OperationSale\nwait 4000\n" +
                 "click \"Tea\\n12.34\"\nwait 2000\nmenu btnFinish\nwait 4000\ndialog positive\nwait 6000\ndialog neutral\nwait 6000" );
 

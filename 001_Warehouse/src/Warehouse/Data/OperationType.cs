@@ -273,7 +273,7 @@ namespace Warehouse.Data
         Waste = 252,
         WaybillIn = 253,
         WholeSale = 254,
-        WholesaleOrder = 255,
+        WholesaleOrder = Sale, // the name RestaurantOrder uses for the sale it makes (CreateSale) and for a sale it edits
         WorkPass = 256,
         WorksheetForStockCount = 257,
         WriteOff = 258,
