@@ -16,7 +16,7 @@
 //   screen              prints the screen again
 //   wait MS             waits MS milliseconds (for work the app does in the background)
 //   quit                ends the program (so does the end of the input)
-// ID is a name from the resources (@+id/NAME), or "TEXT" in quotes: the first shown view with that text
+// ID is a name from the resources (@+id/NAME; a menu item's open search box by the item's id), or "TEXT" in quotes: the first shown view with that text
 // (for views the app makes in code, without an id; \n in TEXT is a line break). A view must be shown (and enabled) to be used, and
 // while a dialog is open only the dialog on top can be used (as on Android).
 // Empty lines and lines starting with # are skipped.
@@ -363,7 +363,7 @@ static class Program
 				throw new HostError ($"no view shows the text {name}");
 		} else {
 			var id = resources.IdOf ("id", name) ?? throw new HostError ($"no id called {name} in the app's resources");
-			ActivityThread.Send (() => found = Roots ().Select (root => root.FindViewById (id)).FirstOrDefault (v => v != null));
+			ActivityThread.Send (() => found = Roots ().Select (root => root.FindViewById (id)).FirstOrDefault (v => v != null) ?? ActionBox (id));
 			if (found == null)
 				throw new HostError (Dialog.OpenDialogs.Count > 0 ? $"no view {name} in the dialog on top (close it first)" : $"no view {name} on the screen");
 		}
@@ -384,6 +384,14 @@ static class Program
 		} else if (ActivityThread.CurrentActivity is Activity activity) {
 			yield return activity.Window.DecorView;
 		}
+	}
+
+	/// <summary>The text box of the menu item's action view (a search box in the action bar) while it is open.</summary>
+	static View? ActionBox (int id)
+	{
+		if (Dialog.OpenDialogs.Count > 0 || ActivityThread.CurrentActivity?.OptionsMenu?.FindItem (id) is not IMenuItem { IsActionViewExpanded: true, ActionView: View view })
+			return null;
+		return view is ViewGroup group ? group.Children.OfType<EditText> ().FirstOrDefault () ?? view : view;
 	}
 
 	static View? WithText (View view, string text)

@@ -10,7 +10,7 @@ namespace Tests.App
     public class SaleJobTests
     {
         /// <summary>The login of the prepared shop; the sale opens on its only location and partner.</summary>
-        const string Login = "wait 12000\nclick btnLOGLogin\nwait 12000\n";
+        const string Login = "wait 15000\nclick btnLOGLogin\nwait 15000\n";
 
         /// <summary>A shop whose touch-screen grid holds, after the blank database's item "Default", two services made on
         /// the app's item screen: Cola 2.50 (barcode 4800001) and Tea 1.20 (barcode 4800002).</summary>
@@ -102,6 +102,63 @@ namespace Tests.App
             Assert.Equal ( new [] { "171|2|2|2.5", "171|3|1|1.2" },
                 Rows ( data, "SELECT OperationType, ItemId, OperationDetailQuantity, ROUND(OperationDetailPriceOut, 2) FROM Operations ORDER BY ItemId" ) );
             Assert.Equal ( new [] { "171|6.2|1" }, Rows ( data, "SELECT DISTINCT PaymentOperationType, PaymentQuantity, PaymentType FROM Payments" ) );
+        }
+        [Fact]
+        public void WaiterSavesAnOrderThatReopensOnTheNextSaleAndIsFinishedThere ()
+        {
+            string output = Stocked ( "click \"Cola\\n2.50\"\nwait 1500\nclick \"Tea\\n1.20\"\nwait 1500\nmenu btnSave\nwait 10000\n" +
+                "menu btnFinish\nwait 2500\ndialog positive\nwait 8000", out string data );
+
+            // Saved, the order comes back on the sale screen of its location and partner, with nothing left to save.
+            int saved = output.IndexOf ( "> menu btnSave", StringComparison.Ordinal );
+            string reopened = output.Substring ( output.IndexOf ( "> wait 10000", saved, StringComparison.Ordinal ) );
+            Shows ( reopened, "[0] text1 \"Cola\" | text3 \"2.50\"\n        [1] text1 \"Tea\" | text3 \"1.20\"" );
+            Shows ( reopened, "menu: btnSave \"Save\" (disabled) | btnFinish \"Finish\"\n" );
+            Shows ( output, "-- dialog \"Total: 3.70\" --" );
+            Assert.Equal ( new [] { "166|2|1", "166|3|1" }, Rows ( data, "SELECT OperationType, ItemId, OperationDetailQuantity FROM Operations WHERE OperationType = 166 ORDER BY ItemId" ) );
+            Assert.Equal ( new [] { "171|2|1", "171|3|1" }, Rows ( data, "SELECT OperationType, ItemId, OperationDetailQuantity FROM Operations WHERE OperationType = 171 ORDER BY ItemId" ) );
+            Assert.Equal ( new [] { "171|3.7" }, Rows ( data, "SELECT DISTINCT PaymentOperationType, PaymentQuantity FROM Payments" ) );
+        }
+
+        [Fact]
+        public void CashierChangesALinesQuantityAndFinalPriceAndIsToldADiscountOver100PercentIsRefused ()
+        {
+            string output = Stocked ( "click \"Cola\\n2.50\"\nwait 1500\nclick \"Tea\\n1.20\"\nwait 1500\nitem listViewOrder 0\nwait 2000\n" +
+                "click btnQuantity\nwait 1000\nclick btnNumpad3\ndialog positive\nwait 1000\n" +
+                "click btnFinalPrice\nwait 1000\nclick btnNumpad2\ndialog positive\nwait 1000\n" +
+                "click btnDiscount\nwait 1000\nclick btnNumpad1\nclick btnNumpad5\nclick btnNumpad0\ndialog positive\nwait 1500\n" +
+                "menu btnFinish\nwait 2500\ndialog positive\nwait 8000", out string data );
+
+            Shows ( output, "[0] text1 \"Cola\" | text3 \"3 pcs x 2.50\" | text4 \"-20%\"" );
+            Shows ( output, "btnFinalPrice Button \"2.00\"" );
+            Shows ( output, "toast: \"The discount must be between 0 and 100 percent!\"" );
+            Shows ( output, "-- dialog \"Total: 7.20\" --" );
+            Assert.Equal ( new [] { "2|3|20", "3|1|0" },
+                Rows ( data, "SELECT ItemId, OperationDetailQuantity, OperationDetailDiscount FROM Operations WHERE OperationType = 171 ORDER BY ItemId" ) );
+        }
+        [Fact]
+        public void CashierAddsASearchButtonToTheGridAndFindsAnItemByATypedBarcode ()
+        {
+            string output = Stocked ( "longclick \"\"\nwait 1500\ndialog 4\nwait 2000\nclick \"Search for items\"\nwait 4000\n" +
+                "menu action_search\nwait 500\ntype action_search 4800002\nwait 2500\nitem livBaseList 0\nwait 2500\nclick btnNumpad2\ndialog positive\nwait 5000", out string data );
+
+            int typed = output.IndexOf ( "> type action_search", StringComparison.Ordinal );
+            Shows ( output.Substring ( typed ), "livBaseList ListView (1 row)\n        [0] text1 \"Tea\"" );
+            Shows ( output, "-- dialog \"Tea\" --" );
+            Shows ( Last ( output ), "- Button \"Search for items\"" );
+            Shows ( Last ( output ), "listViewOrder ListView (1 row)\n        [0] text1 \"Tea\" | text3 \"2 pcs x 1.20\"" );
+            Assert.Contains ( "\"Type\":\"ItemSearch\"", Rows ( data, "SELECT CAST(Data AS TEXT) FROM CustomConfig WHERE Category = 'touchscreenentities'" ) [0] );
+        }
+        [Fact]
+        public void OwnerAddsACardPaymentTypeInTheSettingsAndTheCashierTakesACardPayment ()
+        {
+            string output = Stocked ( "item left_drawer 14\nwait 5000\nclick lblPaymentTypes\nwait 4000\nclick btnFab\nwait 3000\n" +
+                "type txtName Card\nselect spnType 2\nmenu mnuDone\nwait 3000\nitem left_drawer 0\nwait 8000\n" +
+                "click \"Cola\\n2.50\"\nwait 1500\nmenu btnFinish\nwait 2500\nselect spnPaymentTypes 1\nwait 500\ndialog positive\nwait 8000", out string data );
+
+            Shows ( output, "spnPaymentTypes Spinner selected 1 \"Card\" of [\"Cash\" | \"Card\"]" );
+            Assert.Equal ( new [] { "2|Card|2" }, Rows ( data, "SELECT PaymentTypeId, PaymentType_Name, PaymentType_Type FROM PaymentTypes WHERE PaymentTypeId > 1" ) );
+            Assert.Equal ( new [] { "171|2.5|2" }, Rows ( data, "SELECT PaymentOperationType, PaymentQuantity, PaymentType FROM Payments WHERE PaymentMode = 1" ) );
         }
     }
 }

@@ -411,7 +411,11 @@ public static class ActivityThread
 	/// <summary>Picks an item of the on-screen activity's options menu (as a tap on it).</summary>
 	public static void SelectMenuItem (IMenuItem item)
 	{
-		Post (() => CurrentActivity?.PerformOptionsItemSelected (item));
+		Post (() => {
+			// An item with an action view (a search box) opens it in the action bar when the activity does not handle the tap.
+			if (CurrentActivity?.PerformOptionsItemSelected (item) != true && item.ActionView != null)
+				item.ExpandActionView ();
+		});
 	}
 
 	/// <summary>
