@@ -10,7 +10,7 @@ namespace Tests.App
     public class SaleJobTests
     {
         /// <summary>The login of the prepared shop; the sale opens on its only location and partner.</summary>
-        const string Login = "wait 15000\nclick btnLOGLogin\nwait 15000\n";
+        const string Login = "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 3000\n";
 
         /// <summary>A shop whose touch-screen grid holds, after the blank database's item "Default", two services made on
         /// the app's item screen: Cola 2.50 (barcode 4800001) and Tea 1.20 (barcode 4800002).</summary>

@@ -11,8 +11,8 @@ namespace Tests.App
         public void NewUserCreatesADatabaseNamesTheDeviceLogsInAndOpensASaleForTheOnlyLocationAndPartner ()
         {
             string data = AppHost.NewDataFolder ();
-            string output = AppHost.Run ( data, "wait 6000\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nwait 20000\n" +
-                "type txtCreateNew till1\nmenu mnuDone\nwait 6000\nclick btnLOGLogin\nwait 10000" );
+            string output = AppHost.Run ( data, "until NewDatabase\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
+                "type txtCreateNew till1\nmenu mnuDone\nuntil Login\nclick btnLOGLogin\nuntil OperationSale\nwait 1000" );
 
             int newDatabase = output.IndexOf ( "== LanviTia.Activities.NewDatabase", StringComparison.Ordinal );
             int workstation = output.IndexOf ( "== LanviTia.Activities.ChooseWorkstation", StringComparison.Ordinal );

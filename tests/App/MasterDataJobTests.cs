@@ -1,0 +1,138 @@
+using System;
+using System.IO;
+using Mono.Data.Sqlite;
+using Xunit;
+
+namespace Tests.App
+{
+    /// <summary>The master data jobs (items, partners, locations, users, VAT groups, payment types) run from the drawer after login.</summary>
+    public class MasterDataJobTests
+    {
+        static object Scalar ( string data, string sql )
+        {
+            using ( var connection = new SqliteConnection ( "Data Source=" + Path.Combine ( data, "shop.db3" ) ) )
+            {
+                connection.Open ();
+                using ( var command = new SqliteCommand ( sql, connection ) )
+                    return command.ExecuteScalar ();
+            }
+        }
+
+        /// <summary>What the host printed from the last <paramref name="command"/> on (up to the next <paramref name="until"/>).</summary>
+        static string After ( string output, string command, string until = null )
+        {
+            int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
+            Assert.True ( at >= 0, output );
+            int end = until == null ? -1 : output.IndexOf ( "> " + until, at, StringComparison.Ordinal );
+            return end < 0 ? output.Substring ( at ) : output.Substring ( at, end - at );
+        }
+
+        [Fact]
+        public void ItemsAreCreatedEditedAndDeletedAndAnEmptyNameIsRefused ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "item left_drawer 9\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtCode A1\ntype txtName Apple\ntype txtBarCode1 4600000000011\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\nmenu Save\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtCode P1\ntype txtMesUnit kg\nmenu Save\nwait 500\ndialog positive\ntype txtName Pear\ntype txtRegularPrice 3.20\nmenu Save\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtCode U1\ntype txtName Plum\ntype txtMesUnit kg\nmenu Save\nwait 1500\n" +
+                "item livBaseList 0\nwait 1500\ntype txtRegularPrice 2.75\ntype txtTradePrice 1.10\nmenu Save\nwait 1500\n" +
+                "longitem livBaseList 2\ndialog 1\ndialog positive\nwait 1500\nscreen" );
+
+            Assert.Contains ( "message: \"Name is empty\"", output );
+            string list = After ( output, "screen" );
+            Assert.Contains ( "text1 \"Apple\" | text2 \"A1\" | text3 \"0 x 2.75\"", list );
+            Assert.Contains ( "text1 \"Pear\" | text2 \"P1\" | text3 \"0 x 3.20\"", list );
+            Assert.DoesNotContain ( "Plum", list );
+            Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Items" ) );
+            Assert.Equal ( "4600000000011|pcs|1.1|2.75", Scalar ( data, "SELECT ItemBarcode1 || '|' || ItemMeasUnit || '|' || ItemTradePrice || '|' || ItemRegularPrice FROM Items WHERE ItemCode = 'A1'" ) );
+        }
+
+        [Fact]
+        public void VatGroupsAreCreatedAndEditedAndADuplicateCodeIsRefused ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "item left_drawer 10\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtName Standard\nselect spnCode 1\ntype txtValue 20\nmenu mnuSave\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtName Reduced\nselect spnCode 1\ntype txtValue 9\nmenu mnuSave\nwait 500\nselect spnCode 2\nmenu mnuSave\nwait 1500\n" +
+                "item livBaseList 1\nwait 1000\ntype txtValue 10\nmenu mnuSave\nwait 1500\nscreen" );
+
+            Assert.Contains ( "toast: \"VAT group code B is already in use\"", output );
+            string list = After ( output, "screen" );
+            Assert.Contains ( "textView1 \"Reduced\" | textView3 \"10%\"", list );
+            Assert.Contains ( "textView1 \"Standard\" | textView3 \"20%\"", list );
+            Assert.Equal ( "B|20.0;C|10.0", Scalar ( data, "SELECT group_concat(VATGroupCode || '|' || VATGroupValue, ';') FROM (SELECT * FROM VATGroups WHERE VATGroupId > 1 ORDER BY VATGroupCode)" ) );
+        }
+
+        [Fact]
+        public void UsersAreCreatedAndEditedAndTheNewUserLogsInAfterAWrongPassword ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "item left_drawer 11\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtName Anna\ntype txtCode U1\ntype txtPassword1 1234\ntype txtPassword2 1234\nmenu menu_save\nwait 1500\n" +
+                "click btnFab\nwait 1000\ntype txtName Anna\ntype txtPassword1 55\ntype txtPassword2 55\nmenu menu_save\nwait 500\ndialog negative\ntype txtName Boris\nmenu menu_save\nwait 1500\n" +
+                "item livBaseList 1\nwait 1000\ntype txtDisplayName \"Boris B.\"\nmenu menu_save\nwait 1500\nscreen\n" +
+                "item left_drawer 18\nwait 2000\nselect spnLOGUser 1\ntype txtLOGPassword 56\nclick btnLOGLogin\nwait 2000\ntype txtLOGPassword 55\nclick btnLOGLogin\nwait 3000" );
+
+            Assert.Contains ( "message: \"User Anna already exists\"", output );
+            string users = After ( output, "screen" );
+            Assert.Contains ( "textView1 \"Anna\" | textView2 \"Owner\"", users );
+            Assert.Contains ( "textView1 \"Boris\" | textView2 \"Operator\"", users );
+            Assert.Contains ( "toast: \"Invalid user name or password!\"", After ( output, "type txtLOGPassword 56", "type txtLOGPassword 55" ) );
+            Assert.Contains ( "== LanviTia.Activities.ChooseEditLocations", After ( output, "type txtLOGPassword 55" ) );
+            Assert.Equal ( "Boris B.|0", Scalar ( data, "SELECT UserName2 || '|' || UserLevel FROM Users WHERE UserName = 'Boris'" ) );
+            Assert.Equal ( "Login failed.;Successful login.", Scalar ( data, "SELECT group_concat(substr(AppLogMessage, 1, instr(AppLogMessage, '.')), ';') FROM (SELECT * FROM ApplicationLog " +
+                "WHERE AppLogUserId = (SELECT UserId FROM Users WHERE UserName = 'Boris') ORDER BY AppLogId)" ) );
+        }
+
+        [Fact]
+        public void PartnersAreCreatedAndEditedFromThePartnerListAndAnEmptyNameIsRefused ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "item android:list 0\nwait 2500\nclick FloatingActionButton\nwait 1500\nclick FloatingActionButton\nwait 1500\n" +
+                "type txtName \"Acme Ltd\"\ntype txtCode C1\ntype txtCity Sofia\ntype txtTelephone 555-0101\nmenu muSave\nwait 1500\n" +
+                "click FloatingActionButton\nwait 1500\ntype txtCode C2\nmenu muSave\nwait 500\ntype txtName \"Beta Trade\"\ntype txtTaxNo BG123456789\nselect spnPartnerPriceGroup 1\nmenu muSave\nwait 1500\n" +
+                "longitem android:list 0\ndialog 0\nwait 1500\ntype txtCity Plovdiv\nmenu muSave\nwait 1500\nscreen" );
+
+            Assert.Contains ( "toast: \"Name is empty\"", output );
+            string list = After ( output, "screen" );
+            Assert.Contains ( "textView1 \"Acme Ltd\" | textView1Right \"C1\" | textView2 \"Plovdiv\" | textView2Right \"555-0101\"", list );
+            Assert.Contains ( "textView1 \"Beta Trade\" | textView1Right \"C2\"", list );
+            Assert.Equal ( "C1|Plovdiv|1;C2|BG123456789|2", Scalar ( data, "SELECT group_concat(PartnerCode || '|' || COALESCE(NULLIF(PartnerCity, ''), PartnerTaxNumber) || '|' || PartnerPriceGroup, ';') " +
+                "FROM (SELECT * FROM Partners WHERE PartnerId > 1 ORDER BY PartnerCode)" ) );
+        }
+
+        [Fact]
+        public void LocationsAreCreatedAndEditedFromTheLocationListAndADuplicateNameIsQuestioned ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "click FloatingActionButton\nwait 1500\ntype txtLocationName Warehouse\ntype txtLocationCode W1\nmenu muSave\nwait 1500\n" +
+                "click FloatingActionButton\nwait 1500\ntype txtLocationName Warehouse\ntype txtLocationCode S2\nselect spnLocationPriceGroup 1\nmenu muSave\nwait 500\n" +
+                "dialog negative\ntype txtLocationName \"Shop 2\"\nmenu muSave\nwait 1500\n" +
+                "longitem android:list 2\ndialog 0\nwait 1500\ntype txtLocationDisplayName \"Main warehouse\"\nmenu muSave\nwait 1500\nscreen" );
+
+            Assert.Contains ( "message: \"Location Warehouse already exists\"", output );
+            string list = After ( output, "screen" );
+            Assert.Contains ( "label \"Shop 2\"", list );
+            Assert.Contains ( "label \"Warehouse\"", list );
+            Assert.Equal ( "S2|Shop 2|2;W1|Main warehouse|1", Scalar ( data, "SELECT group_concat(LocationCode || '|' || LocationName2 || '|' || LocationPriceGroup, ';') " +
+                "FROM (SELECT * FROM Locations WHERE LocationId > 1 ORDER BY LocationCode)" ) );
+        }
+
+        [Fact]
+        public void PaymentTypesAreCreatedAndEditedFromSettingsAndADuplicateCodeIsRefused ()
+        {
+            string data = AppHost.Shop ();
+            string output = AppHost.LoggedIn ( data, "item left_drawer 14\nwait 2000\nclick lblPaymentTypes\nwait 2000\n" +
+                "click btnFab\nwait 1500\ntype txtName Card\ntype txtCode P2\nselect spnType 2\nmenu mnuDone\nwait 1500\n" +
+                "click btnFab\nwait 1500\ntype txtName Voucher\ntype txtCode P2\nselect spnType 3\nmenu mnuDone\nwait 1000\ntype txtCode P3\nmenu mnuDone\nwait 1500\n" +
+                "item livBaseList 2\nwait 1500\ntype txtName \"Gift voucher\"\ncheck chkPrintCashReceiptByDefault\nmenu mnuDone\nwait 1500\nscreen" );
+
+            Assert.Contains ( "toast: \"Payment type code P2 is already in use\"", output );
+            string list = After ( output, "screen" );
+            Assert.Contains ( "title \"Card\"", list );
+            Assert.Contains ( "title \"Gift voucher\"", list );
+            Assert.Equal ( "P2|Card|2|1;P3|Gift voucher|7|0", Scalar ( data, "SELECT group_concat(PaymentTypeCode || '|' || PaymentType_Name || '|' || PaymentType_Type || '|' || PaymentTypePrintCashReceiptByDefault, ';') " +
+                "FROM (SELECT * FROM PaymentTypes WHERE PaymentTypeId > 1 ORDER BY PaymentTypeCode)" ) );
+        }
+    }
+}
