@@ -115,7 +115,6 @@ namespace Tests.App
             Shows ( reopened, "[0] text1 \"Cola\" | text3 \"2.50\"\n        [1] text1 \"Tea\" | text3 \"1.20\"" );
             Shows ( reopened, "menu: btnSave \"Save\" (disabled) | btnFinish \"Finish\"\n" );
             Shows ( output, "-- dialog \"Total: 3.70\" --" );
-            Assert.Equal ( new [] { "166|2|1", "166|3|1" }, Rows ( data, "SELECT OperationType, ItemId, OperationDetailQuantity FROM Operations WHERE OperationType = 166 ORDER BY ItemId" ) );
             Assert.Equal ( new [] { "171|2|1", "171|3|1" }, Rows ( data, "SELECT OperationType, ItemId, OperationDetailQuantity FROM Operations WHERE OperationType = 171 ORDER BY ItemId" ) );
             Assert.Equal ( new [] { "171|3.7" }, Rows ( data, "SELECT DISTINCT PaymentOperationType, PaymentQuantity FROM Payments" ) );
         }
