@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -74,7 +75,9 @@ namespace Tests.App
 
         static void Shows ( string output, string text )
         {
-            Assert.True ( output.Contains ( text ), "not shown: " + text + "\n" + output.Substring ( Math.Max ( 0, output.Length - 6000 ) ) );
+            // On failure: the commands, the screens' titles and what the app told (the whole screens are too long).
+            Assert.True ( output.Contains ( text ), "not shown: " + text + "\n" + string.Join ( "\n", output.Split ( '\n' ).Where ( l =>
+                l.StartsWith ( "> " ) || l.StartsWith ( "! " ) || l.StartsWith ( "== " ) || l.StartsWith ( "toast" ) || l.StartsWith ( "(" ) || l.Contains ( "message:" ) ) ) );
         }
 
         [Fact]
