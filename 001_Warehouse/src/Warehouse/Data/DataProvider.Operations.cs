@@ -307,6 +307,10 @@ namespace Warehouse.Data
         /// </summary>
         private void CheckAvailability ( StockRow old, StockRow row, string itemName )
         {
+            // A non-inventory item (a service, Item.IsNonInventory) has no availability.
+            if ( ( ExecuteScalar<long> ( "SELECT COALESCE(ItemType, 0) FROM Items WHERE ItemId = @item", new DbParam ( "@item", row.ItemId ) ) & (long) Warehouse.Business.Entities.ItemType.Service ) != 0 )
+                return;
+
             var checks = new List<KeyValuePair<long, double>> ();
             Func<StockRow, long, double> change = ( r, location ) => r == null || r.ItemId != row.ItemId || r.LotId != row.LotId ? 0 :
                 ( r.LocationId == location ? ( r.TargetLocationId.HasValue ? -r.Applied : r.Applied ) : 0 ) +
