@@ -69,7 +69,9 @@ namespace Tests.App
         {
             string data = NewDataFolder ();
             Run ( data, "until NewDatabase\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
-                "type txtCreateNew till1\nmenu mnuDone\nuntil Login" );
+                "type txtCreateNew till1\nmenu mnuDone\nuntil Login\n" +
+                // The touch-screen layout the new database gets is written after a pause (lazy commit): let it be written.
+                "wait 3000" );
             return data;
         }
 

@@ -85,6 +85,7 @@ namespace LanviTia.Activities
                         }
 
                         intent = new Intent(this, activityType);
+                        intent.PutExtra("operationType", (int)type);
                         intent.PutExtra("autosaveId", Intent.GetStringExtra("autosaveId"));
                     }
                     else
