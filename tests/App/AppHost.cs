@@ -69,9 +69,7 @@ namespace Tests.App
         {
             string data = NewDataFolder ();
             Run ( data, "until NewDatabase\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
-                "type txtCreateNew till1\nmenu mnuDone\nuntil Login\n" +
-                // The touch-screen layout the new database gets is written after a pause (lazy commit): let it be written.
-                "wait 3000" );
+                "type txtCreateNew till1\nmenu mnuDone\nuntil Login\nwait 3000" );
             return data;
         }
 
