@@ -41,8 +41,8 @@ namespace Tests.App
 
             Assert.Contains ( "message: \"Name is empty\"", output );
             string list = After ( output, "screen" );
-            // the list shows the price with the 20% VAT of the item's group
-            Assert.Contains ( "text1 \"Apple\" | text2 \"A1\" | text3 \"0 x 3.30\"", list );
+            // prices include VAT by default (VATIncluded), so the list shows the price as typed
+            Assert.Contains ( "text1 \"Apple\" | text2 \"A1\" | text3 \"0 x 2.75\"", list );
             Assert.Contains ( "text1 \"Pear\" | text2 \"P1\" | text3 \"0 x 3.20\"", list );
             Assert.DoesNotContain ( "Plum", list );
             Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Items WHERE ItemCode <> ''" ) );
