@@ -107,7 +107,7 @@ namespace Tests.App
         public void LocationsAreCreatedAndEditedFromTheLocationListAndADuplicateNameIsQuestioned ()
         {
             string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "until OperationSale\nitem left_drawer 11\nuntil ChooseEditUsers\nwait 1000\nitem livBaseList 0\nuntil EditNewUser\nclick btnLocation\nuntil ChooseEditLocations\nwait 1000\n" +
+            string output = AppHost.LoggedIn ( data, "until OperationSale\nitem left_drawer 11\nuntil ChooseEditUsers\nwait 1000\nclick btnFab\nuntil EditNewUser\nclick btnLocation\nuntil ChooseEditLocations\nwait 1000\n" +
                 "click FloatingActionButton\nuntil EditNewLocation\ntype txtLocationName Warehouse\ntype txtLocationCode W1\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\n" +
                 "click FloatingActionButton\nuntil EditNewLocation\ntype txtLocationName Warehouse\ntype txtLocationCode S2\nselect spnLocationPriceGroup 1\nmenu muSave\nwait 500\n" +
                 "dialog negative\ntype txtLocationName \"Shop 2\"\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\n" +
@@ -144,11 +144,11 @@ namespace Tests.App
             string data = AppHost.Shop ();
             string output = AppHost.LoggedIn ( data, "until OperationSale\nwait 2000\n" +
                 "longclick Button:2\ndialog 0\nuntil ChooseEditItems\nclick btnFab\nuntil EditNewItem\ntype txtCode M1\ntype txtName Milk\ntype txtMesUnit l\ntype txtRegularPrice 1.80\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
-                "item livBaseList 1\nuntil OperationSale\nwait 1000\nclick \"Milk\"\nwait 1500\nscreen" );
+                "item livBaseList 1\nuntil OperationSale\nwait 1000\nclick \"Milk\\n1.80\"\nwait 1500\nscreen" );
 
             string sale = After ( output, "screen" );
             Assert.Contains ( "== LanviTia.Activities.OperationSale", sale );
-            Assert.Contains ( "- Button \"Milk\"", sale );
+            Assert.Contains ( "- Button \"Milk\\n1.80\"", sale );
             Assert.Contains ( "text1 \"Milk\" | text3 \"1.80\"", sale );
             Assert.Equal ( "M1|l|1.8", Scalar ( data, "SELECT ItemCode || '|' || ItemMeasUnit || '|' || ItemRegularPrice FROM Items WHERE ItemName = 'Milk'" ) );
         }
