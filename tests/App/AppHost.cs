@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using Mono.Data.Sqlite;
+using Xunit;
 
 namespace Tests.App
 {
@@ -73,13 +75,34 @@ namespace Tests.App
             return data;
         }
 
-        static void Copy ( string from, string to )
+        public static void Copy ( string from, string to )
         {
             Directory.CreateDirectory ( to );
             foreach ( string file in Directory.GetFiles ( from ) )
                 File.Copy ( file, Path.Combine ( to, Path.GetFileName ( file ) ) );
             foreach ( string dir in Directory.GetDirectories ( from ) )
                 Copy ( dir, Path.Combine ( to, Path.GetFileName ( dir ) ) );
+        }
+
+        /// <summary>The first value the query gives on the data folder's database (shop.db3, or the file named).</summary>
+        public static object Scalar ( string data, string sql, params string [] file )
+        {
+            string path = Path.Combine ( data, file.Length == 0 ? "shop.db3" : Path.Combine ( file ) );
+            using ( var connection = new SqliteConnection ( "Data Source=" + path ) )
+            {
+                connection.Open ();
+                using ( var command = new SqliteCommand ( sql, connection ) )
+                    return command.ExecuteScalar ();
+            }
+        }
+
+        /// <summary>The output from the last time the command was given (up to the next <paramref name="until"/> command).</summary>
+        public static string After ( string output, string command, string until = null )
+        {
+            int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
+            Assert.True ( at >= 0, output );
+            int end = until == null ? -1 : output.IndexOf ( "> " + until, at, StringComparison.Ordinal );
+            return end < 0 ? output.Substring ( at ) : output.Substring ( at, end - at );
         }
     }
 }

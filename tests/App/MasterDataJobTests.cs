@@ -8,24 +8,8 @@ namespace Tests.App
     /// <summary>The master data jobs (items, partners, locations, users, VAT groups, payment types) run from the drawer after login.</summary>
     public class MasterDataJobTests
     {
-        static object Scalar ( string data, string sql )
-        {
-            using ( var connection = new SqliteConnection ( "Data Source=" + Path.Combine ( data, "shop.db3" ) ) )
-            {
-                connection.Open ();
-                using ( var command = new SqliteCommand ( sql, connection ) )
-                    return command.ExecuteScalar ();
-            }
-        }
 
         /// <summary>What the host printed from the last <paramref name="command"/> on (up to the next <paramref name="until"/>).</summary>
-        static string After ( string output, string command, string until = null )
-        {
-            int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
-            Assert.True ( at >= 0, output );
-            int end = until == null ? -1 : output.IndexOf ( "> " + until, at, StringComparison.Ordinal );
-            return end < 0 ? output.Substring ( at ) : output.Substring ( at, end - at );
-        }
 
         [Fact]
         public void ItemsAreCreatedWithVatGroupPricesAndBarcodeEditedAndDeletedAndAnEmptyNameIsRefused ()
@@ -40,13 +24,13 @@ namespace Tests.App
                 "longitem livBaseList 3\ndialog 1\ndialog positive\nwait 1500\nscreen" );
 
             Assert.Contains ( "message: \"Name is empty\"", output );
-            string list = After ( output, "screen" );
+            string list = AppHost.After ( output, "screen" );
             // prices include VAT by default (VATIncluded), so the list shows the price as typed
             Assert.Contains ( "text1 \"Apple\" | text2 \"A1\" | text3 \"0 x 2.75\"", list );
             Assert.Contains ( "text1 \"Pear\" | text2 \"P1\" | text3 \"0 x 3.20\"", list );
             Assert.DoesNotContain ( "Plum", list );
-            Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Items WHERE ItemCode <> ''" ) );
-            Assert.Equal ( "4600000000011|pcs|1.1|2.75|Standard", Scalar ( data, "SELECT ItemBarcode1 || '|' || ItemMeasUnit || '|' || ItemTradePrice || '|' || ItemRegularPrice || '|' || VATGroupName " +
+            Assert.Equal ( 2L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM Items WHERE ItemCode <> ''" ) );
+            Assert.Equal ( "4600000000011|pcs|1.1|2.75|Standard", AppHost.Scalar ( data, "SELECT ItemBarcode1 || '|' || ItemMeasUnit || '|' || ItemTradePrice || '|' || ItemRegularPrice || '|' || VATGroupName " +
                 "FROM Items JOIN VATGroups ON ItemVatGroupId = VATGroupId WHERE ItemCode = 'A1'" ) );
         }
 
@@ -60,10 +44,10 @@ namespace Tests.App
                 "item livBaseList 1\nuntil EditNewVATGroup\ntype txtValue 10\nmenu mnuSave\nuntil ChooseEditVATGroups\nwait 1000\nscreen" );
 
             Assert.Contains ( "toast: \"VAT group code B is already in use\"", output );
-            string list = After ( output, "screen" );
+            string list = AppHost.After ( output, "screen" );
             Assert.Contains ( "textView1 \"Reduced\" | textView3 \"10%\"", list );
             Assert.Contains ( "textView1 \"Standard\" | textView3 \"20%\"", list );
-            Assert.Equal ( "B|20.0;C|10.0", Scalar ( data, "SELECT group_concat(VATGroupCode || '|' || VATGroupValue, ';') FROM (SELECT * FROM VATGroups WHERE VATGroupId > 1 ORDER BY VATGroupCode)" ) );
+            Assert.Equal ( "B|20.0;C|10.0", AppHost.Scalar ( data, "SELECT group_concat(VATGroupCode || '|' || VATGroupValue, ';') FROM (SELECT * FROM VATGroups WHERE VATGroupId > 1 ORDER BY VATGroupCode)" ) );
         }
 
         [Fact]
@@ -77,12 +61,12 @@ namespace Tests.App
                 "item left_drawer 18\nuntil Login\nselect spnLOGUser 1\ntype txtLOGPassword 56\nclick btnLOGLogin\nwait 2000\ntype txtLOGPassword 55\nclick btnLOGLogin\nwait 3000" );
 
             Assert.Contains ( "message: \"User Anna already exists\"", output );
-            string users = After ( output, "screen" );
+            string users = AppHost.After ( output, "screen" );
             Assert.Contains ( "textView1 \"Anna\" | textView2 \"Owner\"", users );
             Assert.Contains ( "textView1 \"Boris\" | textView2 \"Operator\"", users );
-            Assert.Contains ( "toast: \"Invalid user name or password!\"", After ( output, "type txtLOGPassword 56", "type txtLOGPassword 55" ) );
-            Assert.Equal ( "Boris B.|0", Scalar ( data, "SELECT UserName2 || '|' || UserLevel FROM Users WHERE UserName = 'Boris'" ) );
-            Assert.Equal ( "Login failed.;Successful login.", Scalar ( data, "SELECT group_concat(substr(AppLogMessage, 1, instr(AppLogMessage, '.')), ';') FROM (SELECT * FROM ApplicationLog " +
+            Assert.Contains ( "toast: \"Invalid user name or password!\"", AppHost.After ( output, "type txtLOGPassword 56", "type txtLOGPassword 55" ) );
+            Assert.Equal ( "Boris B.|0", AppHost.Scalar ( data, "SELECT UserName2 || '|' || UserLevel FROM Users WHERE UserName = 'Boris'" ) );
+            Assert.Equal ( "Login failed.;Successful login.", AppHost.Scalar ( data, "SELECT group_concat(substr(AppLogMessage, 1, instr(AppLogMessage, '.')), ';') FROM (SELECT * FROM ApplicationLog " +
                 "WHERE AppLogUserId = (SELECT UserId FROM Users WHERE UserName = 'Boris') ORDER BY AppLogId)" ) );
         }
 
@@ -96,10 +80,10 @@ namespace Tests.App
                 "longitem android:list 0\ndialog 0\nuntil EditNewPartner\ntype txtCity Plovdiv\nmenu muSave\nuntil ChooseEditPartners\nwait 1000\nscreen" );
 
             Assert.Contains ( "toast: \"Name is empty\"", output );
-            string list = After ( output, "screen" );
+            string list = AppHost.After ( output, "screen" );
             Assert.Contains ( "textView1 \"Acme Ltd\" | textView1Right \"C1\" | textView2 \"Plovdiv\" | textView2Right \"555-0101\"", list );
             Assert.Contains ( "textView1 \"Beta Trade\" | textView1Right \"C2\"", list );
-            Assert.Equal ( "C1|Plovdiv|1;C2|BG123456789|2", Scalar ( data, "SELECT group_concat(PartnerCode || '|' || COALESCE(NULLIF(PartnerCity, ''), PartnerTaxNumber) || '|' || PartnerPriceGroup, ';') " +
+            Assert.Equal ( "C1|Plovdiv|1;C2|BG123456789|2", AppHost.Scalar ( data, "SELECT group_concat(PartnerCode || '|' || COALESCE(NULLIF(PartnerCity, ''), PartnerTaxNumber) || '|' || PartnerPriceGroup, ';') " +
                 "FROM (SELECT * FROM Partners WHERE PartnerId > 1 ORDER BY PartnerCode)" ) );
         }
 
@@ -114,10 +98,10 @@ namespace Tests.App
                 "longitem android:list 2\ndialog 0\nuntil EditNewLocation\ntype txtLocationDisplayName \"Main warehouse\"\nmenu muSave\nuntil ChooseEditLocations\nwait 1000\nscreen" );
 
             Assert.Contains ( "message: \"Location Warehouse already exists\"", output );
-            string list = After ( output, "screen" );
+            string list = AppHost.After ( output, "screen" );
             Assert.Contains ( "label \"Shop 2\"", list );
             Assert.Contains ( "label \"Warehouse\"", list );
-            Assert.Equal ( "S2|Shop 2|2;W1|Main warehouse|1", Scalar ( data, "SELECT group_concat(LocationCode || '|' || LocationName2 || '|' || LocationPriceGroup, ';') " +
+            Assert.Equal ( "S2|Shop 2|2;W1|Main warehouse|1", AppHost.Scalar ( data, "SELECT group_concat(LocationCode || '|' || LocationName2 || '|' || LocationPriceGroup, ';') " +
                 "FROM (SELECT * FROM Locations WHERE LocationId > 1 ORDER BY LocationCode)" ) );
         }
 
@@ -131,10 +115,10 @@ namespace Tests.App
                 "item livBaseList 2\nuntil EditNewPaymentType\ntype txtName \"Gift voucher\"\ncheck chkPrintCashReceiptByDefault\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\nscreen" );
 
             Assert.Contains ( "toast: \"Payment type code P2 is already in use\"", output );
-            string list = After ( output, "screen" );
+            string list = AppHost.After ( output, "screen" );
             Assert.Contains ( "title \"Card\"", list );
             Assert.Contains ( "title \"Gift voucher\"", list );
-            Assert.Equal ( "P2|Card|2|1;P3|Gift voucher|7|0", Scalar ( data, "SELECT group_concat(PaymentTypeCode || '|' || PaymentType_Name || '|' || PaymentType_Type || '|' || PaymentTypePrintCashReceiptByDefault, ';') " +
+            Assert.Equal ( "P2|Card|2|1;P3|Gift voucher|7|0", AppHost.Scalar ( data, "SELECT group_concat(PaymentTypeCode || '|' || PaymentType_Name || '|' || PaymentType_Type || '|' || PaymentTypePrintCashReceiptByDefault, ';') " +
                 "FROM (SELECT * FROM PaymentTypes WHERE PaymentTypeId > 1 ORDER BY PaymentTypeCode)" ) );
         }
 
@@ -146,11 +130,11 @@ namespace Tests.App
                 "longclick Button:2\ndialog 0\nuntil ChooseEditItems\nclick btnFab\nuntil EditNewItem\ntype txtCode M1\ntype txtName Milk\ntype txtMesUnit l\ntype txtRegularPrice 1.80\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
                 "item livBaseList 1\nuntil OperationSale\nwait 1000\nclick \"Milk\\n1.80\"\nwait 1500\nscreen" );
 
-            string sale = After ( output, "screen" );
+            string sale = AppHost.After ( output, "screen" );
             Assert.Contains ( "== LanviTia.Activities.OperationSale", sale );
             Assert.Contains ( "- Button \"Milk\\n1.80\"", sale );
             Assert.Contains ( "text1 \"Milk\" | text3 \"1.80\"", sale );
-            Assert.Equal ( "M1|l|1.8", Scalar ( data, "SELECT ItemCode || '|' || ItemMeasUnit || '|' || ItemRegularPrice FROM Items WHERE ItemName = 'Milk'" ) );
+            Assert.Equal ( "M1|l|1.8", AppHost.Scalar ( data, "SELECT ItemCode || '|' || ItemMeasUnit || '|' || ItemRegularPrice FROM Items WHERE ItemName = 'Milk'" ) );
         }
     }
 }

@@ -28,19 +28,9 @@ namespace Tests.App
             return "item left_drawer " + drawerRow + "\nwait 2500\nitem android:list 0\nwait 2500\nitem android:list 0\nwait 2500\n";
         }
 
-        static object Scalar ( string data, string sql )
-        {
-            using ( var connection = new SqliteConnection ( "Data Source=" + Path.Combine ( data, "shop.db3" ) ) )
-            {
-                connection.Open ();
-                using ( var command = new SqliteCommand ( sql, connection ) )
-                    return command.ExecuteScalar ();
-            }
-        }
-
         static double Stock ( string data, string item )
         {
-            return Convert.ToDouble ( Scalar ( data, "SELECT IFNULL(SUM(s.Quantity), 0) FROM Store s JOIN Items i ON i.ItemId = s.ItemId WHERE i.ItemName = '" + item + "'" ) );
+            return Convert.ToDouble ( AppHost.Scalar ( data, "SELECT IFNULL(SUM(s.Quantity), 0) FROM Store s JOIN Items i ON i.ItemId = s.ItemId WHERE i.ItemName = '" + item + "'" ) );
         }
 
         /// <summary>A saved operation makes way for a new one: the location chooser, or (the only location chosen by
@@ -48,13 +38,6 @@ namespace Tests.App
         static bool NextOperation ( string screen )
         {
             return screen.Contains ( "== LanviTia.Activities.ChooseEditLocations" ) || screen.Contains ( "listViewOrder ListView (0 rows)" );
-        }
-
-        static string After ( string output, string command )
-        {
-            int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
-            Assert.True ( at >= 0, output );
-            return output.Substring ( at );
         }
 
         [Fact]
@@ -68,8 +51,8 @@ namespace Tests.App
 
             Assert.Contains ( "== LanviTia.Activities.OperationPurchase \"Purchase\" / \"Default\"", output );
             Assert.Contains ( "toast: \"The quantity of item \\\"Banana\\\" is not valid!\"", output );
-            Assert.True ( NextOperation ( After ( output, "wait 3000" ) ), output );
-            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.Purchase ) );
+            Assert.True ( NextOperation ( AppHost.After ( output, "wait 3000" ) ), output );
+            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.Purchase ) );
             Assert.Equal ( 2.0, Stock ( data, "Apple" ) );
             Assert.Equal ( 4.0, Stock ( data, "Banana" ) );
         }
@@ -80,9 +63,9 @@ namespace Tests.App
             string output = AppHost.LoggedIn ( data, Items + Open ( 6 ) + Grid +
                 "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nitem listViewOrder 0\nwait 500\nclick btnQtyInc\nwait 500\nmenu btnFinish\nwait 3000" );
 
-            Assert.Contains ( "text1 \"Apple\" | text3 \"2 pcs x", After ( output, "click btnQtyInc" ) );
-            Assert.True ( NextOperation ( After ( output, "wait 3000" ) ), output );
-            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.StockTaking ) );
+            Assert.Contains ( "text1 \"Apple\" | text3 \"2 pcs x", AppHost.After ( output, "click btnQtyInc" ) );
+            Assert.True ( NextOperation ( AppHost.After ( output, "wait 3000" ) ), output );
+            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.StockTaking ) );
             Assert.Equal ( 2.0, Stock ( data, "Apple" ) );
             Assert.Equal ( 1.0, Stock ( data, "Banana" ) );
         }
@@ -98,11 +81,11 @@ namespace Tests.App
             string output = AppHost.LoggedIn ( data, Items + Open ( drawerRow ) + Grid +
                 "click \"Apple\\n" + applePrice + "\"\nwait 800\nclick \"Banana\\n" + bananaPrice + "\"\nwait 800\nmenu btnFinish\nwait 1500" );
 
-            string finish = After ( output, "menu btnFinish" );
+            string finish = AppHost.After ( output, "menu btnFinish" );
             Assert.Contains ( "== LanviTia.Activities." + screen + " \"" + operation + "\"", finish );
             Assert.Contains ( "[1] text1 \"Banana\"", finish );
             Assert.Contains ( "message: \"This is a free version of the " + operation + " operation! To save your operation please purchase a license.\"", finish );
-            Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations" ) );
+            Assert.Equal ( 0L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM Operations" ) );
         }
 
         /// <summary>A purchase brings two items to "Default"; the transfer from there refuses "Default" as destination, then
@@ -117,10 +100,10 @@ namespace Tests.App
                 "click FloatingActionButton\nwait 1500\ntype txtLocationName \"Shop 2\"\ntype txtLocationCode S2\nmenu muSave\nwait 2000\nitem android:list 1\nwait 2500\n" + Grid +
                 "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nmenu btnFinish\nwait 3000" );
 
-            Assert.Contains ( "toast: \"The source and destination locations must be different\"", After ( output, "item left_drawer 4" ) );
-            Assert.Contains ( "lblOperationDestination TextView \"Shop 2\"", After ( output, "click \"Banana\\n0.00\"" ) );
-            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.Transfer ) );
-            Assert.Equal ( "1.0|0.0|1.0|1.0", Scalar ( data, "SELECT group_concat(Quantity, '|') FROM (SELECT s.Quantity FROM Store s JOIN Locations l ON l.LocationId = s.LocationId " +
+            Assert.Contains ( "toast: \"The source and destination locations must be different\"", AppHost.After ( output, "item left_drawer 4" ) );
+            Assert.Contains ( "lblOperationDestination TextView \"Shop 2\"", AppHost.After ( output, "click \"Banana\\n0.00\"" ) );
+            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.Transfer ) );
+            Assert.Equal ( "1.0|0.0|1.0|1.0", AppHost.Scalar ( data, "SELECT group_concat(Quantity, '|') FROM (SELECT s.Quantity FROM Store s JOIN Locations l ON l.LocationId = s.LocationId " +
                 "JOIN Items i ON i.ItemId = s.ItemId WHERE i.ItemName IN ('Apple', 'Banana') ORDER BY l.LocationName <> 'Default', i.ItemName)" ) );
         }
 
@@ -134,11 +117,11 @@ namespace Tests.App
                 "type txtLOGPassword 123\nclick btnLOGLogin\nwait 1000\ntype txtLOGPassword \"\"\nclick btnLOGLogin\nwait 4000" );
 
             Assert.Contains ( "-- dialog \"Operator End Of Day Report\" --", output );
-            Assert.Contains ( "== LanviTia.Activities.Login \"Confirm Your Password\"", After ( output, "click \"Operator End Of Day Report\"" ) );
-            Assert.Contains ( "toast: \"Invalid password!\"", After ( output, "type txtLOGPassword 123" ) );
-            Assert.Contains ( "Button \"Operator End Of Day Report\"", After ( output, "wait 4000" ) );
-            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage = 'Shift ended'" ) );
-            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage = 'End of day report was run (Operator End Of Day Report)'" ) );
+            Assert.Contains ( "== LanviTia.Activities.Login \"Confirm Your Password\"", AppHost.After ( output, "click \"Operator End Of Day Report\"" ) );
+            Assert.Contains ( "toast: \"Invalid password!\"", AppHost.After ( output, "type txtLOGPassword 123" ) );
+            Assert.Contains ( "Button \"Operator End Of Day Report\"", AppHost.After ( output, "wait 4000" ) );
+            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage = 'Shift ended'" ) );
+            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage = 'End of day report was run (Operator End Of Day Report)'" ) );
         }
 
         /// <summary>An advance taken from a partner on the payments screen (the new-payment button, the partner, the amount).</summary>
@@ -150,8 +133,8 @@ namespace Tests.App
                 "click btnNumpad2\nclick btnNumpad5\ndialog positive\nwait 3000" );
 
             Assert.Contains ( "== LanviTia.Activities.ChooseEditPartners \"All Partners\"", output );
-            Assert.Contains ( "lblPayment TextView \"25\"", After ( output, "click btnNumpad5" ) );
-            Assert.Equal ( 25.0, Convert.ToDouble ( Scalar ( data, "SELECT SUM(PaymentQuantity * PaymentSign) FROM Payments WHERE PaymentPartnerId = 1 AND PaymentMode = " +
+            Assert.Contains ( "lblPayment TextView \"25\"", AppHost.After ( output, "click btnNumpad5" ) );
+            Assert.Equal ( 25.0, Convert.ToDouble ( AppHost.Scalar ( data, "SELECT SUM(PaymentQuantity * PaymentSign) FROM Payments WHERE PaymentPartnerId = 1 AND PaymentMode = " +
                 (int) PaymentMode.Paid + " AND PaymentOperationType = " + (int) OperationType.AdvancePayment ) ) );
         }
     }

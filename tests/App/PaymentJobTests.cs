@@ -9,15 +9,6 @@ namespace Tests.App
     /// <summary>Payment processors from the app: configured in Settings, then a card payment at the end of a sale.</summary>
     public class PaymentJobTests
     {
-        static object Scalar ( string data, string sql )
-        {
-            using ( var connection = new SqliteConnection ( "Data Source=" + Path.Combine ( data, "shop.db3" ) ) )
-            {
-                connection.Open ();
-                using ( var command = new SqliteCommand ( sql, connection ) )
-                    return command.ExecuteScalar ();
-            }
-        }
 
         [Fact]
         public void BoricaTerminalIsConfiguredFromSettingsOnceEveryFieldIsFilled ()
@@ -32,7 +23,7 @@ namespace Tests.App
             Assert.Contains ( "spnSerialPort Spinner selected 0 \"/dev/bus/usb/001/002\"", output );
             Assert.Contains ( "message: \"Please fill out all the fields!\"", output );
             Assert.Contains ( "title \"Counter terminal\"", output.Substring ( output.LastIndexOf ( "== LanviTia.Activities.ChooseEditPaymentProcessors", StringComparison.Ordinal ) ) );
-            string saved = Scalar ( data, "SELECT Data FROM CustomConfig WHERE Category = 'paymentprocessors'" ) is byte [] bytes ? System.Text.Encoding.UTF8.GetString ( bytes ) : null;
+            string saved = AppHost.Scalar ( data, "SELECT Data FROM CustomConfig WHERE Category = 'paymentprocessors'" ) is byte [] bytes ? System.Text.Encoding.UTF8.GetString ( bytes ) : null;
             Assert.Contains ( "\"TypeName\":\"Borica\"", saved );
             Assert.Contains ( "\"SerialPort\":\"/dev/bus/usb/001/002\"", saved );
             Assert.Contains ( "\"LocationId\":\"1\"", saved );
@@ -55,7 +46,7 @@ namespace Tests.App
 
             Assert.Contains ( "message: \"The Payments Processor module is not free! To use this module please purchase a license.\"", output );
             // Past the check the sale goes on as an ordinary one: saved, paid in full, with nothing from the terminal.
-            Assert.Equal ( "12.34||1", Scalar ( data, "SELECT PaymentQuantity || '|' || PaymentTransactionNumber || '|' || PaymentSign FROM Payments WHERE PaymentMode = 1" ) );
+            Assert.Equal ( "12.34||1", AppHost.Scalar ( data, "SELECT PaymentQuantity || '|' || PaymentTransactionNumber || '|' || PaymentSign FROM Payments WHERE PaymentMode = 1" ) );
         }
     }
 }

@@ -72,27 +72,10 @@ namespace Tests.App
             }
         }
 
-        static object Scalar ( string data, string sql )
-        {
-            using ( var connection = new SqliteConnection ( "Data Source=" + Path.Combine ( data, "shop.db3" ) ) )
-            {
-                connection.Open ();
-                using ( var command = new SqliteCommand ( sql, connection ) )
-                    return command.ExecuteScalar ();
-            }
-        }
-
         /// <summary>Rows of the screen's list (or footer) as the host prints them.</summary>
         static string [] Rows ( string screen )
         {
             return Array.FindAll ( screen.Split ( '\n' ), l => l.TrimStart ().StartsWith ( "[", StringComparison.Ordinal ) && l.Contains ( "textView1" ) );
-        }
-
-        static string After ( string output, string command )
-        {
-            int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
-            Assert.True ( at >= 0, output );
-            return output.Substring ( at );
         }
 
         [Fact]
@@ -102,10 +85,10 @@ namespace Tests.App
                 "type \"\" 2\ntype \"\" 3\nclick btnRunReport\nuntil ReportResult\nmenu miTotals\nwait 500" );
 
             // The report tree: the 12 reports (the fiscal reports' folder shows only with a fiscal device).
-            string tree = After ( output, "until ReportsList" );
+            string tree = AppHost.After ( output, "until ReportsList" );
             Assert.Contains ( "livBaseList ListView (12 rows)", tree );
 
-            string result = After ( output, "menu miTotals" );
+            string result = AppHost.After ( output, "menu miTotals" );
             Assert.DoesNotContain ( "miExport", result );
             string [] rows = Rows ( result.Substring ( 0, result.IndexOf ( "lilFooter", StringComparison.Ordinal ) ) );
             Assert.Equal ( 2, rows.Length );
@@ -127,18 +110,18 @@ namespace Tests.App
 
             Assert.Contains ( "-- dialog \"Sale No. 0000000001\" --", output );
             Assert.Contains ( "message: \"Are you sure you want to annul this sale?\"", output );
-            string annulled = After ( output, "screen" );
+            string annulled = AppHost.After ( output, "screen" );
             string [] left = Rows ( annulled.Substring ( 0, annulled.IndexOf ( "> back", StringComparison.Ordinal ) ) );
             Assert.Equal ( new [] { "0000000002", "0000000003" }, Array.ConvertAll ( left, r => r.Substring ( r.IndexOf ( "textView1 \"", StringComparison.Ordinal ) + 11, 10 ) ) );
             Assert.Contains ( "-- dialog \"Purchase No. 0000000001\" --", output );
-            string purchase = After ( output, "wait 1000" );
+            string purchase = AppHost.After ( output, "wait 1000" );
             Assert.Contains ( "== LanviTia.Activities.OperationPurchase", purchase );
             Assert.Contains ( "text1 \"Tea\" | text3 \"10 pcs x", purchase );
 
             // Sale 1 is annulled: its lines are gone and the application log holds the void.
-            Assert.Equal ( 0L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171 AND OperationNumber = 1" ) );
-            Assert.Equal ( 2L, Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171" ) );
-            Assert.Equal ( 1L, Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE '%0000000001 | void%'" ) );
+            Assert.Equal ( 0L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171 AND OperationNumber = 1" ) );
+            Assert.Equal ( 2L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171" ) );
+            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE '%0000000001 | void%'" ) );
         }
     }
 }

@@ -35,18 +35,10 @@ namespace Tests.App
         static string Stocked ( string then, out string data )
         {
             data = AppHost.NewDataFolder ();
-            Copy ( stocked.Value, data );
+            AppHost.Copy ( stocked.Value, data );
             return AppHost.Run ( data, Login + then );
         }
 
-        static void Copy ( string from, string to )
-        {
-            Directory.CreateDirectory ( to );
-            foreach ( string file in Directory.GetFiles ( from ) )
-                File.Copy ( file, Path.Combine ( to, Path.GetFileName ( file ) ) );
-            foreach ( string dir in Directory.GetDirectories ( from ) )
-                Copy ( dir, Path.Combine ( to, Path.GetFileName ( dir ) ) );
-        }
 
         static List<string> Rows ( string data, string sql )
         {

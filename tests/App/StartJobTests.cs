@@ -12,22 +12,6 @@ namespace Tests.App
     /// database and autosave export/import, about.</summary>
     public class StartJobTests
     {
-        static object Scalar ( string file, string sql )
-        {
-            using ( var connection = new SqliteConnection ( "Data Source=" + file ) )
-            {
-                connection.Open ();
-                using ( var command = new SqliteCommand ( sql, connection ) )
-                    return command.ExecuteScalar ();
-            }
-        }
-
-        static string After ( string output, string command )
-        {
-            int at = output.LastIndexOf ( "> " + command, StringComparison.Ordinal );
-            Assert.True ( at >= 0, output );
-            return output.Substring ( at );
-        }
 
         /// <summary>The output from the command up to the next one given.</summary>
         static string Between ( string output, string command, string next )
@@ -55,19 +39,19 @@ namespace Tests.App
                 "type txtNewDatabaseName cafe\ncheck rbnSampleRestaurant\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
                 "type txtCreateNew till2\nmenu mnuDone\nuntil Login\nwait 3000" );
 
-            Assert.Contains ( "== LanviTia.Activities.Login", After ( output, "menu mnuDone" ) );
+            Assert.Contains ( "== LanviTia.Activities.Login", AppHost.After ( output, "menu mnuDone" ) );
             Assert.Contains ( "<string name=\"DbDatabase\">cafe</string>", Preferences ( data ) );
             // The sample restaurant's touch-screen layout: its item groups and tables.
-            string layout = (string) Scalar ( Path.Combine ( data, "cafe.db3" ), "SELECT CAST(Data AS TEXT) FROM CustomConfig WHERE Category = 'touchscreenentities'" );
+            string layout = (string) AppHost.Scalar ( data, "SELECT CAST(Data AS TEXT) FROM CustomConfig WHERE Category = 'touchscreenentities'", "cafe.db3" );
             Assert.Contains ( "\"Name\":\"Alcoholic\"", layout );
-            Assert.Equal ( "till2", Scalar ( Path.Combine ( data, "cafe.db3" ), "SELECT WorkstationName FROM Workstations" ) );
+            Assert.Equal ( "till2", AppHost.Scalar ( data, "SELECT WorkstationName FROM Workstations", "cafe.db3" ) );
 
             output = AppHost.Run ( data, "until Login\nmenu MenuLOGChangeDatabase\nwait 1500\nitem livBaseList 1\nwait 3000" );
 
-            string list = After ( output, "menu MenuLOGChangeDatabase" );
+            string list = AppHost.After ( output, "menu MenuLOGChangeDatabase" );
             Assert.Contains ( "[0] \"cafe\"", list );
             Assert.Contains ( "[1] \"shop\"", list );
-            Assert.Contains ( "== LanviTia.Activities.Login", After ( output, "item livBaseList 1" ) );
+            Assert.Contains ( "== LanviTia.Activities.Login", AppHost.After ( output, "item livBaseList 1" ) );
             Assert.Contains ( "<string name=\"DbDatabase\">shop</string>", Preferences ( data ) );
         }
 
@@ -103,8 +87,8 @@ namespace Tests.App
             string broken = Between ( text, "until DBConnectError", "click btnRetry" );
             Assert.Contains ( "== LanviTia.Activities.DBConnectError", broken );
             Assert.Contains ( "lblMessage TextView \"The connection with database was interrupted!\"", broken );
-            Assert.Contains ( "== LanviTia.Activities.DBConnectError", After ( text, "screen" ) );
-            Assert.Contains ( "== LanviTia.Activities.Login", After ( text, "wait 3000" ) );
+            Assert.Contains ( "== LanviTia.Activities.DBConnectError", AppHost.After ( text, "screen" ) );
+            Assert.Contains ( "== LanviTia.Activities.Login", AppHost.After ( text, "wait 3000" ) );
         }
 
         [Fact]
@@ -113,10 +97,10 @@ namespace Tests.App
             string data = AppHost.Shop ();
             string output = AppHost.Run ( data, "until Login\ntype txtLOGPassword nope\nclick btnLOGLogin\nwait 1500" );
 
-            string after = After ( output, "click btnLOGLogin" );
+            string after = AppHost.After ( output, "click btnLOGLogin" );
             Assert.Contains ( "toast: \"Invalid user name or password!\"", after );
             Assert.DoesNotContain ( "== LanviTia.Activities.OperationSale", after );
-            Assert.Equal ( 1L, Scalar ( Path.Combine ( data, "shop.db3" ), "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE 'Login failed%'" ) );
+            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE 'Login failed%'", "shop.db3" ) );
         }
 
         [Fact]
@@ -130,14 +114,14 @@ namespace Tests.App
                 "click lblSaveToStorage\nwait 1500\ntype txtLOGPassword nope\nclick btnLOGLogin\nwait 1000\ntype txtLOGPassword \"\"\nclick btnLOGLogin\nwait 1500\npick\nwait 1500\n" +
                 "click lblLoadFromStorage\nwait 1500\nclick btnLOGLogin\nwait 1500\npick cafe.bin\nwait 2000" );
 
-            string confirm = After ( output, "click lblSaveToStorage" );
+            string confirm = AppHost.After ( output, "click lblSaveToStorage" );
             Assert.Contains ( "== LanviTia.Activities.Login \"Confirm Your Password\"", confirm );
             Assert.Contains ( "toast: \"Invalid password!\"", Between ( output, "type txtLOGPassword nope", "type txtLOGPassword \"\"" ) );
             Assert.Contains ( "document picker (pick NAME | back): create \"shop.bin\"", confirm );
-            Assert.Equal ( "Owner", Scalar ( Path.Combine ( data, "Download", "shop.bin" ), "SELECT UserName FROM Users WHERE UserId = 1" ) );
+            Assert.Equal ( "Owner", AppHost.Scalar ( data, "SELECT UserName FROM Users WHERE UserId = 1", "Download", "shop.bin" ) );
 
-            Assert.Contains ( "toast: \"Database imported successfully!\"", After ( output, "pick cafe.bin" ) );
-            Assert.Equal ( "Owner", Scalar ( Path.Combine ( data, "cafe.db3" ), "SELECT UserName FROM Users WHERE UserId = 1" ) );
+            Assert.Contains ( "toast: \"Database imported successfully!\"", AppHost.After ( output, "pick cafe.bin" ) );
+            Assert.Equal ( "Owner", AppHost.Scalar ( data, "SELECT UserName FROM Users WHERE UserId = 1", "cafe.db3" ) );
         }
 
         [Fact]
@@ -148,7 +132,7 @@ namespace Tests.App
             // (The shop's layout may not auto-choose the only location: then it and the partner are picked from the lists.)
             string output = AppHost.LoggedIn ( first, "item android:list 0\nwait 2000\nitem android:list 0\nwait 2000\nuntil OperationSale\nwait 12000\nitem left_drawer 15\nwait 1500\n" +
                 "click lblSaveAutoSaveToStorage\nwait 1500\nclick btnLOGLogin\nwait 1500\npick\nwait 1500" );
-            Assert.Contains ( "document picker (pick NAME | back): create \"autosave.json\"", After ( output, "click lblSaveAutoSaveToStorage" ) );
+            Assert.Contains ( "document picker (pick NAME | back): create \"autosave.json\"", AppHost.After ( output, "click lblSaveAutoSaveToStorage" ) );
             string exported = File.ReadAllText ( Path.Combine ( first, "Download", "autosave.json" ) );
             Assert.Contains ( "\"ClassName\":\"Warehouse.Presentation.WbpSale\"", exported );
 
@@ -159,10 +143,10 @@ namespace Tests.App
             output = AppHost.LoggedIn ( second, "item left_drawer 14\nwait 2000\nclick ctvAutoSelectLocation\nwait 500\nitem left_drawer 15\nwait 1500\n" +
                 "click lblLoadAutoSaveFromStorage\nwait 1500\nclick btnLOGLogin\nwait 1500\npick autosave.json\nwait 2500\nclick btnLOGLogin\nwait 3000" );
 
-            string imported = After ( output, "pick autosave.json" );
+            string imported = AppHost.After ( output, "pick autosave.json" );
             Assert.Contains ( "toast: \"Autosave imported successfully!\"", imported );
             Assert.Contains ( "== LanviTia.Activities.Login", imported );
-            Assert.Contains ( "== LanviTia.Activities.OperationSale", After ( imported, "click btnLOGLogin" ) );
+            Assert.Contains ( "== LanviTia.Activities.OperationSale", AppHost.After ( imported, "click btnLOGLogin" ) );
             Assert.DoesNotContain ( "== LanviTia.Activities.ChooseEditLocations", imported );
             string stamp = System.Text.RegularExpressions.Regex.Match ( exported, "\"Timestamp\":\"[^\"]*\"" ).Value;
             Assert.StartsWith ( "\"Timestamp\":\"20", stamp );
@@ -190,7 +174,7 @@ namespace Tests.App
             Assert.Contains ( "== LanviTia.Activities.ItemNotFound", Between ( output, "camera 999", "click btnExit" ) );
             // Leaving the kiosk asks for a login first.
             Assert.Contains ( "== LanviTia.Activities.Login", Between ( output, "click btnExit", "item left_drawer 14" ) );
-            string settings = After ( output, "item left_drawer 14" );
+            string settings = AppHost.After ( output, "item left_drawer 14" );
             Assert.Contains ( "ctvShowScanBarcodeInPriceChecker CheckedTextView [x]", settings );
             Assert.Contains ( "lblStartupPageValue TextView \"Price Checker\"", settings );
         }
@@ -200,10 +184,10 @@ namespace Tests.App
         {
             string output = AppHost.LoggedIn ( "item left_drawer 17\nwait 1500\nclick lilCompany" );
 
-            string about = After ( output, "item left_drawer 17" );
+            string about = AppHost.After ( output, "item left_drawer 17" );
             Assert.Contains ( "lblProductName TextView \"MineLor Android Universal\"", about );
             Assert.Contains ( "lblVersion TextView \"23.5.9.1\"", about );
-            Assert.Contains ( "intent (outside the app): Intent { act=android.intent.action.VIEW dat=https://examplesoftware.example", After ( output, "click lilCompany" ) );
+            Assert.Contains ( "intent (outside the app): Intent { act=android.intent.action.VIEW dat=https://examplesoftware.example", AppHost.After ( output, "click lilCompany" ) );
         }
     }
 }
