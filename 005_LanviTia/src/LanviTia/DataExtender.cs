@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -34,19 +35,23 @@ namespace LanviTia
         protected override void AnnulSeldaNexTransfer(Transfer transfer, Guid? thisReplicaId)
         {
             bool result = false;
+            var answered = new AutoResetEvent(false);
             new AlertDialog.Builder(ApplicationDomain.CurrentActivity).
                 SetMessage(Translator.GetString("This transfer is moving items to a location managed by SeldaNex. Do you want to login to SeldaNex and request for annullment?")).
                 SetPositiveButton(Translator.GetString("Yes"),
                     delegate(object sender, DialogClickEventArgs args)
                     {
                         result = true;
+                        answered.Set();
                     }).
                 SetNegativeButton(Translator.GetString("No"),
                     delegate(object sender, DialogClickEventArgs args)
                     {
                         result = false;
+                        answered.Set();
                     }).
                 Show();
+            answered.WaitOne();
 
             if (!result)
                 return;
@@ -95,19 +100,23 @@ namespace LanviTia
         protected override void AnnulSeldaNexSale(Sale sale, Guid? thisReplicaId)
         {
             bool result = false;
+            var answered = new AutoResetEvent(false);
             new AlertDialog.Builder(ApplicationDomain.CurrentActivity).
                 SetMessage(Translator.GetString("This sale is made from a location managed by SeldaNex. Do you want to login to SeldaNex and request for annullment?")).
                 SetPositiveButton(Translator.GetString("Yes"),
                     delegate(object sender, DialogClickEventArgs args)
                     {
                         result = true;
+                        answered.Set();
                     }).
                 SetNegativeButton(Translator.GetString("No"),
                     delegate(object sender, DialogClickEventArgs args)
                     {
                         result = false;
+                        answered.Set();
                     }).
                 Show();
+            answered.WaitOne();
 
             if (!result)
                 return;
@@ -156,19 +165,23 @@ namespace LanviTia
         protected override void AnnulSeldaNexStockTaking(StockTaking stockTaking, Guid? thisReplicaId)
         {
             bool result = false;
+            var answered = new AutoResetEvent(false);
             new AlertDialog.Builder(ApplicationDomain.CurrentActivity).
                 SetMessage(Translator.GetString("This stock-taking is made from a location managed by SeldaNex. Do you want to login to SeldaNex and request for annullment?")).
                 SetPositiveButton(Translator.GetString("Yes"),
                     delegate(object sender, DialogClickEventArgs args)
                     {
                         result = true;
+                        answered.Set();
                     }).
                 SetNegativeButton(Translator.GetString("No"),
                     delegate(object sender, DialogClickEventArgs args)
                     {
                         result = false;
+                        answered.Set();
                     }).
                 Show();
+            answered.WaitOne();
 
             if (!result)
                 return;

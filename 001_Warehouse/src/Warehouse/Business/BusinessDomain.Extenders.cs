@@ -44,6 +44,21 @@ namespace Warehouse.Business
         }
 
         /// <summary>
+        /// False when an extender does not let the operation be annulled here (e.g. it is managed by
+        /// SeldaNex, which the extender asks to annul it instead).
+        /// </summary>
+        public static bool CanAnnulOperation ( Operation operation, out string error, out string warning )
+        {
+            error = null;
+            warning = null;
+            foreach ( IDataExtender extender in dataAccessExtenders )
+                if ( !extender.CanAnnulOperation ( operation, out error, out warning ) )
+                    return false;
+
+            return true;
+        }
+
+        /// <summary>
         /// Waits until no other database is processing the operation; false when the wait timed out.
         /// </summary>
         public static bool WaitForPendingOperationToComplete ( Operation operation, int msecs = 30000 )

@@ -512,6 +512,14 @@ namespace Warehouse.Business.Operations
         /// </summary>
         public override void Annul ()
         {
+            string error, warning;
+            if (!BusinessDomain.CanAnnulOperation ( this, out error, out warning ))
+            {
+                if (error != null)
+                    BusinessDomain.OnErrorMessage ( new MessageEventArgs ( error, ErrorSeverity.Error ) );
+                return;
+            }
+
             LoadDetails ( false );
             LogVoidOperation ();
             foreach (T1 detail in details)
