@@ -18,6 +18,8 @@ namespace SeldaNexServer
         private const int IdStep = 100;
         /// <summary>ReplicaDescription.SeldaNexReplicaId: locations managed by SeldaNex itself.</summary>
         private static readonly Guid SeldaNexReplicaId = new Guid ( "917819CA-8877-4264-8B37-5B942095C704" );
+        /// <summary>OperationType values (001 Warehouse.Data.OperationType) of the operations SeldaNex annuls.</summary>
+        private const int SaleType = 171, StockTakingType = 192, TransferType = 196;
 
         private readonly Store store;
         private readonly int maxReplicas;
@@ -71,9 +73,11 @@ namespace SeldaNexServer
                     // No licence can be had from the stand-in.
                     return Error ( "InvalidLicenseCode" );
                 case "AnnullSaleForPortalLocation":
+                    return Annul ( account, p, SaleType, "LocationId" );
                 case "AnnullTransferForPortalLocation":
+                    return Annul ( account, p, TransferType, "TargetLocationId" );
                 case "AnnullStockTakingForPortalLocation":
-                    return Annul ( account, p );
+                    return Annul ( account, p, StockTakingType, "LocationId" );
                 default:
                     throw new SoapException ( "Unknown operation Manage.asmx/" + op );
             }
@@ -376,18 +380,39 @@ namespace SeldaNexServer
         }
 
         /// <summary>
-        /// Annulment of an operation made at a location SeldaNex manages. The stand-in manages no location, so
-        /// an operation of the group's that qualifies cannot exist.
+        /// Annulment of an operation (table "operations", one row per line; Number is its OperationNumber) made at a
+        /// location SeldaNex manages (its "objects" row has ManagingReplicaID = the SeldaNex replica id, as set in the
+        /// SeldaNex portal): SeldaNex removes its lines from the group's data and sends the removal to every replica.
         /// </summary>
-        private byte [] Annul ( Account account, Dictionary<string, string> p )
+        private byte [] Annul ( Account account, Dictionary<string, string> p, int operationType, string locationField )
         {
             Group group;
             byte [] error = FindOwnGroup ( account, Get ( p, "GroupId" ), out group );
             if (error != null)
                 return error;
 
-            bool managed = Locations ( group ).Any ( l => (Guid?) l ["ManagedByReplicaId"] == SeldaNexReplicaId );
-            return Error ( managed ? "InvalidDocumentId" : "InvalidOperation" );
+            long number;
+            long.TryParse ( Get ( p, "Number" ), out number );
+            List<JObject> lines = group.Snapshot.Select ( s => s.Entity ).Where ( e => (string) e ["Table"] == "operations" &&
+                (long?) e ["Values"] ["OperationType"] == operationType && (long?) e ["Values"] ["OperationNumber"] == number ).ToList ();
+            if (lines.Count == 0)
+                return Error ( "InvalidDocumentId" );
+
+            JObject location = group.Snapshot.Where ( s => s.Key == "objects:" + (long?) lines [0] ["Values"] [locationField] ).Select ( s => s.Entity ).FirstOrDefault ();
+            Guid managedBy;
+            if (location == null || !Guid.TryParse ( (string) location ["Values"] ["ManagingReplicaID"], out managedBy ) || managedBy != SeldaNexReplicaId)
+                return Error ( "InvalidOperation" );
+
+            List<JObject> removals = lines.Select ( l =>
+            {
+                JObject removal = (JObject) l.DeepClone ();
+                removal ["ChangeType"] = (int) 'D';
+                return removal;
+            } ).ToList ();
+            group.AddChanges ( removals, SeldaNexReplicaId, true );
+            store.Save ();
+            Console.WriteLine ( "Operation {0} No. {1} of group {2} annulled ({3} lines)", operationType, number, group.Name, lines.Count );
+            return Json ( new Dictionary<string, string> () );
         }
 
         private byte [] FindOwnGroup ( Account account, string id, out Group group )
