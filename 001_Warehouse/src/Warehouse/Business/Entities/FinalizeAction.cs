@@ -15,7 +15,6 @@ namespace Warehouse.Business.Entities
         CommitOrder = 1 << 2,
         CommitDocument = 1 << 3,
         CommitOperation = 1 << 4,
-        CreateInvoice = 1 << 5,
         Cancel = 1 << 6,
         CanPrintCashReceipt = 1 << 7,
         PrintCashReceipt = 1 << 8,
@@ -25,8 +24,6 @@ namespace Warehouse.Business.Entities
         PrintCustomerOrder = 1 << 12,
         PrintCustomerOrderAnnulment = 1 << 13,
         PrintCustomerOrderInvoice = 1 << 14,
-        PrintInvoice = 1 << 15,
-        PrintInvoiceOnNonFiscal = 1 << 16,
         PrintKitchen = 1 << 17,
         PrintNonFinalReceipt = 1 << 18,
         RegisterCashWithdrawal = 1 << 19,
@@ -40,6 +37,14 @@ namespace Warehouse.Business.Entities
         /// <summary>Print what changed in the order on the kitchen printers.</summary>
         SendDeltaToKitchenPrinter = PrintKitchen,
         /// <summary>Print the sale as a customer order (non-fiscal) receipt.</summary>
-        Print = PrintCustomerOrder
+        Print = PrintCustomerOrder,
+
+        // The invoice screen names the steps for an invoice document thus: the same steps under each name.
+        /// <summary>Commit the invoice (the options' document).</summary>
+        CreateInvoice = CommitDocument,
+        /// <summary>Print the invoice on the cash receipt printer.</summary>
+        PrintInvoice = PrintCashReceiptInvoice,
+        /// <summary>Print the invoice on the customer order printer.</summary>
+        PrintInvoiceOnNonFiscal = PrintCustomerOrderInvoice
     }
 }
