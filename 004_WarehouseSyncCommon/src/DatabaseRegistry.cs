@@ -25,345 +25,202 @@ namespace Warehouse.Sync.Common
 		{
 			var tables = new DatabaseDescriptor();
 
-			var table = new TableDescriptor("operation_type", "id");
-			// operation_type uses its own id generation and keeps row "0" reserved.
-			table.IsMandatory = true;
-			table.CustomIdGeneration = true;
-			table.ReservedId = "0";
-			table.DateFields = new[] { "last_changed" };
-			tables.Add(table);
-
-			tables.Add(new TableDescriptor("department_group", "id"){IsMandatory = true, ReservedId = "0"});
-			tables.Add(new TableDescriptor("person", "id", new[]
+			TableDescriptor table;
+			// The tables of this program's schema (001 DataProvider.Schema), named as the sync
+			// adapter's switches name them. The mandatory ones, which a new replica needs before
+			// it can be used, come first; each table's id is its auto-increment column.
+			tables.Add(new TableDescriptor("configuration", "ConfigurationID", new[]
 				{
-					new ForeignIdDescriptor("department_group", "group_id")
+					new ForeignIdDescriptor("users", "UserID"),
+					new ForeignIdDescriptor("workstations", "ConfigurationWorkstationID")
 				}){IsMandatory = true});
-			tables.Add(new TableDescriptor("department", "id"){IsMandatory = true, ReservedId = "0"});
-			tables.Add(new TableDescriptor("department_history", "id"));
-			tables.Add(new TableDescriptor("supplier", "id", new[]
+			tables.Add(new TableDescriptor("usersgroups", "UsersGroupId"){IsMandatory = true});
+			tables.Add(new TableDescriptor("users", "UserId", new[]
 				{
-					new ForeignIdDescriptor("department", "group_id")
-				}){IsMandatory = true, ReservedId = "0"});
-			tables.Add(new TableDescriptor("supplier_history", "id", new[]
+					new ForeignIdDescriptor("usersgroups", "GroupId")
+				}){IsMandatory = true, ReservedId = "1"});
+			tables.Add(new TableDescriptor("workstationsgroups", "WorkstationsGroupId"){IsMandatory = true});
+			tables.Add(new TableDescriptor("workstations", "WorkstationId", new[]
 				{
-					new ForeignIdDescriptor("department_history", "change_id"),
-					new ForeignIdDescriptor("supplier", "supplier_id")
-				}));
-			tables.Add(new TableDescriptor("transport", "id", new[]
-				{
-					new ForeignIdDescriptor("department_history", "change_id"),
-					new ForeignIdDescriptor("department", "group_id")
-				}));
-			tables.Add(new TableDescriptor("transport_history", "id", new[]
-				{
-					new ForeignIdDescriptor("supplier", "supplier_id")
+					new ForeignIdDescriptor("workstationsgroups", "WorkstationGroupId")
 				}){IsMandatory = true});
-
-			var datasheetTable = new TableDescriptor("datasheet", "id", new[]
-			{
-				new ForeignIdDescriptor("supplier", "supplier_id")
-			});
-			datasheetTable.IsMandatory = true;
-			datasheetTable.ReservedId = "0";
-			datasheetTable.DateFields = new[] { "last_changed" };
-			tables.Add(datasheetTable);
-
-			tables.Add(new TableDescriptor("datasheet_history", "id", new[]
+			tables.Add(new TableDescriptor("objectsgroups", "LocationsGroupId"){IsMandatory = true});
+			tables.Add(new TableDescriptor("objects", "ID", new[]
 				{
-					new ForeignIdDescriptor("supplier", "supplier_id"),
-					new ForeignIdDescriptor("person", "person_id")
-				}){IsMandatory = true});
-
-			var datasheetPhotoTable = new TableDescriptor("datasheet_photo", "id", new[]
-			{
-				new ForeignIdDescriptor("supplier", "supplier_id"),
-				new ForeignIdDescriptor("person", "person_id")
-			});
-			datasheetPhotoTable.IsMandatory = true;
-			datasheetPhotoTable.BlobFields = new[] { "data" };
-			tables.Add(datasheetPhotoTable);
-
-			var customerGroupTable = new TableDescriptor("customer_group", "id");
-			customerGroupTable.ReservedId = "0";
-			customerGroupTable.DateFields = new[] { "changed", "modified" };
-			tables.Add(customerGroupTable);
-
-			var settingsTable = new TableDescriptor("settings", "id");
-			// Besides row "0", these named rows are reserved keys that carry state flags rather
-			// than ordinary data.
-			settingsTable.ReservedIds = new[] { "0", "create_completed", "update_completed", "sync_completed" };
-			tables.Add(settingsTable);
-
-			var actionLogTable = new TableDescriptor("action_log", "id");
-			// Reserved keys in action_log: the completion markers shared with settings plus the
-			// sync and reservation status rows.
-			actionLogTable.ReservedIds = new[] { "0", "create_completed", "update_completed", "sync_completed", "sync_details", "pending_reservation", "last_reservation_time", "last_reservation_log", "last_reservation_error", "last_reservation" };
-			tables.Add(actionLogTable);
-
-			tables.Add(new TableDescriptor("data_cache", "id"){ReservedId = "0"});
-			tables.Add(new TableDescriptor("data_entity_type", "id", new[]
+					new ForeignIdDescriptor("objectsgroups", "GroupId")
+				}){IsMandatory = true, ReservedId = "1"});
+			tables.Add(new TableDescriptor("partnersgroups", "PartnersGroupId"){IsMandatory = true});
+			tables.Add(new TableDescriptor("partners", "PartnerId", new[]
 				{
-					new ForeignIdDescriptor("data_cache", "group_id")
-				}){ReservedId = "0"});
-			tables.Add(new TableDescriptor("data_entity_class", "id"){ReservedId = "0"});
-			// group_id and parent_id both point at data_entity_class.
-			tables.Add(new TableDescriptor("data_entity", "id", new[]
+					new ForeignIdDescriptor("partnersgroups", "GroupId")
+				}){IsMandatory = true, ReservedId = "1"});
+			tables.Add(new TableDescriptor("vatgroups", "VATGroupId"){IsMandatory = true, ReservedId = "1"});
+			tables.Add(new TableDescriptor("paymenttypes", "PaymentTypeId"){IsMandatory = true, ReservedId = "1"});
+			tables.Add(new TableDescriptor("paymentaccounts", "PaymentAccountId"){IsMandatory = true, ReservedId = "1"});
+			tables.Add(new TableDescriptor("turnovertypes", "TurnoverTypeId"){IsMandatory = true, ReservedIds = new[] { "1", "2", "3", "4", "5", "6", "7", "8" }});
+			tables.Add(new TableDescriptor("currencies", "CurrencyId"){IsMandatory = true});
+			tables.Add(new TableDescriptor("companyrecords", "CompanyId"){IsMandatory = true});
+
+			tables.Add(new TableDescriptor("goodsgroups", "ItemsGroupId"));
+			tables.Add(new TableDescriptor("goods", "ItemId", new[]
 				{
-					new ForeignIdDescriptor("data_entity_class", "group_id"),
-					new ForeignIdDescriptor("data_entity_class", "parent_id"),
+					new ForeignIdDescriptor("goodsgroups", "GroupId"),
+					new ForeignIdDescriptor("vatgroups", "ItemVatGroupId"),
+					new ForeignIdDescriptor("goods", "ItemParentId")
+				}){ReservedId = "1"});
+			tables.Add(new TableDescriptor("goodstags", "ItemsTagId"));
+			tables.Add(new TableDescriptor("objectstags", "LocationsTag_Id"));
+			tables.Add(new TableDescriptor("partnerstags", "Partners_Tags_Id"));
+			tables.Add(new TableDescriptor("userstags", "UsersTagId"));
+			// ParentId and TagId point at the table that TagKind names.
+			tables.Add(new TableDescriptor("tagsconnections", "TagsConnectionId"));
+
+			table = new TableDescriptor("usersimages", "user_image_id", new[]
+				{
+					new ForeignIdDescriptor("users", "user_id")
+				});
+			table.BlobFields = new[] { "user_image_data" };
+			tables.Add(table);
+			table = new TableDescriptor("goodsimages", "Id_ItemImage", new[]
+				{
+					new ForeignIdDescriptor("goods", "Id_ItemImage_Item")
+				});
+			table.BlobFields = new[] { "Id_ItemImage_Data" };
+			tables.Add(table);
+			table = new TableDescriptor("objectsimages", "LocationImageId", new[]
+				{
+					new ForeignIdDescriptor("objects", "LocationImageLocationId")
+				});
+			table.BlobFields = new[] { "LocationImageData" };
+			tables.Add(table);
+			table = new TableDescriptor("partnersimages", "PartnerImage_Id", new[]
+				{
+					new ForeignIdDescriptor("partners", "PartnerImage_PartnerId")
+				});
+			table.BlobFields = new[] { "PartnerImage_Data" };
+			tables.Add(table);
+
+			table = new TableDescriptor("usersproperties", "user_property_id", new[]
+				{
+					new ForeignIdDescriptor("users", "user_property_user_id")
+				});
+			table.DateFields = new[] { "user_property_date_value", "user_property_created_at", "user_property_timestamp" };
+			tables.Add(table);
+			table = new TableDescriptor("goodsproperties", "Id_ItemProperty", new[]
+				{
+					new ForeignIdDescriptor("goods", "Id_ItemProperty_Item")
+				});
+			table.DateFields = new[] { "Id_ItemProperty_DateValue", "Id_ItemProperty_CreatedAt", "Id_ItemProperty_Timestamp" };
+			tables.Add(table);
+			table = new TableDescriptor("objectsproperties", "LocationPropertyId", new[]
+				{
+					new ForeignIdDescriptor("objects", "LocationPropertyLocationId")
+				});
+			table.DateFields = new[] { "LocationPropertyDateValue", "LocationPropertyCreatedAt", "LocationPropertyTimeStamp" };
+			tables.Add(table);
+			table = new TableDescriptor("partnersproperties", "Id", new[]
+				{
+					new ForeignIdDescriptor("partners", "PartnerId")
+				});
+			table.DateFields = new[] { "DateValue", "CreatedAt", "TimeStamp" };
+			tables.Add(table);
+
+			tables.Add(new TableDescriptor("pricerules", "PriceRule_Id"));
+			tables.Add(new TableDescriptor("paymentaccountrules", "PriceRuleId"));
+			table = new TableDescriptor("vouchers", "VoucherId", new[]
+				{
+					new ForeignIdDescriptor("paymenttypes", "VoucherPaymentTypeId")
+				});
+			table.DateFields = new[] { "VoucherCreatedAt", "VoucherTimestamp", "VoucherValidUntil" };
+			tables.Add(table);
+			table = new TableDescriptor("applicationlog", "AppLogId", new[]
+				{
+					new ForeignIdDescriptor("users", "AppLogUserId")
+				});
+			table.DateFields = new[] { "AppLogTimeStamp" };
+			tables.Add(table);
+			tables.Add(new TableDescriptor("internallog", "LogId"));
+			table = new TableDescriptor("customconfig", "Id", new[]
+				{
+					new ForeignIdDescriptor("users", "UserId"),
+					new ForeignIdDescriptor("workstations", "WorkstationId")
+				});
+			table.BlobFields = new[] { "Data" };
+			tables.Add(table);
+			tables.Add(new TableDescriptor("localizations", "LocalizationId"));
+
+			table = new TableDescriptor("lots", "LotId");
+			table.DateFields = new[] { "LotExpirationDate" };
+			tables.Add(table);
+			tables.Add(new TableDescriptor("operationnumbers", "Id", new[]
+				{
+					new ForeignIdDescriptor("objects", "LocationId")
 				}));
-			tables.Add(new TableDescriptor("data_entity_master", "id"){ReservedId = "0"});
-			tables.Add(new TableDescriptor("data_entity_master_history", "id"));
-
-			// parent_id refers back to data_entity_history itself, so rows can form a parent
-			// chain.
-			table = new TableDescriptor("data_entity_history", "id", new[]
+			table = new TableDescriptor("operations", "OperationDetailId", new[]
 				{
-					new ForeignIdDescriptor("supplier", "supplier_id"),
-					new ForeignIdDescriptor("data_entity_master", "group_id"),
-					new ForeignIdDescriptor("data_entity_history", "parent_id"),
+					new ForeignIdDescriptor("partners", "PartnerId"),
+					new ForeignIdDescriptor("objects", "LocationId"),
+					new ForeignIdDescriptor("users", "UserId"),
+					new ForeignIdDescriptor("goods", "ItemId"),
+					new ForeignIdDescriptor("lots", "LotId"),
+					new ForeignIdDescriptor("objects", "TargetLocationId")
 				});
-			table.ReservedId = "0";
-			table.DateFields = new[] { "last_changed" };
+			table.DateFields = new[] { "OperationDate", "CreatedAt", "TimeStamp", "Arrival" };
 			tables.Add(table);
-
-			tables.Add(new TableDescriptor("data_cache_history", "id", new[]
+			table = new TableDescriptor("operationsproperties", "Id", new[]
 				{
-					new ForeignIdDescriptor("data_entity_master_history", "change_id"),
-					new ForeignIdDescriptor("data_entity_history", "entity_id")
+					new ForeignIdDescriptor("operations", "OperationDetailId")
+				});
+			table.DateFields = new[] { "DateValue", "CreatedAt", "Timestamp" };
+			tables.Add(table);
+			tables.Add(new TableDescriptor("store", "StoreId", new[]
+				{
+					new ForeignIdDescriptor("goods", "ItemId"),
+					new ForeignIdDescriptor("objects", "LocationId"),
+					new ForeignIdDescriptor("lots", "LotId")
 				}));
-			tables.Add(new TableDescriptor("data_entity_field", "id", new[]
+			table = new TableDescriptor("payments", "PaymentId", new[]
 				{
-					new ForeignIdDescriptor("data_entity_master_history", "change_id"),
-					new ForeignIdDescriptor("data_entity_master", "group_id"),
+					new ForeignIdDescriptor("partners", "PaymentPartnerId"),
+					new ForeignIdDescriptor("users", "PaymentUserId"),
+					new ForeignIdDescriptor("objects", "PaymentLocationId"),
+					new ForeignIdDescriptor("paymenttypes", "PaymentType"),
+					new ForeignIdDescriptor("paymentaccounts", "AccountId")
+				});
+			table.DateFields = new[] { "PaymentDate", "PaymentTimeStamp", "PaymentCreateDate", "PaymentEndDate" };
+			tables.Add(table);
+			table = new TableDescriptor("cashbook", "CashBookEntryId", new[]
+				{
+					new ForeignIdDescriptor("objects", "CashBookEntryLocationId"),
+					new ForeignIdDescriptor("users", "CashBookEntryUserId"),
+					new ForeignIdDescriptor("turnovertypes", "CashBookEntryTurnoverType")
+				});
+			table.DateFields = new[] { "CashBookEntryDate" };
+			tables.Add(table);
+			tables.Add(new TableDescriptor("documentnumbers", "DocumentId", new[]
+				{
+					new ForeignIdDescriptor("objects", "LocationId")
 				}));
-
-			table = new TableDescriptor("data_entity_field_group", "id", new[]
+			table = new TableDescriptor("documents", "DocumentDocumentId", new[]
 				{
-					new ForeignIdDescriptor("data_entity_history", "entity_id"),
+					new ForeignIdDescriptor("partners", "PartnerId")
 				});
-			table.DateFields = new[] { "timestamp" };
+			table.DateFields = new[] { "DocumentDate", "TaxDate" };
 			tables.Add(table);
-
-			// linked_items references location and settings_element, which are registered further
-			// down; the list here does not require a target to be added before the tables that
-			// point at it.
-			tables.Add(new TableDescriptor("linked_items", "id", new[]
+			tables.Add(new TableDescriptor("documentoperations", "Id", new[]
 				{
-					new ForeignIdDescriptor("location", "location_id"),
-					new ForeignIdDescriptor("settings_element", "settings_element_id"),
-					new ForeignIdDescriptor("customer_group", "customer_group_id")
+					new ForeignIdDescriptor("documents", "DocumentId")
 				}));
-			tables.Add(new TableDescriptor("customer", "id"){ReservedId = "0"});
-			tables.Add(new TableDescriptor("customer_history", "id"));
-			tables.Add(new TableDescriptor("location", "id", new[]
+			table = new TableDescriptor("priceruleusages", "Id", new[]
 				{
-					new ForeignIdDescriptor("customer", "group_id")
-				}){ReservedId = "0"});
-			tables.Add(new TableDescriptor("location_history", "id", new[]
-				{
-					new ForeignIdDescriptor("customer_history", "change_id"),
-					new ForeignIdDescriptor("location", "location_id")
-				}));
-			tables.Add(new TableDescriptor("customer_contact", "id", new[]
-				{
-					new ForeignIdDescriptor("customer_history", "change_id"),
-					new ForeignIdDescriptor("customer", "group_id")
-				}));
-
-			table = new TableDescriptor("data_entity_lookup", "id", new[]
-				{
-					new ForeignIdDescriptor("location", "location_id")
+					new ForeignIdDescriptor("pricerules", "PriceRuleId"),
+					new ForeignIdDescriptor("partners", "PartnerId")
 				});
-			table.DateFields = new[] { "timestamp" };
+			table.DateFields = new[] { "UsageDate" };
 			tables.Add(table);
-
-			tables.Add(new TableDescriptor("settings_group", "id"){ReservedId = "0"});
-			tables.Add(new TableDescriptor("settings_history", "id"));
-			// parent_id refers back to settings_element, allowing a tree of elements.
-			tables.Add(new TableDescriptor("settings_element", "id", new[]
-				{
-					new ForeignIdDescriptor("settings_group", "group_id"),
-					new ForeignIdDescriptor("data_entity_class", "entity_class_id"),
-					new ForeignIdDescriptor("settings_element", "parent_id")
-				}){ReservedId = "0"});
-			tables.Add(new TableDescriptor("settings_element_history", "id", new[]
-				{
-					new ForeignIdDescriptor("settings_history", "change_id"),
-					new ForeignIdDescriptor("settings_element", "element_id")
-				}));
-			tables.Add(new TableDescriptor("settings_group_history", "id", new[]
-				{
-					new ForeignIdDescriptor("settings_history", "change_id"),
-					new ForeignIdDescriptor("settings_group", "group_id")
-				}));
-
-			table = new TableDescriptor("settings_element_value", "id", new[]
-				{
-					new ForeignIdDescriptor("settings_element", "element_id")
-				});
-			table.DateFields = new[] { "timestamp" };
-			tables.Add(table);
-
-			tables.Add(new TableDescriptor("symbol_device_config", "id"){CustomIdGeneration = true});
-
-			// linked_item_id refers back to item. stock_place is referenced here but is not
-			// registered as a tracked table.
-			table = new TableDescriptor("item", "id", new[]
-				{
-					new ForeignIdDescriptor("symbol_device_config", "config_id"),
-					new ForeignIdDescriptor("stock_place", "stock_place_id"),
-					new ForeignIdDescriptor("settings_element", "settings_element_id"),
-					new ForeignIdDescriptor("data_entity_history", "entity_id"),
-					new ForeignIdDescriptor("location", "location_id"),
-					new ForeignIdDescriptor("location", "target_location_id"),
-					new ForeignIdDescriptor("supplier", "target_supplier_id"),
-					new ForeignIdDescriptor("data_entity_class", "class_id"),
-					new ForeignIdDescriptor("printerdevice", "printer_id"),
-					new ForeignIdDescriptor("customer_group", "customer_group_id"),
-					new ForeignIdDescriptor("item", "linked_item_id"),
-					new ForeignIdDescriptor("supplier", "supplier_id"),
-					new ForeignIdDescriptor("person", "person_id")
-				});
-			table.DateFields = new[] { "created", "updated", "last_changed" };
-			tables.Add(table);
-
-			table = new TableDescriptor("item_in", "id", new[]
-				{
-					new ForeignIdDescriptor("stock_place", "stock_place_id"),
-					new ForeignIdDescriptor("symbol_device_config", "config_id"),
-					new ForeignIdDescriptor("item", "item_id")
-				});
-			table.DateFields = new[] { "timestamp", "updated" };
-			tables.Add(table);
-
-			table = new TableDescriptor("item_in_history", "id", new[]
-				{
-					new ForeignIdDescriptor("symbol_device_config", "config_id"),
-					new ForeignIdDescriptor("stock_place", "stock_place_id"),
-					new ForeignIdDescriptor("data_entity_history", "entity_id"),
-					new ForeignIdDescriptor("location", "location_id"),
-					new ForeignIdDescriptor("supplier", "supplier_id"),
-					new ForeignIdDescriptor("settings", "settings_id")
-				});
-			table.DateFields = new[] { "created", "last_changed", "changed" };
-			tables.Add(table);
-
-			table = new TableDescriptor("datalogic_device_config", "id", new[]
-				{
-					new ForeignIdDescriptor("supplier", "supplier_id"),
-					new ForeignIdDescriptor("location", "location_id"),
-				});
-			table.DateFields = new[] { "created", "last_changed" };
-			tables.Add(table);
-
-			table = new TableDescriptor("voucher", "id", new[]
-				{
-					new ForeignIdDescriptor("symbol_device_config", "source_config_id"),
-					new ForeignIdDescriptor("symbol_device_config", "config_id"),
-					new ForeignIdDescriptor("stock_place", "stock_place_id"),
-					new ForeignIdDescriptor("data_entity_history", "entity_id")
-				});
-			table.DateFields = new[] { "planned_date", "start_date", "end_date" };
-			tables.Add(table);
-
-			table = new TableDescriptor("voucher_history", "id", new[]
-				{
-					new ForeignIdDescriptor("settings", "settings_key")
-				});
-			table.DateFields = new[] { "updated", "last_changed", "entry_date" };
-			tables.Add(table);
-
-			tables.Add(new TableDescriptor("stock", "id"));
-			tables.Add(new TableDescriptor("unitech_device_config", "id"));
-
-			table = new TableDescriptor("symbol_device_config_history", "id", new[]
-				{
-					new ForeignIdDescriptor("settings_element", "element_id"),
-				});
-			table.BlobFields = new[] { "data" };
-			tables.Add(table);
-
-			table = new TableDescriptor("identyx_device_config_history", "id", new[]
-				{
-					new ForeignIdDescriptor("location", "location_id"),
-				});
-			table.BlobFields = new[] { "data" };
-			tables.Add(table);
-
-			table = new TableDescriptor("unitech_device_config_history", "id", new[]
-				{
-					new ForeignIdDescriptor("data_entity_history", "entity_id"),
-				});
-			table.BlobFields = new[] { "data" };
-			tables.Add(table);
-
-			table = new TableDescriptor("datalogic_device_config_history", "id", new[]
-				{
-					new ForeignIdDescriptor("supplier", "supplier_id"),
-				});
-			table.BlobFields = new[] { "data" };
-			tables.Add(table);
-
-			tables.Add(new TableDescriptor("printerdevice", "id"){ReservedId = "0"});
-			tables.Add(new TableDescriptor("printerdevice_history", "id", new[]
-				{
-					new ForeignIdDescriptor("printerdevice", "printer_id"),
-					new ForeignIdDescriptor("supplier", "supplier_id"),
-				}));
-
-			// Each route stage (from, via, to) is linked as a pair: a stock_place column and a
-			// symbol_device_config column.
-			table = new TableDescriptor("symbol_device_config_field", "id", new[]
-				{
-					new ForeignIdDescriptor("stock_place", "from_place_id"),
-					new ForeignIdDescriptor("symbol_device_config", "from_config_id"),
-					new ForeignIdDescriptor("stock_place", "via_place_id"),
-					new ForeignIdDescriptor("symbol_device_config", "via_config_id"),
-					new ForeignIdDescriptor("stock_place", "to_place_id"),
-					new ForeignIdDescriptor("symbol_device_config", "to_config_id"),
-					new ForeignIdDescriptor("supplier", "supplier_id")
-				});
-			table.DateFields = new[] { "last_changed" };
-			tables.Add(table);
-
-			// The empty table name marks external_id as an id column that is not tied to any
-			// tracked table.
-			tables.Add(new TableDescriptor("symbol_device_config_field_section", "id", new[]
-				{
-					new ForeignIdDescriptor("stock_place", "stock_place_id"),
-					new ForeignIdDescriptor("symbol_device_config", "config_id"),
-					new ForeignIdDescriptor(string.Empty, "external_id"),
-					new ForeignIdDescriptor("supplier", "supplier_id")
-				}));
-			tables.Add(new TableDescriptor("identyx_device_config", "id"));
-
-			table = new TableDescriptor("symbol_device_config_field_section_history", "id", new[]
-				{
-					new ForeignIdDescriptor("supplier", "supplier_id")
-				});
-			table.DateFields = new[] { "last_changed" };
-			tables.Add(table);
-
-			// record_id is polymorphic: record_table names which table it points at, so each
-			// ForeignIdDescriptor with TableField = "record_table" covers one possible target. The
-			// first entry, with an empty table name, marks record_table itself as a linked column.
-			tables.Add(new TableDescriptor("data_entity_field_history", "id", new[]
-				{
-					new ForeignIdDescriptor(string.Empty, "record_table"),
-					new ForeignIdDescriptor("settings_element", "record_id"){TableField = "record_table"},
-					new ForeignIdDescriptor("location", "record_id"){TableField = "record_table"},
-					new ForeignIdDescriptor("data_entity_history", "record_id"){TableField = "record_table"},
-					new ForeignIdDescriptor("datasheet", "record_id"){TableField = "record_table"}
-				}));
-
-			table = new TableDescriptor("unitech_device_softscan_history", "id", new[]
-				{
-					new ForeignIdDescriptor("settings_element", "element_id"),
-					new ForeignIdDescriptor("symbol_device_config", "config_id"),
-					new ForeignIdDescriptor("supplier", "supplier_id")
-				});
-			table.DateFields = new[] { "created", "last_changed" };
+			tables.Add(new TableDescriptor("fiscalsaleids", "Id"));
+			table = new TableDescriptor("ecrreceipts", "ECRReceiptId");
+			table.DateFields = new[] { "ECRReceiptTimestamp", "ECRReceiptExecutionTime", "ECRReceiptActualExecutionTime" };
 			tables.Add(table);
 			// Everything added above forms TrackedTables; a fresh descriptor follows for the
 			// system tables.

@@ -29,9 +29,9 @@ namespace Tests.App
             Assert.Contains ( "text1 \"Apple\" | text2 \"A1\" | text3 \"0 x 2.75\"", list );
             Assert.Contains ( "text1 \"Pear\" | text2 \"P1\" | text3 \"0 x 3.20\"", list );
             Assert.DoesNotContain ( "Plum", list );
-            Assert.Equal ( 2L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM Items WHERE ItemCode <> ''" ) );
+            Assert.Equal ( 2L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM goods WHERE ItemCode <> ''" ) );
             Assert.Equal ( "4600000000011|pcs|1.1|2.75|Standard", AppHost.Scalar ( data, "SELECT ItemBarcode1 || '|' || ItemMeasUnit || '|' || ItemTradePrice || '|' || ItemRegularPrice || '|' || VATGroupName " +
-                "FROM Items JOIN VATGroups ON ItemVatGroupId = VATGroupId WHERE ItemCode = 'A1'" ) );
+                "FROM goods JOIN VATGroups ON ItemVatGroupId = VATGroupId WHERE ItemCode = 'A1'" ) );
         }
 
         [Fact]
@@ -102,7 +102,7 @@ namespace Tests.App
             Assert.Contains ( "label \"Shop 2\"", list );
             Assert.Contains ( "label \"Warehouse\"", list );
             Assert.Equal ( "S2|Shop 2|2;W1|Main warehouse|1", AppHost.Scalar ( data, "SELECT group_concat(LocationCode || '|' || LocationName2 || '|' || LocationPriceGroup, ';') " +
-                "FROM (SELECT * FROM Locations WHERE LocationId > 1 ORDER BY LocationCode)" ) );
+                "FROM (SELECT * FROM objects WHERE ID > 1 ORDER BY LocationCode)" ) );
         }
 
         [Fact]
@@ -134,7 +134,7 @@ namespace Tests.App
             Assert.Contains ( "== LanviTia.Activities.OperationSale", sale );
             Assert.Contains ( "- Button \"Milk\\n1.80\"", sale );
             Assert.Contains ( "text1 \"Milk\" | text3 \"1.80\"", sale );
-            Assert.Equal ( "M1|l|1.8", AppHost.Scalar ( data, "SELECT ItemCode || '|' || ItemMeasUnit || '|' || ItemRegularPrice FROM Items WHERE ItemName = 'Milk'" ) );
+            Assert.Equal ( "M1|l|1.8", AppHost.Scalar ( data, "SELECT ItemCode || '|' || ItemMeasUnit || '|' || ItemRegularPrice FROM goods WHERE ItemName = 'Milk'" ) );
         }
     }
 }

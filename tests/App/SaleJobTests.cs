@@ -79,7 +79,7 @@ namespace Tests.App
             string output = AppHost.Run ( data, Login + NewItemOnGrid ( "C1", "Cola", "4800001", "2.50", 0 ) );
 
             Shows ( Last ( output ), "- Button \"Default\\n0.00\"\n              - Button \"Cola\\n2.50\"" );
-            Assert.Equal ( new [] { "2|Cola|C1|4800001|2.5" }, Rows ( data, "SELECT ItemId, ItemName, ItemCode, ItemBarcode1, ItemRegularPrice FROM Items WHERE ItemId > 1" ) );
+            Assert.Equal ( new [] { "2|Cola|C1|4800001|2.5" }, Rows ( data, "SELECT ItemId, ItemName, ItemCode, ItemBarcode1, ItemRegularPrice FROM goods WHERE ItemId > 1" ) );
             string grid = Rows ( data, "SELECT CAST(Data AS TEXT) FROM CustomConfig WHERE Category = 'touchscreenentities'" ) [0];
             Assert.Contains ( "\"EntityId\":1,\"Type\":\"Item\",\"X\":0,\"Y\":0", grid );
             Assert.Contains ( "\"EntityId\":2,\"Type\":\"Item\"", grid );

@@ -79,7 +79,7 @@ namespace Tests.Sync
         {
             OnMySql ( () =>
             {
-                Assert.Contains ( "Items", BusinessDomain.DataAccessProvider is Warehouse.Data.SQL.DataProvider sql ? sql.GetAllTables () : new string [0], StringComparer.OrdinalIgnoreCase );
+                Assert.Contains ( "goods", BusinessDomain.DataAccessProvider is Warehouse.Data.SQL.DataProvider sql ? sql.GetAllTables () : new string [0], StringComparer.OrdinalIgnoreCase );
                 var item = new Item { Name = "Tea", RetailPrice = 2.5, WholesalePrice = 2, Cost = 1, MUnit = "pcs" }.CommitChanges ();
                 var purchase = new Purchase { LocationId = 1, PartnerId = 1, UserId = 1 };
                 var line = purchase.AddNewDetail ();
@@ -99,10 +99,9 @@ namespace Tests.Sync
         }
     
         /// <summary>
-        /// The adapter of the MySQL provider provisions MariaDB: its triggers give a saved item an id in the
-        /// replica's range (offset 7, step 100) and record the insert, which GetChangeSet reads back. The
-        /// provisioner runs on the Items table: DatabaseRegistry.TrackedTables names tables (objects, item, …)
-        /// that the schema of 001 doesn't have, so adapter.Provision stops at "objects" on every engine.
+        /// The adapter of the MySQL provider provisions MariaDB for the tables of DatabaseRegistry: its triggers
+        /// give a saved item an id in the replica's range (offset 7, step 100) and record the insert, which
+        /// GetChangeSet reads back.
         /// </summary>
         [Fact]
         public void ProvisionedDatabaseTracksASavedItem ()
@@ -113,47 +112,43 @@ namespace Tests.Sync
                     LanviTia.SyncHelperAndroid.Configure ();
                 IClientManagingAdapter adapter = SyncHelper.GetSyncAdapter ();
                 Assert.IsType<Warehouse.Sync.Data.MySQL.DatabaseAdapter> ( adapter );
-                var provisioner = new Warehouse.Sync.Data.MySQL.Provisioner ( (Warehouse.Data.MySQL.DataProvider) BusinessDomain.DataAccessProvider );
-                provisioner.ProvisionDatabase ( false );
-                provisioner.ProvisionTable ( new TableDescriptor ( "Items", "ItemId" ), 7, 100, false );
+                adapter.Provision ( 7, 100, false, null, Guid.NewGuid () );
 
                 var item = new Item { Name = "Coffee", RetailPrice = 3, MUnit = "pcs" }.CommitChanges ();
 
                 Assert.Equal ( 7, item.Id );
                 Assert.Equal ( "Coffee", Item.GetById ( 7 ).Name );
-                Assert.Contains ( adapter.GetChangeSet ( 0, 100 ), c => c.Table == "Items" && c.IdValue == "7" && c.ChangeType == ChangeType.Insert );
+                Assert.Contains ( adapter.GetChangeSet ( 0, 100 ), c => c.Table == "goods" && c.IdValue == "7" && c.ChangeType == ChangeType.Insert );
             } );
         }
 
         /// <summary>
         /// An item saved in a SQLite replica reaches the MariaDB replica the way the relay passes changes:
-        /// GetChangeSet and GetEntities on the SQLite adapter, SaveEntities on the MySQL adapter. The Items
-        /// table is named to DatabaseRegistry for the run (see ProvisionedDatabaseTracksASavedItem).
+        /// GetChangeSet and GetEntities on the SQLite adapter, SaveEntities on the MySQL adapter, both provisioned
+        /// for the tables of DatabaseRegistry (the MariaDB one by its provisioner: the adapter keeps its settings
+        /// through the program's current database, the SQLite one).
         /// </summary>
         [Fact]
         public void ItemSavedInSqliteReplicaReachesMariaDbReplica ()
         {
             if ( SyncHelper.SyncHelperBase == null )
                 LanviTia.SyncHelperAndroid.Configure ();
-            var items = new TableDescriptor ( "Items", "ItemId" );
             var mysql = NewMySqlProvider ();
             var workstation = BusinessDomain.CurrentWorkstation;
             var name = NewName ();
-            DatabaseRegistry.TrackedTables.Add ( items );
             try
             {
                 mysql.CreateDatabase ( name, CreateDatabaseType.Blank, null );
                 IClientManagingAdapter target = SyncHelper.GetSyncAdapter ( mysql );
                 var mysqlProvisioner = new Warehouse.Sync.Data.MySQL.Provisioner ( mysql );
                 mysqlProvisioner.ProvisionDatabase ( false );
-                mysqlProvisioner.ProvisionTable ( items, 2, 100, false );
+                foreach ( var table in DatabaseRegistry.TrackedTables )
+                    mysqlProvisioner.ProvisionTable ( table, 2, 100, false );
 
                 BusinessDomain.CreateDatabase ( name, CreateDatabaseType.Blank, null );
                 IClientManagingAdapter source = SyncHelper.GetSyncAdapter ();
                 Assert.IsType<Warehouse.Sync.Data.SQLite.DatabaseAdapter> ( source );
-                var sqliteProvisioner = new Warehouse.Sync.Data.SQLite.Provisioner ( (Warehouse.Data.SQLite.DataProvider) BusinessDomain.DataAccessProvider );
-                sqliteProvisioner.ProvisionDatabase ( false );
-                sqliteProvisioner.ProvisionTable ( items, 1, 100, false );
+                source.Provision ( 1, 100, false, null, Guid.NewGuid () );
                 var item = new Item { Name = "Green tea", RetailPrice = 4, MUnit = "pcs" }.CommitChanges ();
 
                 ChangeSet changes = source.GetChangeSet ( 0, 100 );
@@ -161,12 +156,12 @@ namespace Tests.Sync
                 source.CleanupChanges ( changes.First ().Id, changes.Last ().Id );
 
                 Assert.Equal ( 1, item.Id % 100 );
-                Assert.Equal ( "Green tea", mysql.ExecuteScalar<string> ( "SELECT ItemName FROM Items WHERE ItemId = @id", new DbParam ( "@id", item.Id ) ) );
-                Assert.Empty ( source.GetChangeSet ( 0, 100 ) );
+                Assert.Equal ( "Green tea", mysql.ExecuteScalar<string> ( "SELECT ItemName FROM goods WHERE ItemId = @id", new DbParam ( "@id", item.Id ) ) );
+                // What is left is the cache signal SaveEntities writes through the program's database (the SQLite one).
+                Assert.DoesNotContain ( source.GetChangeSet ( 0, 100 ), c => c.Table == "goods" );
             }
             finally
             {
-                DatabaseRegistry.TrackedTables.Remove ( items );
                 Assert.True ( BusinessDomain.SetCurrentDatabase ( "tests" ) );
                 workstation.SetAsCurrent ();
                 BusinessDomain.LoggedInUser = User.GetById ( 1 );

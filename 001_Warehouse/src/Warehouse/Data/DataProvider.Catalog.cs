@@ -16,7 +16,7 @@ namespace Warehouse.Data
 
         public void AddUpdateItemsTag ( object tag )
         {
-            AddUpdateEntity ( "ItemsTags", "ItemsTagId", tag );
+            AddUpdateEntity ( "goodstags", "ItemsTagId", tag );
         }
 
         public DeletePermission CanDeleteItemsTag ( long tagId )
@@ -27,29 +27,29 @@ namespace Warehouse.Data
         public void DeleteItemsTag ( long tagId )
         {
             ExecuteNonQuery ( "DELETE FROM TagsConnections WHERE TagKind = 'Item' AND TagId = @id", new DbParam ( "@id", tagId ) );
-            DeleteEntity ( "ItemsTags", "ItemsTagId", tagId );
+            DeleteEntity ( "goodstags", "ItemsTagId", tagId );
         }
 
         public List<T> GetAllItemsTags<T> ( GroupType? tagType )
         {
             return tagType.HasValue
-                ? GetAllEntities<T> ( "ItemsTags", "TagType = @type", "ItemsTagName", new DbParam ( "@type", tagType.Value ) )
-                : GetAllEntities<T> ( "ItemsTags", null, "ItemsTagName" );
+                ? GetAllEntities<T> ( "goodstags", "TagType = @type", "ItemsTagName", new DbParam ( "@type", tagType.Value ) )
+                : GetAllEntities<T> ( "goodstags", null, "ItemsTagName" );
         }
 
         public T GetItemsTagById<T> ( long tagId )
         {
-            return GetEntity<T> ( "ItemsTags", "ItemsTagId", tagId );
+            return GetEntity<T> ( "goodstags", "ItemsTagId", tagId );
         }
 
         public T GetItemsTagByCode<T> ( string code )
         {
-            return GetEntity<T> ( "ItemsTags", "ItemsTagCode", code );
+            return GetEntity<T> ( "goodstags", "ItemsTagCode", code );
         }
 
         public T GetItemsTagByName<T> ( string name )
         {
-            return GetEntity<T> ( "ItemsTags", "ItemsTagName", name );
+            return GetEntity<T> ( "goodstags", "ItemsTagName", name );
         }
 
         public void AttachItemTagToItem ( long itemId, long tagId, TagConnectionType connectionType )
@@ -80,19 +80,19 @@ namespace Warehouse.Data
 
         public T [] GetAllItemTagsForItem<T> ( long itemId, GroupType tagType, TagConnectionType connectionType )
         {
-            return GetConnectedTags<T> ( "Item", "ItemsTags", "ItemsTagId", "TagType", "ItemsTagName", "IsGroup = 0 AND c.ParentId = @parent", itemId, tagType, connectionType );
+            return GetConnectedTags<T> ( "Item", "goodstags", "ItemsTagId", "TagType", "ItemsTagName", "IsGroup = 0 AND c.ParentId = @parent", itemId, tagType, connectionType );
         }
 
         public T [] GetAllItemTagsForGroup<T> ( long groupId, GroupType tagType, TagConnectionType connectionType )
         {
-            return GetConnectedTags<T> ( "Item", "ItemsTags", "ItemsTagId", "TagType", "ItemsTagName", "IsGroup = 1 AND c.ParentId = @parent", groupId, tagType, connectionType );
+            return GetConnectedTags<T> ( "Item", "goodstags", "ItemsTagId", "TagType", "ItemsTagName", "IsGroup = 1 AND c.ParentId = @parent", groupId, tagType, connectionType );
         }
 
         /// <summary>Tags attached to the item itself or to the group it belongs to.</summary>
         public T [] GetAllItemTagsForItemAndGroup<T> ( long itemId, GroupType tagType, TagConnectionType connectionType )
         {
-            return GetConnectedTags<T> ( "Item", "ItemsTags", "ItemsTagId", "TagType", "ItemsTagName",
-                "( ( IsGroup = 0 AND c.ParentId = @parent ) OR ( IsGroup = 1 AND c.ParentId IN ( SELECT GroupId FROM Items WHERE ItemId = @parent ) ) )",
+            return GetConnectedTags<T> ( "Item", "goodstags", "ItemsTagId", "TagType", "ItemsTagName",
+                "( ( IsGroup = 0 AND c.ParentId = @parent ) OR ( IsGroup = 1 AND c.ParentId IN ( SELECT GroupId FROM goods WHERE ItemId = @parent ) ) )",
                 itemId, tagType, connectionType );
         }
 
@@ -102,7 +102,7 @@ namespace Warehouse.Data
 
         public void AddUpdateLocationsTag ( object tag )
         {
-            AddUpdateEntity ( "LocationsTags", "LocationsTag_Id", tag );
+            AddUpdateEntity ( "objectstags", "LocationsTag_Id", tag );
         }
 
         public DeletePermission CanDeleteLocationsTag ( long tagId )
@@ -113,29 +113,29 @@ namespace Warehouse.Data
         public void DeleteLocationsTag ( long tagId )
         {
             ExecuteNonQuery ( "DELETE FROM TagsConnections WHERE TagKind = 'Location' AND TagId = @id", new DbParam ( "@id", tagId ) );
-            DeleteEntity ( "LocationsTags", "LocationsTag_Id", tagId );
+            DeleteEntity ( "objectstags", "LocationsTag_Id", tagId );
         }
 
         public List<T> GetAllLocationsTags<T> ( GroupType? tagType )
         {
             return tagType.HasValue
-                ? GetAllEntities<T> ( "LocationsTags", "LocationsTag_Type = @type", "LocationsTag_Name", new DbParam ( "@type", tagType.Value ) )
-                : GetAllEntities<T> ( "LocationsTags", null, "LocationsTag_Name" );
+                ? GetAllEntities<T> ( "objectstags", "LocationsTag_Type = @type", "LocationsTag_Name", new DbParam ( "@type", tagType.Value ) )
+                : GetAllEntities<T> ( "objectstags", null, "LocationsTag_Name" );
         }
 
         public T GetLocationsTagById<T> ( long tagId )
         {
-            return GetEntity<T> ( "LocationsTags", "LocationsTag_Id", tagId );
+            return GetEntity<T> ( "objectstags", "LocationsTag_Id", tagId );
         }
 
         public T GetLocationsTagByCode<T> ( string code )
         {
-            return GetEntity<T> ( "LocationsTags", "LocationsTag_Code", code );
+            return GetEntity<T> ( "objectstags", "LocationsTag_Code", code );
         }
 
         public T GetLocationsTagByName<T> ( string name )
         {
-            return GetEntity<T> ( "LocationsTags", "LocationsTag_Name", name );
+            return GetEntity<T> ( "objectstags", "LocationsTag_Name", name );
         }
 
         public void AttachLocationTagToLocation ( long locationId, long tagId, TagConnectionType connectionType )
@@ -166,19 +166,19 @@ namespace Warehouse.Data
 
         public T [] GetAllLocationTagsForLocation<T> ( long locationId, GroupType tagType, TagConnectionType connectionType )
         {
-            return GetConnectedTags<T> ( "Location", "LocationsTags", "LocationsTag_Id", "LocationsTag_Type", "LocationsTag_Name", "IsGroup = 0 AND c.ParentId = @parent", locationId, tagType, connectionType );
+            return GetConnectedTags<T> ( "Location", "objectstags", "LocationsTag_Id", "LocationsTag_Type", "LocationsTag_Name", "IsGroup = 0 AND c.ParentId = @parent", locationId, tagType, connectionType );
         }
 
         public T [] GetAllLocationTagsForGroup<T> ( long groupId, GroupType tagType, TagConnectionType connectionType )
         {
-            return GetConnectedTags<T> ( "Location", "LocationsTags", "LocationsTag_Id", "LocationsTag_Type", "LocationsTag_Name", "IsGroup = 1 AND c.ParentId = @parent", groupId, tagType, connectionType );
+            return GetConnectedTags<T> ( "Location", "objectstags", "LocationsTag_Id", "LocationsTag_Type", "LocationsTag_Name", "IsGroup = 1 AND c.ParentId = @parent", groupId, tagType, connectionType );
         }
 
         /// <summary>Tags attached to the location itself or to the group it belongs to.</summary>
         public T [] GetAllLocationTagsForLocationAndGroup<T> ( long locationId, GroupType tagType, TagConnectionType connectionType )
         {
-            return GetConnectedTags<T> ( "Location", "LocationsTags", "LocationsTag_Id", "LocationsTag_Type", "LocationsTag_Name",
-                "( ( IsGroup = 0 AND c.ParentId = @parent ) OR ( IsGroup = 1 AND c.ParentId IN ( SELECT GroupId FROM Locations WHERE LocationId = @parent ) ) )",
+            return GetConnectedTags<T> ( "Location", "objectstags", "LocationsTag_Id", "LocationsTag_Type", "LocationsTag_Name",
+                "( ( IsGroup = 0 AND c.ParentId = @parent ) OR ( IsGroup = 1 AND c.ParentId IN ( SELECT GroupId FROM objects WHERE ID = @parent ) ) )",
                 locationId, tagType, connectionType );
         }
 
@@ -274,12 +274,12 @@ namespace Warehouse.Data
 
         public void AddUpdateItemImage ( object image )
         {
-            AddUpdateEntity ( "ItemsImages", "Id_ItemImage", image );
+            AddUpdateEntity ( "goodsimages", "Id_ItemImage", image );
         }
 
         public void DeleteItemImage ( long imageId )
         {
-            DeleteEntity ( "ItemsImages", "Id_ItemImage", imageId );
+            DeleteEntity ( "goodsimages", "Id_ItemImage", imageId );
         }
 
         public LazyListModel<T> GetAllItemImages<T> ( long? itemId, bool thumbnailsOnly )
@@ -293,19 +293,19 @@ namespace Warehouse.Data
             }
             if ( thumbnailsOnly )
                 where.Add ( "Id_ItemImage_Thumbnail = 1" );
-            return ToModel ( GetAllEntities<T> ( "ItemsImages", where.Count > 0 ? string.Join ( " AND ", where ) : null, "Id_ItemImage_Item, Id_ItemImage_OrderNo", parameters.ToArray () ) );
+            return ToModel ( GetAllEntities<T> ( "goodsimages", where.Count > 0 ? string.Join ( " AND ", where ) : null, "Id_ItemImage_Item, Id_ItemImage_OrderNo", parameters.ToArray () ) );
         }
 
         public T GetItemImage<T> ( long itemId, int position, bool thumbnail )
         {
-            return ExecuteObject<T> ( "SELECT * FROM ItemsImages WHERE Id_ItemImage_Item = @parent AND Id_ItemImage_OrderNo = @position AND Id_ItemImage_Thumbnail = @thumbnail",
+            return ExecuteObject<T> ( "SELECT * FROM goodsimages WHERE Id_ItemImage_Item = @parent AND Id_ItemImage_OrderNo = @position AND Id_ItemImage_Thumbnail = @thumbnail",
                 new DbParam ( "@parent", itemId ), new DbParam ( "@position", position ), new DbParam ( "@thumbnail", thumbnail ) );
         }
 
         /// <summary>Moves the image at primaryPosition to the first place; the ones before it move one place down.</summary>
         public void ReorderItemImages ( long itemId, int primaryPosition )
         {
-            ReorderImages ( "ItemsImages", "Id_ItemImage_Item", "Id_ItemImage_OrderNo", itemId, primaryPosition );
+            ReorderImages ( "goodsimages", "Id_ItemImage_Item", "Id_ItemImage_OrderNo", itemId, primaryPosition );
         }
 
         /// <summary>Images by (owner id, position, thumbnail) keys.</summary>
@@ -327,12 +327,12 @@ namespace Warehouse.Data
 
         public void AddUpdateLocationImage ( object image )
         {
-            AddUpdateEntity ( "LocationsImages", "LocationImageId", image );
+            AddUpdateEntity ( "objectsimages", "LocationImageId", image );
         }
 
         public void DeleteLocationImage ( long imageId )
         {
-            DeleteEntity ( "LocationsImages", "LocationImageId", imageId );
+            DeleteEntity ( "objectsimages", "LocationImageId", imageId );
         }
 
         public LazyListModel<T> GetAllLocationImages<T> ( long? locationId, bool thumbnailsOnly )
@@ -346,19 +346,19 @@ namespace Warehouse.Data
             }
             if ( thumbnailsOnly )
                 where.Add ( "LocationImageIsThumbnail = 1" );
-            return ToModel ( GetAllEntities<T> ( "LocationsImages", where.Count > 0 ? string.Join ( " AND ", where ) : null, "LocationImageLocationId, LocationImagePosition", parameters.ToArray () ) );
+            return ToModel ( GetAllEntities<T> ( "objectsimages", where.Count > 0 ? string.Join ( " AND ", where ) : null, "LocationImageLocationId, LocationImagePosition", parameters.ToArray () ) );
         }
 
         public T GetLocationImage<T> ( long locationId, int position, bool thumbnail )
         {
-            return ExecuteObject<T> ( "SELECT * FROM LocationsImages WHERE LocationImageLocationId = @parent AND LocationImagePosition = @position AND LocationImageIsThumbnail = @thumbnail",
+            return ExecuteObject<T> ( "SELECT * FROM objectsimages WHERE LocationImageLocationId = @parent AND LocationImagePosition = @position AND LocationImageIsThumbnail = @thumbnail",
                 new DbParam ( "@parent", locationId ), new DbParam ( "@position", position ), new DbParam ( "@thumbnail", thumbnail ) );
         }
 
         /// <summary>Moves the image at primaryPosition to the first place; the ones before it move one place down.</summary>
         public void ReorderLocationImages ( long locationId, int primaryPosition )
         {
-            ReorderImages ( "LocationsImages", "LocationImageLocationId", "LocationImagePosition", locationId, primaryPosition );
+            ReorderImages ( "objectsimages", "LocationImageLocationId", "LocationImagePosition", locationId, primaryPosition );
         }
 
         /// <summary>Images by (owner id, position, thumbnail) keys.</summary>

@@ -205,7 +205,7 @@ namespace Warehouse.Data
 
         public void AddUpdateItemProperty ( object property )
         {
-            AddUpdateEntity ( "ItemsProperties", "Id_ItemProperty", property );
+            AddUpdateEntity ( "goodsproperties", "Id_ItemProperty", property );
         }
 
         public List<T> GetAllItemProperties<T> ( long? itemId, Guid? typeId = null, long? intValue = null, string stringValue = null )
@@ -232,29 +232,29 @@ namespace Warehouse.Data
                 where.Add ( "Id_ItemProperty_StringValue = @string" );
                 parameters.Add ( new DbParam ( "@string", stringValue ) );
             }
-            return GetAllEntities<T> ( "ItemsProperties", where.Count > 0 ? string.Join ( " AND ", where ) : null, "Id_ItemProperty_Order", parameters.ToArray () );
+            return GetAllEntities<T> ( "goodsproperties", where.Count > 0 ? string.Join ( " AND ", where ) : null, "Id_ItemProperty_Order", parameters.ToArray () );
         }
 
         public void DeleteItemProperty ( long propertyId )
         {
-            DeleteEntity ( "ItemsProperties", "Id_ItemProperty", propertyId );
+            DeleteEntity ( "goodsproperties", "Id_ItemProperty", propertyId );
         }
 
         public void AddUpdateLocationProperty ( object property )
         {
-            AddUpdateEntity ( "LocationsProperties", "LocationPropertyId", property );
+            AddUpdateEntity ( "objectsproperties", "LocationPropertyId", property );
         }
 
         public List<T> GetAllLocationProperties<T> ( long? locationId )
         {
             return locationId.HasValue
-                ? GetAllEntities<T> ( "LocationsProperties", "LocationPropertyLocationId = @id", "LocationPropertyOrder", new DbParam ( "@id", locationId.Value ) )
-                : GetAllEntities<T> ( "LocationsProperties", null, "LocationPropertyOrder" );
+                ? GetAllEntities<T> ( "objectsproperties", "LocationPropertyLocationId = @id", "LocationPropertyOrder", new DbParam ( "@id", locationId.Value ) )
+                : GetAllEntities<T> ( "objectsproperties", null, "LocationPropertyOrder" );
         }
 
         public void DeleteLocationProperty ( long propertyId )
         {
-            DeleteEntity ( "LocationsProperties", "LocationPropertyId", propertyId );
+            DeleteEntity ( "objectsproperties", "LocationPropertyId", propertyId );
         }
 
         public void AddUpdatePartnerProperty ( object property )
@@ -366,14 +366,14 @@ namespace Warehouse.Data
         /// <summary>The measurement units named by the items (first and second unit).</summary>
         public LazyListModel<T> GetAllUnits<T> ()
         {
-            return ToModel ( ExecuteList<T> ( "SELECT DISTINCT MeasUnit_Name FROM ( SELECT ItemMeasUnit AS MeasUnit_Name FROM Items UNION SELECT ItemMeasUnit2 FROM Items ) u " +
+            return ToModel ( ExecuteList<T> ( "SELECT DISTINCT MeasUnit_Name FROM ( SELECT ItemMeasUnit AS MeasUnit_Name FROM goods UNION SELECT ItemMeasUnit2 FROM goods ) u " +
                 "WHERE MeasUnit_Name IS NOT NULL AND MeasUnit_Name <> '' ORDER BY MeasUnit_Name" ) );
         }
 
         /// <summary>First and second measurement unit of an item.</summary>
         public ObjectsContainer<string, string> GetUnitsForItem ( long itemId )
         {
-            return ExecuteObject<ObjectsContainer<string, string>> ( "SELECT ItemMeasUnit, ItemMeasUnit2 FROM Items WHERE ItemId = @id", new DbParam ( "@id", itemId ) );
+            return ExecuteObject<ObjectsContainer<string, string>> ( "SELECT ItemMeasUnit, ItemMeasUnit2 FROM goods WHERE ItemId = @id", new DbParam ( "@id", itemId ) );
         }
 
         #endregion
@@ -419,7 +419,7 @@ namespace Warehouse.Data
         public void DeleteConfiguration ( string key, long? userId )
         {
             ExecuteNonQuery ( "DELETE FROM Configuration WHERE " + ( key == null ? string.Empty : "ConfigurationKey = @key AND " ) +
-                NullableEquals ( "ConfigurationUserID", "@user", userId ), new DbParam ( "@key", key ), new DbParam ( "@user", userId ) );
+                NullableEquals ( "UserID", "@user", userId ), new DbParam ( "@key", key ), new DbParam ( "@user", userId ) );
         }
 
         public void DeleteConfiguration ( long entryId )
@@ -429,14 +429,14 @@ namespace Warehouse.Data
 
         public List<T> GetConfigurationByKeyPrefix<T> ( string keyPrefix, long? userId, long? workstationId )
         {
-            return GetAllEntities<T> ( "Configuration", "ConfigurationKey LIKE @key AND " + NullableEquals ( "ConfigurationUserID", "@user", userId ) + " AND " +
+            return GetAllEntities<T> ( "Configuration", "ConfigurationKey LIKE @key AND " + NullableEquals ( "UserID", "@user", userId ) + " AND " +
                 NullableEquals ( "ConfigurationWorkstationID", "@workstation", workstationId ), "ConfigurationID",
                 new DbParam ( "@key", ( keyPrefix ?? string.Empty ) + "%" ), new DbParam ( "@user", userId ), new DbParam ( "@workstation", workstationId ) );
         }
 
         public List<T> GetConfigurationByKey<T> ( string key, long? userId, long? workstationId )
         {
-            return GetAllEntities<T> ( "Configuration", "ConfigurationKey = @key AND " + NullableEquals ( "ConfigurationUserID", "@user", userId ) + " AND " +
+            return GetAllEntities<T> ( "Configuration", "ConfigurationKey = @key AND " + NullableEquals ( "UserID", "@user", userId ) + " AND " +
                 NullableEquals ( "ConfigurationWorkstationID", "@workstation", workstationId ), "ConfigurationID",
                 new DbParam ( "@key", key ), new DbParam ( "@user", userId ), new DbParam ( "@workstation", workstationId ) );
         }

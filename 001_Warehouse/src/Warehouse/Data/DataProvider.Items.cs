@@ -20,7 +20,7 @@ namespace Warehouse.Data
 
         public void AddUpdateItem ( object item )
         {
-            AddUpdateEntity ( "Items", "ItemId", item );
+            AddUpdateEntity ( "goods", "ItemId", item );
         }
 
         public DeletePermission CanDeleteItem ( long itemId )
@@ -39,10 +39,10 @@ namespace Warehouse.Data
                 {
                     ExecuteNonQuery ( "DELETE FROM Store WHERE ItemId = @id", new DbParam ( "@id", itemId ) );
                     ExecuteNonQuery ( "DELETE FROM TagsConnections WHERE TagKind = 'Item' AND IsGroup = 0 AND ParentId = @id", new DbParam ( "@id", itemId ) );
-                    DeleteEntity ( "ItemsProperties", "Id_ItemProperty_Item", itemId );
-                    DeleteEntity ( "ItemsImages", "Id_ItemImage_Item", itemId );
+                    DeleteEntity ( "goodsproperties", "Id_ItemProperty_Item", itemId );
+                    DeleteEntity ( "goodsimages", "Id_ItemImage_Item", itemId );
                 }
-                DeleteOrMarkDeleted ( "Items", "ItemId", itemId, used );
+                DeleteOrMarkDeleted ( "goods", "ItemId", itemId, used );
                 CommitTransaction ();
             }
             catch
@@ -81,7 +81,7 @@ namespace Warehouse.Data
                 parameters.Add ( new DbParam ( "@exclude", (long) excludeTypes ) );
             }
 
-            var sql = "SELECT i.*" + ( onlyAvailable || loadAvailability ? ", " + ItemAvailabilityColumn : string.Empty ) + " FROM Items i";
+            var sql = "SELECT i.*" + ( onlyAvailable || loadAvailability ? ", " + ItemAvailabilityColumn : string.Empty ) + " FROM goods i";
             if ( where.Count > 0 )
                 sql += " WHERE " + string.Join ( " AND ", where );
             if ( onlyAvailable )
@@ -92,7 +92,7 @@ namespace Warehouse.Data
 
         public T [] GetItemsByParentId<T> ( long parentId )
         {
-            return GetAllEntities<T> ( "Items", "ItemParentId = @parent AND " + NotDeleted (), "ItemName", new DbParam ( "@parent", parentId ) ).ToArray ();
+            return GetAllEntities<T> ( "goods", "ItemParentId = @parent AND " + NotDeleted (), "ItemName", new DbParam ( "@parent", parentId ) ).ToArray ();
         }
 
         public T [] GetItemsByIds<T> ( long [] ids )
@@ -107,35 +107,35 @@ namespace Warehouse.Data
             {
                 parameters.Clear ();
                 var list = InList ( "id", ids.Skip ( start ).Take ( 500 ), parameters );
-                result.AddRange ( GetAllEntities<T> ( "Items", "ItemId IN " + list, "ItemId", parameters.ToArray () ) );
+                result.AddRange ( GetAllEntities<T> ( "goods", "ItemId IN " + list, "ItemId", parameters.ToArray () ) );
             }
             return result.ToArray ();
         }
 
         public T GetItemById<T> ( long id )
         {
-            return GetEntity<T> ( "Items", "ItemId", id );
+            return GetEntity<T> ( "goods", "ItemId", id );
         }
 
         public T GetItemByCode<T> ( string code )
         {
-            return ExecuteObject<T> ( "SELECT * FROM Items WHERE ItemCode = @value AND " + NotDeleted () + " ORDER BY ItemId", new DbParam ( "@value", code ) );
+            return ExecuteObject<T> ( "SELECT * FROM goods WHERE ItemCode = @value AND " + NotDeleted () + " ORDER BY ItemId", new DbParam ( "@value", code ) );
         }
 
         public T GetItemByName<T> ( string name )
         {
-            return ExecuteObject<T> ( "SELECT * FROM Items WHERE ItemName = @value AND " + NotDeleted () + " ORDER BY ItemId", new DbParam ( "@value", name ) );
+            return ExecuteObject<T> ( "SELECT * FROM goods WHERE ItemName = @value AND " + NotDeleted () + " ORDER BY ItemId", new DbParam ( "@value", name ) );
         }
 
         public T GetItemByBarcode<T> ( string barcode )
         {
-            return ExecuteObject<T> ( "SELECT * FROM Items WHERE ( ItemBarcode1 = @value OR ItemBarcode2 = @value OR ItemBarcode3 = @value ) AND " + NotDeleted () + " ORDER BY ItemId",
+            return ExecuteObject<T> ( "SELECT * FROM goods WHERE ( ItemBarcode1 = @value OR ItemBarcode2 = @value OR ItemBarcode3 = @value ) AND " + NotDeleted () + " ORDER BY ItemId",
                 new DbParam ( "@value", barcode ) );
         }
 
         public T GetItemByCatalog<T> ( string catalog )
         {
-            return ExecuteObject<T> ( "SELECT * FROM Items WHERE ( ItemCatalog1 = @value OR ItemCatalog2 = @value OR ItemCatalog3 = @value ) AND " + NotDeleted () + " ORDER BY ItemId",
+            return ExecuteObject<T> ( "SELECT * FROM goods WHERE ( ItemCatalog1 = @value OR ItemCatalog2 = @value OR ItemCatalog3 = @value ) AND " + NotDeleted () + " ORDER BY ItemId",
                 new DbParam ( "@value", catalog ) );
         }
 
@@ -165,7 +165,7 @@ namespace Warehouse.Data
         /// <summary>An item with a negative quantity in the store of some location, or default.</summary>
         public T GetItemWithNegativeAvailability<T> ()
         {
-            return ExecuteObject<T> ( "SELECT i.*, s.Quantity AS Quantity FROM Items i JOIN ( SELECT ItemId, LocationId, SUM(Quantity) AS Quantity FROM Store GROUP BY ItemId, LocationId ) s " +
+            return ExecuteObject<T> ( "SELECT i.*, s.Quantity AS Quantity FROM goods i JOIN ( SELECT ItemId, LocationId, SUM(Quantity) AS Quantity FROM Store GROUP BY ItemId, LocationId ) s " +
                 "ON s.ItemId = i.ItemId WHERE s.Quantity < 0 ORDER BY i.ItemId LIMIT 1" );
         }
 
@@ -242,8 +242,8 @@ namespace Warehouse.Data
 
         public void AddUpdateLocation ( object location )
         {
-            var isNew = Convert.ToInt64 ( GetEntityValue ( location, DataField.LocationId ) ?? -1L, CultureInfo.InvariantCulture ) <= 0;
-            var id = AddUpdateEntity ( "Locations", "LocationId", location );
+            var isNew = ( (Warehouse.Business.Entities.Location) location ).Id <= 0;
+            var id = AddUpdateEntity ( "objects", "ID", location );
             if ( isNew )
                 OnLocationAdded ( id );
         }
@@ -267,10 +267,10 @@ namespace Warehouse.Data
                 {
                     ExecuteNonQuery ( "DELETE FROM Store WHERE LocationId = @id", new DbParam ( "@id", locationId ) );
                     ExecuteNonQuery ( "DELETE FROM TagsConnections WHERE TagKind = 'Location' AND IsGroup = 0 AND ParentId = @id", new DbParam ( "@id", locationId ) );
-                    DeleteEntity ( "LocationsProperties", "LocationPropertyLocationId", locationId );
-                    DeleteEntity ( "LocationsImages", "LocationImageLocationId", locationId );
+                    DeleteEntity ( "objectsproperties", "LocationPropertyLocationId", locationId );
+                    DeleteEntity ( "objectsimages", "LocationImageLocationId", locationId );
                 }
-                DeleteOrMarkDeleted ( "Locations", "LocationId", locationId, used );
+                DeleteOrMarkDeleted ( "objects", "ID", locationId, used );
                 CommitTransaction ();
             }
             catch
@@ -290,7 +290,7 @@ namespace Warehouse.Data
                 where.Add ( "GroupId = @group" );
                 parameters.Add ( new DbParam ( "@group", groupId.Value ) );
             }
-            AddTagConditions ( where, parameters, "Location", "LocationId", locationsTagIds );
+            AddTagConditions ( where, parameters, "Location", "ID", locationsTagIds );
             return where.Count > 0 ? string.Join ( " AND ", where ) : null;
         }
 
@@ -298,29 +298,29 @@ namespace Warehouse.Data
         {
             var parameters = new List<DbParam> ();
             var where = LocationsWhere ( groupId, locationsTagIds, includeDeleted, parameters );
-            return ToModel ( GetAllEntities<T> ( "Locations", where, "LocationName", parameters.ToArray () ) );
+            return ToModel ( GetAllEntities<T> ( "objects", where, "LocationName", parameters.ToArray () ) );
         }
 
         public int GetLocationsCount ( long? groupId, long [] locationsTagIds, bool includeDeleted )
         {
             var parameters = new List<DbParam> ();
             var where = LocationsWhere ( groupId, locationsTagIds, includeDeleted, parameters );
-            return ExecuteScalar<int> ( "SELECT COUNT(*) FROM Locations" + ( where == null ? string.Empty : " WHERE " + where ), parameters.ToArray () );
+            return ExecuteScalar<int> ( "SELECT COUNT(*) FROM objects" + ( where == null ? string.Empty : " WHERE " + where ), parameters.ToArray () );
         }
 
         public T GetLocationById<T> ( long id )
         {
-            return GetEntity<T> ( "Locations", "LocationId", id );
+            return GetEntity<T> ( "objects", "ID", id );
         }
 
         public T GetLocationByCode<T> ( string code )
         {
-            return ExecuteObject<T> ( "SELECT * FROM Locations WHERE LocationCode = @value AND " + NotDeleted () + " ORDER BY LocationId", new DbParam ( "@value", code ) );
+            return ExecuteObject<T> ( "SELECT * FROM objects WHERE LocationCode = @value AND " + NotDeleted () + " ORDER BY ID", new DbParam ( "@value", code ) );
         }
 
         public T GetLocationByName<T> ( string name )
         {
-            return ExecuteObject<T> ( "SELECT * FROM Locations WHERE LocationName = @value AND " + NotDeleted () + " ORDER BY LocationId", new DbParam ( "@value", name ) );
+            return ExecuteObject<T> ( "SELECT * FROM objects WHERE LocationName = @value AND " + NotDeleted () + " ORDER BY ID", new DbParam ( "@value", name ) );
         }
 
         /// <summary>Rows of the open restaurant orders: restaurant order lines with a quantity.</summary>
@@ -364,7 +364,7 @@ namespace Warehouse.Data
 
         public DeletePermission CanDeleteVATGroup ( long groupId )
         {
-            return UsedInAny ( groupId, "Items.ItemVatGroupId" ) ? DeletePermission.CurrentEntityIsUsed : DeletePermission.Yes;
+            return UsedInAny ( groupId, "goods.ItemVatGroupId" ) ? DeletePermission.CurrentEntityIsUsed : DeletePermission.Yes;
         }
 
         public void DeleteVATGroup ( long groupId )
@@ -445,38 +445,38 @@ namespace Warehouse.Data
 
         public void AddUpdateItemsGroup ( object group )
         {
-            AddUpdateEntity ( "ItemsGroups", "ItemsGroupId", group );
+            AddUpdateEntity ( "goodsgroups", "ItemsGroupId", group );
         }
 
         public DeletePermission CanDeleteItemsGroup ( long groupId )
         {
-            return CanDeleteGroup ( "ItemsGroups", "ItemsGroupId", "ItemsGroupCode", "Items", groupId );
+            return CanDeleteGroup ( "goodsgroups", "ItemsGroupId", "ItemsGroupCode", "goods", groupId );
         }
 
         public void DeleteItemsGroup ( long groupId )
         {
             ExecuteNonQuery ( "DELETE FROM TagsConnections WHERE TagKind = 'Item' AND IsGroup = 1 AND ParentId = @id", new DbParam ( "@id", groupId ) );
-            DeleteEntity ( "ItemsGroups", "ItemsGroupId", groupId );
+            DeleteEntity ( "goodsgroups", "ItemsGroupId", groupId );
         }
 
         public List<T> GetAllItemsGroups<T> ()
         {
-            return GetAllEntities<T> ( "ItemsGroups", null, "ItemsGroupCode" );
+            return GetAllEntities<T> ( "goodsgroups", null, "ItemsGroupCode" );
         }
 
         public T GetItemsGroupById<T> ( long id )
         {
-            return GetEntity<T> ( "ItemsGroups", "ItemsGroupId", id );
+            return GetEntity<T> ( "goodsgroups", "ItemsGroupId", id );
         }
 
         public T GetItemsGroupByCode<T> ( string code )
         {
-            return GetEntity<T> ( "ItemsGroups", "ItemsGroupCode", code );
+            return GetEntity<T> ( "goodsgroups", "ItemsGroupCode", code );
         }
 
         public T GetItemsGroupByName<T> ( string name )
         {
-            return GetEntity<T> ( "ItemsGroups", "ItemsGroupName", name );
+            return GetEntity<T> ( "goodsgroups", "ItemsGroupName", name );
         }
 
         public void AddUpdatePartnersGroup ( object group )
@@ -517,38 +517,38 @@ namespace Warehouse.Data
 
         public void AddUpdateLocationsGroup ( object group )
         {
-            AddUpdateEntity ( "LocationsGroups", "LocationsGroupId", group );
+            AddUpdateEntity ( "objectsgroups", "LocationsGroupId", group );
         }
 
         public DeletePermission CanDeleteLocationsGroup ( long groupId )
         {
-            return CanDeleteGroup ( "LocationsGroups", "LocationsGroupId", "LocationsGroupCode", "Locations", groupId );
+            return CanDeleteGroup ( "objectsgroups", "LocationsGroupId", "LocationsGroupCode", "objects", groupId );
         }
 
         public void DeleteLocationsGroup ( long groupId )
         {
             ExecuteNonQuery ( "DELETE FROM TagsConnections WHERE TagKind = 'Location' AND IsGroup = 1 AND ParentId = @id", new DbParam ( "@id", groupId ) );
-            DeleteEntity ( "LocationsGroups", "LocationsGroupId", groupId );
+            DeleteEntity ( "objectsgroups", "LocationsGroupId", groupId );
         }
 
         public List<T> GetAllLocationsGroups<T> ()
         {
-            return GetAllEntities<T> ( "LocationsGroups", null, "LocationsGroupCode" );
+            return GetAllEntities<T> ( "objectsgroups", null, "LocationsGroupCode" );
         }
 
         public T GetLocationsGroupById<T> ( long id )
         {
-            return GetEntity<T> ( "LocationsGroups", "LocationsGroupId", id );
+            return GetEntity<T> ( "objectsgroups", "LocationsGroupId", id );
         }
 
         public T GetLocationsGroupByCode<T> ( string code )
         {
-            return GetEntity<T> ( "LocationsGroups", "LocationsGroupCode", code );
+            return GetEntity<T> ( "objectsgroups", "LocationsGroupCode", code );
         }
 
         public T GetLocationsGroupByName<T> ( string name )
         {
-            return GetEntity<T> ( "LocationsGroups", "LocationsGroupName", name );
+            return GetEntity<T> ( "objectsgroups", "LocationsGroupName", name );
         }
 
         public void AddUpdateUsersGroup ( object group )

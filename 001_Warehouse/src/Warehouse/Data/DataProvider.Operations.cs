@@ -308,7 +308,7 @@ namespace Warehouse.Data
         private void CheckAvailability ( StockRow old, StockRow row, string itemName )
         {
             // A non-inventory item (a service, Item.IsNonInventory) has no availability.
-            if ( ( ExecuteScalar<long> ( "SELECT COALESCE(ItemType, 0) FROM Items WHERE ItemId = @item", new DbParam ( "@item", row.ItemId ) ) & (long) Warehouse.Business.Entities.ItemType.Service ) != 0 )
+            if ( ( ExecuteScalar<long> ( "SELECT COALESCE(ItemType, 0) FROM goods WHERE ItemId = @item", new DbParam ( "@item", row.ItemId ) ) & (long) Warehouse.Business.Entities.ItemType.Service ) != 0 )
                 return;
 
             var checks = new List<KeyValuePair<long, double>> ();
@@ -327,7 +327,7 @@ namespace Warehouse.Data
                     continue;
 
                 if ( string.IsNullOrEmpty ( itemName ) )
-                    itemName = ExecuteScalar<string> ( "SELECT ItemName FROM Items WHERE ItemId = @item", new DbParam ( "@item", row.ItemId ) );
+                    itemName = ExecuteScalar<string> ( "SELECT ItemName FROM goods WHERE ItemId = @item", new DbParam ( "@item", row.ItemId ) );
                 throw new InsufficientItemAvailabilityException ( itemName ?? string.Empty, row.ItemId );
             }
         }
@@ -565,7 +565,7 @@ namespace Warehouse.Data
 
         /// <summary>The header columns of an operation: its first line with partner, location and user names.</summary>
         private const string OperationHeaderSelect = "SELECT o.*, p.PartnerName AS PartnerName, l.LocationName AS LocationName, u.UserName AS UserName, n.OperationState AS OperationState " +
-            "FROM Operations o LEFT JOIN Partners p ON p.PartnerId = o.PartnerId LEFT JOIN Locations l ON l.LocationId = o.LocationId " +
+            "FROM Operations o LEFT JOIN Partners p ON p.PartnerId = o.PartnerId LEFT JOIN objects l ON l.ID = o.LocationId " +
             "LEFT JOIN Users u ON u.UserId = o.UserId LEFT JOIN OperationNumbers n ON n.OperationType = o.OperationType AND n.OperationNumber = o.OperationNumber";
 
         /// <summary>Reads operation headers and gives each its saved state.</summary>
@@ -637,7 +637,7 @@ namespace Warehouse.Data
         /// <remarks>The joined columns come first: a column name read twice takes its first value.</remarks>
         protected const string DetailSelect = "SELECT i.ItemCode AS ItemCode, i.ItemName AS ItemName, i.ItemBarcode1 AS ItemBarcode, i.ItemType AS ItemType, " +
             "i.ItemMeasUnit AS ItemMeasUnit, lt.LotBatchNumber AS Lot, lt.LotSerialNumber AS LotSerialNumber, lt.LotExpirationDate AS LotExpirationDate, lt.LotLocation AS LotLocation, o.* " +
-            "FROM Operations o LEFT JOIN Items i ON i.ItemId = o.ItemId LEFT JOIN Lots lt ON lt.LotId = o.LotId";
+            "FROM Operations o LEFT JOIN goods i ON i.ItemId = o.ItemId LEFT JOIN Lots lt ON lt.LotId = o.LotId";
 
         /// <summary>
         /// The lines of the operation, in the order they were added. The partner, location, date

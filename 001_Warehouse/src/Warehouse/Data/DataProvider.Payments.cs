@@ -18,7 +18,7 @@ namespace Warehouse.Data
         /// <summary>Payments with the names of their partner, user and location.</summary>
         private const string PaymentSelect = "SELECT pay.*, p.PartnerCode AS PartnerCode, p.PartnerName AS PartnerName, u.UserName AS PaymentUserName, " +
             "l.LocationName AS LocationName, l.LocationCode AS LocationCode FROM Payments pay LEFT JOIN Partners p ON p.PartnerId = pay.PaymentPartnerId " +
-            "LEFT JOIN Users u ON u.UserId = pay.PaymentUserId LEFT JOIN Locations l ON l.LocationId = pay.PaymentLocationId";
+            "LEFT JOIN Users u ON u.UserId = pay.PaymentUserId LEFT JOIN objects l ON l.ID = pay.PaymentLocationId";
 
         /// <summary>
         /// Who owes whom after an operation of the type: +1 the partner owes us (sale, purchase

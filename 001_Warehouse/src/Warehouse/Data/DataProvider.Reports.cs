@@ -255,11 +255,11 @@ namespace Warehouse.Data
         /// </summary>
         private const string ReportOperationsFrom = "Operations o " +
             "LEFT JOIN OperationNumbers n ON n.OperationType = o.OperationType AND n.OperationNumber = o.OperationNumber " +
-            "LEFT JOIN Items i ON i.ItemId = o.ItemId " +
-            "LEFT JOIN ItemsGroups ig ON ig.ItemsGroupId = i.GroupId " +
+            "LEFT JOIN goods i ON i.ItemId = o.ItemId " +
+            "LEFT JOIN goodsgroups ig ON ig.ItemsGroupId = i.GroupId " +
             "LEFT JOIN Partners p ON p.PartnerId = o.PartnerId " +
-            "LEFT JOIN Locations l ON l.LocationId = o.LocationId " +
-            "LEFT JOIN Locations tl ON tl.LocationId = o.TargetLocationId " +
+            "LEFT JOIN objects l ON l.ID = o.LocationId " +
+            "LEFT JOIN objects tl ON tl.ID = o.TargetLocationId " +
             "LEFT JOIN Users u ON u.UserId = o.UserId " +
             "LEFT JOIN Users ou ON ou.UserId = o.OperationsUser";
 
@@ -594,7 +594,7 @@ namespace Warehouse.Data
         {
             var parameters = new List<DbParam> { new DbParam ( "@paySale", OperationType.Sale ), new DbParam ( "@payPaid", PaymentMode.Paid ) };
             const string from = "Payments pay " +
-                "LEFT JOIN Locations l ON l.LocationId = pay.PaymentLocationId " +
+                "LEFT JOIN objects l ON l.ID = pay.PaymentLocationId " +
                 "LEFT JOIN Users u ON u.UserId = pay.PaymentUserId " +
                 "LEFT JOIN PaymentTypes pt ON pt.PaymentTypeId = pay.PaymentType";
             var columns = new List<ReportColumn>
@@ -622,7 +622,7 @@ namespace Warehouse.Data
                     RCol ( DataField.LocationCode, "l.LocationCode" ),
                     RCol ( DataField.LocationName, "l.LocationName" )
                 };
-            return ExecuteReport ( dataQuery, "Locations l", "COALESCE(l.DeletedFlag, 0) = 0", columns,
+            return ExecuteReport ( dataQuery, "objects l", "COALESCE(l.DeletedFlag, 0) = 0", columns,
                 new DbField [] { DataField.LocationCode, DataField.LocationName }, new List<DbParam> () );
         }
 
@@ -697,7 +697,7 @@ namespace Warehouse.Data
                     RCol ( DataField.ItemRegularPrice, "i.ItemRegularPrice" ),
                     RCol ( DataField.VATGroupName, "v.VATGroupName" )
                 };
-            return ExecuteReport ( dataQuery, "Items i LEFT JOIN VATGroups v ON v.VATGroupId = i.ItemVatGroupId", "COALESCE(i.DeletedFlag, 0) = 0", columns,
+            return ExecuteReport ( dataQuery, "goods i LEFT JOIN VATGroups v ON v.VATGroupId = i.ItemVatGroupId", "COALESCE(i.DeletedFlag, 0) = 0", columns,
                 new DbField [] { DataField.ItemCode, DataField.ItemName }, new List<DbParam> () );
         }
 
@@ -730,7 +730,7 @@ namespace Warehouse.Data
             var parameters = new List<DbParam> { new DbParam ( "@payPaid", PaymentMode.Paid ) };
             var from = "Payments pay " +
                 "LEFT JOIN Partners p ON p.PartnerId = pay.PaymentPartnerId " +
-                "LEFT JOIN Locations l ON l.LocationId = pay.PaymentLocationId " +
+                "LEFT JOIN objects l ON l.ID = pay.PaymentLocationId " +
                 "LEFT JOIN Users pu ON pu.UserId = pay.PaymentUserId";
             var userName = "pu.UserName";
             if (useOperationUser)
@@ -875,7 +875,7 @@ namespace Warehouse.Data
         public DataQueryResult ReportSalesByMainItemGroups ( DataQuery dataQuery )
         {
             var parameters = new List<DbParam> ();
-            const string from = ReportOperationsFrom + " LEFT JOIN ItemsGroups mg ON mg.ItemsGroupCode = SUBSTR(ig.ItemsGroupCode, 1, 3)";
+            const string from = ReportOperationsFrom + " LEFT JOIN goodsgroups mg ON mg.ItemsGroupCode = SUBSTR(ig.ItemsGroupCode, 1, 3)";
             var columns = new List<ReportColumn> { RCol ( DataField.ItemGroupName, "COALESCE(mg.ItemsGroupName, ig.ItemsGroupName)" ) };
             columns.AddRange ( ReportEndOfDayScopeColumns () );
             columns.Add ( RSum ( DataField.Quantity, ReportQuantity ) );

@@ -31,19 +31,19 @@ namespace Warehouse.Data
             new TableDefinition { Name = "UsersProperties", IdColumn = "user_property_id", EntityTypes = new [] { Entities + "UserProperty" } },
             new TableDefinition { Name = "Workstations", EntityTypes = new [] { Entities + "Workstation" } },
             new TableDefinition { Name = "WorkstationsGroups", EntityTypes = new [] { Entities + "WorkstationsGroup" } },
-            new TableDefinition { Name = "ItemsTags", IdColumn = "ItemsTagId", EntityTypes = new [] { Entities + "ItemsTag" } },
-            new TableDefinition { Name = "LocationsTags", IdColumn = "LocationsTag_Id", EntityTypes = new [] { Entities + "LocationsTag" } },
+            new TableDefinition { Name = "goodstags", IdColumn = "ItemsTagId", EntityTypes = new [] { Entities + "ItemsTag" } },
+            new TableDefinition { Name = "objectstags", IdColumn = "LocationsTag_Id", EntityTypes = new [] { Entities + "LocationsTag" } },
             new TableDefinition { Name = "PartnersTags", IdColumn = "Partners_Tags_Id", EntityTypes = new [] { Entities + "PartnersTag" } },
             new TableDefinition
             {
                 Name = "TagsConnections", IdColumn = "TagsConnectionId",
                 Columns = new [] { C<string> ( "TagKind" ), C<long> ( "ParentId" ), C<bool> ( "IsGroup" ), C<long> ( "TagId" ), C<long> ( "ConnectionType" ) }
             },
-            new TableDefinition { Name = "ItemsImages", IdColumn = "Id_ItemImage", EntityTypes = new [] { Entities + "ItemImage" } },
-            new TableDefinition { Name = "LocationsImages", IdColumn = "LocationImageId", EntityTypes = new [] { Entities + "LocationImage" } },
+            new TableDefinition { Name = "goodsimages", IdColumn = "Id_ItemImage", EntityTypes = new [] { Entities + "ItemImage" } },
+            new TableDefinition { Name = "objectsimages", IdColumn = "LocationImageId", EntityTypes = new [] { Entities + "LocationImage" } },
             new TableDefinition { Name = "PartnersImages", IdColumn = "PartnerImage_Id", EntityTypes = new [] { Entities + "PartnerImage" } },
-            new TableDefinition { Name = "ItemsProperties", IdColumn = "Id_ItemProperty", EntityTypes = new [] { Entities + "ItemProperty" } },
-            new TableDefinition { Name = "LocationsProperties", IdColumn = "LocationPropertyId", EntityTypes = new [] { Entities + "LocationsProperty" } },
+            new TableDefinition { Name = "goodsproperties", IdColumn = "Id_ItemProperty", EntityTypes = new [] { Entities + "ItemProperty" } },
+            new TableDefinition { Name = "objectsproperties", IdColumn = "LocationPropertyId", EntityTypes = new [] { Entities + "LocationsProperty" } },
             new TableDefinition { Name = "PartnersProperties", IdColumn = "Id", EntityTypes = new [] { Entities + "PartnerProperty" } },
             new TableDefinition { Name = "PriceRules", IdColumn = "PriceRule_Id", EntityTypes = new [] { Entities + "PriceRule" } },
             new TableDefinition { Name = "PaymentAccountRules", IdColumn = "PriceRuleId", EntityTypes = new [] { Entities + "PaymentAccountRule" } },
@@ -60,18 +60,18 @@ namespace Warehouse.Data
             },
             new TableDefinition { Name = "Localizations", IdColumn = "LocalizationId", EntityTypes = new [] { Entities + "LocalizationEntry" } },
             new TableDefinition { Name = "Payments", IdColumn = "PaymentId", EntityTypes = new [] { Entities + "Payment" } },
-            new TableDefinition { Name = "Items", IdColumn = "ItemId", EntityTypes = new [] { Entities + "Item" },
+            new TableDefinition { Name = "goods", IdColumn = "ItemId", EntityTypes = new [] { Entities + "Item" },
                 Columns = new [] { C<string> ( "ItemMeasUnit" ), C<string> ( "ItemMeasUnit2" ), C<long> ( "GroupId" ), C<long> ( "DeletedFlag" ) } },
             new TableDefinition { Name = "Partners", IdColumn = "PartnerId", EntityTypes = new [] { Entities + "Partner" }, Columns = new [] { C<string> ( "PartnerCode" ), C<string> ( "PartnerName" ), C<long> ( "GroupId" ), C<long> ( "DeletedFlag" ) } },
-            new TableDefinition { Name = "Locations", IdColumn = "LocationId", EntityTypes = new [] { Entities + "Location" },
-                Columns = new [] { C<string> ( "LocationCode" ), C<string> ( "LocationName" ), C<long> ( "GroupId" ), C<long> ( "DeletedFlag" ) } },
+            new TableDefinition { Name = "objects", IdColumn = "ID", EntityTypes = new [] { Entities + "Location" },
+                Columns = new [] { C<string> ( "LocationCode" ), C<string> ( "LocationName" ), C<long> ( "GroupId" ), C<long> ( "DeletedFlag" ), C<string> ( "ManagingReplicaID" ) } },
             new TableDefinition { Name = "VATGroups", IdColumn = "VATGroupId", EntityTypes = new [] { Entities + "VATGroup" },
                 Columns = new [] { C<string> ( "VATGroupCode" ), C<string> ( "VATGroupName" ), C<double> ( "VATGroupValue" ) } },
             new TableDefinition { Name = "PaymentTypes", IdColumn = "PaymentTypeId", EntityTypes = new [] { Entities + "PaymentType" },
                 Columns = new [] { C<string> ( "PaymentTypeCode" ), C<string> ( "PaymentType_Name" ), C<long> ( "PaymentType_Type" ), C<bool> ( "PaymentTypePrintCashReceiptByDefault" ) } },
-            new TableDefinition { Name = "ItemsGroups", IdColumn = "ItemsGroupId", EntityTypes = new [] { Entities + "ItemsGroup" } },
+            new TableDefinition { Name = "goodsgroups", IdColumn = "ItemsGroupId", EntityTypes = new [] { Entities + "ItemsGroup" } },
             new TableDefinition { Name = "PartnersGroups", IdColumn = "PartnersGroupId", EntityTypes = new [] { Entities + "PartnersGroup" } },
-            new TableDefinition { Name = "LocationsGroups", IdColumn = "LocationsGroupId", EntityTypes = new [] { Entities + "LocationsGroup" } },
+            new TableDefinition { Name = "objectsgroups", IdColumn = "LocationsGroupId", EntityTypes = new [] { Entities + "LocationsGroup" } },
             new TableDefinition { Name = "UsersGroups", IdColumn = "UsersGroupId", EntityTypes = new [] { Entities + "UsersGroup" } },
             new TableDefinition { Name = "UsersTags", IdColumn = "UsersTagId", EntityTypes = new [] { Entities + "UsersTag" } },
             new TableDefinition { Name = "TurnoverTypes", IdColumn = "TurnoverTypeId", EntityTypes = new [] { Entities + "TurnoverType" },
@@ -245,9 +245,9 @@ namespace Warehouse.Data
         /// </summary>
         private void InsertDefaultRows ()
         {
-            InsertRow ( "Locations", Col ( "LocationId", 1L ), Col ( "LocationCode", string.Empty ), Col ( "LocationName", "Default" ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
+            InsertRow ( "objects", Col ( "ID", 1L ), Col ( "LocationCode", string.Empty ), Col ( "LocationName", "Default" ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
             InsertRow ( "Partners", Col ( "PartnerId", 1L ), Col ( "PartnerCode", string.Empty ), Col ( "PartnerName", "Default" ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
-            InsertRow ( "Items", Col ( "ItemId", 1L ), Col ( "ItemCode", string.Empty ), Col ( "ItemName", "Default" ), Col ( "ItemMeasUnit", string.Empty ), Col ( "ItemMeasUnitRatio", 1.0 ),
+            InsertRow ( "goods", Col ( "ItemId", 1L ), Col ( "ItemCode", string.Empty ), Col ( "ItemName", "Default" ), Col ( "ItemMeasUnit", string.Empty ), Col ( "ItemMeasUnitRatio", 1.0 ),
                 Col ( "ItemType", Warehouse.Business.Entities.ItemType.Good ), Col ( "ItemVatGroupId", 1L ), Col ( "GroupId", 1L ), Col ( "ItemParentId", -1L ), Col ( "DeletedFlag", 0L ) );
             InsertRow ( "VATGroups", Col ( "VATGroupId", 1L ), Col ( "VATGroupCode", string.Empty ), Col ( "VATGroupName", "Default" ), Col ( "VATGroupValue", 0.0 ) );
             InsertRow ( "PaymentTypes", Col ( "PaymentTypeId", 1L ), Col ( "PaymentTypeCode", string.Empty ), Col ( "PaymentType_Name", "Cash" ),

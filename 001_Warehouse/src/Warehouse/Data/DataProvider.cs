@@ -244,18 +244,24 @@ namespace Warehouse.Data
             }
         }
 
-        /// <summary>Turns off the change tracking columns (timestamps) until EnableTracking.</summary>
+        /// <summary>Turns off the change tracking columns (timestamps) and the sync triggers' change log until EnableTracking.</summary>
         public void DisableTracking ()
         {
             lock ( syncRoot )
-                trackingDisabled++;
+                if ( trackingDisabled++ == 0 )
+                    SetTrackingTriggers ( false );
         }
 
         public void EnableTracking ()
         {
             lock ( syncRoot )
-                if ( trackingDisabled > 0 )
-                    trackingDisabled--;
+                if ( trackingDisabled > 0 && --trackingDisabled == 0 )
+                    SetTrackingTriggers ( true );
+        }
+
+        /// <summary>Switches the change log of the sync triggers (of a database provisioned for sync).</summary>
+        protected virtual void SetTrackingTriggers ( bool enabled )
+        {
         }
 
         protected bool IsTrackingEnabled
@@ -274,7 +280,7 @@ namespace Warehouse.Data
         private DbCommand CreateCommand ( string commandText, IEnumerable<DbParam> parameters )
         {
             var command = GetConnection ().CreateCommand ();
-            command.CommandText = commandText;
+            command.CommandText = GetCommandText ( commandText );
             command.CommandTimeout = CommandTimeout;
             command.Transaction = transaction;
             if ( parameters == null )
@@ -291,6 +297,12 @@ namespace Warehouse.Data
                 command.Parameters.Add ( dbParameter );
             }
             return command;
+        }
+
+        /// <summary>The text sent to the server for a statement of the program.</summary>
+        protected virtual string GetCommandText ( string commandText )
+        {
+            return commandText;
         }
 
         /// <summary>Parameter names are used with the '@' prefix in all SQL of this provider.</summary>

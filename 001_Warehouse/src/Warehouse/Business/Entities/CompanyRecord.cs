@@ -10,7 +10,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Name of the table, as LocalizationSet keys translations by it.
         /// </summary>
-        public const string TABLE = "companies";
+        public const string TABLE = "companyrecords";
 
         [DbColumn ( DataField.CompanyId )]
         public long Id { get; set; } = -1;

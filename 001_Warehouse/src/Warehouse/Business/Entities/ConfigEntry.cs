@@ -35,7 +35,7 @@ namespace Warehouse.Business.Entities
             set { m_key = value; }
         }
 
-        [DbColumn(DataField.ConfigurationUserID)]
+        [DbColumn("UserID")]
         public long UserId
         {
             get { return m_userId; }

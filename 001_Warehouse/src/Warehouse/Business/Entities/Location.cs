@@ -38,7 +38,7 @@ namespace Warehouse.Business.Entities
 
         #region Properties
 
-        [DbColumn ( DataField.LocationId )]
+        [DbColumn ( "ID" )]
         public long Id { get; set; } = -1;
 
         [ExchangeProperty ( "Code", false, DataField.NotSet )]

@@ -37,7 +37,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Name of the table, as LocalizationSet keys translations by it.
         /// </summary>
-        public const string TABLE = "payment_types";
+        public const string TABLE = "paymenttypes";
 
         /// <summary>
         /// Id of the cash payment type that every database has.

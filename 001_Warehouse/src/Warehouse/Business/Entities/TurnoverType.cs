@@ -14,7 +14,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Name of the table, as LocalizationSet keys translations by it.
         /// </summary>
-        public const string TABLE = "turnover_types";
+        public const string TABLE = "turnovertypes";
 
         private static readonly CacheEntityCollection<TurnoverType> cache = new CacheEntityCollection<TurnoverType> ();
 

@@ -47,6 +47,19 @@ namespace Warehouse.Data.MySQL
             }
         }
 
+        /// <summary>
+        /// The sync triggers (005 Provisioner) write "" for an empty text: a trigger keeps the sql_mode it is
+        /// created in, so it is created without ANSI_QUOTES.
+        /// </summary>
+        protected override string GetCommandText ( string commandText )
+        {
+            if ( !commandText.TrimStart ().StartsWith ( "CREATE TRIGGER", StringComparison.OrdinalIgnoreCase ) )
+                return commandText;
+
+            return "SET SESSION sql_mode = REPLACE(@@SESSION.sql_mode, 'ANSI_QUOTES', ''); " + commandText +
+                "; SET SESSION sql_mode = CONCAT(@@SESSION.sql_mode, ',ANSI_QUOTES')";
+        }
+
         /// <summary>Runs a statement on the server without selecting a database.</summary>
         private List<string> ExecuteOnServer ( string sql, params MySqlParameter [] parameters )
         {
@@ -77,6 +90,12 @@ namespace Warehouse.Data.MySQL
         public override void ResetLastAutoIdFromTrigger ()
         {
             ExecuteNonQuery ( "SET @LAST_AUTOID_FROM_TRIGGER = NULL" );
+        }
+
+        /// <summary>The triggers log no change while the session's @DISABLE_TRACKING_TRIGER is 1.</summary>
+        protected override void SetTrackingTriggers ( bool enabled )
+        {
+            ExecuteNonQuery ( "SET @DISABLE_TRACKING_TRIGER = @value", new DbParam ( "@value", enabled ? 0 : 1 ) );
         }
 
         protected override string AutoIdColumnType => "BIGINT AUTO_INCREMENT PRIMARY KEY";

@@ -35,7 +35,7 @@ namespace Warehouse.Data.SQL
         public virtual string GetAttachedTagsConcatStatement ( string idExpression, string tagKind, string separator, string alias )
         {
             return "( SELECT GROUP_CONCAT(t.ItemsTagName" + ( string.IsNullOrEmpty ( separator ) ? string.Empty : ", '" + separator.Replace ( "'", "''" ) + "'" ) +
-                ") FROM TagsConnections c JOIN ItemsTags t ON t.ItemsTagId = c.TagId WHERE c.TagKind = 'Item' AND c.IsGroup = 0 AND c.ParentId = " + idExpression + " )" +
+                ") FROM TagsConnections c JOIN goodstags t ON t.ItemsTagId = c.TagId WHERE c.TagKind = 'Item' AND c.IsGroup = 0 AND c.ParentId = " + idExpression + " )" +
                 ( string.IsNullOrEmpty ( alias ) ? string.Empty : " AS " + alias );
         }
 

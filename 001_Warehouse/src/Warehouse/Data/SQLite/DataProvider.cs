@@ -103,6 +103,13 @@ namespace Warehouse.Data.SQLite
                 ? "SELECT IFNULL((SELECT IntValue FROM syncdata WHERE Key = 'LastAutoID'), last_insert_rowid())"
                 : "SELECT last_insert_rowid()";
 
+        /// <summary>The triggers log no change while syncdata holds TrackingDisabled = 1.</summary>
+        protected override void SetTrackingTriggers ( bool enabled )
+        {
+            if ( ExecuteScalar<long> ( "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = 'syncdata'" ) > 0 )
+                ExecuteNonQuery ( "INSERT OR REPLACE INTO syncdata ( Key, IntValue ) VALUES ( 'TrackingDisabled', @value )", new DbParam ( "@value", enabled ? 0 : 1 ) );
+        }
+
         protected override string AutoIdColumnType => "INTEGER PRIMARY KEY AUTOINCREMENT";
 
         protected override string GetColumnType ( Type type, int? size )
