@@ -56,6 +56,27 @@ namespace Tests.App
         }
 
         [Fact]
+        public void ADatabaseOfAnOlderVersionIsUpgradedOnTheUpgradeScreenAndThenReachesLogin ()
+        {
+            string data = AppHost.Shop ();
+            using ( var db = new SqliteConnection ( "Data Source=" + Path.Combine ( data, "shop.db3" ) ) )
+            {
+                db.Open ();
+                using ( var command = new SqliteCommand ( "UPDATE Configuration SET ConfigurationValue = '0' WHERE ConfigurationKey = 'DatabaseVersion'; DROP TABLE PriceRuleUsages", db ) )
+                    command.ExecuteNonQuery ();
+            }
+
+            string output = AppHost.Run ( data, "until DBUpgrade\nuntil Login" );
+
+            string upgrade = AppHost.After ( output, "until DBUpgrade", "until Login" );
+            Assert.Contains ( "== LanviTia.Activities.DBUpgrade", upgrade );
+            Assert.Contains ( "lblUpgrading TextView \"Upgrading database...\"", upgrade );
+            Assert.Contains ( "== LanviTia.Activities.Login", AppHost.After ( output, "until Login" ) );
+            Assert.Equal ( "1", AppHost.Scalar ( data, "SELECT ConfigurationValue FROM Configuration WHERE ConfigurationKey = 'DatabaseVersion'" ) );
+            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM sqlite_master WHERE name = 'PriceRuleUsages'" ) );
+        }
+
+        [Fact]
         public void AnUnreachableDatabaseShowsTheErrorScreenAndRetryConnectsOnceItIsBack ()
         {
             string data = AppHost.Shop ();

@@ -201,6 +201,7 @@ namespace Warehouse.Business
             if ( !provider.TryConnect () )
                 return false;
 
+            provider.CheckCompatibility ();
             isDatabaseConnected = true;
             OnDatabaseConnecting ( provider );
             appConfiguration?.DatabaseLoad ();
@@ -215,6 +216,18 @@ namespace Warehouse.Business
 
             databaseConnectedEvent.Set ();
             return true;
+        }
+
+        /// <summary>
+        /// Upgrades the selected database (one whose connection gave an upgradeable DBVersionException)
+        /// and connects it, which signals DatabaseConnectedEvent.
+        /// </summary>
+        public static void UpgradeDatabase ()
+        {
+            DataProvider provider = DataAccessProvider;
+            provider.UpgradeDatabase ();
+            if ( ConnectDatabase () )
+                SaveCurrentDatabaseName ( provider.Database );
         }
 
         private static void DisconnectDatabase ()

@@ -256,6 +256,30 @@ namespace Warehouse.Data
             foreach ( Warehouse.Business.Entities.BaseTurnoverType type in Enum.GetValues ( typeof ( Warehouse.Business.Entities.BaseTurnoverType ) ) )
                 InsertRow ( "TurnoverTypes", Col ( "TurnoverTypeId", (long) type ), Col ( "TurnoverTypeCode", string.Empty ), Col ( "TurnoverTypeName", type.ToString () ),
                     Col ( "TurnoverTypeBaseType", type ) );
+            InsertRow ( "Configuration", Col ( "ConfigurationKey", DatabaseVersionKey ), Col ( "ConfigurationUserID", -1L ), Col ( "ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString () ) );
+        }
+
+        private const string DatabaseVersionKey = "DatabaseVersion";
+
+        /// <summary>
+        /// Throws an upgradeable DBVersionException when the selected database was made for an older
+        /// schema: its stored DatabaseVersion is missing or lower than the schema version of the program.
+        /// </summary>
+        public void CheckCompatibility ()
+        {
+            string version = ExecuteScalar<string> ( "SELECT ConfigurationValue FROM Configuration WHERE ConfigurationKey = @key", new DbParam ( "@key", DatabaseVersionKey ) );
+            int number;
+            if ( !int.TryParse ( version, out number ) || number < SQL.DataProvider.SchemaVersion )
+                throw new Warehouse.Business.DBVersionException ( SQL.DataProvider.SchemaVersion.ToString (), version ) { Upgradeable = true };
+        }
+
+        /// <summary>Brings the selected database to the program's schema: adds the tables it lacks and stores the schema version.</summary>
+        public void UpgradeDatabase ()
+        {
+            foreach ( string statement in GetCreateTableStatements ( true ) )
+                ExecuteNonQuery ( statement );
+            DeleteConfiguration ( DatabaseVersionKey, -1 );
+            InsertRow ( "Configuration", Col ( "ConfigurationKey", DatabaseVersionKey ), Col ( "ConfigurationUserID", -1L ), Col ( "ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString () ) );
         }
     }
 }

@@ -141,6 +141,12 @@ namespace LanviTia.Activities
                     if ( !BusinessDomain.SetCurrentDatabase ( database ) )
                         return ConnectionFailed ( context );
                 }
+                catch ( DBVersionException ex ) when ( ex.Upgradeable )
+                {
+                    // The upgrade screen waits until the upgraded database is connected.
+                    DataHelper.FireAndForget ( BusinessDomain.UpgradeDatabase );
+                    return context.DoUpgradeDatabase ( loggedUid );
+                }
                 catch ( Exception ex )
                 {
                     ErrorHandling.LogException ( ex );
