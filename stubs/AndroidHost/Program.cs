@@ -155,9 +155,17 @@ static class Program
 				break;
 		}
 		Console.Out.Flush ();
-		Environment.Exit (0);
+		Exit (0);
 		return 0;
 	}
+
+	/// <summary>
+	/// Ends the process at once, as Android ends an app's. Mono's Environment.Exit first suspends every
+	/// other thread and never gets there while two threads wait on one monitor (as the idle workers of the
+	/// app's sync thread pool do once SeldaNex has been called).
+	/// </summary>
+	[System.Runtime.InteropServices.DllImport ("libc", EntryPoint = "_exit")]
+	static extern void Exit (int status);
 
 	/// <summary>Loads the assemblies the app references (its libraries), so their view types can be found by name.</summary>
 	static void LoadReferences (Assembly assembly, HashSet<string> seen)

@@ -82,6 +82,44 @@ namespace Tests.App
             }
         }
 
+        const string CreateGroup = "click btnFab\ntype txtGroup Shops\ntype txtDatabase till1\ndialog positive\nwait 6000\n";
+
+        [Fact]
+        public void ANewGroupTakesThisDatabaseAsItsReplicaWhichSendsItsRows ()
+        {
+            using ( var server = new StandIn () )
+            {
+                string output = server.Run ( Login + SeldaNex + SignIn ( "group@shop.test", "secret1" ) + CreateGroup );
+
+                Assert.Contains ( "textView1 \"Shops\" | textView3 \"1 database\" | textView2 \"current group\"", AppHost.After ( output, "wait 6000" ) );
+                Assert.Contains ( "Replica till1 sent all its", server.Output );
+                string replica = (string) AppHost.Scalar ( server.Data, "SELECT ConfigurationValue FROM Configuration WHERE ConfigurationKey = 'ICReplicaId'" );
+                Assert.Equal ( replica, AppHost.Scalar ( server.Data, "SELECT ManagingReplicaID FROM objects WHERE ID = 1" ) );
+                Assert.Contains ( "\"Id\": \"" + replica + "\"", server.Store () );
+            }
+        }
+
+        [Fact]
+        public void AnItemSavedInOneReplicaReachesTheOtherThroughBackgroundSync ()
+        {
+            using ( var server = new StandIn () )
+            {
+                server.Run ( Login + SeldaNex + SignIn ( "sync@shop.test", "secret1" ) + CreateGroup );
+                // The second device joins the group with a new database restored from SeldaNex.
+                string second = AppHost.NewDataFolder ();
+                server.PointAtStandIn ( second );
+                AppHost.Run ( second, "until NewDatabase\ntype txtNewDatabaseName shop2\ncheck rbnRestoreFromSeldaNex\nclick btnNewDatabaseOK\nwait 1500\ndialog positive\nwait 1500\n" +
+                    SignIn ( "sync@shop.test", "secret1" ) + "menu menu_ok\nwait 6000" );
+
+                server.Run ( Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtCode T1\ntype txtName Tea\n" +
+                    "type txtMesUnit pcs\ntype txtRegularPrice 2.40\nmenu Save\nuntil ChooseEditItems\nwait 3000" );
+                string output = AppHost.Run ( second, "until Login\nclick btnLOGLogin\nwait 5000\nitem left_drawer 9\nuntil ChooseEditItems\nwait 1000\nscreen" );
+
+                Assert.Contains ( "text1 \"Tea\" | text2 \"T1\" | text3 \"0 x 2.40\"", AppHost.After ( output, "screen" ) );
+                Assert.Equal ( AppHost.Scalar ( server.Data, "SELECT ItemId FROM goods WHERE ItemName = 'Tea'" ), AppHost.Scalar ( second, "SELECT ItemId FROM goods WHERE ItemName = 'Tea'", "shop2.db3" ) );
+            }
+        }
+
         /// <summary>The SeldaNex stand-in on a free port, and a copy of the prepared shop whose settings point at it.</summary>
         sealed class StandIn : IDisposable
         {
@@ -110,13 +148,20 @@ namespace Tests.App
                     Assert.Fail ( "The SeldaNex stand-in did not start: " + Output );
                 }
 
-                string prefs = Path.Combine ( Data, "shared_prefs", "lanvitia.app_preferences.xml" );
-                var map = XDocument.Load ( prefs );
-                string url = "http://127.0.0.1:" + port;
+                PointAtStandIn ( Data );
+            }
+
+            /// <summary>Sets the data folder's settings to the stand-in (a folder without settings gets them).</summary>
+            public void PointAtStandIn ( string data )
+            {
+                string prefs = Path.Combine ( data, "shared_prefs", "lanvitia.app_preferences.xml" );
+                Directory.CreateDirectory ( Path.GetDirectoryName ( prefs ) );
+                var map = File.Exists ( prefs ) ? XDocument.Load ( prefs ) : new XDocument ( new XElement ( "map" ) );
+                string url = "http://127.0.0.1:" + port, key = File.ReadAllText ( Path.Combine ( Data, "seldanex-public.xml" ) );
                 Set ( map, "ICSyncServiceUrl", url + "/Api/SyncPoll.asmx" );
-                Set ( map, "ICSyncPublicKey", File.ReadAllText ( key ) );
+                Set ( map, "ICSyncPublicKey", key );
                 Set ( map, "UpdateServerUrl", url + "/Admin/UpdateServer.asmx" );
-                Set ( map, "UpdateServerPublicKey", File.ReadAllText ( key ) );
+                Set ( map, "UpdateServerPublicKey", key );
                 map.Save ( prefs );
             }
 
@@ -131,24 +176,9 @@ namespace Tests.App
                 get { lock ( output ) return output.ToString (); }
             }
 
-            /// <summary>Like AppHost.Run, but ends the host once it has taken "quit": after the app has called the
-            /// SeldaNex services, the host's exit waits on the app's sync workers.</summary>
             public string Run ( string commands )
             {
-                var start = new ProcessStartInfo ( "mono", "\"" + Path.Combine ( AppHost.Repo, "stubs/AndroidHost/bin/Debug/net48/AndroidHost.exe" ) + "\" --files \"" + Data + "\"" )
-                    { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
-                using ( var host = Process.Start ( start ) )
-                {
-                    host.StandardInput.Write ( commands + "\nquit\n" );
-                    host.StandardInput.Close ();
-                    var screens = new StringBuilder ();
-                    string line;
-                    while ( ( line = host.StandardOutput.ReadLine () ) != null && line != "> quit" )
-                        screens.AppendLine ( line );
-                    if ( !host.WaitForExit ( 3000 ) )
-                        host.Kill ();
-                    return screens.ToString ();
-                }
+                return AppHost.Run ( Data, commands );
             }
 
             /// <summary>What the stand-in holds (its plain admin page).</summary>
