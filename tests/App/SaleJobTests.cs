@@ -95,7 +95,7 @@ namespace Tests.App
             Shows ( output, "-- dialog \"Total: 6.20\" --" );
             Shows ( output, "toast: \"Change: 3.80\"" );
             Assert.Equal ( new [] { "171|2|2|2.5", "171|3|1|1.2" },
-                Rows ( data, "SELECT OperationType, ItemId, OperationDetailQuantity, ROUND(OperationDetailPriceOut, 2) FROM Operations ORDER BY ItemId" ) );
+                Rows ( data, "SELECT OperationType, ItemId, OperationDetailQuantity, CAST(OperationDetailPriceOut AS TEXT) FROM Operations ORDER BY ItemId" ) );
             Assert.Equal ( new [] { "171|6.2|1" }, Rows ( data, "SELECT DISTINCT PaymentOperationType, PaymentQuantity, PaymentType FROM Payments" ) );
         }
         [Fact]
@@ -112,6 +112,8 @@ namespace Tests.App
             Shows ( output, "-- dialog \"Total: 3.70\" --" );
             Assert.Equal ( new [] { "171|2|1", "171|3|1" }, Rows ( data, "SELECT OperationType, ItemId, OperationDetailQuantity FROM Operations WHERE OperationType = 171 ORDER BY ItemId" ) );
             Assert.Equal ( new [] { "171|3.7" }, Rows ( data, "SELECT DISTINCT PaymentOperationType, PaymentQuantity FROM Payments" ) );
+            // Finished, the order (type 166) is gone.
+            Assert.Empty ( Rows ( data, "SELECT OperationDetailId FROM Operations WHERE OperationType = 166" ) );
         }
 
         [Fact]

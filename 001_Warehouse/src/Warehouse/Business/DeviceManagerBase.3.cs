@@ -444,7 +444,7 @@ namespace Warehouse.Business
 					// The order is saved only if details remain after clearing. Otherwise a
 					// kitchen receipt that printed with a temporary negative id gets a real
 					// operation id.
-					if (customerOrderReceipt.Details.Count > 0)
+					if (customerOrderReceipt.Details.Count > 0 || customerOrderReceipt.RemovedDetails.Count > 0)
 					{
 						customerOrderReceipt.CommitChanges(false, false, null, false, false);
 					}

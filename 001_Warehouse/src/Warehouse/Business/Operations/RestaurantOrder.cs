@@ -161,12 +161,12 @@ public class RestaurantOrder : OperationWithPropertiesBase<RestaurantOrderDetail
             }
             // When the operation itself is not dirty, only dirty lines are saved. Lines already
             // committed above are excluded so no line is written twice.
-            BusinessDomain.DataAccessProvider.AddUpdateOperation<RestaurantOrderDetail>(this, (!isDirty ? details.Where(x => x.IsDirty) : details).Where(x => !itemsToCommit.Contains(x)),
+            BusinessDomain.DataAccessProvider.AddUpdateOperation<RestaurantOrderDetail>(this, (!isDirty ? details.Where(x => x.IsDirty) : details).Where(x => !itemsToCommit.Contains(x)).Concat(RemovedDetails),
                                                                                         false, trackCommitChanges: trackCommitChanges);
         }
         else
         {
-            BusinessDomain.DataAccessProvider.AddUpdateOperation<RestaurantOrderDetail>(this, !isDirty ? details.Where(x => x.IsDirty) : details,
+            BusinessDomain.DataAccessProvider.AddUpdateOperation<RestaurantOrderDetail>(this, (!isDirty ? details.Where(x => x.IsDirty) : details).Concat(RemovedDetails),
                                                                                         false, trackCommitChanges: trackCommitChanges);
         }
 

@@ -111,7 +111,7 @@ namespace Warehouse.Data.SQLite
             if ( type.IsEnum || type == typeof ( long ) || type == typeof ( int ) || type == typeof ( short ) || type == typeof ( byte ) || type == typeof ( bool ) )
                 return "INTEGER";
             if ( type == typeof ( double ) || type == typeof ( float ) || type == typeof ( decimal ) )
-                return "REAL";
+                return "DOUBLE";
             if ( type == typeof ( DateTime ) )
                 return "DATETIME";
             if ( type == typeof ( byte [] ) )
