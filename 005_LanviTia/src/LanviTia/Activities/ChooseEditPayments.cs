@@ -709,6 +709,7 @@ namespace LanviTia.Activities
 				// The first debt payment is attached so the dialog can show the remaining debt.
 				operation.Debt = oldDebt[0];
 			}
+			operation.Payments.AddRange(Payment.GetForOperation(operation, PaymentMode.Paid));
 
 			// Edit an existing payment.
 			PaymentDialog.Create(this, operation, true, false, false, null, info =>

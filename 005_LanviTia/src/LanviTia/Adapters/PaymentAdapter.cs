@@ -36,7 +36,7 @@ namespace LanviTia.Adapters
 			{
 				// Values at zero or below get no entry, so such payments show an empty type text.
 				if (op > 0)
-					lookup.Add(op, Translator.GetOperationTypeGlobalName(op));
+					lookup[op] = Translator.GetOperationTypeGlobalName(op);
 			}
 		}
 

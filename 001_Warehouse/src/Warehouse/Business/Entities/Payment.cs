@@ -492,6 +492,7 @@ namespace Warehouse.Business.Entities
 				case OperationType.DeliveryNote:
 				case OperationType.ProductionOut:
 				case OperationType.Waste:
+				case OperationType.Purchase:
 					return -1;
 				case OperationType.Sale:
 				case OperationType.InitialStockCount:
