@@ -246,7 +246,7 @@ namespace Warehouse.Data
         private void InsertDefaultRows ()
         {
             InsertRow ( "objects", Col ( "ID", 1L ), Col ( "LocationCode", string.Empty ), Col ( "LocationName", "Default" ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
-            InsertRow ( "Partners", Col ( "PartnerId", 1L ), Col ( "PartnerCode", string.Empty ), Col ( "PartnerName", "Default" ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
+            InsertRow ( "Partners", Col ( "PartnerId", 1L ), Col ( "PartnerCode", string.Empty ), Col ( "PartnerName", "Default" ), Col ( "PartnerAddress", string.Empty ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
             InsertRow ( "goods", Col ( "ItemId", 1L ), Col ( "ItemCode", string.Empty ), Col ( "ItemName", "Default" ), Col ( "ItemMeasUnit", string.Empty ), Col ( "ItemMeasUnitRatio", 1.0 ),
                 Col ( "ItemType", Warehouse.Business.Entities.ItemType.Good ), Col ( "ItemVatGroupId", 1L ), Col ( "GroupId", 1L ), Col ( "ItemParentId", -1L ), Col ( "DeletedFlag", 0L ) );
             InsertRow ( "VATGroups", Col ( "VATGroupId", 1L ), Col ( "VATGroupCode", string.Empty ), Col ( "VATGroupName", "Default" ), Col ( "VATGroupValue", 0.0 ) );
