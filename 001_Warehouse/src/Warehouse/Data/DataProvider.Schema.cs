@@ -256,7 +256,7 @@ namespace Warehouse.Data
             foreach ( Warehouse.Business.Entities.BaseTurnoverType type in Enum.GetValues ( typeof ( Warehouse.Business.Entities.BaseTurnoverType ) ) )
                 InsertRow ( "TurnoverTypes", Col ( "TurnoverTypeId", (long) type ), Col ( "TurnoverTypeCode", string.Empty ), Col ( "TurnoverTypeName", type.ToString () ),
                     Col ( "TurnoverTypeBaseType", type ) );
-            InsertRow ( "Configuration", Col ( "ConfigurationKey", DatabaseVersionKey ), Col ( "ConfigurationUserID", -1L ), Col ( "ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString () ) );
+            InsertRow ( "Configuration", Col ( "ConfigurationKey", DatabaseVersionKey ), Col ( "UserID", -1L ), Col ( "ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString () ) );
         }
 
         private const string DatabaseVersionKey = "DatabaseVersion";
@@ -279,7 +279,7 @@ namespace Warehouse.Data
             foreach ( string statement in GetCreateTableStatements ( true ) )
                 ExecuteNonQuery ( statement );
             DeleteConfiguration ( DatabaseVersionKey, -1 );
-            InsertRow ( "Configuration", Col ( "ConfigurationKey", DatabaseVersionKey ), Col ( "ConfigurationUserID", -1L ), Col ( "ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString () ) );
+            InsertRow ( "Configuration", Col ( "ConfigurationKey", DatabaseVersionKey ), Col ( "UserID", -1L ), Col ( "ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString () ) );
         }
     }
 }
