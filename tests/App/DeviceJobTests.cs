@@ -8,6 +8,8 @@ using Xunit;
 namespace Tests.App
 {
     /// <summary>Devices set up from the app's Devices screen against the device stand-ins.</summary>
+    /// <remarks>In the database collection: its fixture attaches the stand-in's USB devices in this process, as the other fixtures there do.</remarks>
+    [Collection ( "Database" )]
     public class DeviceJobTests : IClassFixture<DeviceServerFixture>
     {
         private readonly DeviceServerFixture server;

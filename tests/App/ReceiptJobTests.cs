@@ -6,6 +6,8 @@ using Xunit;
 namespace Tests.App
 {
     /// <summary>Receipts and invoices of a sale, printed on the USB fiscal printer saved from the Devices screen (the device stand-in).</summary>
+    /// <remarks>In the database collection: its fixture attaches the stand-in's USB devices in this process, as the other fixtures there do.</remarks>
+    [Collection ( "Database" )]
     public class ReceiptJobTests : IClassFixture<DeviceServerFixture>
     {
         const string Login = "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 3000\n";
