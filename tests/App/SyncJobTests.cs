@@ -10,7 +10,8 @@ using Xunit;
 
 namespace Tests.App
 {
-    /// <summary>SeldaNex login, management, licences and the update check, run from the app against the stand-in
+    /// <summary>SeldaNex login, management, a new group with this database as replica, background sync between two replicas,
+    /// licences and the update check, run from the app against the stand-in
     /// (stubs/SeldaNexServer) that the settings ICSyncServiceUrl, ICSyncPublicKey, UpdateServerUrl and
     /// UpdateServerPublicKey point at.</summary>
     public class SyncJobTests
