@@ -258,7 +258,7 @@ namespace SeldaNexServer
                 yield return new JObject
                 {
                     ["Id"] = id,
-                    ["Name"] = (string) values ["Name"],
+                    ["Name"] = (string) values ["LocationName"],
                     ["ManagedByReplicaId"] = Guid.TryParse ( (string) values ["ManagingReplicaID"], out managedBy ) ? (JToken) managedBy : null
                 };
             }
