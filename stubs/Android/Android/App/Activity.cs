@@ -219,13 +219,6 @@ public class Activity : ContextThemeWrapper
 		Window.SetContentView (view);
 	}
 
-	public virtual void AddContentView (View? view, ViewGroup.LayoutParams? @params)
-	{
-		if (view != null && @params != null)
-			view.LayoutParameters = @params;
-		Window.AddContentView (view);
-	}
-
 	public virtual View? FindViewById (int id)
 	{
 		return Window.FindViewById (id);
@@ -308,8 +301,6 @@ public class Activity : ContextThemeWrapper
 	public virtual void OnRequestPermissionsResult (int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
 	{
 	}
-
-	public bool ShouldShowRequestPermissionRationale (string permission) => false;
 
 	public void InvalidateOptionsMenu ()
 	{
@@ -425,14 +416,6 @@ public class Activity : ContextThemeWrapper
 		if (item is OptionsMenuItem stand && stand.RaiseClick ())
 			return true;
 		return OnOptionsItemSelected (item) || FragmentsOptionsItemSelected (item);
-	}
-
-	/// <summary>Stand-in: the saved state as Android would save it before the activity goes away.</summary>
-	public Bundle SaveInstanceState ()
-	{
-		var bundle = new Bundle ();
-		OnSaveInstanceState (bundle);
-		return bundle;
 	}
 }
 

@@ -28,8 +28,6 @@ public sealed class ApplicationAttribute : Attribute
 	public bool Debuggable { get; set; }
 	public bool Enabled { get; set; }
 	public bool ResizeableActivity { get; set; }
-	public bool AllowBackup { get; set; }
-	public bool LargeHeap { get; set; }
 }
 
 [AttributeUsage (AttributeTargets.Class, AllowMultiple = false, Inherited = false)]

@@ -439,24 +439,6 @@ public static class ActivityThread
 		});
 	}
 
-	/// <summary>A key press (down and up) sent to the dialog on top, else to the activity on screen.</summary>
-	public static void PressKey (Keycode keyCode)
-	{
-		Post (() => {
-			var dialog = Dialog.OpenDialogs.LastOrDefault ();
-			if (dialog != null) {
-				dialog.DispatchKeyEvent (new KeyEvent (KeyEventActions.Down, keyCode));
-				dialog.DispatchKeyEvent (new KeyEvent (KeyEventActions.Up, keyCode));
-				return;
-			}
-			var activity = CurrentActivity;
-			if (activity == null)
-				return;
-			activity.DispatchKeyEvent (new KeyEvent (KeyEventActions.Down, keyCode));
-			activity.DispatchKeyEvent (new KeyEvent (KeyEventActions.Up, keyCode));
-		});
-	}
-
 	/// <summary>Picks an item of the on-screen activity's options menu (as a tap on it).</summary>
 	public static void SelectMenuItem (IMenuItem item)
 	{

@@ -42,9 +42,6 @@ public class AlertDialog : Dialog
 	/// <summary>The list of items (SetItems, SetSingleChoiceItems, SetAdapter), or null.</summary>
 	public ListView? ListView => listView;
 
-	/// <summary>Stand-in: the checked row of a single-choice list (-1 for none).</summary>
-	public int CheckedItem => listView?.CheckedItemPosition ?? checkedItem;
-
 	public void SetMessage (string? message)
 	{
 		Message = message;
@@ -71,10 +68,6 @@ public class AlertDialog : Dialog
 		if (buttonViews.TryGetValue (whichButton, out var view))
 			view.Text = text;
 	}
-
-	public void SetButton2 (string? text, EventHandler<DialogClickEventArgs>? handler) => SetButton ((int) DialogButtonType.Negative, text, handler);
-
-	public void SetButton3 (string? text, EventHandler<DialogClickEventArgs>? handler) => SetButton ((int) DialogButtonType.Neutral, text, handler);
 
 	/// <summary>The button (DialogButtonType value) as a view, once the dialog was shown; null when it has none.</summary>
 	public Button? GetButton (int whichButton)
@@ -177,18 +170,6 @@ public class AlertDialog : Dialog
 		public Builder SetCancelable (bool cancelable)
 		{
 			this.cancelable = cancelable;
-			return this;
-		}
-
-		public Builder SetOnCancelListener (IDialogInterfaceOnCancelListener? listener)
-		{
-			onCancel = listener == null ? null : (s, e) => listener.OnCancel ((IDialogInterface) s!);
-			return this;
-		}
-
-		public Builder SetOnDismissListener (IDialogInterfaceOnDismissListener? listener)
-		{
-			onDismiss = listener == null ? null : (s, e) => listener.OnDismiss ((IDialogInterface) s!);
 			return this;
 		}
 

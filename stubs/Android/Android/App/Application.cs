@@ -35,12 +35,4 @@ public class Application : ContextWrapper
 	public virtual void OnCreate ()
 	{
 	}
-
-	public virtual void OnTerminate ()
-	{
-	}
-
-	public virtual void OnLowMemory ()
-	{
-	}
 }

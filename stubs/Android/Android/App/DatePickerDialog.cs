@@ -26,8 +26,6 @@ public class DatePickerDialog : AlertDialog
 
 	public DatePicker DatePicker { get; }
 
-	public void UpdateDate (int year, int month, int dayOfMonth) => DatePicker.UpdateDate (year, month, dayOfMonth);
-
 	public class DateSetEventArgs : EventArgs
 	{
 		public DateSetEventArgs (int year, int monthOfYear, int dayOfMonth)

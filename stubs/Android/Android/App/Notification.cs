@@ -48,14 +48,6 @@ public class NotificationChannel : Java.Lang.Object
 	{
 		LightsEnabled = lights;
 	}
-
-	public void EnableVibration (bool vibration)
-	{
-	}
-
-	public void SetShowBadge (bool showBadge)
-	{
-	}
 }
 
 public enum NotificationImportance
@@ -89,20 +81,11 @@ public class NotificationManager : Java.Lang.Object
 		}
 	}
 
-	public static NotificationManager FromContext (Context context) => Instance;
-
 	/// <summary>Stand-in: the notifications posted and not cancelled, by id.</summary>
 	public static IReadOnlyDictionary<int, Notification> Active {
 		get {
 			lock (gate)
 				return new Dictionary<int, Notification> (active);
-		}
-	}
-
-	public IList<NotificationChannel> NotificationChannels {
-		get {
-			lock (gate)
-				return new List<NotificationChannel> (channels.Values);
 		}
 	}
 
@@ -124,12 +107,6 @@ public class NotificationManager : Java.Lang.Object
 			channels [channel.Id] = channel;
 	}
 
-	public NotificationChannel? GetNotificationChannel (string channelId)
-	{
-		lock (gate)
-			return channels.TryGetValue (channelId, out var channel) ? channel : null;
-	}
-
 	public void Notify (int id, Notification? notification)
 	{
 		if (notification != null)
@@ -139,11 +116,5 @@ public class NotificationManager : Java.Lang.Object
 	public void Cancel (int id)
 	{
 		Removed (id);
-	}
-
-	public void CancelAll ()
-	{
-		lock (gate)
-			active.Clear ();
 	}
 }

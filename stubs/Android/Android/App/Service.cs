@@ -62,13 +62,6 @@ public abstract class Service : ContextWrapper
 			NotificationManager.Posted (id, notification);
 	}
 
-	public void StopForeground (bool removeNotification)
-	{
-		if (removeNotification && ForegroundNotification != null)
-			NotificationManager.Removed (ForegroundNotificationId);
-		ForegroundNotification = null;
-	}
-
 	public void StopSelf ()
 	{
 		ActivityThread.StopService (this);

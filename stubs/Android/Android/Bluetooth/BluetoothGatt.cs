@@ -47,8 +47,6 @@ public class BluetoothGatt : Java.Lang.Object
 	/// <summary>Sends the characteristic's value; the base stand-in accepts it unless closed (nobody receives it).</summary>
 	public virtual bool WriteCharacteristic (BluetoothGattCharacteristic? characteristic) => characteristic != null && !IsClosed;
 
-	public virtual bool ReadCharacteristic (BluetoothGattCharacteristic? characteristic) => characteristic != null && !IsClosed;
-
 	public virtual void Disconnect ()
 	{
 	}

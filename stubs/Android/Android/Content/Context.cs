@@ -168,11 +168,6 @@ public class Context : Java.Lang.Object
 		return StartService (service);
 	}
 
-	public virtual bool StopService (Intent name)
-	{
-		return StopServiceHook?.Invoke (this, name) ?? false;
-	}
-
 	/// <summary>Registers the receiver for broadcasts that the filter matches; returns null (no sticky intents).</summary>
 	public virtual Intent? RegisterReceiver (BroadcastReceiver? receiver, IntentFilter? filter)
 	{

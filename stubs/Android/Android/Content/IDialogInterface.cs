@@ -17,16 +17,6 @@ public interface IDialogInterfaceOnClickListener
 	void OnClick (IDialogInterface? dialog, int which);
 }
 
-public interface IDialogInterfaceOnCancelListener
-{
-	void OnCancel (IDialogInterface? dialog);
-}
-
-public interface IDialogInterfaceOnDismissListener
-{
-	void OnDismiss (IDialogInterface? dialog);
-}
-
 /// <summary>The button values of DialogInterface (BUTTON_POSITIVE …); a list row is its position.</summary>
 public enum DialogButtonType
 {

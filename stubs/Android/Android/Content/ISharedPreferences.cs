@@ -23,7 +23,6 @@ public interface ISharedPreferencesEditor : IJavaObject
 	ISharedPreferencesEditor? Clear ();
 	bool Commit ();
 	ISharedPreferencesEditor? PutBoolean (string? key, bool value);
-	ISharedPreferencesEditor? PutFloat (string? key, float value);
 	ISharedPreferencesEditor? PutInt (string? key, int value);
 	ISharedPreferencesEditor? PutLong (string? key, long value);
 	ISharedPreferencesEditor? PutString (string? key, string? value);

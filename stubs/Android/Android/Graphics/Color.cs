@@ -38,9 +38,6 @@ public struct Color : IEquatable<Color>
 	public int ToArgb () => argb;
 
 
-	public static Color Rgb (int red, int green, int blue) => new Color (red, green, blue);
-
-
 	public static implicit operator int (Color color) => color.argb;
 
 	public static bool operator == (Color left, Color right) => left.argb == right.argb;

@@ -68,11 +68,6 @@ public class Paint : Java.Lang.Object
 
 	public ColorFilter? ColorFilter { get; set; }
 
-	public bool AntiAlias {
-		get => (Flags & PaintFlags.AntiAlias) != 0;
-		set => Flags = value ? Flags | PaintFlags.AntiAlias : Flags & ~PaintFlags.AntiAlias;
-	}
-
 	public bool UnderlineText {
 		get => (Flags & PaintFlags.UnderlineText) != 0;
 		set => Flags = value ? Flags | PaintFlags.UnderlineText : Flags & ~PaintFlags.UnderlineText;

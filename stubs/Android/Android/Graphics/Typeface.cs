@@ -21,7 +21,6 @@ public class Typeface : Java.Lang.Object
 
 	public static Typeface Default { get; } = new Typeface ("sans-serif", TypefaceStyle.Normal);
 	public static Typeface SansSerif { get; } = new Typeface ("sans-serif", TypefaceStyle.Normal);
-	public static Typeface Serif { get; } = new Typeface ("serif", TypefaceStyle.Normal);
 
 	/// <summary>Stand-in: the family ("sans-serif", "serif", "monospace", or a font file name).</summary>
 	public string FamilyName { get; }

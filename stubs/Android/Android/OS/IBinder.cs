@@ -7,11 +7,3 @@ namespace Android.OS;
 public interface IBinder : IJavaObject
 {
 }
-
-[Register ("android/os/Binder", DoNotGenerateAcw = true)]
-public class Binder : Java.Lang.Object, IBinder
-{
-	public Binder ()
-	{
-	}
-}

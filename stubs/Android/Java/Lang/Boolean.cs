@@ -14,8 +14,6 @@ public sealed class Boolean : Object
 
 	public bool Value { get; }
 
-	public bool BooleanValue () => Value;
-
 	public override bool Equals (object? obj) => obj is Boolean other && other.Value == Value;
 
 	public override int GetHashCode () => Value.GetHashCode ();

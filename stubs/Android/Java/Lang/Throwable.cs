@@ -85,17 +85,6 @@ public class ClassCastException : RuntimeException
 	}
 }
 
-public class SecurityException : RuntimeException
-{
-	public SecurityException ()
-	{
-	}
-
-	public SecurityException (string? message) : base (message)
-	{
-	}
-}
-
 public class NoSuchMethodException : Exception
 {
 	public NoSuchMethodException ()

@@ -23,8 +23,6 @@ public class FloatingActionButton : ImageButton
 
 	public int ColorNormalResId { get; private set; }
 
-	public int ColorPressedResId { get; private set; }
-
 	public int Size { get; set; }
 
 	public bool IsVisible => Visibility == Android.Views.ViewStates.Visible;
@@ -32,8 +30,6 @@ public class FloatingActionButton : ImageButton
 	public void AttachToListView (AbsListView listView) => AttachedList = listView;
 
 	public void SetColorNormalResId (int colorResId) => ColorNormalResId = colorResId;
-
-	public void SetColorPressedResId (int colorResId) => ColorPressedResId = colorResId;
 
 	public void Show () => Visibility = Android.Views.ViewStates.Visible;
 

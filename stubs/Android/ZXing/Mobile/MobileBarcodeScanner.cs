@@ -17,21 +17,11 @@ public class MobileBarcodeScanner
 	{
 	}
 
-	public string? TopText { get; set; }
-
-	public string? BottomText { get; set; }
-
-	public bool UseCustomOverlay { get; set; }
-
 	public Task<BarcodeResult?> Scan () => Task.FromResult (CameraStandIn?.Invoke ());
 
 	public Task<BarcodeResult?> Scan (MobileBarcodeScanningOptions options) => Scan ();
 
 	public void Cancel ()
-	{
-	}
-
-	public void Torch (bool on)
 	{
 	}
 }

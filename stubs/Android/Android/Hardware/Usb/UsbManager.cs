@@ -28,13 +28,6 @@ public class UsbManager : Java.Lang.Object
 			attached [device.DeviceName] = (device, open);
 	}
 
-	/// <summary>Stand-in: detaches the device of that name.</summary>
-	public static void Detach (string deviceName)
-	{
-		lock (attached)
-			attached.Remove (deviceName);
-	}
-
 	/// <summary>The attached devices by device name ("/dev/bus/usb/001/002").</summary>
 	public IDictionary<string, UsbDevice> DeviceList {
 		get {
