@@ -44,11 +44,7 @@ public class Fragment : Java.Lang.Object
 
 	public bool IsRemoving { get; private set; }
 
-	public bool IsResumed => State == FragmentState.Resumed;
-
 	public bool IsVisible => IsAdded && View != null && View.Visibility == ViewStates.Visible;
-
-	public bool IsDetached => Activity == null;
 
 	/// <summary>Stand-in: where the fragment is in its lifecycle.</summary>
 	public FragmentState State { get; private set; }
@@ -72,8 +68,6 @@ public class Fragment : Java.Lang.Object
 	public string GetString (int resId) => Resources.GetString (resId);
 
 	public FragmentActivity RequireActivity () => Activity ?? throw new InvalidOperationException ($"Fragment {this} not attached to an activity.");
-
-	public Context RequireContext () => RequireActivity ();
 
 	// Lifecycle callbacks.
 

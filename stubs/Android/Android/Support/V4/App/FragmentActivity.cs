@@ -111,6 +111,4 @@ public class FragmentActivity : Android.App.Activity
 			foreach (var fragment in fragments.Fragments)
 				fragment.OnSaveInstanceState (outState);
 	}
-
-	public void SupportInvalidateOptionsMenu () => InvalidateOptionsMenu ();
 }

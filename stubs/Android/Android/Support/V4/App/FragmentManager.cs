@@ -27,13 +27,7 @@ public class FragmentManager : Java.Lang.Object
 	/// <summary>The fragments added, in order.</summary>
 	public IList<Fragment> Fragments => added.ToList ();
 
-	public int BackStackEntryCount => backStack.Count;
-
 	public FragmentTransaction BeginTransaction () => new FragmentTransaction (this);
-
-	public Fragment? FindFragmentById (int id) => added.LastOrDefault (f => f.Id == id);
-
-	public Fragment? FindFragmentByTag (string? tag) => added.LastOrDefault (f => f.Tag == tag);
 
 	internal void Enqueue (FragmentTransaction transaction)
 	{
@@ -55,19 +49,6 @@ public class FragmentManager : Java.Lang.Object
 				backStack.Push (transaction);
 		}
 		return any;
-	}
-
-	public void PopBackStack ()
-	{
-		Android.App.ActivityThread.Post (() => PopBackStackImmediate ());
-	}
-
-	public bool PopBackStackImmediate ()
-	{
-		if (backStack.Count == 0)
-			return false;
-		backStack.Pop ().Reverse ();
-		return true;
 	}
 
 	/// <summary>The view the fragment's view goes into: the activity's view with the container id.</summary>

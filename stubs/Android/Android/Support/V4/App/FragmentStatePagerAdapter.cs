@@ -1,5 +1,5 @@
-// Stand-in for the Android host (Mono.Android + support library v4): FragmentStatePagerAdapter (and
-// FragmentPagerAdapter), a ViewPager adapter whose pages are fragments: a page shown is GetItem
+// Stand-in for the Android host (Mono.Android + support library v4): FragmentStatePagerAdapter, a
+// ViewPager adapter whose pages are fragments: a page shown is GetItem
 // (position) added to the pager's FragmentManager with the ViewPager as its container.
 using System;
 using Android.Runtime;
@@ -38,16 +38,4 @@ public abstract class FragmentStatePagerAdapter : PagerAdapter
 	}
 
 	public override bool IsViewFromObject (Android.Views.View view, Java.Lang.Object @object) => (@object as Fragment)?.View == view;
-}
-
-[Register ("android/support/v4/app/FragmentPagerAdapter", DoNotGenerateAcw = true)]
-public abstract class FragmentPagerAdapter : FragmentStatePagerAdapter
-{
-	protected FragmentPagerAdapter (FragmentManager fm) : base (fm)
-	{
-	}
-
-	protected FragmentPagerAdapter (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
-	{
-	}
 }

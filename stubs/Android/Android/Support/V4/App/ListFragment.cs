@@ -35,14 +35,6 @@ public class ListFragment : Fragment
 
 	public int SelectedItemPosition => listView?.SelectedItemPosition ?? -1;
 
-	public void SetEmptyText (string? text)
-	{
-	}
-
-	public void SetListShown (bool shown)
-	{
-	}
-
 	public override Android.Views.View? OnCreateView (LayoutInflater inflater, ViewGroup? container, Bundle? savedInstanceState)
 	{
 		var frame = new FrameLayout (inflater.Context);

@@ -9,14 +9,6 @@ namespace Android.Support.V4.App;
 
 public class NotificationCompat : Java.Lang.Object
 {
-	public const int DefaultAll = -1;
-	public const int DefaultSound = 1;
-	public const int DefaultVibrate = 2;
-	public const int DefaultLights = 4;
-	public const int PriorityDefault = 0;
-	public const int PriorityLow = -1;
-	public const int PriorityHigh = 1;
-
 	protected NotificationCompat () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 	{
 	}
@@ -57,24 +49,6 @@ public class NotificationCompat : Java.Lang.Object
 		}
 
 		public Builder SetDefaults (int defaults) => this;
-
-		public Builder SetPriority (int pri) => this;
-
-		public Builder SetAutoCancel (bool autoCancel) => this;
-
-		public Builder SetOnlyAlertOnce (bool onlyAlertOnce) => this;
-
-		public Builder SetChannelId (string? channelId)
-		{
-			notification.ChannelId = channelId;
-			return this;
-		}
-
-		public Builder SetOngoing (bool ongoing)
-		{
-			notification.Ongoing = ongoing;
-			return this;
-		}
 
 		public Builder SetProgress (int max, int progress, bool indeterminate)
 		{

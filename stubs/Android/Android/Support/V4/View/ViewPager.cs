@@ -37,8 +37,6 @@ public abstract class PagerAdapter : Java.Lang.Object
 
 	public abstract bool IsViewFromObject (Android.Views.View view, Java.Lang.Object @object);
 
-	public virtual Java.Lang.ICharSequence? GetPageTitleFormatted (int position) => null;
-
 	public virtual void NotifyDataSetChanged () => DataSetChanged?.Invoke (this, EventArgs.Empty);
 }
 
@@ -158,21 +156,4 @@ public class ViewPager : ViewGroup
 
 		public int Position { get; }
 	}
-}
-
-/// <summary>android.support.v4.view.GravityCompat: start/end gravity (drawer sides).</summary>
-public static class GravityCompat
-{
-	public const int Start = 8388611;
-	public const int End = 8388613;
-}
-
-/// <summary>android.support.v4.view.MenuItemCompat: a menu item's action view.</summary>
-public static class MenuItemCompat
-{
-	public static Android.Views.View? GetActionView (IMenuItem? item) => item?.ActionView;
-
-	public static IMenuItem? SetActionView (IMenuItem? item, Android.Views.View? view) => item?.SetActionView (view);
-
-	public static void SetShowAsAction (IMenuItem? item, int actionEnum) => item?.SetShowAsAction ((ShowAsAction) actionEnum);
 }

@@ -14,11 +14,7 @@ namespace Android.Support.V4.Widget;
 public class DrawerLayout : ViewGroup
 {
 	public const int StateIdle = 0;
-	public const int StateDragging = 1;
 	public const int StateSettling = 2;
-	public const int LockModeUnlocked = 0;
-	public const int LockModeLockedClosed = 1;
-	public const int LockModeLockedOpen = 2;
 
 	readonly List<IDrawerListener> listeners = new List<IDrawerListener> ();
 	readonly HashSet<Android.Views.View> open = new HashSet<Android.Views.View> ();
@@ -35,20 +31,7 @@ public class DrawerLayout : ViewGroup
 
 	public event EventHandler<DrawerClosedEventArgs>? DrawerClosed;
 
-	public int DrawerLockMode { get; private set; }
-
 	public void AddDrawerListener (IDrawerListener listener) => listeners.Add (listener);
-
-	public void RemoveDrawerListener (IDrawerListener listener) => listeners.Remove (listener);
-
-	public void SetDrawerListener (IDrawerListener? listener)
-	{
-		listeners.Clear ();
-		if (listener != null)
-			listeners.Add (listener);
-	}
-
-	public void SetDrawerLockMode (int lockMode) => DrawerLockMode = lockMode;
 
 	/// <summary>The drawer: a child after the first (the content), for the gravity; the last such child when several.</summary>
 	Android.Views.View? Drawer (int gravity) => Children.Skip (1).LastOrDefault ();
@@ -56,8 +39,6 @@ public class DrawerLayout : ViewGroup
 	public bool IsDrawerOpen (Android.Views.View drawer) => open.Contains (drawer);
 
 	public bool IsDrawerOpen (int drawerGravity) => Drawer (drawerGravity) is { } drawer && open.Contains (drawer);
-
-	public bool IsDrawerVisible (int drawerGravity) => IsDrawerOpen (drawerGravity);
 
 	public void OpenDrawer (int gravity)
 	{
@@ -95,12 +76,6 @@ public class DrawerLayout : ViewGroup
 			l.OnDrawerStateChanged (StateIdle);
 		}
 		DrawerClosed?.Invoke (this, new DrawerClosedEventArgs (drawerView));
-	}
-
-	public void CloseDrawers ()
-	{
-		foreach (var drawer in open.ToList ())
-			CloseDrawer (drawer);
 	}
 
 	public interface IDrawerListener

@@ -23,12 +23,6 @@ public class AppCompatActivity : FragmentActivity
 
 	public ActionBar SupportActionBar => actionBar ??= new ActionBar (this);
 
-	public void SetSupportActionBar (Android.Support.V7.Widget.Toolbar? toolbar)
-	{
-	}
-
-	public bool SupportRequestWindowFeature (int featureId) => Window.RequestFeature ((WindowFeatures) featureId);
-
 	protected override void OnTitleChanged (string? title)
 	{
 		base.OnTitleChanged (title);
@@ -73,23 +67,7 @@ public class ActionBar : Java.Lang.Object
 
 	public void SetHomeButtonEnabled (bool enabled) => HomeButtonEnabled = enabled;
 
-	public void SetDisplayShowHomeEnabled (bool showHome)
-	{
-	}
-
-	public void SetDisplayShowTitleEnabled (bool showTitle)
-	{
-	}
-
 	public void SetIcon (int resId)
-	{
-	}
-
-	public void SetHomeAsUpIndicator (int resId)
-	{
-	}
-
-	public void SetElevation (float elevation)
 	{
 	}
 }

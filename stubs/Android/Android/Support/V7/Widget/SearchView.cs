@@ -1,5 +1,5 @@
 // Stand-in for the Android host (Mono.Android + support library v7): SearchView, the search box of an
-// action bar. Typing (SetQuery, or the host's "type" on its text box) tells the query listener.
+// action bar. Typing (the host's "type" on its text box) tells the query listener.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -36,42 +36,11 @@ public class SearchView : LinearLayout
 
 	public event EventHandler<QueryTextChangeEventArgs>? QueryTextChange;
 
-	public event EventHandler<QueryTextSubmitEventArgs>? QueryTextSubmit;
-
 	public event EventHandler<CloseEventArgs>? Close;
 
 	public string Query => box.Text ?? string.Empty;
 
-	public string? QueryHint { get; set; }
-
-	public bool Iconified { get; set; } = true;
-
-	public void SetIconifiedByDefault (bool iconified) => Iconified = iconified;
-
 	public void SetOnQueryTextListener (IOnQueryTextListener? listener) => this.listener = listener;
-
-	/// <summary>Sets the text (tells the listener) and, with submit, submits it.</summary>
-	public void SetQuery (string? query, bool submit)
-	{
-		box.Text = query;
-		if (submit)
-			SubmitQuery ();
-	}
-
-	/// <summary>Stand-in: the search key pressed.</summary>
-	public void SubmitQuery ()
-	{
-		var args = new QueryTextSubmitEventArgs (false, Query);
-		QueryTextSubmit?.Invoke (this, args);
-		if (!args.Handled)
-			listener?.OnQueryTextSubmit (Query);
-	}
-
-	public void OnActionViewCollapsed ()
-	{
-		box.Text = string.Empty;
-		Close?.Invoke (this, new CloseEventArgs (false));
-	}
 
 	public interface IOnQueryTextListener
 	{
@@ -91,19 +60,6 @@ public class SearchView : LinearLayout
 		public bool Handled { get; set; }
 
 		public string NewText { get; }
-	}
-
-	public class QueryTextSubmitEventArgs : EventArgs
-	{
-		public QueryTextSubmitEventArgs (bool handled, string query)
-		{
-			Handled = handled;
-			Query = query;
-		}
-
-		public bool Handled { get; set; }
-
-		public string Query { get; }
 	}
 
 	public class CloseEventArgs : EventArgs
