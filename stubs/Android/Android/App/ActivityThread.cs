@@ -21,9 +21,7 @@ public static class ActivityThread
 	static readonly List<Service> services = new List<Service> ();
 	static readonly List<Intent> externalIntents = new List<Intent> ();
 	static readonly ManualResetEventSlim idle = new ManualResetEventSlim (true);
-	static readonly List<(DateTime due, Action action)> delayed = new List<(DateTime, Action)> ();
 	static Thread? thread;
-	static Timer? delayTimer;
 	static int pending;
 
 	/// <summary>The UI thread's managed thread id (0 before it started).</summary>
@@ -130,7 +128,6 @@ public static class ActivityThread
 		}
 		Context.StartActivityHook = (context, intent, options) => StartActivity (context, intent, -1);
 		Context.StartServiceHook = StartService;
-		Context.StopServiceHook = (context, intent) => StopService (intent);
 		Context.RegisterSystemService (Context.LayoutInflaterService, LayoutInflater.From);
 		Context.RegisterSystemService (Context.WindowService, context => (context as Activity)?.WindowManager as Java.Lang.Object ?? WindowManagerImpl.Default);
 		Context.RegisterSystemService (Context.NotificationService, context => NotificationManager.Instance);
@@ -162,20 +159,6 @@ public static class ActivityThread
 		queue.Add (action);
 	}
 
-	/// <summary>Queues the action on the UI thread after the delay.</summary>
-	public static void PostDelayed (Action action, long delayMillis)
-	{
-		if (delayMillis <= 0) {
-			Post (action);
-			return;
-		}
-		lock (gate) {
-			delayed.Add ((DateTime.UtcNow.AddMilliseconds (delayMillis), action));
-			delayTimer ??= new Timer (_ => ReleaseDelayed (), null, Timeout.Infinite, Timeout.Infinite);
-			delayTimer.Change (10, 10);
-		}
-	}
-
 	/// <summary>Runs the action on the UI thread and waits for it (runs at once when called on it); its exception is rethrown here.</summary>
 	public static void Send (Action action)
 	{
@@ -203,20 +186,6 @@ public static class ActivityThread
 	public static bool WaitIdle (int timeoutMillis = Timeout.Infinite)
 	{
 		return idle.Wait (timeoutMillis);
-	}
-
-	static void ReleaseDelayed ()
-	{
-		List<Action> due;
-		lock (gate) {
-			var now = DateTime.UtcNow;
-			due = delayed.Where (d => d.due <= now).Select (d => d.action).ToList ();
-			delayed.RemoveAll (d => d.due <= now);
-			if (delayed.Count == 0)
-				delayTimer?.Change (Timeout.Infinite, Timeout.Infinite);
-		}
-		foreach (var action in due)
-			Post (action);
 	}
 
 	static void Loop ()
@@ -488,18 +457,6 @@ public static class ActivityThread
 			service.PerformStartCommand (intent);
 		});
 		return intent.Component;
-	}
-
-	/// <summary>Stops the running service of the intent's class; false when none runs.</summary>
-	public static bool StopService (Intent intent)
-	{
-		Service? service;
-		lock (gate)
-			service = services.FirstOrDefault (s => s.GetType () == intent.ComponentType);
-		if (service == null)
-			return false;
-		StopService (service);
-		return true;
 	}
 
 	internal static void StopService (Service service)

@@ -134,7 +134,6 @@ public class AlertDialog : Dialog
 	{
 		readonly List<Action<AlertDialog>> steps = new List<Action<AlertDialog>> ();
 		bool cancelable = true;
-		EventHandler? onCancel, onDismiss;
 
 		public Builder (Context context) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
@@ -220,10 +219,6 @@ public class AlertDialog : Dialog
 			foreach (var step in steps)
 				step (dialog);
 			dialog.SetCancelable (cancelable);
-			if (onCancel != null)
-				dialog.CancelEvent += onCancel;
-			if (onDismiss != null)
-				dialog.DismissEvent += onDismiss;
 			return dialog;
 		}
 

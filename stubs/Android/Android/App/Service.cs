@@ -1,6 +1,6 @@
 // Stand-in for the Android host (Mono.Android): android.app.Service, a background component without a
 // screen. ActivityThread.StartService creates it (OnCreate) and gives it each start command on the
-// UI thread; StopSelf/StopService end it (OnDestroy). A foreground notification is kept, not shown.
+// UI thread; StopSelf ends it (OnDestroy). A foreground notification is kept, not shown.
 using System;
 using Android.Content;
 using Android.OS;

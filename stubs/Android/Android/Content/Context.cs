@@ -12,7 +12,7 @@
 //   Context.HostApplication              the Application object (ApplicationContext).
 //   Context.RegisterSystemService        a factory for a system service the host supplies (e.g. the
 //                                        UI host's "layout_inflater", "window", "notification").
-//   Context.StartActivityHook / StartServiceHook / StopServiceHook  how the host starts components.
+//   Context.StartActivityHook / StartServiceHook  how the host starts components.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -59,9 +59,6 @@ public class Context : Java.Lang.Object
 
 	/// <summary>Stand-in: starts (or delivers a start command to) the service an Intent names.</summary>
 	public static Func<Context, Intent, ComponentName?>? StartServiceHook { get; set; }
-
-	/// <summary>Stand-in: stops the service an Intent names.</summary>
-	public static Func<Context, Intent, bool>? StopServiceHook { get; set; }
 
 	/// <summary>Stand-in: the host supplies the system service called name (a factory per call).</summary>
 	public static void RegisterSystemService (string name, Func<Context, Java.Lang.Object?> factory)

@@ -1,5 +1,5 @@
 // Stand-in for the Android host (Mono.Android): android.os.IBinder, the handle a bound service gives
-// its clients, and Binder, the managed implementation of it.
+// its clients.
 using Android.Runtime;
 
 namespace Android.OS;

@@ -38,8 +38,6 @@ public abstract class Layout : Java.Lang.Object
 
 	public float SpacingAdd { get; }
 
-	public int LineCount => lines.Count;
-
 	/// <summary>One line's height: the paint's font spacing, times the multiplier, plus the extra.</summary>
 	float LineHeight {
 		get {
@@ -52,18 +50,6 @@ public abstract class Layout : Java.Lang.Object
 	public int Height => (int) Math.Ceiling (LineHeight * lines.Count);
 
 	public int GetLineTop (int line) => (int) (LineHeight * line);
-
-	public int GetLineBottom (int line) => (int) (LineHeight * (line + 1));
-
-	public float GetLineWidth (int line) => Paint.MeasureText (lines [line]);
-
-	public int GetLineStart (int line)
-	{
-		var start = 0;
-		for (int i = 0; i < line; i++)
-			start += lines [i].Length;
-		return start;
-	}
 
 	void Wrap (string paragraph)
 	{

@@ -1,6 +1,6 @@
 // Stand-in for the Android host (Mono.Android): the text types of android.text the widgets use: text
-// change arguments and watchers, IEditable, SpannableStringBuilder (text with style spans, kept as
-// plain text plus the spans), InputTypes and TextUtils.
+// change arguments, IEditable, SpannableStringBuilder (text with style spans, kept as
+// plain text plus the spans) and InputTypes.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -35,15 +35,6 @@ public class AfterTextChangedEventArgs : EventArgs
 	}
 
 	public IEditable? Editable { get; }
-}
-
-public interface ITextWatcher
-{
-	void AfterTextChanged (IEditable? s);
-
-	void BeforeTextChanged (Java.Lang.ICharSequence? s, int start, int count, int after);
-
-	void OnTextChanged (Java.Lang.ICharSequence? s, int start, int before, int count);
 }
 
 public interface IEditable : Java.Lang.ICharSequence
@@ -84,8 +75,6 @@ public class SpannableStringBuilder : Java.Lang.Object, IEditable, ISpannable
 	{
 	}
 
-	public IReadOnlyList<(Java.Lang.Object? what, int start, int end, SpanTypes flags)> Spans => spans;
-
 	public SpannableStringBuilder Append (string? text)
 	{
 		this.text.Append (text);
@@ -107,27 +96,11 @@ public class SpannableStringBuilder : Java.Lang.Object, IEditable, ISpannable
 		spans.Add ((what, start, end, flags));
 	}
 
-	public void ClearSpans () => spans.Clear ();
-
 	public int Length () => text.Length;
 
 	public char CharAt (int index) => text [index];
 
-	public Java.Lang.ICharSequence SubSequenceFormatted (int start, int end) => new Java.Lang.String (text.ToString (start, end - start));
-
 	public override string ToString () => text.ToString ();
-}
-
-[Register ("android/text/SpannableString", DoNotGenerateAcw = true)]
-public class SpannableString : SpannableStringBuilder
-{
-	public SpannableString (string? source) : base (source)
-	{
-	}
-
-	public SpannableString (Java.Lang.ICharSequence? source) : base (source)
-	{
-	}
 }
 
 [Flags]
@@ -155,19 +128,4 @@ public enum InputTypes
 	NumberVariationPassword = 16,
 	DatetimeVariationDate = 16,
 	DatetimeVariationTime = 32,
-}
-
-public static class TextUtils
-{
-	public static bool IsEmpty (string? str) => string.IsNullOrEmpty (str);
-
-	public static string Join (string delimiter, IEnumerable<object> tokens) => string.Join (delimiter, tokens);
-
-	public enum TruncateAt
-	{
-		Start,
-		Middle,
-		End,
-		Marquee,
-	}
 }

@@ -23,20 +23,6 @@ public class KeyEvent : Java.Lang.Object
 
 	public long EventTime { get; }
 
-	public int RepeatCount => 0;
-
-	public MetaKeyStates MetaState => 0;
-
-	public int UnicodeChar => KeyCode switch {
-		>= Keycode.Num0 and <= Keycode.Num9 => '0' + (KeyCode - Keycode.Num0),
-		>= Keycode.A and <= Keycode.Z => 'a' + (KeyCode - Keycode.A),
-		Keycode.Space => ' ',
-		Keycode.Enter => '\n',
-		_ => 0,
-	};
-
-	public bool IsShiftPressed => false;
-
 	public override string ToString () => $"KeyEvent {{ action={Action}, keyCode={KeyCode} }}";
 }
 
@@ -45,15 +31,6 @@ public enum KeyEventActions
 	Down = 0,
 	Up = 1,
 	Multiple = 2,
-}
-
-[Flags]
-public enum MetaKeyStates
-{
-	None = 0,
-	ShiftOn = 1,
-	AltOn = 2,
-	CtrlOn = 4096,
 }
 
 public enum Keycode

@@ -1,8 +1,7 @@
 // Stand-in for the Android host (Mono.Android): android.view.LayoutInflater, which builds a layout
 // resource's view tree. The stand-in has no XML reader of its own: a layout id is resolved by
-//   1. a builder registered for that id (LayoutInflater.RegisterLayout), else
-//   2. LayoutInflater.LayoutFactory, which the host sets (it reads the app's layout XML), else
-//   3. the built-in framework layouts (Android.Resource.Layout.SimpleListItem1 …).
+//   1. LayoutInflater.LayoutFactory, which the host sets (it reads the app's layout XML), else
+//   2. the built-in framework layouts (Android.Resource.Layout.SimpleListItem1 …).
 // An id none of them knows raises InflateException (Android's Resources.NotFoundException case).
 using System;
 using System.Collections.Generic;
@@ -17,7 +16,6 @@ namespace Android.Views;
 public class LayoutInflater : Java.Lang.Object
 {
 	static readonly object gate = new object ();
-	static readonly Dictionary<int, Func<Context, View>> layouts = new Dictionary<int, Func<Context, View>> ();
 	static readonly ConditionalWeakTable<Context, LayoutInflater> inflaters = new ConditionalWeakTable<Context, LayoutInflater> ();
 
 	static LayoutInflater ()
@@ -43,26 +41,15 @@ public class LayoutInflater : Java.Lang.Object
 	/// </summary>
 	public static Func<Context, int, View?>? LayoutFactory { get; set; }
 
-	/// <summary>Registers a builder for one layout id (it wins over LayoutFactory).</summary>
-	public static void RegisterLayout (int layoutId, Func<Context, View> build)
-	{
-		lock (gate)
-			layouts [layoutId] = build;
-	}
-
 	/// <summary>A new view tree for the layout id (see the type's summary for how it is resolved).</summary>
 	public static View InflateLayout (Context context, int layoutId)
 	{
+		var view = LayoutFactory?.Invoke (context, layoutId);
+		if (view != null)
+			return view;
 		Func<Context, View>? build;
 		lock (gate)
-			layouts.TryGetValue (layoutId, out build);
-		if (build == null) {
-			var view = LayoutFactory?.Invoke (context, layoutId);
-			if (view != null)
-				return view;
-			lock (gate)
-				FrameworkLayouts.Builders.TryGetValue (layoutId, out build);
-		}
+			FrameworkLayouts.Builders.TryGetValue (layoutId, out build);
 		if (build == null)
 			throw new InflateException ($"Layout resource 0x{layoutId:x8} is unknown: no layout builder (LayoutInflater.LayoutFactory) knows it");
 		return build (context);
@@ -91,8 +78,6 @@ public class LayoutInflater : Java.Lang.Object
 		}
 		return view;
 	}
-
-	public virtual LayoutInflater CloneInContext (Context newContext) => From (newContext);
 }
 
 /// <summary>The layout could not be built.</summary>

@@ -30,17 +30,9 @@ public interface IMenu
 
 	int Size ();
 
-	bool HasVisibleItems { get; }
-
 	void Clear ();
 
 	void RemoveItem (int id);
-
-	void RemoveGroup (int groupId);
-
-	void SetGroupVisible (int group, bool visible);
-
-	void SetGroupEnabled (int group, bool enabled);
 
 	void Close ();
 }
@@ -59,8 +51,6 @@ public interface IMenuItem
 	int GroupId { get; }
 
 	int Order { get; }
-
-	Java.Lang.ICharSequence? TitleFormatted { get; }
 
 	IMenuItem SetTitle (int title);
 
@@ -96,11 +86,7 @@ public interface IMenuItem
 
 	void SetShowAsAction ([GeneratedEnum] ShowAsAction actionEnum);
 
-	IMenuItem SetShowAsActionFlags ([GeneratedEnum] ShowAsAction actionEnum);
-
 	bool HasSubMenu { get; }
-
-	ISubMenu? SubMenu { get; }
 
 	bool ExpandActionView ();
 
@@ -117,12 +103,6 @@ public enum ShowAsAction
 	Always = 2,
 	WithText = 4,
 	CollapseActionView = 8,
-}
-
-public enum MenuAppendFlags
-{
-	None = 0,
-	AppendToGroup = 1,
 }
 
 /// <summary>Stand-in: the menu of an activity (or a popup), with its items in order.</summary>
@@ -185,25 +165,9 @@ public class OptionsMenu : IMenu
 
 	public int Size () => items.Count;
 
-	public bool HasVisibleItems => items.Any (i => i.IsVisible);
-
 	public void Clear () => items.Clear ();
 
 	public void RemoveItem (int id) => items.RemoveAll (i => i.ItemId == id);
-
-	public void RemoveGroup (int groupId) => items.RemoveAll (i => i.GroupId == groupId);
-
-	public void SetGroupVisible (int group, bool visible)
-	{
-		foreach (var item in items.Where (i => i.GroupId == group))
-			item.SetVisible (visible);
-	}
-
-	public void SetGroupEnabled (int group, bool enabled)
-	{
-		foreach (var item in items.Where (i => i.GroupId == group))
-			item.SetEnabled (enabled);
-	}
 
 	public void Close ()
 	{

@@ -18,7 +18,6 @@ public partial class View : Java.Lang.Object
 
 	Dictionary<int, Java.Lang.Object?>? keyedTags;
 	bool enabled = true;
-	IOnClickListener? clickListener;
 
 	public View (Context? context) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 	{
@@ -70,8 +69,6 @@ public partial class View : Java.Lang.Object
 
 	public bool Clickable { get; set; }
 
-	public bool LongClickable { get; set; }
-
 	public virtual bool Focusable { get; set; }
 
 	public bool FocusableInTouchMode { get; set; }
@@ -80,11 +77,7 @@ public partial class View : Java.Lang.Object
 
 	public virtual bool Activated { get; set; }
 
-	public bool Pressed { get; set; }
-
 	public float Alpha { get; set; } = 1f;
-
-	public float Elevation { get; set; }
 
 	public string? ContentDescription { get; set; }
 
@@ -99,30 +92,16 @@ public partial class View : Java.Lang.Object
 
 	/// <summary>Stand-in: the drawable resource last set as background, or 0.</summary>
 	public int BackgroundResource { get; private set; }
-
-	public int PaddingLeft { get; private set; }
-	public int PaddingTop { get; private set; }
-	public int PaddingRight { get; private set; }
-	public int PaddingBottom { get; private set; }
-	public int MinimumHeight { get; set; }
-	public int MinimumWidth { get; set; }
 	public int Left { get; set; }
 	public int Top { get; set; }
 	public int Right { get; set; }
 	public int Bottom { get; set; }
 	public int Width => Right - Left;
 	public int Height => Bottom - Top;
-	public int MeasuredWidth => Width;
-	public int MeasuredHeight => Height;
 	public float TranslationX { get; set; }
 	public float TranslationY { get; set; }
-	public float ScaleX { get; set; } = 1f;
-	public float ScaleY { get; set; } = 1f;
-	public float Rotation { get; set; }
 	public float GetX () => Left + TranslationX;
 	public float GetY () => Top + TranslationY;
-	public void SetX (float x) => TranslationX = x - Left;
-	public void SetY (float y) => TranslationY = y - Top;
 
 	public Java.Lang.Object? GetTag (int key)
 	{
@@ -140,39 +119,9 @@ public partial class View : Java.Lang.Object
 		BackgroundResource = 0;
 	}
 
-	public void SetBackgroundResource (int resid)
-	{
-		BackgroundResource = resid;
-		BackgroundColorArgb = null;
-	}
-
 	public void SetBackgroundDrawable (Drawable? background)
 	{
 		Background = background;
-	}
-
-	public void SetPadding (int left, int top, int right, int bottom)
-	{
-		PaddingLeft = left;
-		PaddingTop = top;
-		PaddingRight = right;
-		PaddingBottom = bottom;
-	}
-
-	public void SetMinimumHeight (int minHeight) => MinimumHeight = minHeight;
-
-	public void SetMinimumWidth (int minWidth) => MinimumWidth = minWidth;
-
-	public void Invalidate ()
-	{
-	}
-
-	public void RequestLayout ()
-	{
-	}
-
-	public void BringToFront ()
-	{
 	}
 
 	// Finding views.
@@ -192,11 +141,6 @@ public partial class View : Java.Lang.Object
 		return Id == id ? this : null;
 	}
 
-	public View? FindViewWithTag (Java.Lang.Object? tag)
-	{
-		return FindViewWithTagTraversal (tag);
-	}
-
 	protected internal virtual View? FindViewWithTagTraversal (Java.Lang.Object? tag)
 	{
 		return tag != null && Equals (tag, Tag) ? this : null;
@@ -207,12 +151,6 @@ public partial class View : Java.Lang.Object
 	public bool Post (Action action)
 	{
 		Android.App.ActivityThread.Post (action);
-		return true;
-	}
-
-	public bool PostDelayed (Action action, long delayMillis)
-	{
-		Android.App.ActivityThread.PostDelayed (action, delayMillis);
 		return true;
 	}
 
@@ -231,11 +169,6 @@ public partial class View : Java.Lang.Object
 	/// <summary>Stand-in: what a click does when the app set no click handler (a widget's own behaviour).</summary>
 	internal Action? DefaultClick { get; set; }
 
-	public void SetOnClickListener (IOnClickListener? listener)
-	{
-		clickListener = listener;
-	}
-
 	/// <summary>A tap: the click handlers (or the widget's own behaviour). False when nothing handles clicks.</summary>
 	public virtual bool PerformClick ()
 	{
@@ -244,10 +177,6 @@ public partial class View : Java.Lang.Object
 		OnPerformClick ();
 		if (Click != null) {
 			Click (this, EventArgs.Empty);
-			return true;
-		}
-		if (clickListener != null) {
-			clickListener.OnClick (this);
 			return true;
 		}
 		if (DefaultClick != null) {
@@ -262,8 +191,6 @@ public partial class View : Java.Lang.Object
 	{
 	}
 
-	public bool CallOnClick () => PerformClick ();
-
 	/// <summary>A long press: the LongClick handlers; true when one handled it.</summary>
 	public virtual bool PerformLongClick ()
 	{
@@ -271,16 +198,6 @@ public partial class View : Java.Lang.Object
 			return false;
 		var args = new LongClickEventArgs (true);
 		LongClick (this, args);
-		return args.Handled;
-	}
-
-	/// <summary>A touch event given to the Touch handlers; true when one handled it.</summary>
-	public virtual bool DispatchTouchEvent (MotionEvent e)
-	{
-		if (Touch == null)
-			return false;
-		var args = new TouchEventArgs (true, e);
-		Touch (this, args);
 		return args.Handled;
 	}
 
@@ -311,13 +228,6 @@ public partial class View : Java.Lang.Object
 
 	public bool RequestFocus (FocusSearchDirection direction) => RequestFocus ();
 
-	public void ClearFocus ()
-	{
-		var window = FindWindow ();
-		if (window?.CurrentFocus == this)
-			window.SetFocus (null);
-	}
-
 	internal void RaiseFocusChange (bool hasFocus)
 	{
 		OnFocusChanged (hasFocus);
@@ -345,11 +255,6 @@ public partial class View : Java.Lang.Object
 	public virtual bool OnKeyUp ([GeneratedEnum] Keycode keyCode, KeyEvent? e) => false;
 
 	public override string ToString () => GetType ().Name + "{" + (Id == NoId ? "" : "#" + Id) + "}";
-
-	public interface IOnClickListener
-	{
-		void OnClick (View? v);
-	}
 
 	public class LongClickEventArgs : EventArgs
 	{

@@ -63,13 +63,6 @@ public abstract class ViewGroup : View, IViewParent, IViewManager
 			Detach (view);
 	}
 
-	public virtual void RemoveViewAt (int index)
-	{
-		var view = children [index];
-		children.RemoveAt (index);
-		Detach (view);
-	}
-
 	public virtual void RemoveAllViews ()
 	{
 		var old = children.ToArray ();
@@ -77,8 +70,6 @@ public abstract class ViewGroup : View, IViewParent, IViewManager
 		foreach (var view in old)
 			Detach (view);
 	}
-
-	public void RemoveAllViewsInLayout () => RemoveAllViews ();
 
 	void Detach (View view)
 	{
@@ -122,7 +113,6 @@ public abstract class ViewGroup : View, IViewParent, IViewManager
 	[Register ("android/view/ViewGroup$LayoutParams", DoNotGenerateAcw = true)]
 	public class LayoutParams : Java.Lang.Object
 	{
-		public const int FillParent = -1;
 		public const int MatchParent = -1;
 		public const int WrapContent = -2;
 
@@ -161,10 +151,6 @@ public abstract class ViewGroup : View, IViewParent, IViewManager
 		public int RightMargin { get; set; }
 
 		public int BottomMargin { get; set; }
-
-		public int MarginStart { get => LeftMargin; set => LeftMargin = value; }
-
-		public int MarginEnd { get => RightMargin; set => RightMargin = value; }
 
 		public void SetMargins (int left, int top, int right, int bottom)
 		{

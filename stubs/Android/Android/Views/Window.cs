@@ -42,8 +42,6 @@ public class Window : Java.Lang.Object
 
 	public WindowManagerFlags Flags { get; private set; }
 
-	public SoftInput SoftInputMode { get; private set; }
-
 	public int BackgroundDrawableResource { get; private set; }
 
 	public ISet<WindowFeatures> Features { get; } = new HashSet<WindowFeatures> ();
@@ -62,12 +60,6 @@ public class Window : Java.Lang.Object
 		if (view != null)
 			Decor.AddView (view);
 		FocusFirst ();
-	}
-
-	public void AddContentView (View? view)
-	{
-		if (view != null)
-			Decor.AddView (view);
 	}
 
 	public View? FindViewById (int id) => Decor.FindViewById (id);
@@ -109,11 +101,7 @@ public class Window : Java.Lang.Object
 
 	public void AddFlags ([GeneratedEnum] WindowManagerFlags flags) => Flags |= flags;
 
-	public void ClearFlags ([GeneratedEnum] WindowManagerFlags flags) => Flags &= ~flags;
-
 	public void SetFlags ([GeneratedEnum] WindowManagerFlags flags, [GeneratedEnum] WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
-
-	public void SetSoftInputMode ([GeneratedEnum] SoftInput mode) => SoftInputMode = mode;
 
 	public bool RequestFeature ([GeneratedEnum] WindowFeatures featureId) => Features.Add (featureId);
 
@@ -123,17 +111,7 @@ public class Window : Java.Lang.Object
 	{
 	}
 
-	public void SetLayout (int width, int height)
-	{
-		Attributes.Width = width;
-		Attributes.Height = height;
-	}
-
 	public void SetTitle (string? title) => Attributes.Title = title;
-
-	public void SetStatusBarColor (Android.Graphics.Color color)
-	{
-	}
 }
 
 [Register ("android/view/WindowManager$LayoutParams", DoNotGenerateAcw = true)]
@@ -238,10 +216,6 @@ public class Display : Java.Lang.Object
 
 	public int Height => DisplayHeight;
 
-	public int DisplayId => 0;
-
-	public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
-
 	public void GetSize (Android.Graphics.Point? outSize)
 	{
 		if (outSize == null)
@@ -249,16 +223,6 @@ public class Display : Java.Lang.Object
 		outSize.X = DisplayWidth;
 		outSize.Y = DisplayHeight;
 	}
-
-	public void GetRealSize (Android.Graphics.Point? outSize) => GetSize (outSize);
-}
-
-public enum SurfaceOrientation
-{
-	Rotation0 = 0,
-	Rotation90 = 1,
-	Rotation180 = 2,
-	Rotation270 = 3,
 }
 
 [Flags]

@@ -1,5 +1,5 @@
 // Stand-in for the Android host (Mono.Android): the views that show an adapter's rows (AdapterView,
-// AbsListView, ListView, GridView, AbsSpinner, Spinner) and AutoCompleteTextView. When the adapter
+// AbsListView, ListView, AbsSpinner, Spinner) and AutoCompleteTextView. When the adapter
 // is set or its data changes, a layout pass is queued on the UI thread: it calls GetView for the rows
 // (up to AdapterView.MaxRowsShown) and keeps them as the view's children, and a Spinner reports a
 // changed selection through ItemSelected (also the first one, as Android does). The host taps a row
@@ -128,21 +128,13 @@ public abstract class AdapterView : ViewGroup
 		return rawAdapter == null || position < 0 || position >= rawAdapter.Count ? null : rawAdapter.GetView (position, null, this);
 	}
 
-	public Java.Lang.Object? GetItemAtPosition (int position) => rawAdapter == null || position < 0 || position >= rawAdapter.Count ? null : rawAdapter.GetItem (position);
-
 	public long GetItemIdAtPosition (int position) => rawAdapter == null || position < 0 || position >= rawAdapter.Count ? InvalidRowId : rawAdapter.GetItemId (position);
-
-	public int FirstVisiblePosition => 0;
-
-	public int LastVisiblePosition => rows.Count - 1;
 
 	// Selection (spinners; a list's selection is for keys only).
 
 	public int SelectedItemPosition => selectedPosition;
 
 	public long SelectedItemId => GetItemIdAtPosition (selectedPosition);
-
-	public Java.Lang.Object? SelectedItem => GetItemAtPosition (selectedPosition);
 
 	public virtual View? SelectedView => selectedPosition < 0 ? null : GetRowView (selectedPosition);
 
@@ -304,14 +296,6 @@ public abstract class AbsListView : AdapterView<IListAdapter>
 
 	public ChoiceMode ChoiceMode { get; set; }
 
-	public int CheckedItemPosition => ChoiceMode == ChoiceMode.Single && checkedPositions.Count == 1 ? checkedPositions.Min : InvalidPosition;
-
-	public int CheckedItemCount => checkedPositions.Count;
-
-	public bool FastScrollEnabled { get; set; }
-
-	public bool TextFilterEnabled { get; set; }
-
 	public bool IsItemChecked (int position) => checkedPositions.Contains (position);
 
 	public void SetItemChecked (int position, bool value)
@@ -324,12 +308,6 @@ public abstract class AbsListView : AdapterView<IListAdapter>
 			checkedPositions.Add (position);
 		else
 			checkedPositions.Remove (position);
-		ShowChecks ();
-	}
-
-	public void ClearChoices ()
-	{
-		checkedPositions.Clear ();
 		ShowChecks ();
 	}
 
@@ -357,24 +335,11 @@ public abstract class AbsListView : AdapterView<IListAdapter>
 		else if (ChoiceMode == ChoiceMode.Multiple || ChoiceMode == ChoiceMode.MultipleModal)
 			SetItemChecked (position, !IsItemChecked (position));
 	}
-
-	public void SmoothScrollToPosition (int position)
-	{
-	}
-
-	public void SetSelectionFromTop (int position, int y)
-	{
-	}
-
-	public void InvalidateViews () => RequestLayoutPass ();
 }
 
 [Register ("android/widget/ListView", DoNotGenerateAcw = true)]
 public class ListView : AbsListView
 {
-	readonly List<View> headers = new List<View> ();
-	readonly List<View> footers = new List<View> ();
-
 	public ListView (Context? context) : base (context)
 	{
 	}
@@ -382,58 +347,6 @@ public class ListView : AbsListView
 	protected ListView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 	{
 	}
-
-	public int DividerHeight { get; set; }
-
-	public Android.Graphics.Drawables.Drawable? Divider { get; set; }
-
-	public bool ItemsCanFocus { get; set; }
-
-	public IReadOnlyList<View> HeaderViews => headers.AsReadOnly ();
-
-	public IReadOnlyList<View> FooterViews => footers.AsReadOnly ();
-
-	public void AddHeaderView (View? v)
-	{
-		if (v != null)
-			headers.Add (v);
-	}
-
-	public void AddFooterView (View? v)
-	{
-		if (v != null)
-			footers.Add (v);
-	}
-
-	public bool RemoveFooterView (View? v) => v != null && footers.Remove (v);
-
-	public bool RemoveHeaderView (View? v) => v != null && headers.Remove (v);
-
-	public override void SetSelection (int position)
-	{
-	}
-}
-
-[Register ("android/widget/GridView", DoNotGenerateAcw = true)]
-public class GridView : AbsListView
-{
-	public GridView (Context? context) : base (context)
-	{
-	}
-
-	protected GridView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
-	{
-	}
-
-	public int NumColumns { get; set; } = 1;
-
-	public void SetNumColumns (int numColumns) => NumColumns = numColumns;
-
-	public int ColumnWidth { get; set; }
-
-	public int HorizontalSpacing { get; set; }
-
-	public int VerticalSpacing { get; set; }
 
 	public override void SetSelection (int position)
 	{
@@ -504,12 +417,6 @@ public class Spinner : AbsSpinner
 	{
 	}
 
-	public string? Prompt { get; set; }
-
-	public void SetPrompt (string? prompt) => Prompt = prompt;
-
-	public int DropDownWidth { get; set; }
-
 	/// <summary>A tap on a spinner opens its list; picking a row (host: "select") is SetSelection.</summary>
 	public override bool PerformClick () => base.PerformClick () || Enabled;
 }
@@ -538,15 +445,9 @@ public class AutoCompleteTextView : EditText
 
 	public void SetAdapter<T> (T? adapter) where T : class, IListAdapter => this.adapter = adapter;
 
-	public int Threshold { get; set; } = 2;
-
 	public bool IsPopupShowing { get; private set; }
 
 	public event EventHandler<AdapterView.ItemClickEventArgs>? ItemClick;
-
-	public void ShowDropDown () => IsPopupShowing = true;
-
-	public void DismissDropDown () => IsPopupShowing = false;
 
 	/// <summary>Stand-in: the suggestion at the position is picked (its text replaces the box's).</summary>
 	public void PerformCompletion (int position)

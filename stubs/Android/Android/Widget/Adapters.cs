@@ -33,8 +33,6 @@ public interface IAdapter
 
 public interface IListAdapter : IAdapter
 {
-	bool AreAllItemsEnabled ();
-
 	bool IsEnabled (int position);
 }
 
@@ -92,13 +90,9 @@ public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdap
 
 	public virtual bool IsEmpty => Count == 0;
 
-	public virtual bool AreAllItemsEnabled () => true;
-
 	public virtual bool IsEnabled (int position) => true;
 
 	public virtual void NotifyDataSetChanged () => DataSetChanged?.Invoke (this, EventArgs.Empty);
-
-	public virtual void NotifyDataSetInvalidated () => DataSetChanged?.Invoke (this, EventArgs.Empty);
 }
 
 /// <summary>Xamarin's typed adapter: the app gives this[position]; GetItem hands it out as a Java object.</summary>
@@ -168,8 +162,6 @@ public class ArrayAdapter : BaseAdapter
 
 	public override long GetItemId (int position) => position;
 
-	public void SetNotifyOnChange (bool notifyOnChange) => this.notifyOnChange = notifyOnChange;
-
 	public override void NotifyDataSetChanged ()
 	{
 		base.NotifyDataSetChanged ();
@@ -225,10 +217,6 @@ public class ArrayAdapter : BaseAdapter
 		items.Clear ();
 		Changed ();
 	}
-
-	public int GetPosition (Java.Lang.Object? item) => items.FindIndex (i => Equals (i, ManagedValue.Unwrap (item)));
-
-	public void SetDropDownViewResource (int resource) => dropDownResource = resource;
 
 	public override View? GetView (int position, View? convertView, ViewGroup? parent) => RowView (position, convertView, resource);
 
@@ -300,8 +288,6 @@ public class ArrayAdapter<T> : ArrayAdapter
 	}
 
 	public void Remove (T @object) => RemoveValue (@object);
-
-	public int GetPosition (T item) => items.IndexOf (item);
 
 	public int IndexOf (T item) => items.IndexOf (item);
 

@@ -1,5 +1,5 @@
 // Stand-in for the Android host (Mono.Android): the buttons of android.widget: Button, ImageButton,
-// CompoundButton (a two-state button: CheckBox, RadioButton, Switch, ToggleButton) and
+// CompoundButton (a two-state button: CheckBox, RadioButton) and
 // CheckedTextView. A tap (PerformClick) on a compound button toggles it and raises CheckedChange.
 using System;
 using Android.Content;
@@ -68,10 +68,6 @@ public abstract class CompoundButton : Button, ICheckable
 
 	public virtual void Toggle () => Checked = !Checked;
 
-	public void SetButtonDrawable (int resId)
-	{
-	}
-
 	private protected override void OnPerformClick () => Toggle ();
 
 	public class CheckedChangeEventArgs : EventArgs
@@ -122,34 +118,6 @@ public class RadioButton : CompoundButton
 	}
 }
 
-[Register ("android/widget/Switch", DoNotGenerateAcw = true)]
-public class Switch : CompoundButton
-{
-	public Switch (Context? context) : base (context)
-	{
-	}
-
-	protected Switch (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
-	{
-	}
-}
-
-[Register ("android/widget/ToggleButton", DoNotGenerateAcw = true)]
-public class ToggleButton : CompoundButton
-{
-	public ToggleButton (Context? context) : base (context)
-	{
-	}
-
-	protected ToggleButton (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
-	{
-	}
-
-	public string? TextOn { get; set; }
-
-	public string? TextOff { get; set; }
-}
-
 [Register ("android/widget/ImageButton", DoNotGenerateAcw = true)]
 public class ImageButton : ImageView
 {
@@ -179,10 +147,6 @@ public class CheckedTextView : TextView, ICheckable
 	public bool Checked { get; set; }
 
 	public void Toggle () => Checked = !Checked;
-
-	public void SetCheckMarkDrawable (int resId)
-	{
-	}
 }
 
 public interface ICheckable
@@ -227,8 +191,6 @@ public class RadioGroup : LinearLayout
 			checking = false;
 		}
 	}
-
-	public void ClearCheck () => Check (NoId);
 
 	public override void OnViewAdded (View? child)
 	{

@@ -28,8 +28,6 @@ public class ImageView : View
 
 	public Drawable? Drawable { get; private set; }
 
-	public ScaleType? ScaleType { get; private set; }
-
 	/// <summary>Stand-in: the colour filter last set (Color.ToArgb), or null.</summary>
 	public int? ColorFilterArgb { get; private set; }
 
@@ -47,32 +45,11 @@ public class ImageView : View
 		Drawable = null;
 	}
 
-	public void SetImageDrawable (Drawable? drawable)
-	{
-		Drawable = drawable;
-		ImageResource = 0;
-		ImageBitmap = null;
-	}
-
-	public void SetScaleType (ScaleType? scaleType) => ScaleType = scaleType;
-
 	public void SetColorFilter (Color color, PorterDuff.Mode? mode) => ColorFilterArgb = color.ToArgb ();
 
 	public void SetColorFilter (Color color) => ColorFilterArgb = color.ToArgb ();
 
 	public void ClearColorFilter () => ColorFilterArgb = null;
-}
-
-public enum ScaleType
-{
-	Matrix,
-	FitXy,
-	FitStart,
-	FitCenter,
-	FitEnd,
-	Center,
-	CenterCrop,
-	CenterInside,
 }
 
 [Register ("android/widget/ProgressBar", DoNotGenerateAcw = true)]
@@ -92,8 +69,6 @@ public class ProgressBar : View
 
 	public Drawable? IndeterminateDrawable { get; set; } = new ColorDrawable (Color.Transparent);
 
-	public Drawable? ProgressDrawable { get; set; } = new ColorDrawable (Color.Transparent);
-
 	public int Max { get; set; } = 100;
 
 	public int Min { get; set; }
@@ -103,14 +78,10 @@ public class ProgressBar : View
 		set => SetProgressValue (value, false);
 	}
 
-	public int SecondaryProgress { get; set; }
-
 	private protected virtual void SetProgressValue (int value, bool fromUser)
 	{
 		progress = Math.Max (Min, Math.Min (Max, value));
 	}
-
-	public void IncrementProgressBy (int diff) => Progress += diff;
 }
 
 [Register ("android/widget/SeekBar", DoNotGenerateAcw = true)]
@@ -127,24 +98,12 @@ public class SeekBar : ProgressBar
 
 	public event EventHandler<ProgressChangedEventArgs>? ProgressChanged;
 
-	public event EventHandler<StartTrackingTouchEventArgs>? StartTrackingTouch;
-
-	public event EventHandler<StopTrackingTouchEventArgs>? StopTrackingTouch;
-
 	private protected override void SetProgressValue (int value, bool fromUser)
 	{
 		var old = Progress;
 		base.SetProgressValue (value, fromUser);
 		if (Progress != old)
 			ProgressChanged?.Invoke (this, new ProgressChangedEventArgs (this, Progress, fromUser));
-	}
-
-	/// <summary>Stand-in: the user drags the bar to the value (touch start, change, touch stop).</summary>
-	public void SlideTo (int value)
-	{
-		StartTrackingTouch?.Invoke (this, new StartTrackingTouchEventArgs (this));
-		SetProgressValue (value, true);
-		StopTrackingTouch?.Invoke (this, new StopTrackingTouchEventArgs (this));
 	}
 
 	public class ProgressChangedEventArgs : EventArgs
@@ -161,20 +120,6 @@ public class SeekBar : ProgressBar
 		public int Progress { get; }
 
 		public bool FromUser { get; }
-	}
-
-	public class StartTrackingTouchEventArgs : EventArgs
-	{
-		public StartTrackingTouchEventArgs (SeekBar seekBar) => SeekBar = seekBar;
-
-		public SeekBar SeekBar { get; }
-	}
-
-	public class StopTrackingTouchEventArgs : EventArgs
-	{
-		public StopTrackingTouchEventArgs (SeekBar seekBar) => SeekBar = seekBar;
-
-		public SeekBar SeekBar { get; }
 	}
 }
 

@@ -32,8 +32,6 @@ public class LinearLayout : ViewGroup
 
 	public GravityFlags Gravity { get; set; }
 
-	public void SetGravity (GravityFlags gravity) => Gravity = gravity;
-
 	[Register ("android/widget/LinearLayout$LayoutParams", DoNotGenerateAcw = true)]
 	public new class LayoutParams : MarginLayoutParams
 	{
@@ -114,12 +112,6 @@ public class RelativeLayout : ViewGroup
 		}
 
 		public IReadOnlyDictionary<LayoutRules, int> Rules => rules;
-
-		public void AddRule ([GeneratedEnum] LayoutRules verb) => rules [verb] = -1;
-
-		public void AddRule ([GeneratedEnum] LayoutRules verb, int subject) => rules [verb] = subject;
-
-		public void RemoveRule ([GeneratedEnum] LayoutRules verb) => rules.Remove (verb);
 	}
 }
 
@@ -161,14 +153,6 @@ public class TableLayout : LinearLayout
 	{
 	}
 
-	public bool StretchAllColumns { get; set; }
-
-	public bool ShrinkAllColumns { get; set; }
-
-	public void SetColumnStretchable (int columnIndex, bool isStretchable)
-	{
-	}
-
 	[Register ("android/widget/TableLayout$LayoutParams", DoNotGenerateAcw = true)]
 	public new class LayoutParams : LinearLayout.LayoutParams
 	{
@@ -194,8 +178,6 @@ public class TableRow : LinearLayout
 	{
 	}
 
-	public View? GetVirtualChildAt (int i) => GetChildAt (i);
-
 	[Register ("android/widget/TableRow$LayoutParams", DoNotGenerateAcw = true)]
 	public new class LayoutParams : LinearLayout.LayoutParams
 	{
@@ -217,8 +199,6 @@ public class TableRow : LinearLayout
 		}
 
 		public int Column { get; set; } = -1;
-
-		public int Span { get; set; } = 1;
 	}
 }
 
@@ -232,16 +212,6 @@ public class ScrollView : FrameLayout
 	protected ScrollView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 	{
 	}
-
-	public int ScrollY { get; private set; }
-
-	public bool FillViewport { get; set; }
-
-	public void ScrollTo (int x, int y) => ScrollY = y;
-
-	public void SmoothScrollTo (int x, int y) => ScrollY = y;
-
-	public bool FullScroll ([GeneratedEnum] FocusSearchDirection direction) => true;
 }
 
 [Register ("android/widget/HorizontalScrollView", DoNotGenerateAcw = true)]
@@ -254,12 +224,6 @@ public class HorizontalScrollView : FrameLayout
 	protected HorizontalScrollView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 	{
 	}
-
-	public int ScrollX { get; private set; }
-
-	public void ScrollTo (int x, int y) => ScrollX = x;
-
-	public void SmoothScrollTo (int x, int y) => ScrollX = x;
 }
 
 /// <summary>The two-line row of android.R.layout.simple_list_item_2.</summary>

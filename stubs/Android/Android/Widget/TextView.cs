@@ -64,34 +64,13 @@ public class TextView : View
 
 	public event EventHandler<AfterTextChangedEventArgs>? AfterTextChanged;
 
-	public event EventHandler<EditorActionEventArgs>? EditorAction;
-
-	/// <summary>Stand-in: the keyboard's action key (Done, Go …) pressed in this box.</summary>
-	public bool OnEditorAction (Android.Views.InputMethods.ImeAction actionCode)
-	{
-		if (EditorAction == null)
-			return false;
-		var args = new EditorActionEventArgs (true, actionCode, null);
-		EditorAction (this, args);
-		return args.Handled;
-	}
-
 	public string? Hint { get; set; }
-
-	public Java.Lang.ICharSequence? HintFormatted {
-		get => Hint == null ? null : new Java.Lang.String (Hint);
-		set => Hint = value?.ToString ();
-	}
-
-	public void SetHint (int resid) => Hint = Context.GetString (resid);
 
 	public string? Error { get; set; }
 
 	public void SetError (string? error, Drawable? icon) => Error = error;
 
 	public virtual InputTypes InputType { get; set; }
-
-	public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
 
 	public GravityFlags Gravity { get; set; }
 
@@ -109,23 +88,9 @@ public class TextView : View
 	/// <summary>Stand-in: the style given to SetTextAppearance, or 0.</summary>
 	public int TextAppearance { get; private set; }
 
-	public int MaxLines { get; set; } = int.MaxValue;
-
-	public bool SingleLine { get; private set; }
-
-	public TextUtils.TruncateAt? Ellipsize { get; set; }
-
-	public Android.Text.Method.IMovementMethod? MovementMethod { get; set; }
-
-	public Android.Text.Method.ITransformationMethod? TransformationMethod { get; set; }
-
 	public void SetTextColor (Color color) => TextColorArgb = color.ToArgb ();
 
 	public void SetTextColor (Android.Content.Res.ColorStateList? colors) => TextColorArgb = colors?.DefaultColor;
-
-	public void SetHintTextColor (Color color)
-	{
-	}
 
 	public void SetTextSize ([GeneratedEnum] Android.Util.ComplexUnitType unit, float size) => TextSize = size;
 
@@ -141,22 +106,6 @@ public class TextView : View
 
 	public void SetTextAppearance (Context? context, int resId) => TextAppearance = resId;
 
-	public void SetSingleLine () => SetSingleLine (true);
-
-	public void SetSingleLine (bool singleLine)
-	{
-		SingleLine = singleLine;
-		MaxLines = singleLine ? 1 : int.MaxValue;
-	}
-
-	public void SetMaxLines (int maxLines) => MaxLines = maxLines;
-
-	public void SetLines (int lines) => MaxLines = lines;
-
-	public void SetMinLines (int minLines)
-	{
-	}
-
 	public int MinHeight { get; private set; }
 
 	public int MinWidth { get; private set; }
@@ -164,10 +113,6 @@ public class TextView : View
 	public void SetMinHeight (int minPixels) => MinHeight = minPixels;
 
 	public void SetMinWidth (int minPixels) => MinWidth = minPixels;
-
-	public void SetIncludeFontPadding (bool includepad)
-	{
-	}
 
 	public void SetLineSpacing (float add, float mult)
 	{
@@ -196,15 +141,6 @@ public class TextView : View
 		Array.Clear (CompoundDrawableResources, 0, 4);
 	}
 
-	public void SetCompoundDrawables (Drawable? left, Drawable? top, Drawable? right, Drawable? bottom) => SetCompoundDrawablesWithIntrinsicBounds (left, top, right, bottom);
-
-	public void AddTextChangedListener (ITextWatcher watcher)
-	{
-		BeforeTextChanged += (s, e) => watcher.BeforeTextChanged (e.Text, e.Start, e.BeforeCount, e.AfterCount);
-		TextChanged += (s, e) => watcher.OnTextChanged (e.Text, e.Start, e.BeforeCount, e.AfterCount);
-		AfterTextChanged += (s, e) => watcher.AfterTextChanged (e.Editable);
-	}
-
 	public override string ToString () => base.ToString () + " \"" + text + "\"";
 
 	public enum BufferType
@@ -212,22 +148,6 @@ public class TextView : View
 		Normal = 0,
 		Spannable = 1,
 		Editable = 2,
-	}
-
-	public class EditorActionEventArgs : EventArgs
-	{
-		public EditorActionEventArgs (bool handled, Android.Views.InputMethods.ImeAction actionId, KeyEvent? e)
-		{
-			Handled = handled;
-			ActionId = actionId;
-			Event = e;
-		}
-
-		public bool Handled { get; set; }
-
-		public Android.Views.InputMethods.ImeAction ActionId { get; }
-
-		public KeyEvent? Event { get; }
 	}
 }
 
@@ -266,6 +186,4 @@ public class EditText : TextView
 		SelectionStart = start;
 		SelectionEnd = stop;
 	}
-
-	public void SelectAll () => SetSelection (0, Text?.Length ?? 0);
 }

@@ -37,13 +37,6 @@ public class Toast : Java.Lang.Object
 		}
 	}
 
-	/// <summary>Stand-in: forgets the recorded toasts.</summary>
-	public static void ClearShown ()
-	{
-		lock (gate)
-			shown.Clear ();
-	}
-
 	public static Toast MakeText (Context? context, string? text, [GeneratedEnum] ToastLength duration)
 	{
 		return new Toast (context) { Text = text, Duration = duration };
@@ -62,10 +55,6 @@ public class Toast : Java.Lang.Object
 	public void SetText (string? text) => Text = text;
 
 	public void SetText (int resId) => Text = Context?.GetString (resId);
-
-	public void SetGravity ([GeneratedEnum] GravityFlags gravity, int xOffset, int yOffset)
-	{
-	}
 
 	public void Show ()
 	{

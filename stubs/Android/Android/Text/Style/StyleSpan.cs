@@ -24,25 +24,3 @@ public class StyleSpan : CharacterStyle
 
 	public TypefaceStyle Style { get; }
 }
-
-[Register ("android/text/style/ForegroundColorSpan", DoNotGenerateAcw = true)]
-public class ForegroundColorSpan : CharacterStyle
-{
-	public ForegroundColorSpan (Color color)
-	{
-		ForegroundColor = color.ToArgb ();
-	}
-
-	public int ForegroundColor { get; }
-}
-
-[Register ("android/text/style/RelativeSizeSpan", DoNotGenerateAcw = true)]
-public class RelativeSizeSpan : CharacterStyle
-{
-	public RelativeSizeSpan (float proportion)
-	{
-		SizeChange = proportion;
-	}
-
-	public float SizeChange { get; }
-}

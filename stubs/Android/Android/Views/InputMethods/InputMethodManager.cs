@@ -53,17 +53,3 @@ public enum HideSoftInputFlags
 	ImplicitOnly = 1,
 	NotAlways = 2,
 }
-
-[Flags]
-public enum ImeAction
-{
-	ImeNull = 0,
-	Unspecified = 0,
-	None = 1,
-	Go = 2,
-	Search = 3,
-	Send = 4,
-	Next = 5,
-	Done = 6,
-	Previous = 7,
-}
