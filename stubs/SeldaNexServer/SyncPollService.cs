@@ -233,7 +233,10 @@ namespace SeldaNexServer
                 List<LogEntry> pending = group.Log.Where ( e => e.Seq > replica.Delivered ).Take ( BatchSize ).ToList ();
                 if (pending.Count > 0)
                 {
-                    List<JObject> rows = pending.Where ( e => e.Source != replica.Id ).Select ( e => e.Entity ).ToList ();
+                    // One row per entity, at the place of its first change, with its latest values: a replica that
+                    // lacks the row inserts it once, with the values of the first of its changes in the batch.
+                    List<JObject> rows = pending.Where ( e => e.Source != replica.Id ).GroupBy ( e => Group.EntityKey ( e.Entity ) ?? "#" + e.Seq )
+                        .Select ( g => g.Last ().Entity ).ToList ();
                     if (rows.Count > 0)
                         yield return SaveEntities ( rows, 100 );
                     replica.Delivered = pending [pending.Count - 1].Seq;

@@ -30,7 +30,7 @@ namespace Tests.App
 
         static double Stock ( string data, string item )
         {
-            return Convert.ToDouble ( AppHost.Scalar ( data, "SELECT IFNULL(SUM(s.Quantity), 0) FROM Store s JOIN goods i ON i.ItemId = s.ItemId WHERE i.ItemName = '" + item + "'" ) );
+            return Convert.ToDouble ( AppHost.Scalar ( data, "SELECT IFNULL(SUM(s.Qtty), 0) FROM Store s JOIN goods i ON i.ItemId = s.ItemId WHERE i.ItemName = '" + item + "'" ) );
         }
 
         /// <summary>A saved operation makes way for a new one: the location chooser, or (the only location chosen by
@@ -103,7 +103,7 @@ namespace Tests.App
             Assert.Contains ( "toast: \"The source and destination locations must be different\"", AppHost.After ( output, "item left_drawer 4" ) );
             Assert.Contains ( "lblOperationDestination TextView \"Shop 2\"", AppHost.After ( output, "click \"Banana\\n0.00\"" ) );
             Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.Transfer ) );
-            Assert.Equal ( "1.0|0.0|1.0|1.0", AppHost.Scalar ( data, "SELECT group_concat(Quantity, '|') FROM (SELECT s.Quantity FROM Store s JOIN objects l ON l.ID = s.LocationId " +
+            Assert.Equal ( "1.0|0.0|1.0|1.0", AppHost.Scalar ( data, "SELECT group_concat(Qtty, '|') FROM (SELECT s.Qtty FROM Store s JOIN objects l ON l.ID = s.LocationId " +
                 "JOIN goods i ON i.ItemId = s.ItemId WHERE i.ItemName IN ('Apple', 'Banana') ORDER BY l.LocationName <> 'Default', i.ItemName)" ) );
         }
 

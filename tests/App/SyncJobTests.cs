@@ -121,6 +121,31 @@ namespace Tests.App
             }
         }
 
+        [Fact]
+        public void APurchaseAndASaleMadeInOneReplicaReachTheOtherThroughBackgroundSyncWithTheStockMoved ()
+        {
+            using ( var server = new StandIn () )
+            {
+                server.Run ( Login + SeldaNex + SignIn ( "stock@shop.test", "secret1" ) + CreateGroup );
+                string second = AppHost.NewDataFolder ();
+                server.PointAtStandIn ( second );
+                AppHost.Run ( second, "until NewDatabase\ntype txtNewDatabaseName shop2\ncheck rbnRestoreFromSeldaNex\nclick btnNewDatabaseOK\nwait 1500\ndialog positive\nwait 1500\n" +
+                    SignIn ( "stock@shop.test", "secret1" ) + "menu menu_ok\nwait 6000" );
+
+                // A new item Apple, a purchase of 2 (the item put on the purchase grid), then a sale of 1 paid in cash.
+                server.Run ( Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtName Apple\n" +
+                    "type txtMesUnit pcs\ntype txtRegularPrice 2.50\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
+                    "item left_drawer 1\nwait 2500\nitem android:list 0\nwait 2500\nitem android:list 0\nwait 2500\nlongclick \"\"\ndialog 0\nwait 2000\nitem livBaseList 0\nwait 1500\n" +
+                    "click \"Apple\\n0.00\"\nwait 800\nclick \"Apple\\n0.00\"\nwait 800\nmenu btnFinish\nwait 2000\n" +
+                    "item left_drawer 0\nuntil OperationSale\nwait 3000\nclick \"Apple\\n2.50\"\nwait 1500\nmenu btnFinish\nwait 2500\ndialog positive\nwait 4000" );
+                string output = AppHost.Run ( second, "until Login\nclick btnLOGLogin\nwait 5000\nitem left_drawer 9\nuntil ChooseEditItems\nwait 1000\nscreen" );
+
+                Assert.Contains ( "text1 \"Apple\" | text2 \"\" | text3 \"1 x 2.50\"", AppHost.After ( output, "screen" ) );
+                Assert.Equal ( "143|2.0,171|1.0", AppHost.Scalar ( second, "SELECT group_concat(OperationType || '|' || OperationDetailQuantity) FROM " +
+                    "(SELECT o.OperationType, o.OperationDetailQuantity FROM Operations o JOIN goods i ON i.ItemId = o.ItemId WHERE i.ItemName = 'Apple' ORDER BY o.OperationType)", "shop2.db3" ) );
+            }
+        }
+
         /// <summary>The SeldaNex stand-in on a free port, and a copy of the prepared shop whose settings point at it.</summary>
         sealed class StandIn : IDisposable
         {

@@ -16,7 +16,7 @@ namespace Warehouse.Data
     {
         #region Items
 
-        private const string ItemAvailabilityColumn = "COALESCE(( SELECT SUM(s.Quantity) FROM Store s WHERE s.ItemId = i.ItemId ), 0) AS Quantity";
+        private const string ItemAvailabilityColumn = "COALESCE(( SELECT SUM(s.Qtty) FROM Store s WHERE s.ItemId = i.ItemId ), 0) AS Quantity";
 
         public void AddUpdateItem ( object item )
         {
@@ -145,7 +145,7 @@ namespace Warehouse.Data
         /// </summary>
         public double GetItemAvailability ( long itemId, long locationId, bool subtractRestaurantOrders )
         {
-            var quantity = ExecuteScalar<double> ( "SELECT COALESCE(SUM(Quantity), 0) FROM Store WHERE ItemId = @item AND LocationId = @location",
+            var quantity = ExecuteScalar<double> ( "SELECT COALESCE(SUM(Qtty), 0) FROM Store WHERE ItemId = @item AND LocationId = @location",
                 new DbParam ( "@item", itemId ), new DbParam ( "@location", locationId ) );
             if ( subtractRestaurantOrders )
                 quantity -= ExecuteScalar<double> ( "SELECT COALESCE(SUM(" + DetailQuantityColumn + "), 0) FROM Operations WHERE OperationType = @type AND ItemId = @item AND LocationId = @location",
@@ -165,7 +165,7 @@ namespace Warehouse.Data
         /// <summary>An item with a negative quantity in the store of some location, or default.</summary>
         public T GetItemWithNegativeAvailability<T> ()
         {
-            return ExecuteObject<T> ( "SELECT i.*, s.Quantity AS Quantity FROM goods i JOIN ( SELECT ItemId, LocationId, SUM(Quantity) AS Quantity FROM Store GROUP BY ItemId, LocationId ) s " +
+            return ExecuteObject<T> ( "SELECT i.*, s.Quantity AS Quantity FROM goods i JOIN ( SELECT ItemId, LocationId, SUM(Qtty) AS Quantity FROM Store GROUP BY ItemId, LocationId ) s " +
                 "ON s.ItemId = i.ItemId WHERE s.Quantity < 0 ORDER BY i.ItemId LIMIT 1" );
         }
 
@@ -716,8 +716,8 @@ namespace Warehouse.Data
         /// <summary>Lots of the item in the location's store with a positive quantity (in column Quantity).</summary>
         public List<T> GetAvailableLots<T> ( long itemId, long locationId )
         {
-            return ExecuteList<T> ( "SELECT l.*, SUM(s.Quantity) AS Quantity FROM Store s JOIN Lots l ON l.LotId = s.LotId " +
-                "WHERE s.ItemId = @item AND s.LocationId = @location GROUP BY l.LotId HAVING SUM(s.Quantity) > 0 ORDER BY l.LotExpirationDate, l.LotId",
+            return ExecuteList<T> ( "SELECT l.*, SUM(s.Qtty) AS Quantity FROM Store s JOIN Lots l ON l.LotId = s.LotId " +
+                "WHERE s.ItemId = @item AND s.LocationId = @location GROUP BY l.LotId HAVING SUM(s.Qtty) > 0 ORDER BY l.LotExpirationDate, l.LotId",
                 new DbParam ( "@item", itemId ), new DbParam ( "@location", locationId ) );
         }
 

@@ -246,8 +246,8 @@ namespace Warehouse.Data
                 return;
 
             var parameters = new [] { new DbParam ( "@item", itemId ), new DbParam ( "@location", locationId ), new DbParam ( "@lot", lotId ), new DbParam ( "@quantity", quantity ) };
-            if ( ExecuteNonQuery ( "UPDATE Store SET Quantity = COALESCE(Quantity, 0) + @quantity WHERE ItemId = @item AND LocationId = @location AND LotId = @lot", parameters ) == 0 )
-                InsertRow ( "Store", Col ( "ItemId", itemId ), Col ( "LocationId", locationId ), Col ( "LotId", lotId ), Col ( "Quantity", quantity ) );
+            if ( ExecuteNonQuery ( "UPDATE Store SET Qtty = COALESCE(Qtty, 0) + @quantity WHERE ItemId = @item AND LocationId = @location AND LotId = @lot", parameters ) == 0 )
+                InsertRow ( "Store", Col ( "ItemId", itemId ), Col ( "LocationId", locationId ), Col ( "LotId", lotId ), Col ( "Qtty", quantity ) );
         }
 
         /// <summary>What one saved line did to the store.</summary>
@@ -297,7 +297,7 @@ namespace Warehouse.Data
 
         private double GetStoreQuantity ( long itemId, long locationId, long lotId )
         {
-            return ExecuteScalar<double> ( "SELECT COALESCE(SUM(Quantity), 0) FROM Store WHERE ItemId = @item AND LocationId = @location AND LotId = @lot",
+            return ExecuteScalar<double> ( "SELECT COALESCE(SUM(Qtty), 0) FROM Store WHERE ItemId = @item AND LocationId = @location AND LotId = @lot",
                 new DbParam ( "@item", itemId ), new DbParam ( "@location", locationId ), new DbParam ( "@lot", lotId ) );
         }
 

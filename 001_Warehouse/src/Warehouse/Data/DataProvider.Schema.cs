@@ -106,7 +106,7 @@ namespace Warehouse.Data
             {
                 // Quantity of each item (and lot) in each location.
                 Name = "Store", IdColumn = "StoreId",
-                Columns = new [] { C<long> ( "ItemId" ), C<long> ( "LocationId" ), C<double> ( "Quantity" ), C<double> ( "Price" ), C<long> ( "LotId" ) }
+                Columns = new [] { C<long> ( "ItemId" ), C<long> ( "LocationId" ), C<double> ( "Qtty" ), C<double> ( "Price" ), C<long> ( "LotId" ) }
             },
             new TableDefinition
             {

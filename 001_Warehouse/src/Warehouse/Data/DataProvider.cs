@@ -319,6 +319,11 @@ namespace Warehouse.Data
             CommandExecuted?.Invoke ( this, new DataCommandEventArgs ( commandText, isReadOnly ) );
         }
 
+        internal void OnTransactionCommitted ()
+        {
+            OnCommandExecuted ( "COMMIT", false );
+        }
+
         public int ExecuteNonQuery ( string commandText, params DbParam [] parameters )
         {
             lock ( syncRoot )

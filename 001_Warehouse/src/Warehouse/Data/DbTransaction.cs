@@ -110,6 +110,10 @@ namespace Warehouse.Data
                         context.RollbackSnapshots ();
                 }
             }
+
+            // The outermost transaction kept its changes: they count as one command executed outside a transaction.
+            if (outermost && !context.Failed)
+                provider.OnTransactionCommitted ();
         }
     }
 }
