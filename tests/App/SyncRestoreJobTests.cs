@@ -24,14 +24,14 @@ namespace Tests.App
             return "type txtSyncEmail " + email + "\ntype txtSyncPassword secret1\nclick btnLogin\nwait 2500\n";
         }
 
-        /// <summary>The prepared shop logs in, puts a new item Cola (a service) on the sale grid (and sells one), then makes
+        /// <summary>The prepared shop logs in, puts a new item Cola (a service) on the sale grid and sells one, then makes
         /// the SeldaNex group "Shops" with its database, which sends its data to SeldaNex.</summary>
-        static string GroupWithCola ( SeldaNex seldaNex, bool sell )
+        static string GroupWithCola ( SeldaNex seldaNex )
         {
             string shop = seldaNex.Prepare ( AppHost.Shop () );
             seldaNex.Run ( shop, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 1500\nlongclick \"\"\nwait 1000\ndialog 0\nuntil ChooseEditItems\nclick btnFab\nuntil EditNewItem\n" +
                 "type txtCode C1\ntype txtName Cola\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\ncheck chkNonInventory\nmenu Save\nuntil ChooseEditItems\nwait 1000\nitem livBaseList 0\nuntil OperationSale\nwait 1000\n" +
-                ( sell ? "click \"Cola\\n2.50\"\nwait 1000\nmenu btnFinish\nwait 1500\ndialog positive\nwait 3000\n" : "" ) +
+                "click \"Cola\\n2.50\"\nwait 1000\nmenu btnFinish\nwait 1500\ndialog positive\nwait 3000\n" +
                 SeldaNexFromDrawer + SignIn ( Owner ) + "click btnFab\nwait 500\ntype txtGroup Shops\ndialog positive\nwait 4000" );
             Assert.Contains ( "sent all its", seldaNex.Output );
             return shop;
@@ -49,13 +49,14 @@ namespace Tests.App
         {
             using ( var seldaNex = new SeldaNex () )
             {
-                GroupWithCola ( seldaNex, false );
+                GroupWithCola ( seldaNex );
                 string data = seldaNex.Prepare ( AppHost.NewDataFolder () );
                 string output = seldaNex.Run ( data, Restore ( "till2" ) + "dialog positive\nwait 3000" );
 
                 Assert.Contains ( "message: \"The database was created successfully. Don't make any changes for a few minutes until all the information is synchronized from SeldaNex.\"", output );
                 Assert.Contains ( "== LanviTia.Activities.Login", AppHost.After ( output, "dialog positive" ) );
                 Assert.Equal ( "Default,Cola", AppHost.Scalar ( data, "SELECT group_concat(ItemName) FROM (SELECT ItemName FROM goods ORDER BY ItemId)", "till2.db3" ) );
+                Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM operations WHERE OperationType = 171", "till2.db3" ) );
                 Assert.Contains ( "\"Name\": \"till2\"", seldaNex.Store () );
             }
         }
@@ -65,7 +66,7 @@ namespace Tests.App
         {
             using ( var seldaNex = new SeldaNex () )
             {
-                GroupWithCola ( seldaNex, false );
+                GroupWithCola ( seldaNex );
                 string data = seldaNex.Prepare ( AppHost.NewDataFolder (), "ICInitialDownloadTimeout", "0" );
                 string output = seldaNex.Run ( data, Restore ( "till2" ) + "wait 3000\ndialog positive\nwait 3000" );
 
@@ -80,7 +81,7 @@ namespace Tests.App
         {
             using ( var seldaNex = new SeldaNex () )
             {
-                string shop = GroupWithCola ( seldaNex, true );
+                string shop = GroupWithCola ( seldaNex );
                 seldaNex.ManageLocationInPortal ( 1 );
                 seldaNex.Run ( shop, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 5000" );
                 string output = seldaNex.Run ( shop, "until Login\nclick btnLOGLogin\nuntil OperationSale\nitem left_drawer 8\nuntil ReportsList\nitem livBaseList 0\nuntil ReportFilter\n" +
