@@ -19,7 +19,7 @@ internal sealed partial class BookedGuestsReportExtender
     /// </summary>
     private sealed class PredicateCache
     {
-        public static readonly PredicateCache SharedInstance = new PredicateCache ();
+        public static readonly PredicateCache SharedInstance = new PredicateCache();
 
         public static Func<DataFilter, bool> CachedLegacyFilter;
 
@@ -28,83 +28,83 @@ internal sealed partial class BookedGuestsReportExtender
         public static Func<DataFilter, bool> CachedSecondaryFilter;
 
         /// <summary>The date filter of the booked guests summary (valuation date).</summary>
-        public bool HasPrimaryFilteredField ( DataFilter filter )
+        public bool HasPrimaryFilteredField(DataFilter filter)
         {
-            return HasField ( filter, DataField.BookingValuationDate );
+            return HasField(filter, DataField.BookingValuationDate);
         }
 
         /// <summary>The date filter of the booked guests details (valuation date).</summary>
-        public bool HasLegacyFilteredField ( DataFilter filter )
+        public bool HasLegacyFilteredField(DataFilter filter)
         {
-            return HasField ( filter, DataField.BookingValuationDate );
+            return HasField(filter, DataField.BookingValuationDate);
         }
 
         /// <summary>The date filter of the ESTI report (valuation date).</summary>
-        public bool HasTertiaryFilteredField ( DataFilter filter )
+        public bool HasTertiaryFilteredField(DataFilter filter)
         {
-            return HasField ( filter, DataField.BookingValuationDate );
+            return HasField(filter, DataField.BookingValuationDate);
         }
 
         /// <summary>The lot number filter of the housekeeping report (';'-separated lot numbers).</summary>
-        public bool HasSecondaryFilteredField ( DataFilter filter )
+        public bool HasSecondaryFilteredField(DataFilter filter)
         {
-            return HasField ( filter, DataField.LotBatchNumber );
+            return HasField(filter, DataField.LotBatchNumber);
         }
 
-        public string NormalizeQuotedText ( string text )
+        public string NormalizeQuotedText(string text)
         {
-            return TrimQuotes ( text );
+            return TrimQuotes(text);
         }
 
-        public DbParam CreateNumberedParam ( string code, int index )
+        public DbParam CreateNumberedParam(string code, int index)
         {
-            return CreateIndexedParam ( code, index );
+            return CreateIndexedParam(code, index);
         }
 
-        public string CreateLotNumberCondition ( string code, int index )
+        public string CreateLotNumberCondition(string code, int index)
         {
-            return CreateIndexedName ( code, index );
+            return CreateIndexedName(code, index);
         }
 
-        private static bool HasField ( DataFilter filter, DataField field )
+        private static bool HasField(DataFilter filter, DataField field)
         {
-            return filter != null && filter.FilteredFields.Any ( f => f == field );
+            return filter != null && filter.FilteredFields.Any(f => f == field);
         }
     }
 
-    private static bool IsFilterValid ( DataFilter filter )
+    private static bool IsFilterValid(DataFilter filter)
     {
         return filter != null && filter.IsValid;
     }
 
     /// <summary>The date filter of the bookable locations report (valuation date).</summary>
-    private static bool MatchesPrimaryFieldCheck ( DbField field )
+    private static bool MatchesPrimaryFieldCheck(DbField field)
     {
         return field == DataField.BookingValuationDate;
     }
 
     /// <summary>The code filter of the bookable locations report (';'-separated item codes).</summary>
-    private static bool MatchesSecondaryFieldCheck ( DbField field )
+    private static bool MatchesSecondaryFieldCheck(DbField field)
     {
         return field == DataField.ItemCode;
     }
 
     /// <summary>A code as entered, without spaces and quotes around it ("'A'" gives A).</summary>
-    private static string TrimQuotes ( string text )
+    private static string TrimQuotes(string text)
     {
-        return (text ?? string.Empty).Trim ().Trim ( '\'', '"' ).Trim ();
+        return (text ?? string.Empty).Trim().Trim('\'', '"').Trim();
     }
 
     /// <summary>The parameter of the code at the index of a code list.</summary>
-    private static DbParam CreateIndexedParam ( string code, int index )
+    private static DbParam CreateIndexedParam(string code, int index)
     {
-        return new DbParam ( CreateIndexedName ( code, index ), code );
+        return new DbParam(CreateIndexedName(code, index), code);
     }
 
     /// <summary>The name of the parameter of the code at the index of a code list.</summary>
-    private static string CreateIndexedName ( string code, int index )
+    private static string CreateIndexedName(string code, int index)
     {
-        return "@code" + index.ToString ( CultureInfo.InvariantCulture );
+        return "@code" + index.ToString(CultureInfo.InvariantCulture);
     }
 
     #endregion
@@ -118,20 +118,20 @@ internal sealed partial class BookedGuestsReportExtender
     /// Removes the operations of a batch that have no lot records (the numbers of the batch are
     /// removed by the main removal statement first).
     /// </summary>
-    private void RemoveOperationRecords ( string idList, DbParam [] parameters, string numberList, DbParam [] numberParameters )
+    private void RemoveOperationRecords(string idList, DbParam[] parameters, string numberList, DbParam[] numberParameters)
     {
-        if (!string.IsNullOrWhiteSpace ( numberList ))
-            dataProvider.ExecuteNonQuery ( string.Format ( StringTable.GetString2 ( -1981936470 ), numberList ), numberParameters );
+        if (!string.IsNullOrWhiteSpace(numberList))
+            dataProvider.ExecuteNonQuery(string.Format(StringTable.GetString2(-1981936470), numberList), numberParameters);
 
-        if (!string.IsNullOrWhiteSpace ( idList ))
-            dataProvider.ExecuteNonQuery ( "DELETE o FROM [operation] o WHERE " + string.Format ( BatchOperations, idList ), parameters );
+        if (!string.IsNullOrWhiteSpace(idList))
+            dataProvider.ExecuteNonQuery("DELETE o FROM [operation] o WHERE " + string.Format(BatchOperations, idList), parameters);
     }
 
     /// <summary>Removes a batch of the local period adjustments (the operations of the temporary location).</summary>
-    private void DeleteAdjustmentRows ( string idList, DbParam [] parameters, string numberList, DbParam [] numberParameters )
+    private void DeleteAdjustmentRows(string idList, DbParam[] parameters, string numberList, DbParam[] numberParameters)
     {
-        if (!string.IsNullOrWhiteSpace ( idList ))
-            dataProvider.ExecuteNonQuery ( "DELETE o FROM [operation] o WHERE " + string.Format ( BatchOperations, idList ), parameters );
+        if (!string.IsNullOrWhiteSpace(idList))
+            dataProvider.ExecuteNonQuery("DELETE o FROM [operation] o WHERE " + string.Format(BatchOperations, idList), parameters);
     }
 
     /// <summary>
@@ -144,15 +144,15 @@ internal sealed partial class BookedGuestsReportExtender
 
         public List<ObjectsContainer<int, long>> Rows { get; set; }
 
-        public void AppendFilteredRows ( string idList, DbParam [] parameters, string numberList, DbParam [] numberParameters )
+        public void AppendFilteredRows(string idList, DbParam[] parameters, string numberList, DbParam[] numberParameters)
         {
-            if (string.IsNullOrWhiteSpace ( idList ))
+            if (string.IsNullOrWhiteSpace(idList))
                 return;
 
-            Rows.AddRange ( Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>> (
+            Rows.AddRange(Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>>(
                 "SELECT drv.id_operation_type, drv.id_operation FROM [operation] drv WHERE drv.id_driver_operation IN " +
-                "(SELECT o.id_operation FROM [operation] o WHERE " + string.Format ( BatchOperations, idList ) + ")", parameters )
-                .Where ( r => !Rows.Contains ( r ) ) );
+                "(SELECT o.id_operation FROM [operation] o WHERE " + string.Format(BatchOperations, idList) + ")", parameters)
+                .Where(r => !Rows.Contains(r)));
         }
     }
 
@@ -166,14 +166,14 @@ internal sealed partial class BookedGuestsReportExtender
 
         public List<ObjectsContainer<int, long>> Pages { get; set; }
 
-        public void LoadOperationPages ( string idList, DbParam [] parameters, string numberList, DbParam [] numberParameters )
+        public void LoadOperationPages(string idList, DbParam[] parameters, string numberList, DbParam[] numberParameters)
         {
-            if (string.IsNullOrWhiteSpace ( idList ))
+            if (string.IsNullOrWhiteSpace(idList))
                 return;
 
-            Pages.AddRange ( Context.Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>> (
-                "SELECT o.id_operation_type, o.id_operation FROM [operation] o WHERE " + string.Format ( BatchOperations, idList ) +
-                " AND NOT EXISTS (SELECT * FROM [operation] drv WHERE drv.id_driver_operation = o.id_operation)", parameters ) );
+            Pages.AddRange(Context.Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>>(
+                "SELECT o.id_operation_type, o.id_operation FROM [operation] o WHERE " + string.Format(BatchOperations, idList) +
+                " AND NOT EXISTS (SELECT * FROM [operation] drv WHERE drv.id_driver_operation = o.id_operation)", parameters));
         }
     }
 
@@ -187,14 +187,14 @@ internal sealed partial class BookedGuestsReportExtender
 
         public List<ObjectsContainer<int, long>> Pages { get; set; }
 
-        public void LoadPages ( string idList, DbParam [] parameters, string numberList, DbParam [] numberParameters )
+        public void LoadPages(string idList, DbParam[] parameters, string numberList, DbParam[] numberParameters)
         {
-            if (string.IsNullOrWhiteSpace ( idList ))
+            if (string.IsNullOrWhiteSpace(idList))
                 return;
 
-            Pages.AddRange ( Context.Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>> (
-                "SELECT o.id_operation_type, o.id_operation FROM [operation] o WHERE " + string.Format ( BatchOperations, idList ) +
-                " AND EXISTS (SELECT * FROM [operation] drv WHERE drv.id_driver_operation = o.id_operation)", parameters ) );
+            Pages.AddRange(Context.Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>>(
+                "SELECT o.id_operation_type, o.id_operation FROM [operation] o WHERE " + string.Format(BatchOperations, idList) +
+                " AND EXISTS (SELECT * FROM [operation] drv WHERE drv.id_driver_operation = o.id_operation)", parameters));
         }
     }
 
@@ -208,22 +208,22 @@ internal sealed partial class BookedGuestsReportExtender
 
         public List<ObjectsContainer<int, long>> Rows { get; set; }
 
-        public DbParam [] ConsignmentTypes { get; set; }
+        public DbParam[] ConsignmentTypes { get; set; }
 
-        public void LoadRows ( string idList, DbParam [] parameters, string numberList, DbParam [] numberParameters )
+        public void LoadRows(string idList, DbParam[] parameters, string numberList, DbParam[] numberParameters)
         {
-            if (string.IsNullOrWhiteSpace ( idList ))
+            if (string.IsNullOrWhiteSpace(idList))
                 return;
 
-            var types = ConsignmentTypes ?? new DbParam [0];
+            var types = ConsignmentTypes ?? new DbParam[0];
             if (types.Length == 0)
                 return;
 
-            var typeNames = string.Join ( ",", types.Select ( t => t.ParameterName.StartsWith ( "@", StringComparison.Ordinal ) ? t.ParameterName : "@" + t.ParameterName ) );
-            Rows.AddRange ( Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>> (
-                "SELECT o.id_operation_type, o.id_operation FROM [operation] o WHERE " + string.Format ( BatchOperations, idList ) +
+            var typeNames = string.Join(",", types.Select(t => t.ParameterName.StartsWith("@", StringComparison.Ordinal) ? t.ParameterName : "@" + t.ParameterName));
+            Rows.AddRange(Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>>(
+                "SELECT o.id_operation_type, o.id_operation FROM [operation] o WHERE " + string.Format(BatchOperations, idList) +
                 " AND EXISTS (SELECT * FROM [operation] c WHERE c.id_operation = o.id_driver_operation AND c.id_operation_type IN (" + typeNames + "))",
-                parameters.Concat ( types ).ToArray () ) );
+                parameters.Concat(types).ToArray()));
         }
     }
 
@@ -237,14 +237,14 @@ internal sealed partial class BookedGuestsReportExtender
 
         public List<ObjectsContainer<int, long>> Rows { get; set; }
 
-        public void AppendRows ( string idList, DbParam [] parameters, string numberList, DbParam [] numberParameters )
+        public void AppendRows(string idList, DbParam[] parameters, string numberList, DbParam[] numberParameters)
         {
-            if (string.IsNullOrWhiteSpace ( idList ))
+            if (string.IsNullOrWhiteSpace(idList))
                 return;
 
-            Rows.AddRange ( Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>> (
+            Rows.AddRange(Owner.dataProvider.ExecuteList<ObjectsContainer<int, long>>(
                 "SELECT s.id_operation_type, s.id_operation FROM [operation] s WHERE s.id_driver_operation IN " +
-                "(SELECT o.id_operation FROM [operation] o WHERE " + string.Format ( BatchOperations, idList ) + ")", parameters ) );
+                "(SELECT o.id_operation FROM [operation] o WHERE " + string.Format(BatchOperations, idList) + ")", parameters));
         }
     }
 

@@ -34,13 +34,13 @@ internal abstract class CharacterDisplayDriverBase<TCon> : ConnectorHost<TCon>, 
         }
     }
 
-    public override void Connect (ConnectParametersCollection parameters)
+    public override void Connect(ConnectParametersCollection parameters)
     {
-        Connector.ConfigureFromParameters ( parameters );
-        base.Connect ( parameters );
+        Connector.ConfigureFromParameters(parameters);
+        base.Connect(parameters);
     }
 
-    public override void GetStatus ()
+    public override void GetStatus()
     {
     }
 }

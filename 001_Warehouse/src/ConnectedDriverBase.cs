@@ -5,9 +5,9 @@ using Warehouse.Business.Devices;
 /// </summary>
 internal abstract class ConnectedDriverBase<TCon> : IclPrinterBase<TCon> where TCon : DeviceConnector, new()
 {
-    public override void Connect (ConnectParametersCollection parameters)
+    public override void Connect(ConnectParametersCollection parameters)
     {
-        SetPassword ( parameters );
-        base.Connect ( parameters );
+        SetPassword(parameters);
+        base.Connect(parameters);
     }
 }

@@ -15,7 +15,7 @@ internal abstract class DeviceDriverForTelverio<TCon> : EscPOSPrinter<TCon> wher
     /// <summary>
     /// The model the device is saved with, for drivers that change behaviour per model.
     /// </summary>
-    protected void SetPrinterModelType (ConnectParametersCollection parameters)
+    protected void SetPrinterModelType(ConnectParametersCollection parameters)
     {
         printerModelType = Owner != null ? Owner.DeviceModel : null;
     }
@@ -24,45 +24,45 @@ internal abstract class DeviceDriverForTelverio<TCon> : EscPOSPrinter<TCon> wher
     /// Line feeds before and after a print, from the LineFeedBeforePrint and LineFeedAfterPrint
     /// attributes.
     /// </summary>
-    protected void SetLineFeedOptions (ConnectParametersCollection parameters)
+    protected void SetLineFeedOptions(ConnectParametersCollection parameters)
     {
-        var attributes = GetAttributes ();
+        var attributes = GetAttributes();
         object value;
-        lineFeedBeforePrint = attributes.TryGetValue ( "LineFeedBeforePrint", out value ) && value is bool && (bool) value;
-        lineFeedAfterPrint = attributes.TryGetValue ( "LineFeedAfterPrint", out value ) && value is bool && (bool) value;
+        lineFeedBeforePrint = attributes.TryGetValue("LineFeedBeforePrint", out value) && value is bool && (bool)value;
+        lineFeedAfterPrint = attributes.TryGetValue("LineFeedAfterPrint", out value) && value is bool && (bool)value;
     }
 
     /// <summary>
     /// The characters per line; a saved line width (characters in line) wins over the default.
     /// </summary>
-    protected void SetDocumentWidth (ConnectParametersCollection parameters)
+    protected void SetDocumentWidth(ConnectParametersCollection parameters)
     {
         object value;
-        if (parameters != null && parameters.TryGetValue ( ConnectParameters.CharactersInLine, out value ) && value != null)
+        if (parameters != null && parameters.TryGetValue(ConnectParameters.CharactersInLine, out value) && value != null)
         {
-            int width = Convert.ToInt32 ( value );
+            int width = Convert.ToInt32(value);
             if (width > 0)
                 textCharsPerLine = nonFiscalTextCharsPerLine = fiscalTextCharsPerLine = width;
-                receiptWidth = (uint) width;
+            receiptWidth = (uint)width;
         }
     }
 
-    protected void SetPrintSettings (ConnectParametersCollection parameters)
+    protected void SetPrintSettings(ConnectParametersCollection parameters)
     {
-        SetDocumentWidth ( parameters );
-        SetLineFeedOptions ( parameters );
+        SetDocumentWidth(parameters);
+        SetLineFeedOptions(parameters);
     }
 
-    public override void OpenNonFiscal (bool isServiceReceipt)
+    public override void OpenNonFiscal(bool isServiceReceipt)
     {
         if (lineFeedBeforePrint)
-            PaperFeed ();
+            PaperFeed();
     }
 
-    public override void CloseNonFiscal ()
+    public override void CloseNonFiscal()
     {
         if (lineFeedAfterPrint)
-            PaperFeed ();
-        PaperCut ();
+            PaperFeed();
+        PaperCut();
     }
 }

@@ -33,22 +33,22 @@ internal sealed partial class EcrPrinterDriver
         /// The ITEM element of a sale line: code, name, quantity, tax code number and amount with
         /// VAT.
         /// </summary>
-        public XElement BuildItemElement (SaleDetail detail)
+        public XElement BuildItemElement(SaleDetail detail)
         {
-            return new XElement ( "ITEM",
-                new XElement ( "ID", detail.ItemCode ),
-                new XElement ( "DESC", detail.ItemName ),
-                new XElement ( "QTY", detail.Quantity.ToString ( "0.###", Driver.numberFormat ) ),
-                new XElement ( "TAXCODE", GetTaxCodeNumber ( detail.VatGroupCode ) ),
-                new XElement ( "AMT", detail.TotalPlusVAT.ToString ( "0.00", Driver.numberFormat ) ) );
+            return new XElement("ITEM",
+                new XElement("ID", detail.ItemCode),
+                new XElement("DESC", detail.ItemName),
+                new XElement("QTY", detail.Quantity.ToString("0.###", Driver.numberFormat)),
+                new XElement("TAXCODE", GetTaxCodeNumber(detail.VatGroupCode)),
+                new XElement("AMT", detail.TotalPlusVAT.ToString("0.00", Driver.numberFormat)));
         }
 
         /// <summary>
         /// The PMTTYPE and PMTAMOUNT elements of the payments of one payment type.
         /// </summary>
-        public IEnumerable<XElement> BuildPaymentElements (IGrouping<PaymentType, Payment> payments)
+        public IEnumerable<XElement> BuildPaymentElements(IGrouping<PaymentType, Payment> payments)
         {
-            return new []
+            return new[]
             {
                 new XElement ( "PMTTYPE", GetPaymentTypeName ( payments.Key?.BaseType ?? BasePaymentType.Cash ) ),
                 new XElement ( "PMTAMOUNT", payments.Sum ( p => p.Amount ).ToString ( "0.00", Driver.numberFormat ) )
@@ -58,12 +58,12 @@ internal sealed partial class EcrPrinterDriver
         /// <summary>
         /// The VATRATE, NETTAMOUNT and TAXAMOUNT elements of one tax code.
         /// </summary>
-        public IEnumerable<XElement> BuildAmountElements (KeyValuePair<string, double> vatAmount)
+        public IEnumerable<XElement> BuildAmountElements(KeyValuePair<string, double> vatAmount)
         {
             double netAmount;
-            AmountsByCode.TryGetValue ( vatAmount.Key, out netAmount );
+            AmountsByCode.TryGetValue(vatAmount.Key, out netAmount);
 
-            return new []
+            return new[]
             {
                 new XElement ( "VATRATE", vatAmount.Key ),
                 new XElement ( "NETTAMOUNT", netAmount.ToString ( "0.00", Driver.numberFormat ) ),
@@ -74,9 +74,9 @@ internal sealed partial class EcrPrinterDriver
         /// <summary>
         /// TRA numbers its tax codes A to E as 1 to 5; any other code counts as exempt (5).
         /// </summary>
-        private static int GetTaxCodeNumber (string vatGroupCode)
+        private static int GetTaxCodeNumber(string vatGroupCode)
         {
-            switch (vatGroupCode?.Trim ().ToUpperInvariant ())
+            switch (vatGroupCode?.Trim().ToUpperInvariant())
             {
                 case "A":
                     return 1;
@@ -94,7 +94,7 @@ internal sealed partial class EcrPrinterDriver
         /// <summary>
         /// The TRA payment type of a kind of payment, as the Z report names them.
         /// </summary>
-        private static string GetPaymentTypeName (BasePaymentType baseType)
+        private static string GetPaymentTypeName(BasePaymentType baseType)
         {
             switch (baseType)
             {
@@ -118,7 +118,7 @@ internal sealed partial class EcrPrinterDriver
     {
         public bool includeValue;
 
-        public double SelectIncludedValue (KeyValuePair<string, double> taxCode)
+        public double SelectIncludedValue(KeyValuePair<string, double> taxCode)
         {
             return includeValue ? taxCode.Value : 0;
         }
@@ -140,7 +140,7 @@ internal sealed partial class EcrPrinterDriver
         /// <summary>
         /// An empty row; it gets its id, code and rate through the setters.
         /// </summary>
-        public VatGroupRow ()
+        public VatGroupRow()
         {
         }
 
@@ -148,38 +148,38 @@ internal sealed partial class EcrPrinterDriver
         /// The row of the sale lines of one VAT group, keyed by the group's id, with the group's
         /// code and rate.
         /// </summary>
-        public VatGroupRow (IGrouping<long, SaleDetail> details)
+        public VatGroupRow(IGrouping<long, SaleDetail> details)
         {
             sequence = details.Key;
-            SaleDetail first = details.FirstOrDefault ();
+            SaleDetail first = details.FirstOrDefault();
             label = first?.VatGroupCode;
             vatRate = first?.VatPercent ?? 0;
-            total = Number.Round ( details.Sum ( d => d.TotalPlusVAT ), 2 );
-            netAmount = Number.Round ( details.Sum ( d => d.TotalWithoutVAT ), 2 );
-            taxAmount = Number.Round ( details.Sum ( d => d.TotalVAT ), 2 );
+            total = Number.Round(details.Sum(d => d.TotalPlusVAT), 2);
+            netAmount = Number.Round(details.Sum(d => d.TotalWithoutVAT), 2);
+            taxAmount = Number.Round(details.Sum(d => d.TotalVAT), 2);
         }
 
-        public long GetSequence ()
+        public long GetSequence()
         {
             return sequence;
         }
 
-        public void SetSequence (long value)
+        public void SetSequence(long value)
         {
             sequence = value;
         }
 
-        public string GetLabel ()
+        public string GetLabel()
         {
             return label;
         }
 
-        public void SetLabel (string value)
+        public void SetLabel(string value)
         {
             label = value;
         }
 
-        public double GetVatRate ()
+        public double GetVatRate()
         {
             return vatRate;
         }
@@ -187,25 +187,25 @@ internal sealed partial class EcrPrinterDriver
         /// <summary>
         /// Sets the rate the row is reported at (the registration's rate of its code).
         /// </summary>
-        public void SetSubtotal (double rate)
+        public void SetSubtotal(double rate)
         {
             vatRate = rate;
         }
 
         /// <summary>The turnover of the group, with VAT.</summary>
-        public double GetTotal ()
+        public double GetTotal()
         {
             return total;
         }
 
         /// <summary>The net amount of the group, without VAT.</summary>
-        public double GetDiscountAmount ()
+        public double GetDiscountAmount()
         {
             return netAmount;
         }
 
         /// <summary>The VAT of the group.</summary>
-        public double GetTaxAmount ()
+        public double GetTaxAmount()
         {
             return taxAmount;
         }
@@ -219,7 +219,7 @@ internal sealed partial class EcrPrinterDriver
     {
         public ZReportDocument Form { get; set; }
 
-        public void PrintForm (HardwareErrorResponse response)
+        public void PrintForm(HardwareErrorResponse response)
         {
             if (response.RetryWithoutPrint)
                 return;
@@ -230,12 +230,12 @@ internal sealed partial class EcrPrinterDriver
 
             // Form printing is offered by the ESC/POS receipt printer drivers (FiscalPrinterDriver3<T>),
             // whatever their connector type.
-            var method = printer.GetType ().GetMethod ( nameof ( FiscalPrinterDriver3<EmptyDeviceConnector>.TryPrintFormObject ), new [] { typeof ( DocumentBase ) } );
-            if (method == null || method.ReturnType != typeof ( bool ))
+            var method = printer.GetType().GetMethod(nameof(FiscalPrinterDriver3<EmptyDeviceConnector>.TryPrintFormObject), new[] { typeof(DocumentBase) });
+            if (method == null || method.ReturnType != typeof(bool))
                 return;
 
-            var tryPrintForm = (Func<DocumentBase, bool>) Delegate.CreateDelegate ( typeof ( Func<DocumentBase, bool> ), printer, method );
-            tryPrintForm ( Form );
+            var tryPrintForm = (Func<DocumentBase, bool>)Delegate.CreateDelegate(typeof(Func<DocumentBase, bool>), printer, method);
+            tryPrintForm(Form);
         }
     }
 }

@@ -34,7 +34,7 @@ internal sealed partial class EcrPrinterDriver
     /// </summary>
     private static string VfdServerUrl
     {
-        get { return (BusinessDomain.AppConfiguration.TanzaniaVfdServerUrl ?? string.Empty).TrimEnd ( '/' ); }
+        get { return (BusinessDomain.AppConfiguration.TanzaniaVfdServerUrl ?? string.Empty).TrimEnd('/'); }
     }
 
     /// <summary>
@@ -48,7 +48,7 @@ internal sealed partial class EcrPrinterDriver
     /// <summary>
     /// Keeps the certificate the device manager found for this device.
     /// </summary>
-    private void OnCertificateReceived (X509Certificate2 receivedCertificate)
+    private void OnCertificateReceived(X509Certificate2 receivedCertificate)
     {
         certificate = receivedCertificate;
     }
@@ -58,46 +58,46 @@ internal sealed partial class EcrPrinterDriver
     /// server state and registers the client again with the certificate, which stores the new
     /// registration and imports its VAT groups.
     /// </summary>
-    private void ResetCertificateState (X509Certificate2 receivedCertificate)
+    private void ResetCertificateState(X509Certificate2 receivedCertificate)
     {
         certificate = receivedCertificate;
         accessToken = null;
         deviceState = null;
         lastServerResponseDesc = null;
 
-        RegisterClient ( receivedCertificate );
+        RegisterClient(receivedCertificate);
     }
 
     /// <summary>
     /// Logs in to the fiscal service when there is no valid token, which also reads the device
     /// state the service reports. True when pending receipts can be sent now.
     /// </summary>
-    private bool ProcessPendingReceipts ()
+    private bool ProcessPendingReceipts()
     {
-        return EnsureAccessToken ();
+        return EnsureAccessToken();
     }
 
     /// <summary>
     /// Sends the receipt of a signed sale to the fiscal service with the device certificate.
     /// </summary>
-    private void Client_SendReceipt (Sale sale)
+    private void Client_SendReceipt(Sale sale)
     {
-        SubmitReceipt ( certificate, sale );
+        SubmitReceipt(certificate, sale);
     }
 
     /// <summary>
     /// True when no sale is being finalized on the devices, so the fiscal device may be used.
     /// </summary>
-    private static bool FiscalPrinterIsNotBusy ()
+    private static bool FiscalPrinterIsNotBusy()
     {
         var finalizeLock = BusinessDomain.DeviceManager?.FinalizeOperationLock;
         if (finalizeLock == null)
             return true;
 
-        if (!finalizeLock.WaitOne ( 0 ))
+        if (!finalizeLock.WaitOne(0))
             return false;
 
-        finalizeLock.Release ();
+        finalizeLock.Release();
         return true;
     }
 
@@ -105,10 +105,10 @@ internal sealed partial class EcrPrinterDriver
     /// Works out the day's tax group counters again: from the electronic journal first, then
     /// adding the given sales.
     /// </summary>
-    private void CalculateAndFillUnknownTaxGroups (Counters counters, List<Sale> sales)
+    private void CalculateAndFillUnknownTaxGroups(Counters counters, List<Sale> sales)
     {
-        GetCountersFromEJ ( counters );
-        GetCountersFromSales ( counters, sales );
+        GetCountersFromEJ(counters);
+        GetCountersFromSales(counters, sales);
     }
 
     /// <summary>
@@ -116,16 +116,16 @@ internal sealed partial class EcrPrinterDriver
     /// groups A to C, 0 for D and E (which keep no net or tax). Each filled gross is added to the
     /// gross sales.
     /// </summary>
-    private static void FillUnknownTaxGroupsFromCounters (Counters counters)
+    private static void FillUnknownTaxGroupsFromCounters(Counters counters)
     {
         if (counters.TotalGrossA == null)
-            counters.TotalGrossA = AddToGrossSales ( counters, counters.TotalNetA + counters.TotalTaxA );
+            counters.TotalGrossA = AddToGrossSales(counters, counters.TotalNetA + counters.TotalTaxA);
 
         if (counters.TotalGrossB == null)
-            counters.TotalGrossB = AddToGrossSales ( counters, counters.TotalNetB + counters.TotalTaxB );
+            counters.TotalGrossB = AddToGrossSales(counters, counters.TotalNetB + counters.TotalTaxB);
 
         if (counters.TotalGrossC == null)
-            counters.TotalGrossC = AddToGrossSales ( counters, counters.TotalNetC + counters.TotalTaxC );
+            counters.TotalGrossC = AddToGrossSales(counters, counters.TotalNetC + counters.TotalTaxC);
 
         if (counters.TotalGrossD == null)
             counters.TotalGrossD = 0;
@@ -134,10 +134,10 @@ internal sealed partial class EcrPrinterDriver
             counters.TotalGrossE = 0;
     }
 
-    private static double AddToGrossSales (Counters counters, double gross)
+    private static double AddToGrossSales(Counters counters, double gross)
     {
-        gross = Number.Round ( gross, 2 );
-        counters.GrossSales = Number.Round ( counters.GrossSales + gross, 2 );
+        gross = Number.Round(gross, 2);
+        counters.GrossSales = Number.Round(counters.GrossSales + gross, 2);
         return gross;
     }
 }

@@ -16,29 +16,29 @@ internal abstract class FiscalPrinterDriverBase<TCon> : IclPrinterBase<TCon> whe
     /// The defaults of the built-in printers: passwords and operator from the device settings,
     /// the line widths of the paper roll and the Cyrillic code page.
     /// </summary>
-    protected void ApplyDefaults (ConnectParametersCollection parameters)
+    protected void ApplyDefaults(ConnectParametersCollection parameters)
     {
-        SetConnectParameters ( parameters );
-        SetEncoding ( WINDOWS_CYR_CODE_PAGE );
+        SetConnectParameters(parameters);
+        SetEncoding(WINDOWS_CYR_CODE_PAGE);
         fiscalTextCharsPerLine = nonFiscalTextCharsPerLine = textCharsPerLine = 32;
         itemNameCharsPerLine = 22;
     }
 
-    protected override void SendCommand (byte command, DeviceCommands deviceCommand, params byte [] data)
+    protected override void SendCommand(byte command, DeviceCommands deviceCommand, params byte[] data)
     {
         if (responseTimeout < minResponseTimeout)
             responseTimeout = minResponseTimeout;
 
-        base.SendCommand ( command, deviceCommand, data );
+        base.SendCommand(command, deviceCommand, data);
     }
 
-    protected override string PaymentTypeToString (BasePaymentType paymentType)
+    protected override string PaymentTypeToString(BasePaymentType paymentType)
     {
-        return PaymentTypeToCode ( paymentType );
+        return PaymentTypeToCode(paymentType);
     }
 
-    protected virtual string PaymentTypeToCode (BasePaymentType paymentType)
+    protected virtual string PaymentTypeToCode(BasePaymentType paymentType)
     {
-        return base.PaymentTypeToString ( paymentType );
+        return base.PaymentTypeToString(paymentType);
     }
 }

@@ -7,13 +7,13 @@ using Warehouse.Data;
 /// </summary>
 internal abstract class FramedPrinterDriverBase<TCon> : IclPrinterBase<TCon> where TCon : DeviceConnector, new()
 {
-    protected override void SendCommand (byte command, DeviceCommands deviceCommand, params byte [] data)
+    protected override void SendCommand(byte command, DeviceCommands deviceCommand, params byte[] data)
     {
-        SendCommandFrame ( command, deviceCommand, data );
+        SendCommandFrame(command, deviceCommand, data);
     }
 
-    protected virtual void SendCommandFrame (byte command, DeviceCommands deviceCommand, params byte [] data)
+    protected virtual void SendCommandFrame(byte command, DeviceCommands deviceCommand, params byte[] data)
     {
-        base.SendCommand ( command, deviceCommand, data );
+        base.SendCommand(command, deviceCommand, data);
     }
 }

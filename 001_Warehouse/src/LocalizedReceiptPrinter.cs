@@ -7,21 +7,21 @@ using Warehouse.Business.Operations;
 /// </summary>
 internal class LocalizedReceiptPrinter<TConnector> : ReceiptPrinterBase<TConnector> where TConnector : DeviceConnector, new()
 {
-    public LocalizedReceiptPrinter (FiscalPrinterDriver3<TConnector> printer)
-        : base ( printer )
+    public LocalizedReceiptPrinter(FiscalPrinterDriver3<TConnector> printer)
+        : base(printer)
     {
     }
 
     /// <summary>
     /// Prints the pre-footer text centred, one line per text line.
     /// </summary>
-    public virtual void PrintPreFooter (string text, Operation operation)
+    public virtual void PrintPreFooter(string text, Operation operation)
     {
-        if (string.IsNullOrEmpty ( text ))
+        if (string.IsNullOrEmpty(text))
             return;
 
-        Printer.SetAlignment ( DriverBase.TextAlign.Center );
-        Printer.PrintFormattedLines ( text );
-        Printer.SetAlignment ( DriverBase.TextAlign.Left );
+        Printer.SetAlignment(DriverBase.TextAlign.Center);
+        Printer.PrintFormattedLines(text);
+        Printer.SetAlignment(DriverBase.TextAlign.Left);
     }
 }

@@ -15,37 +15,37 @@ internal sealed class PrinterConnector : UsbDeviceConnector
     private const int FTDI_SIO_SET_DATA = 4;
     private const int FTDI_BASE_CLOCK = 3000000;
 
-    private readonly ManualResetEvent responseEvent = new ManualResetEvent ( false );
+    private readonly ManualResetEvent responseEvent = new ManualResetEvent(false);
 
-    public void SetDeviceClass (UsbClass usbClass)
+    public void SetDeviceClass(UsbClass usbClass)
     {
-        SetClassFilter ( usbClass );
+        SetClassFilter(usbClass);
     }
 
-    public void SetVendorId (int vendorId)
+    public void SetVendorId(int vendorId)
     {
-        SetVendorIdFilter ( vendorId );
+        SetVendorIdFilter(vendorId);
     }
 
-    public void SetProductId (int productId)
+    public void SetProductId(int productId)
     {
-        SetProductIdFilter ( productId );
+        SetProductIdFilter(productId);
     }
 
-    public void SetInterfaceClass (UsbClass usbClass)
+    public void SetInterfaceClass(UsbClass usbClass)
     {
-        SetInterfaceClassFilter ( usbClass );
+        SetInterfaceClassFilter(usbClass);
     }
 
     /// <summary>
     /// Set when bytes arrive; callers reset it before a command and wait for it after.
     /// </summary>
-    public ManualResetEvent GetResponseEvent ()
+    public ManualResetEvent GetResponseEvent()
     {
         return responseEvent;
     }
 
-    public ManualResetEvent GetDataReceivedEvent ()
+    public ManualResetEvent GetDataReceivedEvent()
     {
         return responseEvent;
     }
@@ -54,37 +54,37 @@ internal sealed class PrinterConnector : UsbDeviceConnector
     /// Resets the adapter and sets the line: the baud divisor of the 3 MHz clock (in eighths,
     /// the fraction coded in the high bits) and the data bits, parity and stop bits.
     /// </summary>
-    public void SetSerialParameters (int baudRate, int dataBits, StopBits stopBits, Parity parity)
+    public void SetSerialParameters(int baudRate, int dataBits, StopBits stopBits, Parity parity)
     {
-        SendControlRequest ( FTDI_REQUEST_OUT, FTDI_SIO_RESET, 0, 0, null );
+        SendControlRequest(FTDI_REQUEST_OUT, FTDI_SIO_RESET, 0, 0, null);
 
         int divisor8 = (FTDI_BASE_CLOCK * 8 + baudRate / 2) / baudRate;
-        int [] fractionCode = { 0, 3, 2, 4, 1, 5, 6, 7 };
-        int encoded = (divisor8 >> 3) | (fractionCode [divisor8 & 7] << 14);
-        SendControlRequest ( FTDI_REQUEST_OUT, FTDI_SIO_SET_BAUD_RATE, encoded & 0xFFFF, (encoded >> 16) & 0xFF, null );
+        int[] fractionCode = { 0, 3, 2, 4, 1, 5, 6, 7 };
+        int encoded = (divisor8 >> 3) | (fractionCode[divisor8 & 7] << 14);
+        SendControlRequest(FTDI_REQUEST_OUT, FTDI_SIO_SET_BAUD_RATE, encoded & 0xFFFF, (encoded >> 16) & 0xFF, null);
 
         int stop = stopBits == StopBits.OnePointFive ? 1 : stopBits == StopBits.Two ? 2 : 0;
-        int value = (dataBits & 0xFF) | ((int) parity << 8) | (stop << 11);
-        SendControlRequest ( FTDI_REQUEST_OUT, FTDI_SIO_SET_DATA, value, 0, null );
+        int value = (dataBits & 0xFF) | ((int)parity << 8) | (stop << 11);
+        SendControlRequest(FTDI_REQUEST_OUT, FTDI_SIO_SET_DATA, value, 0, null);
     }
 
     /// <summary>
     /// The adapter starts every 64-byte packet with two modem status bytes; they are dropped so
     /// only the printer's bytes are queued.
     /// </summary>
-    protected override int ProcessReceivedData (byte [] buffer, int length)
+    protected override int ProcessReceivedData(byte[] buffer, int length)
     {
         const int packetSize = 64;
         int count = 0;
         for (int offset = 0; offset < length; offset += packetSize)
         {
-            int end = System.Math.Min ( offset + packetSize, length );
+            int end = System.Math.Min(offset + packetSize, length);
             for (int i = offset + 2; i < end; i++)
-                buffer [count++] = buffer [i];
+                buffer[count++] = buffer[i];
         }
 
         if (count > 0)
-            responseEvent.Set ();
+            responseEvent.Set();
 
         return count;
     }

@@ -5,8 +5,8 @@
 /// </summary>
 public static class StringTable
 {
-    public static string GetString2 ( int key )
+    public static string GetString2(int key)
     {
-        return key.ToString ( System.Globalization.CultureInfo.InvariantCulture );
+        return key.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -11,16 +11,16 @@ namespace Warehouse.Sync.Common
     {
         protected Dictionary<string, string> foreignIds;
 
-        [DbColumn ( "tracking.ID" )]
+        [DbColumn("tracking.ID")]
         public long Id { get; set; }
 
-        [DbColumn ( "tracking.Table" )]
+        [DbColumn("tracking.Table")]
         public string Table { get; set; }
 
-        [DbColumn ( "tracking.TableID" )]
+        [DbColumn("tracking.TableID")]
         public string IdValue { get; set; }
 
-        [DbColumn ( "tracking.ChangeType" )]
+        [DbColumn("tracking.ChangeType")]
         public ChangeType ChangeType { get; set; }
 
         public virtual Dictionary<string, string> ForeignIds

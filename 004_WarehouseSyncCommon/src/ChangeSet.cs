@@ -7,12 +7,12 @@ namespace Warehouse.Sync.Common
     /// </summary>
     public class ChangeSet : List<ChangeItem>
     {
-        public ChangeSet ()
+        public ChangeSet()
         {
         }
 
-        public ChangeSet ( IEnumerable<ChangeItem> changes )
-            : base ( changes )
+        public ChangeSet(IEnumerable<ChangeItem> changes)
+            : base(changes)
         {
         }
     }

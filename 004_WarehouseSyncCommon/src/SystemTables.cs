@@ -8,7 +8,7 @@ namespace Warehouse.Sync.Common
     {
         public static class __dummy
         {
-            public const string DummyField = nameof ( DummyField );
+            public const string DummyField = nameof(DummyField);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace SeldaNexServer
         public bool LocalDataOnly { get; set; }
         public bool IsMobile { get; set; }
         /// <summary>The Optimize* values AddReplica was given, as sent.</summary>
-        public Dictionary<string, string> Optimize { get; set; } = new Dictionary<string, string> ();
+        public Dictionary<string, string> Optimize { get; set; } = new Dictionary<string, string>();
         public string SchemaVersion { get; set; }
         /// <summary>Sequence number of the last group change this replica has received (or sent).</summary>
         public long Delivered { get; set; }
@@ -60,7 +60,7 @@ namespace SeldaNexServer
         public string Name { get; set; }
         public string Owner { get; set; }
         public DateTime Created { get; set; }
-        public List<Replica> Replicas { get; set; } = new List<Replica> ();
+        public List<Replica> Replicas { get; set; } = new List<Replica>();
         /// <summary>The replica whose full data became the group's data; empty until one uploaded.</summary>
         public Guid PrimaryReplicaId { get; set; }
         /// <summary>True once the primary replica has sent all its rows.</summary>
@@ -68,12 +68,12 @@ namespace SeldaNexServer
         /// <summary>Last sequence number given to a change.</summary>
         public long Seq { get; set; }
         /// <summary>Current state of every row of the group, in the order the rows first arrived.</summary>
-        public List<SnapshotEntry> Snapshot { get; set; } = new List<SnapshotEntry> ();
+        public List<SnapshotEntry> Snapshot { get; set; } = new List<SnapshotEntry>();
         [JsonIgnore]
         private Dictionary<string, SnapshotEntry> snapshotIndex;
 
         /// <summary>Changes not yet received by every replica of the group.</summary>
-        public List<LogEntry> Log { get; set; } = new List<LogEntry> ();
+        public List<LogEntry> Log { get; set; } = new List<LogEntry>();
         /// <summary>GDPRSettingsDescription JSON; null when the group has no GDPR service.</summary>
         public JObject GDPRSettings { get; set; }
         /// <summary>RsGeConnectorDescription JSON; null when the group has no rs.ge service.</summary>
@@ -82,25 +82,25 @@ namespace SeldaNexServer
         /// <summary>
         /// Puts rows a replica sent into the group: the current state and the log the other replicas read.
         /// </summary>
-        public void AddChanges ( IEnumerable<JObject> entities, Guid source, bool relay )
+        public void AddChanges(IEnumerable<JObject> entities, Guid source, bool relay)
         {
             foreach (JObject entity in entities)
             {
-                string key = EntityKey ( entity );
+                string key = EntityKey(entity);
                 if (key == null)
                     continue;
 
                 if (snapshotIndex == null)
-                    snapshotIndex = Snapshot.ToDictionary ( s => s.Key );
+                    snapshotIndex = Snapshot.ToDictionary(s => s.Key);
 
                 SnapshotEntry row;
-                snapshotIndex.TryGetValue ( key, out row );
-                if (IsDelete ( entity ))
+                snapshotIndex.TryGetValue(key, out row);
+                if (IsDelete(entity))
                 {
                     if (row != null)
                     {
-                        Snapshot.Remove ( row );
-                        snapshotIndex.Remove ( key );
+                        Snapshot.Remove(row);
+                        snapshotIndex.Remove(key);
                     }
                 }
                 else if (row != null)
@@ -108,123 +108,123 @@ namespace SeldaNexServer
                 else
                 {
                     row = new SnapshotEntry { Key = key, Entity = entity };
-                    Snapshot.Add ( row );
-                    snapshotIndex.Add ( key, row );
+                    Snapshot.Add(row);
+                    snapshotIndex.Add(key, row);
                 }
 
                 if (relay)
-                    Log.Add ( new LogEntry { Seq = ++Seq, Source = source, Entity = entity } );
+                    Log.Add(new LogEntry { Seq = ++Seq, Source = source, Entity = entity });
             }
         }
 
         /// <summary>
         /// Drops the log entries every replica of the group has received.
         /// </summary>
-        public void TrimLog ()
+        public void TrimLog()
         {
-            long min = Replicas.Count == 0 ? Seq : Replicas.Min ( r => r.Delivered );
-            Log.RemoveAll ( e => e.Seq <= min );
+            long min = Replicas.Count == 0 ? Seq : Replicas.Min(r => r.Delivered);
+            Log.RemoveAll(e => e.Seq <= min);
         }
 
         /// <summary>
         /// "table:id" of an EntityItem as the client serializes it (Table, IdField, Values).
         /// </summary>
-        public static string EntityKey ( JObject entity )
+        public static string EntityKey(JObject entity)
         {
-            string table = (string) entity ["Table"];
-            string idField = (string) entity ["IdField"];
-            JObject values = entity ["Values"] as JObject;
-            if (string.IsNullOrEmpty ( table ) || string.IsNullOrEmpty ( idField ) || values == null)
+            string table = (string)entity["Table"];
+            string idField = (string)entity["IdField"];
+            JObject values = entity["Values"] as JObject;
+            if (string.IsNullOrEmpty(table) || string.IsNullOrEmpty(idField) || values == null)
                 return null;
 
-            JToken id = values [idField];
-            return id == null ? null : table + ":" + id.ToString ( Formatting.None ).Trim ( '"' );
+            JToken id = values[idField];
+            return id == null ? null : table + ":" + id.ToString(Formatting.None).Trim('"');
         }
 
         /// <summary>
         /// ChangeType HardDelete is the char 'D' (68), or its name when written as a string.
         /// </summary>
-        public static bool IsDelete ( JObject entity )
+        public static bool IsDelete(JObject entity)
         {
-            JToken type = entity ["ChangeType"];
+            JToken type = entity["ChangeType"];
             if (type == null)
                 return false;
             if (type.Type == JTokenType.Integer)
-                return (int) type == 'D';
-            string text = (string) type;
+                return (int)type == 'D';
+            string text = (string)type;
             return text == "HardDelete" || text == "D";
         }
     }
 
     internal class Store
     {
-        public List<Account> Accounts { get; set; } = new List<Account> ();
+        public List<Account> Accounts { get; set; } = new List<Account>();
         /// <summary>Access token → e-mail of its account.</summary>
-        public Dictionary<string, string> Tokens { get; set; } = new Dictionary<string, string> ();
-        public List<Group> Groups { get; set; } = new List<Group> ();
+        public Dictionary<string, string> Tokens { get; set; } = new Dictionary<string, string>();
+        public List<Group> Groups { get; set; } = new List<Group>();
 
         [JsonIgnore]
         public string FileName { get; private set; }
 
-        public static Store Load ( string fileName )
+        public static Store Load(string fileName)
         {
-            Store store = fileName != null && File.Exists ( fileName )
-                ? JsonConvert.DeserializeObject<Store> ( File.ReadAllText ( fileName ) )
-                : new Store ();
+            Store store = fileName != null && File.Exists(fileName)
+                ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(fileName))
+                : new Store();
             store.FileName = fileName;
             return store;
         }
 
-        public void Save ()
+        public void Save()
         {
             if (FileName == null)
                 return;
 
             string temp = FileName + ".tmp";
-            File.WriteAllText ( temp, JsonConvert.SerializeObject ( this, Formatting.Indented ) );
-            if (File.Exists ( FileName ))
-                File.Delete ( FileName );
-            File.Move ( temp, FileName );
+            File.WriteAllText(temp, JsonConvert.SerializeObject(this, Formatting.Indented));
+            if (File.Exists(FileName))
+                File.Delete(FileName);
+            File.Move(temp, FileName);
         }
 
-        public Account FindAccount ( string email )
+        public Account FindAccount(string email)
         {
-            return Accounts.FirstOrDefault ( a => string.Equals ( a.Email, email, StringComparison.OrdinalIgnoreCase ) );
+            return Accounts.FirstOrDefault(a => string.Equals(a.Email, email, StringComparison.OrdinalIgnoreCase));
         }
 
-        public Account FindAccountByToken ( string token )
+        public Account FindAccountByToken(string token)
         {
             string email;
-            return !string.IsNullOrEmpty ( token ) && Tokens.TryGetValue ( token, out email ) ? FindAccount ( email ) : null;
+            return !string.IsNullOrEmpty(token) && Tokens.TryGetValue(token, out email) ? FindAccount(email) : null;
         }
 
-        public IEnumerable<Group> GroupsOf ( Account account )
+        public IEnumerable<Group> GroupsOf(Account account)
         {
-            return Groups.Where ( g => string.Equals ( g.Owner, account.Email, StringComparison.OrdinalIgnoreCase ) );
+            return Groups.Where(g => string.Equals(g.Owner, account.Email, StringComparison.OrdinalIgnoreCase));
         }
 
-        public Group FindGroup ( Guid id )
+        public Group FindGroup(Guid id)
         {
-            return Groups.FirstOrDefault ( g => g.Id == id );
+            return Groups.FirstOrDefault(g => g.Id == id);
         }
 
-        public Group FindGroupOfReplica ( Guid replicaId )
+        public Group FindGroupOfReplica(Guid replicaId)
         {
-            return Groups.FirstOrDefault ( g => g.Replicas.Any ( r => r.Id == replicaId ) );
+            return Groups.FirstOrDefault(g => g.Replicas.Any(r => r.Id == replicaId));
         }
 
-        public static string HashPassword ( string password )
+        public static string HashPassword(string password)
         {
-            using (SHA256 sha = SHA256.Create ())
-                return Convert.ToBase64String ( sha.ComputeHash ( Encoding.UTF8.GetBytes ( password ) ) );
+            using (SHA256 sha = SHA256.Create())
+                return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(password)));
         }
 
-        public static string NewToken ()
+        public static string NewToken()
         {
-            byte [] bytes = new byte [24];
-            using (RandomNumberGenerator rng = RandomNumberGenerator.Create ())
-                rng.GetBytes ( bytes );
-            return Convert.ToBase64String ( bytes ).Replace ( '+', '-' ).Replace ( '/', '_' );
+            byte[] bytes = new byte[24];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+                rng.GetBytes(bytes);
+            return Convert.ToBase64String(bytes).Replace('+', '-').Replace('/', '_');
         }
     }
 }

@@ -9,19 +9,19 @@ namespace SeldaNexServer
 {
     internal static class UpdateService
     {
-        public static byte [] Call ( string op, Dictionary<string, string> p )
+        public static byte[] Call(string op, Dictionary<string, string> p)
         {
             if (op != "GetUpdates")
-                throw new SoapException ( "Unknown operation UpdateServer.asmx/" + op );
+                throw new SoapException("Unknown operation UpdateServer.asmx/" + op);
 
-            byte [][] licenses = JsonConvert.DeserializeObject<byte [][]> ( ManageService.Get ( p, "Licenses" ) ?? "[]" ) ?? new byte [0][];
-            Console.WriteLine ( "GetUpdates: the client has {0} licence file(s); none was issued here", licenses.Length );
+            byte[][] licenses = JsonConvert.DeserializeObject<byte[][]>(ManageService.Get(p, "Licenses") ?? "[]") ?? new byte[0][];
+            Console.WriteLine("GetUpdates: the client has {0} licence file(s); none was issued here", licenses.Length);
 
-            return ManageService.Json ( new Dictionary<string, string>
+            return ManageService.Json(new Dictionary<string, string>
             {
                 { "InvalidLicenses", JsonConvert.SerializeObject ( new string [0] ) },
                 { "UpgradeLicenses", JsonConvert.SerializeObject ( new byte [0][] ) }
-            } );
+            });
         }
     }
 }

@@ -23,119 +23,119 @@ namespace Tests.App
         /// <summary>The drawer row of the operation, then the location "Default" and the partner "Default" where the
         /// choosers show (the only ones are chosen by themselves once the layout settings are read; a tap on a
         /// list the screen lacks is only noted by the host).</summary>
-        static string Open ( int drawerRow )
+        static string Open(int drawerRow)
         {
             return "item left_drawer " + drawerRow + "\nwait 2500\nitem android:list 0\nwait 2500\nitem android:list 0\nwait 2500\n";
         }
 
-        static double Stock ( string data, string item )
+        static double Stock(string data, string item)
         {
-            return Convert.ToDouble ( AppHost.Scalar ( data, "SELECT IFNULL(SUM(s.Qtty), 0) FROM Store s JOIN goods i ON i.ItemId = s.ItemId WHERE i.ItemName = '" + item + "'" ) );
+            return Convert.ToDouble(AppHost.Scalar(data, "SELECT IFNULL(SUM(s.Qtty), 0) FROM Store s JOIN goods i ON i.ItemId = s.ItemId WHERE i.ItemName = '" + item + "'"));
         }
 
         /// <summary>A saved operation makes way for a new one: the location chooser, or (the only location chosen by
         /// itself) an empty operation screen.</summary>
-        static bool NextOperation ( string screen )
+        static bool NextOperation(string screen)
         {
-            return screen.Contains ( "== LanviTia.Activities.ChooseEditLocations" ) || screen.Contains ( "listViewOrder ListView (0 rows)" );
+            return screen.Contains("== LanviTia.Activities.ChooseEditLocations") || screen.Contains("listViewOrder ListView (0 rows)");
         }
 
         [Fact]
-        public void PurchaseOfTwoItemsRefusesANegativeQuantityThenSavesAndAddsTheStock ()
+        public void PurchaseOfTwoItemsRefusesANegativeQuantityThenSavesAndAddsTheStock()
         {
-            string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, Items + Open ( 1 ) + Grid +
+            string data = AppHost.Shop();
+            string output = AppHost.LoggedIn(data, Items + Open(1) + Grid +
                 "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nclick \"Apple\\n0.00\"\nwait 800\n" +
                 "item listViewOrder 1\nwait 500\nclick btnQuantity\nclick btnNumpadMinus\nclick btnNumpad3\ndialog positive\nwait 500\nmenu btnFinish\nwait 1000\n" +
-                "click btnQuantity\nclick btnNumpadClear\nclick btnNumpad4\ndialog positive\nwait 500\nmenu btnFinish\nwait 3000" );
+                "click btnQuantity\nclick btnNumpadClear\nclick btnNumpad4\ndialog positive\nwait 500\nmenu btnFinish\nwait 3000");
 
-            Assert.Contains ( "== LanviTia.Activities.OperationPurchase \"Purchase\" / \"Default\"", output );
-            Assert.Contains ( "toast: \"The quantity of item \\\"Banana\\\" is not valid!\"", output );
-            Assert.True ( NextOperation ( AppHost.After ( output, "wait 3000" ) ), output );
-            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.Purchase ) );
-            Assert.Equal ( 2.0, Stock ( data, "Apple" ) );
-            Assert.Equal ( 4.0, Stock ( data, "Banana" ) );
+            Assert.Contains("== LanviTia.Activities.OperationPurchase \"Purchase\" / \"Default\"", output);
+            Assert.Contains("toast: \"The quantity of item \\\"Banana\\\" is not valid!\"", output);
+            Assert.True(NextOperation(AppHost.After(output, "wait 3000")), output);
+            Assert.Equal(1L, AppHost.Scalar(data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int)OperationType.Purchase));
+            Assert.Equal(2.0, Stock(data, "Apple"));
+            Assert.Equal(4.0, Stock(data, "Banana"));
         }
         [Fact]
-        public void StockTakingOfTwoItemsSetsTheCountedStock ()
+        public void StockTakingOfTwoItemsSetsTheCountedStock()
         {
-            string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, Items + Open ( 6 ) + Grid +
-                "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nitem listViewOrder 0\nwait 500\nclick btnQtyInc\nwait 500\nmenu btnFinish\nwait 3000" );
+            string data = AppHost.Shop();
+            string output = AppHost.LoggedIn(data, Items + Open(6) + Grid +
+                "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nitem listViewOrder 0\nwait 500\nclick btnQtyInc\nwait 500\nmenu btnFinish\nwait 3000");
 
-            Assert.Contains ( "text1 \"Apple\" | text3 \"2 pcs x", AppHost.After ( output, "click btnQtyInc" ) );
-            Assert.True ( NextOperation ( AppHost.After ( output, "wait 3000" ) ), output );
-            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.StockTaking ) );
-            Assert.Equal ( 2.0, Stock ( data, "Apple" ) );
-            Assert.Equal ( 1.0, Stock ( data, "Banana" ) );
+            Assert.Contains("text1 \"Apple\" | text3 \"2 pcs x", AppHost.After(output, "click btnQtyInc"));
+            Assert.True(NextOperation(AppHost.After(output, "wait 3000")), output);
+            Assert.Equal(1L, AppHost.Scalar(data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int)OperationType.StockTaking));
+            Assert.Equal(2.0, Stock(data, "Apple"));
+            Assert.Equal(1.0, Stock(data, "Banana"));
         }
 
         /// <summary>Sales order, purchase order and waste are kept for licensed users: a new user's two-item document stops at the check, unsaved.</summary>
         [Theory]
-        [InlineData ( 2, "OperationSalesOrder", "Sales Order", "2.50", "3.00" )]
-        [InlineData ( 3, "OperationPurchaseOrder", "Purchase Order", "0.00", "0.00" )]
-        [InlineData ( 5, "OperationWaste", "Waste", "0.00", "0.00" )]
-        public void UnlicensedOrderOrWasteStopsAtTheLicenceCheck ( int drawerRow, string screen, string operation, string applePrice, string bananaPrice )
+        [InlineData(2, "OperationSalesOrder", "Sales Order", "2.50", "3.00")]
+        [InlineData(3, "OperationPurchaseOrder", "Purchase Order", "0.00", "0.00")]
+        [InlineData(5, "OperationWaste", "Waste", "0.00", "0.00")]
+        public void UnlicensedOrderOrWasteStopsAtTheLicenceCheck(int drawerRow, string screen, string operation, string applePrice, string bananaPrice)
         {
-            string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, Items + Open ( drawerRow ) + Grid +
-                "click \"Apple\\n" + applePrice + "\"\nwait 800\nclick \"Banana\\n" + bananaPrice + "\"\nwait 800\nmenu btnFinish\nwait 1500" );
+            string data = AppHost.Shop();
+            string output = AppHost.LoggedIn(data, Items + Open(drawerRow) + Grid +
+                "click \"Apple\\n" + applePrice + "\"\nwait 800\nclick \"Banana\\n" + bananaPrice + "\"\nwait 800\nmenu btnFinish\nwait 1500");
 
-            string finish = AppHost.After ( output, "menu btnFinish" );
-            Assert.Contains ( "== LanviTia.Activities." + screen + " \"" + operation + "\"", finish );
-            Assert.Contains ( "[1] text1 \"Banana\"", finish );
-            Assert.Contains ( "message: \"This is a free version of the " + operation + " operation! To save your operation please purchase a license.\"", finish );
-            Assert.Equal ( 0L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM Operations" ) );
+            string finish = AppHost.After(output, "menu btnFinish");
+            Assert.Contains("== LanviTia.Activities." + screen + " \"" + operation + "\"", finish);
+            Assert.Contains("[1] text1 \"Banana\"", finish);
+            Assert.Contains("message: \"This is a free version of the " + operation + " operation! To save your operation please purchase a license.\"", finish);
+            Assert.Equal(0L, AppHost.Scalar(data, "SELECT COUNT(*) FROM Operations"));
         }
 
         /// <summary>A purchase brings two items to "Default"; the transfer from there refuses "Default" as destination, then
         /// goes to a location made on the spot ("Shop 2") and moves one of each.</summary>
         [Fact]
-        public void TransferRefusesTheSourceAsDestinationThenMovesTwoItemsToANewLocation ()
+        public void TransferRefusesTheSourceAsDestinationThenMovesTwoItemsToANewLocation()
         {
-            string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, Items + Open ( 1 ) + Grid +
+            string data = AppHost.Shop();
+            string output = AppHost.LoggedIn(data, Items + Open(1) + Grid +
                 "click \"Apple\\n0.00\"\nwait 800\nclick \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nmenu btnFinish\nwait 3000\n" +
                 "item left_drawer 4\nwait 2500\nitem android:list 0\nwait 2500\nitem android:list 0\nwait 1000\n" +
                 "click FloatingActionButton\nwait 1500\ntype txtLocationName \"Shop 2\"\ntype txtLocationCode S2\nmenu muSave\nwait 2000\nitem android:list 1\nwait 2500\n" + Grid +
-                "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nmenu btnFinish\nwait 3000" );
+                "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nmenu btnFinish\nwait 3000");
 
-            Assert.Contains ( "toast: \"The source and destination locations must be different\"", AppHost.After ( output, "item left_drawer 4" ) );
-            Assert.Contains ( "lblOperationDestination TextView \"Shop 2\"", AppHost.After ( output, "click \"Banana\\n0.00\"" ) );
-            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int) OperationType.Transfer ) );
-            Assert.Equal ( "1.0|0.0|1.0|1.0", AppHost.Scalar ( data, "SELECT group_concat(Qtty, '|') FROM (SELECT s.Qtty FROM Store s JOIN objects l ON l.ID = s.LocationId " +
-                "JOIN goods i ON i.ItemId = s.ItemId WHERE i.ItemName IN ('Apple', 'Banana') ORDER BY l.LocationName <> 'Default', i.ItemName)" ) );
+            Assert.Contains("toast: \"The source and destination locations must be different\"", AppHost.After(output, "item left_drawer 4"));
+            Assert.Contains("lblOperationDestination TextView \"Shop 2\"", AppHost.After(output, "click \"Banana\\n0.00\""));
+            Assert.Equal(1L, AppHost.Scalar(data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int)OperationType.Transfer));
+            Assert.Equal("1.0|0.0|1.0|1.0", AppHost.Scalar(data, "SELECT group_concat(Qtty, '|') FROM (SELECT s.Qtty FROM Store s JOIN objects l ON l.ID = s.LocationId " +
+                "JOIN goods i ON i.ItemId = s.ItemId WHERE i.ItemName IN ('Apple', 'Banana') ORDER BY l.LocationName <> 'Default', i.ItemName)"));
         }
 
         /// <summary>An operator end of day report button put on the grid (the first item stays on its button); a wrong password refused, then the report runs and ends the shift.</summary>
         [Fact]
-        public void EndOfDayReportFromTheGridButtonAsksForThePasswordAndEndsTheShift ()
+        public void EndOfDayReportFromTheGridButtonAsksForThePasswordAndEndsTheShift()
         {
-            string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, Items + Open ( 1 ) + "wait 2500\n" +
+            string data = AppHost.Shop();
+            string output = AppHost.LoggedIn(data, Items + Open(1) + "wait 2500\n" +
                 "longclick \"\"\ndialog 1\nwait 500\ndialog positive\nwait 1500\nclick \"Operator End Of Day Report\"\nwait 2000\n" +
-                "type txtLOGPassword 123\nclick btnLOGLogin\nwait 1000\ntype txtLOGPassword \"\"\nclick btnLOGLogin\nwait 4000" );
+                "type txtLOGPassword 123\nclick btnLOGLogin\nwait 1000\ntype txtLOGPassword \"\"\nclick btnLOGLogin\nwait 4000");
 
-            Assert.Contains ( "-- dialog \"Operator End Of Day Report\" --", output );
-            Assert.Contains ( "== LanviTia.Activities.Login \"Confirm Your Password\"", AppHost.After ( output, "click \"Operator End Of Day Report\"" ) );
-            Assert.Contains ( "toast: \"Invalid password!\"", AppHost.After ( output, "type txtLOGPassword 123" ) );
-            Assert.Contains ( "Button \"Operator End Of Day Report\"", AppHost.After ( output, "wait 4000" ) );
-            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage = 'Shift ended'" ) );
-            Assert.Equal ( 1L, AppHost.Scalar ( data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage = 'End of day report was run (Operator End Of Day Report)'" ) );
+            Assert.Contains("-- dialog \"Operator End Of Day Report\" --", output);
+            Assert.Contains("== LanviTia.Activities.Login \"Confirm Your Password\"", AppHost.After(output, "click \"Operator End Of Day Report\""));
+            Assert.Contains("toast: \"Invalid password!\"", AppHost.After(output, "type txtLOGPassword 123"));
+            Assert.Contains("Button \"Operator End Of Day Report\"", AppHost.After(output, "wait 4000"));
+            Assert.Equal(1L, AppHost.Scalar(data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage = 'Shift ended'"));
+            Assert.Equal(1L, AppHost.Scalar(data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage = 'End of day report was run (Operator End Of Day Report)'"));
         }
 
         /// <summary>An advance taken from a partner on the payments screen (the new-payment button, the partner, the amount).</summary>
         [Fact]
-        public void AdvanceFromAPartnerIsSavedAsAPaidAdvance ()
+        public void AdvanceFromAPartnerIsSavedAsAPaidAdvance()
         {
-            string data = AppHost.Shop ();
-            string output = AppHost.LoggedIn ( data, "item left_drawer 13\nwait 2500\nclick btnFab\nwait 2500\nitem android:list 0\nwait 2000\n" +
-                "click btnNumpad2\nclick btnNumpad5\ndialog positive\nwait 3000" );
+            string data = AppHost.Shop();
+            string output = AppHost.LoggedIn(data, "item left_drawer 13\nwait 2500\nclick btnFab\nwait 2500\nitem android:list 0\nwait 2000\n" +
+                "click btnNumpad2\nclick btnNumpad5\ndialog positive\nwait 3000");
 
-            Assert.Contains ( "== LanviTia.Activities.ChooseEditPartners \"All Partners\"", output );
-            Assert.Contains ( "lblPayment TextView \"25\"", AppHost.After ( output, "click btnNumpad5" ) );
-            Assert.Equal ( 25.0, Convert.ToDouble ( AppHost.Scalar ( data, "SELECT SUM(PaymentQuantity * PaymentSign) FROM Payments WHERE PaymentPartnerId = 1 AND PaymentMode = " +
-                (int) PaymentMode.Paid + " AND PaymentOperationType = " + (int) OperationType.AdvancePayment ) ) );
+            Assert.Contains("== LanviTia.Activities.ChooseEditPartners \"All Partners\"", output);
+            Assert.Contains("lblPayment TextView \"25\"", AppHost.After(output, "click btnNumpad5"));
+            Assert.Equal(25.0, Convert.ToDouble(AppHost.Scalar(data, "SELECT SUM(PaymentQuantity * PaymentSign) FROM Payments WHERE PaymentPartnerId = 1 AND PaymentMode = " +
+                (int)PaymentMode.Paid + " AND PaymentOperationType = " + (int)OperationType.AdvancePayment)));
         }
     }
 }

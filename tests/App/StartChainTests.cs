@@ -8,21 +8,21 @@ namespace Tests.App
     public class StartChainTests
     {
         [Fact]
-        public void NewUserCreatesADatabaseNamesTheDeviceLogsInAndOpensASaleForTheOnlyLocationAndPartner ()
+        public void NewUserCreatesADatabaseNamesTheDeviceLogsInAndOpensASaleForTheOnlyLocationAndPartner()
         {
-            string data = AppHost.NewDataFolder ();
-            string output = AppHost.Run ( data, "until NewDatabase\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
-                "type txtCreateNew till1\nmenu mnuDone\nuntil Login\nclick btnLOGLogin\nuntil OperationSale\nwait 1000" );
+            string data = AppHost.NewDataFolder();
+            string output = AppHost.Run(data, "until NewDatabase\ntype txtNewDatabaseName shop\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
+                "type txtCreateNew till1\nmenu mnuDone\nuntil Login\nclick btnLOGLogin\nuntil OperationSale\nwait 1000");
 
-            int newDatabase = output.IndexOf ( "== LanviTia.Activities.NewDatabase", StringComparison.Ordinal );
-            int workstation = output.IndexOf ( "== LanviTia.Activities.ChooseWorkstation", StringComparison.Ordinal );
-            int login = output.IndexOf ( "spnLOGUser Spinner selected 0 \"Owner\"", StringComparison.Ordinal );
+            int newDatabase = output.IndexOf("== LanviTia.Activities.NewDatabase", StringComparison.Ordinal);
+            int workstation = output.IndexOf("== LanviTia.Activities.ChooseWorkstation", StringComparison.Ordinal);
+            int login = output.IndexOf("spnLOGUser Spinner selected 0 \"Owner\"", StringComparison.Ordinal);
             // One location and one partner: the sale takes them without asking (TouchScreenAutoChooseSingle… settings).
-            int sale = output.IndexOf ( "== LanviTia.Activities.OperationSale \"Sale\" / \"Default\"", StringComparison.Ordinal );
-            Assert.True ( 0 <= newDatabase && newDatabase < workstation && workstation < login && login < sale, output );
-            Assert.DoesNotContain ( "== LanviTia.Activities.ChooseEditLocations", output );
-            Assert.Contains ( "btnOrderCustomer Button \"Default\"", output.Substring ( sale ) );
-            Assert.True ( File.Exists ( Path.Combine ( data, "shop.db3" ) ) || Directory.GetFiles ( data, "shop*", SearchOption.AllDirectories ).Length > 0 );
+            int sale = output.IndexOf("== LanviTia.Activities.OperationSale \"Sale\" / \"Default\"", StringComparison.Ordinal);
+            Assert.True(0 <= newDatabase && newDatabase < workstation && workstation < login && login < sale, output);
+            Assert.DoesNotContain("== LanviTia.Activities.ChooseEditLocations", output);
+            Assert.Contains("btnOrderCustomer Button \"Default\"", output.Substring(sale));
+            Assert.True(File.Exists(Path.Combine(data, "shop.db3")) || Directory.GetFiles(data, "shop*", SearchOption.AllDirectories).Length > 0);
         }
     }
 }

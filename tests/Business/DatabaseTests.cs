@@ -6,27 +6,27 @@ using Xunit;
 namespace Tests.Business
 {
     /// <summary>A restart finds the database and the workstation again, as ApplicationDomain.Initialize and DBConnect.AutoSelect do.</summary>
-    [Collection ( "Database" )]
+    [Collection("Database")]
     public class DatabaseTests
     {
         [Fact]
-        public void RestartReconnectsTheSavedDatabaseAndWorkstation ()
+        public void RestartReconnectsTheSavedDatabaseAndWorkstation()
         {
-            Assert.False ( BusinessDomain.SetCurrentDatabase ( "missing" ) );
-            Assert.True ( BusinessDomain.IsDatabaseConnected );
+            Assert.False(BusinessDomain.SetCurrentDatabase("missing"));
+            Assert.True(BusinessDomain.IsDatabaseConnected);
 
-            BusinessDomain.Deinitialize ();
-            BusinessDomain.InitAppConfiguration ( new Context () );
+            BusinessDomain.Deinitialize();
+            BusinessDomain.InitAppConfiguration(new Context());
             string database = BusinessDomain.AppConfiguration.DbDatabase;
-            Assert.Equal ( "tests", database );
-            Assert.True ( BusinessDomain.SetCurrentDatabase ( database ) );
+            Assert.Equal("tests", database);
+            Assert.True(BusinessDomain.SetCurrentDatabase(database));
 
-            Workstation workstation = Workstation.GetCurrent ();
-            Assert.Equal ( "Till 1", workstation.Name );
-            Assert.Equal ( workstation.Id, Workstation.GetByNetworkInterface ()?.Id );
-            workstation.SetAsCurrent ();
-            BusinessDomain.LoggedInUser = User.GetById ( 1 );
-            Assert.Equal ( "Owner", BusinessDomain.LoggedInUser.Name );
+            Workstation workstation = Workstation.GetCurrent();
+            Assert.Equal("Till 1", workstation.Name);
+            Assert.Equal(workstation.Id, Workstation.GetByNetworkInterface()?.Id);
+            workstation.SetAsCurrent();
+            BusinessDomain.LoggedInUser = User.GetById(1);
+            Assert.Equal("Owner", BusinessDomain.LoggedInUser.Name);
         }
     }
 }

@@ -6,72 +6,72 @@ using Xunit;
 namespace Tests.Business
 {
     /// <summary>Master data is saved through CommitChanges and read back through GetById, as the edit screens do.</summary>
-    [Collection ( "Database" )]
+    [Collection("Database")]
     public class EntityTests
     {
         [Fact]
-        public void MasterDataIsSavedAndReadBack ()
+        public void MasterDataIsSavedAndReadBack()
         {
-            var vat = new VATGroup { Name = "Standard", VatValue = 20 }.CommitChanges ();
-            var item = new Item { Name = "Coffee", BarCode = "3800000000019", RetailPrice = 2.5, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges ();
-            var partner = new Partner { Name = "ACME Ltd" }.CommitChanges ();
-            var location = new Location { Name = "Bar" }.CommitChanges ();
-            var payment = new PaymentType { Name = "Card", BaseType = Warehouse.Data.BasePaymentType.Card }.CommitChanges ();
+            var vat = new VATGroup { Name = "Standard", VatValue = 20 }.CommitChanges();
+            var item = new Item { Name = "Coffee", BarCode = "3800000000019", RetailPrice = 2.5, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges();
+            var partner = new Partner { Name = "ACME Ltd" }.CommitChanges();
+            var location = new Location { Name = "Bar" }.CommitChanges();
+            var payment = new PaymentType { Name = "Card", BaseType = Warehouse.Data.BasePaymentType.Card }.CommitChanges();
 
-            Assert.Equal ( 20, VATGroup.GetById ( vat.Id ).VatValue );
-            Assert.Equal ( "Coffee", Item.GetById ( item.Id ).Name );
-            Assert.Equal ( 2.5, Item.GetByBarCode ( "3800000000019" ).RetailPrice );
-            Assert.Equal ( "ACME Ltd", Partner.GetById ( partner.Id ).Name );
-            Assert.Equal ( "Bar", Location.GetById ( location.Id ).Name );
-            Assert.Equal ( Warehouse.Data.BasePaymentType.Card, PaymentType.GetById ( payment.Id ).BaseType );
-            Assert.Equal ( "Till 1", Workstation.GetById ( BusinessDomain.CurrentWorkstation.Id ).Name );
+            Assert.Equal(20, VATGroup.GetById(vat.Id).VatValue);
+            Assert.Equal("Coffee", Item.GetById(item.Id).Name);
+            Assert.Equal(2.5, Item.GetByBarCode("3800000000019").RetailPrice);
+            Assert.Equal("ACME Ltd", Partner.GetById(partner.Id).Name);
+            Assert.Equal("Bar", Location.GetById(location.Id).Name);
+            Assert.Equal(Warehouse.Data.BasePaymentType.Card, PaymentType.GetById(payment.Id).BaseType);
+            Assert.Equal("Till 1", Workstation.GetById(BusinessDomain.CurrentWorkstation.Id).Name);
         }
 
         /// <summary>The steps of Login: the list of users not locked out, the password check, the log entries.</summary>
         [Fact]
-        public void SavedUserLogsInWithItsPasswordOnly ()
+        public void SavedUserLogsInWithItsPasswordOnly()
         {
-            var user = new User { Name = "Clerk", Password = "s3cret", UserLevel = UserAccessLevel.Operator }.CommitChanges ();
+            var user = new User { Name = "Clerk", Password = "s3cret", UserLevel = UserAccessLevel.Operator }.CommitChanges();
 
-            User read = User.GetAll ().Single ( u => u.Name == "Clerk" );
-            Assert.DoesNotContain ( read.Id, User.GetLockedOutUserIds () );
-            Assert.True ( read.IsAvailableOnWorkstation );
-            Assert.False ( read.CheckPassword ( "wrong" ) );
-            read.LogFailedLogin ();
-            Assert.True ( read.CheckPassword ( "s3cret" ) );
-            read.LogSuccessfulLogin ();
-            Assert.Equal ( user.Id, read.Id );
+            User read = User.GetAll().Single(u => u.Name == "Clerk");
+            Assert.DoesNotContain(read.Id, User.GetLockedOutUserIds());
+            Assert.True(read.IsAvailableOnWorkstation);
+            Assert.False(read.CheckPassword("wrong"));
+            read.LogFailedLogin();
+            Assert.True(read.CheckPassword("s3cret"));
+            read.LogSuccessfulLogin();
+            Assert.Equal(user.Id, read.Id);
         }
 
         /// <summary>The rights of a user are saved as EditNewUser does and checked after logging in as Login does.</summary>
         [Fact]
-        public void SavedRestrictionStopsOnlyItsUser ()
+        public void SavedRestrictionStopsOnlyItsUser()
         {
-            var clerk = new User { Name = "Waiter", UserLevel = UserAccessLevel.Operator }.CommitChanges ();
+            var clerk = new User { Name = "Waiter", UserLevel = UserAccessLevel.Operator }.CommitChanges();
             RestrictionNode tree = BusinessDomain.RestrictionTree;
-            string right = tree.Children [0].Children [0].Name;
-            tree.SetRestriction ( clerk.Id, right, UserRestrictionState.Restricted );
-            tree.SaveRestrictions ();
-            tree.ReloadRestrictions ();
+            string right = tree.Children[0].Children[0].Name;
+            tree.SetRestriction(clerk.Id, right, UserRestrictionState.Restricted);
+            tree.SaveRestrictions();
+            tree.ReloadRestrictions();
 
             User owner = BusinessDomain.LoggedInUser;
             try
             {
-                BusinessDomain.LoggedInUser = User.GetById ( clerk.Id );
-                Assert.False ( tree.HasAccess ( right ) );
-                Assert.False ( BusinessDomain.LoggedInUser.HasAccess ( right ) );
+                BusinessDomain.LoggedInUser = User.GetById(clerk.Id);
+                Assert.False(tree.HasAccess(right));
+                Assert.False(BusinessDomain.LoggedInUser.HasAccess(right));
             }
             finally
             {
                 BusinessDomain.LoggedInUser = owner;
             }
-            Assert.True ( tree.HasAccess ( right ) );
+            Assert.True(tree.HasAccess(right));
         }
 
         [Fact]
-        public void ItemWithEmptyNameIsRefused ()
+        public void ItemWithEmptyNameIsRefused()
         {
-            Assert.False ( new Item { Name = " " }.Validate ( ( a ) => false ) );
+            Assert.False(new Item { Name = " " }.Validate((a) => false));
         }
     }
 }

@@ -7,31 +7,31 @@ using Xunit;
 namespace Tests.Business
 {
     /// <summary>A saved price rule is read back and applied to a sale line as it is added and checked again before saving, as OperationSale does.</summary>
-    [Collection ( "Database" )]
+    [Collection("Database")]
     public class PriceRuleTests
     {
         [Fact]
-        public void SavedDiscountRuleIsAppliedToASale ()
+        public void SavedDiscountRuleIsAppliedToASale()
         {
-            var item = new Item { Name = "Cookie", RetailPrice = 10, MUnit = "pcs" }.CommitChanges ();
+            var item = new Item { Name = "Cookie", RetailPrice = 10, MUnit = "pcs" }.CommitChanges();
             var rule = new PriceRule { Name = "Cookie -10%", Enabled = true };
-            rule.Conditions.Add ( new PriceRuleCondition ( PriceRuleCondition.ConditionType.Good, new object [] { item.Id }, false ) );
-            rule.Actions.Add ( new PriceRuleAction ( PriceRuleAction.ActionType.Discount, 10 ) );
-            rule.Operations.Add ( OperationType.Sale );
-            rule.CommitChanges ();
+            rule.Conditions.Add(new PriceRuleCondition(PriceRuleCondition.ConditionType.Good, new object[] { item.Id }, false));
+            rule.Actions.Add(new PriceRuleAction(PriceRuleAction.ActionType.Discount, 10));
+            rule.Operations.Add(OperationType.Sale);
+            rule.CommitChanges();
 
-            PriceRule read = PriceRule.GetById ( rule.Id );
-            Assert.Equal ( OperationType.Sale, Assert.Single ( read.Operations ) );
+            PriceRule read = PriceRule.GetById(rule.Id);
+            Assert.Equal(OperationType.Sale, Assert.Single(read.Operations));
 
             var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
-            SaleDetail detail = sale.AddNewDetail ();
-            detail.ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } );
+            SaleDetail detail = sale.AddNewDetail();
+            detail.ItemEvaluate(new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true });
             detail.Quantity = 2;
-            detail.ApplyPriceRules ( sale, PriceGroup.RegularPrice, PriceGroup.RegularPrice );
+            detail.ApplyPriceRules(sale, PriceGroup.RegularPrice, PriceGroup.RegularPrice);
 
-            Assert.NotEqual ( PriceRule.Result.StopOperation, PriceRule.ApplyBeforeOperationSaved ( sale ) );
-            Assert.Equal ( 10, detail.Discount );
-            Assert.Equal ( 18, sale.TotalPlusVAT );
+            Assert.NotEqual(PriceRule.Result.StopOperation, PriceRule.ApplyBeforeOperationSaved(sale));
+            Assert.Equal(10, detail.Discount);
+            Assert.Equal(18, sale.TotalPlusVAT);
         }
     }
 }

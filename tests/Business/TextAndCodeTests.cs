@@ -9,60 +9,60 @@ using Xunit;
 namespace Tests.Business
 {
     /// <summary>Amounts in words, generated EAN barcodes and compiled (.mo) translation catalogs.</summary>
-    [Collection ( "Database" )]
+    [Collection("Database")]
     public class TextAndCodeTests
     {
         [Theory]
-        [InlineData ( 1234.56, "ONE THOUSAND TWO HUNDRED THIRTY-FOUR" )]
-        [InlineData ( 0, "ZERO" )]
-        [InlineData ( 2000015, "TWO MILLION FIFTEEN" )]
-        public void AmountIsWrittenInWords ( double amount, string words )
+        [InlineData(1234.56, "ONE THOUSAND TWO HUNDRED THIRTY-FOUR")]
+        [InlineData(0, "ZERO")]
+        [InlineData(2000015, "TWO MILLION FIFTEEN")]
+        public void AmountIsWrittenInWords(double amount, string words)
         {
-            Assert.Equal ( words, new EnglishNumberTranslator ().Translate ( amount ) );
+            Assert.Equal(words, new EnglishNumberTranslator().Translate(amount));
         }
 
         [Fact]
-        public void GeneratedEanBarcodesCarryTheirCheckDigit ()
+        public void GeneratedEanBarcodesCarryTheirCheckDigit()
         {
-            Assert.Equal ( "2000000001234", BarcodeGenerator.Generate ( BarcodeType.EAN13, "123", "20" ) );
-            Assert.True ( BarcodeGenerator.IsValidEan8Barcode ( BarcodeGenerator.Generate ( BarcodeType.EAN8, "42", "21" ) ) );
-            Assert.True ( BarcodeGenerator.IsValidGlobalBarcode ( "4006381333931" ) );
-            Assert.False ( BarcodeGenerator.IsValidGlobalBarcode ( "4006381333932" ) );
+            Assert.Equal("2000000001234", BarcodeGenerator.Generate(BarcodeType.EAN13, "123", "20"));
+            Assert.True(BarcodeGenerator.IsValidEan8Barcode(BarcodeGenerator.Generate(BarcodeType.EAN8, "42", "21")));
+            Assert.True(BarcodeGenerator.IsValidGlobalBarcode("4006381333931"));
+            Assert.False(BarcodeGenerator.IsValidGlobalBarcode("4006381333932"));
         }
 
         [Fact]
-        public void MoCatalogIsRead ()
+        public void MoCatalogIsRead()
         {
             // GNU .mo layout: header, table of originals, table of translations (length, offset), then the strings.
-            string [] originals = { "Cancel", "Sale" };
-            string [] translations = { "Abbrechen", "Verkauf" };
-            var stream = new MemoryStream ();
-            var writer = new BinaryWriter ( stream );
+            string[] originals = { "Cancel", "Sale" };
+            string[] translations = { "Abbrechen", "Verkauf" };
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
             int n = originals.Length;
             int stringsAt = 28 + 16 * n;
-            writer.Write ( 0x950412de );
-            writer.Write ( 0 );
-            writer.Write ( n );
-            writer.Write ( 28 );
-            writer.Write ( 28 + 8 * n );
-            writer.Write ( 0 );
-            writer.Write ( stringsAt );
-            var data = new MemoryStream ();
-            foreach ( string [] table in new [] { originals, translations } )
-                foreach ( string text in table )
+            writer.Write(0x950412de);
+            writer.Write(0);
+            writer.Write(n);
+            writer.Write(28);
+            writer.Write(28 + 8 * n);
+            writer.Write(0);
+            writer.Write(stringsAt);
+            var data = new MemoryStream();
+            foreach (string[] table in new[] { originals, translations })
+                foreach (string text in table)
                 {
-                    byte [] bytes = Encoding.UTF8.GetBytes ( text );
-                    writer.Write ( bytes.Length );
-                    writer.Write ( stringsAt + (int) data.Length );
-                    data.Write ( bytes, 0, bytes.Length );
-                    data.WriteByte ( 0 );
+                    byte[] bytes = Encoding.UTF8.GetBytes(text);
+                    writer.Write(bytes.Length);
+                    writer.Write(stringsAt + (int)data.Length);
+                    data.Write(bytes, 0, bytes.Length);
+                    data.WriteByte(0);
                 }
-            writer.Write ( data.ToArray () );
+            writer.Write(data.ToArray());
             stream.Position = 0;
 
-            var parser = new MOParser ( stream );
-            Assert.Equal ( "Verkauf", parser.Dictionary ["Sale"] );
-            Assert.Equal ( "Abbrechen", parser.Dictionary ["Cancel"] );
+            var parser = new MOParser(stream);
+            Assert.Equal("Verkauf", parser.Dictionary["Sale"]);
+            Assert.Equal("Abbrechen", parser.Dictionary["Cancel"]);
         }
     }
 }

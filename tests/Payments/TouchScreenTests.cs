@@ -11,77 +11,83 @@ using Xunit;
 namespace Tests.Payments
 {
     /// <summary>The touch-screen layout and its end-of-day report button.</summary>
-    [Collection ( "Database" )]
+    [Collection("Database")]
     public class TouchScreenTests : IClassFixture<DeviceServerFixture>
     {
         private readonly DeviceServerFixture devices;
 
-        public TouchScreenTests ( DeviceServerFixture devices )
+        public TouchScreenTests(DeviceServerFixture devices)
         {
             this.devices = devices;
         }
 
         [Fact]
-        public void EndOfDayReportButtonIsSavedReadBackAndPrintsTheDaysSales ()
+        public void EndOfDayReportButtonIsSavedReadBackAndPrintsTheDaysSales()
         {
-            var button = new Entity { Type = "ItemOperatorReport", Name = "Day end", X = 2, Y = 3,
-                ReportIds = new [] { (int) EndOfDayReportBase.Actions.PrintAllSales, (int) EndOfDayReportBase.Actions.PrintSalesByItem } };
-            button.CommitChanges ();
-            Entity saved = Entity.Get ().Single ( e => e.Id == button.Id );
-            Assert.Equal ( new [] { "ItemOperatorReport", "Day end", "2", "3", "1,12" },
-                new [] { saved.Type, saved.Name, saved.X.ToString (), saved.Y.ToString (), string.Join ( ",", saved.ReportIds ) } );
+            var button = new Entity
+            {
+                Type = "ItemOperatorReport",
+                Name = "Day end",
+                X = 2,
+                Y = 3,
+                ReportIds = new[] { (int)EndOfDayReportBase.Actions.PrintAllSales, (int)EndOfDayReportBase.Actions.PrintSalesByItem }
+            };
+            button.CommitChanges();
+            Entity saved = Entity.Get().Single(e => e.Id == button.Id);
+            Assert.Equal(new[] { "ItemOperatorReport", "Day end", "2", "3", "1,12" },
+                new[] { saved.Type, saved.Name, saved.X.ToString(), saved.Y.ToString(), string.Join(",", saved.ReportIds) });
 
             // An operator report covers the logged-in cashier's sales: a cashier of this test alone.
             User owner = BusinessDomain.LoggedInUser;
-            BusinessDomain.LoggedInUser = new User { Name = "Evening cashier", UserLevel = UserAccessLevel.Operator }.CommitChanges ();
-            Item item = new Item { Name = "Tea", RetailPrice = 2.5, WholesalePrice = 2.5, MUnit = "pcs" }.CommitChanges ();
+            BusinessDomain.LoggedInUser = new User { Name = "Evening cashier", UserLevel = UserAccessLevel.Operator }.CommitChanges();
+            Item item = new Item { Name = "Tea", RetailPrice = 2.5, WholesalePrice = 2.5, MUnit = "pcs" }.CommitChanges();
             var purchase = new Purchase { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
-            purchase.AddNewDetail ().ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } );
-            purchase.Details [0].Quantity = 3;
-            purchase.Commit ();
+            purchase.AddNewDetail().ItemEvaluate(new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true });
+            purchase.Details[0].Quantity = 3;
+            purchase.Commit();
             var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
-            SaleDetail detail = sale.AddNewDetail ();
-            detail.ItemEvaluate ( new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true } );
+            SaleDetail detail = sale.AddNewDetail();
+            detail.ItemEvaluate(new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true });
             detail.Quantity = 3;
-            var payment = new Payment ( sale, PaymentType.CashId, PaymentMode.Paid ) { Quantity = sale.TotalPlusVAT };
-            BusinessDomain.DeviceManager.FinalizeOperation ( new FinalizeOperationOptions
-                { Action = FinalizeAction.SaveToSales, Sale = sale, FinalPayments = new BindList<Payment> { payment }, PrimaryPaymentTypeId = PaymentType.CashId } );
+            var payment = new Payment(sale, PaymentType.CashId, PaymentMode.Paid) { Quantity = sale.TotalPlusVAT };
+            BusinessDomain.DeviceManager.FinalizeOperation(new FinalizeOperationOptions
+            { Action = FinalizeAction.SaveToSales, Sale = sale, FinalPayments = new BindList<Payment> { payment }, PrimaryPaymentTypeId = PaymentType.CashId });
 
-            var printer = devices.Save ( "EthernetIclPrinter", d => { d.NetworkAddress = "127.0.0.1"; d.NetworkPort = devices.Ports ["icl"]; d.PrintCustomerOrders = true; } );
-            var titles = new System.Collections.Generic.List<string> ();
-            string received = devices.Received ( () =>
+            var printer = devices.Save("EthernetIclPrinter", d => { d.NetworkAddress = "127.0.0.1"; d.NetworkPort = devices.Ports["icl"]; d.PrintCustomerOrders = true; });
+            var titles = new System.Collections.Generic.List<string>();
+            string received = devices.Received(() =>
             {
                 try
                 {
-                    Assert.True ( BusinessDomain.DeviceManager.InitCustomerOrderPrinter () );
-                    var report = new Report ( saved );
-                    foreach ( int id in saved.ReportIds )
-                        Assert.True ( report.Print ( (EndOfDayReportBase.Actions) id, titles.Add ) );
+                    Assert.True(BusinessDomain.DeviceManager.InitCustomerOrderPrinter());
+                    var report = new Report(saved);
+                    foreach (int id in saved.ReportIds)
+                        Assert.True(report.Print((EndOfDayReportBase.Actions)id, titles.Add));
                 }
                 finally
                 {
-                    BusinessDomain.DeviceManager.DeinitCustomerOrderPrinter ();
-                    printer.Delete ();
+                    BusinessDomain.DeviceManager.DeinitCustomerOrderPrinter();
+                    printer.Delete();
                     BusinessDomain.LoggedInUser = owner;
                 }
-            } );
+            });
 
-            Assert.Equal ( new [] { "Printing sales report...", "Printing sales by item report..." }, titles );
-            string printed = new string ( received.Split ( ' ' ).Select ( h => (char) System.Convert.ToByte ( h, 16 ) ).Select ( c => c < ' ' ? '|' : c ).ToArray () );
+            Assert.Equal(new[] { "Printing sales report...", "Printing sales by item report..." }, titles);
+            string printed = new string(received.Split(' ').Select(h => (char)System.Convert.ToByte(h, 16)).Select(c => c < ' ' ? '|' : c).ToArray());
             // The fiscal printer's non-fiscal text: the cashier's sales report with the day's 3 x 2.50, then the report by items.
-            Assert.Matches ( "  Sales  .*Default.*TotalWithVat +7.50.*Sales by items", printed );
+            Assert.Matches("  Sales  .*Default.*TotalWithVat +7.50.*Sales by items", printed);
         }
 
         /// <summary>The report of a touch-screen button, as the app's EndOfDayReport runs it once the cashier is confirmed.</summary>
         private class Report : EndOfDayReportBase
         {
-            public Report ( Entity entity ) : base ( entity )
+            public Report(Entity entity) : base(entity)
             {
             }
 
-            public bool Print ( Actions action, System.Action<string> onMessage )
+            public bool Print(Actions action, System.Action<string> onMessage)
             {
-                return TryPrintReport ( action, onMessage, 1, p => { } );
+                return TryPrintReport(action, onMessage, 1, p => { });
             }
         }
     }

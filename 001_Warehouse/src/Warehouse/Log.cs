@@ -7,9 +7,9 @@ namespace Warehouse
     /// </summary>
     public static class Log
     {
-        public static void Debug ( string tag, string message )
+        public static void Debug(string tag, string message)
         {
-            Trace.WriteLine ( message, tag );
+            Trace.WriteLine(message, tag);
         }
     }
 }

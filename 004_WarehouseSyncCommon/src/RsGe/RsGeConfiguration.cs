@@ -8,22 +8,22 @@ namespace Warehouse.Sync.Common.RsGe
     /// Setting for the address of the rs.ge waybill service; the default is the address the connector used to
     /// name.
     /// </summary>
-    [Extension ( "/Warehouse/Business/Config" )]
+    [Extension("/Warehouse/Business/Config")]
     public class RsGeConfiguration : ConfigurationBase, IConfigurationAddin
     {
         private string rsGeServiceUrl;
 
         public static RsGeConfiguration Addin
         {
-            get { return (RsGeConfiguration) BusinessDomain.AppConfiguration.Addins [typeof (RsGeConfiguration)]; }
+            get { return (RsGeConfiguration)BusinessDomain.AppConfiguration.Addins[typeof(RsGeConfiguration)]; }
         }
 
-        [ConfigurationMember ( "https://services.rs.ge/WayBillService/WayBillService.asmx" )]
-        [Obfuscation ( Feature = "renaming" )]
+        [ConfigurationMember("https://services.rs.ge/WayBillService/WayBillService.asmx")]
+        [Obfuscation(Feature = "renaming")]
         public string RsGeServiceUrl
         {
             get { return rsGeServiceUrl; }
-            set { SetClassConfig ( ref rsGeServiceUrl, value ); }
+            set { SetClassConfig(ref rsGeServiceUrl, value); }
         }
     }
 }

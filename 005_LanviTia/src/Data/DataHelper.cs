@@ -11,9 +11,9 @@ namespace Data
         /// <summary>
         /// Runs the action on a background thread; an exception it throws is logged.
         /// </summary>
-        public static void FireAndForget ( Action action )
+        public static void FireAndForget(Action action)
         {
-            Warehouse.Data.DataHelper.FireAndForget ( action );
+            Warehouse.Data.DataHelper.FireAndForget(action);
         }
     }
 }

@@ -24,16 +24,16 @@ namespace Warehouse.Business
         /// <summary>
         /// The current activity if the host has one, else the context the configuration was made with.
         /// </summary>
-        public static Context ContextRequest ()
+        public static Context ContextRequest()
         {
-            var args = new RequestContextEventArgs ();
-            ContextRequested?.Invoke ( null, args );
-            if ( args.Context != null )
+            var args = new RequestContextEventArgs();
+            ContextRequested?.Invoke(null, args);
+            if (args.Context != null)
                 return args.Context;
 
-            var activityArgs = new RequestCurrentActivityEventArgs ();
-            CurrentActivityRequested?.Invoke ( null, activityArgs );
-            if ( activityArgs.Activity != null )
+            var activityArgs = new RequestCurrentActivityEventArgs();
+            CurrentActivityRequested?.Invoke(null, activityArgs);
+            if (activityArgs.Activity != null)
                 return activityArgs.Activity;
 
             return appConfiguration?.Context;
@@ -42,27 +42,27 @@ namespace Warehouse.Business
         /// <summary>
         /// Asks the host to switch Bluetooth on; true when it is on.
         /// </summary>
-        public static bool EnableBluetooth ()
+        public static bool EnableBluetooth()
         {
-            var args = new RequestBluetoothEnableEventArgs ();
-            BluetoothEnableRequested?.Invoke ( null, args );
+            var args = new RequestBluetoothEnableEventArgs();
+            BluetoothEnableRequested?.Invoke(null, args);
             return args.Success;
         }
 
-        public static UsbManager GetUsbManager ()
+        public static UsbManager GetUsbManager()
         {
-            var args = new RequestUsbManagerEventArgs ();
-            RequestUsbManager?.Invoke ( null, args );
+            var args = new RequestUsbManagerEventArgs();
+            RequestUsbManager?.Invoke(null, args);
             return args.UsbManager;
         }
 
         /// <summary>
         /// Asks the host for permission to use the USB device; true when granted.
         /// </summary>
-        public static bool UsbDeviceConnectRequest ( UsbDevice device )
+        public static bool UsbDeviceConnectRequest(UsbDevice device)
         {
             var args = new RequestUsbDeviceConnectEventArgs { UsbDevice = device };
-            UsbDeviceConnectRequested?.Invoke ( null, args );
+            UsbDeviceConnectRequested?.Invoke(null, args);
             return args.Success;
         }
     }

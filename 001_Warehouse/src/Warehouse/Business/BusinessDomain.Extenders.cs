@@ -13,31 +13,31 @@ namespace Warehouse.Business
     /// </summary>
     public static partial class BusinessDomain
     {
-        private static readonly List<IDataExtender> dataAccessExtenders = new List<IDataExtender> ();
+        private static readonly List<IDataExtender> dataAccessExtenders = new List<IDataExtender>();
 
         public static List<IDataExtender> DataAccessExtenders
         {
             get { return dataAccessExtenders; }
         }
 
-        static partial void OnDatabaseConnecting ( DataProvider provider )
+        static partial void OnDatabaseConnecting(DataProvider provider)
         {
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                extender.Initialize ( provider );
+            foreach (IDataExtender extender in dataAccessExtenders)
+                extender.Initialize(provider);
         }
 
-        static partial void OnDatabaseDisconnecting ()
+        static partial void OnDatabaseDisconnecting()
         {
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                extender.Deinitialize ();
+            foreach (IDataExtender extender in dataAccessExtenders)
+                extender.Deinitialize();
         }
 
-        public static bool CanUseLocationInOperation ( Operation operation, long locationId, out string error, out string warning )
+        public static bool CanUseLocationInOperation(Operation operation, long locationId, out string error, out string warning)
         {
             error = null;
             warning = null;
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( !extender.CanUseLocationInOperation ( operation, locationId, out error, out warning ) )
+            foreach (IDataExtender extender in dataAccessExtenders)
+                if (!extender.CanUseLocationInOperation(operation, locationId, out error, out warning))
                     return false;
 
             return true;
@@ -47,12 +47,12 @@ namespace Warehouse.Business
         /// False when an extender does not let the operation be annulled here (e.g. it is managed by
         /// SeldaNex, which the extender asks to annul it instead).
         /// </summary>
-        public static bool CanAnnulOperation ( Operation operation, out string error, out string warning )
+        public static bool CanAnnulOperation(Operation operation, out string error, out string warning)
         {
             error = null;
             warning = null;
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( !extender.CanAnnulOperation ( operation, out error, out warning ) )
+            foreach (IDataExtender extender in dataAccessExtenders)
+                if (!extender.CanAnnulOperation(operation, out error, out warning))
                     return false;
 
             return true;
@@ -61,19 +61,19 @@ namespace Warehouse.Business
         /// <summary>
         /// Waits until no other database is processing the operation; false when the wait timed out.
         /// </summary>
-        public static bool WaitForPendingOperationToComplete ( Operation operation, int msecs = 30000 )
+        public static bool WaitForPendingOperationToComplete(Operation operation, int msecs = 30000)
         {
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( !extender.WaitForPendingOperationToComplete ( operation, msecs ) )
+            foreach (IDataExtender extender in dataAccessExtenders)
+                if (!extender.WaitForPendingOperationToComplete(operation, msecs))
                     return false;
 
             return true;
         }
 
-        public static bool WaitForPendingOperationToComplete ( long detailId, int msecs = 30000 )
+        public static bool WaitForPendingOperationToComplete(long detailId, int msecs = 30000)
         {
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( !extender.WaitForPendingOperationToComplete ( detailId, msecs ) )
+            foreach (IDataExtender extender in dataAccessExtenders)
+                if (!extender.WaitForPendingOperationToComplete(detailId, msecs))
                     return false;
 
             return true;
@@ -83,20 +83,20 @@ namespace Warehouse.Business
         /// True when an extender has sent the edit as a request to the database that owns it, so
         /// the caller does not save it here.
         /// </summary>
-        public static bool RequestOperationEdit ( Operation operation )
+        public static bool RequestOperationEdit(Operation operation)
         {
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( extender.RequestOperationEdit ( operation ) )
+            foreach (IDataExtender extender in dataAccessExtenders)
+                if (extender.RequestOperationEdit(operation))
                     return true;
 
             return false;
         }
 
-        public static bool CanEditPayment ( Payment payment, out string message )
+        public static bool CanEditPayment(Payment payment, out string message)
         {
             message = null;
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( !extender.CanEditPayment ( payment, out message ) )
+            foreach (IDataExtender extender in dataAccessExtenders)
+                if (!extender.CanEditPayment(payment, out message))
                     return false;
 
             return true;
@@ -106,28 +106,28 @@ namespace Warehouse.Business
         /// True when an extender has sent the edit as a request to the database that owns it, so
         /// the caller does not save it here.
         /// </summary>
-        public static bool RequestPaymentEdit ( Payment payment )
+        public static bool RequestPaymentEdit(Payment payment)
         {
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( extender.RequestPaymentEdit ( payment ) )
+            foreach (IDataExtender extender in dataAccessExtenders)
+                if (extender.RequestPaymentEdit(payment))
                     return true;
 
             return false;
         }
 
-        public static bool CanIncreaseStoreAvailabilityOnTransfer ( object transfer )
+        public static bool CanIncreaseStoreAvailabilityOnTransfer(object transfer)
         {
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( !extender.CanIncreaseStoreAvailabilityOnTransfer ( transfer ) )
+            foreach (IDataExtender extender in dataAccessExtenders)
+                if (!extender.CanIncreaseStoreAvailabilityOnTransfer(transfer))
                     return false;
 
             return true;
         }
 
-        public static bool CanIncreaseStoreAvailabilityOnTransferAnnull ( object transfer )
+        public static bool CanIncreaseStoreAvailabilityOnTransferAnnull(object transfer)
         {
-            foreach ( IDataExtender extender in dataAccessExtenders )
-                if ( !extender.CanIncreaseStoreAvailabilityOnTransferAnnul ( transfer ) )
+            foreach (IDataExtender extender in dataAccessExtenders)
+                if (!extender.CanIncreaseStoreAvailabilityOnTransferAnnul(transfer))
                     return false;
 
             return true;
@@ -136,13 +136,13 @@ namespace Warehouse.Business
         /// <summary>
         /// The latest time the database received data from the extenders (sync); now when none reports one.
         /// </summary>
-        public static DateTime GetDatabaseLastUpdate ()
+        public static DateTime GetDatabaseLastUpdate()
         {
             DateTime? last = null;
-            foreach ( IDataExtender extender in dataAccessExtenders )
+            foreach (IDataExtender extender in dataAccessExtenders)
             {
-                DateTime time = extender.GetDatabaseLastSyncTime ();
-                if ( !last.HasValue || time > last.Value )
+                DateTime time = extender.GetDatabaseLastSyncTime();
+                if (!last.HasValue || time > last.Value)
                     last = time;
             }
 

@@ -9,46 +9,46 @@ namespace Warehouse.Business
         /// As GetFormattedDate ( DateTime ) for a report cell: a date, or a value that converts to one;
         /// null, DBNull and anything else give an empty text.
         /// </summary>
-        public static string GetFormattedDate ( object value )
+        public static string GetFormattedDate(object value)
         {
             DateTime date;
-            return TryGetDate ( value, out date ) ? GetFormattedDate ( date ) : string.Empty;
+            return TryGetDate(value, out date) ? GetFormattedDate(date) : string.Empty;
         }
 
-        public static string GetFormattedTime ( object value )
+        public static string GetFormattedTime(object value)
         {
             DateTime date;
-            return TryGetDate ( value, out date ) ? GetFormattedTime ( date ) : string.Empty;
+            return TryGetDate(value, out date) ? GetFormattedTime(date) : string.Empty;
         }
 
-        public static string GetFormattedDateTime ( object value )
+        public static string GetFormattedDateTime(object value)
         {
             DateTime date;
-            return TryGetDate ( value, out date ) ? GetFormattedDateTime ( date ) : string.Empty;
+            return TryGetDate(value, out date) ? GetFormattedDateTime(date) : string.Empty;
         }
 
-        private static bool TryGetDate ( object value, out DateTime date )
+        private static bool TryGetDate(object value, out DateTime date)
         {
             date = DateTime.MinValue;
-            if ( value == null || value is DBNull )
+            if (value == null || value is DBNull)
                 return false;
 
-            if ( value is DateTime )
+            if (value is DateTime)
             {
-                date = (DateTime) value;
+                date = (DateTime)value;
                 return true;
             }
 
             try
             {
-                date = Convert.ToDateTime ( value, CultureInfo.InvariantCulture );
+                date = Convert.ToDateTime(value, CultureInfo.InvariantCulture);
                 return true;
             }
-            catch ( FormatException )
+            catch (FormatException)
             {
                 return false;
             }
-            catch ( InvalidCastException )
+            catch (InvalidCastException)
             {
                 return false;
             }

@@ -9,7 +9,7 @@ namespace Warehouse.Business
     public static partial class BusinessDomain
     {
         private static DeviceManagerBase deviceManager;
-        private static readonly object deviceManagerLock = new object ();
+        private static readonly object deviceManagerLock = new object();
 
         public static event EventHandler WorkstationInitialized;
 
@@ -17,41 +17,41 @@ namespace Warehouse.Business
         {
             get
             {
-                lock ( deviceManagerLock )
-                    return deviceManager ?? ( deviceManager = new X509DeviceManager () );
+                lock (deviceManagerLock)
+                    return deviceManager ?? (deviceManager = new X509DeviceManager());
             }
         }
 
-        static partial void OnDeinitializing ()
+        static partial void OnDeinitializing()
         {
-            lock ( deviceManagerLock )
+            lock (deviceManagerLock)
             {
-                deviceManager?.Dispose ();
+                deviceManager?.Dispose();
                 deviceManager = null;
             }
         }
 
-        public static void InitBasicHardware ()
+        public static void InitBasicHardware()
         {
-            DeviceManager.InitBasicHardware ();
+            DeviceManager.InitBasicHardware();
         }
 
-        public static void ReinitializeHardware ( Device oldItem, Device newItem,
+        public static void ReinitializeHardware(Device oldItem, Device newItem,
             Action onCashReceiptPrinterError, Action onCustomerOrderPrinterError, Action onDisplayError,
             Action onCashDrawerError, Action onCardReaderError, Action onScaleError, Action onSDCError,
-            Action onKitchenPrinterError, Action onBarcodeScannerError )
+            Action onKitchenPrinterError, Action onBarcodeScannerError)
         {
-            DeviceManager.ReinitializeHardware ( oldItem, newItem, onCashReceiptPrinterError, onCustomerOrderPrinterError,
+            DeviceManager.ReinitializeHardware(oldItem, newItem, onCashReceiptPrinterError, onCustomerOrderPrinterError,
                 onDisplayError, onCashDrawerError, onCardReaderError, onScaleError, onSDCError, onKitchenPrinterError,
-                onBarcodeScannerError );
+                onBarcodeScannerError);
         }
 
         /// <summary>
         /// Called by the host once the workstation is chosen and its devices are set up.
         /// </summary>
-        public static void OnWorkstationInitialized ()
+        public static void OnWorkstationInitialized()
         {
-            WorkstationInitialized?.Invoke ( null, EventArgs.Empty );
+            WorkstationInitialized?.Invoke(null, EventArgs.Empty);
         }
     }
 }

@@ -15,8 +15,8 @@ namespace Warehouse.Business
     public static partial class BusinessDomain
     {
         private const string LicenseConsumerAddinPath = "/Warehouse/Business/LicenseConsumer";
-        private static readonly List<ILicenseConsumer> licenseConsumers = new List<ILicenseConsumer> ();
-        private static readonly object licenseConsumersLock = new object ();
+        private static readonly List<ILicenseConsumer> licenseConsumers = new List<ILicenseConsumer>();
+        private static readonly object licenseConsumersLock = new object();
 
         public static event EventHandler<LicensingStatusRequestEventArgs> LicensingStatusRequested;
 
@@ -24,78 +24,78 @@ namespace Warehouse.Business
 
         public static event EventHandler<LicensingStatusRequestEventArgs> StarterLicensingStatusRequested;
 
-        public static bool CheckHasLicense ()
+        public static bool CheckHasLicense()
         {
-            return RequestLicensingStatus ( LicensingStatusRequested );
+            return RequestLicensingStatus(LicensingStatusRequested);
         }
 
-        public static bool CheckHasProLicense ()
+        public static bool CheckHasProLicense()
         {
-            return RequestLicensingStatus ( ProLicensingStatusRequested );
+            return RequestLicensingStatus(ProLicensingStatusRequested);
         }
 
-        public static bool CheckHasStarterLicense ()
+        public static bool CheckHasStarterLicense()
         {
-            return RequestLicensingStatus ( StarterLicensingStatusRequested );
+            return RequestLicensingStatus(StarterLicensingStatusRequested);
         }
 
-        private static bool RequestLicensingStatus ( EventHandler<LicensingStatusRequestEventArgs> handler )
+        private static bool RequestLicensingStatus(EventHandler<LicensingStatusRequestEventArgs> handler)
         {
-            var args = new LicensingStatusRequestEventArgs ();
-            handler?.Invoke ( null, args );
+            var args = new LicensingStatusRequestEventArgs();
+            handler?.Invoke(null, args);
             return args.HasLicense;
         }
 
         /// <summary>
         /// The licence files in the common data folder (license.lic, license-N.lic), by path.
         /// </summary>
-        public static Dictionary<string, byte []> GetLicenseData ()
+        public static Dictionary<string, byte[]> GetLicenseData()
         {
-            var result = new Dictionary<string, byte []> ();
+            var result = new Dictionary<string, byte[]>();
             string folder = StoragePaths.CommonAppDataFolder;
-            if ( string.IsNullOrEmpty ( folder ) || !Directory.Exists ( folder ) )
+            if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
                 return result;
 
-            foreach ( string file in Directory.GetFiles ( folder, "license*.lic" ) )
+            foreach (string file in Directory.GetFiles(folder, "license*.lic"))
             {
                 try
                 {
-                    result [file] = File.ReadAllBytes ( file );
+                    result[file] = File.ReadAllBytes(file);
                 }
-                catch ( IOException ex )
+                catch (IOException ex)
                 {
-                    ErrorHandling.LogException ( ex );
+                    ErrorHandling.LogException(ex);
                 }
             }
 
             return result;
         }
 
-        public static void RegisterLicenseConsumer ( ILicenseConsumer consumer )
+        public static void RegisterLicenseConsumer(ILicenseConsumer consumer)
         {
-            lock ( licenseConsumersLock )
-                if ( !licenseConsumers.Contains ( consumer ) )
-                    licenseConsumers.Add ( consumer );
+            lock (licenseConsumersLock)
+                if (!licenseConsumers.Contains(consumer))
+                    licenseConsumers.Add(consumer);
         }
 
-        public static void UnregisterLicenseConsumer ( ILicenseConsumer consumer )
+        public static void UnregisterLicenseConsumer(ILicenseConsumer consumer)
         {
-            lock ( licenseConsumersLock )
-                licenseConsumers.Remove ( consumer );
+            lock (licenseConsumersLock)
+                licenseConsumers.Remove(consumer);
         }
 
         /// <summary>
         /// The registered consumer of the given type, registering a new one if there is none.
         /// </summary>
-        public static T GetLicenseConsumer<T> () where T : class, ILicenseConsumer, new ()
+        public static T GetLicenseConsumer<T>() where T : class, ILicenseConsumer, new()
         {
-            lock ( licenseConsumersLock )
+            lock (licenseConsumersLock)
             {
-                T consumer = licenseConsumers.OfType<T> ().FirstOrDefault ();
-                if ( consumer == null )
+                T consumer = licenseConsumers.OfType<T>().FirstOrDefault();
+                if (consumer == null)
                 {
-                    consumer = new T ();
-                    licenseConsumers.Add ( consumer );
+                    consumer = new T();
+                    licenseConsumers.Add(consumer);
                 }
 
                 return consumer;
@@ -105,37 +105,37 @@ namespace Warehouse.Business
         /// <summary>
         /// Lets every consumer look up its licence again, e.g. after a licence was installed.
         /// </summary>
-        public static void ReinitLicenseConsumers ()
+        public static void ReinitLicenseConsumers()
         {
-            ILicenseConsumer [] consumers;
-            lock ( licenseConsumersLock )
-                consumers = licenseConsumers.ToArray ();
+            ILicenseConsumer[] consumers;
+            lock (licenseConsumersLock)
+                consumers = licenseConsumers.ToArray();
 
-            foreach ( ILicenseConsumer consumer in consumers )
-                consumer.Reinit ();
+            foreach (ILicenseConsumer consumer in consumers)
+                consumer.Reinit();
         }
 
         /// <summary>
         /// Creates and registers the licence consumers found among the add-in types.
         /// </summary>
-        public static void InitAddins ()
+        public static void InitAddins()
         {
-            foreach ( Type type in Mono.Addins.ExtensionAttribute.GetAllTypes ( LicenseConsumerAddinPath ) )
+            foreach (Type type in Mono.Addins.ExtensionAttribute.GetAllTypes(LicenseConsumerAddinPath))
             {
-                if ( type.IsAbstract || !typeof ( ILicenseConsumer ).IsAssignableFrom ( type ) )
+                if (type.IsAbstract || !typeof(ILicenseConsumer).IsAssignableFrom(type))
                     continue;
 
-                lock ( licenseConsumersLock )
-                    if ( licenseConsumers.Any ( c => c.GetType () == type ) )
+                lock (licenseConsumersLock)
+                    if (licenseConsumers.Any(c => c.GetType() == type))
                         continue;
 
                 try
                 {
-                    RegisterLicenseConsumer ( (ILicenseConsumer) Activator.CreateInstance ( type, true ) );
+                    RegisterLicenseConsumer((ILicenseConsumer)Activator.CreateInstance(type, true));
                 }
-                catch ( Exception ex )
+                catch (Exception ex)
                 {
-                    ErrorHandling.LogException ( ex );
+                    ErrorHandling.LogException(ex);
                 }
             }
         }

@@ -22,11 +22,11 @@ namespace Warehouse.Business
         {
             get
             {
-                if ( allPaymentProcessors == null )
-                    allPaymentProcessors = Mono.Addins.ExtensionAttribute.GetAllTypes ( PaymentProcessorAddinPath )
-                        .Where ( t => typeof ( PaymentProcessorBase ).IsAssignableFrom ( t ) && !t.IsAbstract )
-                        .Select ( t => (PaymentProcessorBase) Activator.CreateInstance ( t ) )
-                        .ToList ();
+                if (allPaymentProcessors == null)
+                    allPaymentProcessors = Mono.Addins.ExtensionAttribute.GetAllTypes(PaymentProcessorAddinPath)
+                        .Where(t => typeof(PaymentProcessorBase).IsAssignableFrom(t) && !t.IsAbstract)
+                        .Select(t => (PaymentProcessorBase)Activator.CreateInstance(t))
+                        .ToList();
 
                 return allPaymentProcessors;
             }
@@ -40,33 +40,33 @@ namespace Warehouse.Business
         {
             get
             {
-                if ( paymentProcessors == null )
-                    ReinitializePaymentProcessors ();
+                if (paymentProcessors == null)
+                    ReinitializePaymentProcessors();
 
                 return paymentProcessors;
             }
         }
 
-        public static void ReinitializePaymentProcessors ()
+        public static void ReinitializePaymentProcessors()
         {
-            if ( paymentProcessors != null )
-                foreach ( PaymentProcessorBase processor in paymentProcessors )
-                    processor.Disconnect ();
+            if (paymentProcessors != null)
+                foreach (PaymentProcessorBase processor in paymentProcessors)
+                    processor.Disconnect();
 
-            var processors = new List<PaymentProcessorBase> ();
-            if ( isDatabaseConnected )
-                foreach ( PaymentProcessor setting in PaymentProcessor.GetAll ( true ) )
+            var processors = new List<PaymentProcessorBase>();
+            if (isDatabaseConnected)
+                foreach (PaymentProcessor setting in PaymentProcessor.GetAll(true))
                 {
-                    if ( !setting.Enabled )
+                    if (!setting.Enabled)
                         continue;
 
-                    PaymentProcessorBase installed = AllPaymentProcessors.FirstOrDefault ( p => p.TypeName == setting.TypeName );
-                    if ( installed == null )
+                    PaymentProcessorBase installed = AllPaymentProcessors.FirstOrDefault(p => p.TypeName == setting.TypeName);
+                    if (installed == null)
                         continue;
 
-                    var processor = (PaymentProcessorBase) Activator.CreateInstance ( installed.GetType (), true );
-                    processor.Initialize ( setting );
-                    processors.Add ( processor );
+                    var processor = (PaymentProcessorBase)Activator.CreateInstance(installed.GetType(), true);
+                    processor.Initialize(setting);
+                    processors.Add(processor);
                 }
 
             paymentProcessors = processors;
@@ -75,37 +75,37 @@ namespace Warehouse.Business
         /// <summary>
         /// Passes a new payment to the processors in use; false when one of them did not complete it.
         /// </summary>
-        public static bool OnPaymentProcessed ( Payment payment )
+        public static bool OnPaymentProcessed(Payment payment)
         {
-            foreach ( PaymentProcessorBase processor in PaymentProcessors )
+            foreach (PaymentProcessorBase processor in PaymentProcessors)
             {
-                PaymentProcessorResult result = processor.ProcessPayment ( payment );
-                if ( IsFailure ( result ) )
+                PaymentProcessorResult result = processor.ProcessPayment(payment);
+                if (IsFailure(result))
                     return false;
 
-                if ( result == PaymentProcessorResult.SuccessAndBreak || result == PaymentProcessorResult.SuccessBreakAndCommit )
+                if (result == PaymentProcessorResult.SuccessAndBreak || result == PaymentProcessorResult.SuccessBreakAndCommit)
                     break;
             }
 
             return true;
         }
 
-        public static void OnPaymentCommitted ( Payment payment )
+        public static void OnPaymentCommitted(Payment payment)
         {
-            foreach ( PaymentProcessorBase processor in PaymentProcessors )
-                processor.PaymentCommitted ( payment );
+            foreach (PaymentProcessorBase processor in PaymentProcessors)
+                processor.PaymentCommitted(payment);
         }
 
-        public static void OnPaymentDeleting ( Payment payment )
+        public static void OnPaymentDeleting(Payment payment)
         {
-            foreach ( PaymentProcessorBase processor in PaymentProcessors )
-                processor.PaymentDeleting ( payment );
+            foreach (PaymentProcessorBase processor in PaymentProcessors)
+                processor.PaymentDeleting(payment);
         }
 
         /// <summary>
         /// A cancelled or failed payment must not be saved; every other result lets it go on.
         /// </summary>
-        private static bool IsFailure ( PaymentProcessorResult result )
+        private static bool IsFailure(PaymentProcessorResult result)
         {
             return result == PaymentProcessorResult.Cancelled || result == PaymentProcessorResult.Failed;
         }

@@ -9,11 +9,11 @@ namespace Warehouse.Business
         /// <summary>
         /// When a pro-forma text is printed on fiscal receipts.
         /// </summary>
-        [ConfigurationMember ( "0", DbKey = "PrintProforma" )]
+        [ConfigurationMember("0", DbKey = "PrintProforma")]
         public ProformaPrint PrintProforma
         {
             get { return printProforma; }
-            set { SetValueConfig ( ref printProforma, value ); }
+            set { SetValueConfig(ref printProforma, value); }
         }
     }
 }

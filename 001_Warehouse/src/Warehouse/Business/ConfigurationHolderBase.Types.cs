@@ -15,32 +15,32 @@ namespace Warehouse.Business
         private BarcodeType saleBarCodeType;
         private BasePaymentType defaultPaymentTypeDb;
 
-        [ConfigurationMember ( "AveragePrice", DbKey = "ItemsManagementType" )]
+        [ConfigurationMember("AveragePrice", DbKey = "ItemsManagementType")]
         public ItemsManagementType ItemsManagementType
         {
             get { return itemsManagementType; }
-            set { SetValueConfig ( ref itemsManagementType, value ); }
+            set { SetValueConfig(ref itemsManagementType, value); }
         }
 
-        [ConfigurationMember ( "Purchase", DbKey = "StockTakingPrice" )]
+        [ConfigurationMember("Purchase", DbKey = "StockTakingPrice")]
         public PriceType StockTakingPrice
         {
             get { return stockTakingPrice; }
-            set { SetValueConfig ( ref stockTakingPrice, value ); }
+            set { SetValueConfig(ref stockTakingPrice, value); }
         }
 
-        [ConfigurationMember ( "Code128", DbKey = "SaleBarCodeType" )]
+        [ConfigurationMember("Code128", DbKey = "SaleBarCodeType")]
         public BarcodeType SaleBarCodeType
         {
             get { return saleBarCodeType; }
-            set { SetValueConfig ( ref saleBarCodeType, value ); }
+            set { SetValueConfig(ref saleBarCodeType, value); }
         }
 
-        [ConfigurationMember ( "Cash", DbKey = "DefaultPaymentType" )]
+        [ConfigurationMember("Cash", DbKey = "DefaultPaymentType")]
         public BasePaymentType DefaultPaymentTypeDb
         {
             get { return defaultPaymentTypeDb; }
-            set { SetValueConfig ( ref defaultPaymentTypeDb, value ); }
+            set { SetValueConfig(ref defaultPaymentTypeDb, value); }
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace Warehouse.Business
         /// </summary>
         public Func<OperationDetail, bool> IsServiceByGroup
         {
-            get { return detail => Item.Cache.GetById ( detail.ItemId )?.IsNonInventory == true; }
+            get { return detail => Item.Cache.GetById(detail.ItemId)?.IsNonInventory == true; }
         }
     }
 }

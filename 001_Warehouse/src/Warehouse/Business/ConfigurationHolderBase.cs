@@ -10,7 +10,7 @@ namespace Warehouse.Business
     /// </summary>
     public abstract partial class ConfigurationHolderBase : ConfigurationProvider
     {
-        private static readonly double [] allowedBankNotesAndCoins =
+        private static readonly double[] allowedBankNotesAndCoins =
         {
             0.01, 0.02, 0.05, 0.1, 0.2, 0.5, 1, 2, 5, 10, 20, 50, 100, 200, 500, 1000
         };
@@ -45,11 +45,11 @@ namespace Warehouse.Business
             set { fiscalReceiptPointNumber = value; }
         }
 
-        [ConfigurationMember ( "TotalOwed", DbKey = "DefaultPaymentAmount" )]
+        [ConfigurationMember("TotalOwed", DbKey = "DefaultPaymentAmount")]
         public DefaultPaymentAmount DefaultPaymentAmount
         {
             get { return defaultPaymentAmount; }
-            set { SetValueConfig ( ref defaultPaymentAmount, value ); }
+            set { SetValueConfig(ref defaultPaymentAmount, value); }
         }
 
         /// <summary>
@@ -83,10 +83,10 @@ namespace Warehouse.Business
         /// The translation of <paramref name="key"/>, or <paramref name="localText"/> when the
         /// current language has none.
         /// </summary>
-        public string LocalString ( string localText, string key )
+        public string LocalString(string localText, string key)
         {
-            string translated = Translator.GetString ( key );
-            return string.IsNullOrEmpty ( translated ) || translated == key ? localText : translated;
+            string translated = Translator.GetString(key);
+            return string.IsNullOrEmpty(translated) || translated == key ? localText : translated;
         }
 
         private string dbProvider;
@@ -173,585 +173,585 @@ namespace Warehouse.Business
         private string smtpUserName;
         private string smtpPassword;
 
-        [ConfigurationMember ( "" )]
+        [ConfigurationMember("")]
         public string DbProvider
         {
             get { return dbProvider; }
-            set { SetClassConfig ( ref dbProvider, value ); }
+            set { SetClassConfig(ref dbProvider, value); }
         }
 
-        [ConfigurationMember ( "" )]
+        [ConfigurationMember("")]
         public string DbServer
         {
             get { return dbServer; }
-            set { SetClassConfig ( ref dbServer, value ); }
+            set { SetClassConfig(ref dbServer, value); }
         }
 
-        [ConfigurationMember ( "" )]
+        [ConfigurationMember("")]
         public string DbUser
         {
             get { return dbUser; }
-            set { SetClassConfig ( ref dbUser, value ); }
+            set { SetClassConfig(ref dbUser, value); }
         }
 
-        [ConfigurationMember ( "" )]
+        [ConfigurationMember("")]
         public string DbPassword
         {
             get { return dbPassword; }
-            set { SetClassConfig ( ref dbPassword, value ); }
+            set { SetClassConfig(ref dbPassword, value); }
         }
 
-        [ConfigurationMember ( "" )]
+        [ConfigurationMember("")]
         public string DbDatabase
         {
             get { return dbDatabase; }
-            set { SetClassConfig ( ref dbDatabase, value ); }
+            set { SetClassConfig(ref dbDatabase, value); }
         }
 
-        [ConfigurationMember ( "-1" )]
+        [ConfigurationMember("-1")]
         public long LastLoggedInUserId
         {
             get { return lastLoggedInUserId; }
-            set { SetValueConfig ( ref lastLoggedInUserId, value ); }
+            set { SetValueConfig(ref lastLoggedInUserId, value); }
         }
 
-        [ConfigurationMember ( "" )]
+        [ConfigurationMember("")]
         public string Localization
         {
             get { return localization; }
-            set { SetClassConfig ( ref localization, value ); }
+            set { SetClassConfig(ref localization, value); }
         }
 
-        [ConfigurationMember ( "true" )]
+        [ConfigurationMember("true")]
         public bool UseSystemLocalization
         {
             get { return useSystemLocalization; }
-            set { SetValueConfig ( ref useSystemLocalization, value ); }
+            set { SetValueConfig(ref useSystemLocalization, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool CashReceiptPrinterEnabled
         {
             get { return cashReceiptPrinterEnabled; }
-            set { SetValueConfig ( ref cashReceiptPrinterEnabled, value ); }
+            set { SetValueConfig(ref cashReceiptPrinterEnabled, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool CustomerOrdersPrinterEnabled
         {
             get { return customerOrdersPrinterEnabled; }
-            set { SetValueConfig ( ref customerOrdersPrinterEnabled, value ); }
+            set { SetValueConfig(ref customerOrdersPrinterEnabled, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool ExternalDisplayEnabled
         {
             get { return externalDisplayEnabled; }
-            set { SetValueConfig ( ref externalDisplayEnabled, value ); }
+            set { SetValueConfig(ref externalDisplayEnabled, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool CashDrawerEnabled
         {
             get { return cashDrawerEnabled; }
-            set { SetValueConfig ( ref cashDrawerEnabled, value ); }
+            set { SetValueConfig(ref cashDrawerEnabled, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool CardReaderEnabled
         {
             get { return cardReaderEnabled; }
-            set { SetValueConfig ( ref cardReaderEnabled, value ); }
+            set { SetValueConfig(ref cardReaderEnabled, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool ElectronicScaleEnabled
         {
             get { return electronicScaleEnabled; }
-            set { SetValueConfig ( ref electronicScaleEnabled, value ); }
+            set { SetValueConfig(ref electronicScaleEnabled, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool SalesDataControllerEnabled
         {
             get { return salesDataControllerEnabled; }
-            set { SetValueConfig ( ref salesDataControllerEnabled, value ); }
+            set { SetValueConfig(ref salesDataControllerEnabled, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool BarcodeScannerEnabled
         {
             get { return barcodeScannerEnabled; }
-            set { SetValueConfig ( ref barcodeScannerEnabled, value ); }
+            set { SetValueConfig(ref barcodeScannerEnabled, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool ExtDisplayDigitsOnly
         {
             get { return extDisplayDigitsOnly; }
-            set { SetValueConfig ( ref extDisplayDigitsOnly, value ); }
+            set { SetValueConfig(ref extDisplayDigitsOnly, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool PauseWhenPrintingMultipleReceipts
         {
             get { return pauseWhenPrintingMultipleReceipts; }
-            set { SetValueConfig ( ref pauseWhenPrintingMultipleReceipts, value ); }
+            set { SetValueConfig(ref pauseWhenPrintingMultipleReceipts, value); }
         }
 
-        [ConfigurationMember ( "15" )]
+        [ConfigurationMember("15")]
         public int DbConnectTimeout
         {
             get { return dbConnectTimeout; }
-            set { SetValueConfig ( ref dbConnectTimeout, value ); }
+            set { SetValueConfig(ref dbConnectTimeout, value); }
         }
 
-        [ConfigurationMember ( "30" )]
+        [ConfigurationMember("30")]
         public int DbCommandTimeout
         {
             get { return dbCommandTimeout; }
-            set { SetValueConfig ( ref dbCommandTimeout, value ); }
+            set { SetValueConfig(ref dbCommandTimeout, value); }
         }
 
-        [ConfigurationMember ( "false" )]
+        [ConfigurationMember("false")]
         public bool VerboseErrorLogging
         {
             get { return verboseErrorLogging; }
-            set { SetValueConfig ( ref verboseErrorLogging, value ); }
+            set { SetValueConfig(ref verboseErrorLogging, value); }
         }
 
-        [ConfigurationMember ( "" )]
+        [ConfigurationMember("")]
         public string StartupPageClass
         {
             get { return startupPageClass; }
-            set { SetClassConfig ( ref startupPageClass, value ); }
+            set { SetClassConfig(ref startupPageClass, value); }
         }
 
-        [ConfigurationMember ( "" )]
+        [ConfigurationMember("")]
         public string LastExporter
         {
             get { return lastExporter; }
-            set { SetClassConfig ( ref lastExporter, value ); }
+            set { SetClassConfig(ref lastExporter, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "LocalizationCode" )]
+        [ConfigurationMember("", DbKey = "LocalizationCode")]
         public string LocalizationCode
         {
             get { return localizationCode; }
-            set { SetClassConfig ( ref localizationCode, value ); }
+            set { SetClassConfig(ref localizationCode, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "VATIncluded" )]
+        [ConfigurationMember("true", DbKey = "VATIncluded")]
         public bool VATIncludedDb
         {
             get { return vATIncludedDb; }
-            set { SetValueConfig ( ref vATIncludedDb, value ); }
+            set { SetValueConfig(ref vATIncludedDb, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "UseSalesTaxInsteadOfVAT" )]
+        [ConfigurationMember("false", DbKey = "UseSalesTaxInsteadOfVAT")]
         public bool UseSalesTaxInsteadOfVATDb
         {
             get { return useSalesTaxInsteadOfVATDb; }
-            set { SetValueConfig ( ref useSalesTaxInsteadOfVATDb, value ); }
+            set { SetValueConfig(ref useSalesTaxInsteadOfVATDb, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "RoundedPrices" )]
+        [ConfigurationMember("false", DbKey = "RoundedPrices")]
         public bool RoundedPrices
         {
             get { return roundedPrices; }
-            set { SetValueConfig ( ref roundedPrices, value ); }
+            set { SetValueConfig(ref roundedPrices, value); }
         }
 
-        [ConfigurationMember ( "2", DbKey = "CurrencyPrecision" )]
+        [ConfigurationMember("2", DbKey = "CurrencyPrecision")]
         public int CurrencyPrecision
         {
             get { return currencyPrecision; }
-            set { SetValueConfig ( ref currencyPrecision, value ); }
+            set { SetValueConfig(ref currencyPrecision, value); }
         }
 
-        [ConfigurationMember ( "3", DbKey = "QuantityPrecision" )]
+        [ConfigurationMember("3", DbKey = "QuantityPrecision")]
         public int QuantityPrecision
         {
             get { return quantityPrecision; }
-            set { SetValueConfig ( ref quantityPrecision, value ); }
+            set { SetValueConfig(ref quantityPrecision, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "RecalculateQuantityWhenChangingTheMeasurementUnit" )]
+        [ConfigurationMember("false", DbKey = "RecalculateQuantityWhenChangingTheMeasurementUnit")]
         public bool RecalculateQuantityWhenChangingTheMeasurementUnit
         {
             get { return recalculateQuantityWhenChangingTheMeasurementUnit; }
-            set { SetValueConfig ( ref recalculateQuantityWhenChangingTheMeasurementUnit, value ); }
+            set { SetValueConfig(ref recalculateQuantityWhenChangingTheMeasurementUnit, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "ShowItemSuggestionsWhenNotFound" )]
+        [ConfigurationMember("true", DbKey = "ShowItemSuggestionsWhenNotFound")]
         public bool ShowItemSuggestionsWhenNotFound
         {
             get { return showItemSuggestionsWhenNotFound; }
-            set { SetValueConfig ( ref showItemSuggestionsWhenNotFound, value ); }
+            set { SetValueConfig(ref showItemSuggestionsWhenNotFound, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "ShowUserCodeInAutoComplete" )]
+        [ConfigurationMember("false", DbKey = "ShowUserCodeInAutoComplete")]
         public bool ShowUserCodeInAutoComplete
         {
             get { return showUserCodeInAutoComplete; }
-            set { SetValueConfig ( ref showUserCodeInAutoComplete, value ); }
+            set { SetValueConfig(ref showUserCodeInAutoComplete, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "AllowNegativeAvailability" )]
+        [ConfigurationMember("false", DbKey = "AllowNegativeAvailability")]
         public bool AllowNegativeAvailabilityDb
         {
             get { return allowNegativeAvailabilityDb; }
-            set { SetValueConfig ( ref allowNegativeAvailabilityDb, value ); }
+            set { SetValueConfig(ref allowNegativeAvailabilityDb, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "AllowPercentDiscounts" )]
+        [ConfigurationMember("true", DbKey = "AllowPercentDiscounts")]
         public bool AllowPercentDiscounts
         {
             get { return allowPercentDiscounts; }
-            set { SetValueConfig ( ref allowPercentDiscounts, value ); }
+            set { SetValueConfig(ref allowPercentDiscounts, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "AutoProduction" )]
+        [ConfigurationMember("false", DbKey = "AutoProduction")]
         public bool AutoProduction
         {
             get { return autoProduction; }
-            set { SetValueConfig ( ref autoProduction, value ); }
+            set { SetValueConfig(ref autoProduction, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "SubtractRestaurantOrdersFromAvailability" )]
+        [ConfigurationMember("false", DbKey = "SubtractRestaurantOrdersFromAvailability")]
         public bool SubtractRestaurantOrdersFromAvailability
         {
             get { return subtractRestaurantOrdersFromAvailability; }
-            set { SetValueConfig ( ref subtractRestaurantOrdersFromAvailability, value ); }
+            set { SetValueConfig(ref subtractRestaurantOrdersFromAvailability, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "ItemsManagementUseLots" )]
+        [ConfigurationMember("false", DbKey = "ItemsManagementUseLots")]
         public bool ItemsManagementUseLots
         {
             get { return itemsManagementUseLots; }
-            set { SetValueConfig ( ref itemsManagementUseLots, value ); }
+            set { SetValueConfig(ref itemsManagementUseLots, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "DocumentNumbersPerLocation" )]
+        [ConfigurationMember("false", DbKey = "DocumentNumbersPerLocation")]
         public bool DocumentNumbersPerLocation
         {
             get { return documentNumbersPerLocation; }
-            set { SetValueConfig ( ref documentNumbersPerLocation, value ); }
+            set { SetValueConfig(ref documentNumbersPerLocation, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "CalculateTurnoverUsingOperationUser" )]
+        [ConfigurationMember("false", DbKey = "CalculateTurnoverUsingOperationUser")]
         public bool CalculateTurnoverUsingOperationUser
         {
             get { return calculateTurnoverUsingOperationUser; }
-            set { SetValueConfig ( ref calculateTurnoverUsingOperationUser, value ); }
+            set { SetValueConfig(ref calculateTurnoverUsingOperationUser, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "BusinessDayStartEndTime" )]
+        [ConfigurationMember("", DbKey = "BusinessDayStartEndTime")]
         public DateTime BusinessDayStartEndTime
         {
             get { return businessDayStartEndTime; }
-            set { SetValueConfig ( ref businessDayStartEndTime, value ); }
+            set { SetValueConfig(ref businessDayStartEndTime, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "CheckForExternalModificationBeforeSave" )]
+        [ConfigurationMember("true", DbKey = "CheckForExternalModificationBeforeSave")]
         public bool CheckForExternalModificationBeforeSave
         {
             get { return checkForExternalModificationBeforeSave; }
-            set { SetValueConfig ( ref checkForExternalModificationBeforeSave, value ); }
+            set { SetValueConfig(ref checkForExternalModificationBeforeSave, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "ConfirmPriceRules" )]
+        [ConfigurationMember("false", DbKey = "ConfirmPriceRules")]
         public bool ConfirmPriceRules
         {
             get { return confirmPriceRules; }
-            set { SetValueConfig ( ref confirmPriceRules, value ); }
+            set { SetValueConfig(ref confirmPriceRules, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "OnlyFullyPaidSalesCanBeSaved" )]
+        [ConfigurationMember("false", DbKey = "OnlyFullyPaidSalesCanBeSaved")]
         public bool OnlyFullyPaidSalesCanBeSaved
         {
             get { return onlyFullyPaidSalesCanBeSaved; }
-            set { SetValueConfig ( ref onlyFullyPaidSalesCanBeSaved, value ); }
+            set { SetValueConfig(ref onlyFullyPaidSalesCanBeSaved, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "ShowDocumentInfoInPayments" )]
+        [ConfigurationMember("false", DbKey = "ShowDocumentInfoInPayments")]
         public bool ShowDocumentInfoInPayments
         {
             get { return showDocumentInfoInPayments; }
-            set { SetValueConfig ( ref showDocumentInfoInPayments, value ); }
+            set { SetValueConfig(ref showDocumentInfoInPayments, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "ShowInItemPartnerCodes" )]
+        [ConfigurationMember("false", DbKey = "ShowInItemPartnerCodes")]
         public bool ShowInItemPartnerCodes
         {
             get { return showInItemPartnerCodes; }
-            set { SetValueConfig ( ref showInItemPartnerCodes, value ); }
+            set { SetValueConfig(ref showInItemPartnerCodes, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "ShowPartnerSuggestionsWhenNotFound" )]
+        [ConfigurationMember("true", DbKey = "ShowPartnerSuggestionsWhenNotFound")]
         public bool ShowPartnerSuggestionsWhenNotFound
         {
             get { return showPartnerSuggestionsWhenNotFound; }
-            set { SetValueConfig ( ref showPartnerSuggestionsWhenNotFound, value ); }
+            set { SetValueConfig(ref showPartnerSuggestionsWhenNotFound, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "TaxDateIsTodayByDefaultInInvoices" )]
+        [ConfigurationMember("true", DbKey = "TaxDateIsTodayByDefaultInInvoices")]
         public bool TaxDateIsTodayByDefaultInInvoices
         {
             get { return taxDateIsTodayByDefaultInInvoices; }
-            set { SetValueConfig ( ref taxDateIsTodayByDefaultInInvoices, value ); }
+            set { SetValueConfig(ref taxDateIsTodayByDefaultInInvoices, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "UseLastPurchasePriceByDefaultInPurchases" )]
+        [ConfigurationMember("true", DbKey = "UseLastPurchasePriceByDefaultInPurchases")]
         public bool UseLastPurchasePriceByDefaultInPurchases
         {
             get { return useLastPurchasePriceByDefaultInPurchases; }
-            set { SetValueConfig ( ref useLastPurchasePriceByDefaultInPurchases, value ); }
+            set { SetValueConfig(ref useLastPurchasePriceByDefaultInPurchases, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "WarnPricesSaleLowerThanPurchase" )]
+        [ConfigurationMember("true", DbKey = "WarnPricesSaleLowerThanPurchase")]
         public bool WarnPricesSaleLowerThanPurchase
         {
             get { return warnPricesSaleLowerThanPurchase; }
-            set { SetValueConfig ( ref warnPricesSaleLowerThanPurchase, value ); }
+            set { SetValueConfig(ref warnPricesSaleLowerThanPurchase, value); }
         }
 
-        [ConfigurationMember ( "1440", DbKey = "DefaultReservationStay" )]
+        [ConfigurationMember("1440", DbKey = "DefaultReservationStay")]
         public int DefaultReservationStay
         {
             get { return defaultReservationStay; }
-            set { SetValueConfig ( ref defaultReservationStay, value ); }
+            set { SetValueConfig(ref defaultReservationStay, value); }
         }
 
-        [ConfigurationMember ( "0", DbKey = "DistributedChargeMethod" )]
+        [ConfigurationMember("0", DbKey = "DistributedChargeMethod")]
         public int DistributedChargeMethod
         {
             get { return distributedChargeMethod; }
-            set { SetValueConfig ( ref distributedChargeMethod, value ); }
+            set { SetValueConfig(ref distributedChargeMethod, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "PrintLocationOnReceipts" )]
+        [ConfigurationMember("true", DbKey = "PrintLocationOnReceipts")]
         public bool PrintLocationOnReceipts
         {
             get { return printLocationOnReceipts; }
-            set { SetValueConfig ( ref printLocationOnReceipts, value ); }
+            set { SetValueConfig(ref printLocationOnReceipts, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "PrintOperatorOnReceipts" )]
+        [ConfigurationMember("true", DbKey = "PrintOperatorOnReceipts")]
         public bool PrintOperatorOnReceipts
         {
             get { return printOperatorOnReceipts; }
-            set { SetValueConfig ( ref printOperatorOnReceipts, value ); }
+            set { SetValueConfig(ref printOperatorOnReceipts, value); }
         }
 
-        [ConfigurationMember ( "true", DbKey = "PrintPartnerOnReceipts" )]
+        [ConfigurationMember("true", DbKey = "PrintPartnerOnReceipts")]
         public bool PrintPartnerOnReceipts
         {
             get { return printPartnerOnReceipts; }
-            set { SetValueConfig ( ref printPartnerOnReceipts, value ); }
+            set { SetValueConfig(ref printPartnerOnReceipts, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "PrintPartnerUICOnReceipts" )]
+        [ConfigurationMember("false", DbKey = "PrintPartnerUICOnReceipts")]
         public bool PrintPartnerUICOnReceipts
         {
             get { return printPartnerUICOnReceipts; }
-            set { SetValueConfig ( ref printPartnerUICOnReceipts, value ); }
+            set { SetValueConfig(ref printPartnerUICOnReceipts, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "PrintPartnerBalanceOnReceipts" )]
+        [ConfigurationMember("false", DbKey = "PrintPartnerBalanceOnReceipts")]
         public bool PrintPartnerBalanceOnReceipts
         {
             get { return printPartnerBalanceOnReceipts; }
-            set { SetValueConfig ( ref printPartnerBalanceOnReceipts, value ); }
+            set { SetValueConfig(ref printPartnerBalanceOnReceipts, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "PrintOrderCodeOnReceipts" )]
+        [ConfigurationMember("false", DbKey = "PrintOrderCodeOnReceipts")]
         public bool PrintOrderCodeOnReceipts
         {
             get { return printOrderCodeOnReceipts; }
-            set { SetValueConfig ( ref printOrderCodeOnReceipts, value ); }
+            set { SetValueConfig(ref printOrderCodeOnReceipts, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "PrintTotalDiscountOnReceipts" )]
+        [ConfigurationMember("false", DbKey = "PrintTotalDiscountOnReceipts")]
         public bool PrintTotalDiscountOnReceipts
         {
             get { return printTotalDiscountOnReceipts; }
-            set { SetValueConfig ( ref printTotalDiscountOnReceipts, value ); }
+            set { SetValueConfig(ref printTotalDiscountOnReceipts, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "PrintDiscountInSubtotalOnReceipts" )]
+        [ConfigurationMember("false", DbKey = "PrintDiscountInSubtotalOnReceipts")]
         public bool PrintDiscountInSubtotalOnReceipts
         {
             get { return printDiscountInSubtotalOnReceipts; }
-            set { SetValueConfig ( ref printDiscountInSubtotalOnReceipts, value ); }
+            set { SetValueConfig(ref printDiscountInSubtotalOnReceipts, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "PrintSaleCode" )]
+        [ConfigurationMember("false", DbKey = "PrintSaleCode")]
         public bool PrintSaleCode
         {
             get { return printSaleCode; }
-            set { SetValueConfig ( ref printSaleCode, value ); }
+            set { SetValueConfig(ref printSaleCode, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "PrintSaleBarCode" )]
+        [ConfigurationMember("false", DbKey = "PrintSaleBarCode")]
         public bool PrintSaleBarCode
         {
             get { return printSaleBarCode; }
-            set { SetValueConfig ( ref printSaleBarCode, value ); }
+            set { SetValueConfig(ref printSaleBarCode, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "PrintSaleBarCodeNumber" )]
+        [ConfigurationMember("false", DbKey = "PrintSaleBarCodeNumber")]
         public bool PrintSaleBarCodeNumber
         {
             get { return printSaleBarCodeNumber; }
-            set { SetValueConfig ( ref printSaleBarCodeNumber, value ); }
+            set { SetValueConfig(ref printSaleBarCodeNumber, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "PrintSalesReceiptWhenCashReceiptDisabled" )]
+        [ConfigurationMember("false", DbKey = "PrintSalesReceiptWhenCashReceiptDisabled")]
         public bool PrintSalesReceiptWhenCashReceiptDisabled
         {
             get { return printSalesReceiptWhenCashReceiptDisabled; }
-            set { SetValueConfig ( ref printSalesReceiptWhenCashReceiptDisabled, value ); }
+            set { SetValueConfig(ref printSalesReceiptWhenCashReceiptDisabled, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "GeneratedBarcodePrefix" )]
+        [ConfigurationMember("", DbKey = "GeneratedBarcodePrefix")]
         public string GeneratedBarcodePrefix
         {
             get { return generatedBarcodePrefix; }
-            set { SetClassConfig ( ref generatedBarcodePrefix, value ); }
+            set { SetClassConfig(ref generatedBarcodePrefix, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "CustomGeneratedBarcodeFormat" )]
+        [ConfigurationMember("", DbKey = "CustomGeneratedBarcodeFormat")]
         public string CustomGeneratedBarcodeFormat
         {
             get { return customGeneratedBarcodeFormat; }
-            set { SetClassConfig ( ref customGeneratedBarcodeFormat, value ); }
+            set { SetClassConfig(ref customGeneratedBarcodeFormat, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "AutoGenerateUserCodes" )]
+        [ConfigurationMember("false", DbKey = "AutoGenerateUserCodes")]
         public bool AutoGenerateUserCodes
         {
             get { return autoGenerateUserCodes; }
-            set { SetValueConfig ( ref autoGenerateUserCodes, value ); }
+            set { SetValueConfig(ref autoGenerateUserCodes, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "ValidateUserCodes" )]
+        [ConfigurationMember("false", DbKey = "ValidateUserCodes")]
         public bool ValidateUserCodes
         {
             get { return validateUserCodes; }
-            set { SetValueConfig ( ref validateUserCodes, value ); }
+            set { SetValueConfig(ref validateUserCodes, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "UserCodePattern" )]
+        [ConfigurationMember("", DbKey = "UserCodePattern")]
         public string UserCodePattern
         {
             get { return userCodePattern; }
-            set { SetClassConfig ( ref userCodePattern, value ); }
+            set { SetClassConfig(ref userCodePattern, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "WarnUserCodePattern" )]
+        [ConfigurationMember("", DbKey = "WarnUserCodePattern")]
         public string WarnUserCodePattern
         {
             get { return warnUserCodePattern; }
-            set { SetClassConfig ( ref warnUserCodePattern, value ); }
+            set { SetClassConfig(ref warnUserCodePattern, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "ErrorUserCodePattern" )]
+        [ConfigurationMember("", DbKey = "ErrorUserCodePattern")]
         public string ErrorUserCodePattern
         {
             get { return errorUserCodePattern; }
-            set { SetClassConfig ( ref errorUserCodePattern, value ); }
+            set { SetClassConfig(ref errorUserCodePattern, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "AutoGenerateWorkstationCodes" )]
+        [ConfigurationMember("false", DbKey = "AutoGenerateWorkstationCodes")]
         public bool AutoGenerateWorkstationCodes
         {
             get { return autoGenerateWorkstationCodes; }
-            set { SetValueConfig ( ref autoGenerateWorkstationCodes, value ); }
+            set { SetValueConfig(ref autoGenerateWorkstationCodes, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "ValidateWorkstationCodes" )]
+        [ConfigurationMember("false", DbKey = "ValidateWorkstationCodes")]
         public bool ValidateWorkstationCodes
         {
             get { return validateWorkstationCodes; }
-            set { SetValueConfig ( ref validateWorkstationCodes, value ); }
+            set { SetValueConfig(ref validateWorkstationCodes, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "WorkstationCodePattern" )]
+        [ConfigurationMember("", DbKey = "WorkstationCodePattern")]
         public string WorkstationCodePattern
         {
             get { return workstationCodePattern; }
-            set { SetClassConfig ( ref workstationCodePattern, value ); }
+            set { SetClassConfig(ref workstationCodePattern, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "WarnWorkstationCodePattern" )]
+        [ConfigurationMember("", DbKey = "WarnWorkstationCodePattern")]
         public string WarnWorkstationCodePattern
         {
             get { return warnWorkstationCodePattern; }
-            set { SetClassConfig ( ref warnWorkstationCodePattern, value ); }
+            set { SetClassConfig(ref warnWorkstationCodePattern, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "ErrorWorkstationCodePattern" )]
+        [ConfigurationMember("", DbKey = "ErrorWorkstationCodePattern")]
         public string ErrorWorkstationCodePattern
         {
             get { return errorWorkstationCodePattern; }
-            set { SetClassConfig ( ref errorWorkstationCodePattern, value ); }
+            set { SetClassConfig(ref errorWorkstationCodePattern, value); }
         }
 
-        [ConfigurationMember ( "false", DbKey = "AutoGeneratePaymentTypeCodes" )]
+        [ConfigurationMember("false", DbKey = "AutoGeneratePaymentTypeCodes")]
         public bool AutoGeneratePaymentTypeCodes
         {
             get { return autoGeneratePaymentTypeCodes; }
-            set { SetValueConfig ( ref autoGeneratePaymentTypeCodes, value ); }
+            set { SetValueConfig(ref autoGeneratePaymentTypeCodes, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "PaymentTypeCodePattern" )]
+        [ConfigurationMember("", DbKey = "PaymentTypeCodePattern")]
         public string PaymentTypeCodePattern
         {
             get { return paymentTypeCodePattern; }
-            set { SetClassConfig ( ref paymentTypeCodePattern, value ); }
+            set { SetClassConfig(ref paymentTypeCodePattern, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "EmailSender" )]
+        [ConfigurationMember("", DbKey = "EmailSender")]
         public string EmailSender
         {
             get { return emailSender; }
-            set { SetClassConfig ( ref emailSender, value ); }
+            set { SetClassConfig(ref emailSender, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "EmailSubject" )]
+        [ConfigurationMember("", DbKey = "EmailSubject")]
         public string EmailSubject
         {
             get { return emailSubject; }
-            set { SetClassConfig ( ref emailSubject, value ); }
+            set { SetClassConfig(ref emailSubject, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "SmtpServer" )]
+        [ConfigurationMember("", DbKey = "SmtpServer")]
         public string SmtpServer
         {
             get { return smtpServer; }
-            set { SetClassConfig ( ref smtpServer, value ); }
+            set { SetClassConfig(ref smtpServer, value); }
         }
 
-        [ConfigurationMember ( "25", DbKey = "SmtpPort" )]
+        [ConfigurationMember("25", DbKey = "SmtpPort")]
         public int SmtpPort
         {
             get { return smtpPort; }
-            set { SetValueConfig ( ref smtpPort, value ); }
+            set { SetValueConfig(ref smtpPort, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "SmtpUserName" )]
+        [ConfigurationMember("", DbKey = "SmtpUserName")]
         public string SmtpUserName
         {
             get { return smtpUserName; }
-            set { SetClassConfig ( ref smtpUserName, value ); }
+            set { SetClassConfig(ref smtpUserName, value); }
         }
 
-        [ConfigurationMember ( "", DbKey = "SmtpPassword", Encrypted = true )]
+        [ConfigurationMember("", DbKey = "SmtpPassword", Encrypted = true)]
         public string SmtpPassword
         {
             get { return smtpPassword; }
-            set { SetClassConfig ( ref smtpPassword, value ); }
+            set { SetClassConfig(ref smtpPassword, value); }
         }
 
     }

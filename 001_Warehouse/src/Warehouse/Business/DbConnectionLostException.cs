@@ -7,13 +7,13 @@ namespace Warehouse.Business
     /// </summary>
     public class DbConnectionLostException : Exception
     {
-        public DbConnectionLostException ()
-            : base ( "The connection to the database was lost." )
+        public DbConnectionLostException()
+            : base("The connection to the database was lost.")
         {
         }
 
-        public DbConnectionLostException ( Exception innerException )
-            : base ( "The connection to the database was lost.", innerException )
+        public DbConnectionLostException(Exception innerException)
+            : base("The connection to the database was lost.", innerException)
         {
         }
     }

@@ -61,26 +61,26 @@ namespace Warehouse.Business
             public OrderInfoHolder context;
             public int itemIndex;
 
-            internal void PrintItemLine ()
+            internal void PrintItemLine()
             {
                 IKitchenPrinterController printer = context.Printer;
-                SaleDetail detail = context.CurrentSale.Details [itemIndex];
+                SaleDetail detail = context.CurrentSale.Details[itemIndex];
 
                 string name = detail.ItemName2 ?? string.Empty;
                 if (name.Length > printer.TextCharsPerLine)
-                    name = name.Substring ( 0, printer.TextCharsPerLine );
+                    name = name.Substring(0, printer.TextCharsPerLine);
 
-                printer.PrintFreeText ( name );
-                printer.PrintFreeText ( FormatAmountLine ( printer.TextCharsPerLine, string.Empty, detail.Quantity,
-                    detail.MUnitName, false, detail.PriceOutPlusVAT, true ) );
+                printer.PrintFreeText(name);
+                printer.PrintFreeText(FormatAmountLine(printer.TextCharsPerLine, string.Empty, detail.Quantity,
+                    detail.MUnitName, false, detail.PriceOutPlusVAT, true));
 
-                if (!context.Options.SkipPrintingNotes && !string.IsNullOrWhiteSpace ( detail.Note ))
+                if (!context.Options.SkipPrintingNotes && !string.IsNullOrWhiteSpace(detail.Note))
                 {
-                    foreach (string line in SplitPrintingNotes ( context.Options, detail.Note, true ))
-                        printer.PrintFreeText ( line );
+                    foreach (string line in SplitPrintingNotes(context.Options, detail.Note, true))
+                        printer.PrintFreeText(line);
                 }
 
-                printer.PaperFeed ();
+                printer.PaperFeed();
             }
         }
     }

@@ -4,7 +4,7 @@ namespace Warehouse.Business
 {
     public class ExceptionEventArgs : EventArgs
     {
-        public ExceptionEventArgs ( Exception exception )
+        public ExceptionEventArgs(Exception exception)
         {
             Exception = exception;
         }

@@ -7,14 +7,14 @@ namespace Warehouse.Business
     /// </summary>
     public interface IFeedbackProvider : IDisposable
     {
-        void InitFirstTimeUse ();
+        void InitFirstTimeUse();
 
-        void TrackPageOpened ( string pageName );
+        void TrackPageOpened(string pageName);
 
-        void TrackEvent ( string category, string eventName );
+        void TrackEvent(string category, string eventName);
 
-        void TrackError ( string description, ErrorSeverity severity );
+        void TrackError(string description, ErrorSeverity severity);
 
-        void TrackException ( string description, ErrorSeverity severity );
+        void TrackException(string description, ErrorSeverity severity);
     }
 }

@@ -14,7 +14,7 @@ namespace Warehouse.Business
         /// <summary>
         /// The values of the processor setting, keyed by <see cref="PaymentProcessorParameters"/>.
         /// </summary>
-        protected readonly ConnectParametersCollection connectParams = new ConnectParametersCollection ();
+        protected readonly ConnectParametersCollection connectParams = new ConnectParametersCollection();
 
         /// <summary>
         /// The setting this processor was created for; null for the instances that only describe
@@ -25,30 +25,30 @@ namespace Warehouse.Business
         /// <summary>
         /// Takes the values of a processor setting.
         /// </summary>
-        public virtual void Initialize ( PaymentProcessor settings )
+        public virtual void Initialize(PaymentProcessor settings)
         {
             Settings = settings;
-            connectParams.Clear ();
+            connectParams.Clear();
 
-            long [] paymentTypeIds = settings.PaymentTypeIds?.ToArray () ?? new long [0];
-            connectParams [PaymentProcessorParameters.ActivePaymentTypes] = paymentTypeIds;
-            connectParams [PaymentProcessorParameters.CardTypeIds] = paymentTypeIds;
-            connectParams [PaymentProcessorParameters.PaymentSerialPortId] = settings.SerialPort;
-            connectParams [PaymentProcessorParameters.PaymentBaudRate] = settings.BaudRate;
-            connectParams [PaymentProcessorParameters.PaymentEndpointUrl] = settings.EndpointUrl;
-            connectParams [PaymentProcessorParameters.PaymentMerchantId] = settings.MerchantId;
-            connectParams [PaymentProcessorParameters.PaymentMerchantKey] = settings.MerchantKey;
-            connectParams [PaymentProcessorParameters.PaymentLocationId] = settings.LocationId;
-            connectParams [PaymentProcessorParameters.PaymentCommunicationKey] = settings.CommunicationKey;
-            connectParams [PaymentProcessorParameters.PaymentCommunicationSecret] = settings.CommunicationSecret;
-            connectParams [PaymentProcessorParameters.PaymentTerminalId] = settings.TerminalId;
-            connectParams [PaymentProcessorParameters.PrintReceipts] = settings.PrintReceipts;
+            long[] paymentTypeIds = settings.PaymentTypeIds?.ToArray() ?? new long[0];
+            connectParams[PaymentProcessorParameters.ActivePaymentTypes] = paymentTypeIds;
+            connectParams[PaymentProcessorParameters.CardTypeIds] = paymentTypeIds;
+            connectParams[PaymentProcessorParameters.PaymentSerialPortId] = settings.SerialPort;
+            connectParams[PaymentProcessorParameters.PaymentBaudRate] = settings.BaudRate;
+            connectParams[PaymentProcessorParameters.PaymentEndpointUrl] = settings.EndpointUrl;
+            connectParams[PaymentProcessorParameters.PaymentMerchantId] = settings.MerchantId;
+            connectParams[PaymentProcessorParameters.PaymentMerchantKey] = settings.MerchantKey;
+            connectParams[PaymentProcessorParameters.PaymentLocationId] = settings.LocationId;
+            connectParams[PaymentProcessorParameters.PaymentCommunicationKey] = settings.CommunicationKey;
+            connectParams[PaymentProcessorParameters.PaymentCommunicationSecret] = settings.CommunicationSecret;
+            connectParams[PaymentProcessorParameters.PaymentTerminalId] = settings.TerminalId;
+            connectParams[PaymentProcessorParameters.PrintReceipts] = settings.PrintReceipts;
         }
 
         /// <summary>
         /// Called for a new payment before it is saved.
         /// </summary>
-        public virtual PaymentProcessorResult ProcessPayment ( Payment payment )
+        public virtual PaymentProcessorResult ProcessPayment(Payment payment)
         {
             return PaymentProcessorResult.NotExecuted;
         }
@@ -56,7 +56,7 @@ namespace Warehouse.Business
         /// <summary>
         /// Called after a payment has been saved.
         /// </summary>
-        public virtual PaymentProcessorResult PaymentCommitted ( Payment payment )
+        public virtual PaymentProcessorResult PaymentCommitted(Payment payment)
         {
             return PaymentProcessorResult.NotExecuted;
         }
@@ -64,7 +64,7 @@ namespace Warehouse.Business
         /// <summary>
         /// Called before a payment is deleted.
         /// </summary>
-        public virtual PaymentProcessorResult PaymentDeleting ( Payment payment )
+        public virtual PaymentProcessorResult PaymentDeleting(Payment payment)
         {
             return PaymentProcessorResult.NotExecuted;
         }
@@ -72,7 +72,7 @@ namespace Warehouse.Business
         /// <summary>
         /// Closes the connection to the terminal, if any.
         /// </summary>
-        public virtual void Disconnect ()
+        public virtual void Disconnect()
         {
         }
     }

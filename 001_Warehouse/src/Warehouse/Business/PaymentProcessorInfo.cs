@@ -33,7 +33,7 @@ namespace Warehouse.Business
 
         public virtual bool UsesEndpointUrl => false;
 
-        public virtual string EndpointUrlLabel => Translator.GetString ( "Server address:" );
+        public virtual string EndpointUrlLabel => Translator.GetString("Server address:");
 
         /// <summary>
         /// The address set when the type is chosen; null keeps the current one.
@@ -46,15 +46,15 @@ namespace Warehouse.Business
 
         public virtual bool UsesMerchantId => false;
 
-        public virtual string MerchantIdLabel => Translator.GetString ( "Merchant ID:" );
+        public virtual string MerchantIdLabel => Translator.GetString("Merchant ID:");
 
         public virtual bool UsesMerchantKey => false;
 
-        public virtual string MerchantKeyLabel => Translator.GetString ( "Merchant key:" );
+        public virtual string MerchantKeyLabel => Translator.GetString("Merchant key:");
 
         public virtual bool UsesLocationId => false;
 
-        public virtual string LocationIdLabel => Translator.GetString ( "Location ID:" );
+        public virtual string LocationIdLabel => Translator.GetString("Location ID:");
 
         /// <summary>
         /// The location id set when the type is chosen; null keeps the current one.
@@ -63,15 +63,15 @@ namespace Warehouse.Business
 
         public virtual bool UsesCommunicationKey => false;
 
-        public virtual string CommunicationKeyLabel => Translator.GetString ( "Communication key:" );
+        public virtual string CommunicationKeyLabel => Translator.GetString("Communication key:");
 
         public virtual bool UsesCommunicationSecret => false;
 
-        public virtual string CommunicationSecretLabel => Translator.GetString ( "Communication secret:" );
+        public virtual string CommunicationSecretLabel => Translator.GetString("Communication secret:");
 
         public virtual bool UsesTerminalId => false;
 
-        public virtual string TerminalIdLabel => Translator.GetString ( "Terminal ID:" );
+        public virtual string TerminalIdLabel => Translator.GetString("Terminal ID:");
 
         public virtual bool UsesPrintReceiptTypes => false;
 

@@ -15,9 +15,9 @@ namespace Warehouse.Business
         /// An empty query with the configured price settings (VAT included, currency precision,
         /// rounding).
         /// </summary>
-        public static DataQuery CreateDataQuery ()
+        public static DataQuery CreateDataQuery()
         {
-            var dataQuery = new DataQuery ();
+            var dataQuery = new DataQuery();
             var configuration = BusinessDomain.AppConfiguration;
             if (configuration != null)
             {
@@ -32,16 +32,16 @@ namespace Warehouse.Business
         /// <summary>
         /// The title of a result column.
         /// </summary>
-        public static string GetReportFieldColumnName ( DataQueryResult result, int columnIndex )
+        public static string GetReportFieldColumnName(DataQueryResult result, int columnIndex)
         {
-            if (result == null || result.Columns == null || columnIndex < 0 || columnIndex >= result.Columns.Length || result.Columns [columnIndex] == null)
+            if (result == null || result.Columns == null || columnIndex < 0 || columnIndex >= result.Columns.Length || result.Columns[columnIndex] == null)
                 return string.Empty;
 
-            var field = result.Columns [columnIndex].Field;
+            var field = result.Columns[columnIndex].Field;
             if (field == null)
                 return string.Empty;
 
-            return field.StrongField == (DataField) (-1) ? field.Field : Translator.GetReportFieldColumnName ( field );
+            return field.StrongField == (DataField)(-1) ? field.Field : Translator.GetReportFieldColumnName(field);
         }
 
         /// <summary>
@@ -49,9 +49,9 @@ namespace Warehouse.Business
         /// purchase and sale values, percents, operation numbers and types, payment types and
         /// user levels; OBJECT for anything else (shown as text).
         /// </summary>
-        public static DataType GetDataFieldType ( DbField field )
+        public static DataType GetDataFieldType(DbField field)
         {
-            if (field == null || string.IsNullOrEmpty ( field.Field ))
+            if (field == null || string.IsNullOrEmpty(field.Field))
                 return DataType.OBJECT;
 
             var name = field.Field;
@@ -102,19 +102,19 @@ namespace Warehouse.Business
                     return DataType.SalesValue;
             }
 
-            if (name.EndsWith ( "Percent", StringComparison.Ordinal ) || name.EndsWith ( "Discount", StringComparison.Ordinal ))
+            if (name.EndsWith("Percent", StringComparison.Ordinal) || name.EndsWith("Discount", StringComparison.Ordinal))
                 return DataType.Percent;
 
-            if (name.EndsWith ( "Quantity", StringComparison.Ordinal ) || name.EndsWith ( "QuantityInLocationUnitTotal", StringComparison.Ordinal ))
+            if (name.EndsWith("Quantity", StringComparison.Ordinal) || name.EndsWith("QuantityInLocationUnitTotal", StringComparison.Ordinal))
                 return DataType.GrossQuantity;
 
-            if (name.EndsWith ( "DateTime", StringComparison.Ordinal ) || name.EndsWith ( "TimeStamp", StringComparison.OrdinalIgnoreCase ))
+            if (name.EndsWith("DateTime", StringComparison.Ordinal) || name.EndsWith("TimeStamp", StringComparison.OrdinalIgnoreCase))
                 return DataType.DateTime;
 
-            if (name.EndsWith ( "Date", StringComparison.Ordinal ) || name.EndsWith ( "_DATE", StringComparison.Ordinal ) || name.StartsWith ( "DelPlanDate", StringComparison.Ordinal ))
+            if (name.EndsWith("Date", StringComparison.Ordinal) || name.EndsWith("_DATE", StringComparison.Ordinal) || name.StartsWith("DelPlanDate", StringComparison.Ordinal))
                 return DataType.Date;
 
-            if (name.EndsWith ( "Time", StringComparison.Ordinal ))
+            if (name.EndsWith("Time", StringComparison.Ordinal))
                 return DataType.Time;
 
             return DataType.OBJECT;

@@ -10,18 +10,18 @@ namespace Warehouse.Business
     /// </summary>
     public static class RestDataPlatform
     {
-        private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds ( 30 ) };
+        private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
         /// <summary>
         /// Requests <paramref name="uri"/> with GET and gives back the response body; a response
         /// that is not a success throws HttpRequestException.
         /// </summary>
-        public static async Task<string> GetAsync ( Uri uri )
+        public static async Task<string> GetAsync(Uri uri)
         {
-            using (HttpResponseMessage response = await client.GetAsync ( uri ).ConfigureAwait ( false ))
+            using (HttpResponseMessage response = await client.GetAsync(uri).ConfigureAwait(false))
             {
-                response.EnsureSuccessStatusCode ();
-                return await response.Content.ReadAsStringAsync ().ConfigureAwait ( false );
+                response.EnsureSuccessStatusCode();
+                return await response.Content.ReadAsStringAsync().ConfigureAwait(false);
             }
         }
     }

@@ -5,14 +5,14 @@ namespace Warehouse.Business
     /// </summary>
     public static class StringTranslationExtensions
     {
-        public static string Translate ( this string message )
+        public static string Translate(this string message)
         {
-            return Translator.GetString ( message );
+            return Translator.GetString(message);
         }
 
-        public static string GetString ( this string message )
+        public static string GetString(this string message)
         {
-            return Translator.GetString ( message );
+            return Translator.GetString(message);
         }
     }
 }

@@ -5,9 +5,9 @@ namespace Warehouse.Business
         /// <summary>
         /// The text of an Android string resource (Resource.String.*) in the current locale.
         /// </summary>
-        public static string GetString ( int resourceId )
+        public static string GetString(int resourceId)
         {
-            return global::Android.App.Application.Context.GetString ( resourceId );
+            return global::Android.App.Application.Context.GetString(resourceId);
         }
 
         /// <summary>
@@ -15,9 +15,9 @@ namespace Warehouse.Business
         /// context <paramref name="contextResourceId"/>. A resource id already names one text, so
         /// the context only documents the caller's meaning.
         /// </summary>
-        public static string GetString ( int resourceId, int contextResourceId )
+        public static string GetString(int resourceId, int contextResourceId)
         {
-            return GetString ( resourceId );
+            return GetString(resourceId);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Warehouse.Data
 
         public bool IsReadOnly { get; }
 
-        public DataCommandEventArgs ( string commandText, bool isReadOnly )
+        public DataCommandEventArgs(string commandText, bool isReadOnly)
         {
             CommandText = commandText;
             IsReadOnly = isReadOnly;

@@ -9,23 +9,23 @@ namespace Warehouse.Data
     /// </summary>
     public class DataFilter
     {
-        private DbField [] filteredFields;
-        private object [] values = new object [0];
+        private DbField[] filteredFields;
+        private object[] values = new object[0];
 
-        public DataFilter ()
-            : this ( DataFilterLogic.Equal )
+        public DataFilter()
+            : this(DataFilterLogic.Equal)
         {
         }
 
-        public DataFilter ( params DbField [] fields )
-            : this ( DataFilterLogic.Equal, fields )
+        public DataFilter(params DbField[] fields)
+            : this(DataFilterLogic.Equal, fields)
         {
         }
 
-        public DataFilter ( DataFilterLogic logic, params DbField [] fields )
+        public DataFilter(DataFilterLogic logic, params DbField[] fields)
         {
             Logic = logic;
-            filteredFields = fields ?? new DbField [0];
+            filteredFields = fields ?? new DbField[0];
             IsValid = true;
             ShowColumns = true;
         }
@@ -33,10 +33,10 @@ namespace Warehouse.Data
         /// <summary>
         /// The fields the condition tests; a row passes when any of them matches.
         /// </summary>
-        public DbField [] FilteredFields
+        public DbField[] FilteredFields
         {
             get { return filteredFields; }
-            set { filteredFields = value ?? new DbField [0]; }
+            set { filteredFields = value ?? new DbField[0]; }
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace Warehouse.Data
         /// </summary>
         public DbField Field
         {
-            get { return filteredFields.FirstOrDefault (); }
+            get { return filteredFields.FirstOrDefault(); }
         }
 
         /// <summary>
@@ -63,10 +63,10 @@ namespace Warehouse.Data
         /// The values compared with the fields. Range filters hold the lower bound at 0 and the
         /// upper bound at 1, either of which may be null for an open side.
         /// </summary>
-        public object [] Values
+        public object[] Values
         {
             get { return values; }
-            set { values = value ?? new object [0]; }
+            set { values = value ?? new object[0]; }
         }
 
         /// <summary>
@@ -79,10 +79,10 @@ namespace Warehouse.Data
         /// </summary>
         public bool ShowColumns { get; set; }
 
-        public override string ToString ()
+        public override string ToString()
         {
-            return string.Join ( ",", filteredFields.Select ( f => f == null ? string.Empty : f.Field ) ) + " " + Logic + " " +
-                string.Join ( ",", values.Select ( v => v == null ? "null" : v.ToString () ) );
+            return string.Join(",", filteredFields.Select(f => f == null ? string.Empty : f.Field)) + " " + Logic + " " +
+                string.Join(",", values.Select(v => v == null ? "null" : v.ToString()));
         }
     }
 }

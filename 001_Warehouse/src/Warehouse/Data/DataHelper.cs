@@ -16,8 +16,8 @@ namespace Warehouse.Data
     /// </summary>
     public static class DataHelper
     {
-        private static readonly object asyncCommandLock = new object ();
-        private static Task asyncCommand = Task.FromResult ( 0 );
+        private static readonly object asyncCommandLock = new object();
+        private static Task asyncCommand = Task.FromResult(0);
 
         public static string ProductName { get; set; }
 
@@ -50,98 +50,98 @@ namespace Warehouse.Data
         /// <summary>
         /// Passes a value read from the database through <see cref="GettingValueFromDb"/>.
         /// </summary>
-        public static object OnGettingValueFromDb ( DbField field, object value )
+        public static object OnGettingValueFromDb(DbField field, object value)
         {
-            return Raise ( GettingValueFromDb, field, value, null );
+            return Raise(GettingValueFromDb, field, value, null);
         }
 
         /// <summary>
         /// Passes a value to be written to the database through <see cref="SettingValueToDb"/>.
         /// </summary>
-        public static object OnSettingValueToDb ( DbField field, object value, int? maxLength )
+        public static object OnSettingValueToDb(DbField field, object value, int? maxLength)
         {
-            return Raise ( SettingValueToDb, field, value, maxLength );
+            return Raise(SettingValueToDb, field, value, maxLength);
         }
 
         /// <summary>
         /// Passes a value to be compared with a stored one through <see cref="CheckingValueIsModified"/>.
         /// </summary>
-        public static object OnCheckingValueIsModified ( DbField field, object value )
+        public static object OnCheckingValueIsModified(DbField field, object value)
         {
-            return Raise ( CheckingValueIsModified, field, value, null );
+            return Raise(CheckingValueIsModified, field, value, null);
         }
 
-        private static object Raise ( EventHandler<DbFieldEventArgs> handler, DbField field, object value, int? maxLength )
+        private static object Raise(EventHandler<DbFieldEventArgs> handler, DbField field, object value, int? maxLength)
         {
             if (handler == null)
                 return value;
 
-            DbFieldEventArgs args = new DbFieldEventArgs ( field ) { Value = value, MaxLength = maxLength };
-            handler ( null, args );
+            DbFieldEventArgs args = new DbFieldEventArgs(field) { Value = value, MaxLength = maxLength };
+            handler(null, args);
             return args.Value;
         }
 
         /// <summary>
         /// Runs the action on a background thread. An exception it throws is logged, not passed on.
         /// </summary>
-        public static void FireAndForget ( Action action )
+        public static void FireAndForget(Action action)
         {
             if (action == null)
                 return;
 
-            ThreadPool.QueueUserWorkItem ( state =>
+            ThreadPool.QueueUserWorkItem(state =>
             {
                 try
                 {
-                    action ();
+                    action();
                 }
                 catch (Exception ex)
                 {
-                    ErrorHandling.LogException ( ex );
+                    ErrorHandling.LogException(ex);
                 }
-            } );
+            });
         }
 
         /// <summary>
         /// Runs the command in the background after the commands started before it.
         /// </summary>
-        public static void StartAsyncCommand ( Action command )
+        public static void StartAsyncCommand(Action command)
         {
             if (command == null)
                 return;
 
             lock (asyncCommandLock)
             {
-                asyncCommand = asyncCommand.ContinueWith ( previous =>
+                asyncCommand = asyncCommand.ContinueWith(previous =>
                 {
                     try
                     {
-                        command ();
+                        command();
                     }
                     catch (Exception ex)
                     {
-                        ErrorHandling.LogException ( ex );
+                        ErrorHandling.LogException(ex);
                     }
-                }, TaskScheduler.Default );
+                }, TaskScheduler.Default);
             }
         }
 
         /// <summary>
         /// Waits until every command started by <see cref="StartAsyncCommand"/> has finished.
         /// </summary>
-        public static void WaitAsyncCommandFinished ()
+        public static void WaitAsyncCommandFinished()
         {
             Task pending;
             lock (asyncCommandLock)
                 pending = asyncCommand;
 
-            pending.Wait ();
+            pending.Wait();
         }
 
         /// <summary>
         /// True when the exception, or one of its inner exceptions, is a <typeparamref name="T"/>.
         /// </summary>
-        public static bool HasException<T> ( Exception exception ) where T : Exception
+        public static bool HasException<T>(Exception exception) where T : Exception
         {
             for (Exception current = exception; current != null; current = current.InnerException)
             {
@@ -149,7 +149,7 @@ namespace Warehouse.Data
                     return true;
 
                 AggregateException aggregate = current as AggregateException;
-                if (aggregate != null && aggregate.InnerExceptions.Any ( HasException<T> ))
+                if (aggregate != null && aggregate.InnerExceptions.Any(HasException<T>))
                     return true;
             }
 
@@ -159,14 +159,14 @@ namespace Warehouse.Data
         /// <summary>
         /// Unpacks gzip-compressed bytes.
         /// </summary>
-        public static byte [] GUnZip ( byte [] data )
+        public static byte[] GUnZip(byte[] data)
         {
-            using (MemoryStream input = new MemoryStream ( data ))
-            using (GZipStream gzip = new GZipStream ( input, CompressionMode.Decompress ))
-            using (MemoryStream output = new MemoryStream ())
+            using (MemoryStream input = new MemoryStream(data))
+            using (GZipStream gzip = new GZipStream(input, CompressionMode.Decompress))
+            using (MemoryStream output = new MemoryStream())
             {
-                gzip.CopyTo ( output );
-                return output.ToArray ();
+                gzip.CopyTo(output);
+                return output.ToArray();
             }
         }
 
@@ -174,25 +174,25 @@ namespace Warehouse.Data
         /// True when <paramref name="emails"/> is a valid e-mail address or, when
         /// <paramref name="allowMultiple"/>, a list of them separated by ',' or ';'.
         /// </summary>
-        public static bool IsValidEmail ( string emails, bool allowMultiple )
+        public static bool IsValidEmail(string emails, bool allowMultiple)
         {
-            if (string.IsNullOrWhiteSpace ( emails ))
+            if (string.IsNullOrWhiteSpace(emails))
                 return false;
 
-            string [] addresses = allowMultiple ?
-                emails.Split ( new [] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries ) :
-                new [] { emails };
+            string[] addresses = allowMultiple ?
+                emails.Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries) :
+                new[] { emails };
 
             if (addresses.Length == 0)
                 return false;
 
             foreach (string address in addresses)
             {
-                string trimmed = address.Trim ();
+                string trimmed = address.Trim();
                 try
                 {
-                    MailAddress parsed = new MailAddress ( trimmed );
-                    if (parsed.Address != trimmed || parsed.Host.IndexOf ( '.' ) <= 0)
+                    MailAddress parsed = new MailAddress(trimmed);
+                    if (parsed.Address != trimmed || parsed.Host.IndexOf('.') <= 0)
                         return false;
                 }
                 catch (FormatException)

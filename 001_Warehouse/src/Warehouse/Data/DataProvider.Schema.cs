@@ -15,16 +15,16 @@ namespace Warehouse.Data
         {
             public string Name;
             public string IdColumn;
-            public string [] EntityTypes = new string [0];
-            public KeyValuePair<string, Type> [] Columns = new KeyValuePair<string, Type> [0];
+            public string[] EntityTypes = new string[0];
+            public KeyValuePair<string, Type>[] Columns = new KeyValuePair<string, Type>[0];
         }
 
-        private static KeyValuePair<string, Type> C<TValue> ( string name ) => new KeyValuePair<string, Type> ( name, typeof ( TValue ) );
+        private static KeyValuePair<string, Type> C<TValue>(string name) => new KeyValuePair<string, Type>(name, typeof(TValue));
 
         private const string Entities = "Warehouse.Business.Entities.";
 
         /// <summary>The tables the program reads and writes.</summary>
-        protected static readonly TableDefinition [] Schema =
+        protected static readonly TableDefinition[] Schema =
         {
             new TableDefinition { Name = "Users", IdColumn = "UserId", EntityTypes = new [] { Entities + "User" } },
             new TableDefinition { Name = "UsersImages", IdColumn = "user_image_id", EntityTypes = new [] { Entities + "UserImage" } },
@@ -146,62 +146,62 @@ namespace Warehouse.Data
         /// The columns of a table: its extra columns, then the stored [DbColumn] members of its
         /// entity types and of all the types of this assembly derived from them; the id first.
         /// </summary>
-        protected static List<KeyValuePair<string, Type>> GetTableColumns ( TableDefinition table, out string idColumn )
+        protected static List<KeyValuePair<string, Type>> GetTableColumns(TableDefinition table, out string idColumn)
         {
-            var columns = new List<KeyValuePair<string, Type>> ();
-            var seen = new HashSet<string> ( StringComparer.OrdinalIgnoreCase );
+            var columns = new List<KeyValuePair<string, Type>>();
+            var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             idColumn = table.IdColumn;
 
-            Type [] assemblyTypes;
+            Type[] assemblyTypes;
             try
             {
-                assemblyTypes = typeof ( DataProvider ).Assembly.GetTypes ();
+                assemblyTypes = typeof(DataProvider).Assembly.GetTypes();
             }
-            catch ( System.Reflection.ReflectionTypeLoadException ex )
+            catch (System.Reflection.ReflectionTypeLoadException ex)
             {
                 // Types that need an assembly missing at run time are left out.
-                assemblyTypes = ex.Types.Where ( t => t != null ).ToArray ();
+                assemblyTypes = ex.Types.Where(t => t != null).ToArray();
             }
-            foreach ( var typeName in table.EntityTypes )
+            foreach (var typeName in table.EntityTypes)
             {
-                var baseType = typeof ( DataProvider ).Assembly.GetType ( typeName );
-                if ( baseType == null )
+                var baseType = typeof(DataProvider).Assembly.GetType(typeName);
+                if (baseType == null)
                     continue;
 
-                foreach ( var type in new [] { baseType }.Concat ( assemblyTypes.Where ( t => t != baseType && baseType.IsAssignableFrom ( t ) && !t.ContainsGenericParameters ) ) )
-                    foreach ( var map in GetColumnMaps ( type ) )
+                foreach (var type in new[] { baseType }.Concat(assemblyTypes.Where(t => t != baseType && baseType.IsAssignableFrom(t) && !t.ContainsGenericParameters)))
+                    foreach (var map in GetColumnMaps(type))
                     {
-                        if ( idColumn == null )
+                        if (idColumn == null)
                             idColumn = map.Name;
-                        if ( !map.ReadOnly && seen.Add ( map.Name ) )
-                            columns.Add ( new KeyValuePair<string, Type> ( map.Name, map.Type ) );
+                        if (!map.ReadOnly && seen.Add(map.Name))
+                            columns.Add(new KeyValuePair<string, Type>(map.Name, map.Type));
                     }
             }
 
-            foreach ( var column in table.Columns )
-                if ( seen.Add ( column.Key ) )
-                    columns.Add ( column );
+            foreach (var column in table.Columns)
+                if (seen.Add(column.Key))
+                    columns.Add(column);
 
             var id = idColumn;
-            columns.RemoveAll ( c => string.Equals ( c.Key, id, StringComparison.OrdinalIgnoreCase ) );
+            columns.RemoveAll(c => string.Equals(c.Key, id, StringComparison.OrdinalIgnoreCase));
             return columns;
         }
 
         /// <summary>CREATE TABLE statements of the whole schema.</summary>
-        protected IEnumerable<string> GetCreateTableStatements ( bool ifNotExists = false )
+        protected IEnumerable<string> GetCreateTableStatements(bool ifNotExists = false)
         {
-            foreach ( var table in Schema )
+            foreach (var table in Schema)
             {
                 string idColumn;
-                var columns = GetTableColumns ( table, out idColumn );
-                var definitions = new List<string> { Quote ( idColumn ?? "Id" ) + " " + AutoIdColumnType };
-                definitions.AddRange ( columns.Select ( c => Quote ( c.Key ) + " " + GetColumnType ( c.Value, null ) ) );
-                yield return "CREATE TABLE " + ( ifNotExists ? "IF NOT EXISTS " : string.Empty ) + table.Name + " ( " + string.Join ( ", ", definitions ) + " )";
+                var columns = GetTableColumns(table, out idColumn);
+                var definitions = new List<string> { Quote(idColumn ?? "Id") + " " + AutoIdColumnType };
+                definitions.AddRange(columns.Select(c => Quote(c.Key) + " " + GetColumnType(c.Value, null)));
+                yield return "CREATE TABLE " + (ifNotExists ? "IF NOT EXISTS " : string.Empty) + table.Name + " ( " + string.Join(", ", definitions) + " )";
             }
         }
 
         /// <summary>Quotes a column name so that names like Order or Key can be used.</summary>
-        protected virtual string Quote ( string name )
+        protected virtual string Quote(string name)
         {
             return "\"" + name + "\"";
         }
@@ -210,32 +210,32 @@ namespace Warehouse.Data
         /// Creates a new database with every table of the schema and the default user
         /// (id 1, owner) and selects it. The progress callback gets 0..100.
         /// </summary>
-        public virtual void CreateDatabase ( string databaseName, CreateDatabaseType type, Action<double> progressCallback )
+        public virtual void CreateDatabase(string databaseName, CreateDatabaseType type, Action<double> progressCallback)
         {
-            CreateEmptyDatabase ( databaseName );
+            CreateEmptyDatabase(databaseName);
             Database = databaseName;
 
-            var statements = GetCreateTableStatements ().ToList ();
-            BeginTransaction ();
+            var statements = GetCreateTableStatements().ToList();
+            BeginTransaction();
             try
             {
-                for ( var i = 0; i < statements.Count; i++ )
+                for (var i = 0; i < statements.Count; i++)
                 {
-                    ExecuteNonQuery ( statements [i] );
-                    progressCallback?.Invoke ( 90.0 * ( i + 1 ) / statements.Count );
+                    ExecuteNonQuery(statements[i]);
+                    progressCallback?.Invoke(90.0 * (i + 1) / statements.Count);
                 }
 
-                ExecuteNonQuery ( "INSERT INTO Users ( UserId, UserName, UserCode, UserLevel, \"Order\", DeletedFlag ) VALUES ( 1, @name, '', @level, 0, 0 )",
-                    new DbParam ( "@name", "Owner" ), new DbParam ( "@level", Warehouse.Business.Entities.UserAccessLevel.Owner ) );
-                InsertDefaultRows ();
-                CommitTransaction ();
+                ExecuteNonQuery("INSERT INTO Users ( UserId, UserName, UserCode, UserLevel, \"Order\", DeletedFlag ) VALUES ( 1, @name, '', @level, 0, 0 )",
+                    new DbParam("@name", "Owner"), new DbParam("@level", Warehouse.Business.Entities.UserAccessLevel.Owner));
+                InsertDefaultRows();
+                CommitTransaction();
             }
             catch
             {
-                RollbackTransaction ();
+                RollbackTransaction();
                 throw;
             }
-            progressCallback?.Invoke ( 100 );
+            progressCallback?.Invoke(100);
         }
 
         /// <summary>
@@ -243,20 +243,20 @@ namespace Warehouse.Data
         /// payment type 1 (cash), payment account 1 and the base turnover types (their ids are
         /// the BaseTurnoverType values).
         /// </summary>
-        private void InsertDefaultRows ()
+        private void InsertDefaultRows()
         {
-            InsertRow ( "objects", Col ( "ID", 1L ), Col ( "LocationCode", string.Empty ), Col ( "LocationName", "Default" ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
-            InsertRow ( "Partners", Col ( "PartnerId", 1L ), Col ( "PartnerCode", string.Empty ), Col ( "PartnerName", "Default" ), Col ( "PartnerAddress", string.Empty ), Col ( "GroupId", 1L ), Col ( "DeletedFlag", 0L ) );
-            InsertRow ( "goods", Col ( "ItemId", 1L ), Col ( "ItemCode", string.Empty ), Col ( "ItemName", "Default" ), Col ( "ItemMeasUnit", string.Empty ), Col ( "ItemMeasUnitRatio", 1.0 ),
-                Col ( "ItemType", Warehouse.Business.Entities.ItemType.Good ), Col ( "ItemVatGroupId", 1L ), Col ( "GroupId", 1L ), Col ( "ItemParentId", -1L ), Col ( "DeletedFlag", 0L ) );
-            InsertRow ( "VATGroups", Col ( "VATGroupId", 1L ), Col ( "VATGroupCode", string.Empty ), Col ( "VATGroupName", "Default" ), Col ( "VATGroupValue", 0.0 ) );
-            InsertRow ( "PaymentTypes", Col ( "PaymentTypeId", 1L ), Col ( "PaymentTypeCode", string.Empty ), Col ( "PaymentType_Name", "Cash" ),
-                Col ( "PaymentType_Type", BasePaymentType.Cash ), Col ( "PaymentTypePrintCashReceiptByDefault", true ) );
-            InsertRow ( "PaymentAccounts", Col ( "PaymentAccountId", 1L ), Col ( "PaymentAccountCode", string.Empty ), Col ( "PaymentAccountName", "Default" ) );
-            foreach ( Warehouse.Business.Entities.BaseTurnoverType type in Enum.GetValues ( typeof ( Warehouse.Business.Entities.BaseTurnoverType ) ) )
-                InsertRow ( "TurnoverTypes", Col ( "TurnoverTypeId", (long) type ), Col ( "TurnoverTypeCode", string.Empty ), Col ( "TurnoverTypeName", type.ToString () ),
-                    Col ( "TurnoverTypeBaseType", type ) );
-            InsertRow ( "Configuration", Col ( "ConfigurationKey", DatabaseVersionKey ), Col ( "UserID", -1L ), Col ( "ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString () ) );
+            InsertRow("objects", Col("ID", 1L), Col("LocationCode", string.Empty), Col("LocationName", "Default"), Col("GroupId", 1L), Col("DeletedFlag", 0L));
+            InsertRow("Partners", Col("PartnerId", 1L), Col("PartnerCode", string.Empty), Col("PartnerName", "Default"), Col("PartnerAddress", string.Empty), Col("GroupId", 1L), Col("DeletedFlag", 0L));
+            InsertRow("goods", Col("ItemId", 1L), Col("ItemCode", string.Empty), Col("ItemName", "Default"), Col("ItemMeasUnit", string.Empty), Col("ItemMeasUnitRatio", 1.0),
+                Col("ItemType", Warehouse.Business.Entities.ItemType.Good), Col("ItemVatGroupId", 1L), Col("GroupId", 1L), Col("ItemParentId", -1L), Col("DeletedFlag", 0L));
+            InsertRow("VATGroups", Col("VATGroupId", 1L), Col("VATGroupCode", string.Empty), Col("VATGroupName", "Default"), Col("VATGroupValue", 0.0));
+            InsertRow("PaymentTypes", Col("PaymentTypeId", 1L), Col("PaymentTypeCode", string.Empty), Col("PaymentType_Name", "Cash"),
+                Col("PaymentType_Type", BasePaymentType.Cash), Col("PaymentTypePrintCashReceiptByDefault", true));
+            InsertRow("PaymentAccounts", Col("PaymentAccountId", 1L), Col("PaymentAccountCode", string.Empty), Col("PaymentAccountName", "Default"));
+            foreach (Warehouse.Business.Entities.BaseTurnoverType type in Enum.GetValues(typeof(Warehouse.Business.Entities.BaseTurnoverType)))
+                InsertRow("TurnoverTypes", Col("TurnoverTypeId", (long)type), Col("TurnoverTypeCode", string.Empty), Col("TurnoverTypeName", type.ToString()),
+                    Col("TurnoverTypeBaseType", type));
+            InsertRow("Configuration", Col("ConfigurationKey", DatabaseVersionKey), Col("UserID", -1L), Col("ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString()));
         }
 
         private const string DatabaseVersionKey = "DatabaseVersion";
@@ -265,21 +265,21 @@ namespace Warehouse.Data
         /// Throws an upgradeable DBVersionException when the selected database was made for an older
         /// schema: its stored DatabaseVersion is missing or lower than the schema version of the program.
         /// </summary>
-        public void CheckCompatibility ()
+        public void CheckCompatibility()
         {
-            string version = ExecuteScalar<string> ( "SELECT ConfigurationValue FROM Configuration WHERE ConfigurationKey = @key", new DbParam ( "@key", DatabaseVersionKey ) );
+            string version = ExecuteScalar<string>("SELECT ConfigurationValue FROM Configuration WHERE ConfigurationKey = @key", new DbParam("@key", DatabaseVersionKey));
             int number;
-            if ( !int.TryParse ( version, out number ) || number < SQL.DataProvider.SchemaVersion )
-                throw new Warehouse.Business.DBVersionException ( SQL.DataProvider.SchemaVersion.ToString (), version ) { Upgradeable = true };
+            if (!int.TryParse(version, out number) || number < SQL.DataProvider.SchemaVersion)
+                throw new Warehouse.Business.DBVersionException(SQL.DataProvider.SchemaVersion.ToString(), version) { Upgradeable = true };
         }
 
         /// <summary>Brings the selected database to the program's schema: adds the tables it lacks and stores the schema version.</summary>
-        public void UpgradeDatabase ()
+        public void UpgradeDatabase()
         {
-            foreach ( string statement in GetCreateTableStatements ( true ) )
-                ExecuteNonQuery ( statement );
-            DeleteConfiguration ( DatabaseVersionKey, -1 );
-            InsertRow ( "Configuration", Col ( "ConfigurationKey", DatabaseVersionKey ), Col ( "UserID", -1L ), Col ( "ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString () ) );
+            foreach (string statement in GetCreateTableStatements(true))
+                ExecuteNonQuery(statement);
+            DeleteConfiguration(DatabaseVersionKey, -1);
+            InsertRow("Configuration", Col("ConfigurationKey", DatabaseVersionKey), Col("UserID", -1L), Col("ConfigurationValue", SQL.DataProvider.SchemaVersion.ToString()));
         }
     }
 }

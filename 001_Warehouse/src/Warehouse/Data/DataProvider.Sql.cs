@@ -15,34 +15,34 @@ namespace Warehouse.Data
         #region Running queries
 
         /// <summary>Runs a query and reads its rows into T.</summary>
-        public LazyListModel<T> ExecuteLazyModel<T> ( string commandText, params DbParam [] parameters )
+        public LazyListModel<T> ExecuteLazyModel<T>(string commandText, params DbParam[] parameters)
         {
-            return ToModel ( ExecuteList<T> ( commandText, parameters ) );
+            return ToModel(ExecuteList<T>(commandText, parameters));
         }
 
         /// <summary>The first row of a query as column name -> value, or null when there is none.</summary>
-        public Dictionary<string, object> ExecuteObject ( string commandText, params DbParam [] parameters )
+        public Dictionary<string, object> ExecuteObject(string commandText, params DbParam[] parameters)
         {
-            var table = ExecuteDataTable ( commandText, parameters );
-            if ( table.Rows.Count == 0 )
+            var table = ExecuteDataTable(commandText, parameters);
+            if (table.Rows.Count == 0)
                 return null;
 
-            var result = new Dictionary<string, object> ( StringComparer.OrdinalIgnoreCase );
-            foreach ( DataColumn column in table.Columns )
-                result [column.ColumnName] = table.Rows [0] [column] is DBNull ? null : table.Rows [0] [column];
+            var result = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            foreach (DataColumn column in table.Columns)
+                result[column.ColumnName] = table.Rows[0][column] is DBNull ? null : table.Rows[0][column];
             return result;
         }
 
         /// <summary>Builds the statement parts that write objects (see SqlHelper).</summary>
-        public virtual SqlHelper GetSqlHelper ()
+        public virtual SqlHelper GetSqlHelper()
         {
-            return new SqlHelper ();
+            return new SqlHelper();
         }
 
         /// <summary>The [DbColumn] members of a type with their attributes.</summary>
-        public static DbColumnManager [] GetDBManagers ( Type type )
+        public static DbColumnManager[] GetDBManagers(Type type)
         {
-            return DbColumnManager.GetManagers ( type );
+            return DbColumnManager.GetManagers(type);
         }
 
         #endregion
@@ -68,7 +68,7 @@ namespace Warehouse.Data
         };
 
         /// <summary>Fields of an operation that are not columns of the Operations table (they are joined or computed).</summary>
-        public static readonly DataField [] OperationNonDBFields =
+        public static readonly DataField[] OperationNonDBFields =
         {
             DataField.PartnerName, DataField.LocationName, DataField.UserName, DataField.ItemCode, DataField.ItemName
         };
@@ -108,35 +108,35 @@ namespace Warehouse.Data
         #region Store changes from synchronised rows
 
         /// <summary>The value of a column in the helper's parameters, named with or without '@'.</summary>
-        private static object GetSyncedValue ( SqlHelper helper, string column )
+        private static object GetSyncedValue(SqlHelper helper, string column)
         {
-            var parameter = helper.Parameters.LastOrDefault ( p => string.Equals ( ( p.ParameterName ?? string.Empty ).TrimStart ( '@' ), column, StringComparison.OrdinalIgnoreCase ) );
+            var parameter = helper.Parameters.LastOrDefault(p => string.Equals((p.ParameterName ?? string.Empty).TrimStart('@'), column, StringComparison.OrdinalIgnoreCase));
             return parameter?.Value;
         }
 
         /// <summary>The synchronised line in the helper's parameters (item, location, lot, quantity).</summary>
-        private StockRow GetSyncedStockRow ( SqlHelper helper, bool useLots )
+        private StockRow GetSyncedStockRow(SqlHelper helper, bool useLots)
         {
-            var lot = useLots ? ToLong ( GetSyncedValue ( helper, "LotId" ) ) : 1L;
+            var lot = useLots ? ToLong(GetSyncedValue(helper, "LotId")) : 1L;
             return new StockRow
             {
-                ItemId = ToLong ( GetSyncedValue ( helper, "ItemId" ) ),
-                LocationId = ToLong ( GetSyncedValue ( helper, "LocationId" ) ),
+                ItemId = ToLong(GetSyncedValue(helper, "ItemId")),
+                LocationId = ToLong(GetSyncedValue(helper, "LocationId")),
                 LotId = lot > 0 ? lot : 1L,
-                Applied = ToDouble ( GetSyncedValue ( helper, DetailQuantityColumn ) )
+                Applied = ToDouble(GetSyncedValue(helper, DetailQuantityColumn))
             };
         }
 
         /// <summary>A transfer line that arrived from another device brings its quantity into its location.</summary>
-        public void ApplyTransferInInsertToStore ( SqlHelper helper, bool useLots )
+        public void ApplyTransferInInsertToStore(SqlHelper helper, bool useLots)
         {
-            ApplyStock ( GetSyncedStockRow ( helper, useLots ) );
+            ApplyStock(GetSyncedStockRow(helper, useLots));
         }
 
         /// <summary>A transfer line removed by another device takes its quantity back out of its location.</summary>
-        public void ApplyTransferOutDeleteToStore ( SqlHelper helper, bool useLots )
+        public void ApplyTransferOutDeleteToStore(SqlHelper helper, bool useLots)
         {
-            UndoStock ( GetSyncedStockRow ( helper, useLots ) );
+            UndoStock(GetSyncedStockRow(helper, useLots));
         }
 
         #endregion

@@ -11,20 +11,20 @@ namespace Warehouse.Data
     public class DataQuery
     {
         private readonly List<DataFilter> filters;
-        private DbField [] idFields = new DbField [0];
-        private object [] idValues = new object [0];
+        private DbField[] idFields = new DbField[0];
+        private object[] idValues = new object[0];
 
-        public DataQuery ()
+        public DataQuery()
         {
-            filters = new List<DataFilter> ();
+            filters = new List<DataFilter>();
             OrderDirection = SortDirection.Ascending;
         }
 
-        public DataQuery ( params DataFilter [] filters )
-            : this ()
+        public DataQuery(params DataFilter[] filters)
+            : this()
         {
             if (filters != null)
-                this.filters.AddRange ( filters );
+                this.filters.AddRange(filters);
         }
 
         public List<DataFilter> Filters
@@ -62,7 +62,7 @@ namespace Warehouse.Data
         /// <summary>
         /// The result fields whose values make a row's id.
         /// </summary>
-        public DbField [] IdFields
+        public DbField[] IdFields
         {
             get { return idFields; }
         }
@@ -70,7 +70,7 @@ namespace Warehouse.Data
         /// <summary>
         /// Fixed parts of every row's id (such as the operation type of the rows).
         /// </summary>
-        public object [] IdValues
+        public object[] IdValues
         {
             get { return idValues; }
         }
@@ -78,27 +78,27 @@ namespace Warehouse.Data
         /// <summary>
         /// Rows are identified by two fields of <paramref name="table"/> plus the fixed values given.
         /// </summary>
-        public void SetComplexId ( DbTable table, DbField firstField, DbField secondField, params object [] values )
+        public void SetComplexId(DbTable table, DbField firstField, DbField secondField, params object[] values)
         {
             IdTable = table;
-            idFields = new [] { firstField, secondField };
-            idValues = values ?? new object [0];
+            idFields = new[] { firstField, secondField };
+            idValues = values ?? new object[0];
         }
 
         /// <summary>
         /// Rows are identified by one field of <paramref name="table"/> plus the fixed value given.
         /// </summary>
-        public void SetSimpleId ( DbTable table, DbField field, object value )
+        public void SetSimpleId(DbTable table, DbField field, object value)
         {
             IdTable = table;
-            idFields = new [] { field };
-            idValues = new [] { value };
+            idFields = new[] { field };
+            idValues = new[] { value };
         }
 
         /// <summary>
         /// Takes the row id of another query.
         /// </summary>
-        protected void CopyIdFrom ( DataQuery other )
+        protected void CopyIdFrom(DataQuery other)
         {
             IdTable = other.IdTable;
             idFields = other.idFields;

@@ -8,10 +8,10 @@ namespace Warehouse.Data
     /// </summary>
     public class DataQueryResult : DataQuery
     {
-        public DataQueryResult ( DataQuery query )
-            : base ( query == null ? new DataFilter [0] : query.Filters.ToArray () )
+        public DataQueryResult(DataQuery query)
+            : base(query == null ? new DataFilter[0] : query.Filters.ToArray())
         {
-            Columns = new ColumnInfo [0];
+            Columns = new ColumnInfo[0];
             if (query == null)
                 return;
 
@@ -20,10 +20,10 @@ namespace Warehouse.Data
             VatIsIncluded = query.VatIsIncluded;
             CurrencyPrecision = query.CurrencyPrecision;
             RoundPrices = query.RoundPrices;
-            CopyIdFrom ( query );
+            CopyIdFrom(query);
         }
 
-        public ColumnInfo [] Columns { get; set; }
+        public ColumnInfo[] Columns { get; set; }
 
         /// <summary>
         /// The rows; each row holds one cell per column of <see cref="Columns"/>.
@@ -33,20 +33,20 @@ namespace Warehouse.Data
         /// <summary>
         /// Renames the result column whose field is named <paramref name="oldName"/>.
         /// </summary>
-        public void RenameColumn ( string oldName, string newName )
+        public void RenameColumn(string oldName, string newName)
         {
             if (Columns == null)
                 return;
 
             for (int i = 0; i < Columns.Length; i++)
             {
-                ColumnInfo column = Columns [i];
+                ColumnInfo column = Columns[i];
                 if (column == null || column.Field == null || column.Field.Field != oldName)
                     continue;
 
-                Columns [i] = new ColumnInfo { Field = newName, IsHidden = column.IsHidden };
+                Columns[i] = new ColumnInfo { Field = newName, IsHidden = column.IsHidden };
                 if (Result != null && i < Result.Columns.Count)
-                    Result.Columns [i] = newName;
+                    Result.Columns[i] = newName;
             }
         }
     }

@@ -12,27 +12,27 @@ namespace Warehouse.Data
         private readonly DataField strongField;
         private readonly string field;
 
-        public DbField ( DataField field )
+        public DbField(DataField field)
         {
             strongField = field;
-            this.field = field.ToString ();
+            this.field = field.ToString();
         }
 
         /// <summary>
         /// A field known only by its column name. When the name is a <see cref="DataField"/>
         /// member, the field is that member.
         /// </summary>
-        public DbField ( string field )
+        public DbField(string field)
         {
             if (field == null)
-                throw new ArgumentNullException ( nameof (field) );
+                throw new ArgumentNullException(nameof(field));
 
             this.field = field;
             DataField parsed;
-            if (Enum.TryParse ( field, false, out parsed ) && Enum.IsDefined ( typeof (DataField), parsed ))
+            if (Enum.TryParse(field, false, out parsed) && Enum.IsDefined(typeof(DataField), parsed))
                 strongField = parsed;
             else
-                strongField = (DataField) (-1);
+                strongField = (DataField)(-1);
         }
 
         /// <summary>
@@ -51,60 +51,60 @@ namespace Warehouse.Data
             get { return this.field; }
         }
 
-        public static implicit operator DbField ( DataField field )
+        public static implicit operator DbField(DataField field)
         {
-            return new DbField ( field );
+            return new DbField(field);
         }
 
         /// <summary>
         /// A field known by its column name (see <see cref="DbField(string)"/>).
         /// </summary>
-        public static implicit operator DbField ( string field )
+        public static implicit operator DbField(string field)
         {
-            return field == null ? null : new DbField ( field );
+            return field == null ? null : new DbField(field);
         }
 
-        public static bool operator == ( DbField left, DbField right )
+        public static bool operator ==(DbField left, DbField right)
         {
-            if (ReferenceEquals ( left, right ))
+            if (ReferenceEquals(left, right))
                 return true;
-            if (ReferenceEquals ( left, null ) || ReferenceEquals ( right, null ))
+            if (ReferenceEquals(left, null) || ReferenceEquals(right, null))
                 return false;
 
-            return left.Equals ( right );
+            return left.Equals(right);
         }
 
-        public static bool operator != ( DbField left, DbField right )
+        public static bool operator !=(DbField left, DbField right)
         {
             return !(left == right);
         }
 
-        public bool Equals ( DbField other )
+        public bool Equals(DbField other)
         {
-            if (ReferenceEquals ( other, null ))
+            if (ReferenceEquals(other, null))
                 return false;
 
-            return string.Equals ( field, other.field, StringComparison.Ordinal );
+            return string.Equals(field, other.field, StringComparison.Ordinal);
         }
 
-        public override bool Equals ( object obj )
+        public override bool Equals(object obj)
         {
             DbField other = obj as DbField;
             if (other != null)
-                return Equals ( other );
+                return Equals(other);
 
             if (obj is DataField)
-                return Equals ( new DbField ( (DataField) obj ) );
+                return Equals(new DbField((DataField)obj));
 
             return false;
         }
 
-        public override int GetHashCode ()
+        public override int GetHashCode()
         {
-            return StringComparer.Ordinal.GetHashCode ( field );
+            return StringComparer.Ordinal.GetHashCode(field);
         }
 
-        public override string ToString ()
+        public override string ToString()
         {
             return field;
         }

@@ -9,23 +9,23 @@ namespace Warehouse.Data
     /// </summary>
     public class DbFieldByNameJsonConverter : JsonConverter
     {
-        public override bool CanConvert ( Type objectType )
+        public override bool CanConvert(Type objectType)
         {
-            return objectType == typeof (DbField);
+            return objectType == typeof(DbField);
         }
 
-        public override void WriteJson ( JsonWriter writer, object value, JsonSerializer serializer )
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
             DbField field = value as DbField;
             if (field == null)
-                writer.WriteNull ();
+                writer.WriteNull();
             else
-                writer.WriteValue ( field.Field );
+                writer.WriteValue(field.Field);
         }
 
-        public override object ReadJson ( JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer )
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            return DbFieldByNameJsonReader.ReadField ( reader );
+            return DbFieldByNameJsonReader.ReadField(reader);
         }
     }
 }

@@ -16,24 +16,24 @@ namespace Warehouse.Data
             get { return false; }
         }
 
-        public override bool CanConvert ( Type objectType )
+        public override bool CanConvert(Type objectType)
         {
-            return objectType == typeof (DbField);
+            return objectType == typeof(DbField);
         }
 
-        public override void WriteJson ( JsonWriter writer, object value, JsonSerializer serializer )
+        public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            throw new NotSupportedException ();
+            throw new NotSupportedException();
         }
 
-        public override object ReadJson ( JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer )
+        public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            return ReadField ( reader );
+            return ReadField(reader);
         }
 
-        internal static DbField ReadField ( JsonReader reader )
+        internal static DbField ReadField(JsonReader reader)
         {
-            JToken token = JToken.Load ( reader );
+            JToken token = JToken.Load(reader);
             switch (token.Type)
             {
                 case JTokenType.Null:
@@ -41,33 +41,33 @@ namespace Warehouse.Data
                     return null;
 
                 case JTokenType.String:
-                    return FromName ( (string) token );
+                    return FromName((string)token);
 
                 case JTokenType.Integer:
-                    return new DbField ( (DataField) (int) (long) token );
+                    return new DbField((DataField)(int)(long)token);
 
                 case JTokenType.Object:
-                    JObject obj = (JObject) token;
-                    JToken name = obj.GetValue ( "Field", StringComparison.OrdinalIgnoreCase );
+                    JObject obj = (JObject)token;
+                    JToken name = obj.GetValue("Field", StringComparison.OrdinalIgnoreCase);
                     if (name != null && name.Type == JTokenType.String)
-                        return FromName ( (string) name );
+                        return FromName((string)name);
 
-                    JToken strong = obj.GetValue ( "StrongField", StringComparison.OrdinalIgnoreCase );
+                    JToken strong = obj.GetValue("StrongField", StringComparison.OrdinalIgnoreCase);
                     if (strong != null && strong.Type == JTokenType.Integer)
-                        return new DbField ( (DataField) (int) (long) strong );
+                        return new DbField((DataField)(int)(long)strong);
                     if (strong != null && strong.Type == JTokenType.String)
-                        return FromName ( (string) strong );
+                        return FromName((string)strong);
 
                     return null;
 
                 default:
-                    throw new JsonSerializationException ( "A data field cannot be read from " + token.Type + "." );
+                    throw new JsonSerializationException("A data field cannot be read from " + token.Type + ".");
             }
         }
 
-        private static DbField FromName ( string name )
+        private static DbField FromName(string name)
         {
-            return string.IsNullOrEmpty ( name ) ? null : new DbField ( name );
+            return string.IsNullOrEmpty(name) ? null : new DbField(name);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Warehouse.Data
     /// </summary>
     public class DbFieldEventArgs : EventArgs
     {
-        public DbFieldEventArgs ( DbField field )
+        public DbFieldEventArgs(DbField field)
         {
             Field = field;
         }

@@ -5,7 +5,7 @@ namespace Warehouse.Data
     /// </summary>
     public class DbParam
     {
-        public DbParam ( string parameterName, object value )
+        public DbParam(string parameterName, object value)
         {
             ParameterName = parameterName;
             Value = value;
@@ -15,7 +15,7 @@ namespace Warehouse.Data
 
         public object Value { get; set; }
 
-        public override string ToString ()
+        public override string ToString()
         {
             return ParameterName + "=" + Value;
         }

@@ -21,35 +21,35 @@ namespace Warehouse.Data
         private bool completed;
         private bool disposed;
 
-        public DbTransaction ( DataProvider provider )
-            : this ( provider, IsolationLevel.ReadCommitted )
+        public DbTransaction(DataProvider provider)
+            : this(provider, IsolationLevel.ReadCommitted)
         {
         }
 
-        public DbTransaction ( DataProvider provider, IsolationLevel isolation )
+        public DbTransaction(DataProvider provider, IsolationLevel isolation)
         {
             if (provider == null)
-                throw new ArgumentNullException ( nameof (provider) );
+                throw new ArgumentNullException(nameof(provider));
 
             this.provider = provider;
-            context = TransactionContext.GetCurrent ( provider );
+            context = TransactionContext.GetCurrent(provider);
             if (context == null)
             {
-                context = new TransactionContext ();
+                context = new TransactionContext();
                 ownsContext = true;
-                TransactionContext.SetCurrent ( context, provider );
+                TransactionContext.SetCurrent(context, provider);
             }
 
-            context.Enter ();
+            context.Enter();
             try
             {
-                provider.BeginTransaction ( isolation );
+                provider.BeginTransaction(isolation);
             }
             catch
             {
-                context.Leave ( false );
+                context.Leave(false);
                 if (ownsContext)
-                    TransactionContext.SetCurrent ( null, provider );
+                    TransactionContext.SetCurrent(null, provider);
                 disposed = true;
                 throw;
             }
@@ -60,60 +60,60 @@ namespace Warehouse.Data
         /// <paramref name="includeChildren"/>, of the objects in its lists: details, payments) so
         /// that a rollback puts it back. An object is kept once, as it was first passed.
         /// </summary>
-        public void SnapshotObject ( object obj, bool includeChildren = true )
+        public void SnapshotObject(object obj, bool includeChildren = true)
         {
-            context.Snapshot ( obj, includeChildren );
+            context.Snapshot(obj, includeChildren);
         }
 
         /// <summary>
         /// The state kept so far by <see cref="SnapshotObject"/>: for each object its field values
         /// by member name. <see cref="TransactionContext.RollbackSnapshots"/> puts it back.
         /// </summary>
-        public Dictionary<object, Dictionary<string, object>> GetSnapshotInfo ()
+        public Dictionary<object, Dictionary<string, object>> GetSnapshotInfo()
         {
-            return context.GetSnapshots ();
+            return context.GetSnapshots();
         }
 
         /// <summary>
         /// Marks the work as done: the changes are kept when the transaction ends.
         /// </summary>
-        public void Complete ()
+        public void Complete()
         {
             if (disposed)
-                throw new InvalidOperationException ( "The transaction has already ended." );
+                throw new InvalidOperationException("The transaction has already ended.");
 
             completed = true;
         }
 
-        public void Dispose ()
+        public void Dispose()
         {
             if (disposed)
                 return;
 
             disposed = true;
-            bool outermost = context.Leave ( completed );
+            bool outermost = context.Leave(completed);
             try
             {
                 if (completed)
-                    provider.CommitTransaction ();
+                    provider.CommitTransaction();
                 else
-                    provider.RollbackTransaction ();
+                    provider.RollbackTransaction();
             }
             finally
             {
                 if (outermost)
                 {
                     if (ownsContext)
-                        TransactionContext.SetCurrent ( null, provider );
+                        TransactionContext.SetCurrent(null, provider);
 
                     if (context.Failed)
-                        context.RollbackSnapshots ();
+                        context.RollbackSnapshots();
                 }
             }
 
             // The outermost transaction kept its changes: they count as one command executed outside a transaction.
             if (outermost && !context.Failed)
-                provider.OnTransactionCommitted ();
+                provider.OnTransactionCommitted();
         }
     }
 }

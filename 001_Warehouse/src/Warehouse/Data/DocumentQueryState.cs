@@ -8,18 +8,18 @@ namespace Warehouse.Data
     /// </summary>
     public static class DocumentQueryState
     {
-        private static readonly Dictionary<string, DataQuery> queries = new Dictionary<string, DataQuery> ();
+        private static readonly Dictionary<string, DataQuery> queries = new Dictionary<string, DataQuery>();
 
-        public static bool TryGetByClass ( string className, out DataQuery query )
+        public static bool TryGetByClass(string className, out DataQuery query)
         {
             lock (queries)
-                return queries.TryGetValue ( className, out query );
+                return queries.TryGetValue(className, out query);
         }
 
-        public static void SetByClass ( string className, DataQuery query )
+        public static void SetByClass(string className, DataQuery query)
         {
             lock (queries)
-                queries [className] = query;
+                queries[className] = query;
         }
     }
 }

@@ -21,26 +21,26 @@ namespace Warehouse.Data
         /// The one-way code of <paramref name="text"/> (base64 of its SHA-256), which is what is
         /// stored for a password. The same text always gives the same code.
         /// </summary>
-        public static string Encrypt ( string text )
+        public static string Encrypt(string text)
         {
-            using (SHA256 sha = SHA256.Create ())
-                return Convert.ToBase64String ( sha.ComputeHash ( Encoding.UTF8.GetBytes ( text ?? string.Empty ) ) );
+            using (SHA256 sha = SHA256.Create())
+                return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(text ?? string.Empty)));
         }
 
         /// <summary>
         /// <paramref name="text"/> encrypted with the key kept in <paramref name="keyFile"/>, or
         /// with the program's key when no key file is given: base64 of the IV and the cipher text.
         /// </summary>
-        public static string EncryptString ( string text, string keyFile = null )
+        public static string EncryptString(string text, string keyFile = null)
         {
-            using (Aes aes = CreateAes ( keyFile ))
+            using (Aes aes = CreateAes(keyFile))
             {
-                aes.GenerateIV ();
-                byte [] cipher = EncryptArray ( Encoding.UTF8.GetBytes ( text ?? string.Empty ), aes.CreateEncryptor () );
-                byte [] result = new byte [aes.IV.Length + cipher.Length];
-                Buffer.BlockCopy ( aes.IV, 0, result, 0, aes.IV.Length );
-                Buffer.BlockCopy ( cipher, 0, result, aes.IV.Length, cipher.Length );
-                return Convert.ToBase64String ( result );
+                aes.GenerateIV();
+                byte[] cipher = EncryptArray(Encoding.UTF8.GetBytes(text ?? string.Empty), aes.CreateEncryptor());
+                byte[] result = new byte[aes.IV.Length + cipher.Length];
+                Buffer.BlockCopy(aes.IV, 0, result, 0, aes.IV.Length);
+                Buffer.BlockCopy(cipher, 0, result, aes.IV.Length, cipher.Length);
+                return Convert.ToBase64String(result);
             }
         }
 
@@ -48,47 +48,47 @@ namespace Warehouse.Data
         /// The text that <see cref="EncryptString"/> encrypted with the same key.
         /// </summary>
         /// <exception cref="CryptographicException">the text was not encrypted with this key</exception>
-        public static string DecryptString ( string text, string keyFile = null )
+        public static string DecryptString(string text, string keyFile = null)
         {
-            if (string.IsNullOrEmpty ( text ))
+            if (string.IsNullOrEmpty(text))
                 return text;
 
-            byte [] data;
+            byte[] data;
             try
             {
-                data = Convert.FromBase64String ( text );
+                data = Convert.FromBase64String(text);
             }
             catch (FormatException ex)
             {
-                throw new CryptographicException ( "The text is not an encrypted value.", ex );
+                throw new CryptographicException("The text is not an encrypted value.", ex);
             }
 
-            using (Aes aes = CreateAes ( keyFile ))
+            using (Aes aes = CreateAes(keyFile))
             {
                 int ivLength = aes.BlockSize / 8;
                 if (data.Length < ivLength)
-                    throw new CryptographicException ( "The text is not an encrypted value." );
+                    throw new CryptographicException("The text is not an encrypted value.");
 
-                byte [] iv = new byte [ivLength];
-                byte [] cipher = new byte [data.Length - ivLength];
-                Buffer.BlockCopy ( data, 0, iv, 0, ivLength );
-                Buffer.BlockCopy ( data, ivLength, cipher, 0, cipher.Length );
+                byte[] iv = new byte[ivLength];
+                byte[] cipher = new byte[data.Length - ivLength];
+                Buffer.BlockCopy(data, 0, iv, 0, ivLength);
+                Buffer.BlockCopy(data, ivLength, cipher, 0, cipher.Length);
                 aes.IV = iv;
-                return Encoding.UTF8.GetString ( DecryptArray ( cipher, aes.CreateDecryptor (), false ) );
+                return Encoding.UTF8.GetString(DecryptArray(cipher, aes.CreateDecryptor(), false));
             }
         }
 
         /// <summary>
         /// <paramref name="data"/> run through <paramref name="encryptor"/>.
         /// </summary>
-        public static byte [] EncryptArray ( byte [] data, ICryptoTransform encryptor )
+        public static byte[] EncryptArray(byte[] data, ICryptoTransform encryptor)
         {
             if (data == null)
                 return null;
             if (encryptor == null)
-                throw new ArgumentNullException ( nameof (encryptor) );
+                throw new ArgumentNullException(nameof(encryptor));
 
-            return Transform ( data, encryptor );
+            return Transform(data, encryptor);
         }
 
         /// <summary>
@@ -96,16 +96,16 @@ namespace Warehouse.Data
         /// be decrypted the result is null, or with <paramref name="suppressErrors"/> false the
         /// error is thrown.
         /// </summary>
-        public static byte [] DecryptArray ( byte [] data, ICryptoTransform decryptor, bool suppressErrors = true )
+        public static byte[] DecryptArray(byte[] data, ICryptoTransform decryptor, bool suppressErrors = true)
         {
             if (data == null)
                 return null;
             if (decryptor == null)
-                throw new ArgumentNullException ( nameof (decryptor) );
+                throw new ArgumentNullException(nameof(decryptor));
 
             try
             {
-                return Transform ( data, decryptor );
+                return Transform(data, decryptor);
             }
             catch (CryptographicException)
             {
@@ -116,18 +116,18 @@ namespace Warehouse.Data
             }
         }
 
-        private static byte [] Transform ( byte [] data, ICryptoTransform transform )
+        private static byte[] Transform(byte[] data, ICryptoTransform transform)
         {
             using (transform)
-            using (MemoryStream output = new MemoryStream ())
+            using (MemoryStream output = new MemoryStream())
             {
-                using (CryptoStream stream = new CryptoStream ( output, transform, CryptoStreamMode.Write ))
+                using (CryptoStream stream = new CryptoStream(output, transform, CryptoStreamMode.Write))
                 {
-                    stream.Write ( data, 0, data.Length );
-                    stream.FlushFinalBlock ();
+                    stream.Write(data, 0, data.Length);
+                    stream.FlushFinalBlock();
                 }
 
-                return output.ToArray ();
+                return output.ToArray();
             }
         }
 
@@ -135,15 +135,15 @@ namespace Warehouse.Data
         /// AES with a 256 bit key: the SHA-256 of the key file's content, or of the program's
         /// key text.
         /// </summary>
-        private static Aes CreateAes ( string keyFile )
+        private static Aes CreateAes(string keyFile)
         {
-            byte [] keySource = string.IsNullOrEmpty ( keyFile )
-                ? Encoding.UTF8.GetBytes ( ProgramKeyText )
-                : File.ReadAllBytes ( keyFile );
+            byte[] keySource = string.IsNullOrEmpty(keyFile)
+                ? Encoding.UTF8.GetBytes(ProgramKeyText)
+                : File.ReadAllBytes(keyFile);
 
-            Aes aes = Aes.Create ();
-            using (SHA256 sha = SHA256.Create ())
-                aes.Key = sha.ComputeHash ( keySource );
+            Aes aes = Aes.Create();
+            using (SHA256 sha = SHA256.Create())
+                aes.Key = sha.ComputeHash(keySource);
 
             return aes;
         }

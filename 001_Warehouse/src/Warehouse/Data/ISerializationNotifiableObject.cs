@@ -6,8 +6,8 @@ namespace Warehouse.Data
     /// </summary>
     public interface ISerializationNotifiableObject
     {
-        object OnPropertyDeserialized ( DbField dbField, object value );
+        object OnPropertyDeserialized(DbField dbField, object value);
 
-        object OnPropertySerialized ( DbField dbField, object value, int? maxLength );
+        object OnPropertySerialized(DbField dbField, object value, int? maxLength);
     }
 }

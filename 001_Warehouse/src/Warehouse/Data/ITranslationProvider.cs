@@ -17,14 +17,14 @@ namespace Warehouse.Data
         /// Sets <paramref name="thread"/>'s culture to <paramref name="culture"/> and loads that
         /// culture's texts of the package <paramref name="packageName"/>.
         /// </summary>
-        void Init ( string packageName, Thread thread, CultureInfo culture );
+        void Init(string packageName, Thread thread, CultureInfo culture);
 
         /// <summary>
         /// The translation of <paramref name="message"/> in <paramref name="context"/>, or the
         /// message itself when it has none.
         /// </summary>
-        string GetString ( string message, string context = null );
+        string GetString(string message, string context = null);
 
-        string GetPluralString ( string singleMsg, string pluralMsg, int number );
+        string GetPluralString(string singleMsg, string pluralMsg, int number);
     }
 }

@@ -10,13 +10,13 @@ namespace Warehouse.Data
         private readonly string itemName;
         private readonly long itemId;
 
-        public InsufficientItemAvailabilityException ( string itemName )
-            : this ( itemName, -1 )
+        public InsufficientItemAvailabilityException(string itemName)
+            : this(itemName, -1)
         {
         }
 
-        public InsufficientItemAvailabilityException ( string itemName, long itemId )
-            : base ( "Insufficient availability of item \"" + itemName + "\"." )
+        public InsufficientItemAvailabilityException(string itemName, long itemId)
+            : base("Insufficient availability of item \"" + itemName + "\".")
         {
             this.itemName = itemName;
             this.itemId = itemId;

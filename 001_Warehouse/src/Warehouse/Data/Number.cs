@@ -13,35 +13,35 @@ namespace Warehouse.Data
         /// </summary>
         private const double Epsilon = 0.0000001;
 
-        public static bool IsZero ( this double value )
+        public static bool IsZero(this double value)
         {
-            return Math.Abs ( value ) < Epsilon;
+            return Math.Abs(value) < Epsilon;
         }
 
-        public static bool IsEqualTo ( this double value, double other )
+        public static bool IsEqualTo(this double value, double other)
         {
-            return Math.Abs ( value - other ) < Epsilon;
+            return Math.Abs(value - other) < Epsilon;
         }
 
         /// <summary>
         /// Rounds to <paramref name="decimals"/> places, halves away from zero.
         /// </summary>
-        public static double Round ( double value, int decimals )
+        public static double Round(double value, int decimals)
         {
             if (decimals < 0)
                 decimals = 0;
             if (decimals > 15)
                 decimals = 15;
 
-            return Math.Round ( value, decimals, MidpointRounding.AwayFromZero );
+            return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
         /// The number as the user edits it: no group separators, no trailing zeros.
         /// </summary>
-        public static string ToEditString ( double value )
+        public static string ToEditString(double value)
         {
-            return Round ( value, 15 ).ToString ( "0.###############", CultureInfo.CurrentCulture );
+            return Round(value, 15).ToString("0.###############", CultureInfo.CurrentCulture);
         }
     }
 }

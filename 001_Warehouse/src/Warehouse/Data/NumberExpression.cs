@@ -11,55 +11,55 @@ namespace Warehouse.Data
     /// </summary>
     internal static class NumberExpression
     {
-        public static bool TryEvaluate ( string text, out double value )
+        public static bool TryEvaluate(string text, out double value)
         {
             value = 0;
             if (text == null)
                 return false;
 
-            string expression = Clean ( text );
+            string expression = Clean(text);
             if (expression.Length == 0)
                 return true;
 
             int position = 0;
             double result;
-            if (!TryParseSum ( expression, ref position, out result ) || position != expression.Length ||
-                double.IsNaN ( result ) || double.IsInfinity ( result ))
+            if (!TryParseSum(expression, ref position, out result) || position != expression.Length ||
+                double.IsNaN(result) || double.IsInfinity(result))
                 return false;
 
             value = result;
             return true;
         }
 
-        private static string Clean ( string text )
+        private static string Clean(string text)
         {
             NumberFormatInfo format = CultureInfo.CurrentCulture.NumberFormat;
             string symbol = format.CurrencySymbol;
-            if (!string.IsNullOrEmpty ( symbol ) && symbol != "." && symbol != ",")
-                text = text.Replace ( symbol, string.Empty );
+            if (!string.IsNullOrEmpty(symbol) && symbol != "." && symbol != ",")
+                text = text.Replace(symbol, string.Empty);
 
-            StringBuilder builder = new StringBuilder ();
+            StringBuilder builder = new StringBuilder();
             foreach (char c in text)
             {
-                if (char.IsWhiteSpace ( c ) || c == '%')
+                if (char.IsWhiteSpace(c) || c == '%')
                     continue;
 
-                builder.Append ( c );
+                builder.Append(c);
             }
 
-            return builder.ToString ();
+            return builder.ToString();
         }
 
-        private static bool TryParseSum ( string text, ref int position, out double value )
+        private static bool TryParseSum(string text, ref int position, out double value)
         {
-            if (!TryParseProduct ( text, ref position, out value ))
+            if (!TryParseProduct(text, ref position, out value))
                 return false;
 
-            while (position < text.Length && (text [position] == '+' || text [position] == '-'))
+            while (position < text.Length && (text[position] == '+' || text[position] == '-'))
             {
-                char op = text [position++];
+                char op = text[position++];
                 double right;
-                if (!TryParseProduct ( text, ref position, out right ))
+                if (!TryParseProduct(text, ref position, out right))
                     return false;
 
                 value = op == '+' ? value + right : value - right;
@@ -68,16 +68,16 @@ namespace Warehouse.Data
             return true;
         }
 
-        private static bool TryParseProduct ( string text, ref int position, out double value )
+        private static bool TryParseProduct(string text, ref int position, out double value)
         {
-            if (!TryParseFactor ( text, ref position, out value ))
+            if (!TryParseFactor(text, ref position, out value))
                 return false;
 
-            while (position < text.Length && (text [position] == '*' || text [position] == '/'))
+            while (position < text.Length && (text[position] == '*' || text[position] == '/'))
             {
-                char op = text [position++];
+                char op = text[position++];
                 double right;
-                if (!TryParseFactor ( text, ref position, out right ))
+                if (!TryParseFactor(text, ref position, out right))
                     return false;
 
                 if (op == '/' && right == 0)
@@ -89,17 +89,17 @@ namespace Warehouse.Data
             return true;
         }
 
-        private static bool TryParseFactor ( string text, ref int position, out double value )
+        private static bool TryParseFactor(string text, ref int position, out double value)
         {
             value = 0;
             if (position >= text.Length)
                 return false;
 
-            char c = text [position];
+            char c = text[position];
             if (c == '+' || c == '-')
             {
                 position++;
-                if (!TryParseFactor ( text, ref position, out value ))
+                if (!TryParseFactor(text, ref position, out value))
                     return false;
 
                 if (c == '-')
@@ -110,28 +110,28 @@ namespace Warehouse.Data
             if (c == '(')
             {
                 position++;
-                if (!TryParseSum ( text, ref position, out value ) || position >= text.Length || text [position] != ')')
+                if (!TryParseSum(text, ref position, out value) || position >= text.Length || text[position] != ')')
                     return false;
 
                 position++;
                 return true;
             }
 
-            return TryParseNumber ( text, ref position, out value );
+            return TryParseNumber(text, ref position, out value);
         }
 
         /// <summary>
         /// Digits with '.' or ',' marks. When there are several marks, the last one is the
         /// decimal point and the others separate digit groups.
         /// </summary>
-        private static bool TryParseNumber ( string text, ref int position, out double value )
+        private static bool TryParseNumber(string text, ref int position, out double value)
         {
             value = 0;
             int start = position;
             int lastMark = -1;
-            while (position < text.Length && (char.IsDigit ( text [position] ) || text [position] == '.' || text [position] == ','))
+            while (position < text.Length && (char.IsDigit(text[position]) || text[position] == '.' || text[position] == ','))
             {
-                if (!char.IsDigit ( text [position] ))
+                if (!char.IsDigit(text[position]))
                     lastMark = position;
                 position++;
             }
@@ -139,17 +139,17 @@ namespace Warehouse.Data
             if (position == start)
                 return false;
 
-            StringBuilder number = new StringBuilder ();
+            StringBuilder number = new StringBuilder();
             for (int i = start; i < position; i++)
             {
-                char c = text [i];
-                if (char.IsDigit ( c ))
-                    number.Append ( c );
+                char c = text[i];
+                if (char.IsDigit(c))
+                    number.Append(c);
                 else if (i == lastMark)
-                    number.Append ( '.' );
+                    number.Append('.');
             }
 
-            return double.TryParse ( number.ToString (), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out value );
+            return double.TryParse(number.ToString(), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out value);
         }
     }
 }

@@ -7,9 +7,9 @@ namespace Warehouse.Data
         /// <summary>
         /// The operation type as it is written into SQL text: its number.
         /// </summary>
-        public static string ToDataRepresentationString ( this OperationType operationType )
+        public static string ToDataRepresentationString(this OperationType operationType)
         {
-            return ((int) operationType).ToString ( CultureInfo.InvariantCulture );
+            return ((int)operationType).ToString(CultureInfo.InvariantCulture);
         }
     }
 }

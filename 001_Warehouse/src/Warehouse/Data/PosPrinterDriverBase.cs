@@ -10,17 +10,17 @@ namespace Warehouse.Data
     /// </summary>
     public abstract class PosPrinterDriverBase<TCon> : IclPrinterBase<TCon> where TCon : DeviceConnector, new()
     {
-        protected void ApplyDriverSettings (ConnectParametersCollection parameters)
+        protected void ApplyDriverSettings(ConnectParametersCollection parameters)
         {
-            SetConnectParameters ( parameters );
+            SetConnectParameters(parameters);
         }
 
-        protected void ApplyPrintSettings (ConnectParametersCollection parameters)
+        protected void ApplyPrintSettings(ConnectParametersCollection parameters)
         {
             object value;
-            if (parameters != null && parameters.TryGetValue ( ConnectParameters.CharactersInLine, out value ) && value != null)
+            if (parameters != null && parameters.TryGetValue(ConnectParameters.CharactersInLine, out value) && value != null)
             {
-                int width = Convert.ToInt32 ( value, CultureInfo.InvariantCulture );
+                int width = Convert.ToInt32(value, CultureInfo.InvariantCulture);
                 if (width > 0)
                     textCharsPerLine = nonFiscalTextCharsPerLine = fiscalTextCharsPerLine = width;
             }

@@ -9,25 +9,25 @@ namespace Warehouse.Data
     /// A dictionary that the XML serializer can write and read: each entry becomes an
     /// &lt;item&gt; with a &lt;key&gt; and a &lt;value&gt;.
     /// </summary>
-    [XmlRoot ( "dictionary" )]
+    [XmlRoot("dictionary")]
     public class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TValue>, IXmlSerializable
     {
-        public SerializableDictionary ()
+        public SerializableDictionary()
         {
         }
 
-        public XmlSchema GetSchema ()
+        public XmlSchema GetSchema()
         {
             return null;
         }
 
-        public void ReadXml ( XmlReader reader )
+        public void ReadXml(XmlReader reader)
         {
-            XmlSerializer keySerializer = new XmlSerializer ( typeof (TKey) );
-            XmlSerializer valueSerializer = new XmlSerializer ( typeof (TValue) );
+            XmlSerializer keySerializer = new XmlSerializer(typeof(TKey));
+            XmlSerializer valueSerializer = new XmlSerializer(typeof(TValue));
 
             bool isEmpty = reader.IsEmptyElement;
-            reader.Read ();
+            reader.Read();
             if (isEmpty)
                 return;
 
@@ -35,40 +35,40 @@ namespace Warehouse.Data
             {
                 if (reader.NodeType != XmlNodeType.Element)
                 {
-                    reader.Read ();
+                    reader.Read();
                     continue;
                 }
 
-                reader.ReadStartElement ( "item" );
-                reader.ReadStartElement ( "key" );
-                TKey key = (TKey) keySerializer.Deserialize ( reader );
-                reader.ReadEndElement ();
-                reader.ReadStartElement ( "value" );
-                TValue value = (TValue) valueSerializer.Deserialize ( reader );
-                reader.ReadEndElement ();
-                reader.ReadEndElement ();
-                this [key] = value;
-                reader.MoveToContent ();
+                reader.ReadStartElement("item");
+                reader.ReadStartElement("key");
+                TKey key = (TKey)keySerializer.Deserialize(reader);
+                reader.ReadEndElement();
+                reader.ReadStartElement("value");
+                TValue value = (TValue)valueSerializer.Deserialize(reader);
+                reader.ReadEndElement();
+                reader.ReadEndElement();
+                this[key] = value;
+                reader.MoveToContent();
             }
 
-            reader.ReadEndElement ();
+            reader.ReadEndElement();
         }
 
-        public void WriteXml ( XmlWriter writer )
+        public void WriteXml(XmlWriter writer)
         {
-            XmlSerializer keySerializer = new XmlSerializer ( typeof (TKey) );
-            XmlSerializer valueSerializer = new XmlSerializer ( typeof (TValue) );
+            XmlSerializer keySerializer = new XmlSerializer(typeof(TKey));
+            XmlSerializer valueSerializer = new XmlSerializer(typeof(TValue));
 
             foreach (KeyValuePair<TKey, TValue> entry in this)
             {
-                writer.WriteStartElement ( "item" );
-                writer.WriteStartElement ( "key" );
-                keySerializer.Serialize ( writer, entry.Key );
-                writer.WriteEndElement ();
-                writer.WriteStartElement ( "value" );
-                valueSerializer.Serialize ( writer, entry.Value );
-                writer.WriteEndElement ();
-                writer.WriteEndElement ();
+                writer.WriteStartElement("item");
+                writer.WriteStartElement("key");
+                keySerializer.Serialize(writer, entry.Key);
+                writer.WriteEndElement();
+                writer.WriteStartElement("value");
+                valueSerializer.Serialize(writer, entry.Value);
+                writer.WriteEndElement();
+                writer.WriteEndElement();
             }
         }
     }

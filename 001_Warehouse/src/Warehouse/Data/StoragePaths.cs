@@ -16,7 +16,7 @@ namespace Warehouse.Data
         /// </summary>
         public static string CertificatesFolder
         {
-            get { return Path.Combine ( CommonAppDataFolder ?? string.Empty, "Certificates" ); }
+            get { return Path.Combine(CommonAppDataFolder ?? string.Empty, "Certificates"); }
         }
 
         /// <summary>
@@ -24,7 +24,7 @@ namespace Warehouse.Data
         /// </summary>
         public static string AutosaveFile
         {
-            get { return Path.Combine ( UserAppDataFolder ?? string.Empty, "autosave.json" ); }
+            get { return Path.Combine(UserAppDataFolder ?? string.Empty, "autosave.json"); }
         }
     }
 }

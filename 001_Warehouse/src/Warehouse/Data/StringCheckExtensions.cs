@@ -5,9 +5,9 @@ namespace Warehouse.Data
         /// <summary>
         /// True when the text has at least one character that is not white space.
         /// </summary>
-        public static bool IsNotNullOrWhiteSpace ( this string text )
+        public static bool IsNotNullOrWhiteSpace(this string text)
         {
-            return !string.IsNullOrWhiteSpace ( text );
+            return !string.IsNullOrWhiteSpace(text);
         }
     }
 }

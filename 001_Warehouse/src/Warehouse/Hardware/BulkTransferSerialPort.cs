@@ -15,13 +15,13 @@ namespace Warehouse.Hardware
 
         private int controlInterfaceIndex;
 
-        protected override void FindEndpoints (UsbDevice device)
+        protected override void FindEndpoints(UsbDevice device)
         {
-            base.FindEndpoints ( device );
+            base.FindEndpoints(device);
             controlInterfaceIndex = 0;
             for (int i = 0; i < device.InterfaceCount; i++)
             {
-                if (device.GetInterface ( i ).InterfaceClass == UsbClass.Comm)
+                if (device.GetInterface(i).InterfaceClass == UsbClass.Comm)
                 {
                     controlInterfaceIndex = i;
                     break;
@@ -29,11 +29,11 @@ namespace Warehouse.Hardware
             }
         }
 
-        public override void ConfigureLine (int baudRate, int dataBits, StopBits stopBits, Parity parity)
+        public override void ConfigureLine(int baudRate, int dataBits, StopBits stopBits, Parity parity)
         {
-            ControlOut ( CLASS_OUT, SET_LINE_CODING, 0, controlInterfaceIndex, GetLineCoding ( baudRate, dataBits, stopBits, parity ) );
+            ControlOut(CLASS_OUT, SET_LINE_CODING, 0, controlInterfaceIndex, GetLineCoding(baudRate, dataBits, stopBits, parity));
             // DTR and RTS on.
-            ControlOut ( CLASS_OUT, SET_CONTROL_LINE_STATE, 0x03, controlInterfaceIndex, null );
+            ControlOut(CLASS_OUT, SET_CONTROL_LINE_STATE, 0x03, controlInterfaceIndex, null);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Warehouse.Hardware
         private int writeTimeout = 5000;
         private bool firstSendDone;
 
-        public EthernetDeviceConnector ()
+        public EthernetDeviceConnector()
         {
             AutoDisconnect = true;
         }
@@ -61,7 +61,7 @@ namespace Warehouse.Hardware
                 try
                 {
                     // Readable with nothing to read means the peer closed the connection.
-                    return !(socket.Poll ( 0, SelectMode.SelectRead ) && socket.Available == 0);
+                    return !(socket.Poll(0, SelectMode.SelectRead) && socket.Available == 0);
                 }
                 catch (SocketException)
                 {
@@ -116,57 +116,57 @@ namespace Warehouse.Hardware
             }
         }
 
-        public void SetNetworkAddress (ConnectParametersCollection parameters)
+        public void SetNetworkAddress(ConnectParametersCollection parameters)
         {
-            NetworkAddress = Convert.ToString ( parameters [ConnectParameters.NetworkAddress] );
+            NetworkAddress = Convert.ToString(parameters[ConnectParameters.NetworkAddress]);
         }
 
-        public void SetNetworkPort (ConnectParametersCollection parameters)
+        public void SetNetworkPort(ConnectParametersCollection parameters)
         {
-            NetworkPort = Convert.ToInt32 ( parameters [ConnectParameters.NetworkPort] );
+            NetworkPort = Convert.ToInt32(parameters[ConnectParameters.NetworkPort]);
         }
 
-        public override void ConfigureFromParameters (ConnectParametersCollection parameters)
+        public override void ConfigureFromParameters(ConnectParametersCollection parameters)
         {
-            SetNetworkAddress ( parameters );
-            SetNetworkPort ( parameters );
+            SetNetworkAddress(parameters);
+            SetNetworkPort(parameters);
         }
 
-        public override void Connect ()
+        public override void Connect()
         {
             if (IsSocketConnected)
                 return;
 
-            CloseSocket ();
-            if (string.IsNullOrWhiteSpace ( networkAddress ))
-                throw new ArgumentException ( "No network address is set." );
+            CloseSocket();
+            if (string.IsNullOrWhiteSpace(networkAddress))
+                throw new ArgumentException("No network address is set.");
             if (networkPort <= 0 || networkPort > 65535)
-                throw new ArgumentException ( "The network port is not valid." );
+                throw new ArgumentException("The network port is not valid.");
 
             var newClient = new TcpClient { NoDelay = true };
-            IAsyncResult result = newClient.BeginConnect ( networkAddress, networkPort, null, null );
+            IAsyncResult result = newClient.BeginConnect(networkAddress, networkPort, null, null);
             // The connect waits as long as a write may take; a device that does not answer in that
             // time counts as not reachable.
-            if (!result.AsyncWaitHandle.WaitOne ( Math.Max ( writeTimeout, 1000 ) ))
+            if (!result.AsyncWaitHandle.WaitOne(Math.Max(writeTimeout, 1000)))
             {
-                newClient.Close ();
-                throw new SocketException ( (int) SocketError.TimedOut );
+                newClient.Close();
+                throw new SocketException((int)SocketError.TimedOut);
             }
-            newClient.EndConnect ( result );
+            newClient.EndConnect(result);
 
             client = newClient;
-            stream = client.GetStream ();
+            stream = client.GetStream();
             stream.ReadTimeout = readTimeout;
             stream.WriteTimeout = writeTimeout;
             firstSendDone = false;
         }
 
-        public override void Disconnect ()
+        public override void Disconnect()
         {
-            CloseSocket ();
+            CloseSocket();
         }
 
-        public override bool SendMessage (params byte [] data)
+        public override bool SendMessage(params byte[] data)
         {
             if (data == null || data.Length == 0)
                 return true;
@@ -176,86 +176,86 @@ namespace Warehouse.Hardware
                 try
                 {
                     if (!IsSocketConnected)
-                        Connect ();
+                        Connect();
 
                     if (!firstSendDone && WaitBeforeFirstSend > 0)
-                        Thread.Sleep ( (int) WaitBeforeFirstSend );
+                        Thread.Sleep((int)WaitBeforeFirstSend);
 
-                    stream.Write ( data, 0, data.Length );
-                    stream.Flush ();
+                    stream.Write(data, 0, data.Length);
+                    stream.Flush();
                     firstSendDone = true;
-                    OnDataSent ( data );
+                    OnDataSent(data);
                     return true;
                 }
                 catch (Exception ex) when (ex is System.IO.IOException || ex is SocketException || ex is ObjectDisposedException)
                 {
-                    CloseSocket ();
-                    if (attempt + 1 >= Math.Max ( maxSendRetries, 1 ))
+                    CloseSocket();
+                    if (attempt + 1 >= Math.Max(maxSendRetries, 1))
                         throw;
 
-                    Thread.Sleep ( sendRetryWait );
+                    Thread.Sleep(sendRetryWait);
                 }
             }
         }
 
-        public override byte ReceiveByte ()
+        public override byte ReceiveByte()
         {
             if (stream == null)
-                throw new TimeoutException ();
+                throw new TimeoutException();
 
             for (int attempt = 0; ; attempt++)
             {
                 int value;
                 try
                 {
-                    value = stream.ReadByte ();
+                    value = stream.ReadByte();
                 }
                 catch (System.IO.IOException ex)
                 {
                     var socketError = ex.InnerException as SocketException;
                     if (socketError != null && socketError.SocketErrorCode == SocketError.TimedOut)
                     {
-                        if (attempt + 1 < Math.Max ( maxReceiveRetries, 1 ))
+                        if (attempt + 1 < Math.Max(maxReceiveRetries, 1))
                         {
-                            Thread.Sleep ( receiveRetryWait );
+                            Thread.Sleep(receiveRetryWait);
                             continue;
                         }
-                        throw new TimeoutException ( CommonResources.ErrorMessage_ReadTimeoutExpired, ex );
+                        throw new TimeoutException(CommonResources.ErrorMessage_ReadTimeoutExpired, ex);
                     }
 
-                    CloseSocket ();
-                    throw new TimeoutException ( CommonResources.ErrorMessage_ReadTimeoutExpired, ex );
+                    CloseSocket();
+                    throw new TimeoutException(CommonResources.ErrorMessage_ReadTimeoutExpired, ex);
                 }
                 catch (ObjectDisposedException ex)
                 {
-                    throw new TimeoutException ( CommonResources.ErrorMessage_ReadTimeoutExpired, ex );
+                    throw new TimeoutException(CommonResources.ErrorMessage_ReadTimeoutExpired, ex);
                 }
 
                 if (value < 0)
                 {
                     // The peer closed the connection.
-                    CloseSocket ();
-                    throw new TimeoutException ( CommonResources.ErrorMessage_ReadTimeoutExpired );
+                    CloseSocket();
+                    throw new TimeoutException(CommonResources.ErrorMessage_ReadTimeoutExpired);
                 }
 
-                byte b = (byte) value;
-                OnDataReceived ( new [] { b } );
+                byte b = (byte)value;
+                OnDataReceived(new[] { b });
                 return b;
             }
         }
 
-        public override void Dispose ()
+        public override void Dispose()
         {
             if (AutoDisconnect)
-                CloseSocket ();
+                CloseSocket();
         }
 
-        private void CloseSocket ()
+        private void CloseSocket()
         {
             try
             {
-                stream?.Dispose ();
-                client?.Close ();
+                stream?.Dispose();
+                client?.Close();
             }
             catch (Exception)
             {

@@ -9,14 +9,14 @@ namespace Warehouse.Hardware
         /// <summary>
         /// Takes the port name, the speed and the handshake from the device settings.
         /// </summary>
-        public override void ConfigureFromParameters (ConnectParametersCollection parameters)
+        public override void ConfigureFromParameters(ConnectParametersCollection parameters)
         {
-            SetPortName ( parameters );
+            SetPortName(parameters);
             object value;
-            if (parameters.TryGetValue ( ConnectParameters.BaudRate, out value ) && value != null)
-                BaudRate = Convert.ToInt32 ( value );
-            if (parameters.TryGetValue ( ConnectParameters.Handshaking, out value ) && value != null)
-                Handshake = (Handshake) Convert.ToInt32 ( value );
+            if (parameters.TryGetValue(ConnectParameters.BaudRate, out value) && value != null)
+                BaudRate = Convert.ToInt32(value);
+            if (parameters.TryGetValue(ConnectParameters.Handshaking, out value) && value != null)
+                Handshake = (Handshake)Convert.ToInt32(value);
         }
     }
 }

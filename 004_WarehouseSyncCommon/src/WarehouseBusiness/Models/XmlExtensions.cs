@@ -11,22 +11,22 @@ namespace WarehouseBusiness.Models
         /// <summary>
         /// The node as an XElement, or null for a null node or one that is not an element.
         /// </summary>
-        public static XElement GetXElement ( this XmlNode node )
+        public static XElement GetXElement(this XmlNode node)
         {
-            if ( node == null || node.NodeType != XmlNodeType.Element )
+            if (node == null || node.NodeType != XmlNodeType.Element)
                 return null;
 
-            return XElement.Parse ( node.OuterXml );
+            return XElement.Parse(node.OuterXml);
         }
 
         /// <summary>
         /// The element as an XmlNode of a new document.
         /// </summary>
-        public static XmlNode GetXmlNode ( this XElement element )
+        public static XmlNode GetXmlNode(this XElement element)
         {
-            XmlDocument document = new XmlDocument ();
-            using ( XmlReader reader = element.CreateReader () )
-                document.Load ( reader );
+            XmlDocument document = new XmlDocument();
+            using (XmlReader reader = element.CreateReader())
+                document.Load(reader);
 
             return document.DocumentElement;
         }

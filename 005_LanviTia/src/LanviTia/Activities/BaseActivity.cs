@@ -39,8 +39,8 @@ namespace LanviTia.Activities
         /// </summary>
         private static bool backPressed;
 
-        private readonly ManualResetEvent proxyCallActivityResultEvent = new ManualResetEvent ( false );
-        private readonly Dictionary<int, Action> pendingPermissionActions = new Dictionary<int, Action> ();
+        private readonly ManualResetEvent proxyCallActivityResultEvent = new ManualResetEvent(false);
+        private readonly Dictionary<int, Action> pendingPermissionActions = new Dictionary<int, Action>();
         private System.Threading.Timer autoCloseTimer;
         private DrawerLayout drawerLayout;
         private ListView drawerList;
@@ -53,7 +53,7 @@ namespace LanviTia.Activities
         /// <summary>
         /// The name of the screen for the feedback service (the router Root has none of its own).
         /// </summary>
-        protected virtual string PageName => GetType ().Name;
+        protected virtual string PageName => GetType().Name;
 
         /// <summary>
         /// True while this screen resumes after the screen above it was closed with the back key.
@@ -78,170 +78,170 @@ namespace LanviTia.Activities
 
         #region Lifecycle
 
-        protected override void OnCreate ( Bundle bundle )
+        protected override void OnCreate(Bundle bundle)
         {
-            base.OnCreate ( bundle );
+            base.OnCreate(bundle);
 
-            SetAsCurrent ();
+            SetAsCurrent();
 
             try
             {
-                BusinessDomain.FeedbackProvider?.TrackPageOpened ( PageName );
+                BusinessDomain.FeedbackProvider?.TrackPageOpened(PageName);
             }
-            catch ( Exception ex )
+            catch (Exception ex)
             {
-                ErrorHandling.LogException ( ex );
+                ErrorHandling.LogException(ex);
             }
         }
 
-        protected override void OnPostCreate ( Bundle savedInstanceState )
+        protected override void OnPostCreate(Bundle savedInstanceState)
         {
-            base.OnPostCreate ( savedInstanceState );
-            drawerToggle?.SyncState ();
+            base.OnPostCreate(savedInstanceState);
+            drawerToggle?.SyncState();
         }
 
-        protected override void OnStart ()
+        protected override void OnStart()
         {
-            base.OnStart ();
+            base.OnStart();
             IsStarted = true;
         }
 
-        protected override void OnResume ()
+        protected override void OnResume()
         {
-            base.OnResume ();
+            base.OnResume();
             backPressed = false;
-            SetAsCurrent ();
+            SetAsCurrent();
         }
 
-        protected override void OnStop ()
+        protected override void OnStop()
         {
             IsStarted = false;
-            base.OnStop ();
+            base.OnStop();
         }
 
-        protected override void OnDestroy ()
+        protected override void OnDestroy()
         {
-            StopAutoClose ();
+            StopAutoClose();
 
-            DisableBarcodeScanner ();
-            DisableCardReader ();
+            DisableBarcodeScanner();
+            DisableCardReader();
 
             // Until the screen below resumes, the screen that was current before this one is.
-            if ( ApplicationDomain.CurrentActivity == this )
+            if (ApplicationDomain.CurrentActivity == this)
             {
                 var previous = ApplicationDomain.PreviousActivity;
                 ApplicationDomain.CurrentActivity = previous != null && previous != this && !previous.IsFinishing && !previous.IsDestroyed ? previous : null;
             }
-            if ( ApplicationDomain.PreviousActivity == this )
+            if (ApplicationDomain.PreviousActivity == this)
                 ApplicationDomain.PreviousActivity = null;
 
-            base.OnDestroy ();
+            base.OnDestroy();
         }
 
-        public override void OnBackPressed ()
+        public override void OnBackPressed()
         {
-            if ( drawerLayout != null && drawerList != null && drawerLayout.IsDrawerOpen ( drawerList ) )
+            if (drawerLayout != null && drawerList != null && drawerLayout.IsDrawerOpen(drawerList))
             {
-                drawerLayout.CloseDrawer ( drawerList );
+                drawerLayout.CloseDrawer(drawerList);
                 return;
             }
 
             backPressed = true;
-            base.OnBackPressed ();
+            base.OnBackPressed();
         }
 
-        private void SetAsCurrent ()
+        private void SetAsCurrent()
         {
             var current = ApplicationDomain.CurrentActivity;
-            if ( current == this )
+            if (current == this)
                 return;
 
-            if ( current != null )
+            if (current != null)
                 ApplicationDomain.PreviousActivity = current;
             ApplicationDomain.CurrentActivity = this;
         }
 
-        protected override void OnActivityResult ( int requestCode, Result resultCode, Intent data )
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
-            base.OnActivityResult ( requestCode, resultCode, data );
+            base.OnActivityResult(requestCode, resultCode, data);
 
-            switch ( requestCode )
+            switch (requestCode)
             {
                 case ProxyCallRequestCode:
                     ProxyCallResultCode = resultCode;
                     ProxyCallResultData = data;
-                    proxyCallActivityResultEvent.Set ();
+                    proxyCallActivityResultEvent.Set();
                     break;
 
                 case BluetoothEnableRequestCode:
-                    BluetoothEnabled?.Invoke ( this, new RequestBluetoothEnableEventArgs { Success = resultCode == Result.Ok } );
+                    BluetoothEnabled?.Invoke(this, new RequestBluetoothEnableEventArgs { Success = resultCode == Result.Ok });
                     break;
             }
         }
 
-        public override void OnRequestPermissionsResult ( int requestCode, string [] permissions, Permission [] grantResults )
+        public override void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
         {
-            base.OnRequestPermissionsResult ( requestCode, permissions, grantResults );
+            base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
 
             Action action;
-            if ( !pendingPermissionActions.TryGetValue ( requestCode, out action ) )
+            if (!pendingPermissionActions.TryGetValue(requestCode, out action))
                 return;
 
-            pendingPermissionActions.Remove ( requestCode );
-            if ( grantResults.Length > 0 && grantResults.All ( r => r == Permission.Granted ) )
-                action ();
+            pendingPermissionActions.Remove(requestCode);
+            if (grantResults.Length > 0 && grantResults.All(r => r == Permission.Granted))
+                action();
             else
-                LongToast ( Translator.GetString ( "The permission was not granted." ) );
+                LongToast(Translator.GetString("The permission was not granted."));
         }
 
         #endregion
 
         #region Content views
 
-        public override void SetContentView ( int layoutResID )
+        public override void SetContentView(int layoutResID)
         {
-            base.SetContentView ( layoutResID );
-            LinkAllWidgets ();
+            base.SetContentView(layoutResID);
+            LinkAllWidgets();
         }
 
         /// <summary>
         /// Shows the layout inside the navigation drawer frame and fills the drawer.
         /// </summary>
-        public void SetNavigatedContentView ( int layoutResID )
+        public void SetNavigatedContentView(int layoutResID)
         {
-            base.SetContentView ( Resource.Layout.navigation_drawer );
+            base.SetContentView(Resource.Layout.navigation_drawer);
 
-            var frame = FindViewById<FrameLayout> ( Resource.Id.content_frame );
-            LayoutInflater.Inflate ( layoutResID, frame, true );
+            var frame = FindViewById<FrameLayout>(Resource.Id.content_frame);
+            LayoutInflater.Inflate(layoutResID, frame, true);
 
-            drawerLayout = FindViewById<DrawerLayout> ( Resource.Id.drawer_layout );
-            drawerList = FindViewById<ListView> ( Resource.Id.left_drawer );
+            drawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawer_layout);
+            drawerList = FindViewById<ListView>(Resource.Id.left_drawer);
             drawerList.ItemClick += DrawerList_ItemClick;
 
-            drawerToggle = new CustomActionBarDrawerToggle ( this, drawerLayout, Resource.String.drawer_open, Resource.String.drawer_close );
-            drawerToggle.DrawerOpened += ( sender, e ) =>
+            drawerToggle = new CustomActionBarDrawerToggle(this, drawerLayout, Resource.String.drawer_open, Resource.String.drawer_close);
+            drawerToggle.DrawerOpened += (sender, e) =>
             {
                 var config = BusinessDomain.AppConfiguration;
-                if ( config.NavigationDrawerOpenedManually )
+                if (config.NavigationDrawerOpenedManually)
                     return;
 
                 config.NavigationDrawerOpenedManually = true;
-                config.SaveSetting ( () => config.NavigationDrawerOpenedManually );
+                config.SaveSetting(() => config.NavigationDrawerOpenedManually);
             };
-            drawerLayout.AddDrawerListener ( drawerToggle );
+            drawerLayout.AddDrawerListener(drawerToggle);
 
-            SupportActionBar.SetDisplayHomeAsUpEnabled ( true );
-            SupportActionBar.SetHomeButtonEnabled ( true );
+            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            SupportActionBar.SetHomeButtonEnabled(true);
 
-            RefreshNavigationAdapter ();
-            LinkAllWidgets ();
+            RefreshNavigationAdapter();
+            LinkAllWidgets();
 
             // Until the user has found the drawer himself, it opens once on the first screen.
             var configuration = BusinessDomain.AppConfiguration;
-            if ( !configuration.NavigationDrawerOpenedManually && !configuration.NavigationDrawerOpenedOnStartup )
+            if (!configuration.NavigationDrawerOpenedManually && !configuration.NavigationDrawerOpenedOnStartup)
             {
                 configuration.NavigationDrawerOpenedOnStartup = true;
-                drawerLayout.OpenDrawer ( drawerList );
+                drawerLayout.OpenDrawer(drawerList);
             }
         }
 
@@ -249,24 +249,24 @@ namespace LanviTia.Activities
         /// ComponentHelper.LinkWidgets binds the members declared by the screen's own class; the
         /// members of its base classes (e.g. BaseListActivity) are bound here the same way.
         /// </summary>
-        private void LinkAllWidgets ()
+        private void LinkAllWidgets()
         {
-            this.LinkWidgets ();
+            this.LinkWidgets();
 
-            for ( Type type = GetType ().BaseType; type != null && type != typeof ( BaseActivity ); type = type.BaseType )
+            for (Type type = GetType().BaseType; type != null && type != typeof(BaseActivity); type = type.BaseType)
             {
-                foreach ( FieldInfo field in type.GetFields ( BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public ) )
+                foreach (FieldInfo field in type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
                 {
-                    if ( !field.IsDefined ( typeof ( AndroidViewAttribute ), false ) )
+                    if (!field.IsDefined(typeof(AndroidViewAttribute), false))
                         continue;
 
-                    FieldInfo idField = typeof ( Resource.Id ).GetField ( field.Name );
-                    if ( idField == null )
+                    FieldInfo idField = typeof(Resource.Id).GetField(field.Name);
+                    if (idField == null)
                         continue;
 
-                    View view = FindViewById ( (int) idField.GetValue ( null ) );
-                    if ( view == null || field.FieldType.IsInstanceOfType ( view ) )
-                        field.SetValue ( this, view );
+                    View view = FindViewById((int)idField.GetValue(null));
+                    if (view == null || field.FieldType.IsInstanceOfType(view))
+                        field.SetValue(this, view);
                 }
             }
         }
@@ -278,7 +278,7 @@ namespace LanviTia.Activities
         /// <summary>
         /// Extra entries a screen shows in its drawer below the main ones; null for none.
         /// </summary>
-        protected virtual NavigationAdapter.Action [] GetAdditionalNavigationActions ()
+        protected virtual NavigationAdapter.Action[] GetAdditionalNavigationActions()
         {
             return null;
         }
@@ -286,42 +286,42 @@ namespace LanviTia.Activities
         /// <summary>
         /// Called for the drawer entries that are not one of the main screens.
         /// </summary>
-        protected virtual void OnNavigationItemSelected ( NavigationAdapter.Action action )
+        protected virtual void OnNavigationItemSelected(NavigationAdapter.Action action)
         {
         }
 
-        public void SelectNavigationRadioId ( int id )
+        public void SelectNavigationRadioId(int id)
         {
             selectedNavigationRadioId = id;
-            if ( navigationAdapter == null )
+            if (navigationAdapter == null)
                 return;
 
-            foreach ( var radio in navigationAdapter.Actions.OfType<NavigationAdapter.Radio> () )
+            foreach (var radio in navigationAdapter.Actions.OfType<NavigationAdapter.Radio>())
                 radio.Checked = radio.Id == id;
-            navigationAdapter.NotifyDataSetChanged ();
+            navigationAdapter.NotifyDataSetChanged();
         }
 
-        public void RefreshNavigationAdapter ()
+        public void RefreshNavigationAdapter()
         {
-            if ( drawerList == null )
+            if (drawerList == null)
                 return;
 
-            var actions = new List<NavigationAdapter.Action> ();
-            foreach ( var target in GetNavigationTargets () )
-                actions.Add ( new NavigationAdapter.Label ( target.Icon, target.Text, target.Key ) );
+            var actions = new List<NavigationAdapter.Action>();
+            foreach (var target in GetNavigationTargets())
+                actions.Add(new NavigationAdapter.Label(target.Icon, target.Text, target.Key));
 
-            var additional = GetAdditionalNavigationActions ();
-            if ( additional != null )
-                actions.AddRange ( additional );
+            var additional = GetAdditionalNavigationActions();
+            if (additional != null)
+                actions.AddRange(additional);
 
-            navigationAdapter = new NavigationAdapter ( this, actions.ToArray (), IsNavigationItemChecked );
+            navigationAdapter = new NavigationAdapter(this, actions.ToArray(), IsNavigationItemChecked);
             drawerList.Adapter = navigationAdapter;
         }
 
-        private bool IsNavigationItemChecked ( int position )
+        private bool IsNavigationItemChecked(int position)
         {
-            var action = navigationAdapter?.Actions [position];
-            if ( action is NavigationAdapter.Radio radio )
+            var action = navigationAdapter?.Actions[position];
+            if (action is NavigationAdapter.Radio radio)
                 return radio.Id == selectedNavigationRadioId;
 
             var label = action as NavigationAdapter.Label;
@@ -332,28 +332,28 @@ namespace LanviTia.Activities
         /// The key of the drawer entry of this screen: its class name, or for the operation
         /// screens the operation started.
         /// </summary>
-        private string CurrentNavigationKey => GetType ().Name;
+        private string CurrentNavigationKey => GetType().Name;
 
-        private void DrawerList_ItemClick ( object sender, AdapterView.ItemClickEventArgs e )
+        private void DrawerList_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            var action = navigationAdapter?.Actions [e.Position];
-            if ( action == null )
+            var action = navigationAdapter?.Actions[e.Position];
+            if (action == null)
                 return;
 
-            drawerLayout?.CloseDrawer ( drawerList );
+            drawerLayout?.CloseDrawer(drawerList);
 
             var label = action as NavigationAdapter.Label;
-            var target = label?.Id == null ? null : GetNavigationTargets ().FirstOrDefault ( t => t.Key == label.Id );
-            if ( target == null )
+            var target = label?.Id == null ? null : GetNavigationTargets().FirstOrDefault(t => t.Key == label.Id);
+            if (target == null)
             {
-                OnNavigationItemSelected ( action );
+                OnNavigationItemSelected(action);
                 return;
             }
 
-            if ( target.Key == CurrentNavigationKey )
+            if (target.Key == CurrentNavigationKey)
                 return;
 
-            StartVerifiedActivity ( target.GetIntent ( this ) );
+            StartVerifiedActivity(target.GetIntent(this));
         }
 
         private sealed class NavigationTarget
@@ -364,9 +364,9 @@ namespace LanviTia.Activities
             public Func<Context, Intent> GetIntent;
         }
 
-        private static NavigationTarget RootTarget ( string key, int icon, string text, string extra, string restriction )
+        private static NavigationTarget RootTarget(string key, int icon, string text, string extra, string restriction)
         {
-            if ( restriction != null && !BusinessDomain.RestrictionTree.HasAccess ( restriction ) )
+            if (restriction != null && !BusinessDomain.RestrictionTree.HasAccess(restriction))
                 return null;
 
             return new NavigationTarget
@@ -376,17 +376,17 @@ namespace LanviTia.Activities
                 Text = text,
                 GetIntent = context =>
                 {
-                    var intent = new Intent ( context, typeof ( Root ) );
-                    intent.AddFlags ( ActivityFlags.ClearTop | ActivityFlags.SingleTop );
-                    intent.PutExtra ( extra, true );
+                    var intent = new Intent(context, typeof(Root));
+                    intent.AddFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+                    intent.PutExtra(extra, true);
                     return intent;
                 }
             };
         }
 
-        private static NavigationTarget OperationTarget ( Type activity, int icon, string text, OperationType type, string restriction )
+        private static NavigationTarget OperationTarget(Type activity, int icon, string text, OperationType type, string restriction)
         {
-            if ( restriction != null && !BusinessDomain.RestrictionTree.HasAccess ( restriction ) )
+            if (restriction != null && !BusinessDomain.RestrictionTree.HasAccess(restriction))
                 return null;
 
             return new NavigationTarget
@@ -394,16 +394,16 @@ namespace LanviTia.Activities
                 Key = activity.Name,
                 Icon = icon,
                 Text = text,
-                GetIntent = context => GetOpenOperationIntent ( context, type, false )
+                GetIntent = context => GetOpenOperationIntent(context, type, false)
             };
         }
 
         /// <summary>
         /// The main screens, reached through Root, that the logged-in user may open.
         /// </summary>
-        private static IEnumerable<NavigationTarget> GetNavigationTargets ()
+        private static IEnumerable<NavigationTarget> GetNavigationTargets()
         {
-            var targets = new []
+            var targets = new[]
             {
                 OperationTarget ( typeof ( OperationSale ), Resource.Drawable.sale, Translator.GetString ( "Sale" ), OperationType.Sale, "mnuOperSales" ),
                 OperationTarget ( typeof ( OperationPurchase ), Resource.Drawable.purchase, Translator.GetString ( "Purchase" ), OperationType.Purchase, "mnuOperDeliveries" ),
@@ -426,65 +426,65 @@ namespace LanviTia.Activities
                 RootTarget ( nameof ( Login ), Resource.Drawable.ic_action_accounts, Translator.GetString ( "Log out" ), "doLogin", null )
             };
 
-            return targets.Where ( t => t != null );
+            return targets.Where(t => t != null);
         }
 
-        public override bool OnOptionsItemSelected ( IMenuItem item )
+        public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            if ( drawerToggle != null && drawerToggle.OnOptionsItemSelected ( item ) )
+            if (drawerToggle != null && drawerToggle.OnOptionsItemSelected(item))
                 return true;
 
-            return base.OnOptionsItemSelected ( item );
+            return base.OnOptionsItemSelected(item);
         }
 
         #endregion
 
         #region Helpers used by the screens
 
-        public void LongToast ( string text )
+        public void LongToast(string text)
         {
-            ComponentHelper.LongToast ( this, text );
+            ComponentHelper.LongToast(this, text);
         }
 
-        public void ShortToast ( string text )
+        public void ShortToast(string text)
         {
-            ComponentHelper.ShortToast ( this, text );
+            ComponentHelper.ShortToast(this, text);
         }
 
         /// <summary>
         /// Runs the action on the UI thread: at once when already there, posted otherwise.
         /// </summary>
-        public void Invoke ( Action action )
+        public void Invoke(Action action)
         {
-            if ( Thread.CurrentThread.ManagedThreadId == ApplicationDomain.UIThreadId )
-                action ();
+            if (Thread.CurrentThread.ManagedThreadId == ApplicationDomain.UIThreadId)
+                action();
             else
-                RunOnUiThread ( action );
+                RunOnUiThread(action);
         }
 
-        public void LoadSpinner ( Spinner spinner, object source, string valueMember, string textMember, object selected = null )
+        public void LoadSpinner(Spinner spinner, object source, string valueMember, string textMember, object selected = null)
         {
-            spinner.Load ( this, source, valueMember, textMember, selected );
+            spinner.Load(this, source, valueMember, textMember, selected);
         }
 
         /// <summary>
         /// Starts the screen of the intent; false when there is none or it cannot be started, so
         /// the caller stays where it is.
         /// </summary>
-        public bool StartVerifiedActivity ( Intent intent )
+        public bool StartVerifiedActivity(Intent intent)
         {
-            if ( intent == null )
+            if (intent == null)
                 return false;
 
             try
             {
-                StartActivity ( intent );
+                StartActivity(intent);
                 return true;
             }
-            catch ( ActivityNotFoundException ex )
+            catch (ActivityNotFoundException ex)
             {
-                ErrorHandling.LogException ( ex );
-                LongToast ( Translator.GetString ( "The screen could not be opened!" ) );
+                ErrorHandling.LogException(ex);
+                LongToast(Translator.GetString("The screen could not be opened!"));
                 return false;
             }
         }
@@ -493,73 +493,73 @@ namespace LanviTia.Activities
         /// Starts the intent for a result from a worker thread; the caller waits on
         /// ProxyCallActivityResultEvent and then reads ProxyCallResultCode and ProxyCallResultData.
         /// </summary>
-        public void ProxyCallStartActivityForResult ( Intent intent )
+        public void ProxyCallStartActivityForResult(Intent intent)
         {
-            proxyCallActivityResultEvent.Reset ();
+            proxyCallActivityResultEvent.Reset();
             ProxyCallResultCode = Result.Canceled;
             ProxyCallResultData = null;
-            RunOnUiThread ( () => StartActivityForResult ( intent, ProxyCallRequestCode ) );
+            RunOnUiThread(() => StartActivityForResult(intent, ProxyCallRequestCode));
         }
 
         /// <summary>
         /// Closes the screen after the given seconds; the button closes it sooner and the progress
         /// bar shows the time left.
         /// </summary>
-        public void StartAutoClose ( int seconds, Button closeButton = null, ProgressBar progressBar = null )
+        public void StartAutoClose(int seconds, Button closeButton = null, ProgressBar progressBar = null)
         {
-            StopAutoClose ();
+            StopAutoClose();
 
             const int tick = 100;
             int total = seconds * 1000;
             int elapsed = 0;
 
-            if ( closeButton != null )
-                closeButton.Click += ( sender, e ) =>
+            if (closeButton != null)
+                closeButton.Click += (sender, e) =>
                 {
-                    StopAutoClose ();
-                    Finish ();
+                    StopAutoClose();
+                    Finish();
                 };
 
-            if ( progressBar != null )
+            if (progressBar != null)
             {
                 progressBar.Max = total;
                 progressBar.Progress = total;
             }
 
-            autoCloseTimer = new System.Threading.Timer ( state =>
+            autoCloseTimer = new System.Threading.Timer(state =>
             {
                 elapsed += tick;
-                RunOnUiThread ( () =>
+                RunOnUiThread(() =>
                 {
-                    if ( IsFinishing || autoCloseTimer == null )
+                    if (IsFinishing || autoCloseTimer == null)
                         return;
 
-                    if ( progressBar != null )
-                        progressBar.Progress = Math.Max ( 0, total - elapsed );
+                    if (progressBar != null)
+                        progressBar.Progress = Math.Max(0, total - elapsed);
 
-                    if ( elapsed < total )
+                    if (elapsed < total)
                         return;
 
-                    StopAutoClose ();
-                    Finish ();
-                } );
-            }, null, tick, tick );
+                    StopAutoClose();
+                    Finish();
+                });
+            }, null, tick, tick);
         }
 
-        private void StopAutoClose ()
+        private void StopAutoClose()
         {
             var timer = autoCloseTimer;
             autoCloseTimer = null;
-            timer?.Dispose ();
+            timer?.Dispose();
         }
 
         /// <summary>
         /// Full screen without the action bar, for the kiosk screens.
         /// </summary>
-        public void EnterImmersiveMode ()
+        public void EnterImmersiveMode()
         {
-            Window.AddFlags ( WindowManagerFlags.Fullscreen );
-            SupportActionBar.Hide ();
+            Window.AddFlags(WindowManagerFlags.Fullscreen);
+            SupportActionBar.Hide();
         }
 
         #endregion
@@ -570,18 +570,18 @@ namespace LanviTia.Activities
         /// Scanned barcodes come to OnBarcodeScanned until DisableBarcodeScanner (the screens
         /// enable it in OnStart and disable it in OnStop).
         /// </summary>
-        public void EnableBarcodeScanner ()
+        public void EnableBarcodeScanner()
         {
-            if ( barcodeScannerEnabled )
+            if (barcodeScannerEnabled)
                 return;
 
             barcodeScannerEnabled = true;
             BusinessDomain.DeviceManager.BarcodeScanned += DeviceManager_BarcodeScanned;
         }
 
-        public void DisableBarcodeScanner ()
+        public void DisableBarcodeScanner()
         {
-            if ( !barcodeScannerEnabled )
+            if (!barcodeScannerEnabled)
                 return;
 
             barcodeScannerEnabled = false;
@@ -591,92 +591,92 @@ namespace LanviTia.Activities
         /// <summary>
         /// Cards read come to OnCardRecognized until DisableCardReader.
         /// </summary>
-        public void EnableCardReader ()
+        public void EnableCardReader()
         {
-            if ( cardReaderEnabled )
+            if (cardReaderEnabled)
                 return;
 
             cardReaderEnabled = true;
             BusinessDomain.DeviceManager.CardRecognized += DeviceManager_CardRecognized;
         }
 
-        public void DisableCardReader ()
+        public void DisableCardReader()
         {
-            if ( !cardReaderEnabled )
+            if (!cardReaderEnabled)
                 return;
 
             cardReaderEnabled = false;
             BusinessDomain.DeviceManager.CardRecognized -= DeviceManager_CardRecognized;
         }
 
-        private void DeviceManager_BarcodeScanned ( object sender, BarcodeScannedArgs e )
+        private void DeviceManager_BarcodeScanned(object sender, BarcodeScannedArgs e)
         {
-            RunOnUiThread ( () => OnBarcodeScanned ( sender, e ) );
+            RunOnUiThread(() => OnBarcodeScanned(sender, e));
         }
 
-        private void DeviceManager_CardRecognized ( object sender, CardReadArgs e )
+        private void DeviceManager_CardRecognized(object sender, CardReadArgs e)
         {
-            RunOnUiThread ( () => OnCardRecognized ( sender, e ) );
+            RunOnUiThread(() => OnCardRecognized(sender, e));
         }
 
         /// <summary>
         /// A barcode from the scanner or the camera, on the UI thread.
         /// </summary>
-        protected internal virtual void OnBarcodeScanned ( object sender, BarcodeScannedArgs e )
+        protected internal virtual void OnBarcodeScanned(object sender, BarcodeScannedArgs e)
         {
         }
 
         /// <summary>
         /// A card from the card reader, on the UI thread.
         /// </summary>
-        protected virtual void OnCardRecognized ( object sender, CardReadArgs args )
+        protected virtual void OnCardRecognized(object sender, CardReadArgs args)
         {
         }
 
-        public void EnsureCameraPermissions ( Action action )
+        public void EnsureCameraPermissions(Action action)
         {
-            EnsurePermissions ( CameraPermissionRequestCode, action, "android.permission.CAMERA" );
+            EnsurePermissions(CameraPermissionRequestCode, action, "android.permission.CAMERA");
         }
 
-        public void EnsureBluetoothScanPermissions ( Action action )
+        public void EnsureBluetoothScanPermissions(Action action)
         {
-            if ( (int) Build.VERSION.SdkInt >= 31 )
-                EnsurePermissions ( BluetoothScanPermissionRequestCode, action, "android.permission.BLUETOOTH_SCAN", "android.permission.BLUETOOTH_CONNECT" );
+            if ((int)Build.VERSION.SdkInt >= 31)
+                EnsurePermissions(BluetoothScanPermissionRequestCode, action, "android.permission.BLUETOOTH_SCAN", "android.permission.BLUETOOTH_CONNECT");
             else
-                EnsurePermissions ( BluetoothScanPermissionRequestCode, action, "android.permission.ACCESS_FINE_LOCATION" );
+                EnsurePermissions(BluetoothScanPermissionRequestCode, action, "android.permission.ACCESS_FINE_LOCATION");
         }
 
-        private void EnsurePermissions ( int requestCode, Action action, params string [] permissions )
+        private void EnsurePermissions(int requestCode, Action action, params string[] permissions)
         {
-            var missing = permissions.Where ( p => CheckSelfPermission ( p ) != Permission.Granted ).ToArray ();
-            if ( missing.Length == 0 )
+            var missing = permissions.Where(p => CheckSelfPermission(p) != Permission.Granted).ToArray();
+            if (missing.Length == 0)
             {
-                action ();
+                action();
                 return;
             }
 
-            pendingPermissionActions [requestCode] = action;
-            RequestPermissions ( missing, requestCode );
+            pendingPermissionActions[requestCode] = action;
+            RequestPermissions(missing, requestCode);
         }
 
         /// <summary>
         /// Asks the user to turn Bluetooth on; BluetoothEnabled tells the answer.
         /// </summary>
-        public void RequestBluetoothEnable ()
+        public void RequestBluetoothEnable()
         {
-            RunOnUiThread ( () => StartActivityForResult ( new Intent ( BluetoothAdapter.ActionRequestEnable ), BluetoothEnableRequestCode ) );
+            RunOnUiThread(() => StartActivityForResult(new Intent(BluetoothAdapter.ActionRequestEnable), BluetoothEnableRequestCode));
         }
 
         /// <summary>
         /// True when the USB device is attached to this phone and can be used.
         /// </summary>
-        public bool RequestUsbDeviceConnect ( UsbDevice device )
+        public bool RequestUsbDeviceConnect(UsbDevice device)
         {
-            if ( device == null )
+            if (device == null)
                 return false;
 
-            var manager = GetSystemService ( UsbService ) as UsbManager;
-            return manager != null && manager.DeviceList.Values.Any ( d => d.DeviceName == device.DeviceName );
+            var manager = GetSystemService(UsbService) as UsbManager;
+            return manager != null && manager.DeviceList.Values.Any(d => d.DeviceName == device.DeviceName);
         }
 
         #endregion
@@ -690,18 +690,18 @@ namespace LanviTia.Activities
         /// stops. Screens reached in the app's own flow go on (some, such as SeldaNex management
         /// while a database is restored, are reached before anyone logs in).
         /// </summary>
-        protected bool AutoLoginUser ()
+        protected bool AutoLoginUser()
         {
-            if ( ApplicationDomain.Initialized.WaitOne ( 0 ) )
+            if (ApplicationDomain.Initialized.WaitOne(0))
                 return false;
 
-            var intent = new Intent ( this, typeof ( Splash ) );
-            intent.AddFlags ( ActivityFlags.ClearTop | ActivityFlags.NewTask );
-            RunOnUiThread ( () =>
+            var intent = new Intent(this, typeof(Splash));
+            intent.AddFlags(ActivityFlags.ClearTop | ActivityFlags.NewTask);
+            RunOnUiThread(() =>
             {
-                StartActivity ( intent );
-                Finish ();
-            } );
+                StartActivity(intent);
+                Finish();
+            });
 
             return true;
         }
@@ -710,72 +710,72 @@ namespace LanviTia.Activities
         /// Picks the workstation and the user for the connected database and opens the next
         /// screen, e.g. after a new database was created.
         /// </summary>
-        protected void InitializeWorkstation ()
+        protected void InitializeWorkstation()
         {
-            ApplicationDomain.InvokeBackgroundAction ( () =>
+            ApplicationDomain.InvokeBackgroundAction(() =>
             {
-                var intent = DBConnect.AutoSelect ( this, -1 );
-                RunOnUiThread ( () =>
+                var intent = DBConnect.AutoSelect(this, -1);
+                RunOnUiThread(() =>
                 {
-                    if ( intent != null )
-                        StartActivity ( intent );
-                    SetResult ( Result.Ok );
-                    Finish ();
-                } );
-            } );
+                    if (intent != null)
+                        StartActivity(intent);
+                    SetResult(Result.Ok);
+                    Finish();
+                });
+            });
         }
 
-        public static Intent LoginUser ( Context context )
+        public static Intent LoginUser(Context context)
         {
-            return new Intent ( context, typeof ( Login ) );
+            return new Intent(context, typeof(Login));
         }
 
         /// <summary>
         /// The start-up page chosen in the settings, the sale when none is.
         /// </summary>
-        public static Intent GetOpenStartupIntent ( Context context )
+        public static Intent GetOpenStartupIntent(Context context)
         {
             var pages = ApplicationDomain.StartupPages;
 
             // A page the user left auto-saved (e.g. an imported autosave) opens first, directly, and continues.
-            var saved = AutoSavePageState.GetAllCurrent ().FirstOrDefault ( s => pages.Any ( p => p.ClassName == s.ClassName ) );
-            if ( saved != null )
-                return pages.First ( p => p.ClassName == saved.ClassName ).GetLaunchIntent ( context, true ).PutExtra ( "autosaveId", saved.Id.ToString () );
+            var saved = AutoSavePageState.GetAllCurrent().FirstOrDefault(s => pages.Any(p => p.ClassName == s.ClassName));
+            if (saved != null)
+                return pages.First(p => p.ClassName == saved.ClassName).GetLaunchIntent(context, true).PutExtra("autosaveId", saved.Id.ToString());
 
             string className = BusinessDomain.AppConfiguration.StartupPageClass;
-            var page = pages.FirstOrDefault ( p => p.ClassName == className ) ??
-                pages.FirstOrDefault ( p => p.ClassName == StartupPages.SPSale.CLASS_NAME ) ??
-                new StartupPages.SPSale ();
+            var page = pages.FirstOrDefault(p => p.ClassName == className) ??
+                pages.FirstOrDefault(p => p.ClassName == StartupPages.SPSale.CLASS_NAME) ??
+                new StartupPages.SPSale();
 
-            return page.GetLaunchIntent ( context, false );
+            return page.GetLaunchIntent(context, false);
         }
 
         /// <summary>
         /// Opens an operation through Root: directly in its screen, or after choosing locations.
         /// </summary>
-        public static Intent GetOpenOperationIntent ( Context context, OperationType operationType, bool direct )
+        public static Intent GetOpenOperationIntent(Context context, OperationType operationType, bool direct)
         {
-            var intent = new Intent ( context, typeof ( Root ) );
-            intent.AddFlags ( ActivityFlags.ClearTop | ActivityFlags.SingleTop );
-            intent.PutExtra ( "operationType", (int) operationType );
-            intent.PutExtra ( "direct", direct );
+            var intent = new Intent(context, typeof(Root));
+            intent.AddFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
+            intent.PutExtra("operationType", (int)operationType);
+            intent.PutExtra("direct", direct);
             return intent;
         }
 
         /// <summary>
         /// Where to go after an operation was saved: a new operation of the same type.
         /// </summary>
-        public static Intent GetOperationFinishedIntent ( Context context, OperationType operationType )
+        public static Intent GetOperationFinishedIntent(Context context, OperationType operationType)
         {
-            return GetOpenOperationIntent ( context, operationType, false );
+            return GetOpenOperationIntent(context, operationType, false);
         }
 
         /// <summary>
         /// Reads the logged-in user's restrictions again.
         /// </summary>
-        public static void ReloadAccessRestrictions ()
+        public static void ReloadAccessRestrictions()
         {
-            ApplicationDomain.RefreshMainFormRestrictions ( true );
+            ApplicationDomain.RefreshMainFormRestrictions(true);
         }
 
         #endregion

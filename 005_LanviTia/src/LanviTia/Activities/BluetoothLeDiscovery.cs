@@ -14,7 +14,7 @@ namespace LanviTia.Activities
     /// Finds Bluetooth Low Energy devices (e.g. BLE printers) for a device's MAC address: a scan of
     /// ScanSeconds, restarted with the scan button; a tap returns the address as "device_address".
     /// </summary>
-    [Activity ( Icon = "@drawable/device" )]
+    [Activity(Icon = "@drawable/device")]
     internal class BluetoothLeDiscovery : BluetoothDiscoveryBase
     {
         private const int ScanSeconds = 10;
@@ -25,84 +25,84 @@ namespace LanviTia.Activities
 
         protected override string PageName => "Bluetooth LE Discovery";
 
-        protected override void OnCreate ( Bundle bundle )
+        protected override void OnCreate(Bundle bundle)
         {
-            base.OnCreate ( bundle );
+            base.OnCreate(bundle);
 
-            if ( AutoLoginUser () )
+            if (AutoLoginUser())
                 return;
 
-            scanCallback = new LeScanCallback ( this );
-            StartDiscovery ();
+            scanCallback = new LeScanCallback(this);
+            StartDiscovery();
         }
 
-        protected override void StartAdapterDiscovery ()
+        protected override void StartAdapterDiscovery()
         {
             var scanner = btAdapter?.BluetoothLeScanner;
-            if ( scanner == null || !btAdapter.IsEnabled )
+            if (scanner == null || !btAdapter.IsEnabled)
             {
-                OnDiscoveryFinished ();
+                OnDiscoveryFinished();
                 return;
             }
 
             scanning = true;
-            scanner.StartScan ( scanCallback );
-            scanTimer = new Timer ( state => RunOnUiThread ( () =>
+            scanner.StartScan(scanCallback);
+            scanTimer = new Timer(state => RunOnUiThread(() =>
             {
-                if ( !scanning )
+                if (!scanning)
                     return;
 
-                StopAdapterDiscovery ();
-                OnDiscoveryFinished ();
-            } ), null, ScanSeconds * 1000, Timeout.Infinite );
+                StopAdapterDiscovery();
+                OnDiscoveryFinished();
+            }), null, ScanSeconds * 1000, Timeout.Infinite);
         }
 
-        protected override void StopAdapterDiscovery ()
+        protected override void StopAdapterDiscovery()
         {
-            scanTimer?.Dispose ();
+            scanTimer?.Dispose();
             scanTimer = null;
 
-            if ( !scanning )
+            if (!scanning)
                 return;
 
             scanning = false;
-            btAdapter?.BluetoothLeScanner?.StopScan ( scanCallback );
+            btAdapter?.BluetoothLeScanner?.StopScan(scanCallback);
         }
 
-        private void OnDeviceFound ( BluetoothDevice device )
+        private void OnDeviceFound(BluetoothDevice device)
         {
-            if ( device == null || Devices.IndexOf ( d => d.Address == device.Address ) >= 0 )
+            if (device == null || Devices.IndexOf(d => d.Address == device.Address) >= 0)
                 return;
 
-            AddBluetoothDevice ( device );
+            AddBluetoothDevice(device);
         }
 
-        private void OnScanFailed ()
+        private void OnScanFailed()
         {
             scanning = false;
-            scanTimer?.Dispose ();
+            scanTimer?.Dispose();
             scanTimer = null;
-            OnDiscoveryFinished ();
+            OnDiscoveryFinished();
         }
 
         private class LeScanCallback : ScanCallback
         {
             private readonly BluetoothLeDiscovery activity;
 
-            public LeScanCallback ( BluetoothLeDiscovery activity )
+            public LeScanCallback(BluetoothLeDiscovery activity)
             {
                 this.activity = activity;
             }
 
-            public override void OnScanResult ( [GeneratedEnum] ScanCallbackType callbackType, ScanResult result )
+            public override void OnScanResult([GeneratedEnum] ScanCallbackType callbackType, ScanResult result)
             {
                 var device = result?.Device;
-                activity.RunOnUiThread ( () => activity.OnDeviceFound ( device ) );
+                activity.RunOnUiThread(() => activity.OnDeviceFound(device));
             }
 
-            public override void OnScanFailed ( [GeneratedEnum] ScanFailure errorCode )
+            public override void OnScanFailed([GeneratedEnum] ScanFailure errorCode)
             {
-                activity.RunOnUiThread ( activity.OnScanFailed );
+                activity.RunOnUiThread(activity.OnScanFailed);
             }
         }
     }

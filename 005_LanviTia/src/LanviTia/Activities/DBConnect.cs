@@ -16,100 +16,100 @@ namespace LanviTia.Activities
     /// Connects the database: AutoSelect finds the next screen for the start (database, device,
     /// user); as a screen it lists the databases on this phone to switch to, or to create one.
     /// </summary>
-    [Activity ( Icon = "@drawable/database" )]
+    [Activity(Icon = "@drawable/database")]
     internal class DBConnect : BaseListActivity
     {
         private const int REQUEST_CODE_NEW_DATABASE = 400;
 
         private static ProgressDialog upgradingDialog;
 
-        private List<string> databases = new List<string> ();
+        private List<string> databases = new List<string>();
 
         protected override string PageName => "Database";
 
-        protected override void OnCreate ( Bundle bundle )
+        protected override void OnCreate(Bundle bundle)
         {
-            base.OnCreate ( bundle );
+            base.OnCreate(bundle);
 
-            Title = Translator.GetString ( "Database" );
+            Title = Translator.GetString("Database");
             btnFab.Visibility = ViewStates.Visible;
-            RefreshModelAndAdapterInBackground ();
+            RefreshModelAndAdapterInBackground();
         }
 
-        protected override void RefreshModel ()
+        protected override void RefreshModel()
         {
-            databases = BusinessDomain.DataAccessProvider.GetDatabases ().OrderBy ( d => d ).ToList ();
+            databases = BusinessDomain.DataAccessProvider.GetDatabases().OrderBy(d => d).ToList();
         }
 
-        protected override int GetModelCount ()
+        protected override int GetModelCount()
         {
             return databases.Count;
         }
 
-        protected override void SetEmptyAdapter ()
+        protected override void SetEmptyAdapter()
         {
-            ApplicationDomain.Invoke ( () => ListAdapter = new ArrayAdapter<string> ( this, Android.Resource.Layout.SimpleListItem1, new List<string> () ) );
+            ApplicationDomain.Invoke(() => ListAdapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItem1, new List<string>()));
         }
 
-        protected override void RefreshAdapter ( bool modelRefreshed )
+        protected override void RefreshAdapter(bool modelRefreshed)
         {
-            var list = databases.ToList ();
-            ApplicationDomain.Invoke ( () =>
+            var list = databases.ToList();
+            ApplicationDomain.Invoke(() =>
             {
-                ListAdapter = new ArrayAdapter<string> ( this, Android.Resource.Layout.SimpleListItem1, list );
+                ListAdapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItem1, list);
                 lilLoading.Visibility = ViewStates.Gone;
                 lblNoData.Visibility = list.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
-                lblNoData.Text = Translator.GetString ( "There are no databases yet. Create a new one." );
-            } );
+                lblNoData.Text = Translator.GetString("There are no databases yet. Create a new one.");
+            });
         }
 
-        protected override void OnListItemClick ( ListView l, View v, int position, long id )
+        protected override void OnListItemClick(ListView l, View v, int position, long id)
         {
-            if ( position < 0 || position >= databases.Count )
+            if (position < 0 || position >= databases.Count)
                 return;
 
-            string name = databases [position];
-            ApplicationDomain.InvokeBackgroundAction ( () =>
+            string name = databases[position];
+            ApplicationDomain.InvokeBackgroundAction(() =>
             {
                 bool connected;
                 try
                 {
-                    connected = BusinessDomain.SetCurrentDatabase ( name );
+                    connected = BusinessDomain.SetCurrentDatabase(name);
                 }
-                catch ( Exception ex )
+                catch (Exception ex)
                 {
-                    ErrorHandling.LogException ( ex );
+                    ErrorHandling.LogException(ex);
                     connected = false;
                 }
 
-                if ( !connected )
+                if (!connected)
                 {
-                    LongToast ( string.Format ( Translator.GetString ( "Could not connect to database \"{0}\"!" ), name ) );
+                    LongToast(string.Format(Translator.GetString("Could not connect to database \"{0}\"!"), name));
                     return;
                 }
 
-                var intent = AutoSelect ( this, -1 );
-                RunOnUiThread ( () =>
+                var intent = AutoSelect(this, -1);
+                RunOnUiThread(() =>
                 {
-                    if ( intent != null )
-                        StartActivity ( intent );
-                    Finish ();
-                } );
-            }, Translator.GetString ( "Connecting..." ) );
+                    if (intent != null)
+                        StartActivity(intent);
+                    Finish();
+                });
+            }, Translator.GetString("Connecting..."));
         }
 
-        protected override void OnBtnFabClicked ( object sender, EventArgs e )
+        protected override void OnBtnFabClicked(object sender, EventArgs e)
         {
-            StartActivityForResult ( typeof ( NewDatabase ), REQUEST_CODE_NEW_DATABASE );
+            StartActivityForResult(typeof(NewDatabase), REQUEST_CODE_NEW_DATABASE);
         }
 
-        protected override void OnActivityResult ( int requestCode, Result resultCode, Intent data )
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
-            base.OnActivityResult ( requestCode, resultCode, data );
+            base.OnActivityResult(requestCode, resultCode, data);
 
             // NewDatabase opens the next screen itself once the database is made.
-            if ( requestCode == REQUEST_CODE_NEW_DATABASE && resultCode == Result.Ok )
-                Finish ();
+            if (requestCode == REQUEST_CODE_NEW_DATABASE && resultCode == Result.Ok)
+                Finish();
         }
 
         /// <summary>
@@ -119,113 +119,113 @@ namespace LanviTia.Activities
         /// connection failed on the connection error screen, which then lets the user retry.
         /// Runs off the UI thread.
         /// </summary>
-        public static Intent AutoSelect ( Context context, long loggedUid )
+        public static Intent AutoSelect(Context context, long loggedUid)
         {
-            if ( !BusinessDomain.IsDatabaseConnected )
+            if (!BusinessDomain.IsDatabaseConnected)
             {
                 var provider = BusinessDomain.DataAccessProvider;
                 string database = BusinessDomain.AppConfiguration.DbDatabase;
                 try
                 {
-                    if ( string.IsNullOrEmpty ( database ) || !provider.CheckDatabaseExists ( database ) )
+                    if (string.IsNullOrEmpty(database) || !provider.CheckDatabaseExists(database))
                     {
-                        string [] all = provider.GetDatabases ();
-                        if ( all.Length == 0 )
-                            return new Intent ( context, typeof ( NewDatabase ) );
-                        if ( all.Length > 1 )
-                            return new Intent ( context, typeof ( DBConnect ) );
+                        string[] all = provider.GetDatabases();
+                        if (all.Length == 0)
+                            return new Intent(context, typeof(NewDatabase));
+                        if (all.Length > 1)
+                            return new Intent(context, typeof(DBConnect));
 
-                        database = all [0];
+                        database = all[0];
                     }
 
-                    if ( !BusinessDomain.SetCurrentDatabase ( database ) )
-                        return ConnectionFailed ( context );
+                    if (!BusinessDomain.SetCurrentDatabase(database))
+                        return ConnectionFailed(context);
                 }
-                catch ( DBVersionException ex ) when ( ex.Upgradeable )
+                catch (DBVersionException ex) when (ex.Upgradeable)
                 {
                     // The upgrade screen waits until the upgraded database is connected.
-                    DataHelper.FireAndForget ( BusinessDomain.UpgradeDatabase );
-                    return context.DoUpgradeDatabase ( loggedUid );
+                    DataHelper.FireAndForget(BusinessDomain.UpgradeDatabase);
+                    return context.DoUpgradeDatabase(loggedUid);
                 }
-                catch ( Exception ex )
+                catch (Exception ex)
                 {
-                    ErrorHandling.LogException ( ex );
-                    return ConnectionFailed ( context );
+                    ErrorHandling.LogException(ex);
+                    return ConnectionFailed(context);
                 }
             }
 
-            if ( !BusinessDomain.CurrentWorkstation.IsSaved )
+            if (!BusinessDomain.CurrentWorkstation.IsSaved)
             {
-                var workstation = Workstation.GetCurrent () ?? Workstation.GetByNetworkInterface ();
-                if ( workstation == null )
-                    return new Intent ( context, typeof ( ChooseWorkstation ) );
+                var workstation = Workstation.GetCurrent() ?? Workstation.GetByNetworkInterface();
+                if (workstation == null)
+                    return new Intent(context, typeof(ChooseWorkstation));
 
-                workstation.SetAsCurrent ();
+                workstation.SetAsCurrent();
 
                 var config = BusinessDomain.AppConfiguration;
                 long lastLoggedInUserId = config.LastLoggedInUserId;
-                config.DatabaseLoad ();
+                config.DatabaseLoad();
                 config.LastLoggedInUserId = lastLoggedInUserId;
 
                 BusinessDomain.DeviceManager.HardwareInitialized = false;
-                BusinessDomain.DeviceManager.BasicHardwareInitialized.Reset ();
-                BusinessDomain.InitBasicHardware ();
-                BusinessDomain.OnWorkstationInitialized ();
+                BusinessDomain.DeviceManager.BasicHardwareInitialized.Reset();
+                BusinessDomain.InitBasicHardware();
+                BusinessDomain.OnWorkstationInitialized();
             }
 
-            if ( loggedUid > 0 )
+            if (loggedUid > 0)
             {
-                User user = User.Cache.GetById ( loggedUid );
-                if ( user != null && user.IsSaved )
+                User user = User.Cache.GetById(loggedUid);
+                if (user != null && user.IsSaved)
                 {
                     BusinessDomain.LoggedInUser = user;
-                    BaseActivity.ReloadAccessRestrictions ();
-                    return BaseActivity.GetOpenStartupIntent ( context );
+                    BaseActivity.ReloadAccessRestrictions();
+                    return BaseActivity.GetOpenStartupIntent(context);
                 }
             }
 
-            return BaseActivity.LoginUser ( context );
+            return BaseActivity.LoginUser(context);
         }
 
-        private static Intent ConnectionFailed ( Context context )
+        private static Intent ConnectionFailed(Context context)
         {
             // The connection error screen retries itself; everything else is sent there.
-            return context is DBConnectError ? null : context.DoConnectError ();
+            return context is DBConnectError ? null : context.DoConnectError();
         }
 
         /// <summary>
         /// Shows or hides the "upgrading the database" message over the current screen.
         /// </summary>
-        public static void DisplayUpgradingDatabaseProgress ( bool show )
+        public static void DisplayUpgradingDatabaseProgress(bool show)
         {
-            ApplicationDomain.Invoke ( () =>
+            ApplicationDomain.Invoke(() =>
             {
-                if ( show )
+                if (show)
                 {
                     var activity = ApplicationDomain.CurrentActivity;
-                    if ( upgradingDialog != null || activity == null )
+                    if (upgradingDialog != null || activity == null)
                         return;
 
-                    upgradingDialog = new ProgressDialog ( activity );
-                    upgradingDialog.SetMessage ( Translator.GetString ( "Upgrading database..." ) );
-                    upgradingDialog.SetProgressStyle ( ProgressDialogStyle.Spinner );
-                    upgradingDialog.SetCancelable ( false );
-                    upgradingDialog.Show ();
+                    upgradingDialog = new ProgressDialog(activity);
+                    upgradingDialog.SetMessage(Translator.GetString("Upgrading database..."));
+                    upgradingDialog.SetProgressStyle(ProgressDialogStyle.Spinner);
+                    upgradingDialog.SetCancelable(false);
+                    upgradingDialog.Show();
                 }
                 else
                 {
                     try
                     {
-                        upgradingDialog?.Dismiss ();
+                        upgradingDialog?.Dismiss();
                     }
-                    catch ( Exception ex )
+                    catch (Exception ex)
                     {
-                        ErrorHandling.LogException ( ex );
+                        ErrorHandling.LogException(ex);
                     }
 
                     upgradingDialog = null;
                 }
-            } );
+            });
         }
     }
 }

@@ -15,23 +15,23 @@ namespace LanviTia.Adapters
     {
         private readonly IList<ReportEntryNode> nodes;
 
-        public ReportNodeAdapter ( Context context, IList<ReportEntryNode> nodes )
-            : base ( context, Resource.Layout.list_row, nodes )
+        public ReportNodeAdapter(Context context, IList<ReportEntryNode> nodes)
+            : base(context, Resource.Layout.list_row, nodes)
         {
             this.nodes = nodes;
         }
 
-        public override View GetView ( int position, View convertView, ViewGroup parent )
+        public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            var view = convertView ?? LayoutInflater.From ( Context ).Inflate ( Resource.Layout.list_row, parent, false );
-            var node = nodes [position];
+            var view = convertView ?? LayoutInflater.From(Context).Inflate(Resource.Layout.list_row, parent, false);
+            var node = nodes[position];
 
-            var icon = view.FindViewById<ImageView> ( Resource.Id.icon );
+            var icon = view.FindViewById<ImageView>(Resource.Id.icon);
             icon.Visibility = ViewStates.Visible;
-            icon.SetImageResource ( node.Children.Count > 0 ? Resource.Drawable.folder : Resource.Drawable.report );
-            ComponentHelper.MakeDark ( icon, Context );
+            icon.SetImageResource(node.Children.Count > 0 ? Resource.Drawable.folder : Resource.Drawable.report);
+            ComponentHelper.MakeDark(icon, Context);
 
-            view.FindViewById<TextView> ( Resource.Id.label ).Text = GetCaption ( node );
+            view.FindViewById<TextView>(Resource.Id.label).Text = GetCaption(node);
             return view;
         }
 
@@ -39,10 +39,10 @@ namespace LanviTia.Adapters
         /// The translated caption of the entry (its restriction's text without the trailing
         /// dots); the name when the restriction tree has no such entry.
         /// </summary>
-        public static string GetCaption ( ReportEntryNode node )
+        public static string GetCaption(ReportEntryNode node)
         {
-            var restriction = BusinessDomain.RestrictionTree?.FindNode ( node.Name );
-            return restriction?.Value?.TrimEnd ( '.' ) ?? node.Name;
+            var restriction = BusinessDomain.RestrictionTree?.FindNode(node.Name);
+            return restriction?.Value?.TrimEnd('.') ?? node.Name;
         }
     }
 }

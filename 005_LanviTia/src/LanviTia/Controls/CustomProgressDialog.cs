@@ -15,29 +15,29 @@ namespace LanviTia.Controls
         private readonly TextView lblProgressMessage;
         private readonly ProgressBar pgbProgress;
 
-        private CustomProgressDialog ( Context context ) : base ( context )
+        private CustomProgressDialog(Context context) : base(context)
         {
-            var layout = new LinearLayout ( context ) { Orientation = Orientation.Vertical };
+            var layout = new LinearLayout(context) { Orientation = Orientation.Vertical };
 
-            pgbProgress = new ProgressBar ( context ) { Id = Resource.Id.pgbProgress, Max = 100 };
-            layout.AddView ( pgbProgress, new LinearLayout.LayoutParams ( ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent ) );
+            pgbProgress = new ProgressBar(context) { Id = Resource.Id.pgbProgress, Max = 100 };
+            layout.AddView(pgbProgress, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
 
-            lblProgressMessage = new TextView ( context ) { Id = Resource.Id.lblProgressMessage };
-            layout.AddView ( lblProgressMessage, new LinearLayout.LayoutParams ( ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent ) );
+            lblProgressMessage = new TextView(context) { Id = Resource.Id.lblProgressMessage };
+            layout.AddView(lblProgressMessage, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
 
-            SetContentView ( layout );
-            SetCancelable ( false );
-            SetCanceledOnTouchOutside ( false );
+            SetContentView(layout);
+            SetCancelable(false);
+            SetCanceledOnTouchOutside(false);
         }
 
         /// <summary>
         /// A dialog with the title, at 0 %; call Show to show it.
         /// </summary>
-        public static CustomProgressDialog Create ( Context context, string title )
+        public static CustomProgressDialog Create(Context context, string title)
         {
-            var dialog = new CustomProgressDialog ( context );
-            dialog.SetTitle ( title );
-            dialog.SetProgressWithText ( 0 );
+            var dialog = new CustomProgressDialog(context);
+            dialog.SetTitle(title);
+            dialog.SetProgressWithText(0);
             return dialog;
         }
 
@@ -57,9 +57,9 @@ namespace LanviTia.Controls
         /// <summary>
         /// Shows the percent done (0 to 100) on the bar and as text.
         /// </summary>
-        public void SetProgressWithText ( double percent )
+        public void SetProgressWithText(double percent)
         {
-            int value = (int) Math.Round ( Math.Max ( 0, Math.Min ( 100, percent ) ) );
+            int value = (int)Math.Round(Math.Max(0, Math.Min(100, percent)));
             pgbProgress.Progress = value;
             lblProgressMessage.Text = value + " %";
         }

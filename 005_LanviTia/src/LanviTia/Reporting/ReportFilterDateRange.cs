@@ -22,24 +22,24 @@ namespace LanviTia.Reporting
         private readonly LinearLayout lilDates;
         private bool updating;
 
-        public ReportFilterDateRange ( Activities.BaseActivity context, FilterDateRange filter ) : base ( context, filter )
+        public ReportFilterDateRange(Activities.BaseActivity context, FilterDateRange filter) : base(context, filter)
         {
-            var column = new LinearLayout ( context ) { Orientation = Orientation.Vertical };
+            var column = new LinearLayout(context) { Orientation = Orientation.Vertical };
 
-            spnRange = new Spinner ( context );
-            var ranges = Enum.GetValues ( typeof ( DateRanges ) ).Cast<DateRanges> ().Distinct ()
-                .Select ( r => new KeyValuePair<int, string> ( (int) r, r == DateRanges.Custom ? Translator.GetString ( "Dates" ) : FilterDateRange.GetDateRangeName ( r ) ) )
-                .ToArray ();
-            ComponentHelper.Load ( spnRange, context, ranges, "Key", "Value", (int) filter.DateRange );
-            spnRange.ItemSelected += ( sender, e ) =>
+            spnRange = new Spinner(context);
+            var ranges = Enum.GetValues(typeof(DateRanges)).Cast<DateRanges>().Distinct()
+                .Select(r => new KeyValuePair<int, string>((int)r, r == DateRanges.Custom ? Translator.GetString("Dates") : FilterDateRange.GetDateRangeName(r)))
+                .ToArray();
+            ComponentHelper.Load(spnRange, context, ranges, "Key", "Value", (int)filter.DateRange);
+            spnRange.ItemSelected += (sender, e) =>
             {
-                if ( updating )
+                if (updating)
                     return;
 
-                var range = (DateRanges) Convert.ToInt32 ( ComponentHelper.GetSelectedValue ( spnRange ) );
-                if ( range != DateRanges.Custom )
-                    filter.SetDateRange ( range );
-                else if ( filter.DateRange != DateRanges.Custom )
+                var range = (DateRanges)Convert.ToInt32(ComponentHelper.GetSelectedValue(spnRange));
+                if (range != DateRanges.Custom)
+                    filter.SetDateRange(range);
+                else if (filter.DateRange != DateRanges.Custom)
                 {
                     // Custom starts from the dates of the preset shown so far.
                     var from = filter.FromDate;
@@ -47,67 +47,67 @@ namespace LanviTia.Reporting
                     filter.FromDate = from;
                     filter.ToDate = to;
                 }
-                ShowDates ();
+                ShowDates();
             };
-            column.AddView ( spnRange );
+            column.AddView(spnRange);
 
-            lilDates = new LinearLayout ( context ) { Orientation = Orientation.Horizontal };
-            btnFrom = new Button ( context );
-            btnTo = new Button ( context );
-            btnFrom.Click += ( sender, e ) => PickDate ( filter.FromDate, date => filter.FromDate = date );
-            btnTo.Click += ( sender, e ) => PickDate ( filter.ToDate, date => filter.ToDate = date );
-            lilDates.AddView ( btnFrom, new LinearLayout.LayoutParams ( 0, ViewGroup.LayoutParams.WrapContent ) { Weight = 1f } );
-            lilDates.AddView ( btnTo, new LinearLayout.LayoutParams ( 0, ViewGroup.LayoutParams.WrapContent ) { Weight = 1f } );
-            column.AddView ( lilDates );
+            lilDates = new LinearLayout(context) { Orientation = Orientation.Horizontal };
+            btnFrom = new Button(context);
+            btnTo = new Button(context);
+            btnFrom.Click += (sender, e) => PickDate(filter.FromDate, date => filter.FromDate = date);
+            btnTo.Click += (sender, e) => PickDate(filter.ToDate, date => filter.ToDate = date);
+            lilDates.AddView(btnFrom, new LinearLayout.LayoutParams(0, ViewGroup.LayoutParams.WrapContent) { Weight = 1f });
+            lilDates.AddView(btnTo, new LinearLayout.LayoutParams(0, ViewGroup.LayoutParams.WrapContent) { Weight = 1f });
+            column.AddView(lilDates);
 
-            entry.AddView ( column, new LinearLayout.LayoutParams ( ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent ) { Weight = 1f } );
-            ShowDates ();
+            entry.AddView(column, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent) { Weight = 1f });
+            ShowDates();
         }
 
-        private void PickDate ( DateTime current, Action<DateTime> set )
+        private void PickDate(DateTime current, Action<DateTime> set)
         {
-            if ( current == DateTime.MinValue )
+            if (current == DateTime.MinValue)
                 current = BusinessDomain.Today;
 
-            new DatePickerDialog ( context, ( sender, e ) =>
+            new DatePickerDialog(context, (sender, e) =>
             {
-                set ( e.Date );
-                ShowDates ();
-            }, current.Year, current.Month - 1, current.Day ).Show ();
+                set(e.Date);
+                ShowDates();
+            }, current.Year, current.Month - 1, current.Day).Show();
         }
 
         /// <summary>
         /// Shows the period of the filter: the preset in the spinner, the dates on the buttons
         /// (which are changed only for a custom period).
         /// </summary>
-        private void ShowDates ()
+        private void ShowDates()
         {
             updating = true;
-            ComponentHelper.SetSelectedValue ( spnRange, (int) filter.DateRange );
+            ComponentHelper.SetSelectedValue(spnRange, (int)filter.DateRange);
             updating = false;
 
-            btnFrom.Text = FormatDate ( filter.FromDate );
-            btnTo.Text = FormatDate ( filter.ToDate );
+            btnFrom.Text = FormatDate(filter.FromDate);
+            btnTo.Text = FormatDate(filter.ToDate);
             bool custom = filter.DateRange == DateRanges.Custom;
             btnFrom.Enabled = custom;
             btnTo.Enabled = custom;
         }
 
-        private static string FormatDate ( DateTime date )
+        private static string FormatDate(DateTime date)
         {
-            return date == DateTime.MinValue ? "..." : BusinessDomain.GetFormattedDate ( date );
+            return date == DateTime.MinValue ? "..." : BusinessDomain.GetFormattedDate(date);
         }
 
-        public override void ClearFilter ()
+        public override void ClearFilter()
         {
-            base.ClearFilter ();
-            ShowDates ();
+            base.ClearFilter();
+            ShowDates();
         }
 
-        public override void SetDataFilter ( DataFilter dataFilter )
+        public override void SetDataFilter(DataFilter dataFilter)
         {
-            base.SetDataFilter ( dataFilter );
-            ShowDates ();
+            base.SetDataFilter(dataFilter);
+            ShowDates();
         }
     }
 }

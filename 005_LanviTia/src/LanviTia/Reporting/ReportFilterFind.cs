@@ -12,28 +12,28 @@ namespace LanviTia.Reporting
     {
         private readonly EditText txtText;
 
-        public ReportFilterFind ( Activities.BaseActivity context, FilterFind filter ) : base ( context, filter )
+        public ReportFilterFind(Activities.BaseActivity context, FilterFind filter) : base(context, filter)
         {
-            txtText = new EditText ( context ) { Text = filter.Text };
-            txtText.TextChanged += ( sender, e ) => filter.Text = txtText.Text;
-            entry.AddView ( txtText, new LinearLayout.LayoutParams ( ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent ) { Weight = 1f } );
+            txtText = new EditText(context) { Text = filter.Text };
+            txtText.TextChanged += (sender, e) => filter.Text = txtText.Text;
+            entry.AddView(txtText, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent) { Weight = 1f });
         }
 
-        public override void ClearFilter ()
+        public override void ClearFilter()
         {
-            base.ClearFilter ();
+            base.ClearFilter();
             txtText.Text = filter.Text;
         }
 
-        public override DataFilter GetDataFilter ()
+        public override DataFilter GetDataFilter()
         {
             filter.Text = txtText.Text;
-            return filter.GetDataFilter ();
+            return filter.GetDataFilter();
         }
 
-        public override void SetDataFilter ( DataFilter dataFilter )
+        public override void SetDataFilter(DataFilter dataFilter)
         {
-            base.SetDataFilter ( dataFilter );
+            base.SetDataFilter(dataFilter);
             txtText.Text = filter.Text;
         }
     }

@@ -14,33 +14,33 @@ namespace LanviTia.Reporting
         private readonly EditText txtFrom;
         private readonly EditText txtTo;
 
-        public ReportFilterRange ( Activities.BaseActivity context, FilterRange filter ) : base ( context, filter )
+        public ReportFilterRange(Activities.BaseActivity context, FilterRange filter) : base(context, filter)
         {
-            txtFrom = new EditText ( context ) { Text = filter.From, Hint = Translator.GetString ( "From" ) };
-            txtTo = new EditText ( context ) { Text = filter.To, Hint = Translator.GetString ( "To" ) };
-            txtFrom.TextChanged += ( sender, e ) => filter.From = txtFrom.Text;
-            txtTo.TextChanged += ( sender, e ) => filter.To = txtTo.Text;
-            entry.AddView ( txtFrom, new LinearLayout.LayoutParams ( 0, ViewGroup.LayoutParams.WrapContent ) { Weight = 1f } );
-            entry.AddView ( txtTo, new LinearLayout.LayoutParams ( 0, ViewGroup.LayoutParams.WrapContent ) { Weight = 1f } );
+            txtFrom = new EditText(context) { Text = filter.From, Hint = Translator.GetString("From") };
+            txtTo = new EditText(context) { Text = filter.To, Hint = Translator.GetString("To") };
+            txtFrom.TextChanged += (sender, e) => filter.From = txtFrom.Text;
+            txtTo.TextChanged += (sender, e) => filter.To = txtTo.Text;
+            entry.AddView(txtFrom, new LinearLayout.LayoutParams(0, ViewGroup.LayoutParams.WrapContent) { Weight = 1f });
+            entry.AddView(txtTo, new LinearLayout.LayoutParams(0, ViewGroup.LayoutParams.WrapContent) { Weight = 1f });
         }
 
-        public override void ClearFilter ()
+        public override void ClearFilter()
         {
-            base.ClearFilter ();
+            base.ClearFilter();
             txtFrom.Text = filter.From;
             txtTo.Text = filter.To;
         }
 
-        public override DataFilter GetDataFilter ()
+        public override DataFilter GetDataFilter()
         {
             filter.From = txtFrom.Text;
             filter.To = txtTo.Text;
-            return filter.GetDataFilter ();
+            return filter.GetDataFilter();
         }
 
-        public override void SetDataFilter ( DataFilter dataFilter )
+        public override void SetDataFilter(DataFilter dataFilter)
         {
-            base.SetDataFilter ( dataFilter );
+            base.SetDataFilter(dataFilter);
             txtFrom.Text = filter.From;
             txtTo.Text = filter.To;
         }

@@ -12,15 +12,15 @@ namespace LanviTia.UpdateServer
     /// parameters ("Licenses": JSON array of the installed licence files as base64) and returns the DES-encrypted
     /// JSON reply ("InvalidLicenses", "UpgradeLicenses"); see UpdatesHelper.
     /// </summary>
-    [WebServiceBinding ( Name = "UpdateServerSoap", Namespace = UpdateServer.ServiceNamespace )]
+    [WebServiceBinding(Name = "UpdateServerSoap", Namespace = UpdateServer.ServiceNamespace)]
     public class UpdateServer : SoapHttpClientProtocol
     {
         internal const string ServiceNamespace = "http://obrarix.net/";
 
-        [SoapDocumentMethod ( ServiceNamespace + "GetUpdates", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped )]
-        public byte[] GetUpdates ( byte[] encIV, byte[] encKey, byte[] encParams )
+        [SoapDocumentMethod(ServiceNamespace + "GetUpdates", RequestNamespace = ServiceNamespace, ResponseNamespace = ServiceNamespace, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public byte[] GetUpdates(byte[] encIV, byte[] encKey, byte[] encParams)
         {
-            return (byte[]) Invoke ( "GetUpdates", new object[] { encIV, encKey, encParams } ) [0];
+            return (byte[])Invoke("GetUpdates", new object[] { encIV, encKey, encParams })[0];
         }
     }
 
@@ -29,8 +29,8 @@ namespace LanviTia.UpdateServer
     /// </summary>
     public class GetAvailableUpdateCompletedEventArgs : AsyncCompletedEventArgs
     {
-        internal GetAvailableUpdateCompletedEventArgs ( Exception exception, bool cancelled, object userState )
-            : base ( exception, cancelled, userState )
+        internal GetAvailableUpdateCompletedEventArgs(Exception exception, bool cancelled, object userState)
+            : base(exception, cancelled, userState)
         {
         }
     }
@@ -40,8 +40,8 @@ namespace LanviTia.UpdateServer
     /// </summary>
     public class GetUpdateUrlCompletedEventArgs : AsyncCompletedEventArgs
     {
-        internal GetUpdateUrlCompletedEventArgs ( Exception exception, bool cancelled, object userState )
-            : base ( exception, cancelled, userState )
+        internal GetUpdateUrlCompletedEventArgs(Exception exception, bool cancelled, object userState)
+            : base(exception, cancelled, userState)
         {
         }
     }
@@ -51,8 +51,8 @@ namespace LanviTia.UpdateServer
     /// </summary>
     public class GetUpdatesCompletedEventArgs : AsyncCompletedEventArgs
     {
-        internal GetUpdatesCompletedEventArgs ( Exception exception, bool cancelled, object userState )
-            : base ( exception, cancelled, userState )
+        internal GetUpdatesCompletedEventArgs(Exception exception, bool cancelled, object userState)
+            : base(exception, cancelled, userState)
         {
         }
     }

@@ -35,8 +35,8 @@ namespace Warehouse.Sync
 
         private readonly IClientManagingAdapter adapter;
         private readonly EventWaitHandle stopEvent;
-        private readonly ManualResetEvent disconnectEvent = new ManualResetEvent ( false );
-        private readonly AutoResetEvent resyncEvent = new AutoResetEvent ( false );
+        private readonly ManualResetEvent disconnectEvent = new ManualResetEvent(false);
+        private readonly AutoResetEvent resyncEvent = new AutoResetEvent(false);
         private Thread worker;
         private SyncPoll service;
         private Guid replicaId;
@@ -57,7 +57,7 @@ namespace Warehouse.Sync
         /// <param name="adapter">The adapter of the local database.</param>
         /// <param name="stopEvent">The event the sync client waits on; it is set here when the session ends for
         /// good (no valid access token, licence limit reached, client too old).</param>
-        public AdapterProxyServerRest ( IClientManagingAdapter adapter, EventWaitHandle stopEvent )
+        public AdapterProxyServerRest(IClientManagingAdapter adapter, EventWaitHandle stopEvent)
         {
             this.adapter = adapter;
             this.stopEvent = stopEvent;
@@ -96,32 +96,32 @@ namespace Warehouse.Sync
             get { return handlingCommand; }
         }
 
-        public void Connect ()
+        public void Connect()
         {
-            if ( worker != null )
+            if (worker != null)
                 return;
 
-            Guid? id = adapter.GetReplicaId ( true );
-            if ( !id.HasValue )
+            Guid? id = adapter.GetReplicaId(true);
+            if (!id.HasValue)
             {
-                SetStatus ( SyncClientStatus.ReplicaIdNotSet );
+                SetStatus(SyncClientStatus.ReplicaIdNotSet);
                 return;
             }
 
             replicaId = id.Value;
-            disconnectEvent.Reset ();
-            worker = new Thread ( Work ) { Name = "SyncClient Proxy", IsBackground = true };
-            worker.Start ();
+            disconnectEvent.Reset();
+            worker = new Thread(Work) { Name = "SyncClient Proxy", IsBackground = true };
+            worker.Start();
         }
 
-        public void Disconnect ()
+        public void Disconnect()
         {
-            disconnectEvent.Set ();
-            resyncEvent.Set ();
-            worker?.Join ();
+            disconnectEvent.Set();
+            resyncEvent.Set();
+            worker?.Join();
             worker = null;
 
-            switch ( status )
+            switch (status)
             {
                 case SyncClientStatus.LicenseLimitationReached:
                 case SyncClientStatus.NoSessionToken:
@@ -130,7 +130,7 @@ namespace Warehouse.Sync
                 case SyncClientStatus.ReplicaIdNotSet:
                     break;
                 default:
-                    SetStatus ( SyncClientStatus.Disconnected );
+                    SetStatus(SyncClientStatus.Disconnected);
                     break;
             }
         }
@@ -139,114 +139,114 @@ namespace Warehouse.Sync
         /// Tells the server at the next poll that local data changed; with <paramref name="pollNow"/> the next
         /// poll starts at once instead of after the poll interval.
         /// </summary>
-        public void ReSync ( bool pollNow )
+        public void ReSync(bool pollNow)
         {
             changesPending = true;
-            if ( pollNow )
-                resyncEvent.Set ();
+            if (pollNow)
+                resyncEvent.Set();
         }
 
-        public bool GetReplicaInitialized ()
+        public bool GetReplicaInitialized()
         {
             try
             {
-                return adapter.GetReplicaInitialized ();
+                return adapter.GetReplicaInitialized();
             }
-            catch ( Exception ex )
+            catch (Exception ex)
             {
-                ErrorHandling.LogException ( ex );
+                ErrorHandling.LogException(ex);
                 return false;
             }
         }
 
-        public DateTime? GetLastSyncTime ()
+        public DateTime? GetLastSyncTime()
         {
-            return adapter.GetLastSyncTime ();
+            return adapter.GetLastSyncTime();
         }
 
-        public void EnablePendingOperationsProcessing ()
+        public void EnablePendingOperationsProcessing()
         {
-            adapter.EnablePendingOperationsProcessing ();
+            adapter.EnablePendingOperationsProcessing();
         }
 
         #region Session
 
         private bool IsDisconnecting
         {
-            get { return disconnectEvent.WaitOne ( 0 ); }
+            get { return disconnectEvent.WaitOne(0); }
         }
 
-        private void Work ()
+        private void Work()
         {
             bool sessionOpen = false;
-            while ( !IsDisconnecting )
+            while (!IsDisconnecting)
             {
                 try
                 {
-                    SetStatus ( SyncClientStatus.Connecting );
-                    OpenSession ();
+                    SetStatus(SyncClientStatus.Connecting);
+                    OpenSession();
                     sessionOpen = true;
-                    SetStatus ( SyncClientStatus.Connected );
+                    SetStatus(SyncClientStatus.Connected);
 
-                    while ( !IsDisconnecting )
+                    while (!IsDisconnecting)
                     {
-                        if ( status != SyncClientStatus.WaitingForCommand )
-                            SetStatus ( SyncClientStatus.WaitingForCommand );
+                        if (status != SyncClientStatus.WaitingForCommand)
+                            SetStatus(SyncClientStatus.WaitingForCommand);
 
                         bool hasChanges = changesPending;
                         changesPending = false;
 
-                        Dictionary<string, string> reply = Call ( service.Poll, new Dictionary<string, string>
+                        Dictionary<string, string> reply = Call(service.Poll, new Dictionary<string, string>
                             {
                                 { "HasChanges", hasChanges.ToString () },
                                 { "TickCount", adapter.GetCurrentTickCount ().ToString ( CultureInfo.InvariantCulture ) },
                                 { "LastSyncTickCount", adapter.GetLastSyncTickCount ().ToString ( CultureInfo.InvariantCulture ) }
-                            } );
+                            });
 
                         string command;
-                        if ( !reply.TryGetValue ( "Command", out command ) || string.IsNullOrEmpty ( command ) )
+                        if (!reply.TryGetValue("Command", out command) || string.IsNullOrEmpty(command))
                         {
-                            WaitHandle.WaitAny ( new WaitHandle[] { disconnectEvent, resyncEvent }, PollInterval );
+                            WaitHandle.WaitAny(new WaitHandle[] { disconnectEvent, resyncEvent }, PollInterval);
                             continue;
                         }
 
                         string commandId, parameters;
-                        reply.TryGetValue ( "CommandId", out commandId );
-                        reply.TryGetValue ( "Parameters", out parameters );
-                        RunCommand ( command, commandId, parameters );
+                        reply.TryGetValue("CommandId", out commandId);
+                        reply.TryGetValue("Parameters", out parameters);
+                        RunCommand(command, commandId, parameters);
                     }
                 }
-                catch ( SyncServiceErrorException ex )
+                catch (SyncServiceErrorException ex)
                 {
                     sessionOpen = false;
-                    SyncClientStatus? final = GetFinalStatus ( ex.ErrorCode );
-                    if ( final.HasValue )
+                    SyncClientStatus? final = GetFinalStatus(ex.ErrorCode);
+                    if (final.HasValue)
                     {
-                        SetStatus ( final.Value, ex.ErrorCode );
+                        SetStatus(final.Value, ex.ErrorCode);
                         // Ends the sync client's session: it waits on this event and then disconnects.
-                        stopEvent.Set ();
+                        stopEvent.Set();
                         return;
                     }
 
-                    SetStatus ( SyncClientStatus.ErrorReceived, ex.ErrorCode );
-                    ErrorHandling.LogError ( "Sync service error: " + ex.ErrorCode );
-                    disconnectEvent.WaitOne ( ReconnectWait );
+                    SetStatus(SyncClientStatus.ErrorReceived, ex.ErrorCode);
+                    ErrorHandling.LogError("Sync service error: " + ex.ErrorCode);
+                    disconnectEvent.WaitOne(ReconnectWait);
                 }
-                catch ( Exception ex )
+                catch (Exception ex)
                 {
                     sessionOpen = false;
-                    ErrorHandling.LogException ( ex );
-                    ExceptionOccurred?.Invoke ( this, new ExceptionEventArgs ( ex ) );
-                    SetStatus ( SyncClientStatus.WaitingForReconnect );
-                    disconnectEvent.WaitOne ( ReconnectWait );
+                    ErrorHandling.LogException(ex);
+                    ExceptionOccurred?.Invoke(this, new ExceptionEventArgs(ex));
+                    SetStatus(SyncClientStatus.WaitingForReconnect);
+                    disconnectEvent.WaitOne(ReconnectWait);
                 }
             }
 
-            if ( sessionOpen )
-                CloseSession ();
+            if (sessionOpen)
+                CloseSession();
         }
 
-        private void OpenSession ()
+        private void OpenSession()
         {
             service = new SyncPoll
             {
@@ -254,38 +254,38 @@ namespace Warehouse.Sync
                 Timeout = SyncConfiguration.Addin.ICManagingDefaultLongTimeout * 1000
             };
 
-            Dictionary<string, string> reply = Call ( service.Connect, new Dictionary<string, string>
+            Dictionary<string, string> reply = Call(service.Connect, new Dictionary<string, string>
                 {
                     { "SchemaVersion", adapter.GetSchemaVersion () },
                     { "LastSyncTickCount", adapter.GetLastSyncTickCount ().ToString ( CultureInfo.InvariantCulture ) }
-                } );
+                });
 
             string value;
             bool flag;
             Guid id;
-            IsSupport = reply.TryGetValue ( "IsSupport", out value ) && bool.TryParse ( value, out flag ) && flag;
-            LocalDataOnly = reply.TryGetValue ( "LocalDataOnly", out value ) && bool.TryParse ( value, out flag ) && flag;
-            PrimaryReplicaId = reply.TryGetValue ( "PrimaryReplicaId", out value ) && Guid.TryParse ( value, out id ) ? id : Guid.Empty;
+            IsSupport = reply.TryGetValue("IsSupport", out value) && bool.TryParse(value, out flag) && flag;
+            LocalDataOnly = reply.TryGetValue("LocalDataOnly", out value) && bool.TryParse(value, out flag) && flag;
+            PrimaryReplicaId = reply.TryGetValue("PrimaryReplicaId", out value) && Guid.TryParse(value, out id) ? id : Guid.Empty;
         }
 
-        private void CloseSession ()
+        private void CloseSession()
         {
             try
             {
-                Call ( service.Disconnect, new Dictionary<string, string> () );
+                Call(service.Disconnect, new Dictionary<string, string>());
             }
-            catch ( Exception ex )
+            catch (Exception ex)
             {
-                ErrorHandling.LogException ( ex );
+                ErrorHandling.LogException(ex);
             }
         }
 
         /// <summary>
         /// Statuses after which no new session is tried until the sync client is started again.
         /// </summary>
-        private static SyncClientStatus? GetFinalStatus ( string errorCode )
+        private static SyncClientStatus? GetFinalStatus(string errorCode)
         {
-            switch ( errorCode )
+            switch (errorCode)
             {
                 case SyncError.NoSessionToken:
                 case SyncError.InvalidSessionToken:
@@ -307,23 +307,23 @@ namespace Warehouse.Sync
         /// the parameters, and returns the decrypted reply. A reply with an "Error" key throws
         /// SyncServiceErrorException.
         /// </summary>
-        private Dictionary<string, string> Call ( Func<byte[], byte[], byte[], byte[]> method, Dictionary<string, string> pars )
+        private Dictionary<string, string> Call(Func<byte[], byte[], byte[], byte[]> method, Dictionary<string, string> pars)
         {
-            pars ["AccessToken"] = SyncConfiguration.Addin.ICAccessToken;
-            pars ["TimeStamp"] = SyncClient.Now.ToUniversalTime ().ToString ( CultureInfo.InvariantCulture );
-            pars ["ReplicaId"] = replicaId.ToString ();
+            pars["AccessToken"] = SyncConfiguration.Addin.ICAccessToken;
+            pars["TimeStamp"] = SyncClient.Now.ToUniversalTime().ToString(CultureInfo.InvariantCulture);
+            pars["ReplicaId"] = replicaId.ToString();
 
-            byte[] encIV = SyncHelper.GetEncryptedIV ();
-            byte[] encKey = SyncHelper.GetEncryptedKey ();
-            byte[] encParams = SyncHelper.GetEncryptedParams ( pars );
-            byte[] reply = method ( encIV, encKey, encParams );
-            if ( reply == null )
-                throw new ApplicationException ( "The sync service returned no reply." );
+            byte[] encIV = SyncHelper.GetEncryptedIV();
+            byte[] encKey = SyncHelper.GetEncryptedKey();
+            byte[] encParams = SyncHelper.GetEncryptedParams(pars);
+            byte[] reply = method(encIV, encKey, encParams);
+            if (reply == null)
+                throw new ApplicationException("The sync service returned no reply.");
 
-            Dictionary<string, string> result = SyncHelper.GetDecryptedResult ( reply ) ?? new Dictionary<string, string> ();
+            Dictionary<string, string> result = SyncHelper.GetDecryptedResult(reply) ?? new Dictionary<string, string>();
             string error;
-            if ( result.TryGetValue ( "Error", out error ) && !string.IsNullOrEmpty ( error ) )
-                throw new SyncServiceErrorException ( error );
+            if (result.TryGetValue("Error", out error) && !string.IsNullOrEmpty(error))
+                throw new SyncServiceErrorException(error);
 
             return result;
         }
@@ -332,35 +332,35 @@ namespace Warehouse.Sync
 
         #region Commands
 
-        private void RunCommand ( string command, string commandId, string parameters )
+        private void RunCommand(string command, string commandId, string parameters)
         {
-            JObject pars = string.IsNullOrWhiteSpace ( parameters ) ? new JObject () : JObject.Parse ( parameters );
+            JObject pars = string.IsNullOrWhiteSpace(parameters) ? new JObject() : JObject.Parse(parameters);
             string result = string.Empty;
             string error = string.Empty;
             Exception connectionLost = null;
 
             handlingCommand = true;
-            SetStatus ( SyncClientStatus.ExecutingCommand, command );
-            using ( new Timer ( state => ProlongedCommandWait?.Invoke ( this, EventArgs.Empty ), null, ProlongedCommandTime, Timeout.Infinite ) )
+            SetStatus(SyncClientStatus.ExecutingCommand, command);
+            using (new Timer(state => ProlongedCommandWait?.Invoke(this, EventArgs.Empty), null, ProlongedCommandTime, Timeout.Infinite))
             {
                 try
                 {
-                    result = JsonConvert.SerializeObject ( Execute ( command, pars ) );
+                    result = JsonConvert.SerializeObject(Execute(command, pars));
                 }
-                catch ( NotSupportedException )
+                catch (NotSupportedException)
                 {
                     error = SyncError.SyncMethodNotAllowed;
                 }
-                catch ( DbConnectionLostException ex )
+                catch (DbConnectionLostException ex)
                 {
                     connectionLost = ex;
                     error = ex.Message;
                 }
-                catch ( Exception ex )
+                catch (Exception ex)
                 {
-                    ErrorHandling.LogException ( ex );
-                    ExceptionOccurred?.Invoke ( this, new ExceptionEventArgs ( ex ) );
-                    error = ex.Message ?? ex.GetType ().Name;
+                    ErrorHandling.LogException(ex);
+                    ExceptionOccurred?.Invoke(this, new ExceptionEventArgs(ex));
+                    error = ex.Message ?? ex.GetType().Name;
                 }
                 finally
                 {
@@ -368,112 +368,112 @@ namespace Warehouse.Sync
                 }
             }
 
-            Call ( service.PostResult, new Dictionary<string, string>
+            Call(service.PostResult, new Dictionary<string, string>
                 {
                     { "CommandId", commandId ?? string.Empty },
                     { "Command", command },
                     { "Result", result },
                     { "Error", error }
-                } );
+                });
 
-            if ( connectionLost != null )
+            if (connectionLost != null)
                 throw connectionLost;
 
-            SetStatus ( SyncClientStatus.Connected, command );
+            SetStatus(SyncClientStatus.Connected, command);
         }
 
         /// <summary>
         /// Runs one server command on the adapter; the return value is sent back as JSON. Parameter names are
         /// those of the adapter methods, starting with a capital letter.
         /// </summary>
-        private object Execute ( string command, JObject p )
+        private object Execute(string command, JObject p)
         {
-            switch ( command )
+            switch (command)
             {
                 case "GetCurrentTickCount":
-                    return adapter.GetCurrentTickCount ();
+                    return adapter.GetCurrentTickCount();
                 case "GetChangeSet":
-                    return adapter.GetChangeSet ( p.Value<long> ( "FirstId" ), p.Value<int> ( "BatchSize" ) );
+                    return adapter.GetChangeSet(p.Value<long>("FirstId"), p.Value<int>("BatchSize"));
                 case "GetEntities":
-                    return adapter.GetEntities ( ( p ["Changes"] ?? new JArray () ).ToObject<List<ChangeItem>> () );
+                    return adapter.GetEntities((p["Changes"] ?? new JArray()).ToObject<List<ChangeItem>>());
                 case "GetAllEntities":
-                {
-                    EnumerationCursor cursor = p ["Cursor"]?.ToObject<EnumerationCursor> () ?? new EnumerationCursor ();
-                    double progress = p.Value<double?> ( "Progress" ) ?? 0;
-                    SetStatus ( SyncClientStatus.UploadProgressChanged, progress );
-                    EntitySet set = adapter.GetAllEntities ( cursor, p.Value<int> ( "BatchSize" ), progress );
-                    set.Cursor = cursor;
-                    return set;
-                }
+                    {
+                        EnumerationCursor cursor = p["Cursor"]?.ToObject<EnumerationCursor>() ?? new EnumerationCursor();
+                        double progress = p.Value<double?>("Progress") ?? 0;
+                        SetStatus(SyncClientStatus.UploadProgressChanged, progress);
+                        EntitySet set = adapter.GetAllEntities(cursor, p.Value<int>("BatchSize"), progress);
+                        set.Cursor = cursor;
+                        return set;
+                    }
                 case "SaveEntities":
-                {
-                    List<EntityItem> entities = ( p ["Entities"] ?? new JArray () ).ToObject<List<EntityItem>> ();
-                    foreach ( EntityItem entity in entities )
-                        entity.FixValuesAfterDeserialization ();
+                    {
+                        List<EntityItem> entities = (p["Entities"] ?? new JArray()).ToObject<List<EntityItem>>();
+                        foreach (EntityItem entity in entities)
+                            entity.FixValuesAfterDeserialization();
 
-                    double progress = p.Value<double?> ( "Progress" ) ?? 0;
-                    SetStatus ( SyncClientStatus.DownloadProgressChanged, progress );
-                    adapter.SaveEntities ( entities, p.Value<bool?> ( "TrackChanges" ) ?? false, p.Value<bool?> ( "FixRelations" ) ?? false, progress, p.Value<bool?> ( "Async" ) ?? false );
-                    return null;
-                }
+                        double progress = p.Value<double?>("Progress") ?? 0;
+                        SetStatus(SyncClientStatus.DownloadProgressChanged, progress);
+                        adapter.SaveEntities(entities, p.Value<bool?>("TrackChanges") ?? false, p.Value<bool?>("FixRelations") ?? false, progress, p.Value<bool?>("Async") ?? false);
+                        return null;
+                    }
                 case "CleanupChanges":
-                    return adapter.CleanupChanges ( p.Value<long> ( "FirstId" ), p.Value<long> ( "LastId" ) );
+                    return adapter.CleanupChanges(p.Value<long>("FirstId"), p.Value<long>("LastId"));
                 case "GetLastSyncTickCount":
-                    return adapter.GetLastSyncTickCount ();
+                    return adapter.GetLastSyncTickCount();
                 case "SetLastSyncTickCount":
-                    adapter.SetLastSyncTickCount ( p.Value<long> ( "Tick" ) );
-                    adapter.SetLastSyncTime ( DateTime.Now );
+                    adapter.SetLastSyncTickCount(p.Value<long>("Tick"));
+                    adapter.SetLastSyncTime(DateTime.Now);
                     return null;
                 case "GetReplicaId":
-                    return adapter.GetReplicaId ();
+                    return adapter.GetReplicaId();
                 case "GetReplicaInitialized":
-                    return adapter.GetReplicaInitialized ();
+                    return adapter.GetReplicaInitialized();
                 case "SetReplicaInitialized":
-                    adapter.SetReplicaInitialized ( p.Value<bool> ( "State" ) );
+                    adapter.SetReplicaInitialized(p.Value<bool>("State"));
                     return null;
                 case "GetSchemaVersion":
-                    return adapter.GetSchemaVersion ();
+                    return adapter.GetSchemaVersion();
                 case "GetUsesLots":
-                    return adapter.GetUsesLots ();
+                    return adapter.GetUsesLots();
                 case "GetManagingReplicaForLocation":
-                    return adapter.GetManagingReplicaForLocation ( p.Value<long> ( "LocationId" ) );
+                    return adapter.GetManagingReplicaForLocation(p.Value<long>("LocationId"));
                 case "SetManagingReplicaForLocation":
-                    adapter.SetManagingReplicaForLocation ( p.Value<long> ( "LocationId" ), Guid.Parse ( p.Value<string> ( "ReplicaId" ) ) );
+                    adapter.SetManagingReplicaForLocation(p.Value<long>("LocationId"), Guid.Parse(p.Value<string>("ReplicaId")));
                     return null;
                 case "GetAllLocationsManagment":
-                    return adapter.GetAllLocationsManagement ().ToList ();
+                    return adapter.GetAllLocationsManagement().ToList();
                 case "WipeAllData":
-                    adapter.WipeAllData ();
-                    Controller?.OnWipeCompleted ();
+                    adapter.WipeAllData();
+                    Controller?.OnWipeCompleted();
                     return null;
                 case "FinalizeRestore":
-                    adapter.FinalizeRestore ();
+                    adapter.FinalizeRestore();
                     return null;
                 case "ExecuteQuery":
-                    return adapter.ExecuteQuery ( p.Value<string> ( "Query" ) );
+                    return adapter.ExecuteQuery(p.Value<string>("Query"));
                 case "DeletePeriod":
-                    return adapter.DeletePeriod ( p.ToObject<Dictionary<string, object>> (),
-                        progress => SetStatus ( SyncClientStatus.WorkProgressChanged, progress ) );
+                    return adapter.DeletePeriod(p.ToObject<Dictionary<string, object>>(),
+                        progress => SetStatus(SyncClientStatus.WorkProgressChanged, progress));
                 case "RestoreDeletedPeriod":
-                    return adapter.RestoreDeletedPeriod ();
+                    return adapter.RestoreDeletedPeriod();
                 case "SetError":
-                    adapter.SetError ( p.Value<string> ( "Error" ) );
+                    adapter.SetError(p.Value<string>("Error"));
                     return null;
                 case "ClearCaches":
-                    adapter.ClearCaches ();
+                    adapter.ClearCaches();
                     return null;
                 default:
-                    throw new NotSupportedException ( command );
+                    throw new NotSupportedException(command);
             }
         }
 
         #endregion
 
-        private void SetStatus ( SyncClientStatus newStatus, object argument = null )
+        private void SetStatus(SyncClientStatus newStatus, object argument = null)
         {
             status = newStatus;
             statusArgument = argument;
-            StatusChanged?.Invoke ( this, EventArgs.Empty );
+            StatusChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -481,8 +481,8 @@ namespace Warehouse.Sync
         /// </summary>
         private class SyncServiceErrorException : Exception
         {
-            public SyncServiceErrorException ( string errorCode )
-                : base ( errorCode )
+            public SyncServiceErrorException(string errorCode)
+                : base(errorCode)
             {
                 ErrorCode = errorCode;
             }

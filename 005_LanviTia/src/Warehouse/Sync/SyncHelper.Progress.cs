@@ -7,24 +7,24 @@ namespace Warehouse.Sync
         /// <summary>
         /// Opens a progress dialog with no fixed end (see <see cref="SyncHelperBase.StartGenericProgress"/>).
         /// </summary>
-        internal static object StartGenericProgress ()
+        internal static object StartGenericProgress()
         {
-            return SyncHelperBase.StartGenericProgress ();
+            return SyncHelperBase.StartGenericProgress();
         }
 
-        internal static void Pulse ( object dialog )
+        internal static void Pulse(object dialog)
         {
-            SyncHelperBase.Pulse ( dialog );
+            SyncHelperBase.Pulse(dialog);
         }
 
-        internal static void CloseProgress ( object dialog )
+        internal static void CloseProgress(object dialog)
         {
-            SyncHelperBase.CloseProgress ( dialog );
+            SyncHelperBase.CloseProgress(dialog);
         }
 
-        internal static void ShowErrorMessage ( string message )
+        internal static void ShowErrorMessage(string message)
         {
-            SyncHelperBase.ShowErrorMessage ( message );
+            SyncHelperBase.ShowErrorMessage(message);
         }
 
         #endregion

@@ -27,6 +27,6 @@ namespace Android.Business.Hardware
         /// </summary>
         string DefaultFileExtension { get; }
 
-        void Export ( ExportSettings settings, DataExchangeSet data );
+        void Export(ExportSettings settings, DataExchangeSet data);
     }
 }

@@ -10,8 +10,8 @@ namespace Android.Business.Reporting
     /// </summary>
     public class FilterChoose : Warehouse.Business.Reporting.FilterChoose<int>
     {
-        public FilterChoose ( bool canChangeVisibility, bool columnVisible, KeyValuePair<int, string> [] values, DataFilterLabel fieldFunction, params DbField [] fields )
-            : base ( canChangeVisibility, columnVisible, values, fieldFunction, fields )
+        public FilterChoose(bool canChangeVisibility, bool columnVisible, KeyValuePair<int, string>[] values, DataFilterLabel fieldFunction, params DbField[] fields)
+            : base(canChangeVisibility, columnVisible, values, fieldFunction, fields)
         {
             InvalidValue = -1;
         }

@@ -13,24 +13,24 @@ namespace Android.Business.Reporting
     public class FilterChooseOperationType : FilterChoose
     {
         /// <param name="includeAll">True offers "All" (-1) as the first choice.</param>
-        public FilterChooseOperationType ( bool canChangeVisibility, bool columnVisible, bool includeAll, DataFilterLabel fieldFunction, params DbField [] fields )
-            : base ( canChangeVisibility, columnVisible, GetChoices ( includeAll ), fieldFunction, fields )
+        public FilterChooseOperationType(bool canChangeVisibility, bool columnVisible, bool includeAll, DataFilterLabel fieldFunction, params DbField[] fields)
+            : base(canChangeVisibility, columnVisible, GetChoices(includeAll), fieldFunction, fields)
         {
         }
 
-        private static KeyValuePair<int, string> [] GetChoices ( bool includeAll )
+        private static KeyValuePair<int, string>[] GetChoices(bool includeAll)
         {
-            var result = new List<KeyValuePair<int, string>> ();
+            var result = new List<KeyValuePair<int, string>>();
             if (includeAll)
-                result.Add ( new KeyValuePair<int, string> ( -1, Translator.GetString ( "All" ) ) );
+                result.Add(new KeyValuePair<int, string>(-1, Translator.GetString("All")));
 
-            result.AddRange ( Enum.GetValues ( typeof (OperationType) ).Cast<OperationType> ()
-                .Select ( t => (int) t )
-                .Where ( t => t > 0 )
-                .Distinct ()
-                .Select ( t => new KeyValuePair<int, string> ( t, Translator.GetOperationTypeName ( (OperationType) t ) ) )
-                .Where ( p => !string.IsNullOrEmpty ( p.Value ) ) );
-            return result.ToArray ();
+            result.AddRange(Enum.GetValues(typeof(OperationType)).Cast<OperationType>()
+                .Select(t => (int)t)
+                .Where(t => t > 0)
+                .Distinct()
+                .Select(t => new KeyValuePair<int, string>(t, Translator.GetOperationTypeName((OperationType)t)))
+                .Where(p => !string.IsNullOrEmpty(p.Value)));
+            return result.ToArray();
         }
     }
 }

@@ -11,27 +11,27 @@ namespace Android.Business.Reporting
     /// </summary>
     public class SourceItemId
     {
-        private readonly DbField [] fields;
-        private readonly Dictionary<string, object> values = new Dictionary<string, object> ();
-        private readonly List<DbField> missing = new List<DbField> ();
+        private readonly DbField[] fields;
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        private readonly List<DbField> missing = new List<DbField>();
 
-        public SourceItemId ( DbTable table, RowReader reader, DbField [] fields )
+        public SourceItemId(DbTable table, RowReader reader, DbField[] fields)
         {
             Table = table;
-            this.fields = fields ?? new DbField [0];
-            foreach (var field in this.fields.Where ( f => f != null ))
+            this.fields = fields ?? new DbField[0];
+            foreach (var field in this.fields.Where(f => f != null))
             {
                 object value;
-                if (reader != null && reader.TryGetValue ( field, out value ))
-                    values [field.Field] = value;
+                if (reader != null && reader.TryGetValue(field, out value))
+                    values[field.Field] = value;
                 else
-                    missing.Add ( field );
+                    missing.Add(field);
             }
         }
 
         public DbTable Table { get; private set; }
 
-        public DbField [] Fields
+        public DbField[] Fields
         {
             get { return fields; }
         }
@@ -39,46 +39,46 @@ namespace Android.Business.Reporting
         /// <summary>
         /// Gives the id fields that the row has no column for their values, in order.
         /// </summary>
-        public void AddConstants ( object [] constants )
+        public void AddConstants(object[] constants)
         {
             if (constants == null)
                 return;
 
             for (var i = 0; i < constants.Length && missing.Count > 0; i++)
             {
-                values [missing [0].Field] = constants [i];
-                missing.RemoveAt ( 0 );
+                values[missing[0].Field] = constants[i];
+                missing.RemoveAt(0);
             }
         }
 
         /// <summary>
         /// Gives the id fields that the row has no column for the constant of the same field.
         /// </summary>
-        public void AddConstants ( IEnumerable<KeyValuePair<DbField, object>> constants )
+        public void AddConstants(IEnumerable<KeyValuePair<DbField, object>> constants)
         {
             if (constants == null)
                 return;
 
             foreach (var constant in constants)
             {
-                var field = missing.FirstOrDefault ( f => constant.Key != null && f.Field == constant.Key.Field );
+                var field = missing.FirstOrDefault(f => constant.Key != null && f.Field == constant.Key.Field);
                 if (field == null)
                     continue;
 
-                values [field.Field] = constant.Value;
-                missing.Remove ( field );
+                values[field.Field] = constant.Value;
+                missing.Remove(field);
             }
         }
 
         /// <summary>
         /// The value of an id field; null when it has none.
         /// </summary>
-        public object this [DbField field]
+        public object this[DbField field]
         {
             get
             {
                 object value;
-                return field != null && values.TryGetValue ( field.Field, out value ) ? value : null;
+                return field != null && values.TryGetValue(field.Field, out value) ? value : null;
             }
         }
     }

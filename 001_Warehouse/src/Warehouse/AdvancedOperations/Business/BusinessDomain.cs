@@ -44,9 +44,9 @@ namespace Warehouse.AdvancedOperations.Business
             get { return Warehouse.Business.BusinessDomain.Today; }
         }
 
-        public static bool RequestOperationEdit ( Operation operation )
+        public static bool RequestOperationEdit(Operation operation)
         {
-            return Warehouse.Business.BusinessDomain.RequestOperationEdit ( operation );
+            return Warehouse.Business.BusinessDomain.RequestOperationEdit(operation);
         }
     }
 }

@@ -10,12 +10,12 @@ namespace Warehouse.Business.Devices
     {
         public event EventHandler<BarcodeScannedArgs> BarcodeScanned;
 
-        protected void OnBarcodeScanned (BarcodeScannedArgs args)
+        protected void OnBarcodeScanned(BarcodeScannedArgs args)
         {
-            BarcodeScanned?.Invoke ( this, args );
+            BarcodeScanned?.Invoke(this, args);
         }
 
-        public override void GetStatus ()
+        public override void GetStatus()
         {
         }
     }

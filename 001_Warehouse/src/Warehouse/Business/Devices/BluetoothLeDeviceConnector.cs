@@ -49,22 +49,22 @@ namespace Warehouse.Business.Devices
             set { writeTimeout = value; }
         }
 
-        public void SetBluetoothAdress (ConnectParametersCollection parameters)
+        public void SetBluetoothAdress(ConnectParametersCollection parameters)
         {
-            macAddress = Convert.ToString ( parameters [ConnectParameters.MacAddress] );
+            macAddress = Convert.ToString(parameters[ConnectParameters.MacAddress]);
         }
 
-        public override void ConfigureFromParameters (ConnectParametersCollection parameters)
+        public override void ConfigureFromParameters(ConnectParametersCollection parameters)
         {
-            SetBluetoothAdress ( parameters );
+            SetBluetoothAdress(parameters);
         }
 
-        public void SetReadCallback (GattCallbackHandler handler)
+        public void SetReadCallback(GattCallbackHandler handler)
         {
             callback = handler;
         }
 
-        public BluetoothGatt GetGatt ()
+        public BluetoothGatt GetGatt()
         {
             return gatt;
         }
@@ -72,52 +72,52 @@ namespace Warehouse.Business.Devices
         /// <summary>
         /// The characteristic messages are written to and the largest chunk written at once.
         /// </summary>
-        public void SetWriteCharacteristic (BluetoothGattCharacteristic characteristic, int maxChunkSize)
+        public void SetWriteCharacteristic(BluetoothGattCharacteristic characteristic, int maxChunkSize)
         {
             writeCharacteristic = characteristic;
-            chunkSize = Math.Max ( maxChunkSize, 1 );
+            chunkSize = Math.Max(maxChunkSize, 1);
         }
 
         /// <summary>
         /// Connects to the GATT server and waits until its services are discovered.
         /// </summary>
-        public override void Connect ()
+        public override void Connect()
         {
             if (gatt != null)
                 return;
 
-            if (string.IsNullOrWhiteSpace ( macAddress ))
-                throw new ArgumentException ( "No Bluetooth address is set." );
+            if (string.IsNullOrWhiteSpace(macAddress))
+                throw new ArgumentException("No Bluetooth address is set.");
 
             BluetoothAdapter adapter = BluetoothAdapter.DefaultAdapter;
-            if (adapter == null || (!adapter.IsEnabled && !BusinessDomain.EnableBluetooth ()))
-                throw new SocketException ();
+            if (adapter == null || (!adapter.IsEnabled && !BusinessDomain.EnableBluetooth()))
+                throw new SocketException();
 
-            adapter.CancelDiscovery ();
-            BluetoothDevice device = adapter.GetRemoteDevice ( macAddress );
-            BluetoothGatt newGatt = device.ConnectGatt ( BusinessDomain.ContextRequest (), false, callback ?? new GattCallbackHandler () );
+            adapter.CancelDiscovery();
+            BluetoothDevice device = adapter.GetRemoteDevice(macAddress);
+            BluetoothGatt newGatt = device.ConnectGatt(BusinessDomain.ContextRequest(), false, callback ?? new GattCallbackHandler());
             if (newGatt == null)
-                throw new System.IO.IOException ( CommonResources.TraceMessage_ConnectFailed );
+                throw new System.IO.IOException(CommonResources.TraceMessage_ConnectFailed);
 
             // Service discovery is refused until the link is up, so it is asked for again until
             // the services are there.
-            DateTime deadline = DateTime.Now.AddMilliseconds ( CONNECT_TIMEOUT );
+            DateTime deadline = DateTime.Now.AddMilliseconds(CONNECT_TIMEOUT);
             while (newGatt.Services == null || newGatt.Services.Count == 0)
             {
                 if (DateTime.Now >= deadline)
                 {
-                    newGatt.Close ();
-                    throw new System.IO.IOException ( CommonResources.TraceMessage_ConnectFailed );
+                    newGatt.Close();
+                    throw new System.IO.IOException(CommonResources.TraceMessage_ConnectFailed);
                 }
 
-                newGatt.DiscoverServices ();
-                Thread.Sleep ( 500 );
+                newGatt.DiscoverServices();
+                Thread.Sleep(500);
             }
 
             gatt = newGatt;
         }
 
-        public override void Disconnect ()
+        public override void Disconnect()
         {
             BluetoothGatt current = gatt;
             gatt = null;
@@ -127,42 +127,42 @@ namespace Warehouse.Business.Devices
 
             try
             {
-                current.Disconnect ();
-                current.Close ();
+                current.Disconnect();
+                current.Close();
             }
             catch (Exception)
             {
             }
         }
 
-        public override bool SendMessage (params byte [] data)
+        public override bool SendMessage(params byte[] data)
         {
             if (gatt == null || writeCharacteristic == null)
                 return false;
 
-            callback?.OnCharacteristicRead ();
+            callback?.OnCharacteristicRead();
             for (int offset = 0; offset < data.Length; offset += chunkSize)
             {
-                byte [] chunk = data.Skip ( offset ).Take ( chunkSize ).ToArray ();
-                callback?.OnConnectionChanged ();
-                writeCharacteristic.SetValue ( chunk );
-                if (!gatt.WriteCharacteristic ( writeCharacteristic ))
-                    throw new System.IO.IOException ( CommonResources.ErrorMessage_WriteTimeoutExpired );
+                byte[] chunk = data.Skip(offset).Take(chunkSize).ToArray();
+                callback?.OnConnectionChanged();
+                writeCharacteristic.SetValue(chunk);
+                if (!gatt.WriteCharacteristic(writeCharacteristic))
+                    throw new System.IO.IOException(CommonResources.ErrorMessage_WriteTimeoutExpired);
 
-                callback?.OnServicesFound ();
+                callback?.OnServicesFound();
             }
 
-            OnDataSent ( data );
-            callback?.OnCharacteristicWrite2 ();
+            OnDataSent(data);
+            callback?.OnCharacteristicWrite2();
             return true;
         }
 
         /// <summary>
         /// Replies arrive as notifications to the driver's callback; none are queued here.
         /// </summary>
-        public override byte ReceiveByte ()
+        public override byte ReceiveByte()
         {
-            throw new TimeoutException ();
+            throw new TimeoutException();
         }
     }
 }

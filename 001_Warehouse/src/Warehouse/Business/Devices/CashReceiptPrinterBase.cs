@@ -29,22 +29,22 @@ namespace Warehouse.Business.Devices
             }
         }
 
-        public override void Connect (ConnectParametersCollection parameters)
+        public override void Connect(ConnectParametersCollection parameters)
         {
-            ApplyConnectParameters ( parameters );
+            ApplyConnectParameters(parameters);
             if (!Connector.IsConnected)
-                Connector.Connect ();
+                Connector.Connect();
 
-            Initialize ();
+            Initialize();
         }
 
-        public override void GetStatus ()
+        public override void GetStatus()
         {
         }
 
-        public override void PrintFreeText (string text)
+        public override void PrintFreeText(string text)
         {
-            PrintTextNonFiscal ( text );
+            PrintTextNonFiscal(text);
         }
     }
 }

@@ -8,18 +8,18 @@ namespace Warehouse.Business.Devices
     /// </summary>
     public class CommandNotAcknowledgedException : Exception
     {
-        public CommandNotAcknowledgedException ()
-            : base ( "The device did not acknowledge the command." )
+        public CommandNotAcknowledgedException()
+            : base("The device did not acknowledge the command.")
         {
         }
 
-        public CommandNotAcknowledgedException (string message, Exception innerException = null)
-            : base ( message, innerException )
+        public CommandNotAcknowledgedException(string message, Exception innerException = null)
+            : base(message, innerException)
         {
         }
 
-        public CommandNotAcknowledgedException (DeviceCommands command, byte response)
-            : base ( string.Format ( "The device did not acknowledge the command {0} (0x{1:X2}).", command, response ) )
+        public CommandNotAcknowledgedException(DeviceCommands command, byte response)
+            : base(string.Format("The device did not acknowledge the command {0} (0x{1:X2}).", command, response))
         {
             Command = command;
             Response = response;

@@ -7,8 +7,8 @@ namespace Warehouse.Business.Devices
     /// </summary>
     public class ConnectFailedException : Exception
     {
-        public ConnectFailedException (string message, Exception innerException = null)
-            : base ( message, innerException )
+        public ConnectFailedException(string message, Exception innerException = null)
+            : base(message, innerException)
         {
         }
     }

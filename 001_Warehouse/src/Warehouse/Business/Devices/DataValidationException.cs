@@ -7,8 +7,8 @@ namespace Warehouse.Business.Devices
     /// </summary>
     public class DataValidationException : Exception
     {
-        public DataValidationException (string message, Exception innerException = null)
-            : base ( message, innerException )
+        public DataValidationException(string message, Exception innerException = null)
+            : base(message, innerException)
         {
         }
     }

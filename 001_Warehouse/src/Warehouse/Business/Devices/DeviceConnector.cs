@@ -19,7 +19,7 @@ namespace Warehouse.Business.Devices
         protected int receiveRetryWait = 100;
         protected Thread receiveThread;
 
-        private readonly object logLock = new object ();
+        private readonly object logLock = new object();
         private StringBuilder dataLog;
 
         public event EventHandler<DataTransferEventArgs> DataSent;
@@ -58,24 +58,24 @@ namespace Warehouse.Business.Devices
             set { receiveRetryWait = value; }
         }
 
-        public abstract void Connect ();
+        public abstract void Connect();
 
-        public abstract void Disconnect ();
+        public abstract void Disconnect();
 
-        public abstract bool SendMessage (params byte [] data);
+        public abstract bool SendMessage(params byte[] data);
 
-        public abstract byte ReceiveByte ();
+        public abstract byte ReceiveByte();
 
-        public virtual void Dispose ()
+        public virtual void Dispose()
         {
-            Disconnect ();
+            Disconnect();
         }
 
         /// <summary>
         /// Takes the transport settings (port, address, speed) from the device settings. The base
         /// transport has none.
         /// </summary>
-        public virtual void ConfigureFromParameters (ConnectParametersCollection parameters)
+        public virtual void ConfigureFromParameters(ConnectParametersCollection parameters)
         {
         }
 
@@ -83,11 +83,11 @@ namespace Warehouse.Business.Devices
         /// Reads bytes until <paramref name="count"/> have arrived; throws TimeoutException when
         /// one does not arrive in time.
         /// </summary>
-        public byte [] ReceiveBytes (int count)
+        public byte[] ReceiveBytes(int count)
         {
-            var ret = new byte [count];
+            var ret = new byte[count];
             for (int i = 0; i < count; i++)
-                ret [i] = ReceiveByte ();
+                ret[i] = ReceiveByte();
 
             return ret;
         }
@@ -95,28 +95,28 @@ namespace Warehouse.Business.Devices
         /// <summary>
         /// Reads and drops whatever is waiting.
         /// </summary>
-        public void ClearReceiveBuffer ()
+        public void ClearReceiveBuffer()
         {
             try
             {
                 while (BytesToRead > 0)
-                    ReceiveByte ();
+                    ReceiveByte();
             }
             catch (TimeoutException)
             {
             }
         }
 
-        public void StartDataLogging ()
+        public void StartDataLogging()
         {
             lock (logLock)
-                dataLog = new StringBuilder ();
+                dataLog = new StringBuilder();
         }
 
         /// <summary>
         /// Stops logging and writes what was logged to the application log.
         /// </summary>
-        public string FinishDataLogging ()
+        public string FinishDataLogging()
         {
             string text;
             lock (logLock)
@@ -124,56 +124,56 @@ namespace Warehouse.Business.Devices
                 if (dataLog == null)
                     return string.Empty;
 
-                text = dataLog.ToString ();
+                text = dataLog.ToString();
                 dataLog = null;
             }
 
             if (text.Length > 0)
-                ErrorHandling.LogError ( GetType ().Name + " traffic:" + Environment.NewLine + text, ErrorSeverity.Information );
+                ErrorHandling.LogError(GetType().Name + " traffic:" + Environment.NewLine + text, ErrorSeverity.Information);
 
             return text;
         }
 
-        public void LogTextData (string text)
+        public void LogTextData(string text)
         {
             lock (logLock)
-                dataLog?.AppendLine ( text );
+                dataLog?.AppendLine(text);
         }
 
-        protected void OnDataSent (byte [] data)
+        protected void OnDataSent(byte[] data)
         {
-            LogBytes ( ">> ", data );
-            DataSent?.Invoke ( this, new DataTransferEventArgs ( data ) );
+            LogBytes(">> ", data);
+            DataSent?.Invoke(this, new DataTransferEventArgs(data));
         }
 
-        protected void OnDataReceived (byte [] data)
+        protected void OnDataReceived(byte[] data)
         {
-            LogBytes ( "<< ", data );
-            DataReceived?.Invoke ( this, new DataTransferEventArgs ( data ) );
+            LogBytes("<< ", data);
+            DataReceived?.Invoke(this, new DataTransferEventArgs(data));
         }
 
-        private void LogBytes (string prefix, IEnumerable<byte> data)
+        private void LogBytes(string prefix, IEnumerable<byte> data)
         {
             lock (logLock)
             {
                 if (dataLog == null || data == null)
                     return;
 
-                dataLog.Append ( prefix );
+                dataLog.Append(prefix);
                 foreach (byte b in data)
-                    dataLog.Append ( b.ToString ( "X2" ) ).Append ( ' ' );
-                dataLog.AppendLine ();
+                    dataLog.Append(b.ToString("X2")).Append(' ');
+                dataLog.AppendLine();
             }
         }
     }
 
     public class DataTransferEventArgs : EventArgs
     {
-        public DataTransferEventArgs (byte [] data)
+        public DataTransferEventArgs(byte[] data)
         {
             Data = data;
         }
 
-        public byte [] Data { get; private set; }
+        public byte[] Data { get; private set; }
     }
 }

@@ -15,124 +15,124 @@ namespace Warehouse.Business.Devices
         /// <summary>
         /// Takes the passwords, the operator and the line width from the device settings.
         /// </summary>
-        protected void InitializeConnect (ConnectParametersCollection parameters)
+        protected void InitializeConnect(ConnectParametersCollection parameters)
         {
-            SetConnectParameters ( parameters );
+            SetConnectParameters(parameters);
             object value;
-            if (parameters != null && parameters.TryGetValue ( ConnectParameters.CharactersInLine, out value ) && value != null)
+            if (parameters != null && parameters.TryGetValue(ConnectParameters.CharactersInLine, out value) && value != null)
             {
-                int width = Convert.ToInt32 ( value, CultureInfo.InvariantCulture );
+                int width = Convert.ToInt32(value, CultureInfo.InvariantCulture);
                 if (width > 0)
                     textCharsPerLine = nonFiscalTextCharsPerLine = fiscalTextCharsPerLine = width;
-                receiptWidth = (uint) width;
+                receiptWidth = (uint)width;
             }
         }
 
-        public override void Connect (ConnectParametersCollection parameters)
+        public override void Connect(ConnectParametersCollection parameters)
         {
             if (!Connector.IsConnected)
-                Connector.Connect ();
+                Connector.Connect();
 
-            Initialize ();
+            Initialize();
         }
 
-        public override void GetStatus ()
+        public override void GetStatus()
         {
         }
 
         /// <summary>
         /// Outputs the lines of the receipt.
         /// </summary>
-        public virtual void FlushLines ()
+        public virtual void FlushLines()
         {
         }
 
         /// <summary>
         /// The text scale (width and height multipliers) of the next lines.
         /// </summary>
-        protected virtual void SetScale (int x, int y)
+        protected virtual void SetScale(int x, int y)
         {
         }
 
-        protected override void SetCharacterScale (int width, int height)
+        protected override void SetCharacterScale(int width, int height)
         {
-            SetScale ( width, height );
+            SetScale(width, height);
         }
 
-        public override void SetAlignment (TextAlign align)
+        public override void SetAlignment(TextAlign align)
         {
             currentAlignment = align;
         }
 
-        public override void SetDoubleText (bool doubleWidth, bool doubleHeight)
+        public override void SetDoubleText(bool doubleWidth, bool doubleHeight)
         {
-            SetScale ( doubleWidth ? 2 : 1, doubleHeight ? 2 : 1 );
+            SetScale(doubleWidth ? 2 : 1, doubleHeight ? 2 : 1);
         }
 
-        public override void PrintFreeText (string text)
-        {
-        }
-
-        public override void PaperFeed ()
-        {
-            PrintFreeText ( string.Empty );
-        }
-
-        public override void PaperCut ()
+        public override void PrintFreeText(string text)
         {
         }
 
-        public override void OpenNonFiscal (bool printHeader)
+        public override void PaperFeed()
+        {
+            PrintFreeText(string.Empty);
+        }
+
+        public override void PaperCut()
         {
         }
 
-        public override void PrintTextNonFiscal (string text)
+        public override void OpenNonFiscal(bool printHeader)
         {
-            PrintFreeText ( text == "---" ? GetSeparatorLine ( TextCharsPerLine ) : text );
         }
 
-        public override void CloseNonFiscal ()
+        public override void PrintTextNonFiscal(string text)
         {
-            FlushLines ();
+            PrintFreeText(text == "---" ? GetSeparatorLine(TextCharsPerLine) : text);
         }
 
-        public override void OpenFiscal ()
+        public override void CloseNonFiscal()
+        {
+            FlushLines();
+        }
+
+        public override void OpenFiscal()
         {
             balance = 0;
             itemCount = 0;
         }
 
-        public override void AddItem (string itemCode, string itemName, double quantity, string measUnit, double price, double vatRate,
+        public override void AddItem(string itemCode, string itemName, double quantity, string measUnit, double price, double vatRate,
             double discount, FiscalPrinterTaxGroup taxGroup)
         {
-            double total = Math.Round ( quantity * price * (100 - discount) / 100, 2 );
-            PrintFreeText ( itemName );
-            PrintKeyValueNonFiscal ( FormatQuantity ( quantity ) + " x " + FormatPrice ( price ), FormatPrice ( total ), " " );
+            double total = Math.Round(quantity * price * (100 - discount) / 100, 2);
+            PrintFreeText(itemName);
+            PrintKeyValueNonFiscal(FormatQuantity(quantity) + " x " + FormatPrice(price), FormatPrice(total), " ");
             balance += total;
             itemCount++;
         }
 
-        public override void Payment (double amount, BasePaymentType paymentType, long paymentTypeId = 0)
+        public override void Payment(double amount, BasePaymentType paymentType, long paymentTypeId = 0)
         {
-            PrintKeyValueNonFiscal ( paymentType.ToString (), FormatPrice ( amount ), " " );
+            PrintKeyValueNonFiscal(paymentType.ToString(), FormatPrice(amount), " ");
             balance -= amount;
         }
 
-        public override void PrintTextFiscal (string text, TextAlign alignment)
+        public override void PrintTextFiscal(string text, TextAlign alignment)
         {
-            SetAlignment ( alignment );
-            PrintFreeText ( text );
-            SetAlignment ( TextAlign.Left );
+            SetAlignment(alignment);
+            PrintFreeText(text);
+            SetAlignment(TextAlign.Left);
         }
 
-        public override void CloseFiscal (out string receiptNumber)
+        public override void CloseFiscal(out string receiptNumber)
         {
-            FlushLines ();
+            FlushLines();
             receiptNumber = string.Empty;
             balance = 0;
         }
 
-        public override void CancelFiscalOperation (out bool isCancelled)
+        public override void CancelFiscalOperation(out bool isCancelled)
         {
             isCancelled = true;
             balance = 0;

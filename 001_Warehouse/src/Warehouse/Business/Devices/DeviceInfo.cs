@@ -8,12 +8,12 @@ namespace Warehouse.Business.Devices
         /// <summary>
         /// A device known by its make only.
         /// </summary>
-        public DeviceInfo (string make)
-            : this ( make, string.Empty )
+        public DeviceInfo(string make)
+            : this(make, string.Empty)
         {
         }
 
-        public DeviceInfo (string make, string model)
+        public DeviceInfo(string make, string model)
         {
             Make = make;
             Model = model;
@@ -26,7 +26,7 @@ namespace Warehouse.Business.Devices
         /// <summary>The number of the last receipt the device printed, when it was read.</summary>
         public string LastReceiptId { get; set; }
 
-        public override string ToString ()
+        public override string ToString()
         {
             return Make + " " + Model;
         }

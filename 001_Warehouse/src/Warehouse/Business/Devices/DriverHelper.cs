@@ -13,20 +13,20 @@ namespace Warehouse.Business.Devices
         /// <summary>
         /// The encodings this runtime knows, as (display name, code page) pairs ordered by name.
         /// </summary>
-        public static List<KeyValuePair<string, int>> GetAllEncodings ()
+        public static List<KeyValuePair<string, int>> GetAllEncodings()
         {
-            return Encoding.GetEncodings ()
-                .Select ( e => new KeyValuePair<string, int> ( e.DisplayName, e.CodePage ) )
-                .OrderBy ( p => p.Key, StringComparer.CurrentCultureIgnoreCase )
-                .ToList ();
+            return Encoding.GetEncodings()
+                .Select(e => new KeyValuePair<string, int>(e.DisplayName, e.CodePage))
+                .OrderBy(p => p.Key, StringComparer.CurrentCultureIgnoreCase)
+                .ToList();
         }
 
         /// <summary>
         /// The description of the driver with this type name (see <see cref="DriverInfo.FromTypeName"/>); null when unknown.
         /// </summary>
-        public static DriverInfo GetDriverInfoByTypeName ( string driverTypeName )
+        public static DriverInfo GetDriverInfoByTypeName(string driverTypeName)
         {
-            return DriverInfo.FromTypeName ( driverTypeName );
+            return DriverInfo.FromTypeName(driverTypeName);
         }
     }
 }

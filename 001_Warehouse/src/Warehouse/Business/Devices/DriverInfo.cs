@@ -11,15 +11,15 @@ namespace Warehouse.Business.Devices
     /// </summary>
     public class DriverInfo
     {
-        public DriverInfo (DriverBase driver)
+        public DriverInfo(DriverBase driver)
         {
             if (driver == null)
-                throw new ArgumentNullException ( "driver" );
+                throw new ArgumentNullException("driver");
 
-            DriverTypeName = driver.GetType ().AssemblyQualifiedName;
-            SupportedDevices = driver.GetSupportedDevices () ?? new DeviceInfo [0];
-            Attributes = driver.GetAttributes () ?? new SerializableDictionary<string, object> ();
-            SupportedCommands = driver.SupportedCommands ?? new HashSet<DeviceCommands> ();
+            DriverTypeName = driver.GetType().AssemblyQualifiedName;
+            SupportedDevices = driver.GetSupportedDevices() ?? new DeviceInfo[0];
+            Attributes = driver.GetAttributes() ?? new SerializableDictionary<string, object>();
+            SupportedCommands = driver.SupportedCommands ?? new HashSet<DeviceCommands>();
 
             IsCashReceiptPrinterDriver = driver is ICashReceiptPrinterController;
             IsCustomerOrderPrinterDriver = driver is ICashReceiptPrinterController;
@@ -37,7 +37,7 @@ namespace Warehouse.Business.Devices
         /// </summary>
         public string DriverTypeName { get; private set; }
 
-        public DeviceInfo [] SupportedDevices { get; private set; }
+        public DeviceInfo[] SupportedDevices { get; private set; }
 
         public SerializableDictionary<string, object> Attributes { get; private set; }
 
@@ -66,22 +66,22 @@ namespace Warehouse.Business.Devices
         /// device manager knows, or creates its info from the type. Returns null when the name is
         /// empty or no such driver type exists.
         /// </summary>
-        public static DriverInfo FromTypeName (string driverTypeName)
+        public static DriverInfo FromTypeName(string driverTypeName)
         {
-            if (string.IsNullOrEmpty ( driverTypeName ))
+            if (string.IsNullOrEmpty(driverTypeName))
                 return null;
 
-            var known = BusinessDomain.DeviceManager.AllDrivers.FirstOrDefault ( d => d.DriverTypeName == driverTypeName );
+            var known = BusinessDomain.DeviceManager.AllDrivers.FirstOrDefault(d => d.DriverTypeName == driverTypeName);
             if (known != null)
                 return known;
 
-            Type type = Type.GetType ( driverTypeName ) ??
-                BusinessDomain.DeviceManager.AllDriverTypes.FirstOrDefault ( t => t.AssemblyQualifiedName == driverTypeName );
+            Type type = Type.GetType(driverTypeName) ??
+                BusinessDomain.DeviceManager.AllDriverTypes.FirstOrDefault(t => t.AssemblyQualifiedName == driverTypeName);
             if (type == null)
                 return null;
 
-            var driver = Activator.CreateInstance ( type ) as DriverBase;
-            return driver == null ? null : new DriverInfo ( driver );
+            var driver = Activator.CreateInstance(type) as DriverBase;
+            return driver == null ? null : new DriverInfo(driver);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Warehouse.Business.Devices
         /// The codes the drivers set when they refuse to work because of a licence limit: no
         /// licence, and the unlicensed limits on lines per receipt, price and quantity.
         /// </summary>
-        public static readonly string [] AllLicenseLimitations =
+        public static readonly string[] AllLicenseLimitations =
         {
             StringTable.GetString2 ( -1981892202 ),
             StringTable.GetString2 ( -1981918429 ),
@@ -23,30 +23,30 @@ namespace Warehouse.Business.Devices
             StringTable.GetString2 ( -1981919145 )
         };
 
-        private readonly List<string> errors = new List<string> ();
-        private readonly List<string> warnings = new List<string> ();
-        private readonly List<string> information = new List<string> ();
+        private readonly List<string> errors = new List<string>();
+        private readonly List<string> warnings = new List<string>();
+        private readonly List<string> information = new List<string>();
 
-        public ErrorState ()
+        public ErrorState()
         {
         }
 
         /// <summary>
         /// An error state holding one error code.
         /// </summary>
-        public ErrorState (string error)
-            : this (error, HardwareErrorSeverity.Error)
+        public ErrorState(string error)
+            : this(error, HardwareErrorSeverity.Error)
         {
         }
 
-        public ErrorState (string error, HardwareErrorSeverity severity, Device sender = null)
+        public ErrorState(string error, HardwareErrorSeverity severity, Device sender = null)
         {
             Sender = sender;
-            Set ( error, severity );
+            Set(error, severity);
         }
 
-        public ErrorState (string error, HardwareErrorSeverity severity, Device sender, DeviceCommands command)
-            : this ( error, severity, sender )
+        public ErrorState(string error, HardwareErrorSeverity severity, Device sender, DeviceCommands command)
+            : this(error, severity, sender)
         {
             DeviceCommand = command;
         }
@@ -81,108 +81,108 @@ namespace Warehouse.Business.Devices
         /// </summary>
         public DeviceCommands? DeviceCommand { get; set; }
 
-        public void Set (string code, HardwareErrorSeverity severity)
+        public void Set(string code, HardwareErrorSeverity severity)
         {
             if (severity == HardwareErrorSeverity.Warning)
-                SetWarning ( code );
+                SetWarning(code);
             else
-                SetError ( code );
+                SetError(code);
         }
 
-        public void SetError (string code)
+        public void SetError(string code)
         {
-            Unset ( code );
-            errors.Add ( code );
+            Unset(code);
+            errors.Add(code);
         }
 
-        public void SetWarning (string code)
+        public void SetWarning(string code)
         {
-            Unset ( code );
-            warnings.Add ( code );
+            Unset(code);
+            warnings.Add(code);
         }
 
-        public void SetInformation (string code)
+        public void SetInformation(string code)
         {
-            Unset ( code );
-            information.Add ( code );
+            Unset(code);
+            information.Add(code);
         }
 
         /// <summary>
         /// Removes the code from every list. Returns true if it was held.
         /// </summary>
-        public bool Unset (string code)
+        public bool Unset(string code)
         {
-            bool removed = errors.Remove ( code );
-            removed |= warnings.Remove ( code );
-            removed |= information.Remove ( code );
+            bool removed = errors.Remove(code);
+            removed |= warnings.Remove(code);
+            removed |= information.Remove(code);
             return removed;
         }
 
-        public bool UnsetError (string code)
+        public bool UnsetError(string code)
         {
-            return errors.Remove ( code );
+            return errors.Remove(code);
         }
 
         /// <summary>
         /// True if the code is held, as an error, a warning or information.
         /// </summary>
-        public bool Check (string code)
+        public bool Check(string code)
         {
-            return errors.Contains ( code ) || warnings.Contains ( code ) || information.Contains ( code );
+            return errors.Contains(code) || warnings.Contains(code) || information.Contains(code);
         }
 
-        public bool Check (IEnumerable<string> codes)
+        public bool Check(IEnumerable<string> codes)
         {
-            return codes.Any ( Check );
+            return codes.Any(Check);
         }
 
-        public bool CheckError (string code)
+        public bool CheckError(string code)
         {
-            return errors.Contains ( code );
+            return errors.Contains(code);
         }
 
-        public bool CheckError (IEnumerable<string> codes)
+        public bool CheckError(IEnumerable<string> codes)
         {
-            return codes.Any ( errors.Contains );
+            return codes.Any(errors.Contains);
         }
 
-        public bool CheckWarning (string code)
+        public bool CheckWarning(string code)
         {
-            return warnings.Contains ( code );
+            return warnings.Contains(code);
         }
 
-        public bool CheckWarning (IEnumerable<string> codes)
+        public bool CheckWarning(IEnumerable<string> codes)
         {
-            return codes.Any ( warnings.Contains );
+            return codes.Any(warnings.Contains);
         }
 
         /// <summary>
         /// Replaces the codes held with those of another state.
         /// </summary>
-        public void Load (ErrorState other)
+        public void Load(ErrorState other)
         {
-            Clear ();
+            Clear();
             if (other == null)
                 return;
 
-            errors.AddRange ( other.errors );
-            warnings.AddRange ( other.warnings );
-            information.AddRange ( other.information );
+            errors.AddRange(other.errors);
+            warnings.AddRange(other.warnings);
+            information.AddRange(other.information);
             DeviceCommand = other.DeviceCommand;
             Sender = other.Sender ?? Sender;
         }
 
-        public void Clear ()
+        public void Clear()
         {
-            errors.Clear ();
-            warnings.Clear ();
-            information.Clear ();
+            errors.Clear();
+            warnings.Clear();
+            information.Clear();
             DeviceCommand = null;
         }
 
-        public override string ToString ()
+        public override string ToString()
         {
-            return string.Join ( ", ", errors.Concat ( warnings ) );
+            return string.Join(", ", errors.Concat(warnings));
         }
     }
 }

@@ -13,9 +13,9 @@ namespace Warehouse.Business.Devices
             public const string ErrorNoCustomerOrderPrinter = "No customer order printer is set up.";
             public const string ErrorNoElectronicScale = "No electronic scale is set up.";
 
-            public static string ErrorDeviceNotSupported (string deviceType)
+            public static string ErrorDeviceNotSupported(string deviceType)
             {
-                return string.Format ( "The device driver does not support the role: {0}.", deviceType );
+                return string.Format("The device driver does not support the role: {0}.", deviceType);
             }
 
             /// <summary>

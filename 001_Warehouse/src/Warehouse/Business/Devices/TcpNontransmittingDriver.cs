@@ -14,17 +14,17 @@ namespace Warehouse.Business.Devices
         /// <summary>
         /// The items per page from the driver's "items_per_page" attribute.
         /// </summary>
-        protected void SetPage (ConnectParametersCollection parameters)
+        protected void SetPage(ConnectParametersCollection parameters)
         {
             object value;
-            if (GetAttributes ().TryGetValue ( "items_per_page", out value ) && value != null)
-                itemsPerPage = Convert.ToInt32 ( value, CultureInfo.InvariantCulture );
+            if (GetAttributes().TryGetValue("items_per_page", out value) && value != null)
+                itemsPerPage = Convert.ToInt32(value, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
         /// The printer sends no status back, so there is nothing to ask.
         /// </summary>
-        public override void GetStatus ()
+        public override void GetStatus()
         {
         }
     }

@@ -13,92 +13,92 @@ namespace Warehouse.Business.Documents
     {
         public static string BankLabel
         {
-            get { return Translator.GetString ( "Bank" ); }
+            get { return Translator.GetString("Bank"); }
         }
 
         public static string BicLabel
         {
-            get { return Translator.GetString ( "BIC" ); }
+            get { return Translator.GetString("BIC"); }
         }
 
         public static string IbanLabel
         {
-            get { return Translator.GetString ( "IBAN" ); }
+            get { return Translator.GetString("IBAN"); }
         }
 
-        [FormMemberMapping ( "DocumentNumber" )]
+        [FormMemberMapping("DocumentNumber")]
         public string DocumentNumber { get; set; }
 
-        [FormMemberMapping ( "SupplierName" )]
+        [FormMemberMapping("SupplierName")]
         public string SupplierName { get; set; }
 
-        [FormMemberMapping ( "SupplierNumber" )]
+        [FormMemberMapping("SupplierNumber")]
         public string SupplierNumber { get; set; }
 
-        [FormMemberMapping ( "SupplierTaxNumber" )]
+        [FormMemberMapping("SupplierTaxNumber")]
         public string SupplierTaxNumber { get; set; }
 
-        [FormMemberMapping ( "SupplierAddress" )]
+        [FormMemberMapping("SupplierAddress")]
         public string SupplierAddress { get; set; }
 
-        [FormMemberMapping ( "SupplierLiablePerson" )]
+        [FormMemberMapping("SupplierLiablePerson")]
         public string SupplierLiablePerson { get; set; }
 
-        [FormMemberMapping ( "SupplierBankName" )]
+        [FormMemberMapping("SupplierBankName")]
         public string SupplierBankName { get; set; }
 
-        [FormMemberMapping ( "SupplierBankBIC" )]
+        [FormMemberMapping("SupplierBankBIC")]
         public string SupplierBankBIC { get; set; }
 
-        [FormMemberMapping ( "SupplierBankAccount" )]
+        [FormMemberMapping("SupplierBankAccount")]
         public string SupplierBankAccount { get; set; }
 
-        [FormMemberMapping ( "RecipientName" )]
+        [FormMemberMapping("RecipientName")]
         public string RecipientName { get; set; }
 
-        [FormMemberMapping ( "RecipientNumber" )]
+        [FormMemberMapping("RecipientNumber")]
         public string RecipientNumber { get; set; }
 
-        [FormMemberMapping ( "RecipientTaxNumber" )]
+        [FormMemberMapping("RecipientTaxNumber")]
         public string RecipientTaxNumber { get; set; }
 
-        [FormMemberMapping ( "RecipientAddress" )]
+        [FormMemberMapping("RecipientAddress")]
         public string RecipientAddress { get; set; }
 
-        [FormMemberMapping ( "RecipientLiablePerson" )]
+        [FormMemberMapping("RecipientLiablePerson")]
         public string RecipientLiablePerson { get; set; }
 
-        [FormMemberMapping ( "Location" )]
+        [FormMemberMapping("Location")]
         public string Location { get; set; }
 
-        [FormMemberMapping ( "Total" )]
+        [FormMemberMapping("Total")]
         public double Total { get; set; }
 
-        [FormMemberMapping ( "Vat" )]
+        [FormMemberMapping("Vat")]
         public double Vat { get; set; }
 
-        [FormMemberMapping ( "TotalPlusVat" )]
+        [FormMemberMapping("TotalPlusVat")]
         public double TotalPlusVat { get; set; }
 
-        [FormMemberMapping ( "TotalPlusVatString" )]
+        [FormMemberMapping("TotalPlusVatString")]
         public string TotalPlusVatString
         {
-            get { return Currency.ToString ( TotalPlusVat ); }
+            get { return Currency.ToString(TotalPlusVat); }
         }
 
         /// <summary>
         /// Saves the document; documents that are only printed keep nothing.
         /// </summary>
-        public virtual void CommitChanges ()
+        public virtual void CommitChanges()
         {
         }
 
         /// <summary>
         /// The company's own data as the supplier.
         /// </summary>
-        protected void FillSupplier ()
+        protected void FillSupplier()
         {
-            Partner company = Partner.Cache.GetById ( Partner.DefaultId );
+            Partner company = Partner.Cache.GetById(Partner.DefaultId);
             if (company == null)
                 return;
 
@@ -113,9 +113,9 @@ namespace Warehouse.Business.Documents
         /// <summary>
         /// The partner's data as the recipient.
         /// </summary>
-        protected void FillRecipient ( long partnerId )
+        protected void FillRecipient(long partnerId)
         {
-            Partner partner = Partner.Cache.GetById ( partnerId );
+            Partner partner = Partner.Cache.GetById(partnerId);
             if (partner == null)
                 return;
 
@@ -129,9 +129,9 @@ namespace Warehouse.Business.Documents
         /// <summary>
         /// Number, date and location of the operation the document is made for.
         /// </summary>
-        protected void FillGeneralProperties ( Operation operation )
+        protected void FillGeneralProperties(Operation operation)
         {
-            DocumentNumber = Operation.GetFormattedOperationNumber ( operation.Id );
+            DocumentNumber = Operation.GetFormattedOperationNumber(operation.Id);
             Date = operation.Date;
             Location = operation.Location2;
         }

@@ -9,9 +9,9 @@ namespace Warehouse.Business.Documents
     /// </summary>
     public abstract class DocumentDetail
     {
-        protected DocumentDetail ( OperationDetail detail )
+        protected DocumentDetail(OperationDetail detail)
         {
-            bool priceIn = detail.GetUsePriceIn ();
+            bool priceIn = detail.GetUsePriceIn();
             ItemId = detail.ItemId;
             ItemName = detail.ItemName2;
             MUnit = detail.MUnitName;
@@ -19,8 +19,8 @@ namespace Warehouse.Business.Documents
             PriceObject = detail.OriginalPricePlusVAT;
             DiscountObject = detail.Discount;
             VATObject = priceIn ?
-                detail.OriginalPriceInPlusVAT - detail.GetWithoutVAT ( detail.OriginalPriceIn, PriceType.Purchase ) :
-                detail.OriginalPriceOutPlusVAT - detail.GetWithoutVAT ( detail.OriginalPriceOut, PriceType.Sale );
+                detail.OriginalPriceInPlusVAT - detail.GetWithoutVAT(detail.OriginalPriceIn, PriceType.Purchase) :
+                detail.OriginalPriceOutPlusVAT - detail.GetWithoutVAT(detail.OriginalPriceOut, PriceType.Sale);
             VATRateObject = detail.VatPercent;
             VATGroupCode = detail.VatGroupCode;
             Currency = Entities.Currency.Default?.Name;
@@ -31,13 +31,13 @@ namespace Warehouse.Business.Documents
         [JsonIgnore]
         public Item ItemObject
         {
-            get { return Item.Cache.GetById ( ItemId ); }
+            get { return Item.Cache.GetById(ItemId); }
         }
 
-        [FormMemberMapping ( "ItemName" )]
+        [FormMemberMapping("ItemName")]
         public string ItemName { get; }
 
-        [FormMemberMapping ( "MUnit" )]
+        [FormMemberMapping("MUnit")]
         public string MUnit { get; }
 
         public double QuantityObject { get; }

@@ -16,10 +16,10 @@ namespace Warehouse.Business.Documents
     /// <summary>
     /// Names the print form field a document property or field is shown in.
     /// </summary>
-    [AttributeUsage ( AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false, Inherited = true )]
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
     public sealed class FormMemberMappingAttribute : Attribute
     {
-        public FormMemberMappingAttribute ( string memberName, FormMemberType memberType = FormMemberType.Default )
+        public FormMemberMappingAttribute(string memberName, FormMemberType memberType = FormMemberType.Default)
         {
             MemberName = memberName;
             MemberType = memberType;

@@ -9,20 +9,20 @@ namespace Warehouse.Business.Documents
     /// </summary>
     public class Invoice : InvoiceBase
     {
-        public Invoice ()
+        public Invoice()
         {
             DocumentType = OperationType.Invoice;
         }
 
-        public Invoice ( IEnumerable<Sale> sales )
-            : this ()
+        public Invoice(IEnumerable<Sale> sales)
+            : this()
         {
-            LoadOperations ( sales, true );
+            LoadOperations(sales, true);
         }
 
         public override string Name
         {
-            get { return Translator.GetString ( "Invoice" ); }
+            get { return Translator.GetString("Invoice"); }
         }
 
         public override string FormName
@@ -43,9 +43,9 @@ namespace Warehouse.Business.Documents
         /// <summary>
         /// The invoice issued for the operation, or null.
         /// </summary>
-        public static Invoice GetIssuedForOperation ( long operationId, OperationType operationType )
+        public static Invoice GetIssuedForOperation(long operationId, OperationType operationType)
         {
-            return BusinessDomain.DataAccessProvider.GetDocumentForOperation<Invoice> ( operationId, operationType, OperationType.Invoice );
+            return BusinessDomain.DataAccessProvider.GetDocumentForOperation<Invoice>(operationId, operationType, OperationType.Invoice);
         }
     }
 }

@@ -19,22 +19,22 @@ namespace Warehouse.Business.Documents
         /// </summary>
         public const string TABLE = "documents";
 
-        private readonly List<InvoiceDetail> details = new List<InvoiceDetail> ();
-        private readonly List<Operation> operations = new List<Operation> ();
+        private readonly List<InvoiceDetail> details = new List<InvoiceDetail>();
+        private readonly List<Operation> operations = new List<Operation>();
 
-        [DbColumn ( DataField.DocumentDocumentId )]
+        [DbColumn(DataField.DocumentDocumentId)]
         public long Id { get; set; } = -1;
 
-        [DbColumn ( DataField.DocumentNumber )]
+        [DbColumn(DataField.DocumentNumber)]
         public long Number { get; set; }
 
         [JsonIgnore]
         public string NumberString
         {
-            get { return Operation.GetFormattedOperationNumber ( Number ); }
+            get { return Operation.GetFormattedOperationNumber(Number); }
         }
 
-        [DbColumn ( DataField.DocumentDate )]
+        [DbColumn(DataField.DocumentDate)]
         public override DateTime Date
         {
             get { return base.Date; }
@@ -44,7 +44,7 @@ namespace Warehouse.Business.Documents
         [JsonIgnore]
         public string DateString
         {
-            get { return BusinessDomain.GetFormattedDate ( Date ); }
+            get { return BusinessDomain.GetFormattedDate(Date); }
         }
 
         public DateTime TaxDate { get; set; } = BusinessDomain.Today;
@@ -52,10 +52,10 @@ namespace Warehouse.Business.Documents
         [JsonIgnore]
         public string TaxDateString
         {
-            get { return BusinessDomain.GetFormattedDate ( TaxDate ); }
+            get { return BusinessDomain.GetFormattedDate(TaxDate); }
         }
 
-        [DbColumn ( DataField.DocumentType )]
+        [DbColumn(DataField.DocumentType)]
         public OperationType DocumentType { get; set; } = OperationType.Invoice;
 
         public long PartnerId { get; set; }
@@ -82,7 +82,7 @@ namespace Warehouse.Business.Documents
         [JsonIgnore]
         public string PaymentMethodString
         {
-            get { return PaymentType.Cache.GetById ( PaymentMethod )?.Name ?? string.Empty; }
+            get { return PaymentType.Cache.GetById(PaymentMethod)?.Name ?? string.Empty; }
         }
 
         [JsonIgnore]
@@ -105,9 +105,9 @@ namespace Warehouse.Business.Documents
         {
             get
             {
-                var result = new SortedDictionary<string, string> ();
-                foreach (var group in details.GroupBy ( d => d.VatGroupCode + " " + Percent.ToString ( d.VatPercent ) ))
-                    result [group.Key] = Currency.ToString ( group.Sum ( d => d.Quantity * PriceWithVAT ( d ) ), PriceType.SaleTotal );
+                var result = new SortedDictionary<string, string>();
+                foreach (var group in details.GroupBy(d => d.VatGroupCode + " " + Percent.ToString(d.VatPercent)))
+                    result[group.Key] = Currency.ToString(group.Sum(d => d.Quantity * PriceWithVAT(d)), PriceType.SaleTotal);
 
                 return result;
             }
@@ -121,15 +121,15 @@ namespace Warehouse.Business.Documents
         {
             get
             {
-                var result = new SortedDictionary<string, string> ();
-                foreach (var group in details.GroupBy ( d => d.VatGroupCode + " " + Percent.ToString ( d.VatPercent ) ))
-                    result [group.Key] = Currency.ToString ( group.Sum ( d => d.Quantity * d.VAT * (100 - d.Discount) / 100 ), PriceType.SaleTotal );
+                var result = new SortedDictionary<string, string>();
+                foreach (var group in details.GroupBy(d => d.VatGroupCode + " " + Percent.ToString(d.VatPercent)))
+                    result[group.Key] = Currency.ToString(group.Sum(d => d.Quantity * d.VAT * (100 - d.Discount) / 100), PriceType.SaleTotal);
 
                 return result;
             }
         }
 
-        private static double PriceWithVAT ( InvoiceDetail detail )
+        private static double PriceWithVAT(InvoiceDetail detail)
         {
             double price = detail.OriginalPrice * (100 - detail.Discount) / 100;
             return BusinessDomain.AppConfiguration.VATIncluded ? price : price + detail.VAT * (100 - detail.Discount) / 100;
@@ -139,14 +139,14 @@ namespace Warehouse.Business.Documents
         /// Takes the lines, partner and totals of the operations the document is issued for.
         /// With fillParties the supplier and recipient data are filled too.
         /// </summary>
-        public void LoadOperations<T> ( IEnumerable<T> issuedFor, bool fillParties ) where T : Operation
+        public void LoadOperations<T>(IEnumerable<T> issuedFor, bool fillParties) where T : Operation
         {
-            operations.Clear ();
-            details.Clear ();
+            operations.Clear();
+            details.Clear();
             double total = 0, totalPlusVat = 0;
             foreach (T operation in issuedFor)
             {
-                operations.Add ( operation );
+                operations.Add(operation);
                 if (OperationId < 0)
                 {
                     OperationId = operation.Id;
@@ -157,9 +157,9 @@ namespace Warehouse.Business.Documents
 
                 long currencyId = operation.CurrencyId ?? 0;
                 foreach (OperationDetail detail in operation.DetailsBase)
-                    details.Add ( new InvoiceDetail ( detail, currencyId ) );
+                    details.Add(new InvoiceDetail(detail, currencyId));
 
-                total += operation.DetailsBase.Sum ( d => d.TotalWithoutVAT );
+                total += operation.DetailsBase.Sum(d => d.TotalWithoutVAT);
                 totalPlusVat += operation.TotalPlusVAT;
             }
 
@@ -170,75 +170,75 @@ namespace Warehouse.Business.Documents
             if (!fillParties)
                 return;
 
-            FillSupplier ();
-            FillRecipient ( PartnerId );
+            FillSupplier();
+            FillRecipient(PartnerId);
         }
 
         /// <summary>
         /// Saves the document and ties it to its operations.
         /// </summary>
-        public override void CommitChanges ()
+        public override void CommitChanges()
         {
             bool isNew = Id < 0;
-            BusinessDomain.DataAccessProvider.AddUpdateDocument ( this, operations.Select ( o => o.Id ).ToArray () );
+            BusinessDomain.DataAccessProvider.AddUpdateDocument(this, operations.Select(o => o.Id).ToArray());
             if (!isNew)
                 return;
 
             foreach (Operation operation in operations)
                 foreach (var extender in BusinessDomain.DataAccessExtenders)
-                    extender.OnDocumentAdded ( this, operation );
+                    extender.OnDocumentAdded(this, operation);
         }
 
         /// <summary>
         /// Deletes the document: its operations are no longer invoiced.
         /// </summary>
-        public void Annul ()
+        public void Annul()
         {
             if (Id < 0)
                 return;
 
-            BusinessDomain.DataAccessProvider.DeleteDocument ( Id );
+            BusinessDomain.DataAccessProvider.DeleteDocument(Id);
             Id = -1;
         }
 
-        public static bool IsNumberUsed ( long number )
+        public static bool IsNumberUsed(long number)
         {
-            return BusinessDomain.DataAccessProvider.IsDocumentNumberUsed ( number );
+            return BusinessDomain.DataAccessProvider.IsDocumentNumberUsed(number);
         }
 
         /// <summary>
         /// Ties a document to the operation number another device gave its operation.
         /// </summary>
-        public static void SetOperationNumberForDocumentId ( long documentId, long operationId )
+        public static void SetOperationNumberForDocumentId(long documentId, long operationId)
         {
-            BusinessDomain.DataAccessProvider.SetDocumentOperationId ( documentId, operationId );
+            BusinessDomain.DataAccessProvider.SetDocumentOperationId(documentId, operationId);
         }
 
         /// <summary>
         /// The recipients earlier documents of the partner were issued to, most recent first.
         /// </summary>
-        public static IEnumerable<string> GetRecipientSuggestions ( long partnerId )
+        public static IEnumerable<string> GetRecipientSuggestions(long partnerId)
         {
-            var result = new List<string> ();
-            Partner partner = Partner.Cache.GetById ( partnerId );
-            if (!string.IsNullOrWhiteSpace ( partner?.LiablePerson ))
-                result.Add ( partner.LiablePerson );
+            var result = new List<string>();
+            Partner partner = Partner.Cache.GetById(partnerId);
+            if (!string.IsNullOrWhiteSpace(partner?.LiablePerson))
+                result.Add(partner.LiablePerson);
 
-            result.AddRange ( BusinessDomain.DataAccessProvider.GetDocumentRecipientSuggestions ( partnerId ) );
-            return result.Where ( s => !string.IsNullOrWhiteSpace ( s ) ).Distinct ();
+            result.AddRange(BusinessDomain.DataAccessProvider.GetDocumentRecipientSuggestions(partnerId));
+            return result.Where(s => !string.IsNullOrWhiteSpace(s)).Distinct();
         }
 
         /// <summary>
         /// The people who issued earlier documents, the logged in user first.
         /// </summary>
-        public static IEnumerable<string> GetProviderSuggestions ()
+        public static IEnumerable<string> GetProviderSuggestions()
         {
-            var result = new List<string> ();
+            var result = new List<string>();
             if (BusinessDomain.LoggedInUser != null)
-                result.Add ( BusinessDomain.LoggedInUser.Name );
+                result.Add(BusinessDomain.LoggedInUser.Name);
 
-            result.AddRange ( BusinessDomain.DataAccessProvider.GetDocumentProviderSuggestions () );
-            return result.Where ( s => !string.IsNullOrWhiteSpace ( s ) ).Distinct ();
+            result.AddRange(BusinessDomain.DataAccessProvider.GetDocumentProviderSuggestions());
+            return result.Where(s => !string.IsNullOrWhiteSpace(s)).Distinct();
         }
     }
 }

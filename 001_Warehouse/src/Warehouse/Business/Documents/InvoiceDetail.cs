@@ -9,11 +9,11 @@ namespace Warehouse.Business.Documents
     /// </summary>
     public class InvoiceDetail
     {
-        public InvoiceDetail ()
+        public InvoiceDetail()
         {
         }
 
-        public InvoiceDetail ( OperationDetail detail, long currencyId )
+        public InvoiceDetail(OperationDetail detail, long currencyId)
         {
             ItemId = detail.ItemId;
             ItemName = detail.ItemName;
@@ -23,7 +23,7 @@ namespace Warehouse.Business.Documents
             Discount = detail.Discount;
             VatPercent = detail.VatPercent;
             VatGroupCode = detail.VatGroupCode;
-            VAT = detail.OriginalPriceOutPlusVAT - detail.GetWithoutVAT ( detail.OriginalPriceOut, PriceType.Sale );
+            VAT = detail.OriginalPriceOutPlusVAT - detail.GetWithoutVAT(detail.OriginalPriceOut, PriceType.Sale);
             CurrencyId = currencyId;
         }
 
@@ -32,7 +32,7 @@ namespace Warehouse.Business.Documents
         [JsonIgnore]
         public Item Item
         {
-            get { return Item.Cache.GetById ( ItemId ); }
+            get { return Item.Cache.GetById(ItemId); }
         }
 
         public string ItemName { get; set; }

@@ -7,8 +7,8 @@ namespace Warehouse.Business.Documents
     /// </summary>
     public class InvoiceNumberInUseException : Exception
     {
-        public InvoiceNumberInUseException ( string number )
-            : base ( string.Format ( "Invoice number {0} is already in use.", number ) )
+        public InvoiceNumberInUseException(string number)
+            : base(string.Format("Invoice number {0} is already in use.", number))
         {
             Number = number;
         }

@@ -8,9 +8,9 @@ namespace Warehouse.Business.Documents
     /// </summary>
     public abstract class Protocol : Document
     {
-        private readonly List<DocumentDetail> protocolDetails = new List<DocumentDetail> ();
+        private readonly List<DocumentDetail> protocolDetails = new List<DocumentDetail>();
 
-        [FormMemberMapping ( "ProtocolDetails" )]
+        [FormMemberMapping("ProtocolDetails")]
         public List<DocumentDetail> ProtocolDetails
         {
             get { return protocolDetails; }

@@ -9,17 +9,17 @@ namespace Warehouse.Business.Documents
     /// </summary>
     public class PurchaseReceipt : Receipt
     {
-        public PurchaseReceipt ()
+        public PurchaseReceipt()
         {
-            ReceiptSubTitle = Translator.GetString ( "Purchase Receipt" );
+            ReceiptSubTitle = Translator.GetString("Purchase Receipt");
         }
 
-        public PurchaseReceipt ( Purchase purchase )
-            : this ()
+        public PurchaseReceipt(Purchase purchase)
+            : this()
         {
-            FillGeneralProperties ( purchase );
-            FillPartnerAsSupplier ( purchase.PartnerId );
-            FillCompanyAsRecipient ();
+            FillGeneralProperties(purchase);
+            FillPartnerAsSupplier(purchase.PartnerId);
+            FillCompanyAsRecipient();
             double vat = purchase.VAT;
             if (BusinessDomain.AppConfiguration.VATIncluded)
             {
@@ -32,14 +32,14 @@ namespace Warehouse.Business.Documents
                 TotalPlusVat = purchase.Total + vat;
             }
             Vat = vat;
-            LoadReceiptDetails ( purchase.Details.Select ( d => new ReceiptDetail ( d ) ) );
-            TotalQuantity = Quantity.ToString ( purchase.Details.Sum ( d => d.Quantity ) );
-            TotalDiscount = purchase.Details.Sum ( d => d.DiscountValue );
+            LoadReceiptDetails(purchase.Details.Select(d => new ReceiptDetail(d)));
+            TotalQuantity = Quantity.ToString(purchase.Details.Sum(d => d.Quantity));
+            TotalDiscount = purchase.Details.Sum(d => d.DiscountValue);
         }
 
         public override string Name
         {
-            get { return Translator.GetString ( "Purchase" ); }
+            get { return Translator.GetString("Purchase"); }
         }
 
         public override string FormName
@@ -47,9 +47,9 @@ namespace Warehouse.Business.Documents
             get { return "PurchaseReceipt"; }
         }
 
-        private void FillPartnerAsSupplier ( long partnerId )
+        private void FillPartnerAsSupplier(long partnerId)
         {
-            Partner partner = Partner.Cache.GetById ( partnerId );
+            Partner partner = Partner.Cache.GetById(partnerId);
             if (partner == null)
                 return;
 
@@ -61,9 +61,9 @@ namespace Warehouse.Business.Documents
             SupplierBankAccount = partner.BankAccount;
         }
 
-        private void FillCompanyAsRecipient ()
+        private void FillCompanyAsRecipient()
         {
-            Partner company = Partner.Cache.GetById ( Partner.DefaultId );
+            Partner company = Partner.Cache.GetById(Partner.DefaultId);
             if (company == null)
                 return;
 

@@ -13,33 +13,33 @@ namespace Warehouse.Business.Documents
         /// </summary>
         protected const string SourceOrderNumberProperty = Operations.OperationProperty.SOURCE_ORDER_KEY;
 
-        private readonly List<ReceiptDetail> receiptDetails = new List<ReceiptDetail> ();
+        private readonly List<ReceiptDetail> receiptDetails = new List<ReceiptDetail>();
 
-        [FormMemberMapping ( "ReceiptSubTitle" )]
+        [FormMemberMapping("ReceiptSubTitle")]
         public string ReceiptSubTitle { get; set; }
 
-        [FormMemberMapping ( "InvoiceNumber" )]
+        [FormMemberMapping("InvoiceNumber")]
         public string InvoiceNumber { get; set; }
 
-        [FormMemberMapping ( "InvoiceDate" )]
+        [FormMemberMapping("InvoiceDate")]
         public string InvoiceDate { get; set; }
 
-        [FormMemberMapping ( "TotalQuantity" )]
+        [FormMemberMapping("TotalQuantity")]
         public string TotalQuantity { get; set; }
 
-        [FormMemberMapping ( "TotalDiscount" )]
+        [FormMemberMapping("TotalDiscount")]
         public double TotalDiscount { get; set; }
 
-        [FormMemberMapping ( "ReceiptDetails" )]
+        [FormMemberMapping("ReceiptDetails")]
         public List<ReceiptDetail> ReceiptDetails
         {
             get { return receiptDetails; }
         }
 
-        protected void LoadReceiptDetails ( IEnumerable<ReceiptDetail> details )
+        protected void LoadReceiptDetails(IEnumerable<ReceiptDetail> details)
         {
-            receiptDetails.Clear ();
-            receiptDetails.AddRange ( details );
+            receiptDetails.Clear();
+            receiptDetails.AddRange(details);
         }
     }
 }

@@ -8,34 +8,34 @@ namespace Warehouse.Business.Documents
     /// </summary>
     public class ReceiptDetail : DocumentDetail
     {
-        public ReceiptDetail ( OperationDetail detail )
-            : base ( detail )
+        public ReceiptDetail(OperationDetail detail)
+            : base(detail)
         {
             ItemCode = detail.ItemCode;
             TotalObject = detail.TotalPlusVAT;
         }
 
-        [FormMemberMapping ( "ItemCode" )]
+        [FormMemberMapping("ItemCode")]
         public string ItemCode { get; }
 
-        [FormMemberMapping ( "Quantity" )]
+        [FormMemberMapping("Quantity")]
         public string Quantity
         {
-            get { return Entities.Quantity.ToString ( QuantityObject ); }
+            get { return Entities.Quantity.ToString(QuantityObject); }
         }
 
-        [FormMemberMapping ( "Price" )]
+        [FormMemberMapping("Price")]
         public string Price
         {
-            get { return Entities.Currency.ToString ( PriceObject, PriceType.Sale ); }
+            get { return Entities.Currency.ToString(PriceObject, PriceType.Sale); }
         }
 
         public double TotalObject { get; }
 
-        [FormMemberMapping ( "Total" )]
+        [FormMemberMapping("Total")]
         public string Total
         {
-            get { return Entities.Currency.ToString ( TotalObject, PriceType.SaleTotal ); }
+            get { return Entities.Currency.ToString(TotalObject, PriceType.SaleTotal); }
         }
 
         public double VatPercent

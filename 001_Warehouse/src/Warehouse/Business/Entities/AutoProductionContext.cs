@@ -6,7 +6,7 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class AutoProductionContext
     {
-        public AutoProductionContext ( long locationId )
+        public AutoProductionContext(long locationId)
         {
             LocationId = locationId;
         }

@@ -10,21 +10,21 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public partial class CacheEntityCollection<T> : IEnumerable<T> where T : class, ICacheableEntity<T>, new()
     {
-        public IEnumerator<T> GetEnumerator ()
+        public IEnumerator<T> GetEnumerator()
         {
-            EnsureCompleteLoad ();
+            EnsureCompleteLoad();
 
             Dictionary<long, CacheEntry<T>> collection = Collection;
             List<T> entities;
-            lock ( collection )
-                entities = collection.Values.Select ( e => e.Entity ).Where ( e => e != null ).ToList ();
+            lock (collection)
+                entities = collection.Values.Select(e => e.Entity).Where(e => e != null).ToList();
 
-            return entities.Select ( e => (T) e.Clone () ).GetEnumerator ();
+            return entities.Select(e => (T)e.Clone()).GetEnumerator();
         }
 
-        IEnumerator IEnumerable.GetEnumerator ()
+        IEnumerator IEnumerable.GetEnumerator()
         {
-            return GetEnumerator ();
+            return GetEnumerator();
         }
     }
 }

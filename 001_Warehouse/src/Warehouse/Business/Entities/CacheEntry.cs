@@ -13,12 +13,12 @@ namespace Warehouse.Business.Entities
         private T hardRef;
         private readonly DateTime? expiresAt;
 
-        public CacheEntry ( T entity, bool hardRef = false, TimeSpan? lifeTime = null )
+        public CacheEntry(T entity, bool hardRef = false, TimeSpan? lifeTime = null)
         {
-            weakRef = new WeakReference<T> ( entity );
-            if ( hardRef )
+            weakRef = new WeakReference<T>(entity);
+            if (hardRef)
                 this.hardRef = entity;
-            if ( lifeTime.HasValue )
+            if (lifeTime.HasValue)
                 expiresAt = DateTime.Now + lifeTime.Value;
         }
 
@@ -29,14 +29,14 @@ namespace Warehouse.Business.Entities
         {
             get
             {
-                if ( expiresAt.HasValue && DateTime.Now > expiresAt.Value )
+                if (expiresAt.HasValue && DateTime.Now > expiresAt.Value)
                 {
                     hardRef = null;
                     return null;
                 }
-                if ( hardRef != null )
+                if (hardRef != null)
                     return hardRef;
-                return weakRef.TryGetTarget ( out T target ) ? target : null;
+                return weakRef.TryGetTarget(out T target) ? target : null;
             }
         }
 
@@ -48,7 +48,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Leaves only the weak reference, so the value may be collected.
         /// </summary>
-        public void RemoveHardRef ()
+        public void RemoveHardRef()
         {
             hardRef = null;
         }

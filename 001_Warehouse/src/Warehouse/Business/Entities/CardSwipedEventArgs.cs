@@ -7,11 +7,11 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class CardSwipedEventArgs : EventArgs
     {
-        public CardSwipedEventArgs ()
+        public CardSwipedEventArgs()
         {
         }
 
-        public CardSwipedEventArgs ( string cardNumber )
+        public CardSwipedEventArgs(string cardNumber)
         {
             CardNumber = cardNumber;
         }

@@ -9,17 +9,17 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class CashBookEntry
     {
-        public CashBookEntry ()
+        public CashBookEntry()
         {
         }
 
         /// <summary>
         /// An entry for the cash payment: its amount, date, location, partner and user.
         /// </summary>
-        public CashBookEntry ( Payment payment )
+        public CashBookEntry(Payment payment)
         {
-            if ( payment == null )
-                throw new ArgumentNullException ( nameof ( payment ) );
+            if (payment == null)
+                throw new ArgumentNullException(nameof(payment));
 
             Amount = payment.Quantity;
             Date = payment.Date;
@@ -30,28 +30,28 @@ namespace Warehouse.Business.Entities
             PaymentDirection = payment.Sign < 0 ? TurnoverDirection.Out : TurnoverDirection.In;
         }
 
-        [DbColumn ( DataField.CashBookEntryId )]
+        [DbColumn(DataField.CashBookEntryId)]
         public long Id { get; set; } = -1;
 
-        [DbColumn ( DataField.CashBookEntryDate )]
+        [DbColumn(DataField.CashBookEntryDate)]
         public DateTime Date { get; set; } = DateTime.Now;
 
-        [DbColumn ( DataField.CashBookEntryAmount )]
+        [DbColumn(DataField.CashBookEntryAmount)]
         public double Amount { get; set; }
 
-        [DbColumn ( DataField.CashBookEntryDirection )]
+        [DbColumn(DataField.CashBookEntryDirection)]
         public TurnoverDirection PaymentDirection { get; set; } = TurnoverDirection.In;
 
-        [DbColumn ( DataField.CashBookEntryTurnoverType )]
+        [DbColumn(DataField.CashBookEntryTurnoverType)]
         public BaseTurnoverType TurnoverType { get; set; } = BaseTurnoverType.Income;
 
-        [DbColumn ( DataField.CashBookEntryLocationId )]
+        [DbColumn(DataField.CashBookEntryLocationId)]
         public long LocationId { get; set; }
 
-        [DbColumn ( DataField.CashBookEntryUserId )]
+        [DbColumn(DataField.CashBookEntryUserId)]
         public long UserId { get; set; }
 
-        [DbColumn ( DataField.CashBookEntryOperationNumber )]
+        [DbColumn(DataField.CashBookEntryOperationNumber)]
         public long OperationNumber { get; set; }
 
         /// <summary>
@@ -67,28 +67,28 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The text of the entry; without one set it is made from DescriptionTemplate.
         /// </summary>
-        [DbColumn ( DataField.CashBookEntryDescription, 255 )]
+        [DbColumn(DataField.CashBookEntryDescription, 255)]
         public string Description
         {
             get
             {
-                if ( !string.IsNullOrEmpty ( description ) || string.IsNullOrEmpty ( DescriptionTemplate ) )
+                if (!string.IsNullOrEmpty(description) || string.IsNullOrEmpty(DescriptionTemplate))
                     return description ?? string.Empty;
 
-                return string.Format ( DescriptionTemplate, OperationNumber, PartnerName );
+                return string.Format(DescriptionTemplate, OperationNumber, PartnerName);
             }
             set { description = value; }
         }
 
-        public void CommitChanges ()
+        public void CommitChanges()
         {
-            BusinessDomain.DataAccessProvider.AddUpdateCashBookEntry ( this );
+            BusinessDomain.DataAccessProvider.AddUpdateCashBookEntry(this);
         }
 
-        public void Delete ()
+        public void Delete()
         {
-            if ( Id > 0 )
-                BusinessDomain.DataAccessProvider.DeleteCashBookEntry ( Id );
+            if (Id > 0)
+                BusinessDomain.DataAccessProvider.DeleteCashBookEntry(Id);
         }
 
         private string description;

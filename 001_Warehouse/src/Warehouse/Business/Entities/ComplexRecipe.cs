@@ -17,38 +17,38 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public class RecipeCache
         {
-            private readonly Dictionary<long, ComplexRecipe> recipes = new Dictionary<long, ComplexRecipe> ();
+            private readonly Dictionary<long, ComplexRecipe> recipes = new Dictionary<long, ComplexRecipe>();
 
-            public ComplexRecipe GetById ( long id )
+            public ComplexRecipe GetById(long id)
             {
-                lock ( recipes )
+                lock (recipes)
                 {
-                    if ( recipes.TryGetValue ( id, out ComplexRecipe cached ) )
+                    if (recipes.TryGetValue(id, out ComplexRecipe cached))
                         return cached;
                 }
 
-                ComplexRecipe recipe = BusinessDomain.DataAccessProvider.GetComplexRecipeById<ComplexRecipe> ( id );
-                if ( recipe == null )
+                ComplexRecipe recipe = BusinessDomain.DataAccessProvider.GetComplexRecipeById<ComplexRecipe>(id);
+                if (recipe == null)
                     return null;
 
                 // The rows are read now, so the cached recipe does not go back to the database.
-                recipe.Ingredients.Count ();
-                recipe.Products.Count ();
+                recipe.Ingredients.Count();
+                recipe.Products.Count();
 
-                lock ( recipes )
-                    recipes [id] = recipe;
+                lock (recipes)
+                    recipes[id] = recipe;
 
                 return recipe;
             }
 
-            public void ClearRequest ()
+            public void ClearRequest()
             {
-                lock ( recipes )
-                    recipes.Clear ();
+                lock (recipes)
+                    recipes.Clear();
             }
         }
 
-        private static readonly RecipeCache cache = new RecipeCache ();
+        private static readonly RecipeCache cache = new RecipeCache();
 
         private List<ComplexRecipeDetail> ingredients;
         private List<ComplexRecipeDetail> products;
@@ -58,7 +58,7 @@ namespace Warehouse.Business.Entities
             get { return cache; }
         }
 
-        [DbColumn ( DataField.OperationNumber )]
+        [DbColumn(DataField.OperationNumber)]
         public long Id { get; set; } = -1;
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public List<ComplexRecipeDetail> Ingredients
         {
-            get { return ingredients ?? ( ingredients = LoadDetails ( false ) ); }
+            get { return ingredients ?? (ingredients = LoadDetails(false)); }
         }
 
         /// <summary>
@@ -74,20 +74,20 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public List<ComplexRecipeDetail> Products
         {
-            get { return products ?? ( products = LoadDetails ( true ) ); }
+            get { return products ?? (products = LoadDetails(true)); }
         }
 
-        private List<ComplexRecipeDetail> LoadDetails ( bool productRows )
+        private List<ComplexRecipeDetail> LoadDetails(bool productRows)
         {
-            if ( Id <= 0 || BusinessDomain.DataAccessProvider == null )
-                return new List<ComplexRecipeDetail> ();
+            if (Id <= 0 || BusinessDomain.DataAccessProvider == null)
+                return new List<ComplexRecipeDetail>();
 
-            return BusinessDomain.DataAccessProvider.GetComplexRecipeDetails<ComplexRecipeDetail> ( Id, productRows ).ToList ();
+            return BusinessDomain.DataAccessProvider.GetComplexRecipeDetails<ComplexRecipeDetail>(Id, productRows).ToList();
         }
 
-        public static ComplexRecipe GetById ( long id )
+        public static ComplexRecipe GetById(long id)
         {
-            return cache.GetById ( id );
+            return cache.GetById(id);
         }
     }
 }

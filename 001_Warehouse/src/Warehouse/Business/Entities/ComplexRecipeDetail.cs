@@ -7,10 +7,10 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class ComplexRecipeDetail
     {
-        [DbColumn ( DataField.ItemId )]
+        [DbColumn(DataField.ItemId)]
         public long ItemId { get; set; }
 
-        [DbColumn ( DataField.OperationDetailQuantity )]
+        [DbColumn(DataField.OperationDetailQuantity)]
         public double Quantity { get; set; }
     }
 }

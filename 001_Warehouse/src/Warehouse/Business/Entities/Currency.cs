@@ -23,38 +23,38 @@ namespace Warehouse.Business.Entities
         /// </summary>
         private const int DefaultPrecision = 2;
 
-        private static readonly CacheEntityCollection<Currency> cache = new CacheEntityCollection<Currency> ();
-        private static readonly object defaultsLock = new object ();
+        private static readonly CacheEntityCollection<Currency> cache = new CacheEntityCollection<Currency>();
+        private static readonly object defaultsLock = new object();
         private static Currency defaultCurrency;
 
         #region Properties
 
-        [DbColumn ( DataField.CurrencyId )]
+        [DbColumn(DataField.CurrencyId)]
         public long Id { get; set; } = -1;
 
         /// <summary>
         /// The numeric code of the currency (ISO 4217, e.g. "978"), which payment terminals use.
         /// </summary>
-        [DbColumn ( DataField.CurrencyCode, 3 )]
+        [DbColumn(DataField.CurrencyCode, 3)]
         public string Code { get; set; } = string.Empty;
 
         /// <summary>
         /// The name of the currency, its letter code (e.g. "EUR"); shown with amounts in it.
         /// </summary>
-        [DbColumn ( DataField.CurrencyName, 255 )]
+        [DbColumn(DataField.CurrencyName, 255)]
         public string Name { get; set; } = string.Empty;
 
         /// <summary>
         /// Digits of the minor unit (2 for cents): an amount in minor units is the amount times
         /// 10 to this power.
         /// </summary>
-        [DbColumn ( DataField.CurrencyMinorUnitDigits )]
+        [DbColumn(DataField.CurrencyMinorUnitDigits)]
         public int MinorUnitDigits { get; set; } = 2;
 
         /// <summary>
         /// The value of one unit of this currency in the base currency (1 for the base currency).
         /// </summary>
-        [DbColumn ( DataField.CurrencyExchangeRate )]
+        [DbColumn(DataField.CurrencyExchangeRate)]
         public double ExchangeRate { get; set; } = 1;
 
         public static CacheEntityCollection<Currency> Cache
@@ -73,7 +73,7 @@ namespace Warehouse.Business.Entities
                 lock (defaultsLock)
                 {
                     if (defaultCurrency == null)
-                        defaultCurrency = LoadDefault ();
+                        defaultCurrency = LoadDefault();
 
                     return defaultCurrency;
                 }
@@ -92,45 +92,45 @@ namespace Warehouse.Business.Entities
 
         #region Currencies
 
-        public static Currency [] GetAll ()
+        public static Currency[] GetAll()
         {
             if (BusinessDomain.DataAccessProvider == null)
-                return new Currency [0];
+                return new Currency[0];
 
-            return BusinessDomain.DataAccessProvider.GetAllCurrencies<Currency> ().ToArray ();
+            return BusinessDomain.DataAccessProvider.GetAllCurrencies<Currency>().ToArray();
         }
 
         /// <summary>
         /// Reads the default currencies again (after the database or the language changed).
         /// </summary>
-        public static void ReloadDefaultCurrencies ()
+        public static void ReloadDefaultCurrencies()
         {
-            cache.Clear ();
+            cache.Clear();
             lock (defaultsLock)
                 defaultCurrency = null;
         }
 
-        private static Currency LoadDefault ()
+        private static Currency LoadDefault()
         {
             Currency stored = null;
             try
             {
-                stored = GetAll ().OrderBy ( c => c.Id ).FirstOrDefault ();
+                stored = GetAll().OrderBy(c => c.Id).FirstOrDefault();
             }
             catch (DbConnectionLostException)
             {
             }
 
-            return stored ?? FromCulture ( CultureInfo.CurrentCulture );
+            return stored ?? FromCulture(CultureInfo.CurrentCulture);
         }
 
-        private static Currency FromCulture ( CultureInfo culture )
+        private static Currency FromCulture(CultureInfo culture)
         {
             Currency currency = new Currency { MinorUnitDigits = culture.NumberFormat.CurrencyDecimalDigits };
             try
             {
-                if (!culture.IsNeutralCulture && !string.IsNullOrEmpty ( culture.Name ))
-                    currency.Name = new RegionInfo ( culture.Name ).ISOCurrencySymbol;
+                if (!culture.IsNeutralCulture && !string.IsNullOrEmpty(culture.Name))
+                    currency.Name = new RegionInfo(culture.Name).ISOCurrencySymbol;
             }
             catch (ArgumentException)
             {
@@ -143,10 +143,10 @@ namespace Warehouse.Business.Entities
         /// <paramref name="amount"/> in the base currency, converted to this currency and shown
         /// with its name.
         /// </summary>
-        public string ToStringFromBaseCurrency ( double amount, PriceType priceType )
+        public string ToStringFromBaseCurrency(double amount, PriceType priceType)
         {
-            double value = ExchangeRate > 0 && !Number.IsEqualTo ( ExchangeRate, 1 ) ? amount / ExchangeRate : amount;
-            return ToString ( value, priceType, this );
+            double value = ExchangeRate > 0 && !Number.IsEqualTo(ExchangeRate, 1) ? amount / ExchangeRate : amount;
+            return ToString(value, priceType, this);
         }
 
         #endregion
@@ -156,108 +156,108 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Digits after the decimal point of amounts of the kind <paramref name="priceType"/>.
         /// </summary>
-        private static int GetPrecision ( PriceType priceType )
+        private static int GetPrecision(PriceType priceType)
         {
             ConfigurationHolderBase configuration = BusinessDomain.AppConfiguration;
             int precision = configuration == null ? DefaultPrecision : configuration.CurrencyPrecision;
             return precision < 0 || precision > 15 ? DefaultPrecision : precision;
         }
 
-        public static double Round ( double value )
+        public static double Round(double value)
         {
-            return Round ( value, PriceType.Unknown );
+            return Round(value, PriceType.Unknown);
         }
 
         /// <summary>
         /// <paramref name="value"/> rounded to the precision of its kind of amount.
         /// </summary>
-        public static double Round ( double value, PriceType priceType )
+        public static double Round(double value, PriceType priceType)
         {
-            return Number.Round ( value, GetPrecision ( priceType ) );
+            return Number.Round(value, GetPrecision(priceType));
         }
 
-        public static string ToString ( double value )
+        public static string ToString(double value)
         {
-            return ToString ( value, PriceType.Unknown, null );
+            return ToString(value, PriceType.Unknown, null);
         }
 
-        public static string ToString ( double value, PriceType priceType )
+        public static string ToString(double value, PriceType priceType)
         {
-            return ToString ( value, priceType, null );
+            return ToString(value, priceType, null);
         }
 
         /// <summary>
         /// The amount as shown to the user, with the name of <paramref name="currency"/> or, when
         /// that is null, the currency symbol of the current culture.
         /// </summary>
-        public static string ToString ( double value, PriceType priceType, Currency currency )
+        public static string ToString(double value, PriceType priceType, Currency currency)
         {
-            int precision = GetPrecision ( priceType );
-            NumberFormatInfo format = (NumberFormatInfo) CultureInfo.CurrentCulture.NumberFormat.Clone ();
+            int precision = GetPrecision(priceType);
+            NumberFormatInfo format = (NumberFormatInfo)CultureInfo.CurrentCulture.NumberFormat.Clone();
             format.CurrencyDecimalDigits = precision;
-            if (currency != null && !string.IsNullOrEmpty ( currency.Name ))
+            if (currency != null && !string.IsNullOrEmpty(currency.Name))
                 format.CurrencySymbol = currency.Name;
-            else if (string.IsNullOrEmpty ( format.CurrencySymbol ) || format.CurrencySymbol == "\u00a4")
-                return ToStringNoSymbols ( value, priceType );
+            else if (string.IsNullOrEmpty(format.CurrencySymbol) || format.CurrencySymbol == "\u00a4")
+                return ToStringNoSymbols(value, priceType);
 
-            return Number.Round ( value, precision ).ToString ( "C", format );
+            return Number.Round(value, precision).ToString("C", format);
         }
 
         /// <summary>
         /// The amount with its digit groups and no currency symbol.
         /// </summary>
-        public static string ToStringNoSymbols ( double value, PriceType priceType )
+        public static string ToStringNoSymbols(double value, PriceType priceType)
         {
-            int precision = GetPrecision ( priceType );
-            return Number.Round ( value, precision ).ToString ( "N" + precision, CultureInfo.CurrentCulture );
+            int precision = GetPrecision(priceType);
+            return Number.Round(value, precision).ToString("N" + precision, CultureInfo.CurrentCulture);
         }
 
-        public static string ToEditString ( double value )
+        public static string ToEditString(double value)
         {
-            return ToEditString ( value, PriceType.Unknown );
+            return ToEditString(value, PriceType.Unknown);
         }
 
         /// <summary>
         /// The amount as the user edits it: all its decimals, no digit groups, no symbol.
         /// </summary>
-        public static string ToEditString ( double value, PriceType priceType )
+        public static string ToEditString(double value, PriceType priceType)
         {
-            int precision = GetPrecision ( priceType );
-            return Number.Round ( value, precision ).ToString ( "F" + precision, CultureInfo.CurrentCulture );
+            int precision = GetPrecision(priceType);
+            return Number.Round(value, precision).ToString("F" + precision, CultureInfo.CurrentCulture);
         }
 
         /// <summary>
         /// True when <paramref name="text"/> is an amount or a calculation of amounts (see
         /// <see cref="ParseExpression(string, PriceType)"/>).
         /// </summary>
-        public static bool IsValidExpression ( string text )
+        public static bool IsValidExpression(string text)
         {
             double value;
-            return NumberExpression.TryEvaluate ( text, out value );
+            return NumberExpression.TryEvaluate(text, out value);
         }
 
-        public static bool TryParseExpression ( string text, out double value, PriceType priceType )
+        public static bool TryParseExpression(string text, out double value, PriceType priceType)
         {
-            if (!NumberExpression.TryEvaluate ( text, out value ))
+            if (!NumberExpression.TryEvaluate(text, out value))
                 return false;
 
-            value = Round ( value, priceType );
+            value = Round(value, priceType);
             return true;
         }
 
-        public static double ParseExpression ( string text )
+        public static double ParseExpression(string text)
         {
-            return ParseExpression ( text, PriceType.Unknown );
+            return ParseExpression(text, PriceType.Unknown);
         }
 
         /// <summary>
         /// The amount the user typed, which may be a calculation ("2*3.50"), rounded to its
         /// precision; 0 when the text is empty or no amount.
         /// </summary>
-        public static double ParseExpression ( string text, PriceType priceType )
+        public static double ParseExpression(string text, PriceType priceType)
         {
             double value;
-            return TryParseExpression ( text, out value, priceType ) ? value : 0;
+            return TryParseExpression(text, out value, priceType) ? value : 0;
         }
 
         #endregion
@@ -267,9 +267,9 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The price groups of sale prices, as (number of the group, name).
         /// </summary>
-        public static List<KeyValuePair<int, string>> GetAllSalePriceGroups ()
+        public static List<KeyValuePair<int, string>> GetAllSalePriceGroups()
         {
-            PriceGroup [] groups =
+            PriceGroup[] groups =
             {
                 PriceGroup.RegularPrice,
                 PriceGroup.Wholesale,
@@ -283,88 +283,88 @@ namespace Warehouse.Business.Entities
                 PriceGroup.PriceGroup8
             };
 
-            return groups.Select ( g => new KeyValuePair<int, string> ( (int) g, GetPriceGroupName ( g ) ) ).ToList ();
+            return groups.Select(g => new KeyValuePair<int, string>((int)g, GetPriceGroupName(g))).ToList();
         }
 
         /// <summary>
         /// The name of a price group, as in lists of price groups.
         /// </summary>
-        public static string GetPriceGroupName ( PriceGroup priceGroup )
+        public static string GetPriceGroupName(PriceGroup priceGroup)
         {
             switch (priceGroup)
             {
                 case PriceGroup.RegularPrice:
-                    return Translator.GetString ( "Retail price" );
+                    return Translator.GetString("Retail price");
                 case PriceGroup.Wholesale:
-                    return Translator.GetString ( "Wholesale price" );
+                    return Translator.GetString("Wholesale price");
                 case PriceGroup.Cost:
-                    return Translator.GetString ( "Purchase price" );
+                    return Translator.GetString("Purchase price");
                 case PriceGroup.ToCustomer:
-                    return Translator.GetString ( "Partner's price group" );
+                    return Translator.GetString("Partner's price group");
                 case PriceGroup.Unspecified:
                     return string.Empty;
                 default:
-                    return string.Format ( Translator.GetString ( "Price group {0}" ), GetGroupNumber ( priceGroup ) );
+                    return string.Format(Translator.GetString("Price group {0}"), GetGroupNumber(priceGroup));
             }
         }
 
         /// <summary>
         /// The short name of a price group, as in column captions.
         /// </summary>
-        public static string GetPriceGroupLabel ( PriceGroup priceGroup )
+        public static string GetPriceGroupLabel(PriceGroup priceGroup)
         {
             switch (priceGroup)
             {
                 case PriceGroup.RegularPrice:
-                    return Translator.GetString ( "Retail" );
+                    return Translator.GetString("Retail");
                 case PriceGroup.Wholesale:
-                    return Translator.GetString ( "Wholesale" );
+                    return Translator.GetString("Wholesale");
                 case PriceGroup.Cost:
-                    return Translator.GetString ( "Purchase" );
+                    return Translator.GetString("Purchase");
                 case PriceGroup.ToCustomer:
-                    return Translator.GetString ( "Partner's" );
+                    return Translator.GetString("Partner's");
                 case PriceGroup.Unspecified:
                     return string.Empty;
                 default:
-                    return string.Format ( Translator.GetString ( "Group {0}" ), GetGroupNumber ( priceGroup ) );
+                    return string.Format(Translator.GetString("Group {0}"), GetGroupNumber(priceGroup));
             }
         }
 
         /// <summary>
         /// 1 for PriceGroup1 / Group1, … 13 for Group13.
         /// </summary>
-        private static int GetGroupNumber ( PriceGroup priceGroup )
+        private static int GetGroupNumber(PriceGroup priceGroup)
         {
-            return (int) priceGroup - (int) PriceGroup.PriceGroup1 + 1;
+            return (int)priceGroup - (int)PriceGroup.PriceGroup1 + 1;
         }
 
         #endregion
 
         #region ICacheableEntity
 
-        public object Clone ()
+        public object Clone()
         {
-            return MemberwiseClone ();
+            return MemberwiseClone();
         }
 
-        public Currency GetEntityById ( long entityId )
+        public Currency GetEntityById(long entityId)
         {
-            return BusinessDomain.DataAccessProvider.GetCurrencyById<Currency> ( entityId );
+            return BusinessDomain.DataAccessProvider.GetCurrencyById<Currency>(entityId);
         }
 
-        public Currency GetEntityByCode ( string entityCode )
+        public Currency GetEntityByCode(string entityCode)
         {
-            return BusinessDomain.DataAccessProvider.GetCurrencyByCode<Currency> ( entityCode );
+            return BusinessDomain.DataAccessProvider.GetCurrencyByCode<Currency>(entityCode);
         }
 
-        public Currency GetEntityByName ( string entityName )
+        public Currency GetEntityByName(string entityName)
         {
-            return BusinessDomain.DataAccessProvider.GetCurrencyByName<Currency> ( entityName );
+            return BusinessDomain.DataAccessProvider.GetCurrencyByName<Currency>(entityName);
         }
 
-        public IEnumerable<Currency> GetAllEntities ()
+        public IEnumerable<Currency> GetAllEntities()
         {
-            return GetAll ();
+            return GetAll();
         }
 
         #endregion

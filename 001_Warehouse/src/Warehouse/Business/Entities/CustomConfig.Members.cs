@@ -16,25 +16,25 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The entries of no user and no workstation that match; see the full overload.
         /// </summary>
-        public static List<CustomConfig> Get ( string category, string profile, string key, string subKey )
+        public static List<CustomConfig> Get(string category, string profile, string key, string subKey)
         {
-            return Get ( category, profile, key, subKey, null, null, false );
+            return Get(category, profile, key, subKey, null, null, false);
         }
 
         /// <summary>
         /// The entries of a user (of no workstation) that match.
         /// </summary>
-        public static List<CustomConfig> Get ( string category, string profile, string key, string subKey, long? userId )
+        public static List<CustomConfig> Get(string category, string profile, string key, string subKey, long? userId)
         {
-            return Get ( category, profile, key, subKey, userId, null, false );
+            return Get(category, profile, key, subKey, userId, null, false);
         }
 
         /// <summary>
         /// The entry of a user (of no workstation), or a new JSON entry for it when there is none.
         /// </summary>
-        public static CustomConfig GetOrNew ( string category, string profile, string key, string subKey, long? userId )
+        public static CustomConfig GetOrNew(string category, string profile, string key, string subKey, long? userId)
         {
-            return GetOrNew ( category, profile, key, subKey, userId, null, FormatNames.JSON, false );
+            return GetOrNew(category, profile, key, subKey, userId, null, FormatNames.JSON, false);
         }
 
         /// <summary>

@@ -7,9 +7,9 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The entries of a user and a workstation (null for none) that match; one entry at most.
         /// </summary>
-        public static List<CustomConfig> Get ( string category, string profile, string key, string subKey, long? userId = null, long? workstationId = null )
+        public static List<CustomConfig> Get(string category, string profile, string key, string subKey, long? userId = null, long? workstationId = null)
         {
-            return Get ( category, profile, key, subKey, userId, workstationId, false );
+            return Get(category, profile, key, subKey, userId, workstationId, false);
         }
     }
 }

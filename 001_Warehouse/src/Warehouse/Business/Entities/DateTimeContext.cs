@@ -15,7 +15,7 @@ namespace Warehouse.Business.Entities
         private readonly DateTimeContext previous;
         private bool disposed;
 
-        public DateTimeContext ()
+        public DateTimeContext()
         {
             previous = current;
             current = this;
@@ -39,13 +39,13 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public bool UseOriginalLastUpdateDateTime { get; set; }
 
-        public void Dispose ()
+        public void Dispose()
         {
-            if ( disposed )
+            if (disposed)
                 return;
 
             disposed = true;
-            if ( current == this )
+            if (current == this)
                 current = previous;
         }
     }

@@ -43,8 +43,8 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public const string ConfigCategory = "devices";
 
-        private static readonly object cacheLock = new object ();
-        private static Device [] cache;
+        private static readonly object cacheLock = new object();
+        private static Device[] cache;
         private static long? cacheWorkstationId;
         private static DateTime cacheBuilt = DateTime.MinValue;
         private static DateTime lastRefreshRequestDateTime = DateTime.MinValue;
@@ -191,7 +191,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The item groups (by id) whose items the kitchen printer prints.
         /// </summary>
-        public Dictionary<long, string> KitchenItemGroups { get; set; } = new Dictionary<long, string> ();
+        public Dictionary<long, string> KitchenItemGroups { get; set; } = new Dictionary<long, string>();
 
         /// <summary>
         /// When set, the kitchen printer prints only the items with this tag.
@@ -214,12 +214,12 @@ namespace Warehouse.Business.Entities
             get
             {
                 string key = DriverName + "|" + DeviceMake + "|" + DeviceModel;
-                if ( driverInfo != null && driverInfoFor == key )
+                if (driverInfo != null && driverInfoFor == key)
                     return driverInfo;
 
-                DriverInfo info = DriverInfo.FromTypeName ( DriverName );
-                if ( info == null && !string.IsNullOrEmpty ( DeviceModel ) && BusinessDomain.DeviceManager != null )
-                    info = BusinessDomain.DeviceManager.AllDrivers.FirstOrDefault ( d => d.SupportedDevices.Any ( s => s.Make == DeviceMake && s.Model == DeviceModel ) );
+                DriverInfo info = DriverInfo.FromTypeName(DriverName);
+                if (info == null && !string.IsNullOrEmpty(DeviceModel) && BusinessDomain.DeviceManager != null)
+                    info = BusinessDomain.DeviceManager.AllDrivers.FirstOrDefault(d => d.SupportedDevices.Any(s => s.Make == DeviceMake && s.Model == DeviceModel));
 
                 driverInfo = info;
                 driverInfoFor = key;
@@ -234,10 +234,10 @@ namespace Warehouse.Business.Entities
         {
             get
             {
-                lock ( cacheLock )
+                lock (cacheLock)
                 {
-                    DateTime requested = CustomConfig.GetLastRefreshRequest ( ConfigCategory );
-                    if ( requested > lastRefreshRequestDateTime )
+                    DateTime requested = CustomConfig.GetLastRefreshRequest(ConfigCategory);
+                    if (requested > lastRefreshRequestDateTime)
                         lastRefreshRequestDateTime = requested;
 
                     return lastRefreshRequestDateTime;
@@ -252,7 +252,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The settings the driver connects with, by the names of <see cref="ConnectParameters"/>.
         /// </summary>
-        public ConnectParametersCollection GetParameters ()
+        public ConnectParametersCollection GetParameters()
         {
             return new ConnectParametersCollection
             {
@@ -291,16 +291,16 @@ namespace Warehouse.Business.Entities
         /// address and port); devices on the same port share one connection. Null when the device
         /// needs no port.
         /// </summary>
-        public string GetPortAssignment ()
+        public string GetPortAssignment()
         {
-            if ( !string.IsNullOrWhiteSpace ( SerialPort ) )
+            if (!string.IsNullOrWhiteSpace(SerialPort))
                 return "serial:" + SerialPort;
 
-            if ( !string.IsNullOrWhiteSpace ( MacAddress ) )
-                return "bt:" + MacAddress.ToUpperInvariant ();
+            if (!string.IsNullOrWhiteSpace(MacAddress))
+                return "bt:" + MacAddress.ToUpperInvariant();
 
-            if ( !string.IsNullOrWhiteSpace ( NetworkAddress ) )
-                return "net:" + NetworkAddress + ":" + NetworkPort.ToString ( System.Globalization.CultureInfo.InvariantCulture );
+            if (!string.IsNullOrWhiteSpace(NetworkAddress))
+                return "net:" + NetworkAddress + ":" + NetworkPort.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             return null;
         }
@@ -314,24 +314,24 @@ namespace Warehouse.Business.Entities
             get
             {
                 Workstation workstation = BusinessDomain.CurrentWorkstation;
-                return workstation != null && workstation.Id > 0 ? workstation.Id : (long?) null;
+                return workstation != null && workstation.Id > 0 ? workstation.Id : (long?)null;
             }
         }
 
-        private static Device [] LoadAll ()
+        private static Device[] LoadAll()
         {
-            lock ( cacheLock )
+            lock (cacheLock)
             {
                 long? workstationId = CurrentWorkstationId;
-                if ( cache != null && cacheWorkstationId == workstationId && CustomConfig.GetLastRefreshRequest ( ConfigCategory ) <= cacheBuilt )
+                if (cache != null && cacheWorkstationId == workstationId && CustomConfig.GetLastRefreshRequest(ConfigCategory) <= cacheBuilt)
                     return cache;
 
-                Device [] devices = new Device [0];
-                if ( BusinessDomain.DataAccessProvider != null )
+                Device[] devices = new Device[0];
+                if (BusinessDomain.DataAccessProvider != null)
                 {
-                    CustomConfig config = CollectionHelpers.FirstItemOrDefault ( CustomConfig.Get ( ConfigCategory, string.Empty, string.Empty, string.Empty, null, workstationId, false ) );
-                    if ( config?.Data != null )
-                        devices = config.GetJsonData<Device []> () ?? new Device [0];
+                    CustomConfig config = CollectionHelpers.FirstItemOrDefault(CustomConfig.Get(ConfigCategory, string.Empty, string.Empty, string.Empty, null, workstationId, false));
+                    if (config?.Data != null)
+                        devices = config.GetJsonData<Device[]>() ?? new Device[0];
                 }
 
                 cache = devices;
@@ -341,14 +341,14 @@ namespace Warehouse.Business.Entities
             }
         }
 
-        private static void SaveAll ( Device [] devices )
+        private static void SaveAll(Device[] devices)
         {
-            lock ( cacheLock )
+            lock (cacheLock)
             {
                 long? workstationId = CurrentWorkstationId;
-                CustomConfig config = CustomConfig.GetOrNew ( ConfigCategory, string.Empty, string.Empty, string.Empty, null, workstationId, CustomConfig.FormatNames.JSON, false );
-                config.SetJsonData ( devices );
-                config.CommitChanges ();
+                CustomConfig config = CustomConfig.GetOrNew(ConfigCategory, string.Empty, string.Empty, string.Empty, null, workstationId, CustomConfig.FormatNames.JSON, false);
+                config.SetJsonData(devices);
+                config.CommitChanges();
 
                 cache = devices;
                 cacheWorkstationId = workstationId;
@@ -361,191 +361,191 @@ namespace Warehouse.Business.Entities
         /// Saves the device: a new one (Id 0 or less) gets the next free id, else the device with the
         /// same id is replaced.
         /// </summary>
-        public Device CommitChanges ()
+        public Device CommitChanges()
         {
-            lock ( cacheLock )
+            lock (cacheLock)
             {
-                List<Device> devices = LoadAll ().ToList ();
-                if ( Id <= 0 )
-                    Id = devices.Count == 0 ? 1 : Math.Max ( devices.Max ( d => d.Id ), 0 ) + 1;
+                List<Device> devices = LoadAll().ToList();
+                if (Id <= 0)
+                    Id = devices.Count == 0 ? 1 : Math.Max(devices.Max(d => d.Id), 0) + 1;
 
-                if ( string.IsNullOrEmpty ( DriverName ) && DriverInfo != null )
+                if (string.IsNullOrEmpty(DriverName) && DriverInfo != null)
                     DriverName = DriverInfo.DriverTypeName;
 
-                int index = devices.FindIndex ( d => d.Id == Id );
-                if ( index >= 0 )
-                    devices [index] = this;
+                int index = devices.FindIndex(d => d.Id == Id);
+                if (index >= 0)
+                    devices[index] = this;
                 else
-                    devices.Add ( this );
+                    devices.Add(this);
 
-                SaveAll ( devices.ToArray () );
+                SaveAll(devices.ToArray());
             }
 
             return this;
         }
 
-        public void Delete ()
+        public void Delete()
         {
-            lock ( cacheLock )
+            lock (cacheLock)
             {
-                Device [] devices = LoadAll ();
-                if ( devices.All ( d => d.Id != Id ) )
+                Device[] devices = LoadAll();
+                if (devices.All(d => d.Id != Id))
                     return;
 
-                SaveAll ( devices.Where ( d => d.Id != Id ).ToArray () );
+                SaveAll(devices.Where(d => d.Id != Id).ToArray());
             }
         }
 
-        public static Device [] GetAll ()
+        public static Device[] GetAll()
         {
-            return LoadAll ().ToArray ();
+            return LoadAll().ToArray();
         }
 
-        public static Device GetById ( long id )
+        public static Device GetById(long id)
         {
-            return LoadAll ().FirstOrDefault ( d => d.Id == id );
+            return LoadAll().FirstOrDefault(d => d.Id == id);
         }
 
-        private static Device GetDefault ( Func<Device, bool> role )
+        private static Device GetDefault(Func<Device, bool> role)
         {
-            return LoadAll ().FirstOrDefault ( d => d.Enabled && role ( d ) );
+            return LoadAll().FirstOrDefault(d => d.Enabled && role(d));
         }
 
-        public static Device GetDefaultCashReceiptPrinter ()
+        public static Device GetDefaultCashReceiptPrinter()
         {
-            return GetDefault ( d => d.PrintCashReceipts );
+            return GetDefault(d => d.PrintCashReceipts);
         }
 
-        public static Device GetDefaultCustomerOrderPrinter ()
+        public static Device GetDefaultCustomerOrderPrinter()
         {
-            return GetDefault ( d => d.PrintCustomerOrders );
+            return GetDefault(d => d.PrintCustomerOrders);
         }
 
-        public static IEnumerable<Device> GetAllKitchenPrinters ()
+        public static IEnumerable<Device> GetAllKitchenPrinters()
         {
-            return LoadAll ().Where ( d => d.Enabled && d.PrintKitchenOrders ).ToArray ();
+            return LoadAll().Where(d => d.Enabled && d.PrintKitchenOrders).ToArray();
         }
 
-        public static Device GetDefaultDisplay ()
+        public static Device GetDefaultDisplay()
         {
-            return GetDefault ( d => d.DisplaySaleInfo );
+            return GetDefault(d => d.DisplaySaleInfo);
         }
 
-        public static Device GetDefaultCardReader ()
+        public static Device GetDefaultCardReader()
         {
-            return GetDefault ( d => d.ReadIdCards );
+            return GetDefault(d => d.ReadIdCards);
         }
 
-        public static Device GetDefaultElectronicScale ()
+        public static Device GetDefaultElectronicScale()
         {
-            return GetDefault ( d => d.MeasureWeight );
+            return GetDefault(d => d.MeasureWeight);
         }
 
-        public static Device GetDefaultBarcodeScanner ()
+        public static Device GetDefaultBarcodeScanner()
         {
-            return GetDefault ( d => d.ScanBarcodes );
+            return GetDefault(d => d.ScanBarcodes);
         }
 
-        public static Device GetDefaultSalesDataController ()
+        public static Device GetDefaultSalesDataController()
         {
-            return GetDefault ( d => d.CollectSalesData );
+            return GetDefault(d => d.CollectSalesData);
         }
 
-        public static Device GetDefaultCashDrawer ()
+        public static Device GetDefaultCashDrawer()
         {
-            return GetDefault ( d => d.OpenDrawer );
+            return GetDefault(d => d.OpenDrawer);
         }
 
         #endregion
 
         #region Validation
 
-        public bool Validate ( ValidateCallback callback, StateHolder state = null )
+        public bool Validate(ValidateCallback callback, StateHolder state = null)
         {
-            if ( callback == null )
-                throw new ArgumentNullException ( nameof ( callback ) );
+            if (callback == null)
+                throw new ArgumentNullException(nameof(callback));
 
-            if ( string.IsNullOrWhiteSpace ( Name ) )
+            if (string.IsNullOrWhiteSpace(Name))
             {
-                if ( !callback ( new ValidationErrorArgs ( Translator.GetString ( "Device name cannot be empty!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceName, state ) ) )
+                if (!callback(new ValidationErrorArgs(Translator.GetString("Device name cannot be empty!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceName, state)))
                     return false;
             }
             else
             {
-                Device duplicate = GetAll ().FirstOrDefault ( d => d.Id != Id && string.Equals ( d.Name?.Trim (), Name.Trim (), StringComparison.CurrentCultureIgnoreCase ) );
-                if ( duplicate != null &&
-                    !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Device with name \"{0}\" already exists!" ), Name ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceDuplicate, state, duplicate ) ) )
+                Device duplicate = GetAll().FirstOrDefault(d => d.Id != Id && string.Equals(d.Name?.Trim(), Name.Trim(), StringComparison.CurrentCultureIgnoreCase));
+                if (duplicate != null &&
+                    !callback(new ValidationErrorArgs(string.Format(Translator.GetString("Device with name \"{0}\" already exists!"), Name), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceDuplicate, state, duplicate)))
                     return false;
             }
 
-            if ( !IsValidCommand ( PrintStartCommand ) &&
-                !callback ( new ValidationErrorArgs ( Translator.GetString ( "The print start command must be a list of byte values separated by commas!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceAttributes, state ) ) )
+            if (!IsValidCommand(PrintStartCommand) &&
+                !callback(new ValidationErrorArgs(Translator.GetString("The print start command must be a list of byte values separated by commas!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceAttributes, state)))
                 return false;
 
-            if ( !IsValidCommand ( PrintEndCommand ) &&
-                !callback ( new ValidationErrorArgs ( Translator.GetString ( "The print end command must be a list of byte values separated by commas!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceAttributes2, state ) ) )
+            if (!IsValidCommand(PrintEndCommand) &&
+                !callback(new ValidationErrorArgs(Translator.GetString("The print end command must be a list of byte values separated by commas!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceAttributes2, state)))
                 return false;
 
-            if ( !IsValidCommand ( DrawerCommand ) &&
-                !callback ( new ValidationErrorArgs ( Translator.GetString ( "The drawer command must be a list of byte values separated by commas!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceAttributes3, state ) ) )
+            if (!IsValidCommand(DrawerCommand) &&
+                !callback(new ValidationErrorArgs(Translator.GetString("The drawer command must be a list of byte values separated by commas!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceAttributes3, state)))
                 return false;
 
             // The fields below are checked only when the driver uses them.
             var attributes = DriverInfo?.Attributes;
-            if ( attributes != null && !ValidateDriverSettings ( attributes, callback, state ) )
+            if (attributes != null && !ValidateDriverSettings(attributes, callback, state))
                 return false;
 
-            return BusinessDomain.WorkflowManager.DeviceValidate ( this, callback, state );
+            return BusinessDomain.WorkflowManager.DeviceValidate(this, callback, state);
         }
 
-        private bool ValidateDriverSettings ( IDictionary<string, object> attributes, ValidateCallback callback, StateHolder state )
+        private bool ValidateDriverSettings(IDictionary<string, object> attributes, ValidateCallback callback, StateHolder state)
         {
-            bool usesSerial = attributes.ContainsKey ( "USES_SERIAL_PORT" );
-            bool usesBluetooth = attributes.ContainsKey ( "USES_BLUETOOTH" ) || attributes.ContainsKey ( "USES_BLUETOOTH_LE" );
-            bool usesNetwork = attributes.ContainsKey ( "USES_NETWORK_ADDRESS" );
-            bool hasSerial = !string.IsNullOrWhiteSpace ( SerialPort );
-            bool hasBluetooth = !string.IsNullOrWhiteSpace ( MacAddress );
-            bool hasNetwork = !string.IsNullOrWhiteSpace ( NetworkAddress );
+            bool usesSerial = attributes.ContainsKey("USES_SERIAL_PORT");
+            bool usesBluetooth = attributes.ContainsKey("USES_BLUETOOTH") || attributes.ContainsKey("USES_BLUETOOTH_LE");
+            bool usesNetwork = attributes.ContainsKey("USES_NETWORK_ADDRESS");
+            bool hasSerial = !string.IsNullOrWhiteSpace(SerialPort);
+            bool hasBluetooth = !string.IsNullOrWhiteSpace(MacAddress);
+            bool hasNetwork = !string.IsNullOrWhiteSpace(NetworkAddress);
 
-            if ( ( usesSerial && hasSerial ) || ( usesBluetooth && hasBluetooth ) )
+            if ((usesSerial && hasSerial) || (usesBluetooth && hasBluetooth))
             {
                 // The device is reached through the selected port.
             }
-            else if ( usesNetwork && ( hasNetwork || ( !usesSerial && !usesBluetooth ) ) )
+            else if (usesNetwork && (hasNetwork || (!usesSerial && !usesBluetooth)))
             {
-                if ( !hasNetwork &&
-                    !callback ( new ValidationErrorArgs ( Translator.GetString ( "Please enter the network address of the device!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceNetworkAddress, state ) ) )
+                if (!hasNetwork &&
+                    !callback(new ValidationErrorArgs(Translator.GetString("Please enter the network address of the device!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceNetworkAddress, state)))
                     return false;
 
-                if ( attributes.ContainsKey ( "USES_NETWORK_PORT" ) && ( NetworkPort <= 0 || NetworkPort > 65535 ) &&
-                    !callback ( new ValidationErrorArgs ( Translator.GetString ( "Please enter a valid network port of the device!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceNetworkPort, state ) ) )
+                if (attributes.ContainsKey("USES_NETWORK_PORT") && (NetworkPort <= 0 || NetworkPort > 65535) &&
+                    !callback(new ValidationErrorArgs(Translator.GetString("Please enter a valid network port of the device!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceNetworkPort, state)))
                     return false;
             }
-            else if ( usesBluetooth && !usesSerial )
+            else if (usesBluetooth && !usesSerial)
             {
-                if ( !callback ( new ValidationErrorArgs ( Translator.GetString ( "Please select the Bluetooth device!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceMacAddress, state ) ) )
+                if (!callback(new ValidationErrorArgs(Translator.GetString("Please select the Bluetooth device!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceMacAddress, state)))
                     return false;
             }
-            else if ( usesSerial || usesBluetooth )
+            else if (usesSerial || usesBluetooth)
             {
-                if ( !callback ( new ValidationErrorArgs ( Translator.GetString ( "Please select the port the device is connected to!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceCommunicationDeviceNotSelected, state ) ) )
+                if (!callback(new ValidationErrorArgs(Translator.GetString("Please select the port the device is connected to!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceCommunicationDeviceNotSelected, state)))
                     return false;
             }
 
-            if ( attributes.ContainsKey ( "USES_PASSWORD" ) && string.IsNullOrEmpty ( Password ) &&
-                !callback ( new ValidationErrorArgs ( Translator.GetString ( "Please enter the password of the device!" ), ErrorSeverity.Warning, (int) ValidationCodes.RatesDevicePassword, state ) ) )
+            if (attributes.ContainsKey("USES_PASSWORD") && string.IsNullOrEmpty(Password) &&
+                !callback(new ValidationErrorArgs(Translator.GetString("Please enter the password of the device!"), ErrorSeverity.Warning, (int)ValidationCodes.RatesDevicePassword, state)))
                 return false;
 
-            if ( attributes.ContainsKey ( "USES_ADMIN_PASSWORD" ) && string.IsNullOrEmpty ( AdminPassword ) &&
-                !callback ( new ValidationErrorArgs ( Translator.GetString ( "Please enter the administrator password of the device!" ), ErrorSeverity.Warning, (int) ValidationCodes.RatesDeviceAdminPassword, state ) ) )
+            if (attributes.ContainsKey("USES_ADMIN_PASSWORD") && string.IsNullOrEmpty(AdminPassword) &&
+                !callback(new ValidationErrorArgs(Translator.GetString("Please enter the administrator password of the device!"), ErrorSeverity.Warning, (int)ValidationCodes.RatesDeviceAdminPassword, state)))
                 return false;
 
-            if ( attributes.ContainsKey ( "USES_OPERATOR_CODE" ) && string.IsNullOrWhiteSpace ( OperatorCode ) &&
-                !callback ( new ValidationErrorArgs ( Translator.GetString ( "Please enter the operator code!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceOperatorCodeRequired, state ) ) )
+            if (attributes.ContainsKey("USES_OPERATOR_CODE") && string.IsNullOrWhiteSpace(OperatorCode) &&
+                !callback(new ValidationErrorArgs(Translator.GetString("Please enter the operator code!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceOperatorCodeRequired, state)))
                 return false;
 
-            if ( attributes.ContainsKey ( "USES_LOGICAL_ADDRESS" ) && string.IsNullOrWhiteSpace ( LogicalAddress ) &&
-                !callback ( new ValidationErrorArgs ( Translator.GetString ( "Please enter the logical address of the device!" ), ErrorSeverity.Error, (int) ValidationCodes.RatesDeviceLogicalAddress, state ) ) )
+            if (attributes.ContainsKey("USES_LOGICAL_ADDRESS") && string.IsNullOrWhiteSpace(LogicalAddress) &&
+                !callback(new ValidationErrorArgs(Translator.GetString("Please enter the logical address of the device!"), ErrorSeverity.Error, (int)ValidationCodes.RatesDeviceLogicalAddress, state)))
                 return false;
 
             return true;
@@ -554,17 +554,17 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// An empty command, or comma separated byte values (0 to 255), as the drivers send them.
         /// </summary>
-        private static bool IsValidCommand ( string command )
+        private static bool IsValidCommand(string command)
         {
-            if ( string.IsNullOrWhiteSpace ( command ) )
+            if (string.IsNullOrWhiteSpace(command))
                 return true;
 
-            return command.Split ( ',' ).All ( part => byte.TryParse ( part.Trim (), out _ ) );
+            return command.Split(',').All(part => byte.TryParse(part.Trim(), out _));
         }
 
         #endregion
 
-        public override string ToString ()
+        public override string ToString()
         {
             return Name;
         }

@@ -23,76 +23,76 @@ namespace Warehouse.Business.Entities
 
         #region Properties
 
-        [DbColumn ( DataField.ECRReceiptId )]
+        [DbColumn(DataField.ECRReceiptId)]
         public long Id { get; set; } = -1;
 
-        [DbColumn ( DataField.ECRReceiptOperationId )]
+        [DbColumn(DataField.ECRReceiptOperationId)]
         public long OperationId { get; set; } = -1;
 
-        [DbColumn ( DataField.ECRReceiptOperationType )]
+        [DbColumn(DataField.ECRReceiptOperationType)]
         public OperationType OperationType { get; set; } = OperationType.Any;
 
-        [DbColumn ( DataField.ECRReceiptType )]
+        [DbColumn(DataField.ECRReceiptType)]
         public ECRReceiptType ReceiptType { get; set; } = ECRReceiptType.Standard;
 
         /// <summary>
         /// The number of the receipt given by the device or the program.
         /// </summary>
-        [DbColumn ( DataField.ECRReceiptNumber )]
+        [DbColumn(DataField.ECRReceiptNumber)]
         public long ReceiptId { get; set; }
 
         /// <summary>
         /// The serial number of the device.
         /// </summary>
-        [DbColumn ( DataField.ECRReceiptECRID, 255 )]
+        [DbColumn(DataField.ECRReceiptECRID, 255)]
         public string ECRID { get; set; }
 
         /// <summary>
         /// The serial number of the fiscal memory of the device.
         /// </summary>
-        [DbColumn ( DataField.ECRReceiptFMemoryID, 255 )]
+        [DbColumn(DataField.ECRReceiptFMemoryID, 255)]
         public string ECRFMemoryID { get; set; }
 
         /// <summary>
         /// The identifier of the receipt as the tax office knows it.
         /// </summary>
-        [DbColumn ( DataField.ECRReceiptUID, 255 )]
+        [DbColumn(DataField.ECRReceiptUID, 255)]
         public string ECRReceiptID { get; set; }
 
         /// <summary>
         /// True when the receipt carries everything a fiscal annulment must refer to: the receipt number,
         /// the device serial number, its fiscal memory number and the unique sale number.
         /// </summary>
-        public bool CheckContainsFullUniqueSaleNumberInfo ()
+        public bool CheckContainsFullUniqueSaleNumberInfo()
         {
-            return ReceiptId > 0 && !string.IsNullOrEmpty ( ECRID ) && !string.IsNullOrEmpty ( ECRFMemoryID ) && !string.IsNullOrEmpty ( ECRReceiptID );
+            return ReceiptId > 0 && !string.IsNullOrEmpty(ECRID) && !string.IsNullOrEmpty(ECRFMemoryID) && !string.IsNullOrEmpty(ECRReceiptID);
         }
 
         /// <summary>
         /// The fiscal text of the receipt (for example the unique sale number).
         /// </summary>
-        [DbColumn ( DataField.ECRReceiptDescription, 1000 )]
+        [DbColumn(DataField.ECRReceiptDescription, 1000)]
         public string Description { get; set; }
 
-        [DbColumn ( DataField.ECRReceiptStatus, 255 )]
+        [DbColumn(DataField.ECRReceiptStatus, 255)]
         public string Status { get; set; }
 
         /// <summary>
         /// The time of the receipt as printed on it.
         /// </summary>
-        [DbColumn ( DataField.ECRReceiptTimestamp )]
+        [DbColumn(DataField.ECRReceiptTimestamp)]
         public DateTime Timestamp { get; set; } = DateTime.Now;
 
         /// <summary>
         /// The time the receipt record was made.
         /// </summary>
-        [DbColumn ( DataField.ECRReceiptExecutionTime )]
+        [DbColumn(DataField.ECRReceiptExecutionTime)]
         public DateTime ExecutionTime { get; set; } = DateTime.Now;
 
         /// <summary>
         /// The time the receipt was really printed, when it differs from <see cref="ExecutionTime"/>.
         /// </summary>
-        [DbColumn ( DataField.ECRReceiptActualExecutionTime )]
+        [DbColumn(DataField.ECRReceiptActualExecutionTime)]
         public DateTime? ActualExecutionTime { get; set; }
 
         private object operation;
@@ -105,8 +105,8 @@ namespace Warehouse.Business.Entities
         {
             get
             {
-                if ( operation == null && OperationId > 0 )
-                    operation = Operation.GetById ( OperationType, OperationId );
+                if (operation == null && OperationId > 0)
+                    operation = Operation.GetById(OperationType, OperationId);
                 return operation;
             }
             set { operation = value; }
@@ -118,15 +118,15 @@ namespace Warehouse.Business.Entities
         /// True when the fiscal text holds a unique sale number: device number, operator code and
         /// sale number, e.g. "DT000123-0007-0000042".
         /// </summary>
-        public bool CheckContainsUniqueSaleNumber ()
+        public bool CheckContainsUniqueSaleNumber()
         {
-            return !string.IsNullOrWhiteSpace ( Description ) &&
-                Regex.IsMatch ( Description, @"[A-Za-z0-9]{8}-[A-Za-z0-9]{4}-\d{7}" );
+            return !string.IsNullOrWhiteSpace(Description) &&
+                Regex.IsMatch(Description, @"[A-Za-z0-9]{8}-[A-Za-z0-9]{4}-\d{7}");
         }
 
-        public void CommitChanges ()
+        public void CommitChanges()
         {
-            BusinessDomain.DataAccessProvider.AddUpdateECRReceipt ( this );
+            BusinessDomain.DataAccessProvider.AddUpdateECRReceipt(this);
         }
 
         #region Static methods
@@ -134,13 +134,13 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The receipts of the operation, newest first.
         /// </summary>
-        public static List<ECRReceipt> GetForOperation ( Operation operation )
+        public static List<ECRReceipt> GetForOperation(Operation operation)
         {
-            if ( operation == null || operation.Id <= 0 || BusinessDomain.DataAccessProvider == null )
-                return new List<ECRReceipt> ();
+            if (operation == null || operation.Id <= 0 || BusinessDomain.DataAccessProvider == null)
+                return new List<ECRReceipt>();
 
-            List<ECRReceipt> receipts = Get ( operation.OperationType, operation.Id );
-            foreach ( ECRReceipt receipt in receipts )
+            List<ECRReceipt> receipts = Get(operation.OperationType, operation.Id);
+            foreach (ECRReceipt receipt in receipts)
                 receipt.Object = operation;
 
             return receipts;
@@ -149,24 +149,24 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The receipts that match every given value (a null value matches any), newest first.
         /// </summary>
-        public static List<ECRReceipt> Get ( OperationType? operationType = null, long? operationId = null, string serialNumber = null,
-            string receiptNumber = null, string eCRFMemoryID = null, DateTime? fromDate = null, DateTime? toDate = null )
+        public static List<ECRReceipt> Get(OperationType? operationType = null, long? operationId = null, string serialNumber = null,
+            string receiptNumber = null, string eCRFMemoryID = null, DateTime? fromDate = null, DateTime? toDate = null)
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new List<ECRReceipt> ();
+            if (BusinessDomain.DataAccessProvider == null)
+                return new List<ECRReceipt>();
 
             long? number = null;
-            if ( !string.IsNullOrWhiteSpace ( receiptNumber ) )
+            if (!string.IsNullOrWhiteSpace(receiptNumber))
             {
-                if ( !long.TryParse ( receiptNumber, NumberStyles.Integer, CultureInfo.InvariantCulture, out long parsed ) )
-                    return new List<ECRReceipt> ();
+                if (!long.TryParse(receiptNumber, NumberStyles.Integer, CultureInfo.InvariantCulture, out long parsed))
+                    return new List<ECRReceipt>();
                 number = parsed;
             }
 
-            return BusinessDomain.DataAccessProvider.GetECRReceipts<ECRReceipt> ( operationType, operationId,
-                string.IsNullOrEmpty ( serialNumber ) ? null : serialNumber, number,
-                string.IsNullOrEmpty ( eCRFMemoryID ) ? null : eCRFMemoryID,
-                fromDate?.Date, toDate?.Date.AddDays ( 1 ).AddTicks ( -1 ) ).ToList ();
+            return BusinessDomain.DataAccessProvider.GetECRReceipts<ECRReceipt>(operationType, operationId,
+                string.IsNullOrEmpty(serialNumber) ? null : serialNumber, number,
+                string.IsNullOrEmpty(eCRFMemoryID) ? null : eCRFMemoryID,
+                fromDate?.Date, toDate?.Date.AddDays(1).AddTicks(-1)).ToList();
         }
 
         /// <summary>
@@ -174,27 +174,27 @@ namespace Warehouse.Business.Entities
         /// (a standard one when it has none) gets the operation, the type and, when the device
         /// reported one, the receipt number.
         /// </summary>
-        public static ECRReceipt OnCashReceiptCreated ( Operation operation, Device device = null, ECRReceiptType? receiptType = null, string receiptId = null )
+        public static ECRReceipt OnCashReceiptCreated(Operation operation, Device device = null, ECRReceiptType? receiptType = null, string receiptId = null)
         {
-            if ( operation == null )
+            if (operation == null)
                 return null;
 
-            ECRReceipt receipt = operation.Receipt ?? new ECRReceipt ();
+            ECRReceipt receipt = operation.Receipt ?? new ECRReceipt();
             receipt.OperationId = operation.Id;
             receipt.OperationType = operation.OperationType;
             receipt.Object = operation;
-            if ( receiptType.HasValue )
+            if (receiptType.HasValue)
                 receipt.ReceiptType = receiptType.Value;
-            if ( !string.IsNullOrWhiteSpace ( receiptId ) && long.TryParse ( receiptId, NumberStyles.Integer, CultureInfo.InvariantCulture, out long number ) )
+            if (!string.IsNullOrWhiteSpace(receiptId) && long.TryParse(receiptId, NumberStyles.Integer, CultureInfo.InvariantCulture, out long number))
                 receipt.ReceiptId = number;
 
             DateTime now = DateTime.Now;
-            if ( receipt.Id > 0 )
+            if (receipt.Id > 0)
                 receipt.ActualExecutionTime = now;
             else
                 receipt.ExecutionTime = now;
 
-            receipt.CommitChanges ();
+            receipt.CommitChanges();
             operation.Receipt = receipt;
             return receipt;
         }
@@ -202,9 +202,9 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Deletes the receipts made before the date.
         /// </summary>
-        public static void DeleteBefore ( DateTime date )
+        public static void DeleteBefore(DateTime date)
         {
-            BusinessDomain.DataAccessProvider.DeleteECRReceiptsBefore ( date.Date );
+            BusinessDomain.DataAccessProvider.DeleteECRReceiptsBefore(date.Date);
         }
 
         #endregion

@@ -7,7 +7,7 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class EntityActionEventArgs<T> : EventArgs
     {
-        public EntityActionEventArgs ( T entity )
+        public EntityActionEventArgs(T entity)
         {
             Entity = entity;
         }

@@ -7,10 +7,10 @@ namespace Warehouse.Business.Entities
     /// Marks a property that is exported to and imported from exchange files, under the given
     /// column name. Field names the data field the value is matched with (NotSet for none).
     /// </summary>
-    [AttributeUsage ( AttributeTargets.Property, AllowMultiple = false )]
+    [AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
     public class ExchangePropertyAttribute : Attribute
     {
-        public ExchangePropertyAttribute ( string name, bool required, DataField field )
+        public ExchangePropertyAttribute(string name, bool required, DataField field)
         {
             Name = name;
             Required = required;

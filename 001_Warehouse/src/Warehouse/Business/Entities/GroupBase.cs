@@ -31,22 +31,22 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The child groups linked by the last tree build.
         /// </summary>
-        public List<GroupBase> Children { get; } = new List<GroupBase> ();
+        public List<GroupBase> Children { get; } = new List<GroupBase>();
 
         /// <summary>
         /// The code of the parent group, or null for a root group.
         /// </summary>
         public string ParentCode
         {
-            get { return GetParentCode ( Code ); }
+            get { return GetParentCode(Code); }
         }
 
-        public static string GetParentCode ( string code )
+        public static string GetParentCode(string code)
         {
-            if ( string.IsNullOrEmpty ( code ) || code.Length <= CodeLevelLength )
+            if (string.IsNullOrEmpty(code) || code.Length <= CodeLevelLength)
                 return null;
 
-            return code.Substring ( 0, code.Length - CodeLevelLength );
+            return code.Substring(0, code.Length - CodeLevelLength);
         }
     }
 
@@ -55,7 +55,7 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public abstract class GroupBase<T> : GroupBase, ICloneable where T : GroupBase<T>, ICacheableEntity<T>, new()
     {
-        private static readonly CacheGroupCollection<T> cache = new CacheGroupCollection<T> ();
+        private static readonly CacheGroupCollection<T> cache = new CacheGroupCollection<T>();
 
         protected long id = -1;
         protected string name = string.Empty;
@@ -66,7 +66,7 @@ namespace Warehouse.Business.Entities
         /// </summary>
         private string committedCode;
 
-        protected GroupBase ()
+        protected GroupBase()
         {
         }
 
@@ -93,7 +93,7 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public virtual GroupType GroupType
         {
-            get { return default ( GroupType ); }
+            get { return default(GroupType); }
         }
 
         /// <summary>
@@ -109,25 +109,25 @@ namespace Warehouse.Business.Entities
             get { return cache; }
         }
 
-        public virtual void CommitChanges ()
+        public virtual void CommitChanges()
         {
-            DbAddUpdate ();
-            cache.Set ( (T) this, true );
-            CommitParentChanges ( cache );
-            CommitChildrenChanges ();
+            DbAddUpdate();
+            cache.Set((T)this, true);
+            CommitParentChanges(cache);
+            CommitChildrenChanges();
         }
 
         /// <summary>
         /// Links this group with its parent and children from the group's cache.
         /// </summary>
-        protected virtual void GetGroupTree ()
+        protected virtual void GetGroupTree()
         {
-            GetGroupTree ( cache, (T) this );
+            GetGroupTree(cache, (T)this);
         }
 
-        public object Clone ()
+        public object Clone()
         {
-            return MemberwiseClone ();
+            return MemberwiseClone();
         }
 
         #region Data access
@@ -135,97 +135,97 @@ namespace Warehouse.Business.Entities
         // The database calls of the concrete group type, used by the shared members below. The
         // static members call them on an empty instance.
 
-        protected virtual void DbAddUpdate ()
+        protected virtual void DbAddUpdate()
         {
-            throw new NotSupportedException ();
+            throw new NotSupportedException();
         }
 
-        protected virtual DeletePermission DbCanDelete ( long groupId )
+        protected virtual DeletePermission DbCanDelete(long groupId)
         {
-            throw new NotSupportedException ();
+            throw new NotSupportedException();
         }
 
-        protected virtual void DbDelete ( long groupId )
+        protected virtual void DbDelete(long groupId)
         {
-            throw new NotSupportedException ();
+            throw new NotSupportedException();
         }
 
-        protected virtual IEnumerable<T> DbGetAll ()
+        protected virtual IEnumerable<T> DbGetAll()
         {
-            throw new NotSupportedException ();
+            throw new NotSupportedException();
         }
 
-        protected virtual T DbGetById ( long groupId )
+        protected virtual T DbGetById(long groupId)
         {
-            throw new NotSupportedException ();
+            throw new NotSupportedException();
         }
 
-        protected virtual T DbGetByCode ( string groupCode )
+        protected virtual T DbGetByCode(string groupCode)
         {
-            throw new NotSupportedException ();
+            throw new NotSupportedException();
         }
 
-        protected virtual T DbGetByName ( string groupName )
+        protected virtual T DbGetByName(string groupName)
         {
-            throw new NotSupportedException ();
+            throw new NotSupportedException();
         }
 
-        public static DeletePermission RequestDelete ( long groupId )
+        public static DeletePermission RequestDelete(long groupId)
         {
-            return new T ().DbCanDelete ( groupId );
+            return new T().DbCanDelete(groupId);
         }
 
-        public static void Delete ( long groupId )
+        public static void Delete(long groupId)
         {
-            new T ().DbDelete ( groupId );
-            cache.Remove ( groupId );
+            new T().DbDelete(groupId);
+            cache.Remove(groupId);
         }
 
         /// <summary>
         /// Every group, with the tree links made.
         /// </summary>
-        public static T [] GetAll ()
+        public static T[] GetAll()
         {
-            List<T> groups = GetAllFlat ();
-            MakeGroupTree ( groups, 0 );
-            return groups.ToArray ();
+            List<T> groups = GetAllFlat();
+            MakeGroupTree(groups, 0);
+            return groups.ToArray();
         }
 
-        public static List<T> GetAllFlat ()
+        public static List<T> GetAllFlat()
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new List<T> ();
+            if (BusinessDomain.DataAccessProvider == null)
+                return new List<T>();
 
-            return new T ().DbGetAll ().ToList ();
+            return new T().DbGetAll().ToList();
         }
 
-        public static T GetById ( long groupId )
+        public static T GetById(long groupId)
         {
-            if ( BusinessDomain.DataAccessProvider == null )
+            if (BusinessDomain.DataAccessProvider == null)
                 return null;
 
-            T group = new T ().DbGetById ( groupId );
-            cache.Set ( group );
+            T group = new T().DbGetById(groupId);
+            cache.Set(group);
             return group;
         }
 
-        public static T GetByCode ( string groupCode )
+        public static T GetByCode(string groupCode)
         {
-            if ( BusinessDomain.DataAccessProvider == null )
+            if (BusinessDomain.DataAccessProvider == null)
                 return null;
 
-            T group = new T ().DbGetByCode ( groupCode );
-            cache.Set ( group );
+            T group = new T().DbGetByCode(groupCode);
+            cache.Set(group);
             return group;
         }
 
-        public static T GetByName ( string groupName )
+        public static T GetByName(string groupName)
         {
-            if ( BusinessDomain.DataAccessProvider == null )
+            if (BusinessDomain.DataAccessProvider == null)
                 return null;
 
-            T group = new T ().DbGetByName ( groupName );
-            cache.Set ( group );
+            T group = new T().DbGetByName(groupName);
+            cache.Set(group);
             return group;
         }
 
@@ -233,24 +233,24 @@ namespace Warehouse.Business.Entities
 
         #region ICacheableEntity
 
-        public T GetEntityById ( long entityId )
+        public T GetEntityById(long entityId)
         {
-            return GetById ( entityId );
+            return GetById(entityId);
         }
 
-        public T GetEntityByCode ( string entityCode )
+        public T GetEntityByCode(string entityCode)
         {
-            return GetByCode ( entityCode );
+            return GetByCode(entityCode);
         }
 
-        public T GetEntityByName ( string entityName )
+        public T GetEntityByName(string entityName)
         {
-            return GetByName ( entityName );
+            return GetByName(entityName);
         }
 
-        public IEnumerable<T> GetAllEntities ()
+        public IEnumerable<T> GetAllEntities()
         {
-            return GetAllFlat ();
+            return GetAllFlat();
         }
 
         #endregion
@@ -261,28 +261,28 @@ namespace Warehouse.Business.Entities
         /// Links Parent and Children of every group in the list by their codes. Level is the depth
         /// of the groups the walk starts from (0 = roots).
         /// </summary>
-        public static void MakeGroupTree ( List<T> groups, int level )
+        public static void MakeGroupTree(List<T> groups, int level)
         {
-            var byCode = new Dictionary<string, T> ( StringComparer.OrdinalIgnoreCase );
-            foreach ( T group in groups )
+            var byCode = new Dictionary<string, T>(StringComparer.OrdinalIgnoreCase);
+            foreach (T group in groups)
             {
-                group.Children.Clear ();
+                group.Children.Clear();
                 group.Parent = null;
-                if ( !string.IsNullOrEmpty ( group.Code ) && !byCode.ContainsKey ( group.Code ) )
-                    byCode.Add ( group.Code, group );
+                if (!string.IsNullOrEmpty(group.Code) && !byCode.ContainsKey(group.Code))
+                    byCode.Add(group.Code, group);
             }
 
-            int minLength = ( level + 1 ) * CodeLevelLength;
-            foreach ( T group in groups )
+            int minLength = (level + 1) * CodeLevelLength;
+            foreach (T group in groups)
             {
                 string parentCode = group.ParentCode;
-                if ( parentCode == null || parentCode.Length < minLength )
+                if (parentCode == null || parentCode.Length < minLength)
                     continue;
 
-                if ( byCode.TryGetValue ( parentCode, out T parent ) )
+                if (byCode.TryGetValue(parentCode, out T parent))
                 {
                     group.Parent = parent;
-                    parent.Children.Add ( group );
+                    parent.Children.Add(group);
                 }
             }
         }
@@ -290,75 +290,75 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Links group with its parent and its direct children as the cache holds them.
         /// </summary>
-        protected static void GetGroupTree ( CacheGroupCollection<T> cache, T group )
+        protected static void GetGroupTree(CacheGroupCollection<T> cache, T group)
         {
-            group.Children.Clear ();
+            group.Children.Clear();
             group.Parent = null;
 
             string parentCode = group.ParentCode;
-            if ( parentCode != null )
-                group.Parent = cache.GetByCode ( parentCode );
+            if (parentCode != null)
+                group.Parent = cache.GetByCode(parentCode);
 
-            if ( string.IsNullOrEmpty ( group.Code ) )
+            if (string.IsNullOrEmpty(group.Code))
                 return;
 
-            if ( cache.ParentsLookup.TryGetValue ( group.Code, out List<T> children ) )
-                foreach ( T child in children )
-                    group.Children.Add ( child );
+            if (cache.ParentsLookup.TryGetValue(group.Code, out List<T> children))
+                foreach (T child in children)
+                    group.Children.Add(child);
         }
 
         /// <summary>
         /// The path of the group with the given id, made of the names from the root down, e.g.
         /// "Drinks\Juices". An unknown id gives an empty string.
         /// </summary>
-        public static string GetPath<TGroup> ( long groupId, CacheGroupCollection<TGroup> cache )
+        public static string GetPath<TGroup>(long groupId, CacheGroupCollection<TGroup> cache)
             where TGroup : GroupBase<TGroup>, ICacheableEntity<TGroup>, new()
         {
-            TGroup group = cache.GetById ( groupId );
-            if ( group == null )
+            TGroup group = cache.GetById(groupId);
+            if (group == null)
                 return string.Empty;
 
             var names = new List<string> { group.Name };
             string parentCode = group.ParentCode;
-            while ( parentCode != null )
+            while (parentCode != null)
             {
-                TGroup parent = cache.GetByCode ( parentCode );
-                if ( parent == null )
+                TGroup parent = cache.GetByCode(parentCode);
+                if (parent == null)
                     break;
 
-                names.Insert ( 0, parent.Name );
+                names.Insert(0, parent.Name);
                 parentCode = parent.ParentCode;
             }
 
-            return string.Join ( PathSeparator.ToString (), names );
+            return string.Join(PathSeparator.ToString(), names);
         }
 
         /// <summary>
         /// Finds the group with the given path, creating the missing groups of the path on the
         /// way. Returns null for an empty path.
         /// </summary>
-        public static TGroup EnsureByPath<TGroup> ( string path, CacheGroupCollection<TGroup> cache )
+        public static TGroup EnsureByPath<TGroup>(string path, CacheGroupCollection<TGroup> cache)
             where TGroup : GroupBase<TGroup>, ICacheableEntity<TGroup>, new()
         {
-            if ( string.IsNullOrWhiteSpace ( path ) )
+            if (string.IsNullOrWhiteSpace(path))
                 return null;
 
-            string [] parts = path.Split ( new [] { PathSeparator, '/' }, StringSplitOptions.RemoveEmptyEntries )
-                .Select ( p => p.Trim () )
-                .Where ( p => p.Length > 0 )
-                .ToArray ();
+            string[] parts = path.Split(new[] { PathSeparator, '/' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(p => p.Trim())
+                .Where(p => p.Length > 0)
+                .ToArray();
 
             TGroup current = null;
-            foreach ( string part in parts )
+            foreach (string part in parts)
             {
                 string parentKey = current?.Code ?? string.Empty;
-                cache.ParentsLookup.TryGetValue ( parentKey, out List<TGroup> siblings );
+                cache.ParentsLookup.TryGetValue(parentKey, out List<TGroup> siblings);
 
-                TGroup found = siblings?.FirstOrDefault ( g => string.Equals ( g.Name, part, StringComparison.OrdinalIgnoreCase ) );
-                if ( found == null )
+                TGroup found = siblings?.FirstOrDefault(g => string.Equals(g.Name, part, StringComparison.OrdinalIgnoreCase));
+                if (found == null)
                 {
-                    found = new TGroup { Name = part, Code = GetNextChildCode ( current?.Code, siblings ) };
-                    found.CommitChanges ();
+                    found = new TGroup { Name = part, Code = GetNextChildCode(current?.Code, siblings) };
+                    found.CommitChanges();
                 }
 
                 current = found;
@@ -370,22 +370,22 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The first free code under the given parent code (null for the roots).
         /// </summary>
-        protected static string GetNextChildCode<TGroup> ( string parentCode, IEnumerable<TGroup> siblings )
+        protected static string GetNextChildCode<TGroup>(string parentCode, IEnumerable<TGroup> siblings)
             where TGroup : GroupBase<TGroup>, ICacheableEntity<TGroup>, new()
         {
             parentCode = parentCode ?? string.Empty;
             int max = 0;
-            if ( siblings != null )
-                foreach ( TGroup sibling in siblings )
+            if (siblings != null)
+                foreach (TGroup sibling in siblings)
                 {
-                    if ( sibling.Code == null || sibling.Code.Length != parentCode.Length + CodeLevelLength )
+                    if (sibling.Code == null || sibling.Code.Length != parentCode.Length + CodeLevelLength)
                         continue;
 
-                    if ( int.TryParse ( sibling.Code.Substring ( parentCode.Length ), out int number ) && number > max )
+                    if (int.TryParse(sibling.Code.Substring(parentCode.Length), out int number) && number > max)
                         max = number;
                 }
 
-            return parentCode + ( max + 1 ).ToString ( new string ( '0', CodeLevelLength ) );
+            return parentCode + (max + 1).ToString(new string('0', CodeLevelLength));
         }
 
         #endregion
@@ -396,34 +396,34 @@ namespace Warehouse.Business.Entities
         /// Called after the group was saved: a parent given by Parent but not saved yet is saved
         /// first, and the cache gets this group's saved state.
         /// </summary>
-        protected void CommitParentChanges<TGroup> ( CacheGroupCollection<TGroup> cache )
+        protected void CommitParentChanges<TGroup>(CacheGroupCollection<TGroup> cache)
             where TGroup : GroupBase<TGroup>, ICacheableEntity<TGroup>, new()
         {
-            if ( Parent != null && Parent.Id <= 0 )
-                Parent.CommitChanges ();
+            if (Parent != null && Parent.Id <= 0)
+                Parent.CommitChanges();
 
-            GetGroupTree ();
+            GetGroupTree();
         }
 
         /// <summary>
         /// When the group's code changed, its children get the new code as their prefix and are
         /// saved too.
         /// </summary>
-        protected void CommitChildrenChanges ()
+        protected void CommitChildrenChanges()
         {
             string oldCode = committedCode;
             committedCode = code;
-            if ( string.IsNullOrEmpty ( oldCode ) || string.Equals ( oldCode, code, StringComparison.Ordinal ) )
+            if (string.IsNullOrEmpty(oldCode) || string.Equals(oldCode, code, StringComparison.Ordinal))
                 return;
 
-            foreach ( T child in Children.OfType<T> ().ToList () )
+            foreach (T child in Children.OfType<T>().ToList())
             {
-                if ( child.Code == null || !child.Code.StartsWith ( oldCode, StringComparison.Ordinal ) )
+                if (child.Code == null || !child.Code.StartsWith(oldCode, StringComparison.Ordinal))
                     continue;
 
                 child.committedCode = child.Code;
-                child.Code = code + child.Code.Substring ( oldCode.Length );
-                child.CommitChanges ();
+                child.Code = code + child.Code.Substring(oldCode.Length);
+                child.CommitChanges();
             }
         }
 

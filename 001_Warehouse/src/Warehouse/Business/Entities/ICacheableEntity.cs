@@ -15,12 +15,12 @@ namespace Warehouse.Business.Entities
 
         string Name { get; }
 
-        T GetEntityById ( long entityId );
+        T GetEntityById(long entityId);
 
-        T GetEntityByCode ( string entityCode );
+        T GetEntityByCode(string entityCode);
 
-        T GetEntityByName ( string entityName );
+        T GetEntityByName(string entityName);
 
-        IEnumerable<T> GetAllEntities ();
+        IEnumerable<T> GetAllEntities();
     }
 }

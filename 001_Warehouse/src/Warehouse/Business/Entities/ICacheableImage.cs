@@ -17,8 +17,8 @@ namespace Warehouse.Business.Entities
 
         bool IsThumbnail { get; }
 
-        T GetEntityById ( long entityId, int position, bool thumbnail );
+        T GetEntityById(long entityId, int position, bool thumbnail);
 
-        IEnumerable<T> GetAllEntities ();
+        IEnumerable<T> GetAllEntities();
     }
 }

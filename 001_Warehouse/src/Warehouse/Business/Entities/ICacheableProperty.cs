@@ -12,8 +12,8 @@ namespace Warehouse.Business.Entities
 
         long EntityId { get; }
 
-        List<T> GetAllPropertiesById ( long entityId );
+        List<T> GetAllPropertiesById(long entityId);
 
-        List<T> GetAllProperties ();
+        List<T> GetAllProperties();
     }
 }

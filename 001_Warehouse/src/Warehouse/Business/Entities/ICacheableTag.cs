@@ -5,6 +5,6 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public interface ICacheableTag
     {
-        bool CheckIfAssigned ( long entityId, long tagId, TagConnectionType connectionType );
+        bool CheckIfAssigned(long entityId, long tagId, TagConnectionType connectionType);
     }
 }

@@ -11,6 +11,6 @@ namespace Warehouse.Business.Entities
 
         string Catalog3 { get; }
 
-        T GetEntityByCatalog ( string catalog );
+        T GetEntityByCatalog(string catalog);
     }
 }

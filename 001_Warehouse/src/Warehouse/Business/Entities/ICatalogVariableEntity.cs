@@ -7,8 +7,8 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public interface ICatalogVariableEntity<T>
     {
-        bool CatalogMatches ( string catalog, OperationType forOperationType );
+        bool CatalogMatches(string catalog, OperationType forOperationType);
 
-        T GetEntityByCatalog ( string catalog, OperationType forOperationType );
+        T GetEntityByCatalog(string catalog, OperationType forOperationType);
     }
 }

@@ -5,6 +5,6 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public interface IGroupGetEntity<T>
     {
-        T [] GetEntitiesById ( params long [] ids );
+        T[] GetEntitiesById(params long[] ids);
     }
 }

@@ -8,6 +8,6 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public interface IGroupGetImage<T>
     {
-        T [] GetImages ( params ObjectsContainer<long, int, bool> [] ids );
+        T[] GetImages(params ObjectsContainer<long, int, bool>[] ids);
     }
 }

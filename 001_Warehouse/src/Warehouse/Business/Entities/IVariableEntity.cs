@@ -7,12 +7,12 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public interface IVariableEntity<T>
     {
-        bool CodeMatches ( string code, OperationType forOperationType );
+        bool CodeMatches(string code, OperationType forOperationType);
 
-        bool NameMatches ( string name, OperationType forOperationType );
+        bool NameMatches(string name, OperationType forOperationType);
 
-        T GetEntityByCode ( string code, OperationType forOperationType );
+        T GetEntityByCode(string code, OperationType forOperationType);
 
-        T GetEntityByName ( string name, OperationType forOperationType );
+        T GetEntityByName(string name, OperationType forOperationType);
     }
 }

@@ -9,25 +9,25 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class ItemsGroup : GroupBase<ItemsGroup>, ICacheableEntity<ItemsGroup>, IIdentifiableEntity
     {
-        public ItemsGroup ()
+        public ItemsGroup()
         {
         }
 
-        [DbColumn ( DataField.ItemsGroupId )]
+        [DbColumn(DataField.ItemsGroupId)]
         public override long Id
         {
             get { return id; }
             set { id = value; }
         }
 
-        [DbColumn ( DataField.ItemsGroupName, 255 )]
+        [DbColumn(DataField.ItemsGroupName, 255)]
         public override string Name
         {
             get { return name; }
             set { name = value; }
         }
 
-        [DbColumn ( DataField.ItemsGroupCode, 255 )]
+        [DbColumn(DataField.ItemsGroupCode, 255)]
         public override string Code
         {
             get { return code; }
@@ -42,49 +42,49 @@ namespace Warehouse.Business.Entities
             get
             {
                 string parentCode = ParentCode;
-                if ( parentCode == null )
+                if (parentCode == null)
                     return -1;
 
-                ItemsGroup parent = Cache.GetByCode ( parentCode );
+                ItemsGroup parent = Cache.GetByCode(parentCode);
                 return parent != null ? parent.Id : -1;
             }
         }
 
         #region Data access
 
-        protected override void DbAddUpdate ()
+        protected override void DbAddUpdate()
         {
-            BusinessDomain.DataAccessProvider.AddUpdateItemsGroup ( this );
+            BusinessDomain.DataAccessProvider.AddUpdateItemsGroup(this);
         }
 
-        protected override DeletePermission DbCanDelete ( long groupId )
+        protected override DeletePermission DbCanDelete(long groupId)
         {
-            return BusinessDomain.DataAccessProvider.CanDeleteItemsGroup ( groupId );
+            return BusinessDomain.DataAccessProvider.CanDeleteItemsGroup(groupId);
         }
 
-        protected override void DbDelete ( long groupId )
+        protected override void DbDelete(long groupId)
         {
-            BusinessDomain.DataAccessProvider.DeleteItemsGroup ( groupId );
+            BusinessDomain.DataAccessProvider.DeleteItemsGroup(groupId);
         }
 
-        protected override IEnumerable<ItemsGroup> DbGetAll ()
+        protected override IEnumerable<ItemsGroup> DbGetAll()
         {
-            return BusinessDomain.DataAccessProvider.GetAllItemsGroups<ItemsGroup> ();
+            return BusinessDomain.DataAccessProvider.GetAllItemsGroups<ItemsGroup>();
         }
 
-        protected override ItemsGroup DbGetById ( long groupId )
+        protected override ItemsGroup DbGetById(long groupId)
         {
-            return BusinessDomain.DataAccessProvider.GetItemsGroupById<ItemsGroup> ( groupId );
+            return BusinessDomain.DataAccessProvider.GetItemsGroupById<ItemsGroup>(groupId);
         }
 
-        protected override ItemsGroup DbGetByCode ( string groupCode )
+        protected override ItemsGroup DbGetByCode(string groupCode)
         {
-            return BusinessDomain.DataAccessProvider.GetItemsGroupByCode<ItemsGroup> ( groupCode );
+            return BusinessDomain.DataAccessProvider.GetItemsGroupByCode<ItemsGroup>(groupCode);
         }
 
-        protected override ItemsGroup DbGetByName ( string groupName )
+        protected override ItemsGroup DbGetByName(string groupName)
         {
-            return BusinessDomain.DataAccessProvider.GetItemsGroupByName<ItemsGroup> ( groupName );
+            return BusinessDomain.DataAccessProvider.GetItemsGroupByName<ItemsGroup>(groupName);
         }
 
         #endregion

@@ -9,25 +9,25 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class LocationsGroup : GroupBase<LocationsGroup>, ICacheableEntity<LocationsGroup>, IIdentifiableEntity
     {
-        public LocationsGroup ()
+        public LocationsGroup()
         {
         }
 
-        [DbColumn ( DataField.LocationsGroupId )]
+        [DbColumn(DataField.LocationsGroupId)]
         public override long Id
         {
             get { return id; }
             set { id = value; }
         }
 
-        [DbColumn ( DataField.LocationsGroupName, 255 )]
+        [DbColumn(DataField.LocationsGroupName, 255)]
         public override string Name
         {
             get { return name; }
             set { name = value; }
         }
 
-        [DbColumn ( DataField.LocationsGroupCode, 255 )]
+        [DbColumn(DataField.LocationsGroupCode, 255)]
         public override string Code
         {
             get { return code; }
@@ -36,39 +36,39 @@ namespace Warehouse.Business.Entities
 
         #region Data access
 
-        protected override void DbAddUpdate ()
+        protected override void DbAddUpdate()
         {
-            BusinessDomain.DataAccessProvider.AddUpdateLocationsGroup ( this );
+            BusinessDomain.DataAccessProvider.AddUpdateLocationsGroup(this);
         }
 
-        protected override DeletePermission DbCanDelete ( long groupId )
+        protected override DeletePermission DbCanDelete(long groupId)
         {
-            return BusinessDomain.DataAccessProvider.CanDeleteLocationsGroup ( groupId );
+            return BusinessDomain.DataAccessProvider.CanDeleteLocationsGroup(groupId);
         }
 
-        protected override void DbDelete ( long groupId )
+        protected override void DbDelete(long groupId)
         {
-            BusinessDomain.DataAccessProvider.DeleteLocationsGroup ( groupId );
+            BusinessDomain.DataAccessProvider.DeleteLocationsGroup(groupId);
         }
 
-        protected override IEnumerable<LocationsGroup> DbGetAll ()
+        protected override IEnumerable<LocationsGroup> DbGetAll()
         {
-            return BusinessDomain.DataAccessProvider.GetAllLocationsGroups<LocationsGroup> ();
+            return BusinessDomain.DataAccessProvider.GetAllLocationsGroups<LocationsGroup>();
         }
 
-        protected override LocationsGroup DbGetById ( long groupId )
+        protected override LocationsGroup DbGetById(long groupId)
         {
-            return BusinessDomain.DataAccessProvider.GetLocationsGroupById<LocationsGroup> ( groupId );
+            return BusinessDomain.DataAccessProvider.GetLocationsGroupById<LocationsGroup>(groupId);
         }
 
-        protected override LocationsGroup DbGetByCode ( string groupCode )
+        protected override LocationsGroup DbGetByCode(string groupCode)
         {
-            return BusinessDomain.DataAccessProvider.GetLocationsGroupByCode<LocationsGroup> ( groupCode );
+            return BusinessDomain.DataAccessProvider.GetLocationsGroupByCode<LocationsGroup>(groupCode);
         }
 
-        protected override LocationsGroup DbGetByName ( string groupName )
+        protected override LocationsGroup DbGetByName(string groupName)
         {
-            return BusinessDomain.DataAccessProvider.GetLocationsGroupByName<LocationsGroup> ( groupName );
+            return BusinessDomain.DataAccessProvider.GetLocationsGroupByName<LocationsGroup>(groupName);
         }
 
         #endregion

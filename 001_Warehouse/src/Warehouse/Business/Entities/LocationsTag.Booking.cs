@@ -11,7 +11,7 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public bool IsShownForBooking
         {
-            get { return BookingProfile.GetCurrent ().LocationTypesSettings.Any ( s => s.TagId == Id ); }
+            get { return BookingProfile.GetCurrent().LocationTypesSettings.Any(s => s.TagId == Id); }
         }
     }
 }

@@ -5,16 +5,16 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class Operand
     {
-        public Operand ( double value )
+        public Operand(double value)
         {
             Value = value;
         }
 
         public double Value { get; private set; }
 
-        public override string ToString ()
+        public override string ToString()
         {
-            return Value.ToString ( System.Globalization.CultureInfo.InvariantCulture );
+            return Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

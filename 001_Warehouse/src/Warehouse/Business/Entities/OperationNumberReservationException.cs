@@ -7,12 +7,12 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class OperationNumberReservationException : Exception
     {
-        public OperationNumberReservationException ()
+        public OperationNumberReservationException()
         {
         }
 
-        public OperationNumberReservationException ( string message )
-            : base ( message )
+        public OperationNumberReservationException(string message)
+            : base(message)
         {
         }
     }

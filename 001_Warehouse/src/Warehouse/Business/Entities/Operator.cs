@@ -7,7 +7,7 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class Operator
     {
-        public Operator ( OperatorType type )
+        public Operator(OperatorType type)
         {
             Type = type;
         }
@@ -22,7 +22,7 @@ namespace Warehouse.Business.Entities
             get { return Type == OperatorType.Multiply || Type == OperatorType.Divide ? 2 : 1; }
         }
 
-        public double Apply ( double left, double right )
+        public double Apply(double left, double right)
         {
             switch (Type)
             {
@@ -34,14 +34,14 @@ namespace Warehouse.Business.Entities
                     return left * right;
                 case OperatorType.Divide:
                     if (right == 0)
-                        throw new DivideByZeroException ();
+                        throw new DivideByZeroException();
                     return left / right;
                 default:
-                    throw new ArgumentOutOfRangeException ( nameof (Type), Type, null );
+                    throw new ArgumentOutOfRangeException(nameof(Type), Type, null);
             }
         }
 
-        public override string ToString ()
+        public override string ToString()
         {
             switch (Type)
             {

@@ -9,25 +9,25 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class PartnersGroup : GroupBase<PartnersGroup>, ICacheableEntity<PartnersGroup>, IIdentifiableEntity
     {
-        public PartnersGroup ()
+        public PartnersGroup()
         {
         }
 
-        [DbColumn ( DataField.PartnersGroupId )]
+        [DbColumn(DataField.PartnersGroupId)]
         public override long Id
         {
             get { return id; }
             set { id = value; }
         }
 
-        [DbColumn ( DataField.PartnersGroupName, 255 )]
+        [DbColumn(DataField.PartnersGroupName, 255)]
         public override string Name
         {
             get { return name; }
             set { name = value; }
         }
 
-        [DbColumn ( DataField.PartnersGroupCode, 255 )]
+        [DbColumn(DataField.PartnersGroupCode, 255)]
         public override string Code
         {
             get { return code; }
@@ -36,39 +36,39 @@ namespace Warehouse.Business.Entities
 
         #region Data access
 
-        protected override void DbAddUpdate ()
+        protected override void DbAddUpdate()
         {
-            BusinessDomain.DataAccessProvider.AddUpdatePartnersGroup ( this );
+            BusinessDomain.DataAccessProvider.AddUpdatePartnersGroup(this);
         }
 
-        protected override DeletePermission DbCanDelete ( long groupId )
+        protected override DeletePermission DbCanDelete(long groupId)
         {
-            return BusinessDomain.DataAccessProvider.CanDeletePartnersGroup ( groupId );
+            return BusinessDomain.DataAccessProvider.CanDeletePartnersGroup(groupId);
         }
 
-        protected override void DbDelete ( long groupId )
+        protected override void DbDelete(long groupId)
         {
-            BusinessDomain.DataAccessProvider.DeletePartnersGroup ( groupId );
+            BusinessDomain.DataAccessProvider.DeletePartnersGroup(groupId);
         }
 
-        protected override IEnumerable<PartnersGroup> DbGetAll ()
+        protected override IEnumerable<PartnersGroup> DbGetAll()
         {
-            return BusinessDomain.DataAccessProvider.GetAllPartnersGroups<PartnersGroup> ();
+            return BusinessDomain.DataAccessProvider.GetAllPartnersGroups<PartnersGroup>();
         }
 
-        protected override PartnersGroup DbGetById ( long groupId )
+        protected override PartnersGroup DbGetById(long groupId)
         {
-            return BusinessDomain.DataAccessProvider.GetPartnersGroupById<PartnersGroup> ( groupId );
+            return BusinessDomain.DataAccessProvider.GetPartnersGroupById<PartnersGroup>(groupId);
         }
 
-        protected override PartnersGroup DbGetByCode ( string groupCode )
+        protected override PartnersGroup DbGetByCode(string groupCode)
         {
-            return BusinessDomain.DataAccessProvider.GetPartnersGroupByCode<PartnersGroup> ( groupCode );
+            return BusinessDomain.DataAccessProvider.GetPartnersGroupByCode<PartnersGroup>(groupCode);
         }
 
-        protected override PartnersGroup DbGetByName ( string groupName )
+        protected override PartnersGroup DbGetByName(string groupName)
         {
-            return BusinessDomain.DataAccessProvider.GetPartnersGroupByName<PartnersGroup> ( groupName );
+            return BusinessDomain.DataAccessProvider.GetPartnersGroupByName<PartnersGroup>(groupName);
         }
 
         #endregion

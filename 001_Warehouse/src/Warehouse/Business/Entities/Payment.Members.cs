@@ -43,7 +43,7 @@ namespace Warehouse.Business.Entities
         /// The payment type id, or null when the payment has none.
         /// </summary>
         [JsonIgnore]
-        public long? PaymentTypeId => TypeId > 0 ? TypeId : (long?) null;
+        public long? PaymentTypeId => TypeId > 0 ? TypeId : (long?)null;
 
         [JsonIgnore]
         public BasePaymentType BasePaymentType => Type?.BaseType ?? BasePaymentType.Cash;
@@ -52,7 +52,7 @@ namespace Warehouse.Business.Entities
         /// The state of the operation the payment belongs to.
         /// </summary>
         [JsonIgnore]
-        public OperationState State => ParentOperation?.State ?? ( Id > 0 ? OperationState.Saved : OperationState.New );
+        public OperationState State => ParentOperation?.State ?? (Id > 0 ? OperationState.Saved : OperationState.New);
 
         /// <summary>
         /// The entity the payment belongs to (its operation), or null for a payment of its own.
@@ -60,12 +60,12 @@ namespace Warehouse.Business.Entities
         [JsonIgnore]
         public object Entity => ParentOperation;
 
-        public double GetAmount ()
+        public double GetAmount()
         {
             return Quantity;
         }
 
-        public double GetAmountInBaseCurrency ()
+        public double GetAmountInBaseCurrency()
         {
             return Quantity;
         }
@@ -73,13 +73,13 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The payments of the operation of the given mode, with the operation set as their parent.
         /// </summary>
-        public static List<Payment> GetForOperation ( Operation operation, PaymentMode mode )
+        public static List<Payment> GetForOperation(Operation operation, PaymentMode mode)
         {
-            if ( operation == null || operation.Id <= 0 || BusinessDomain.DataAccessProvider == null )
-                return new List<Payment> ();
+            if (operation == null || operation.Id <= 0 || BusinessDomain.DataAccessProvider == null)
+                return new List<Payment>();
 
-            List<Payment> payments = BusinessDomain.DataAccessProvider.GetPaymentsForOperation<Payment> ( operation.OperationType, operation.Id, mode );
-            foreach ( Payment payment in payments )
+            List<Payment> payments = BusinessDomain.DataAccessProvider.GetPaymentsForOperation<Payment>(operation.OperationType, operation.Id, mode);
+            foreach (Payment payment in payments)
                 payment.ParentOperation = operation;
 
             return payments;
@@ -89,7 +89,7 @@ namespace Warehouse.Business.Entities
         /// The part of a paid amount that stays with the seller. Paid payments are saved for the
         /// amount of the sale, without the change given back, so the amount is returned as is.
         /// </summary>
-        public static double SubtractCashChange ( double amount )
+        public static double SubtractCashChange(double amount)
         {
             return amount;
         }

@@ -29,7 +29,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Instance used only to reach the instance-level base methods from the static API.
         /// </summary>
-        private static readonly PaymentProcessor staticEntity = new PaymentProcessor ();
+        private static readonly PaymentProcessor staticEntity = new PaymentProcessor();
 
         protected override string DatabaseCategory => "paymentprocessors";
         protected override bool WorkstationSpecific => true;
@@ -37,30 +37,30 @@ namespace Warehouse.Business.Entities
         private static long? lastDatabaseWorkstationId;
         protected override long? LastDatabaseWorkstationId { get => lastDatabaseWorkstationId; set => lastDatabaseWorkstationId = value; }
 
-        private static readonly object entityCacheLock = new object ();
-        private static PaymentProcessor [] entityCache;
+        private static readonly object entityCacheLock = new object();
+        private static PaymentProcessor[] entityCache;
         private static DateTime lastCacheRefresh = DateTime.MinValue;
         private static DateTime? nextCacheRefresh;
 
-        protected override PaymentProcessor [] EntityCache
+        protected override PaymentProcessor[] EntityCache
         {
             get
             {
-                lock ( entityCacheLock )
-                    return GetEntityCache ( entityCache, lastCacheRefresh, nextCacheRefresh );
+                lock (entityCacheLock)
+                    return GetEntityCache(entityCache, lastCacheRefresh, nextCacheRefresh);
             }
             set
             {
-                lock ( entityCacheLock )
+                lock (entityCacheLock)
                 {
                     entityCache = value;
                     lastCacheRefresh = DateTime.Now;
-                    nextCacheRefresh = GetNextCacheRefresh ( 100000 );
+                    nextCacheRefresh = GetNextCacheRefresh(100000);
                 }
             }
         }
 
-        private static readonly object writeLock = new object ();
+        private static readonly object writeLock = new object();
         protected override object WriteLock => writeLock;
 
         #endregion
@@ -85,12 +85,12 @@ namespace Warehouse.Business.Entities
         [JsonIgnore]
         public bool Hidden { get; set; }
 
-        private long [] paymentTypeIds = new long [0];
+        private long[] paymentTypeIds = new long[0];
 
-        public long [] PaymentTypeIds
+        public long[] PaymentTypeIds
         {
             get => paymentTypeIds;
-            set => paymentTypeIds = value ?? new long [0];
+            set => paymentTypeIds = value ?? new long[0];
         }
 
         public string SerialPort { get; set; }
@@ -127,25 +127,25 @@ namespace Warehouse.Business.Entities
         /// The saved settings. With <paramref name="includeHidden"/> the settings added by
         /// <see cref="InitialLoad"/> handlers are listed too.
         /// </summary>
-        public static PaymentProcessor [] GetAll ( bool includeHidden = false )
+        public static PaymentProcessor[] GetAll(bool includeHidden = false)
         {
-            var all = new List<PaymentProcessor> ( staticEntity.GetAllEntities ( true ) );
-            if ( !includeHidden )
-                return all.ToArray ();
+            var all = new List<PaymentProcessor>(staticEntity.GetAllEntities(true));
+            if (!includeHidden)
+                return all.ToArray();
 
             var args = new CollectionEventArgs<PaymentProcessor> { Collection = all };
-            InitialLoad?.Invoke ( null, args );
-            return args.Collection.ToArray ();
+            InitialLoad?.Invoke(null, args);
+            return args.Collection.ToArray();
         }
 
-        public static PaymentProcessor GetById ( long id )
+        public static PaymentProcessor GetById(long id)
         {
-            return staticEntity.GetAllEntities ( true ).FirstOrDefault ( p => p.Id == id );
+            return staticEntity.GetAllEntities(true).FirstOrDefault(p => p.Id == id);
         }
 
-        public static void Delete ( long id )
+        public static void Delete(long id)
         {
-            staticEntity.DeleteEntity ( id );
+            staticEntity.DeleteEntity(id);
         }
 
         #endregion
@@ -153,41 +153,41 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Saves the setting; a new one gets the next free id.
         /// </summary>
-        public new PaymentProcessor CommitChanges ()
+        public new PaymentProcessor CommitChanges()
         {
-            base.CommitChanges ();
+            base.CommitChanges();
             return this;
         }
 
-        public bool Validate ( ValidateCallback callback, StateHolder state = null )
+        public bool Validate(ValidateCallback callback, StateHolder state = null)
         {
-            if ( callback == null )
-                throw new ArgumentNullException ( nameof ( callback ) );
+            if (callback == null)
+                throw new ArgumentNullException(nameof(callback));
 
-            if ( string.IsNullOrWhiteSpace ( Name ) )
-                return callback ( new ValidationErrorArgs ( Translator.GetString ( "Payment processor name cannot be empty!" ),
-                                                           ErrorSeverity.Error, (int) ValidationCodes.EmptyName, state ) );
+            if (string.IsNullOrWhiteSpace(Name))
+                return callback(new ValidationErrorArgs(Translator.GetString("Payment processor name cannot be empty!"),
+                                                           ErrorSeverity.Error, (int)ValidationCodes.EmptyName, state));
 
-            PaymentProcessor duplicate = GetAll ().FirstOrDefault ( p => p.Id != Id &&
-                string.Equals ( p.Name?.Trim (), Name.Trim (), StringComparison.CurrentCultureIgnoreCase ) );
-            if ( duplicate != null &&
-                !callback ( new ValidationErrorArgs ( string.Format ( Translator.GetString ( "Payment processor with name \"{0}\" already exists!" ), Name ),
-                                                     ErrorSeverity.Error, (int) ValidationCodes.NameExists, state, duplicate ) ) )
+            PaymentProcessor duplicate = GetAll().FirstOrDefault(p => p.Id != Id &&
+                string.Equals(p.Name?.Trim(), Name.Trim(), StringComparison.CurrentCultureIgnoreCase));
+            if (duplicate != null &&
+                !callback(new ValidationErrorArgs(string.Format(Translator.GetString("Payment processor with name \"{0}\" already exists!"), Name),
+                                                     ErrorSeverity.Error, (int)ValidationCodes.NameExists, state, duplicate)))
                 return false;
 
             return true;
         }
 
-        public override object Clone ()
+        public override object Clone()
         {
-            var clone = (PaymentProcessor) MemberwiseClone ();
-            clone.paymentTypeIds = (long []) paymentTypeIds.Clone ();
+            var clone = (PaymentProcessor)MemberwiseClone();
+            clone.paymentTypeIds = (long[])paymentTypeIds.Clone();
             return clone;
         }
 
-        public override string ToString ()
+        public override string ToString()
         {
-            return $"{nameof ( Id )} = {id}, {nameof ( Name )} = {Name}, {nameof ( TypeName )} = {TypeName}";
+            return $"{nameof(Id)} = {id}, {nameof(Name)} = {Name}, {nameof(TypeName)} = {TypeName}";
         }
     }
 }

@@ -44,26 +44,26 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public const long CashId = 1;
 
-        private static readonly CacheEntityCollection<PaymentType> cache = new CacheEntityCollection<PaymentType> ();
+        private static readonly CacheEntityCollection<PaymentType> cache = new CacheEntityCollection<PaymentType>();
 
         #region Properties
 
-        [DbColumn ( DataField.PaymentTypeId )]
+        [DbColumn(DataField.PaymentTypeId)]
         public long Id { get; set; } = -1;
 
-        [DbColumn ( DataField.PaymentTypeCode, 255 )]
+        [DbColumn(DataField.PaymentTypeCode, 255)]
         public string Code { get; set; } = string.Empty;
 
-        [DbColumn ( DataField.PaymentType_Name, 255 )]
+        [DbColumn(DataField.PaymentType_Name, 255)]
         public string Name { get; set; } = string.Empty;
 
-        [DbColumn ( DataField.PaymentType_Type )]
+        [DbColumn(DataField.PaymentType_Type)]
         public BasePaymentType BaseType { get; set; } = BasePaymentType.Cash;
 
-        [DbColumn ( DataField.PaymentTypePrintCashReceiptByDefault )]
+        [DbColumn(DataField.PaymentTypePrintCashReceiptByDefault)]
         public bool PrintCashReceiptByDefault { get; set; } = true;
 
-        [DbColumn ( DataField.PaymentTypePrintFullPaymentIfSaleNotFullyPaid )]
+        [DbColumn(DataField.PaymentTypePrintFullPaymentIfSaleNotFullyPaid)]
         public bool PrintFullPaymentIfSaleNotFullyPaid { get; set; }
 
         public static CacheEntityCollection<PaymentType> Cache
@@ -76,7 +76,7 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public static PaymentType Cash
         {
-            get { return cache.GetById ( CashId ); }
+            get { return cache.GetById(CashId); }
         }
 
         #endregion
@@ -87,109 +87,109 @@ namespace Warehouse.Business.Entities
         /// Two payment types are the same when they have the same id; the cache hands out copies,
         /// so references are not compared.
         /// </summary>
-        public static bool operator == ( PaymentType a, PaymentType b )
+        public static bool operator ==(PaymentType a, PaymentType b)
         {
-            if ( ReferenceEquals ( a, b ) )
+            if (ReferenceEquals(a, b))
                 return true;
-            if ( ReferenceEquals ( a, null ) || ReferenceEquals ( b, null ) )
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
                 return false;
 
             return a.Id == b.Id;
         }
 
-        public static bool operator != ( PaymentType a, PaymentType b )
+        public static bool operator !=(PaymentType a, PaymentType b)
         {
-            return !( a == b );
+            return !(a == b);
         }
 
-        public override bool Equals ( object obj )
+        public override bool Equals(object obj)
         {
             return obj is PaymentType other && this == other;
         }
 
-        public override int GetHashCode ()
+        public override int GetHashCode()
         {
-            return Id.GetHashCode ();
+            return Id.GetHashCode();
         }
 
         #endregion
 
         #region Methods
 
-        public PaymentType CommitChanges ()
+        public PaymentType CommitChanges()
         {
-            if ( BusinessDomain.AppConfiguration.AutoGeneratePaymentTypeCodes && string.IsNullOrWhiteSpace ( Code ) )
-                AutoGenerateCode ();
+            if (BusinessDomain.AppConfiguration.AutoGeneratePaymentTypeCodes && string.IsNullOrWhiteSpace(Code))
+                AutoGenerateCode();
 
-            BusinessDomain.DataAccessProvider.AddUpdatePaymentType ( this );
-            return cache.Set ( this, true );
+            BusinessDomain.DataAccessProvider.AddUpdatePaymentType(this);
+            return cache.Set(this, true);
         }
 
         /// <summary>
         /// Gives the payment type the next free code of the payment type code pattern.
         /// </summary>
-        public void AutoGenerateCode ()
+        public void AutoGenerateCode()
         {
             string pattern = BusinessDomain.AppConfiguration.PaymentTypeCodePattern;
-            long nextValue = BusinessDomain.DataAccessProvider.GetMaxCodeValue ( DbTable.PaymentTypes, pattern );
-            if ( nextValue >= 0 )
-                Code = CodeGenerator.GenerateCode ( pattern, nextValue + 1 );
+            long nextValue = BusinessDomain.DataAccessProvider.GetMaxCodeValue(DbTable.PaymentTypes, pattern);
+            if (nextValue >= 0)
+                Code = CodeGenerator.GenerateCode(pattern, nextValue + 1);
         }
 
-        public static void Delete ( long paymentTypeId )
+        public static void Delete(long paymentTypeId)
         {
-            BusinessDomain.DataAccessProvider.DeletePaymentType ( paymentTypeId );
-            cache.Remove ( paymentTypeId );
+            BusinessDomain.DataAccessProvider.DeletePaymentType(paymentTypeId);
+            cache.Remove(paymentTypeId);
         }
 
-        public static PaymentType [] GetAll ()
+        public static PaymentType[] GetAll()
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new PaymentType [0];
+            if (BusinessDomain.DataAccessProvider == null)
+                return new PaymentType[0];
 
-            return BusinessDomain.DataAccessProvider.GetAllPaymentTypes<PaymentType> ().ToArray ();
+            return BusinessDomain.DataAccessProvider.GetAllPaymentTypes<PaymentType>().ToArray();
         }
 
-        public static PaymentType GetById ( long paymentTypeId )
+        public static PaymentType GetById(long paymentTypeId)
         {
-            PaymentType paymentType = BusinessDomain.DataAccessProvider.GetPaymentTypeById<PaymentType> ( paymentTypeId );
-            cache.Set ( paymentType );
+            PaymentType paymentType = BusinessDomain.DataAccessProvider.GetPaymentTypeById<PaymentType>(paymentTypeId);
+            cache.Set(paymentType);
             return paymentType;
         }
 
-        public static PaymentType GetByCode ( string code )
+        public static PaymentType GetByCode(string code)
         {
-            PaymentType paymentType = BusinessDomain.DataAccessProvider.GetPaymentTypeByCode<PaymentType> ( code );
-            cache.Set ( paymentType );
+            PaymentType paymentType = BusinessDomain.DataAccessProvider.GetPaymentTypeByCode<PaymentType>(code);
+            cache.Set(paymentType);
             return paymentType;
         }
 
-        public static PaymentType GetByName ( string name )
+        public static PaymentType GetByName(string name)
         {
-            PaymentType paymentType = BusinessDomain.DataAccessProvider.GetPaymentTypeByName<PaymentType> ( name );
-            cache.Set ( paymentType );
+            PaymentType paymentType = BusinessDomain.DataAccessProvider.GetPaymentTypeByName<PaymentType>(name);
+            cache.Set(paymentType);
             return paymentType;
         }
 
         /// <summary>
         /// Id and name of every payment type.
         /// </summary>
-        public static KeyValuePair<long, string> [] GetAllPairs ()
+        public static KeyValuePair<long, string>[] GetAllPairs()
         {
-            return GetAll ().Select ( p => new KeyValuePair<long, string> ( p.Id, p.Name ) ).ToArray ();
+            return GetAll().Select(p => new KeyValuePair<long, string>(p.Id, p.Name)).ToArray();
         }
 
         /// <summary>
         /// The payment types for a report filter, led by "All" (id -1).
         /// </summary>
-        public static KeyValuePair<long, string> [] GetAllFilters ()
+        public static KeyValuePair<long, string>[] GetAllFilters()
         {
-            var result = new List<KeyValuePair<long, string>> { new KeyValuePair<long, string> ( -1, Translator.GetString ( "All" ) ) };
-            result.AddRange ( GetAllPairs () );
-            return result.ToArray ();
+            var result = new List<KeyValuePair<long, string>> { new KeyValuePair<long, string>(-1, Translator.GetString("All")) };
+            result.AddRange(GetAllPairs());
+            return result.ToArray();
         }
 
-        private static readonly BasePaymentType [] baseTypes =
+        private static readonly BasePaymentType[] baseTypes =
         {
             BasePaymentType.Cash,
             BasePaymentType.BankTransfer,
@@ -200,59 +200,59 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The base types a payment type may have, as (int) value and shown name.
         /// </summary>
-        public static KeyValuePair<int, string> [] GetAllBaseTypePairs ()
+        public static KeyValuePair<int, string>[] GetAllBaseTypePairs()
         {
-            return baseTypes.Select ( t => new KeyValuePair<int, string> ( (int) t, Translator.GetString ( t.ToString (), "BasePaymentType" ) ) ).ToArray ();
+            return baseTypes.Select(t => new KeyValuePair<int, string>((int)t, Translator.GetString(t.ToString(), "BasePaymentType"))).ToArray();
         }
 
         /// <summary>
         /// The base types with the advance payment added.
         /// </summary>
-        public static KeyValuePair<int, string> [] GetAllBaseTypePairsWithAdvance ()
+        public static KeyValuePair<int, string>[] GetAllBaseTypePairsWithAdvance()
         {
-            return GetAllBaseTypePairs ()
-                .Concat ( new [] { new KeyValuePair<int, string> ( (int) BasePaymentType.Advance, Translator.GetString ( "Advance", "BasePaymentType" ) ) } )
-                .ToArray ();
+            return GetAllBaseTypePairs()
+                .Concat(new[] { new KeyValuePair<int, string>((int)BasePaymentType.Advance, Translator.GetString("Advance", "BasePaymentType")) })
+                .ToArray();
         }
 
         #endregion
 
         #region Validation
 
-        public bool Validate ( ValidateCallback callback, StateHolder state = null )
+        public bool Validate(ValidateCallback callback, StateHolder state = null)
         {
-            return EntityValidation.ValidateNameAndCode ( this, callback, state, (int) ErrorCodes.EmptyName,
-                                                          "Payment type {0} already exists", ErrorSeverity.Error, (int) ErrorCodes.DuplicatedName,
-                                                          "Payment type code {0} is already in use", ErrorSeverity.Error, (int) ErrorCodes.DuplicatedCode );
+            return EntityValidation.ValidateNameAndCode(this, callback, state, (int)ErrorCodes.EmptyName,
+                                                          "Payment type {0} already exists", ErrorSeverity.Error, (int)ErrorCodes.DuplicatedName,
+                                                          "Payment type code {0} is already in use", ErrorSeverity.Error, (int)ErrorCodes.DuplicatedCode);
         }
 
         #endregion
 
         #region ICacheableEntity
 
-        public object Clone ()
+        public object Clone()
         {
-            return MemberwiseClone ();
+            return MemberwiseClone();
         }
 
-        public PaymentType GetEntityById ( long entityId )
+        public PaymentType GetEntityById(long entityId)
         {
-            return GetById ( entityId );
+            return GetById(entityId);
         }
 
-        public PaymentType GetEntityByCode ( string entityCode )
+        public PaymentType GetEntityByCode(string entityCode)
         {
-            return GetByCode ( entityCode );
+            return GetByCode(entityCode);
         }
 
-        public PaymentType GetEntityByName ( string entityName )
+        public PaymentType GetEntityByName(string entityName)
         {
-            return GetByName ( entityName );
+            return GetByName(entityName);
         }
 
-        public IEnumerable<PaymentType> GetAllEntities ()
+        public IEnumerable<PaymentType> GetAllEntities()
         {
-            return GetAll ();
+            return GetAll();
         }
 
         #endregion

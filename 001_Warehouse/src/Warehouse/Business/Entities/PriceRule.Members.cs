@@ -8,7 +8,7 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public partial class PriceRule
     {
-        private static readonly PriceRuleCondition.ConditionType [] manageableTypes =
+        private static readonly PriceRuleCondition.ConditionType[] manageableTypes =
         {
             PriceRuleCondition.ConditionType.Object,
             PriceRuleCondition.ConditionType.ObjectTag,
@@ -33,7 +33,7 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public List<PriceRuleCondition> ManageableConditionTypes
         {
-            get { return conditions.Where ( c => manageableTypes.Contains ( c.Type ) ).ToList (); }
+            get { return conditions.Where(c => manageableTypes.Contains(c.Type)).ToList(); }
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Warehouse.Business.Entities
         /// The value text, "Type = value|value".
         /// </summary>
         private string dje_zSTEJ34FKA72PNFQ_ejd;
-        private object [] conditionParameters;
+        private object[] conditionParameters;
         private string formula;
         private bool isNegated;
         private bool isException;
@@ -38,21 +38,21 @@ namespace Warehouse.Business.Entities
         private bool hasMinimum;
         private bool hasMaximum;
 
-        public PriceRuleCondition ( ConditionType type, object [] values, bool isException )
+        public PriceRuleCondition(ConditionType type, object[] values, bool isException)
         {
             conditionType = type;
             this.isException = isException;
-            SetValues ( values );
+            SetValues(values);
         }
 
         /// <summary>
         /// A condition from its formula ("Type = value|value", led by "!" when negated).
         /// </summary>
-        public PriceRuleCondition ( ConditionType type, string formula, bool isException )
+        public PriceRuleCondition(ConditionType type, string formula, bool isException)
         {
             conditionType = type;
             this.isException = isException;
-            SetFormula ( formula ?? string.Empty );
+            SetFormula(formula ?? string.Empty);
         }
 
         #region Properties
@@ -86,9 +86,9 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The values compared by IsEqual.
         /// </summary>
-        private object [] dje_z3Y3SGU79_ejd
+        private object[] dje_z3Y3SGU79_ejd
         {
-            get { return conditionParameters ?? new object [0]; }
+            get { return conditionParameters ?? new object[0]; }
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace Warehouse.Business.Entities
 
         #endregion
 
-        public PriceRuleCondition SetIsException ( bool value )
+        public PriceRuleCondition SetIsException(bool value)
         {
             isException = value;
             return this;
@@ -110,56 +110,56 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Sets the values of the condition; the negation is kept.
         /// </summary>
-        public void SetValues ( params object [] values )
+        public void SetValues(params object[] values)
         {
-            string valueText = conditionType + " = " + string.Join ( ValueSeparator.ToString (), ( values ?? new object [0] ).Select ( FormatValue ) );
-            formula = ( isNegated ? NegationPrefix : string.Empty ) + valueText;
-            SetConditionValue ( valueText );
+            string valueText = conditionType + " = " + string.Join(ValueSeparator.ToString(), (values ?? new object[0]).Select(FormatValue));
+            formula = (isNegated ? NegationPrefix : string.Empty) + valueText;
+            SetConditionValue(valueText);
         }
 
-        private void SetFormula ( string text )
+        private void SetFormula(string text)
         {
-            text = text.Trim ();
-            isNegated = text.StartsWith ( NegationPrefix, StringComparison.Ordinal );
-            string valueText = isNegated ? text.Substring ( NegationPrefix.Length ).Trim () : text;
-            formula = ( isNegated ? NegationPrefix : string.Empty ) + valueText;
-            SetConditionValue ( valueText );
+            text = text.Trim();
+            isNegated = text.StartsWith(NegationPrefix, StringComparison.Ordinal);
+            string valueText = isNegated ? text.Substring(NegationPrefix.Length).Trim() : text;
+            formula = (isNegated ? NegationPrefix : string.Empty) + valueText;
+            SetConditionValue(valueText);
         }
 
-        private static string FormatValue ( object value )
+        private static string FormatValue(object value)
         {
             string text;
-            switch ( value )
+            switch (value)
             {
                 case null:
                     return string.Empty;
                 case DateTime date:
-                    text = date.ToString ( "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture );
+                    text = date.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
                     break;
                 case bool flag:
                     text = flag ? "true" : "false";
                     break;
                 case Enum e:
-                    text = e.ToString ();
+                    text = e.ToString();
                     break;
                 case IIdentifiableEntity entity:
-                    text = entity.Id.ToString ( CultureInfo.InvariantCulture );
+                    text = entity.Id.ToString(CultureInfo.InvariantCulture);
                     break;
                 default:
-                    text = Convert.ToString ( value, CultureInfo.InvariantCulture );
+                    text = Convert.ToString(value, CultureInfo.InvariantCulture);
                     break;
             }
 
             // The separators of the formula cannot be kept inside a value.
-            return text.Replace ( ValueSeparator, ' ' ).Replace ( ")", string.Empty );
+            return text.Replace(ValueSeparator, ' ').Replace(")", string.Empty);
         }
 
         /// <summary>
         /// The payment types (ids) a PaymentTypeUsed condition names.
         /// </summary>
-        private IEnumerable<long> GetPaymentTypesUsed ()
+        private IEnumerable<long> GetPaymentTypesUsed()
         {
-            return PriceRule.GetLongValues ( dje_zSTEJ34FKA72PNFQ_ejd ).Cast<long> ();
+            return PriceRule.GetLongValues(dje_zSTEJ34FKA72PNFQ_ejd).Cast<long>();
         }
 
         #region Formula of a rule
@@ -167,37 +167,37 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The formula of the conditions of a rule, to be put in "If (…)".
         /// </summary>
-        public static string GetFormula ( IEnumerable<PriceRuleCondition> conditions )
+        public static string GetFormula(IEnumerable<PriceRuleCondition> conditions)
         {
-            return string.Join ( ConditionSeparator, conditions.Select ( c => ( c.isException ? ExceptionPrefix : string.Empty ) + c.formula ) );
+            return string.Join(ConditionSeparator, conditions.Select(c => (c.isException ? ExceptionPrefix : string.Empty) + c.formula));
         }
 
         /// <summary>
         /// Reads the conditions of "If (…)" into <paramref name="conditions"/>. False when a condition
         /// names no known type.
         /// </summary>
-        public static bool Parse ( string expression, List<PriceRuleCondition> conditions )
+        public static bool Parse(string expression, List<PriceRuleCondition> conditions)
         {
-            if ( expression == null )
+            if (expression == null)
                 return false;
 
-            Match match = Regex.Match ( expression, @"^\s*If \((?<CONDITIONS>.*)\)\s*$" );
-            string body = match.Success ? match.Groups ["CONDITIONS"].Value : expression;
+            Match match = Regex.Match(expression, @"^\s*If \((?<CONDITIONS>.*)\)\s*$");
+            string body = match.Success ? match.Groups["CONDITIONS"].Value : expression;
 
-            foreach ( string part in body.Split ( new [] { ConditionSeparator }, StringSplitOptions.RemoveEmptyEntries ) )
+            foreach (string part in body.Split(new[] { ConditionSeparator }, StringSplitOptions.RemoveEmptyEntries))
             {
-                string text = part.Trim ();
-                bool exception = text.StartsWith ( ExceptionPrefix, StringComparison.Ordinal );
-                if ( exception )
-                    text = text.Substring ( ExceptionPrefix.Length ).Trim ();
+                string text = part.Trim();
+                bool exception = text.StartsWith(ExceptionPrefix, StringComparison.Ordinal);
+                if (exception)
+                    text = text.Substring(ExceptionPrefix.Length).Trim();
 
-                string typeText = text.StartsWith ( NegationPrefix, StringComparison.Ordinal ) ? text.Substring ( NegationPrefix.Length ) : text;
-                int equals = typeText.IndexOf ( '=' );
-                string name = ( equals >= 0 ? typeText.Substring ( 0, equals ) : typeText ).Trim ();
-                if ( !Enum.TryParse ( name, true, out ConditionType type ) || !Enum.IsDefined ( typeof ( ConditionType ), type ) )
+                string typeText = text.StartsWith(NegationPrefix, StringComparison.Ordinal) ? text.Substring(NegationPrefix.Length) : text;
+                int equals = typeText.IndexOf('=');
+                string name = (equals >= 0 ? typeText.Substring(0, equals) : typeText).Trim();
+                if (!Enum.TryParse(name, true, out ConditionType type) || !Enum.IsDefined(typeof(ConditionType), type))
                     return false;
 
-                conditions.Add ( new PriceRuleCondition ( type, text, exception ) );
+                conditions.Add(new PriceRuleCondition(type, text, exception));
             }
 
             return true;
@@ -210,18 +210,18 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The shown name of a condition type, its words translated ("PartnerTag" → "Partner Tag").
         /// </summary>
-        public static string TypeToString ( ConditionType type )
+        public static string TypeToString(ConditionType type)
         {
-            string name = type.ToString ();
-            var words = new StringBuilder ( name.Length + 8 );
-            for ( int i = 0; i < name.Length; i++ )
+            string name = type.ToString();
+            var words = new StringBuilder(name.Length + 8);
+            for (int i = 0; i < name.Length; i++)
             {
-                if ( i > 0 && char.IsUpper ( name [i] ) && !char.IsUpper ( name [i - 1] ) )
-                    words.Append ( ' ' );
-                words.Append ( name [i] );
+                if (i > 0 && char.IsUpper(name[i]) && !char.IsUpper(name[i - 1]))
+                    words.Append(' ');
+                words.Append(name[i]);
             }
 
-            return Translator.GetString ( words.ToString () );
+            return Translator.GetString(words.ToString());
         }
 
         private static Dictionary<ConditionType, string> allMissingErrors;
@@ -234,14 +234,14 @@ namespace Warehouse.Business.Entities
         {
             get
             {
-                return allMissingErrors ?? ( allMissingErrors = Enum.GetValues ( typeof ( ConditionType ) ).Cast<ConditionType> ()
-                    .ToDictionary ( t => t, t => Translator.GetString ( "the values of the condition were not found" ) ) );
+                return allMissingErrors ?? (allMissingErrors = Enum.GetValues(typeof(ConditionType)).Cast<ConditionType>()
+                    .ToDictionary(t => t, t => Translator.GetString("the values of the condition were not found")));
             }
         }
 
-        public override string ToString ()
+        public override string ToString()
         {
-            return ToMarkupString ( null );
+            return ToMarkupString(null);
         }
 
         #endregion

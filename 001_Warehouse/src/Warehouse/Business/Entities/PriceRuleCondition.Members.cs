@@ -31,42 +31,42 @@ namespace Warehouse.Business.Entities
         /// The payment type ids of a PaymentTypeUsed condition; -2 stands for payments without a
         /// payment type.
         /// </summary>
-        private List<long?> GetPaymentTypeIds ()
+        private List<long?> GetPaymentTypeIds()
         {
-            return ( conditionParameters ?? new object [0] ).Where ( v => v != null ).Select ( v => (long?) Convert.ToInt64 ( v ) ).ToList ();
+            return (conditionParameters ?? new object[0]).Where(v => v != null).Select(v => (long?)Convert.ToInt64(v)).ToList();
         }
 
         /// <summary>
         /// True when an active promotion of the price group covers the item of the line.
         /// </summary>
-        private static bool IsGoodInPromotion ( CachePromotionCollection cache, OperationDetail detail, PriceGroup priceGroup )
+        private static bool IsGoodInPromotion(CachePromotionCollection cache, OperationDetail detail, PriceGroup priceGroup)
         {
-            if ( detail == null || detail.ItemId <= 0 )
+            if (detail == null || detail.ItemId <= 0)
                 return false;
 
-            return cache.GetAllActiveByItemId ( detail.ItemId ).Any ( d => d.PriceGroup == priceGroup );
+            return cache.GetAllActiveByItemId(detail.ItemId).Any(d => d.PriceGroup == priceGroup);
         }
 
         /// <summary>
         /// The event a parameter names (kept as its name); PriceRuleEvent.None when it names none.
         /// </summary>
-        private static PriceRuleEvent ToPriceRuleEvent ( object value )
+        private static PriceRuleEvent ToPriceRuleEvent(object value)
         {
-            if ( value is PriceRuleEvent priceRuleEvent )
+            if (value is PriceRuleEvent priceRuleEvent)
                 return priceRuleEvent;
 
-            return Enum.TryParse ( Convert.ToString ( value ), true, out priceRuleEvent ) ? priceRuleEvent : PriceRuleEvent.None;
+            return Enum.TryParse(Convert.ToString(value), true, out priceRuleEvent) ? priceRuleEvent : PriceRuleEvent.None;
         }
 
-        private static string GetEventName ( PriceRuleEvent priceRuleEvent )
+        private static string GetEventName(PriceRuleEvent priceRuleEvent)
         {
-            return Translator.GetString ( priceRuleEvent.ToString () );
+            return Translator.GetString(priceRuleEvent.ToString());
         }
 
         private sealed partial class PromotionFilter
         {
             public PriceGroup PriceGroup;
-            public ICollection<long> TypeIds = new List<long> ();
+            public ICollection<long> TypeIds = new List<long>();
             public long FirstId;
             public long SecondId;
         }

@@ -16,18 +16,18 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public const string TABLE = "turnovertypes";
 
-        private static readonly CacheEntityCollection<TurnoverType> cache = new CacheEntityCollection<TurnoverType> ();
+        private static readonly CacheEntityCollection<TurnoverType> cache = new CacheEntityCollection<TurnoverType>();
 
-        [DbColumn ( DataField.TurnoverTypeId )]
+        [DbColumn(DataField.TurnoverTypeId)]
         public long Id { get; set; } = -1;
 
-        [DbColumn ( DataField.TurnoverTypeCode, 255 )]
+        [DbColumn(DataField.TurnoverTypeCode, 255)]
         public string Code { get; set; } = string.Empty;
 
-        [DbColumn ( DataField.TurnoverTypeName, 255 )]
+        [DbColumn(DataField.TurnoverTypeName, 255)]
         public string Name { get; set; } = string.Empty;
 
-        [DbColumn ( DataField.TurnoverTypeBaseType )]
+        [DbColumn(DataField.TurnoverTypeBaseType)]
         public BaseTurnoverType BaseType { get; set; } = BaseTurnoverType.Income;
 
         public static CacheEntityCollection<TurnoverType> Cache
@@ -39,87 +39,87 @@ namespace Warehouse.Business.Entities
         /// The id of the turnover type that payments of the operation type and sign (1 money in,
         /// -1 money out) get when none is chosen.
         /// </summary>
-        public static long GetDefaultId ( OperationType operationType, int sign )
+        public static long GetDefaultId(OperationType operationType, int sign)
         {
-            switch ( operationType )
+            switch (operationType)
             {
                 case OperationType.Sale:
                 case OperationType.SalesInvoice:
                 case OperationType.ConsignmentSale:
                 case OperationType.RestaurantOrder:
                 case OperationType.WholeSale:
-                    return (long) BaseTurnoverType.Sale;
+                    return (long)BaseTurnoverType.Sale;
                 case OperationType.Purchase:
-                    return (long) BaseTurnoverType.Purchase;
+                    return (long)BaseTurnoverType.Purchase;
                 case OperationType.Return:
-                    return (long) BaseTurnoverType.Return;
+                    return (long)BaseTurnoverType.Return;
                 case OperationType.PurchaseReturn:
-                    return (long) BaseTurnoverType.PurchaseReturn;
+                    return (long)BaseTurnoverType.PurchaseReturn;
                 case OperationType.AdvancePayment:
-                    return (long) ( sign >= 0 ? BaseTurnoverType.PartnerAdvanceCash : BaseTurnoverType.PartnerAdvanceRefundCash );
+                    return (long)(sign >= 0 ? BaseTurnoverType.PartnerAdvanceCash : BaseTurnoverType.PartnerAdvanceRefundCash);
                 default:
-                    return (long) ( sign >= 0 ? BaseTurnoverType.Income : BaseTurnoverType.Expense );
+                    return (long)(sign >= 0 ? BaseTurnoverType.Income : BaseTurnoverType.Expense);
             }
         }
 
-        public TurnoverType CommitChanges ()
+        public TurnoverType CommitChanges()
         {
-            BusinessDomain.DataAccessProvider.AddUpdateTurnoverType ( this );
-            return cache.Set ( this, true );
+            BusinessDomain.DataAccessProvider.AddUpdateTurnoverType(this);
+            return cache.Set(this, true);
         }
 
-        public static TurnoverType [] GetAll ()
+        public static TurnoverType[] GetAll()
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new TurnoverType [0];
+            if (BusinessDomain.DataAccessProvider == null)
+                return new TurnoverType[0];
 
-            return BusinessDomain.DataAccessProvider.GetAllTurnoverTypes<TurnoverType> ().ToArray ();
+            return BusinessDomain.DataAccessProvider.GetAllTurnoverTypes<TurnoverType>().ToArray();
         }
 
-        public static TurnoverType GetById ( long id )
+        public static TurnoverType GetById(long id)
         {
-            TurnoverType type = BusinessDomain.DataAccessProvider.GetTurnoverTypeById<TurnoverType> ( id );
-            cache.Set ( type );
+            TurnoverType type = BusinessDomain.DataAccessProvider.GetTurnoverTypeById<TurnoverType>(id);
+            cache.Set(type);
             return type;
         }
 
-        public static TurnoverType GetByCode ( string code )
+        public static TurnoverType GetByCode(string code)
         {
-            TurnoverType type = BusinessDomain.DataAccessProvider.GetTurnoverTypeByCode<TurnoverType> ( code );
-            cache.Set ( type );
+            TurnoverType type = BusinessDomain.DataAccessProvider.GetTurnoverTypeByCode<TurnoverType>(code);
+            cache.Set(type);
             return type;
         }
 
-        public static TurnoverType GetByName ( string name )
+        public static TurnoverType GetByName(string name)
         {
-            TurnoverType type = BusinessDomain.DataAccessProvider.GetTurnoverTypeByName<TurnoverType> ( name );
-            cache.Set ( type );
+            TurnoverType type = BusinessDomain.DataAccessProvider.GetTurnoverTypeByName<TurnoverType>(name);
+            cache.Set(type);
             return type;
         }
 
-        public object Clone ()
+        public object Clone()
         {
-            return MemberwiseClone ();
+            return MemberwiseClone();
         }
 
-        public TurnoverType GetEntityById ( long entityId )
+        public TurnoverType GetEntityById(long entityId)
         {
-            return GetById ( entityId );
+            return GetById(entityId);
         }
 
-        public TurnoverType GetEntityByCode ( string entityCode )
+        public TurnoverType GetEntityByCode(string entityCode)
         {
-            return GetByCode ( entityCode );
+            return GetByCode(entityCode);
         }
 
-        public TurnoverType GetEntityByName ( string entityName )
+        public TurnoverType GetEntityByName(string entityName)
         {
-            return GetByName ( entityName );
+            return GetByName(entityName);
         }
 
-        public IEnumerable<TurnoverType> GetAllEntities ()
+        public IEnumerable<TurnoverType> GetAllEntities()
         {
-            return GetAll ();
+            return GetAll();
         }
     }
 }

@@ -23,9 +23,9 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The ids of the tags attached to the user.
         /// </summary>
-        public long [] TagsIds
+        public long[] TagsIds
         {
-            get { return UsersTag.GetAllForUser ( Id ).Select ( t => t.Id ).ToArray (); }
+            get { return UsersTag.GetAllForUser(Id).Select(t => t.Id).ToArray(); }
         }
     }
 }

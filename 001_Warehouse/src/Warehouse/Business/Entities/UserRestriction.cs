@@ -19,24 +19,24 @@ namespace Warehouse.Business.Entities
 
         public UserRestrictionState State { get; set; }
 
-        public static List<UserRestriction> GetByUser ( long userId )
+        public static List<UserRestriction> GetByUser(long userId)
         {
-            var result = new List<UserRestriction> ();
-            foreach ( ConfigEntry entry in ConfigEntry.GetAllByPrefix ( KeyPrefix, userId ) )
+            var result = new List<UserRestriction>();
+            foreach (ConfigEntry entry in ConfigEntry.GetAllByPrefix(KeyPrefix, userId))
             {
                 UserRestrictionState state;
-                if ( entry.UserId != userId || !Enum.TryParse ( entry.Value, out state ) )
+                if (entry.UserId != userId || !Enum.TryParse(entry.Value, out state))
                     continue;
 
-                result.Add ( new UserRestriction { UserId = userId, Name = entry.Key.Substring ( KeyPrefix.Length ), State = state } );
+                result.Add(new UserRestriction { UserId = userId, Name = entry.Key.Substring(KeyPrefix.Length), State = state });
             }
 
             return result;
         }
 
-        public void CommitChanges ()
+        public void CommitChanges()
         {
-            ConfigEntry.SaveValue ( KeyPrefix + Name, State.ToString (), UserId );
+            ConfigEntry.SaveValue(KeyPrefix + Name, State.ToString(), UserId);
         }
     }
 }

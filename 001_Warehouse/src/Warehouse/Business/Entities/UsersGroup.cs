@@ -9,25 +9,25 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class UsersGroup : GroupBase<UsersGroup>, ICacheableEntity<UsersGroup>, IIdentifiableEntity
     {
-        public UsersGroup ()
+        public UsersGroup()
         {
         }
 
-        [DbColumn ( DataField.UsersGroupId )]
+        [DbColumn(DataField.UsersGroupId)]
         public override long Id
         {
             get { return id; }
             set { id = value; }
         }
 
-        [DbColumn ( DataField.UsersGroupName, 255 )]
+        [DbColumn(DataField.UsersGroupName, 255)]
         public override string Name
         {
             get { return name; }
             set { name = value; }
         }
 
-        [DbColumn ( DataField.UsersGroupCode, 255 )]
+        [DbColumn(DataField.UsersGroupCode, 255)]
         public override string Code
         {
             get { return code; }
@@ -36,39 +36,39 @@ namespace Warehouse.Business.Entities
 
         #region Data access
 
-        protected override void DbAddUpdate ()
+        protected override void DbAddUpdate()
         {
-            BusinessDomain.DataAccessProvider.AddUpdateUsersGroup ( this );
+            BusinessDomain.DataAccessProvider.AddUpdateUsersGroup(this);
         }
 
-        protected override DeletePermission DbCanDelete ( long groupId )
+        protected override DeletePermission DbCanDelete(long groupId)
         {
-            return BusinessDomain.DataAccessProvider.CanDeleteUsersGroup ( groupId );
+            return BusinessDomain.DataAccessProvider.CanDeleteUsersGroup(groupId);
         }
 
-        protected override void DbDelete ( long groupId )
+        protected override void DbDelete(long groupId)
         {
-            BusinessDomain.DataAccessProvider.DeleteUsersGroup ( groupId );
+            BusinessDomain.DataAccessProvider.DeleteUsersGroup(groupId);
         }
 
-        protected override IEnumerable<UsersGroup> DbGetAll ()
+        protected override IEnumerable<UsersGroup> DbGetAll()
         {
-            return BusinessDomain.DataAccessProvider.GetAllUsersGroups<UsersGroup> ();
+            return BusinessDomain.DataAccessProvider.GetAllUsersGroups<UsersGroup>();
         }
 
-        protected override UsersGroup DbGetById ( long groupId )
+        protected override UsersGroup DbGetById(long groupId)
         {
-            return BusinessDomain.DataAccessProvider.GetUsersGroupById<UsersGroup> ( groupId );
+            return BusinessDomain.DataAccessProvider.GetUsersGroupById<UsersGroup>(groupId);
         }
 
-        protected override UsersGroup DbGetByCode ( string groupCode )
+        protected override UsersGroup DbGetByCode(string groupCode)
         {
-            return BusinessDomain.DataAccessProvider.GetUsersGroupByCode<UsersGroup> ( groupCode );
+            return BusinessDomain.DataAccessProvider.GetUsersGroupByCode<UsersGroup>(groupCode);
         }
 
-        protected override UsersGroup DbGetByName ( string groupName )
+        protected override UsersGroup DbGetByName(string groupName)
         {
-            return BusinessDomain.DataAccessProvider.GetUsersGroupByName<UsersGroup> ( groupName );
+            return BusinessDomain.DataAccessProvider.GetUsersGroupByName<UsersGroup>(groupName);
         }
 
         #endregion

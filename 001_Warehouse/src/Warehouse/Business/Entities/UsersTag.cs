@@ -9,28 +9,28 @@ namespace Warehouse.Business.Entities
     /// </summary>
     public class UsersTag : GroupBase<UsersTag>, ICacheableEntity<UsersTag>, IIdentifiableEntity, ICacheableTag, IStrongEntity
     {
-        private static readonly CacheGroupCollection<UsersTag> cache = new CacheGroupCollection<UsersTag> ();
-        private static readonly CacheTagAttachmentCollection<UsersTag> connectionCache = new CacheTagAttachmentCollection<UsersTag> ();
+        private static readonly CacheGroupCollection<UsersTag> cache = new CacheGroupCollection<UsersTag>();
+        private static readonly CacheTagAttachmentCollection<UsersTag> connectionCache = new CacheTagAttachmentCollection<UsersTag>();
 
-        public UsersTag ()
+        public UsersTag()
         {
         }
 
-        [DbColumn ( DataField.UsersTagId )]
+        [DbColumn(DataField.UsersTagId)]
         public override long Id
         {
             get { return id; }
             set { id = value; }
         }
 
-        [DbColumn ( DataField.UsersTagName, 255 )]
+        [DbColumn(DataField.UsersTagName, 255)]
         public override string Name
         {
             get { return name; }
             set { name = value; }
         }
 
-        [DbColumn ( DataField.UsersTagCode, 255 )]
+        [DbColumn(DataField.UsersTagCode, 255)]
         public override string Code
         {
             get { return code; }
@@ -42,7 +42,7 @@ namespace Warehouse.Business.Entities
             get { return Type; }
         }
 
-        [DbColumn ( DataField.TagType )]
+        [DbColumn(DataField.TagType)]
         public GroupType Type { get; set; }
 
         public static CacheGroupCollection<UsersTag> Cache
@@ -55,123 +55,123 @@ namespace Warehouse.Business.Entities
             get { return connectionCache; }
         }
 
-        public override void CommitChanges ()
+        public override void CommitChanges()
         {
-            BusinessDomain.DataAccessProvider.AddUpdateUsersTag ( this );
-            cache.Set ( this, true );
-            CommitParentChanges ( cache );
-            CommitChildrenChanges ();
+            BusinessDomain.DataAccessProvider.AddUpdateUsersTag(this);
+            cache.Set(this, true);
+            CommitParentChanges(cache);
+            CommitChildrenChanges();
         }
 
-        public static void AttachToUser ( long userId, long tagId )
+        public static void AttachToUser(long userId, long tagId)
         {
-            BusinessDomain.DataAccessProvider.AttachUserTagToUser ( userId, tagId );
-            connectionCache.SetIfAssigned ( userId, tagId, TagConnectionType.Default, true, true );
+            BusinessDomain.DataAccessProvider.AttachUserTagToUser(userId, tagId);
+            connectionCache.SetIfAssigned(userId, tagId, TagConnectionType.Default, true, true);
         }
 
-        public static DeletePermission RequestDelete ( long tagId )
+        public static DeletePermission RequestDelete(long tagId)
         {
-            return BusinessDomain.DataAccessProvider.CanDeleteUsersTag ( tagId );
+            return BusinessDomain.DataAccessProvider.CanDeleteUsersTag(tagId);
         }
 
-        public static void Delete ( long tagId )
+        public static void Delete(long tagId)
         {
-            BusinessDomain.DataAccessProvider.DeleteUsersTag ( tagId );
-            cache.Remove ( tagId );
-            connectionCache.ClearRequest ( tagId );
+            BusinessDomain.DataAccessProvider.DeleteUsersTag(tagId);
+            cache.Remove(tagId);
+            connectionCache.ClearRequest(tagId);
         }
 
-        public static UsersTag [] GetAll ()
+        public static UsersTag[] GetAll()
         {
-            List<UsersTag> tags = GetAllFlat ();
-            MakeGroupTree ( tags, 0 );
-            return tags.ToArray ();
+            List<UsersTag> tags = GetAllFlat();
+            MakeGroupTree(tags, 0);
+            return tags.ToArray();
         }
 
-        public static List<UsersTag> GetAllFlat ()
+        public static List<UsersTag> GetAllFlat()
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new List<UsersTag> ();
+            if (BusinessDomain.DataAccessProvider == null)
+                return new List<UsersTag>();
 
-            return BusinessDomain.DataAccessProvider.GetAllUsersTags<UsersTag> ().ToList ();
+            return BusinessDomain.DataAccessProvider.GetAllUsersTags<UsersTag>().ToList();
         }
 
         /// <summary>
         /// The tags attached to the user; an unsaved user has none.
         /// </summary>
-        public static UsersTag [] GetAllForUser ( long userId )
+        public static UsersTag[] GetAllForUser(long userId)
         {
-            if ( userId <= 0 || BusinessDomain.DataAccessProvider == null )
-                return new UsersTag [0];
+            if (userId <= 0 || BusinessDomain.DataAccessProvider == null)
+                return new UsersTag[0];
 
-            return BusinessDomain.DataAccessProvider.GetAllUserTagsForUser<UsersTag> ( userId );
+            return BusinessDomain.DataAccessProvider.GetAllUserTagsForUser<UsersTag>(userId);
         }
 
-        public static UsersTag GetById ( long tagId )
+        public static UsersTag GetById(long tagId)
         {
-            if ( BusinessDomain.DataAccessProvider == null )
+            if (BusinessDomain.DataAccessProvider == null)
                 return null;
 
-            UsersTag tag = BusinessDomain.DataAccessProvider.GetUsersTagById<UsersTag> ( tagId );
-            cache.Set ( tag );
+            UsersTag tag = BusinessDomain.DataAccessProvider.GetUsersTagById<UsersTag>(tagId);
+            cache.Set(tag);
             return tag;
         }
 
-        public static UsersTag GetByCode ( string code )
+        public static UsersTag GetByCode(string code)
         {
-            if ( BusinessDomain.DataAccessProvider == null )
+            if (BusinessDomain.DataAccessProvider == null)
                 return null;
 
-            UsersTag tag = BusinessDomain.DataAccessProvider.GetUsersTagByCode<UsersTag> ( code );
-            cache.Set ( tag );
+            UsersTag tag = BusinessDomain.DataAccessProvider.GetUsersTagByCode<UsersTag>(code);
+            cache.Set(tag);
             return tag;
         }
 
-        public static UsersTag GetByName ( string tagName )
+        public static UsersTag GetByName(string tagName)
         {
-            if ( BusinessDomain.DataAccessProvider == null )
+            if (BusinessDomain.DataAccessProvider == null)
                 return null;
 
-            UsersTag tag = BusinessDomain.DataAccessProvider.GetUsersTagByName<UsersTag> ( tagName );
-            cache.Set ( tag );
+            UsersTag tag = BusinessDomain.DataAccessProvider.GetUsersTagByName<UsersTag>(tagName);
+            cache.Set(tag);
             return tag;
         }
 
-        protected override void GetGroupTree ()
+        protected override void GetGroupTree()
         {
-            GetGroupTree ( cache, this );
+            GetGroupTree(cache, this);
         }
 
-        bool ICacheableTag.CheckIfAssigned ( long userId, long tagId, TagConnectionType connectionType )
+        bool ICacheableTag.CheckIfAssigned(long userId, long tagId, TagConnectionType connectionType)
         {
-            return BusinessDomain.DataAccessProvider.CheckIfTagAssignedForUser ( userId, tagId );
+            return BusinessDomain.DataAccessProvider.CheckIfTagAssignedForUser(userId, tagId);
         }
 
         #region ICacheableEntity
 
-        public new object Clone ()
+        public new object Clone()
         {
-            return MemberwiseClone ();
+            return MemberwiseClone();
         }
 
-        public UsersTag GetEntityById ( long entityId )
+        public UsersTag GetEntityById(long entityId)
         {
-            return GetById ( entityId );
+            return GetById(entityId);
         }
 
-        public UsersTag GetEntityByCode ( string entityCode )
+        public UsersTag GetEntityByCode(string entityCode)
         {
-            return GetByCode ( entityCode );
+            return GetByCode(entityCode);
         }
 
-        public UsersTag GetEntityByName ( string entityName )
+        public UsersTag GetEntityByName(string entityName)
         {
-            return GetByName ( entityName );
+            return GetByName(entityName);
         }
 
-        public IEnumerable<UsersTag> GetAllEntities ()
+        public IEnumerable<UsersTag> GetAllEntities()
         {
-            return GetAllFlat ();
+            return GetAllFlat();
         }
 
         #endregion

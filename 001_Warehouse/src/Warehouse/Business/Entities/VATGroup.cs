@@ -32,12 +32,12 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public const long DefaultId = 1;
 
-        private static readonly CacheEntityCollection<VATGroup> cache = new CacheEntityCollection<VATGroup> ();
+        private static readonly CacheEntityCollection<VATGroup> cache = new CacheEntityCollection<VATGroup>();
 
         /// <summary>
         /// The codes a group may have, with the text shown for each.
         /// </summary>
-        public static readonly KeyValuePair<string, string> [] AllCodes =
+        public static readonly KeyValuePair<string, string>[] AllCodes =
         {
             new KeyValuePair<string, string> ( "A", "A" ),
             new KeyValuePair<string, string> ( "B", "B" ),
@@ -50,19 +50,19 @@ namespace Warehouse.Business.Entities
 
         #region Properties
 
-        [DbColumn ( DataField.VATGroupId )]
+        [DbColumn(DataField.VATGroupId)]
         public long Id { get; set; } = -1;
 
-        [DbColumn ( DataField.VATGroupCode, 255 )]
+        [DbColumn(DataField.VATGroupCode, 255)]
         public string Code { get; set; } = string.Empty;
 
-        [DbColumn ( DataField.VATGroupName, 255 )]
+        [DbColumn(DataField.VATGroupName, 255)]
         public string Name { get; set; } = string.Empty;
 
         /// <summary>
         /// The rate in percent, e.g. 20 for 20 %.
         /// </summary>
-        [DbColumn ( DataField.VATGroupValue )]
+        [DbColumn(DataField.VATGroupValue)]
         public double VatValue { get; set; }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Warehouse.Business.Entities
             get
             {
                 FiscalPrinterTaxGroup value;
-                if ( !string.IsNullOrWhiteSpace ( Code ) && Enum.TryParse ( Code.Trim (), true, out value ) )
+                if (!string.IsNullOrWhiteSpace(Code) && Enum.TryParse(Code.Trim(), true, out value))
                     return value;
 
                 return FiscalPrinterTaxGroup.None;
@@ -105,10 +105,10 @@ namespace Warehouse.Business.Entities
 
         #region Methods
 
-        public VATGroup CommitChanges ()
+        public VATGroup CommitChanges()
         {
-            BusinessDomain.DataAccessProvider.AddUpdateVATGroup ( this );
-            return cache.Set ( this, true );
+            BusinessDomain.DataAccessProvider.AddUpdateVATGroup(this);
+            return cache.Set(this, true);
         }
 
         /// <summary>
@@ -117,72 +117,72 @@ namespace Warehouse.Business.Entities
         /// <param name="amount">The amount.</param>
         /// <param name="vatIncluded">True when amount already includes the VAT.</param>
         /// <param name="breakdown">VAT amounts by group id.</param>
-        public void AccumulateBreakdown ( double amount, bool vatIncluded, IDictionary<long, double> breakdown )
+        public void AccumulateBreakdown(double amount, bool vatIncluded, IDictionary<long, double> breakdown)
         {
             double vat = vatIncluded
-                ? amount * VatValue / ( 100d + VatValue )
+                ? amount * VatValue / (100d + VatValue)
                 : amount * VatValue / 100d;
 
-            breakdown.TryGetValue ( Id, out double current );
-            breakdown [Id] = current + vat;
+            breakdown.TryGetValue(Id, out double current);
+            breakdown[Id] = current + vat;
         }
 
-        public static DeletePermission RequestDelete ( long groupId )
+        public static DeletePermission RequestDelete(long groupId)
         {
-            return BusinessDomain.DataAccessProvider.CanDeleteVATGroup ( groupId );
+            return BusinessDomain.DataAccessProvider.CanDeleteVATGroup(groupId);
         }
 
-        public static void Delete ( long groupId )
+        public static void Delete(long groupId)
         {
-            BusinessDomain.DataAccessProvider.DeleteVATGroup ( groupId );
-            cache.Remove ( groupId );
+            BusinessDomain.DataAccessProvider.DeleteVATGroup(groupId);
+            cache.Remove(groupId);
         }
 
-        public static VATGroup [] GetAll ()
+        public static VATGroup[] GetAll()
         {
-            if ( BusinessDomain.DataAccessProvider == null )
-                return new VATGroup [0];
+            if (BusinessDomain.DataAccessProvider == null)
+                return new VATGroup[0];
 
-            return BusinessDomain.DataAccessProvider.GetAllVATGroups<VATGroup> ().ToArray ();
+            return BusinessDomain.DataAccessProvider.GetAllVATGroups<VATGroup>().ToArray();
         }
 
-        public static VATGroup GetById ( long groupId )
+        public static VATGroup GetById(long groupId)
         {
-            VATGroup group = BusinessDomain.DataAccessProvider.GetVATGroupById<VATGroup> ( groupId );
-            cache.Set ( group );
+            VATGroup group = BusinessDomain.DataAccessProvider.GetVATGroupById<VATGroup>(groupId);
+            cache.Set(group);
             return group;
         }
 
-        public static VATGroup GetByCode ( string code )
+        public static VATGroup GetByCode(string code)
         {
-            VATGroup group = BusinessDomain.DataAccessProvider.GetVATGroupByCode<VATGroup> ( code );
-            cache.Set ( group );
+            VATGroup group = BusinessDomain.DataAccessProvider.GetVATGroupByCode<VATGroup>(code);
+            cache.Set(group);
             return group;
         }
 
-        public static VATGroup GetByName ( string name )
+        public static VATGroup GetByName(string name)
         {
-            VATGroup group = BusinessDomain.DataAccessProvider.GetVATGroupByName<VATGroup> ( name );
-            cache.Set ( group );
+            VATGroup group = BusinessDomain.DataAccessProvider.GetVATGroupByName<VATGroup>(name);
+            cache.Set(group);
             return group;
         }
 
         /// <summary>
         /// The first group with a zero rate, or null.
         /// </summary>
-        public static VATGroup GetExemptGroup ()
+        public static VATGroup GetExemptGroup()
         {
-            return GetAll ().FirstOrDefault ( g => Number.IsZero ( g.VatValue ) );
+            return GetAll().FirstOrDefault(g => Number.IsZero(g.VatValue));
         }
 
         /// <summary>
         /// The code of the group that a fiscal device tax group stands for: the code of the
         /// stored group with that code, or else the tax group's own letter.
         /// </summary>
-        public static string GetVATCode ( FiscalPrinterTaxGroup taxGroup )
+        public static string GetVATCode(FiscalPrinterTaxGroup taxGroup)
         {
-            string code = taxGroup.ToString ();
-            VATGroup group = cache.GetByCode ( code );
+            string code = taxGroup.ToString();
+            VATGroup group = cache.GetByCode(code);
             return group != null ? group.Code : code;
         }
 
@@ -190,40 +190,40 @@ namespace Warehouse.Business.Entities
 
         #region Validation
 
-        public bool Validate ( ValidateCallback callback, StateHolder state = null )
+        public bool Validate(ValidateCallback callback, StateHolder state = null)
         {
-            return EntityValidation.ValidateNameAndCode ( this, callback, state, (int) ErrorCodes.NameEmpty,
-                                                          "VAT group {0} already exists", ErrorSeverity.Warning, (int) ErrorCodes.NameInUse,
-                                                          "VAT group code {0} is already in use", ErrorSeverity.Error, (int) ErrorCodes.CodeInUse );
+            return EntityValidation.ValidateNameAndCode(this, callback, state, (int)ErrorCodes.NameEmpty,
+                                                          "VAT group {0} already exists", ErrorSeverity.Warning, (int)ErrorCodes.NameInUse,
+                                                          "VAT group code {0} is already in use", ErrorSeverity.Error, (int)ErrorCodes.CodeInUse);
         }
 
         #endregion
 
         #region ICacheableEntity
 
-        public object Clone ()
+        public object Clone()
         {
-            return MemberwiseClone ();
+            return MemberwiseClone();
         }
 
-        public VATGroup GetEntityById ( long entityId )
+        public VATGroup GetEntityById(long entityId)
         {
-            return GetById ( entityId );
+            return GetById(entityId);
         }
 
-        public VATGroup GetEntityByCode ( string entityCode )
+        public VATGroup GetEntityByCode(string entityCode)
         {
-            return GetByCode ( entityCode );
+            return GetByCode(entityCode);
         }
 
-        public VATGroup GetEntityByName ( string entityName )
+        public VATGroup GetEntityByName(string entityName)
         {
-            return GetByName ( entityName );
+            return GetByName(entityName);
         }
 
-        public IEnumerable<VATGroup> GetAllEntities ()
+        public IEnumerable<VATGroup> GetAllEntities()
         {
-            return GetAll ();
+            return GetAll();
         }
 
         #endregion

@@ -14,7 +14,7 @@ namespace Warehouse.Business.Entities
         /// </summary>
         public string GroupPath
         {
-            get { return GroupBase<WorkstationsGroup>.GetPath<WorkstationsGroup> ( Math.Abs ( GroupId ), WorkstationsGroup.Cache ); }
+            get { return GroupBase<WorkstationsGroup>.GetPath<WorkstationsGroup>(Math.Abs(GroupId), WorkstationsGroup.Cache); }
         }
     }
 }

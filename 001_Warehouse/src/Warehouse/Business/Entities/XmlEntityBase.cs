@@ -26,7 +26,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The list waiting to be written by a lazy commit.
         /// </summary>
-        private static T [] pendingCommit;
+        private static T[] pendingCommit;
 
         #endregion
 
@@ -42,11 +42,11 @@ namespace Warehouse.Business.Entities
             get => id;
             set
             {
-                if ( id == value )
+                if (id == value)
                     return;
 
                 id = value;
-                OnPropertyChanged ( nameof ( Id ) );
+                OnPropertyChanged(nameof(Id));
             }
         }
 
@@ -62,12 +62,12 @@ namespace Warehouse.Business.Entities
             set
             {
                 value = value ?? string.Empty;
-                if ( databaseProfile == value )
+                if (databaseProfile == value)
                     return;
 
-                lock ( WriteLock )
+                lock (WriteLock)
                 {
-                    FlushCache ();
+                    FlushCache();
                     databaseProfile = value;
                     EntityCache = null;
                 }
@@ -85,7 +85,7 @@ namespace Warehouse.Business.Entities
         /// The cached list; a derived type keeps it in a static field and returns
         /// <see cref="GetEntityCache"/> of it, so that a stale list reads as null.
         /// </summary>
-        protected abstract T [] EntityCache { get; set; }
+        protected abstract T[] EntityCache { get; set; }
 
         /// <summary>
         /// Lock that serializes reads and writes of the list.
@@ -95,7 +95,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The list used when nothing is stored yet.
         /// </summary>
-        protected virtual T [] DefaultEntities => new T [0];
+        protected virtual T[] DefaultEntities => new T[0];
 
         /// <summary>
         /// True when each workstation keeps its own list.
@@ -129,9 +129,9 @@ namespace Warehouse.Business.Entities
 
         #endregion
 
-        protected void OnPropertyChanged ( string propertyName )
+        protected void OnPropertyChanged(string propertyName)
         {
-            PropertyChanged?.Invoke ( this, new PropertyChangedEventArgs ( propertyName ) );
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         #region Cache helpers
@@ -140,15 +140,15 @@ namespace Warehouse.Business.Entities
         /// Returns the cached list, or null when there is none, when its refresh time has passed, or
         /// when a refresh of the category was requested (for example by a sync) after it was built.
         /// </summary>
-        protected T [] GetEntityCache ( T [] cache, DateTime lastRefresh, DateTime? nextRefresh )
+        protected T[] GetEntityCache(T[] cache, DateTime lastRefresh, DateTime? nextRefresh)
         {
-            if ( cache == null )
+            if (cache == null)
                 return null;
 
-            if ( nextRefresh.HasValue && nextRefresh.Value <= DateTime.Now )
+            if (nextRefresh.HasValue && nextRefresh.Value <= DateTime.Now)
                 return null;
 
-            if ( CustomConfig.GetLastRefreshRequest ( DatabaseCategory ) > lastRefresh )
+            if (CustomConfig.GetLastRefreshRequest(DatabaseCategory) > lastRefresh)
                 return null;
 
             return cache;
@@ -157,9 +157,9 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The time at which a list cached now must be read again.
         /// </summary>
-        protected DateTime? GetNextCacheRefresh ( int milliseconds )
+        protected DateTime? GetNextCacheRefresh(int milliseconds)
         {
-            return DateTime.Now.AddMilliseconds ( milliseconds );
+            return DateTime.Now.AddMilliseconds(milliseconds);
         }
 
         private static long? CurrentWorkstationId
@@ -167,7 +167,7 @@ namespace Warehouse.Business.Entities
             get
             {
                 var workstation = BusinessDomain.CurrentWorkstation;
-                return workstation != null && workstation.Id > 0 ? workstation.Id : (long?) null;
+                return workstation != null && workstation.Id > 0 ? workstation.Id : (long?)null;
             }
         }
 
@@ -180,58 +180,58 @@ namespace Warehouse.Business.Entities
         /// storage. The cached instances are returned, so changes made to them are seen by every
         /// caller.
         /// </summary>
-        protected IEnumerable<T> GetAllEntities ( bool useCache )
+        protected IEnumerable<T> GetAllEntities(bool useCache)
         {
-            lock ( WriteLock )
+            lock (WriteLock)
             {
-                T [] cache = useCache ? EntityCache : null;
-                if ( cache != null && ( !WorkstationSpecific || LastDatabaseWorkstationId == CurrentWorkstationId ) )
+                T[] cache = useCache ? EntityCache : null;
+                if (cache != null && (!WorkstationSpecific || LastDatabaseWorkstationId == CurrentWorkstationId))
                     return cache;
 
                 // Changes still waiting for a lazy commit are written before the list is read back.
-                FlushCache ();
+                FlushCache();
 
-                cache = LoadEntities ();
+                cache = LoadEntities();
                 EntityCache = cache;
                 return cache;
             }
         }
 
-        private T [] LoadEntities ()
+        private T[] LoadEntities()
         {
-            if ( BusinessDomain.DataAccessProvider != null )
+            if (BusinessDomain.DataAccessProvider != null)
             {
                 long? workstationId = WorkstationSpecific ? CurrentWorkstationId : null;
                 LastDatabaseWorkstationId = workstationId;
 
-                T [] stored = CustomConfig.Get<T> ( DatabaseCategory, DatabaseProfile, null, null, workstationId, false );
+                T[] stored = CustomConfig.Get<T>(DatabaseCategory, DatabaseProfile, null, null, workstationId, false);
                 // An empty stored list stays empty; the file and the defaults are used only when the
                 // list was never stored.
-                if ( stored.Length > 0 || CustomConfig.Get ( DatabaseCategory, DatabaseProfile, null, string.Empty, null, workstationId, false ).Count > 0 )
+                if (stored.Length > 0 || CustomConfig.Get(DatabaseCategory, DatabaseProfile, null, string.Empty, null, workstationId, false).Count > 0)
                     return stored;
             }
 
-            T [] fromFile = LoadEntitiesFile ();
-            if ( fromFile != null )
+            T[] fromFile = LoadEntitiesFile();
+            if (fromFile != null)
                 return fromFile;
 
-            return ( DefaultEntities ?? new T [0] ).Select ( e => (T) e.Clone () ).ToArray ();
+            return (DefaultEntities ?? new T[0]).Select(e => (T)e.Clone()).ToArray();
         }
 
-        private T [] LoadEntitiesFile ()
+        private T[] LoadEntitiesFile()
         {
             string file = EntitiesFile;
-            if ( string.IsNullOrEmpty ( file ) || !File.Exists ( file ) )
+            if (string.IsNullOrEmpty(file) || !File.Exists(file))
                 return null;
 
             try
             {
-                using ( var stream = File.OpenRead ( file ) )
-                    return (T []) new XmlSerializer ( typeof ( T [] ) ).Deserialize ( stream );
+                using (var stream = File.OpenRead(file))
+                    return (T[])new XmlSerializer(typeof(T[])).Deserialize(stream);
             }
-            catch ( Exception ex )
+            catch (Exception ex)
             {
-                ErrorHandling.LogException ( ex );
+                ErrorHandling.LogException(ex);
                 return null;
             }
         }
@@ -240,76 +240,76 @@ namespace Warehouse.Business.Entities
         /// Adds this entity to the list of its type, or replaces the entity with the same id, and
         /// saves the list. An entity without an id (0 or less) gets the next free one.
         /// </summary>
-        public void CommitChanges ()
+        public void CommitChanges()
         {
-            lock ( WriteLock )
+            lock (WriteLock)
             {
-                List<T> all = GetAllEntities ( true ).ToList ();
-                if ( id <= 0 )
-                    Id = all.Count == 0 ? 1 : Math.Max ( all.Max ( e => e.id ), 0 ) + 1;
+                List<T> all = GetAllEntities(true).ToList();
+                if (id <= 0)
+                    Id = all.Count == 0 ? 1 : Math.Max(all.Max(e => e.id), 0) + 1;
 
-                int index = all.FindIndex ( e => e.id == id );
-                if ( index >= 0 )
-                    all [index] = (T) this;
+                int index = all.FindIndex(e => e.id == id);
+                if (index >= 0)
+                    all[index] = (T)this;
                 else
-                    all.Add ( (T) this );
+                    all.Add((T)this);
 
-                Commit ( all.ToArray () );
+                Commit(all.ToArray());
             }
         }
 
         /// <summary>
         /// Removes the entity with the given id from the list of its type and saves the list.
         /// </summary>
-        protected void DeleteEntity ( long entityId )
+        protected void DeleteEntity(long entityId)
         {
-            lock ( WriteLock )
+            lock (WriteLock)
             {
-                T [] all = GetAllEntities ( true ).ToArray ();
-                if ( all.All ( e => e.id != entityId ) )
+                T[] all = GetAllEntities(true).ToArray();
+                if (all.All(e => e.id != entityId))
                     return;
 
-                Commit ( all.Where ( e => e.id != entityId ).ToArray () );
+                Commit(all.Where(e => e.id != entityId).ToArray());
             }
         }
 
         /// <summary>
         /// Writes at once a list that is waiting for a lazy commit.
         /// </summary>
-        protected void FlushCache ()
+        protected void FlushCache()
         {
             // The list lock is taken before the debouncer's own lock, in the same order as a commit.
-            lock ( WriteLock )
-                CommitDebouncer?.ExecuteIfDebouncing ();
+            lock (WriteLock)
+                CommitDebouncer?.ExecuteIfDebouncing();
         }
 
-        private void Commit ( T [] entities )
+        private void Commit(T[] entities)
         {
             EntityCache = entities;
             pendingCommit = entities;
 
-            if ( !LazyCommit )
+            if (!LazyCommit)
             {
-                SavePending ();
+                SavePending();
                 return;
             }
 
-            if ( CommitDebouncer == null )
-                CommitDebouncer = new DebounceHelper ( SavePending );
+            if (CommitDebouncer == null)
+                CommitDebouncer = new DebounceHelper(SavePending);
 
-            CommitDebouncer.Signal ();
+            CommitDebouncer.Signal();
         }
 
-        private void SavePending ()
+        private void SavePending()
         {
-            lock ( WriteLock )
+            lock (WriteLock)
             {
-                T [] entities = pendingCommit;
-                if ( entities == null || BusinessDomain.DataAccessProvider == null )
+                T[] entities = pendingCommit;
+                if (entities == null || BusinessDomain.DataAccessProvider == null)
                     return;
 
                 long? workstationId = WorkstationSpecific ? CurrentWorkstationId : null;
-                CustomConfig.CommitChanges ( entities, DatabaseCategory, DatabaseProfile, null, null, workstationId );
+                CustomConfig.CommitChanges(entities, DatabaseCategory, DatabaseProfile, null, null, workstationId);
                 LastDatabaseWorkstationId = workstationId;
                 pendingCommit = null;
             }
@@ -320,19 +320,19 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// Equal when both are the same entity or have the same id. Derived types add their fields.
         /// </summary>
-        public virtual bool Equals ( T a, T b )
+        public virtual bool Equals(T a, T b)
         {
-            if ( ReferenceEquals ( a, b ) )
+            if (ReferenceEquals(a, b))
                 return true;
-            if ( ReferenceEquals ( a, null ) || ReferenceEquals ( b, null ) )
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
                 return false;
 
             return a.id == b.id;
         }
 
-        public virtual object Clone ()
+        public virtual object Clone()
         {
-            return MemberwiseClone ();
+            return MemberwiseClone();
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Warehouse.Business.Operations
     /// </summary>
     public class Customer
     {
-        public Customer ( Partner partner, Operation operation )
+        public Customer(Partner partner, Operation operation)
         {
             Partner = partner;
             Operation = operation;
@@ -24,12 +24,12 @@ namespace Warehouse.Business.Operations
 
         public string OperationNumberText
         {
-            get { return Operation == null ? string.Empty : Operation.GetFormattedOperationNumber ( Operation.Id ); }
+            get { return Operation == null ? string.Empty : Operation.GetFormattedOperationNumber(Operation.Id); }
         }
 
         public string OperatorText
         {
-            get { return Operation == null ? string.Empty : Operation.UserName2 ?? User.Cache.GetById ( Operation.UserId )?.Name; }
+            get { return Operation == null ? string.Empty : Operation.UserName2 ?? User.Cache.GetById(Operation.UserId)?.Name; }
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Warehouse.Business.Operations
         /// </summary>
         public long NumberOfPeople
         {
-            get { return Operation?.GetIntPropertyValue ( OperationProperty.NUMBER_OF_PEOPLE_KEY ) ?? 0; }
+            get { return Operation?.GetIntPropertyValue(OperationProperty.NUMBER_OF_PEOPLE_KEY) ?? 0; }
         }
     }
 }

@@ -71,8 +71,8 @@ namespace Warehouse.Business.Operations
         protected long? childLocationId;
         protected bool? usePriceIn;
         protected internal List<OperationProperty> properties;
-        protected internal List<Payment> payments = new List<Payment> ();
-        protected List<long> appliedPriceRules = new List<long> ();
+        protected internal List<Payment> payments = new List<Payment>();
+        protected List<long> appliedPriceRules = new List<long>();
         protected Payment debt;
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -84,7 +84,7 @@ namespace Warehouse.Business.Operations
 
         #region Header
 
-        [DbColumn ( DataField.OperationNumber )]
+        [DbColumn(DataField.OperationNumber)]
         public long Id
         {
             get { return id; }
@@ -94,18 +94,18 @@ namespace Warehouse.Business.Operations
                     return;
 
                 id = value;
-                OnPropertyChanged ( nameof ( Id ) );
+                OnPropertyChanged(nameof(Id));
             }
         }
 
-        [DbColumn ( DataField.OperationType )]
+        [DbColumn(DataField.OperationType)]
         public OperationType OperationType
         {
             get { return operationType; }
             set { operationType = value; }
         }
 
-        [DbColumn ( DataField.PartnerId )]
+        [DbColumn(DataField.PartnerId)]
         public long PartnerId
         {
             get { return partnerId; }
@@ -116,11 +116,11 @@ namespace Warehouse.Business.Operations
 
                 partnerId = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( PartnerId ) );
+                OnPropertyChanged(nameof(PartnerId));
             }
         }
 
-        [DbColumn ( DataField.LocationId )]
+        [DbColumn(DataField.LocationId)]
         public long LocationId
         {
             get { return locationId; }
@@ -131,11 +131,11 @@ namespace Warehouse.Business.Operations
 
                 locationId = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( LocationId ) );
+                OnPropertyChanged(nameof(LocationId));
             }
         }
 
-        [DbColumn ( DataField.UserId )]
+        [DbColumn(DataField.UserId)]
         public long UserId
         {
             get { return userId; }
@@ -146,7 +146,7 @@ namespace Warehouse.Business.Operations
 
                 userId = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( UserId ) );
+                OnPropertyChanged(nameof(UserId));
             }
         }
 
@@ -154,21 +154,21 @@ namespace Warehouse.Business.Operations
         /// The user who was logged in when the operation was saved (UserId is the operator it is
         /// made for).
         /// </summary>
-        [DbColumn ( DataField.OperationsUser )]
+        [DbColumn(DataField.OperationsUser)]
         public long LoggedInUserId
         {
             get { return loggedInUserId; }
             set { loggedInUserId = value; }
         }
 
-        [DbColumn ( DataField.WorkstationId )]
+        [DbColumn(DataField.WorkstationId)]
         public long? WorkstationId
         {
             get { return workstationId; }
             set { workstationId = value; }
         }
 
-        [DbColumn ( DataField.OperationDate )]
+        [DbColumn(DataField.OperationDate)]
         public DateTime Date
         {
             get { return date; }
@@ -179,7 +179,7 @@ namespace Warehouse.Business.Operations
 
                 date = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( Date ) );
+                OnPropertyChanged(nameof(Date));
             }
         }
 
@@ -192,18 +192,18 @@ namespace Warehouse.Business.Operations
             get
             {
                 DateTime created = CreatedAt;
-                return created == DateTime.MinValue ? date : date.Date.Add ( created.TimeOfDay );
+                return created == DateTime.MinValue ? date : date.Date.Add(created.TimeOfDay);
             }
         }
 
-        [DbColumn ( DataField.CreatedAt )]
+        [DbColumn(DataField.CreatedAt)]
         public virtual DateTime CreatedAt
         {
             get { return createdAt; }
             set { createdAt = value; }
         }
 
-        [DbColumn ( DataField.TimeStamp )]
+        [DbColumn(DataField.TimeStamp)]
         public DateTime TimeStamp
         {
             get { return timeStamp; }
@@ -219,14 +219,14 @@ namespace Warehouse.Business.Operations
                     return;
 
                 state = value;
-                OnPropertyChanged ( nameof ( State ) );
+                OnPropertyChanged(nameof(State));
             }
         }
 
         [JsonIgnore]
         public bool IsDirty
         {
-            get { return isDirty || DetailsBase.Any ( d => d.IsDirty ) || AdditionalDetailsBase.Any ( d => d.IsDirty ); }
+            get { return isDirty || DetailsBase.Any(d => d.IsDirty) || AdditionalDetailsBase.Any(d => d.IsDirty); }
             set
             {
                 isDirty = value;
@@ -250,28 +250,28 @@ namespace Warehouse.Business.Operations
 
                 note = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( Note ) );
+                OnPropertyChanged(nameof(Note));
             }
         }
 
         /// <summary>
         /// Name of the location (as printed).
         /// </summary>
-        [DbColumn ( DataField.LocationName, true )]
+        [DbColumn(DataField.LocationName, true)]
         public string Location2
         {
             get { return location2; }
             set { location2 = value; }
         }
 
-        [DbColumn ( DataField.PartnerName, true )]
+        [DbColumn(DataField.PartnerName, true)]
         public string PartnerName2
         {
             get { return partnerName2; }
             set { partnerName2 = value; }
         }
 
-        [DbColumn ( DataField.UserName, true )]
+        [DbColumn(DataField.UserName, true)]
         public string UserName2
         {
             get { return userName2; }
@@ -284,24 +284,24 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public string UserName
         {
-            get { return userName2 ?? User.Cache.GetById ( userId )?.Name; }
+            get { return userName2 ?? User.Cache.GetById(userId)?.Name; }
         }
 
-        [DbColumn ( DataField.OperationDetailReferenceId, true )]
+        [DbColumn(DataField.OperationDetailReferenceId, true)]
         public virtual long ReferenceDocumentId
         {
             get { return referenceDocumentId; }
             set { referenceDocumentId = value; }
         }
 
-        [DbColumn ( DataField.CurrencyId )]
+        [DbColumn(DataField.CurrencyId)]
         public virtual long? CurrencyId
         {
             get { return currencyId; }
             set { currencyId = value; }
         }
 
-        [DbColumn ( DataField.CurrencyRate )]
+        [DbColumn(DataField.CurrencyRate)]
         public virtual double? CurrencyRate
         {
             get { return currencyRate; }
@@ -317,7 +317,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public string FormattedOperationNumber
         {
-            get { return GetFormattedOperationNumber ( id ); }
+            get { return GetFormattedOperationNumber(id); }
         }
 
         #endregion
@@ -335,7 +335,7 @@ namespace Warehouse.Business.Operations
         /// the operation.
         /// </summary>
         [JsonIgnore]
-        public List<Payment> ExternalPayments { get; } = new List<Payment> ();
+        public List<Payment> ExternalPayments { get; } = new List<Payment>();
 
         /// <summary>
         /// The due payment of the operation: what the partner owes or is owed.
@@ -393,37 +393,37 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public virtual IList<OperationDetail> DetailsBase
         {
-            get { return new List<OperationDetail> (); }
+            get { return new List<OperationDetail>(); }
         }
 
         [JsonIgnore]
         public virtual IList<OperationDetail> AdditionalDetailsBase
         {
-            get { return new List<OperationDetail> (); }
+            get { return new List<OperationDetail>(); }
         }
 
         [JsonIgnore]
         public virtual PriceType TotalsPriceType
         {
-            get { return GetUsePriceIn () ? PriceType.PurchaseTotal : PriceType.SaleTotal; }
+            get { return GetUsePriceIn() ? PriceType.PurchaseTotal : PriceType.SaleTotal; }
         }
 
         [JsonIgnore]
         public virtual double Total
         {
-            get { return Currency.Round ( DetailsBase.Sum ( d => d.Total ), TotalsPriceType ); }
+            get { return Currency.Round(DetailsBase.Sum(d => d.Total), TotalsPriceType); }
         }
 
         [JsonIgnore]
         public virtual double VAT
         {
-            get { return Currency.Round ( DetailsBase.Sum ( d => d.TotalVAT ), TotalsPriceType ); }
+            get { return Currency.Round(DetailsBase.Sum(d => d.TotalVAT), TotalsPriceType); }
         }
 
         [JsonIgnore]
         public virtual double TotalPlusVAT
         {
-            get { return Currency.Round ( DetailsBase.Sum ( d => d.TotalPlusVAT ), TotalsPriceType ); }
+            get { return Currency.Round(DetailsBase.Sum(d => d.TotalPlusVAT), TotalsPriceType); }
         }
 
         /// <summary>
@@ -434,12 +434,12 @@ namespace Warehouse.Business.Operations
         {
             get
             {
-                var result = new Dictionary<double, double> ();
+                var result = new Dictionary<double, double>();
                 foreach (OperationDetail detail in DetailsBase)
                 {
                     double sum;
-                    result.TryGetValue ( detail.VatPercent, out sum );
-                    result [detail.VatPercent] = sum + detail.TotalPlusVAT;
+                    result.TryGetValue(detail.VatPercent, out sum);
+                    result[detail.VatPercent] = sum + detail.TotalPlusVAT;
                 }
 
                 return result;
@@ -452,27 +452,27 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public bool IsVATExempt
         {
-            get { return DetailsBase.All ( d => Number.IsZero ( d.VatPercent ) ); }
+            get { return DetailsBase.All(d => Number.IsZero(d.VatPercent)); }
         }
 
-        public virtual bool GetUsePriceIn ()
+        public virtual bool GetUsePriceIn()
         {
-            return usePriceIn ?? GetOperationTypeUsesPriceIn ( operationType );
+            return usePriceIn ?? GetOperationTypeUsesPriceIn(operationType);
         }
 
-        public virtual PriceGroup GetPriceGroup ()
+        public virtual PriceGroup GetPriceGroup()
         {
-            Partner partner = Partner.Cache.GetById ( partnerId );
+            Partner partner = Partner.Cache.GetById(partnerId);
             if (partner != null && partner.PriceGroup != PriceGroup.RegularPrice)
                 return partner.PriceGroup;
 
-            Location location = Location.Cache.GetById ( locationId );
+            Location location = Location.Cache.GetById(locationId);
             return location != null ? location.PriceGroup : PriceGroup.RegularPrice;
         }
 
-        public virtual long GetDefaultPaymentTypeId ()
+        public virtual long GetDefaultPaymentTypeId()
         {
-            return DefaultPaymentTypeId ();
+            return DefaultPaymentTypeId();
         }
 
         #endregion
@@ -485,62 +485,62 @@ namespace Warehouse.Business.Operations
             get
             {
                 if (properties == null)
-                    LoadAllProperties ();
+                    LoadAllProperties();
 
-                return properties ?? (properties = new List<OperationProperty> ());
+                return properties ?? (properties = new List<OperationProperty>());
             }
         }
 
         /// <summary>
         /// Loads the operation's own properties (not the details') from the database.
         /// </summary>
-        public virtual void LoadAllProperties ()
+        public virtual void LoadAllProperties()
         {
             properties = id > 0
-                ? OperationProperty.GetAll ( operationType: operationType, operationId: id ).Where ( p => p.OperationDetailId == null ).ToList ()
-                : new List<OperationProperty> ();
+                ? OperationProperty.GetAll(operationType: operationType, operationId: id).Where(p => p.OperationDetailId == null).ToList()
+                : new List<OperationProperty>();
         }
 
-        protected OperationProperty GetProperty ( string key )
+        protected OperationProperty GetProperty(string key)
         {
-            return Properties.FirstOrDefault ( p => p.Key == key );
+            return Properties.FirstOrDefault(p => p.Key == key);
         }
 
-        public string GetStringPropertyValue ( string key )
+        public string GetStringPropertyValue(string key)
         {
-            return GetProperty ( key )?.StringValue;
+            return GetProperty(key)?.StringValue;
         }
 
-        public long? GetIntPropertyValue ( string key )
+        public long? GetIntPropertyValue(string key)
         {
-            return GetProperty ( key )?.IntValue;
+            return GetProperty(key)?.IntValue;
         }
 
-        public DateTime? GetDateTimePropertyValue ( string key )
+        public DateTime? GetDateTimePropertyValue(string key)
         {
-            return GetProperty ( key )?.DateValue;
+            return GetProperty(key)?.DateValue;
         }
 
         /// <summary>
         /// Properties taken out of the operation; the saved ones are deleted when the properties
         /// are committed.
         /// </summary>
-        protected internal List<OperationProperty> removedProperties = new List<OperationProperty> ();
+        protected internal List<OperationProperty> removedProperties = new List<OperationProperty>();
 
         /// <summary>
         /// Sets the value of the property with the key, adding the property when missing. A null
         /// value removes it. Returns true when the stored value changed.
         /// </summary>
-        public bool SetPropertyValue ( string key, object value, bool markDirty = true )
+        public bool SetPropertyValue(string key, object value, bool markDirty = true)
         {
-            OperationProperty property = GetProperty ( key );
+            OperationProperty property = GetProperty(key);
             if (value == null)
             {
                 if (property == null)
                     return false;
 
-                Properties.Remove ( property );
-                removedProperties.Add ( property );
+                Properties.Remove(property);
+                removedProperties.Add(property);
                 if (markDirty)
                     isDirty = true;
                 return true;
@@ -549,10 +549,10 @@ namespace Warehouse.Business.Operations
             if (property == null)
             {
                 property = new OperationProperty { Key = key, OperationType = operationType };
-                Properties.Add ( property );
+                Properties.Add(property);
             }
 
-            bool changed = SetPropertyObjectValue ( property, value );
+            bool changed = SetPropertyObjectValue(property, value);
             if (changed && markDirty)
                 isDirty = true;
 
@@ -564,7 +564,7 @@ namespace Warehouse.Business.Operations
         /// flags as IntValue, other numbers as NumberValue, dates as DateValue, the rest as text.
         /// Returns true when the value changed.
         /// </summary>
-        internal static bool SetPropertyObjectValue ( OperationProperty property, object value )
+        internal static bool SetPropertyObjectValue(OperationProperty property, object value)
         {
             switch (value)
             {
@@ -576,13 +576,13 @@ namespace Warehouse.Business.Operations
                 case double _:
                 case float _:
                 case decimal _:
-                    double numberValue = Convert.ToDouble ( value );
+                    double numberValue = Convert.ToDouble(value);
                     if (property.NumberValue == numberValue)
                         return false;
                     property.NumberValue = numberValue;
                     return true;
                 case bool boolValue:
-                    return SetPropertyObjectValue ( property, boolValue ? 1L : 0L );
+                    return SetPropertyObjectValue(property, boolValue ? 1L : 0L);
                 case string stringValue:
                     if (property.StringValue == stringValue)
                         return false;
@@ -591,14 +591,14 @@ namespace Warehouse.Business.Operations
                 default:
                     if (value is Enum || value is IConvertible)
                     {
-                        long intValue = Convert.ToInt64 ( value );
+                        long intValue = Convert.ToInt64(value);
                         if (property.IntValue == intValue)
                             return false;
                         property.IntValue = intValue;
                         return true;
                     }
 
-                    string text = value.ToString ();
+                    string text = value.ToString();
                     if (property.StringValue == text)
                         return false;
                     property.StringValue = text;
@@ -609,30 +609,30 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Saves one property, with the change tracking of the data provider off when asked.
         /// </summary>
-        internal static void CommitProperty ( OperationProperty property, bool trackChanges )
+        internal static void CommitProperty(OperationProperty property, bool trackChanges)
         {
             if (trackChanges)
             {
-                property.CommitChanges ();
+                property.CommitChanges();
                 return;
             }
 
-            BusinessDomain.DataAccessProvider.DisableTracking ();
+            BusinessDomain.DataAccessProvider.DisableTracking();
             try
             {
-                property.CommitChanges ();
+                property.CommitChanges();
             }
             finally
             {
-                BusinessDomain.DataAccessProvider.EnableTracking ();
+                BusinessDomain.DataAccessProvider.EnableTracking();
             }
         }
 
-        public virtual void BeforePropertyCommit ( OperationProperty property )
+        public virtual void BeforePropertyCommit(OperationProperty property)
         {
         }
 
-        public virtual void AfterPropertyCommit ( OperationProperty property )
+        public virtual void AfterPropertyCommit(OperationProperty property)
         {
         }
 
@@ -647,31 +647,31 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Saves the operation; only an operation of a given kind (Sale, Purchase, ...) can be saved.
         /// </summary>
-        public virtual void Commit ()
+        public virtual void Commit()
         {
-            throw new NotSupportedException ( "Only an operation of a given kind can be saved." );
+            throw new NotSupportedException("Only an operation of a given kind can be saved.");
         }
 
-        public virtual void LoadDetails ( bool loadCorrections )
+        public virtual void LoadDetails(bool loadCorrections)
         {
         }
 
-        public virtual object Clone ()
+        public virtual object Clone()
         {
-            return MemberwiseClone ();
+            return MemberwiseClone();
         }
 
-        public virtual bool RemoveDetail ( int index, bool logChange = true )
-        {
-            return false;
-        }
-
-        public virtual bool RemoveAdditionalDetail ( int index )
+        public virtual bool RemoveDetail(int index, bool logChange = true)
         {
             return false;
         }
 
-        public virtual void CommitPayments ()
+        public virtual bool RemoveAdditionalDetail(int index)
+        {
+            return false;
+        }
+
+        public virtual void CommitPayments()
         {
         }
 
@@ -679,27 +679,27 @@ namespace Warehouse.Business.Operations
         /// Annuls the operation: its quantities go back to zero and it is saved, so stock and
         /// payments are restored. Only an operation of a given kind can be annulled.
         /// </summary>
-        public virtual void Annul ()
+        public virtual void Annul()
         {
-            throw new NotSupportedException ( "Only an operation of a given kind can be annulled." );
+            throw new NotSupportedException("Only an operation of a given kind can be annulled.");
         }
 
         /// <summary>
         /// True when the saved copy differs from this one (another device changed it). When
         /// showAppropriateMessage is set, the user is told why.
         /// </summary>
-        public virtual bool CheckForSavedModification ( bool showAppropriateMessage = true, bool silently = false )
+        public virtual bool CheckForSavedModification(bool showAppropriateMessage = true, bool silently = false)
         {
             if (id <= 0)
                 return false;
 
-            Operation saved = GetById ( operationType, id );
+            Operation saved = GetById(operationType, id);
             if (saved == null)
                 return false;
 
             bool modified = saved.TimeStamp > timeStamp && timeStamp != DateTime.MinValue;
             if (modified && showAppropriateMessage && !silently)
-                BusinessDomain.OnErrorMessage ( new MessageEventArgs ( Translator.GetString ( "The document was changed on another device." ), ErrorSeverity.Warning ) );
+                BusinessDomain.OnErrorMessage(new MessageEventArgs(Translator.GetString("The document was changed on another device."), ErrorSeverity.Warning));
 
             return modified;
         }
@@ -707,33 +707,33 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Saves a pending (parked) operation as a normal saved one.
         /// </summary>
-        public virtual void CommitPendingAsSaved ()
+        public virtual void CommitPendingAsSaved()
         {
             if (state != OperationState.Pending)
                 return;
 
-            LoadDetails ( false );
+            LoadDetails(false);
             state = OperationState.Saved;
             isPendingEdit = false;
-            Commit ();
+            Commit();
         }
 
         /// <summary>
         /// Reads the id and state of the operation again through the id of its first detail.
         /// Returns false when the operation can no longer be found.
         /// </summary>
-        public bool RefreshIDByDetail ()
+        public bool RefreshIDByDetail()
         {
-            OperationDetail detail = DetailsBase.FirstOrDefault ( d => d.DetailId > 0 );
+            OperationDetail detail = DetailsBase.FirstOrDefault(d => d.DetailId > 0);
             if (detail == null)
                 return id > 0;
 
-            long? newId = GetIdByDetailId ( detail.DetailId );
+            long? newId = GetIdByDetailId(detail.DetailId);
             if (newId == null)
                 return false;
 
             id = newId.Value;
-            Operation saved = GetById ( operationType, id );
+            Operation saved = GetById(operationType, id);
             if (saved == null)
                 return false;
 
@@ -741,23 +741,23 @@ namespace Warehouse.Business.Operations
             return true;
         }
 
-        public virtual long CreateNewId ()
+        public virtual long CreateNewId()
         {
             long numberLocationId = BusinessDomain.AppConfiguration.DocumentNumbersPerLocation ? locationId : 0;
-            return BusinessDomain.DataAccessProvider.CreateNewOperationId ( operationType, numberLocationId, state );
+            return BusinessDomain.DataAccessProvider.CreateNewOperationId(operationType, numberLocationId, state);
         }
 
         #endregion
 
-        protected virtual void OnPropertyChanged ( string property )
+        protected virtual void OnPropertyChanged(string property)
         {
-            PropertyChanged?.Invoke ( this, new PropertyChangedEventArgs ( property ) );
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(property));
         }
 
         #region Static members
 
-        private static readonly Dictionary<OperationType, Func<long, long, Operation>> pendingHandlers = new Dictionary<OperationType, Func<long, long, Operation>> ();
-        private static readonly Dictionary<OperationType, Func<long, Operation>> byIdHandlers = new Dictionary<OperationType, Func<long, Operation>> ();
+        private static readonly Dictionary<OperationType, Func<long, long, Operation>> pendingHandlers = new Dictionary<OperationType, Func<long, long, Operation>>();
+        private static readonly Dictionary<OperationType, Func<long, Operation>> byIdHandlers = new Dictionary<OperationType, Func<long, Operation>>();
         private static bool handlersRegistered;
 
         /// <summary>
@@ -768,7 +768,7 @@ namespace Warehouse.Business.Operations
         {
             get
             {
-                RegisterOperationHandlers ();
+                RegisterOperationHandlers();
                 return pendingHandlers;
             }
         }
@@ -779,7 +779,7 @@ namespace Warehouse.Business.Operations
         /// GetById(long) and GetPending(long, long) loaders is registered under the type its new
         /// instances have. The first class found for a type is kept.
         /// </summary>
-        private static void RegisterOperationHandlers ()
+        private static void RegisterOperationHandlers()
         {
             if (handlersRegistered)
                 return;
@@ -790,71 +790,71 @@ namespace Warehouse.Business.Operations
                     return;
 
                 const BindingFlags flags = BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly;
-                foreach (Type type in typeof ( Operation ).Assembly.GetTypes ().OrderBy ( t => t.FullName ))
+                foreach (Type type in typeof(Operation).Assembly.GetTypes().OrderBy(t => t.FullName))
                 {
-                    if (type.IsAbstract || type.IsGenericTypeDefinition || !typeof ( Operation ).IsAssignableFrom ( type ) || type.GetConstructor ( Type.EmptyTypes ) == null)
+                    if (type.IsAbstract || type.IsGenericTypeDefinition || !typeof(Operation).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null)
                         continue;
 
-                    MethodInfo getById = type.GetMethod ( "GetById", flags, null, new [] { typeof ( long ) }, null );
-                    MethodInfo getPending = type.GetMethod ( "GetPending", flags, null, new [] { typeof ( long ), typeof ( long ) }, null );
+                    MethodInfo getById = type.GetMethod("GetById", flags, null, new[] { typeof(long) }, null);
+                    MethodInfo getPending = type.GetMethod("GetPending", flags, null, new[] { typeof(long), typeof(long) }, null);
                     if (getById == null && getPending == null)
                         continue;
 
-                    OperationType operationType = ((Operation) Activator.CreateInstance ( type )).OperationType;
-                    if (getById != null && typeof ( Operation ).IsAssignableFrom ( getById.ReturnType ) && !byIdHandlers.ContainsKey ( operationType ))
-                        byIdHandlers [operationType] = i => (Operation) getById.Invoke ( null, new object [] { i } );
+                    OperationType operationType = ((Operation)Activator.CreateInstance(type)).OperationType;
+                    if (getById != null && typeof(Operation).IsAssignableFrom(getById.ReturnType) && !byIdHandlers.ContainsKey(operationType))
+                        byIdHandlers[operationType] = i => (Operation)getById.Invoke(null, new object[] { i });
 
-                    if (getPending != null && typeof ( Operation ).IsAssignableFrom ( getPending.ReturnType ) && !pendingHandlers.ContainsKey ( operationType ))
-                        pendingHandlers [operationType] = ( p, l ) => (Operation) getPending.Invoke ( null, new object [] { p, l } );
+                    if (getPending != null && typeof(Operation).IsAssignableFrom(getPending.ReturnType) && !pendingHandlers.ContainsKey(operationType))
+                        pendingHandlers[operationType] = (p, l) => (Operation)getPending.Invoke(null, new object[] { p, l });
                 }
 
                 handlersRegistered = true;
             }
         }
 
-        public static Operation GetById ( OperationType type, long operationId )
+        public static Operation GetById(OperationType type, long operationId)
         {
-            RegisterOperationHandlers ();
+            RegisterOperationHandlers();
             Func<long, Operation> handler;
-            return byIdHandlers.TryGetValue ( type, out handler ) ? handler ( operationId ) : null;
+            return byIdHandlers.TryGetValue(type, out handler) ? handler(operationId) : null;
         }
 
-        public static Operation GetPending ( OperationType type, long partnerId, long locationId )
+        public static Operation GetPending(OperationType type, long partnerId, long locationId)
         {
-            RegisterOperationHandlers ();
+            RegisterOperationHandlers();
             Func<long, long, Operation> handler;
-            return pendingHandlers.TryGetValue ( type, out handler ) ? handler ( partnerId, locationId ) : null;
+            return pendingHandlers.TryGetValue(type, out handler) ? handler(partnerId, locationId) : null;
         }
 
         /// <summary>
         /// Type, partner and location of every pending operation in the database.
         /// </summary>
-        public static IEnumerable<ObjectsContainer<OperationType, long, long>> GetAllPending ()
+        public static IEnumerable<ObjectsContainer<OperationType, long, long>> GetAllPending()
         {
-            return BusinessDomain.DataAccessProvider.GetAllPendingOperations ();
+            return BusinessDomain.DataAccessProvider.GetAllPendingOperations();
         }
 
-        public static long? GetIdByDetailId ( long detailId )
+        public static long? GetIdByDetailId(long detailId)
         {
-            return BusinessDomain.DataAccessProvider.GetOperationId ( detailId );
+            return BusinessDomain.DataAccessProvider.GetOperationId(detailId);
         }
 
         /// <summary>
         /// Operation numbers are shown padded with zeros to the configured width.
         /// </summary>
-        public static string GetFormattedOperationNumber ( object number )
+        public static string GetFormattedOperationNumber(object number)
         {
             long value;
-            if (number == null || number is DBNull || !long.TryParse ( number.ToString (), out value ))
+            if (number == null || number is DBNull || !long.TryParse(number.ToString(), out value))
                 return string.Empty;
 
             if (value < 0)
-                return value.ToString ();
+                return value.ToString();
 
-            return value.ToString ().PadLeft ( OperationNumberLength, '0' );
+            return value.ToString().PadLeft(OperationNumberLength, '0');
         }
 
-        public static bool GetOperationTypeUsesPriceIn ( OperationType type )
+        public static bool GetOperationTypeUsesPriceIn(OperationType type)
         {
             switch (type)
             {
@@ -872,20 +872,20 @@ namespace Warehouse.Business.Operations
             }
         }
 
-        public static long DefaultPaymentTypeId ()
+        public static long DefaultPaymentTypeId()
         {
             // Payment type 1 is cash, the type every database starts with.
             return 1;
         }
 
-        public static void AddNewPriceRuleUsage ( long priceRuleId, long partnerId )
+        public static void AddNewPriceRuleUsage(long priceRuleId, long partnerId)
         {
-            BusinessDomain.DataAccessProvider.AddPriceRuleUsage ( priceRuleId, partnerId, BusinessDomain.Now );
+            BusinessDomain.DataAccessProvider.AddPriceRuleUsage(priceRuleId, partnerId, BusinessDomain.Now);
         }
 
-        public static long CountPriceRuleUsages ( long priceRuleId, long partnerId, DateTime? to )
+        public static long CountPriceRuleUsages(long priceRuleId, long partnerId, DateTime? to)
         {
-            return BusinessDomain.DataAccessProvider.CountPriceRuleUsages ( priceRuleId, partnerId, to );
+            return BusinessDomain.DataAccessProvider.CountPriceRuleUsages(priceRuleId, partnerId, to);
         }
 
         /// <summary>
@@ -893,17 +893,17 @@ namespace Warehouse.Business.Operations
         /// device's own counter (the receipt id of ECRReceipt); the provider may give it alone or
         /// after the serial number ("serial-0000001").
         /// </summary>
-        public static long CreateNewFiscalSaleId ( string deviceSerialNumber )
+        public static long CreateNewFiscalSaleId(string deviceSerialNumber)
         {
-            object id = BusinessDomain.DataAccessProvider.CreateNewFiscalSaleId ( deviceSerialNumber );
-            string text = Convert.ToString ( id, System.Globalization.CultureInfo.InvariantCulture ) ?? string.Empty;
-            int separator = text.LastIndexOf ( '-' );
-            return long.Parse ( separator >= 0 ? text.Substring ( separator + 1 ) : text, System.Globalization.CultureInfo.InvariantCulture );
+            object id = BusinessDomain.DataAccessProvider.CreateNewFiscalSaleId(deviceSerialNumber);
+            string text = Convert.ToString(id, System.Globalization.CultureInfo.InvariantCulture) ?? string.Empty;
+            int separator = text.LastIndexOf('-');
+            return long.Parse(separator >= 0 ? text.Substring(separator + 1) : text, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        public static void OnExternalChange ( HashSet<OperationType> changedOperationTypes )
+        public static void OnExternalChange(HashSet<OperationType> changedOperationTypes)
         {
-            ExternalChange?.Invoke ( null, new OperationExternalChangeEventArgs ( changedOperationTypes ) );
+            ExternalChange?.Invoke(null, new OperationExternalChangeEventArgs(changedOperationTypes));
         }
 
         #endregion

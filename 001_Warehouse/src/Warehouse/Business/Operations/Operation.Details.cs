@@ -17,10 +17,10 @@ namespace Warehouse.Business.Operations
         where T1 : OperationDetail, new()
         where T2 : OperationDetail, new()
     {
-        protected BindList<T1> details = new BindList<T1> ();
-        protected BindList<T2> additionalDetails = new BindList<T2> ();
+        protected BindList<T1> details = new BindList<T1>();
+        protected BindList<T2> additionalDetails = new BindList<T2>();
         protected bool detailsLoaded;
-        private readonly List<T1> removedDetails = new List<T1> ();
+        private readonly List<T1> removedDetails = new List<T1>();
         private bool basePricesOnPricePlusVAT;
 
         #region Data access helpers
@@ -30,29 +30,29 @@ namespace Warehouse.Business.Operations
         /// </summary>
         protected static class ReportProvider
         {
-            public static DataQuery CreateDataQuery ()
+            public static DataQuery CreateDataQuery()
             {
-                return new DataQuery ();
+                return new DataQuery();
             }
         }
 
         /// <summary>
         /// Restricts the query to the partner and location the logged in user is locked to.
         /// </summary>
-        protected static void AddPartnerLocationFilters ( ref DataQuery dataQuery, bool filterPartner = true, bool filterLocation = true )
+        protected static void AddPartnerLocationFilters(ref DataQuery dataQuery, bool filterPartner = true, bool filterLocation = true)
         {
             if (dataQuery == null)
-                dataQuery = new DataQuery ();
+                dataQuery = new DataQuery();
 
             User user = BusinessDomain.LoggedInUser;
             if (user == null)
                 return;
 
             if (filterLocation && user.LockedLocationId > 0)
-                dataQuery.Filters.Add ( new DataFilter ( new DbField ( DataField.LocationId ) ) { Values = new object [] { user.LockedLocationId } } );
+                dataQuery.Filters.Add(new DataFilter(new DbField(DataField.LocationId)) { Values = new object[] { user.LockedLocationId } });
 
             if (filterPartner && user.LockedPartnerId > 0)
-                dataQuery.Filters.Add ( new DataFilter ( new DbField ( DataField.PartnerId ) ) { Values = new object [] { user.LockedPartnerId } } );
+                dataQuery.Filters.Add(new DataFilter(new DbField(DataField.PartnerId)) { Values = new object[] { user.LockedPartnerId } });
         }
 
         #endregion
@@ -62,13 +62,13 @@ namespace Warehouse.Business.Operations
         public BindList<T1> Details
         {
             get { return details; }
-            set { details = value ?? new BindList<T1> (); }
+            set { details = value ?? new BindList<T1>(); }
         }
 
         public BindList<T2> AdditionalDetails
         {
             get { return additionalDetails; }
-            set { additionalDetails = value ?? new BindList<T2> (); }
+            set { additionalDetails = value ?? new BindList<T2>(); }
         }
 
         /// <summary>
@@ -82,12 +82,12 @@ namespace Warehouse.Business.Operations
 
         public override IList<OperationDetail> DetailsBase
         {
-            get { return details.Cast<OperationDetail> ().ToList (); }
+            get { return details.Cast<OperationDetail>().ToList(); }
         }
 
         public override IList<OperationDetail> AdditionalDetailsBase
         {
-            get { return additionalDetails.Cast<OperationDetail> ().ToList (); }
+            get { return additionalDetails.Cast<OperationDetail>().ToList(); }
         }
 
         [JsonIgnore]
@@ -113,22 +113,22 @@ namespace Warehouse.Business.Operations
             }
         }
 
-        public virtual T1 AddNewDetail ()
+        public virtual T1 AddNewDetail()
         {
-            T1 detail = new T1 ();
+            T1 detail = new T1();
             detail.BaseTotalOnPricePlusVAT = basePricesOnPricePlusVAT;
             detail.OperationType = operationType;
-            details.Add ( detail );
+            details.Add(detail);
             isDirty = true;
             return detail;
         }
 
-        public virtual T2 AddNewAdditionalDetail ()
+        public virtual T2 AddNewAdditionalDetail()
         {
-            T2 detail = new T2 ();
+            T2 detail = new T2();
             detail.BaseTotalOnPricePlusVAT = basePricesOnPricePlusVAT;
             detail.OperationType = operationType;
-            additionalDetails.Add ( detail );
+            additionalDetails.Add(detail);
             isDirty = true;
             return detail;
         }
@@ -136,39 +136,39 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Adds a copy of a line of another operation.
         /// </summary>
-        public virtual void AppendDetail ( OperationDetail detail, bool fullCopy )
+        public virtual void AppendDetail(OperationDetail detail, bool fullCopy)
         {
-            T1 newDetail = new T1 ();
-            newDetail.CopyFrom ( detail, fullCopy );
-            details.Add ( newDetail );
+            T1 newDetail = new T1();
+            newDetail.CopyFrom(detail, fullCopy);
+            details.Add(newDetail);
         }
 
-        public override bool RemoveDetail ( int index, bool logChange = true )
+        public override bool RemoveDetail(int index, bool logChange = true)
         {
             if (index < 0 || index >= details.Count)
                 return false;
 
-            T1 detail = details [index];
+            T1 detail = details[index];
             if (logChange && detail.DetailId > 0 && id > 0)
-                ApplicationLogEntry.AddNew ( string.Format ( "{0} {1}{2}{3}: {4} -> 0", Translator.GetOperationTypeName ( operationType ), GetFormattedOperationNumber ( id ), LogDelimiter, detail.ItemName, detail.Quantity ) );
+                ApplicationLogEntry.AddNew(string.Format("{0} {1}{2}{3}: {4} -> 0", Translator.GetOperationTypeName(operationType), GetFormattedOperationNumber(id), LogDelimiter, detail.ItemName, detail.Quantity));
 
-            details.RemoveAt ( index );
+            details.RemoveAt(index);
             if (detail.DetailId > 0)
             {
                 detail.Quantity = 0;
-                removedDetails.Add ( detail );
+                removedDetails.Add(detail);
             }
 
             isDirty = true;
             return true;
         }
 
-        public override bool RemoveAdditionalDetail ( int index )
+        public override bool RemoveAdditionalDetail(int index)
         {
             if (index < 0 || index >= additionalDetails.Count)
                 return false;
 
-            additionalDetails.RemoveAt ( index );
+            additionalDetails.RemoveAt(index);
             isDirty = true;
             return true;
         }
@@ -176,27 +176,27 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Removes every line; saved lines are kept in RemovedDetails so the commit zeroes them.
         /// </summary>
-        public void ClearDetails ( bool logChanges = false )
+        public void ClearDetails(bool logChanges = false)
         {
             for (int i = details.Count - 1; i >= 0; i--)
-                RemoveDetail ( i, logChanges );
+                RemoveDetail(i, logChanges);
         }
 
-        public override void LoadDetails ( bool loadCorrections )
+        public override void LoadDetails(bool loadCorrections)
         {
-            LoadDetailsInternal ( loadCorrections );
+            LoadDetailsInternal(loadCorrections);
         }
 
-        protected virtual void LoadDetailsInternal ( bool loadCorrections )
+        protected virtual void LoadDetailsInternal(bool loadCorrections)
         {
             if (detailsLoaded)
                 return;
 
-            details.Clear ();
+            details.Clear();
             if (id > 0)
-                details.AddRange ( BusinessDomain.DataAccessProvider.GetOperationDetailsById<T1> ( operationType, id, partnerId, locationId, date, userId, loggedInUserId, BusinessDomain.AppConfiguration.ItemsManagementUseLots, loadCorrections ) );
+                details.AddRange(BusinessDomain.DataAccessProvider.GetOperationDetailsById<T1>(operationType, id, partnerId, locationId, date, userId, loggedInUserId, BusinessDomain.AppConfiguration.ItemsManagementUseLots, loadCorrections));
 
-            OnDetailsLoaded ();
+            OnDetailsLoaded();
             IsDirty = false;
             detailsLoaded = true;
         }
@@ -205,32 +205,32 @@ namespace Warehouse.Business.Operations
         /// Called when the lines were read from the database: they remember the values they were
         /// loaded with.
         /// </summary>
-        public virtual void OnDetailsLoaded ()
+        public virtual void OnDetailsLoaded()
         {
             foreach (T1 detail in details)
             {
                 detail.BaseTotalOnPricePlusVAT = basePricesOnPricePlusVAT;
                 detail.OperationType = operationType;
-                detail.OnLoaded ();
+                detail.OnLoaded();
             }
 
             foreach (T2 detail in additionalDetails)
             {
                 detail.BaseTotalOnPricePlusVAT = basePricesOnPricePlusVAT;
                 detail.OperationType = operationType;
-                detail.OnLoaded ();
+                detail.OnLoaded();
             }
         }
 
         /// <summary>
         /// Merged pending lines (DetailId 0 after a merge) must not be saved twice.
         /// </summary>
-        protected void RemoveMergedPendingDetail<T> ( IList<T> list ) where T : OperationDetail
+        protected void RemoveMergedPendingDetail<T>(IList<T> list) where T : OperationDetail
         {
             for (int i = list.Count - 1; i >= 0; i--)
             {
-                if (list [i].DetailId == 0 && Number.IsZero ( list [i].Quantity ))
-                    list.RemoveAt ( i );
+                if (list[i].DetailId == 0 && Number.IsZero(list[i].Quantity))
+                    list.RemoveAt(i);
             }
         }
 
@@ -240,17 +240,17 @@ namespace Warehouse.Business.Operations
 
         public override double Total
         {
-            get { return Currency.Round ( details.Sum ( d => d.Total ), TotalsPriceType ); }
+            get { return Currency.Round(details.Sum(d => d.Total), TotalsPriceType); }
         }
 
         public override double VAT
         {
-            get { return Currency.Round ( details.Sum ( d => d.TotalVAT ), TotalsPriceType ); }
+            get { return Currency.Round(details.Sum(d => d.TotalVAT), TotalsPriceType); }
         }
 
         public override double TotalPlusVAT
         {
-            get { return Currency.Round ( details.Sum ( d => d.TotalPlusVAT ), TotalsPriceType ); }
+            get { return Currency.Round(details.Sum(d => d.TotalPlusVAT), TotalsPriceType); }
         }
 
         #endregion
@@ -261,18 +261,18 @@ namespace Warehouse.Business.Operations
         /// Spreads the quantities of the lines over the lots of their items (first in, first out),
         /// splitting a line when it needs more than one lot.
         /// </summary>
-        public void LotsEvaluate<T> ( IList<T> list ) where T : OperationDetail
+        public void LotsEvaluate<T>(IList<T> list) where T : OperationDetail
         {
             if (!BusinessDomain.AppConfiguration.ItemsManagementUseLots)
                 return;
 
             for (int i = 0; i < list.Count; i++)
             {
-                T detail = list [i];
+                T detail = list[i];
                 if (detail.LotId >= 0 || !detail.UsesSavedLots)
                     continue;
 
-                LotsEvaluate ( list, detail, null );
+                LotsEvaluate(list, detail, null);
             }
         }
 
@@ -281,11 +281,11 @@ namespace Warehouse.Business.Operations
         /// location); what one lot cannot cover goes to a copy of the line when splitting is
         /// allowed, otherwise the line keeps the first lot.
         /// </summary>
-        public void LotsEvaluate<T> ( IList<T> list, T detail, Lot lot, bool splitToAvailableLots = true, bool markDirty = true ) where T : OperationDetail
+        public void LotsEvaluate<T>(IList<T> list, T detail, Lot lot, bool splitToAvailableLots = true, bool markDirty = true) where T : OperationDetail
         {
             if (lot != null)
             {
-                detail.SetLot ( lot );
+                detail.SetLot(lot);
                 detail.IsDirty |= markDirty;
                 return;
             }
@@ -298,14 +298,14 @@ namespace Warehouse.Business.Operations
             if (needed <= 0)
                 return;
 
-            int index = list.IndexOf ( detail );
+            int index = list.IndexOf(detail);
             bool first = true;
-            foreach (Lot available in Lot.GetAvailable ( detail.ItemId, lotLocationId ).ToList ())
+            foreach (Lot available in Lot.GetAvailable(detail.ItemId, lotLocationId).ToList())
             {
                 if (needed <= 0)
                     break;
 
-                double quantity = Math.Min ( needed, available.AvailableQuantity );
+                double quantity = Math.Min(needed, available.AvailableQuantity);
                 if (quantity <= 0)
                     continue;
 
@@ -315,20 +315,20 @@ namespace Warehouse.Business.Operations
                     if (!splitToAvailableLots)
                         break;
 
-                    target = (T) detail.Clone ();
+                    target = (T)detail.Clone();
                     target.DetailId = -1;
-                    list.Insert ( ++index, target );
+                    list.Insert(++index, target);
                 }
 
-                target.SetLot ( available );
+                target.SetLot(available);
                 target.IsDirty = true;
-                EvaluateQuantityForLot ( target, available.AvailableQuantity, quantity );
+                EvaluateQuantityForLot(target, available.AvailableQuantity, quantity);
                 needed -= quantity;
                 first = false;
             }
         }
 
-        public virtual void EvaluateQuantityForLot ( OperationDetail operationDetail, double availableQuantity, double qttyToUse )
+        public virtual void EvaluateQuantityForLot(OperationDetail operationDetail, double availableQuantity, double qttyToUse)
         {
             operationDetail.Quantity = qttyToUse;
         }
@@ -340,9 +340,9 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Clears the cached item data after stock changed.
         /// </summary>
-        protected void InvalidateItemsCache ()
+        protected void InvalidateItemsCache()
         {
-            Item.Cache.Clear ( details.Select ( d => d.ItemId ).Distinct () );
+            Item.Cache.Clear(details.Select(d => d.ItemId).Distinct());
         }
 
         #endregion
@@ -352,29 +352,29 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Saves the operation and its lines and moves the stock of the items.
         /// </summary>
-        public override void Commit ()
+        public override void Commit()
         {
-            if (isPendingEdit && BusinessDomain.RequestOperationEdit ( this ))
+            if (isPendingEdit && BusinessDomain.RequestOperationEdit(this))
                 return;
 
             var config = BusinessDomain.AppConfiguration;
-            using (DbTransaction transaction = new DbTransaction ( BusinessDomain.DataAccessProvider ))
+            using (DbTransaction transaction = new DbTransaction(BusinessDomain.DataAccessProvider))
             {
-                transaction.SnapshotObject ( this );
+                transaction.SnapshotObject(this);
                 bool editMode = true;
                 if (State == OperationState.New || State == OperationState.Temporary || State == OperationState.Deleted)
                 {
-                    id = CreateNewId ();
+                    id = CreateNewId();
                     editMode = false;
                 }
                 else
-                    LoadAllProperties ();
+                    LoadAllProperties();
 
-                LotsEvaluate ( details );
-                BusinessDomain.DataAccessProvider.AddUpdateOperation ( this, details.Concat ( removedDetails ), config.SubtractRestaurantOrdersFromAvailability, config.ItemsManagementType, config.AllowNegativeAvailability );
-                CommitProperties ( true, editMode && Number.IsZero ( details.Sum ( d => d.Quantity ) ) );
-                AfterOperationSaved ( editMode );
-                transaction.Complete ();
+                LotsEvaluate(details);
+                BusinessDomain.DataAccessProvider.AddUpdateOperation(this, details.Concat(removedDetails), config.SubtractRestaurantOrdersFromAvailability, config.ItemsManagementType, config.AllowNegativeAvailability);
+                CommitProperties(true, editMode && Number.IsZero(details.Sum(d => d.Quantity)));
+                AfterOperationSaved(editMode);
+                transaction.Complete();
             }
         }
 
@@ -382,32 +382,32 @@ namespace Warehouse.Business.Operations
         /// Makes the payments of a new operation: the due payment (what is owed) and the paid ones
         /// already added to Payments.
         /// </summary>
-        protected void CreatePayments ( out Payment [] paidPayments, out Payment [] duePayments )
+        protected void CreatePayments(out Payment[] paidPayments, out Payment[] duePayments)
         {
-            paidPayments = payments.Where ( p => p.Mode == PaymentMode.Paid && !Number.IsZero ( p.Quantity ) ).ToArray ();
+            paidPayments = payments.Where(p => p.Mode == PaymentMode.Paid && !Number.IsZero(p.Quantity)).ToArray();
 
             if (debt == null)
-                debt = Payment.GetForOperation ( this, PaymentMode.Due ).FirstOrDefault () ?? new Payment ( this, GetDefaultPaymentTypeId (), PaymentMode.Due );
+                debt = Payment.GetForOperation(this, PaymentMode.Due).FirstOrDefault() ?? new Payment(this, GetDefaultPaymentTypeId(), PaymentMode.Due);
 
             debt.Quantity = TotalPlusVAT;
             debt.PartnerId = partnerId;
             debt.LocationId = locationId;
             debt.UserId = userId;
-            duePayments = new [] { debt };
+            duePayments = new[] { debt };
         }
 
-        public override void CommitPayments ()
+        public override void CommitPayments()
         {
-            Payment [] paidPayments, duePayments;
-            CreatePayments ( out paidPayments, out duePayments );
-            CommitPayments ( paidPayments, duePayments, id > 0, Number.IsZero ( details.Sum ( d => d.Quantity ) ) );
+            Payment[] paidPayments, duePayments;
+            CreatePayments(out paidPayments, out duePayments);
+            CommitPayments(paidPayments, duePayments, id > 0, Number.IsZero(details.Sum(d => d.Quantity)));
         }
 
         /// <summary>
         /// Writes the payments of the operation. With an empty (annulled) operation the due
         /// payment becomes zero. Paid cash payments go to the cash book.
         /// </summary>
-        protected void CommitPayments ( Payment [] paidPayments, Payment [] duePayments, bool editMode, bool isEmpty )
+        protected void CommitPayments(Payment[] paidPayments, Payment[] duePayments, bool editMode, bool isEmpty)
         {
             foreach (Payment payment in duePayments)
             {
@@ -416,39 +416,39 @@ namespace Warehouse.Business.Operations
                 if (isEmpty)
                     payment.Quantity = 0;
 
-                payment.CommitChanges ();
+                payment.CommitChanges();
             }
 
             foreach (Payment payment in paidPayments)
             {
                 payment.OperationId = id;
                 payment.OperationType = operationType;
-                payment.CommitChanges ();
+                payment.CommitChanges();
             }
 
-            UpdateCashBook ( paidPayments );
+            UpdateCashBook(paidPayments);
         }
 
         /// <summary>
         /// Writes the cash book entries of the new cash payments (money coming in by default).
         /// </summary>
-        protected virtual void UpdateCashBook ( IEnumerable<Payment> paidPayments )
+        protected virtual void UpdateCashBook(IEnumerable<Payment> paidPayments)
         {
-            var entries = paidPayments.Where ( payment => payment.Id < 0 && payment.Type.BaseType == BasePaymentType.Cash )
-                .Select ( payment => new CashBookEntry ( payment ) { LocationId = locationId } ).ToArray ();
-            UpdateCashBook ( entries );
+            var entries = paidPayments.Where(payment => payment.Id < 0 && payment.Type.BaseType == BasePaymentType.Cash)
+                .Select(payment => new CashBookEntry(payment) { LocationId = locationId }).ToArray();
+            UpdateCashBook(entries);
         }
 
-        protected void UpdateCashBook ( CashBookEntry [] entries )
+        protected void UpdateCashBook(CashBookEntry[] entries)
         {
             foreach (CashBookEntry entry in entries)
-                entry.CommitChanges ();
+                entry.CommitChanges();
         }
 
         /// <summary>
         /// The detail id the operation's own properties are tied to (null: the operation itself).
         /// </summary>
-        protected virtual long? GetDetailIdForOperationProperty ()
+        protected virtual long? GetDetailIdForOperationProperty()
         {
             return null;
         }
@@ -456,15 +456,15 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Writes the properties of the operation and of its lines.
         /// </summary>
-        public void CommitProperties ( bool trackChanges, bool annulling, Func<OperationDetail, OperationProperty, bool> trackDetailIdChange = null )
+        public void CommitProperties(bool trackChanges, bool annulling, Func<OperationDetail, OperationProperty, bool> trackDetailIdChange = null)
         {
-            foreach (OperationProperty property in removedProperties.Where ( p => p.Id > 0 ))
-                OperationProperty.Delete ( property.Id );
-            removedProperties.Clear ();
+            foreach (OperationProperty property in removedProperties.Where(p => p.Id > 0))
+                OperationProperty.Delete(property.Id);
+            removedProperties.Clear();
 
             if (properties != null)
             {
-                long? detailId = GetDetailIdForOperationProperty ();
+                long? detailId = GetDetailIdForOperationProperty();
                 foreach (OperationProperty property in properties)
                 {
                     property.OperationType = operationType;
@@ -476,28 +476,28 @@ namespace Warehouse.Business.Operations
                     if (annulling)
                         property.Status = OperationProperty.StatusType.Inactive;
 
-                    BeforePropertyCommit ( property );
-                    CommitProperty ( property, trackChanges );
-                    AfterPropertyCommit ( property );
+                    BeforePropertyCommit(property);
+                    CommitProperty(property, trackChanges);
+                    AfterPropertyCommit(property);
                 }
             }
 
             foreach (T1 detail in details)
-                detail.CommitProperties ( this, trackChanges, annulling, trackDetailIdChange );
+                detail.CommitProperties(this, trackChanges, annulling, trackDetailIdChange);
             foreach (T2 detail in additionalDetails)
-                detail.CommitProperties ( this, trackChanges, annulling, trackDetailIdChange );
+                detail.CommitProperties(this, trackChanges, annulling, trackDetailIdChange);
         }
 
         /// <summary>
         /// Runs after the operation was written: the change log and the state. (The price rules
         /// that act on and after saving are applied by the caller through PriceRule.)
         /// </summary>
-        protected void AfterOperationSaved ( bool editMode = false )
+        protected void AfterOperationSaved(bool editMode = false)
         {
             if (editMode)
-                LogEditOperation ();
+                LogEditOperation();
 
-            removedDetails.Clear ();
+            removedDetails.Clear();
             isPendingEdit = false;
             if (state == OperationState.New || state == OperationState.Temporary || state == OperationState.Deleted || state == OperationState.Pending)
                 state = OperationState.Saved;
@@ -510,25 +510,25 @@ namespace Warehouse.Business.Operations
         /// Annuls the operation: every line gets quantity 0 and the operation is saved again, which
         /// returns the stock and zeroes the payments.
         /// </summary>
-        public override void Annul ()
+        public override void Annul()
         {
             string error, warning;
-            if (!BusinessDomain.CanAnnulOperation ( this, out error, out warning ))
+            if (!BusinessDomain.CanAnnulOperation(this, out error, out warning))
             {
                 if (error != null)
-                    BusinessDomain.OnErrorMessage ( new MessageEventArgs ( error, ErrorSeverity.Error ) );
+                    BusinessDomain.OnErrorMessage(new MessageEventArgs(error, ErrorSeverity.Error));
                 return;
             }
 
-            LoadDetails ( false );
-            LogVoidOperation ();
+            LoadDetails(false);
+            LogVoidOperation();
             foreach (T1 detail in details)
                 detail.Quantity = 0;
             foreach (T2 detail in additionalDetails)
                 detail.Quantity = 0;
 
             isDirty = true;
-            Commit ();
+            Commit();
             state = OperationState.Cancelled;
         }
 
@@ -539,7 +539,7 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Writes to the application log what changed in the saved lines.
         /// </summary>
-        protected void LogChanges ( bool logDetails = true, bool newDetailChanges = false )
+        protected void LogChanges(bool logDetails = true, bool newDetailChanges = false)
         {
             if (id <= 0)
                 return;
@@ -549,89 +549,89 @@ namespace Warehouse.Business.Operations
                 if (detail.DetailId > 0 ? !(logDetails && detail.IsDirty) : !newDetailChanges)
                     continue;
 
-                if (detail.DetailId > 0 && Number.IsEqualTo ( detail.Quantity, detail.OriginalQuantity ))
+                if (detail.DetailId > 0 && Number.IsEqualTo(detail.Quantity, detail.OriginalQuantity))
                     continue;
 
-                ApplicationLogEntry.AddNew ( string.Format ( "{0} {1}{2}{3}: {4} -> {5}", Translator.GetOperationTypeName ( operationType ), GetFormattedOperationNumber ( id ), LogDelimiter, detail.ItemName, detail.OriginalQuantity, detail.Quantity ) );
+                ApplicationLogEntry.AddNew(string.Format("{0} {1}{2}{3}: {4} -> {5}", Translator.GetOperationTypeName(operationType), GetFormattedOperationNumber(id), LogDelimiter, detail.ItemName, detail.OriginalQuantity, detail.Quantity));
             }
         }
 
-        protected void LogEditOperation ()
+        protected void LogEditOperation()
         {
-            ApplicationLogEntry.AddNew ( Translator.GetOperationTypeName ( operationType ) + " " + GetFormattedOperationNumber ( id ) + LogDelimiter + "edit" );
+            ApplicationLogEntry.AddNew(Translator.GetOperationTypeName(operationType) + " " + GetFormattedOperationNumber(id) + LogDelimiter + "edit");
         }
 
-        protected void LogVoidOperation ()
+        protected void LogVoidOperation()
         {
-            ApplicationLogEntry.AddNew ( GetVoidOperationLogMessage () );
+            ApplicationLogEntry.AddNew(GetVoidOperationLogMessage());
         }
 
-        protected virtual string GetVoidOperationLogMessage ()
+        protected virtual string GetVoidOperationLogMessage()
         {
-            return Translator.GetOperationTypeName ( operationType ) + " " + GetFormattedOperationNumber ( id ) + LogDelimiter + "void";
+            return Translator.GetOperationTypeName(operationType) + " " + GetFormattedOperationNumber(id) + LogDelimiter + "void";
         }
 
-        protected virtual string LogCancelledOperation ()
+        protected virtual string LogCancelledOperation()
         {
-            return Translator.GetOperationTypeName ( operationType ) + " " + GetFormattedOperationNumber ( id ) + LogDelimiter + "cancelled";
+            return Translator.GetOperationTypeName(operationType) + " " + GetFormattedOperationNumber(id) + LogDelimiter + "cancelled";
         }
 
         #endregion
 
         #region Cloning
 
-        public override object Clone ()
+        public override object Clone()
         {
-            var clone = (Operation<T1, T2>) MemberwiseClone ();
-            clone.details = new BindList<T1> ();
+            var clone = (Operation<T1, T2>)MemberwiseClone();
+            clone.details = new BindList<T1>();
             foreach (T1 detail in details)
-                clone.details.Add ( (T1) detail.Clone () );
-            clone.additionalDetails = new BindList<T2> ();
+                clone.details.Add((T1)detail.Clone());
+            clone.additionalDetails = new BindList<T2>();
             foreach (T2 detail in additionalDetails)
-                clone.additionalDetails.Add ( (T2) detail.Clone () );
+                clone.additionalDetails.Add((T2)detail.Clone());
 
-            clone.properties = properties?.Select ( p => (OperationProperty) p.Clone () ).ToList ();
-            clone.removedProperties = new List<OperationProperty> ();
-            clone.payments = new List<Payment> ( payments );
-            clone.appliedPriceRules = new List<long> ( appliedPriceRules );
+            clone.properties = properties?.Select(p => (OperationProperty)p.Clone()).ToList();
+            clone.removedProperties = new List<OperationProperty>();
+            clone.payments = new List<Payment>(payments);
+            clone.appliedPriceRules = new List<long>(appliedPriceRules);
             return clone;
         }
 
         /// <summary>
         /// Copies the operation into one of another type with the same detail type.
         /// </summary>
-        public TOperation Clone<TOperation, TDetail> ()
+        public TOperation Clone<TOperation, TDetail>()
             where TOperation : Operation<TDetail>, new()
             where TDetail : OperationDetail, new()
         {
-            return Clone<TOperation, TDetail, TDetail> ();
+            return Clone<TOperation, TDetail, TDetail>();
         }
 
-        public TOperation Clone<TOperation, TDetail, TDetail2> ()
+        public TOperation Clone<TOperation, TDetail, TDetail2>()
             where TOperation : Operation<TDetail, TDetail2>, new()
             where TDetail : OperationDetail, new()
             where TDetail2 : OperationDetail, new()
         {
-            TOperation operation = CloneOperationBody<TOperation> ();
+            TOperation operation = CloneOperationBody<TOperation>();
             operation.Id = id;
             operation.State = state;
             operation.OperationType = operationType;
             foreach (T1 detail in details)
             {
-                var newDetail = new TDetail ();
-                newDetail.CopyFrom ( detail, true );
-                operation.Details.Add ( newDetail );
+                var newDetail = new TDetail();
+                newDetail.CopyFrom(detail, true);
+                operation.Details.Add(newDetail);
             }
 
             foreach (T2 detail in additionalDetails)
             {
-                var newDetail = new TDetail2 ();
-                newDetail.CopyFrom ( detail, true );
-                operation.AdditionalDetails.Add ( newDetail );
+                var newDetail = new TDetail2();
+                newDetail.CopyFrom(detail, true);
+                operation.AdditionalDetails.Add(newDetail);
             }
 
-            operation.properties = properties?.Select ( p => (OperationProperty) p.Clone () ).ToList ();
-            operation.AppliedPriceRules.AddRange ( appliedPriceRules );
+            operation.properties = properties?.Select(p => (OperationProperty)p.Clone()).ToList();
+            operation.AppliedPriceRules.AddRange(appliedPriceRules);
             return operation;
         }
 
@@ -639,9 +639,9 @@ namespace Warehouse.Business.Operations
         /// A new operation of the type with the header (partner, location, users, date, note) of
         /// this one and no lines.
         /// </summary>
-        protected TOperation CloneOperationBody<TOperation> () where TOperation : Operation, new()
+        protected TOperation CloneOperationBody<TOperation>() where TOperation : Operation, new()
         {
-            var operation = new TOperation ();
+            var operation = new TOperation();
             operation.PartnerId = partnerId;
             operation.LocationId = locationId;
             operation.UserId = userId;

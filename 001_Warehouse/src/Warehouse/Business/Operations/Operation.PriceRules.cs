@@ -11,12 +11,12 @@ namespace Warehouse.Business.Operations
         /// into a sale): it must be saved, not annulled and have details, and no price rule may
         /// stop the transformation.
         /// </summary>
-        public virtual bool CheckCanTransform ( OperationType targetType )
+        public virtual bool CheckCanTransform(OperationType targetType)
         {
             if (id <= 0 || state == OperationState.Cancelled || DetailsBase.Count == 0)
                 return false;
 
-            return PriceRule.ApplyOnTransformationStarted ( this, targetType );
+            return PriceRule.ApplyOnTransformationStarted(this, targetType);
         }
 
         /// <summary>
@@ -24,23 +24,23 @@ namespace Warehouse.Business.Operations
         /// telling the reason through <paramref name="showRefusal"/> when the operation itself cannot be
         /// transformed; refusing price rules show their own messages.
         /// </summary>
-        public bool CheckCanTransform ( Action<string> showRefusal )
+        public bool CheckCanTransform(Action<string> showRefusal)
         {
             string reason = null;
             if (id <= 0)
-                reason = Translator.GetString ( "The operation is not saved." );
+                reason = Translator.GetString("The operation is not saved.");
             else if (state == OperationState.Cancelled)
-                reason = Translator.GetString ( "The operation is annulled." );
+                reason = Translator.GetString("The operation is annulled.");
             else if (DetailsBase.Count == 0)
-                reason = Translator.GetString ( "The operation has no details." );
+                reason = Translator.GetString("The operation has no details.");
 
             if (reason != null)
             {
-                showRefusal?.Invoke ( reason );
+                showRefusal?.Invoke(reason);
                 return false;
             }
 
-            return PriceRule.ApplyOnTransformationStarted ( this, OperationType.Any );
+            return PriceRule.ApplyOnTransformationStarted(this, OperationType.Any);
         }
     }
 }

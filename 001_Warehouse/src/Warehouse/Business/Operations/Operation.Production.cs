@@ -11,32 +11,32 @@ namespace Warehouse.Business.Operations
         /// makes a complex production of the missing quantity first. Returns true when one was
         /// made.
         /// </summary>
-        public bool AutomaticProduction ( AutoProductionContext context = null )
+        public bool AutomaticProduction(AutoProductionContext context = null)
         {
             if (context == null)
-                context = new AutoProductionContext ( locationId );
+                context = new AutoProductionContext(locationId);
 
             bool produced = false;
             foreach (T1 detail in details)
             {
-                if (detail.Sign >= 0 || !detail.ItemCanBeAutoProduced ())
+                if (detail.Sign >= 0 || !detail.ItemCanBeAutoProduced())
                     continue;
 
-                double missing = detail.Quantity - Item.GetAvailability ( detail.ItemId, locationId );
+                double missing = detail.Quantity - Item.GetAvailability(detail.ItemId, locationId);
                 if (missing <= 0)
                     continue;
 
-                ComplexRecipe recipe = BusinessDomain.DataAccessProvider.GetAllComplexRecipesByProductId<ComplexRecipe> ( detail.ItemId ).FirstOrDefault ();
+                ComplexRecipe recipe = BusinessDomain.DataAccessProvider.GetAllComplexRecipesByProductId<ComplexRecipe>(detail.ItemId).FirstOrDefault();
                 if (recipe == null)
                     continue;
 
                 var production = new ComplexProduction { LocationId = locationId, PartnerId = partnerId, UserId = userId, Date = date };
-                if (!production.AddRecipe ( recipe, GetPriceGroup () ))
+                if (!production.AddRecipe(recipe, GetPriceGroup()))
                     continue;
 
                 // The recipe is written for the quantity it produces of the item; it is scaled to
                 // the missing quantity.
-                double produces = production.Products.Where ( p => p.ItemId == detail.ItemId ).Sum ( p => p.Quantity );
+                double produces = production.Products.Where(p => p.ItemId == detail.ItemId).Sum(p => p.Quantity);
                 if (produces <= 0)
                     continue;
 
@@ -46,7 +46,7 @@ namespace Warehouse.Business.Operations
                 foreach (ComplexProductionDetail product in production.Products)
                     product.Quantity *= factor;
 
-                production.Commit ( context );
+                production.Commit(context);
                 produced = true;
             }
 

@@ -9,11 +9,11 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Gives the lines the promotional price active now for their item and price group.
         /// </summary>
-        protected void CheckForCurrentPromotion ()
+        protected void CheckForCurrentPromotion()
         {
-            PriceGroup priceGroup = GetPriceGroup ();
+            PriceGroup priceGroup = GetPriceGroup();
             foreach (T1 detail in details)
-                detail.CheckForActivePromotion ( priceGroup );
+                detail.CheckForActivePromotion(priceGroup);
         }
     }
 }

@@ -62,19 +62,19 @@ namespace Warehouse.Business.Operations
         /// The discount percent that takes the given amount off the line: the inverse of DiscountValue
         /// (amount * 100 / (quantity * original price with VAT)); 0 when the line has no value.
         /// </summary>
-        public double CalculateDiscountPercent ( double discountValue )
+        public double CalculateDiscountPercent(double discountValue)
         {
             double lineValue = quantity * OriginalPricePlusVAT;
-            return Number.IsZero ( lineValue ) ? 0 : discountValue * 100 / lineValue;
+            return Number.IsZero(lineValue) ? 0 : discountValue * 100 / lineValue;
         }
 
         /// <summary>
         /// The amount the discount takes off the whole quantity, at the prices of the given kind.
         /// </summary>
-        public double QtyDiscountTotalPrice ( PriceType priceType )
+        public double QtyDiscountTotalPrice(PriceType priceType)
         {
             double price = priceType == PriceType.Purchase ? OriginalPriceInPlusVAT : OriginalPriceOutPlusVAT;
-            return Currency.Round ( quantity * price * Discount / 100, priceType );
+            return Currency.Round(quantity * price * Discount / 100, priceType);
         }
     }
 }

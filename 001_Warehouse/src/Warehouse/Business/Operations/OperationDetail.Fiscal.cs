@@ -8,7 +8,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public FiscalPrinterTaxGroup VatCodeValue
         {
-            get { return VatGroup?.CodeValue ?? default ( FiscalPrinterTaxGroup ); }
+            get { return VatGroup?.CodeValue ?? default(FiscalPrinterTaxGroup); }
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public Item Goods
         {
-            get { return Item.Cache.GetById ( itemId ); }
+            get { return Item.Cache.GetById(itemId); }
         }
     }
 }

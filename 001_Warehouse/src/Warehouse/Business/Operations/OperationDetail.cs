@@ -78,13 +78,13 @@ namespace Warehouse.Business.Operations
 
         #endregion
 
-        public OperationDetail ()
+        public OperationDetail()
         {
         }
 
         #region Identity and item
 
-        [DbColumn ( DataField.OperationDetailId )]
+        [DbColumn(DataField.OperationDetailId)]
         public long DetailId
         {
             get { return detailId; }
@@ -100,7 +100,7 @@ namespace Warehouse.Business.Operations
             get { return detailId; }
         }
 
-        [DbColumn ( DataField.ItemId )]
+        [DbColumn(DataField.ItemId)]
         public long ItemId
         {
             get { return itemId; }
@@ -111,7 +111,7 @@ namespace Warehouse.Business.Operations
 
                 itemId = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( ItemId ) );
+                OnPropertyChanged(nameof(ItemId));
             }
         }
 
@@ -128,7 +128,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public long FinalProductId { get; set; } = -1;
 
-        [DbColumn ( DataField.ItemCode, true )]
+        [DbColumn(DataField.ItemCode, true)]
         public string ItemCode
         {
             get { return itemCode; }
@@ -144,7 +144,7 @@ namespace Warehouse.Business.Operations
             get { return itemCode; }
         }
 
-        [DbColumn ( DataField.ItemName, true )]
+        [DbColumn(DataField.ItemName, true)]
         public string ItemName
         {
             get { return itemName; }
@@ -154,17 +154,17 @@ namespace Warehouse.Business.Operations
                     return;
 
                 itemName = value;
-                OnPropertyChanged ( nameof ( ItemName ) );
+                OnPropertyChanged(nameof(ItemName));
             }
         }
 
         public string ItemName2
         {
-            get { return string.IsNullOrEmpty ( itemName2 ) ? itemName : itemName2; }
+            get { return string.IsNullOrEmpty(itemName2) ? itemName : itemName2; }
             set { itemName2 = value; }
         }
 
-        [DbColumn ( DataField.ItemBarcode, true )]
+        [DbColumn(DataField.ItemBarcode, true)]
         public string ItemBarcode
         {
             get { return itemBarcode; }
@@ -177,7 +177,7 @@ namespace Warehouse.Business.Operations
             set { itemCatalog = value; }
         }
 
-        [DbColumn ( DataField.ItemType, true )]
+        [DbColumn(DataField.ItemType, true)]
         public ItemType ItemType
         {
             get { return itemType; }
@@ -190,7 +190,7 @@ namespace Warehouse.Business.Operations
             set { itemGroupId = value; }
         }
 
-        [DbColumn ( DataField.ItemMeasUnit, true )]
+        [DbColumn(DataField.ItemMeasUnit, true)]
         public string MUnitName
         {
             get { return mUnitName; }
@@ -217,18 +217,18 @@ namespace Warehouse.Business.Operations
 
         #region Quantity
 
-        [DbColumn ( DataField.OperationDetailQuantity )]
+        [DbColumn(DataField.OperationDetailQuantity)]
         public virtual double Quantity
         {
             get { return quantity; }
             set
             {
-                if (quantity.IsEqualTo ( value ))
+                if (quantity.IsEqualTo(value))
                     return;
 
                 quantity = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( Quantity ) );
+                OnPropertyChanged(nameof(Quantity));
             }
         }
 
@@ -269,10 +269,10 @@ namespace Warehouse.Business.Operations
             get { return sign; }
         }
 
-        public void ResetSign ( int value )
+        public void ResetSign(int value)
         {
             sign = value;
-            OnSignReset?.Invoke ( this, EventArgs.Empty );
+            OnSignReset?.Invoke(this, EventArgs.Empty);
         }
 
         [JsonIgnore]
@@ -282,48 +282,48 @@ namespace Warehouse.Business.Operations
 
         #region Prices
 
-        [DbColumn ( DataField.OperationDetailPriceIn )]
+        [DbColumn(DataField.OperationDetailPriceIn)]
         public double OriginalPriceIn
         {
             get { return originalPriceIn; }
             set
             {
-                if (originalPriceIn.IsEqualTo ( value ))
+                if (originalPriceIn.IsEqualTo(value))
                     return;
 
                 originalPriceIn = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( OriginalPriceIn ) );
+                OnPropertyChanged(nameof(OriginalPriceIn));
             }
         }
 
-        [DbColumn ( DataField.OperationDetailPriceOut )]
+        [DbColumn(DataField.OperationDetailPriceOut)]
         public double OriginalPriceOut
         {
             get { return originalPriceOut; }
             set
             {
-                if (originalPriceOut.IsEqualTo ( value ))
+                if (originalPriceOut.IsEqualTo(value))
                     return;
 
                 originalPriceOut = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( OriginalPriceOut ) );
+                OnPropertyChanged(nameof(OriginalPriceOut));
             }
         }
 
-        [DbColumn ( DataField.OperationDetailDiscount )]
+        [DbColumn(DataField.OperationDetailDiscount)]
         public double Discount
         {
             get { return discount; }
             set
             {
-                if (discount.IsEqualTo ( value ))
+                if (discount.IsEqualTo(value))
                     return;
 
                 discount = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( Discount ) );
+                OnPropertyChanged(nameof(Discount));
             }
         }
 
@@ -345,8 +345,8 @@ namespace Warehouse.Business.Operations
         {
             get
             {
-                double price = GetUsePriceIn () ? OriginalPriceInPlusVAT : OriginalPriceOutPlusVAT;
-                return Currency.Round ( quantity * price * discount / 100, TotalsPriceType );
+                double price = GetUsePriceIn() ? OriginalPriceInPlusVAT : OriginalPriceOutPlusVAT;
+                return Currency.Round(quantity * price * discount / 100, TotalsPriceType);
             }
         }
 
@@ -357,8 +357,8 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public double PriceIn
         {
-            get { return Currency.Round ( originalPriceIn * (100 - discount) / 100, PriceType.Purchase ); }
-            set { OriginalPriceIn = UndoDiscount ( value ); }
+            get { return Currency.Round(originalPriceIn * (100 - discount) / 100, PriceType.Purchase); }
+            set { OriginalPriceIn = UndoDiscount(value); }
         }
 
         /// <summary>
@@ -368,43 +368,43 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public double PriceOut
         {
-            get { return Currency.Round ( originalPriceOut * (100 - discount) / 100, PriceType.Sale ); }
-            set { OriginalPriceOut = UndoDiscount ( value ); }
+            get { return Currency.Round(originalPriceOut * (100 - discount) / 100, PriceType.Sale); }
+            set { OriginalPriceOut = UndoDiscount(value); }
         }
 
-        private double UndoDiscount ( double discountedPrice )
+        private double UndoDiscount(double discountedPrice)
         {
-            return Number.IsZero ( 100 - discount ) ? discountedPrice : discountedPrice * 100 / (100 - discount);
+            return Number.IsZero(100 - discount) ? discountedPrice : discountedPrice * 100 / (100 - discount);
         }
 
         [JsonIgnore]
         public double OriginalPriceInPlusVAT
         {
-            get { return GetWithVAT ( originalPriceIn, true ); }
+            get { return GetWithVAT(originalPriceIn, true); }
         }
 
         [JsonIgnore]
         public double OriginalPriceOutPlusVAT
         {
-            get { return GetWithVAT ( originalPriceOut, false ); }
+            get { return GetWithVAT(originalPriceOut, false); }
         }
 
         [JsonIgnore]
         public double OriginalPricePlusVAT
         {
-            get { return GetUsePriceIn () ? OriginalPriceInPlusVAT : OriginalPriceOutPlusVAT; }
+            get { return GetUsePriceIn() ? OriginalPriceInPlusVAT : OriginalPriceOutPlusVAT; }
         }
 
         [JsonIgnore]
         public double PriceInPlusVAT
         {
-            get { return GetWithVAT ( PriceIn, true ); }
+            get { return GetWithVAT(PriceIn, true); }
         }
 
         [JsonIgnore]
         public double PriceOutPlusVAT
         {
-            get { return GetWithVAT ( PriceOut, false ); }
+            get { return GetWithVAT(PriceOut, false); }
         }
 
         /// <summary>
@@ -425,8 +425,8 @@ namespace Warehouse.Business.Operations
         {
             get
             {
-                var args = new OperationDetailArgs ();
-                OnCheckPricesRequest?.Invoke ( this, args );
+                var args = new OperationDetailArgs();
+                OnCheckPricesRequest?.Invoke(this, args);
                 return args.Result == true || manualSalePrice;
             }
         }
@@ -442,10 +442,10 @@ namespace Warehouse.Business.Operations
         public double CurrencyRate
         {
             get { return currencyRate; }
-            set { currencyRate = Number.IsZero ( value ) ? 1 : value; }
+            set { currencyRate = Number.IsZero(value) ? 1 : value; }
         }
 
-        public virtual bool GetUsePriceIn ()
+        public virtual bool GetUsePriceIn()
         {
             return usePriceIn ?? false;
         }
@@ -453,57 +453,57 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public virtual PriceType TotalsPriceType
         {
-            get { return GetUsePriceIn () ? PriceType.PurchaseTotal : PriceType.SaleTotal; }
+            get { return GetUsePriceIn() ? PriceType.PurchaseTotal : PriceType.SaleTotal; }
         }
 
-        public virtual void OriginalPriceInEvaluate ( double value, Operation operation = null )
+        public virtual void OriginalPriceInEvaluate(double value, Operation operation = null)
         {
             double oldValue = originalPriceIn;
             OriginalPriceIn = value;
-            OnAfterPriceInEvaluate ( operation, oldValue );
+            OnAfterPriceInEvaluate(operation, oldValue);
         }
 
-        public virtual void OriginalPriceOutEvaluate ( double value )
+        public virtual void OriginalPriceOutEvaluate(double value)
         {
             OriginalPriceOut = value;
         }
 
-        protected void OnAfterPriceInEvaluate ( Operation operation, double oldValue )
+        protected void OnAfterPriceInEvaluate(Operation operation, double oldValue)
         {
-            AfterPriceInEvaluate?.Invoke ( this, new AfterPriceInEvaluateArgs { Operation = operation, OldValue = oldValue } );
+            AfterPriceInEvaluate?.Invoke(this, new AfterPriceInEvaluateArgs { Operation = operation, OldValue = oldValue });
         }
 
         /// <summary>
         /// Warns when the new purchase price makes the sale price lower than the purchase price.
         /// </summary>
-        protected internal void CheckForPurchasePriceChange ( Operation operation )
+        protected internal void CheckForPurchasePriceChange(Operation operation)
         {
             if (!BusinessDomain.AppConfiguration.WarnPricesSaleLowerThanPurchase || itemId <= 0)
                 return;
 
-            Item item = Item.Cache.GetById ( itemId );
+            Item item = Item.Cache.GetById(itemId);
             if (item != null && item.RetailPrice < PriceIn)
-                BusinessDomain.OnErrorMessage ( new MessageEventArgs ( string.Format ( Translator.GetString ( "The sale price of \"{0}\" is lower than its purchase price!" ), itemName ), ErrorSeverity.Warning ) );
+                BusinessDomain.OnErrorMessage(new MessageEventArgs(string.Format(Translator.GetString("The sale price of \"{0}\" is lower than its purchase price!"), itemName), ErrorSeverity.Warning));
         }
 
         /// <summary>
         /// Sets the purchase price the item has at the location.
         /// </summary>
-        protected virtual void ResetPriceIn ( long locationId, Item newItem )
+        protected virtual void ResetPriceIn(long locationId, Item newItem)
         {
-            OriginalPriceInEvaluate ( newItem.Cost * measureRatio / currencyRate );
+            OriginalPriceInEvaluate(newItem.Cost * measureRatio / currencyRate);
         }
 
         /// <summary>
         /// Sets the sale price of the item in the price group.
         /// </summary>
-        protected virtual void ResetPriceOut ( PriceGroup priceGroup, Item newItem )
+        protected virtual void ResetPriceOut(PriceGroup priceGroup, Item newItem)
         {
-            double price = newItem.GetPriceGroupPrice ( priceGroup );
-            if (Number.IsZero ( price ))
+            double price = newItem.GetPriceGroupPrice(priceGroup);
+            if (Number.IsZero(price))
                 price = newItem.RetailPrice;
 
-            OriginalPriceOutEvaluate ( price * measureRatio / currencyRate );
+            OriginalPriceOutEvaluate(price * measureRatio / currencyRate);
         }
 
         #endregion
@@ -513,7 +513,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public VATGroup VatGroup
         {
-            get { return vatGroup ?? (vatGroup = VATGroup.Cache.GetById ( VatGroupId )); }
+            get { return vatGroup ?? (vatGroup = VATGroup.Cache.GetById(VatGroupId)); }
             set
             {
                 vatGroup = value;
@@ -523,7 +523,7 @@ namespace Warehouse.Business.Operations
 
         public long VatGroupId
         {
-            get { return vatGroupId >= 0 ? vatGroupId : Item.Cache.GetById ( itemId )?.VatGroupId ?? -1; }
+            get { return vatGroupId >= 0 ? vatGroupId : Item.Cache.GetById(itemId)?.VatGroupId ?? -1; }
             set
             {
                 vatGroupId = value;
@@ -549,7 +549,7 @@ namespace Warehouse.Business.Operations
             set { vatInDb = value; }
         }
 
-        [DbColumn ( DataField.OperationDetailVatOut )]
+        [DbColumn(DataField.OperationDetailVatOut)]
         public double VatOutDb
         {
             get { return vatOutDb; }
@@ -559,16 +559,16 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Works out the VAT of one unit that is stored with the line.
         /// </summary>
-        protected virtual void VatEvaluate ()
+        protected virtual void VatEvaluate()
         {
-            vatInDb = PriceInPlusVAT - GetWithoutVAT ( PriceIn, PriceType.Purchase );
-            vatOutDb = PriceOutPlusVAT - GetWithoutVAT ( PriceOut, PriceType.Sale );
+            vatInDb = PriceInPlusVAT - GetWithoutVAT(PriceIn, PriceType.Purchase);
+            vatOutDb = PriceOutPlusVAT - GetWithoutVAT(PriceOut, PriceType.Sale);
         }
 
         /// <summary>
         /// A stored price or total with its VAT.
         /// </summary>
-        public double GetWithVAT ( double value, bool priceIn )
+        public double GetWithVAT(double value, bool priceIn)
         {
             if (BusinessDomain.AppConfiguration.VATIncluded)
                 return value;
@@ -579,18 +579,18 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// A stored price or total without its VAT.
         /// </summary>
-        public double GetWithoutVAT ( double value, PriceType priceType )
+        public double GetWithoutVAT(double value, PriceType priceType)
         {
             if (!BusinessDomain.AppConfiguration.VATIncluded)
                 return value;
 
-            return Currency.Round ( value * 100 / (100 + VatPercent), priceType );
+            return Currency.Round(value * 100 / (100 + VatPercent), priceType);
         }
 
         /// <summary>
         /// The value to store for a price given without VAT.
         /// </summary>
-        public double SetWithoutVAT ( double value )
+        public double SetWithoutVAT(double value)
         {
             return BusinessDomain.AppConfiguration.VATIncluded ? value * (100 + VatPercent) / 100 : value;
         }
@@ -598,7 +598,7 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// The value to store for a price given with VAT.
         /// </summary>
-        public double SetWithVAT ( double value )
+        public double SetWithVAT(double value)
         {
             return BusinessDomain.AppConfiguration.VATIncluded ? value : value * 100 / (100 + VatPercent);
         }
@@ -610,19 +610,19 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public double Total
         {
-            get { return Currency.Round ( quantity * (GetUsePriceIn () ? PriceIn : PriceOut), TotalsPriceType ); }
+            get { return Currency.Round(quantity * (GetUsePriceIn() ? PriceIn : PriceOut), TotalsPriceType); }
         }
 
         [JsonIgnore]
         public virtual double TotalPlusVAT
         {
-            get { return Currency.Round ( GetWithVAT ( Total, GetUsePriceIn () ), TotalsPriceType ); }
+            get { return Currency.Round(GetWithVAT(Total, GetUsePriceIn()), TotalsPriceType); }
         }
 
         [JsonIgnore]
         public double TotalWithoutVAT
         {
-            get { return GetWithoutVAT ( Total, TotalsPriceType ); }
+            get { return GetWithoutVAT(Total, TotalsPriceType); }
         }
 
         [JsonIgnore]
@@ -635,7 +635,7 @@ namespace Warehouse.Business.Operations
 
         #region Lot
 
-        [DbColumn ( DataField.LotId )]
+        [DbColumn(DataField.LotId)]
         public long LotId
         {
             get { return lotId; }
@@ -645,21 +645,21 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// The number (batch) of the line's lot.
         /// </summary>
-        [DbColumn ( DataField.Lot, true )]
+        [DbColumn(DataField.Lot, true)]
         public string LotNumber
         {
             get { return lot; }
             set { lot = value; }
         }
 
-        [DbColumn ( DataField.LotSerialNumber, true )]
+        [DbColumn(DataField.LotSerialNumber, true)]
         public string SerialNumber
         {
             get { return serialNumber; }
             set { serialNumber = value; }
         }
 
-        [DbColumn ( DataField.LotExpirationDate, true )]
+        [DbColumn(DataField.LotExpirationDate, true)]
         public DateTime? ExpirationDate
         {
             get { return expirationDate; }
@@ -672,7 +672,7 @@ namespace Warehouse.Business.Operations
             set { productionDate = value; }
         }
 
-        [DbColumn ( DataField.LotLocation, true )]
+        [DbColumn(DataField.LotLocation, true)]
         public string LotLocation
         {
             get { return lotLocation; }
@@ -691,7 +691,7 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Gives the line a lot; null clears it (lots are chosen again on save).
         /// </summary>
-        public void LotEvaluate ( Lot newLot )
+        public void LotEvaluate(Lot newLot)
         {
             if (newLot == null)
             {
@@ -700,10 +700,10 @@ namespace Warehouse.Business.Operations
                 return;
             }
 
-            SetLot ( newLot );
+            SetLot(newLot);
         }
 
-        internal void SetLot ( Lot newLot )
+        internal void SetLot(Lot newLot)
         {
             lotId = newLot.ID;
         }
@@ -712,14 +712,14 @@ namespace Warehouse.Business.Operations
 
         #region Other columns
 
-        [DbColumn ( DataField.OperationDetailReferenceId )]
+        [DbColumn(DataField.OperationDetailReferenceId)]
         public long ReferenceDocumentId
         {
             get { return referenceDocumentId; }
             set { referenceDocumentId = value; }
         }
 
-        [DbColumn ( DataField.OperationDetailNote )]
+        [DbColumn(DataField.OperationDetailNote)]
         public string Note
         {
             get { return note; }
@@ -730,7 +730,7 @@ namespace Warehouse.Business.Operations
 
                 note = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( Note ) );
+                OnPropertyChanged(nameof(Note));
             }
         }
 
@@ -741,14 +741,14 @@ namespace Warehouse.Business.Operations
             set { originalNote = value; }
         }
 
-        [DbColumn ( DataField.CreatedAt )]
+        [DbColumn(DataField.CreatedAt)]
         public DateTime CreatedAt
         {
             get { return createdAt; }
             set { createdAt = value; }
         }
 
-        [DbColumn ( DataField.TimeStamp )]
+        [DbColumn(DataField.TimeStamp)]
         public DateTime TimeStamp
         {
             get { return timeStamp; }
@@ -778,28 +778,28 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// False when the item cannot be used in a line (an item type manager refused it).
         /// </summary>
-        public bool CheckItemCanEvaluate ( ref Item item )
+        public bool CheckItemCanEvaluate(ref Item item)
         {
             if (item == null)
                 return false;
 
             var args = new BeforeItemEvaluateArgs { Item = item };
-            BeforeItemEvaluate?.Invoke ( this, args );
+            BeforeItemEvaluate?.Invoke(this, args);
             return !args.Cancelled;
         }
 
-        public bool CheckItemCanEvaluate ( Item item )
+        public bool CheckItemCanEvaluate(Item item)
         {
-            return CheckItemCanEvaluate ( ref item );
+            return CheckItemCanEvaluate(ref item);
         }
 
         /// <summary>
         /// Fills the line from the item: names, measure, VAT group and, when asked, prices.
         /// </summary>
-        public virtual bool ItemEvaluate ( ItemEvaluateArgs a )
+        public virtual bool ItemEvaluate(ItemEvaluateArgs a)
         {
             Item item = a.Item;
-            if (!CheckItemCanEvaluate ( ref item ))
+            if (!CheckItemCanEvaluate(ref item))
                 return false;
 
             bool itemChanged = itemId != item.Id;
@@ -814,70 +814,70 @@ namespace Warehouse.Business.Operations
             mUnitName = item.MUnit;
             vatGroupId = item.VatGroupId;
             vatGroup = null;
-            AfterItemPopulate?.Invoke ( this, new AfterItemEvaluateArgs { Item = item } );
+            AfterItemPopulate?.Invoke(this, new AfterItemEvaluateArgs { Item = item });
 
             if (a.UpdatePrice || itemChanged)
             {
-                ResetPriceIn ( a.LocationId, item );
+                ResetPriceIn(a.LocationId, item);
                 if (!UsesConstantPrice)
-                    ResetPriceOut ( a.PriceGroup, item );
+                    ResetPriceOut(a.PriceGroup, item);
             }
 
-            if (Number.IsZero ( quantity ))
+            if (Number.IsZero(quantity))
                 Quantity = 1;
 
             isDirty = true;
             var after = new AfterItemEvaluateArgs { Item = item, CanEvaluateQuantity = true, OperationType = detailOperationType };
-            AfterItemEvaluate?.Invoke ( this, after );
+            AfterItemEvaluate?.Invoke(this, after);
             if (after.EvaluatedQuantity != null)
                 Quantity = after.EvaluatedQuantity.Value;
 
-            OnPropertyChanged ( nameof ( ItemId ) );
+            OnPropertyChanged(nameof(ItemId));
             return true;
         }
 
         /// <summary>
         /// Items that are produced automatically from their recipe when missing.
         /// </summary>
-        public bool ItemCanBeAutoProduced ()
+        public bool ItemCanBeAutoProduced()
         {
             if (!BusinessDomain.AppConfiguration.AutoProduction || itemId <= 0)
                 return false;
 
-            var args = new OperationDetailArgs ();
-            OnAutoProduceRequest?.Invoke ( this, args );
+            var args = new OperationDetailArgs();
+            OnAutoProduceRequest?.Invoke(this, args);
             if (args.Cancelled)
                 return false;
 
-            Item item = Item.Cache.GetById ( itemId );
+            Item item = Item.Cache.GetById(itemId);
             return item != null && !item.IsManualProductionOnly;
         }
 
         /// <summary>
         /// True when the item is sold by weight and an electronic scale may measure it.
         /// </summary>
-        public bool CheckMeasuringWeightIsAvailable ()
+        public bool CheckMeasuringWeightIsAvailable()
         {
-            Item item = Item.Cache.GetById ( itemId );
+            Item item = Item.Cache.GetById(itemId);
             return item != null && item.IsAutoWeighing;
         }
 
         /// <summary>
         /// Marks the line when the location does not have the quantity it takes out.
         /// </summary>
-        public virtual void CheckForInsufficiency ( Operation operation, long locationId, bool forceCheck = false, bool subtractRestaurantOrders = false )
+        public virtual void CheckForInsufficiency(Operation operation, long locationId, bool forceCheck = false, bool subtractRestaurantOrders = false)
         {
-            if (!forceCheck && (BusinessDomain.AppConfiguration.AllowNegativeAvailability || SignForAvailabilityWarning >= 0 || itemId <= 0 || ItemCanBeAutoProduced ()))
+            if (!forceCheck && (BusinessDomain.AppConfiguration.AllowNegativeAvailability || SignForAvailabilityWarning >= 0 || itemId <= 0 || ItemCanBeAutoProduced()))
             {
                 InsufficientAvailability = false;
                 return;
             }
 
-            double taken = operation.DetailsBase.Where ( d => d.ItemId == itemId ).Sum ( d => (d.Quantity - d.OriginalQuantity) * d.MeasureRatio );
-            InsufficientAvailability = Item.GetAvailability ( itemId, locationId, subtractRestaurantOrders: subtractRestaurantOrders ) - taken < 0;
+            double taken = operation.DetailsBase.Where(d => d.ItemId == itemId).Sum(d => (d.Quantity - d.OriginalQuantity) * d.MeasureRatio);
+            InsufficientAvailability = Item.GetAvailability(itemId, locationId, subtractRestaurantOrders: subtractRestaurantOrders) - taken < 0;
         }
 
-        public virtual void CheckLotForInsufficiency ( bool isAdditionalDetail )
+        public virtual void CheckLotForInsufficiency(bool isAdditionalDetail)
         {
             InsufficientAvailability = BusinessDomain.AppConfiguration.ItemsManagementUseLots && UsesSavedLots && itemId > 0 && lotId < 0;
         }
@@ -889,7 +889,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public List<OperationProperty> Properties
         {
-            get { return properties ?? (properties = new List<OperationProperty> ()); }
+            get { return properties ?? (properties = new List<OperationProperty>()); }
             set { properties = value; }
         }
 
@@ -899,55 +899,55 @@ namespace Warehouse.Business.Operations
             get { return properties != null; }
         }
 
-        private OperationProperty GetProperty ( string key )
+        private OperationProperty GetProperty(string key)
         {
-            return Properties.FirstOrDefault ( p => p.Key == key );
+            return Properties.FirstOrDefault(p => p.Key == key);
         }
 
-        public string GetStringPropertyValue ( string key )
+        public string GetStringPropertyValue(string key)
         {
-            return GetProperty ( key )?.StringValue;
+            return GetProperty(key)?.StringValue;
         }
 
-        public long? GetIntPropertyValue ( string key )
+        public long? GetIntPropertyValue(string key)
         {
-            return GetProperty ( key )?.IntValue;
+            return GetProperty(key)?.IntValue;
         }
 
-        public long [] GetIntPropertiesValues ( string key )
+        public long[] GetIntPropertiesValues(string key)
         {
-            return Properties.Where ( p => p.Key == key && p.IntValue != null ).Select ( p => p.IntValue.Value ).ToArray ();
+            return Properties.Where(p => p.Key == key && p.IntValue != null).Select(p => p.IntValue.Value).ToArray();
         }
 
-        public DateTime? GetDateTimePropertyValue ( string key )
+        public DateTime? GetDateTimePropertyValue(string key)
         {
-            return GetProperty ( key )?.DateValue;
+            return GetProperty(key)?.DateValue;
         }
 
         /// <summary>
         /// Properties taken off the line; the saved ones are deleted on commit.
         /// </summary>
-        private List<OperationProperty> removedProperties = new List<OperationProperty> ();
+        private List<OperationProperty> removedProperties = new List<OperationProperty>();
 
-        private void RemoveProperty ( OperationProperty property )
+        private void RemoveProperty(OperationProperty property)
         {
-            Properties.Remove ( property );
-            removedProperties.Add ( property );
+            Properties.Remove(property);
+            removedProperties.Add(property);
         }
 
         /// <summary>
         /// Sets the value of the property with the key, adding it when missing; null removes it.
         /// Returns true when the value changed.
         /// </summary>
-        public bool SetPropertyValue ( string key, object value )
+        public bool SetPropertyValue(string key, object value)
         {
-            OperationProperty property = GetProperty ( key );
+            OperationProperty property = GetProperty(key);
             if (value == null)
             {
                 if (property == null)
                     return false;
 
-                RemoveProperty ( property );
+                RemoveProperty(property);
                 isDirty = true;
                 return true;
             }
@@ -955,10 +955,10 @@ namespace Warehouse.Business.Operations
             if (property == null)
             {
                 property = new OperationProperty { Key = key };
-                Properties.Add ( property );
+                Properties.Add(property);
             }
 
-            bool changed = Operation.SetPropertyObjectValue ( property, value );
+            bool changed = Operation.SetPropertyObjectValue(property, value);
             if (changed)
                 isDirty = true;
 
@@ -969,17 +969,17 @@ namespace Warehouse.Business.Operations
         /// Replaces every property with the key by one property per value. Returns true when the
         /// values changed.
         /// </summary>
-        public bool SetPropertiesValues ( string key, IEnumerable<long> values )
+        public bool SetPropertiesValues(string key, IEnumerable<long> values)
         {
-            long [] newValues = values?.ToArray () ?? new long [0];
-            if (GetIntPropertiesValues ( key ).SequenceEqual ( newValues ))
+            long[] newValues = values?.ToArray() ?? new long[0];
+            if (GetIntPropertiesValues(key).SequenceEqual(newValues))
                 return false;
 
-            foreach (OperationProperty property in Properties.Where ( p => p.Key == key ).ToList ())
-                RemoveProperty ( property );
+            foreach (OperationProperty property in Properties.Where(p => p.Key == key).ToList())
+                RemoveProperty(property);
 
             foreach (long value in newValues)
-                Properties.Add ( new OperationProperty { Key = key, IntValue = value } );
+                Properties.Add(new OperationProperty { Key = key, IntValue = value });
 
             isDirty = true;
             return true;
@@ -989,11 +989,11 @@ namespace Warehouse.Business.Operations
         /// Writes the properties of the line, tied to the operation and the line id. The
         /// properties of a line taken out of the operation (quantity 0) are deleted.
         /// </summary>
-        public virtual void CommitProperties ( Operation operation, bool trackChanges, bool annulling, Func<OperationDetail, OperationProperty, bool> trackDetailIdChange = null )
+        public virtual void CommitProperties(Operation operation, bool trackChanges, bool annulling, Func<OperationDetail, OperationProperty, bool> trackDetailIdChange = null)
         {
-            foreach (OperationProperty property in removedProperties.Where ( p => p.Id > 0 ))
-                OperationProperty.Delete ( property.Id );
-            removedProperties.Clear ();
+            foreach (OperationProperty property in removedProperties.Where(p => p.Id > 0))
+                OperationProperty.Delete(property.Id);
+            removedProperties.Clear();
 
             if (properties == null)
                 return;
@@ -1006,8 +1006,8 @@ namespace Warehouse.Business.Operations
                 if (annulling)
                     property.Status = OperationProperty.StatusType.Inactive;
 
-                bool track = trackChanges && (trackDetailIdChange == null || trackDetailIdChange ( this, property ));
-                Operation.CommitProperty ( property, track );
+                bool track = trackChanges && (trackDetailIdChange == null || trackDetailIdChange(this, property));
+                Operation.CommitProperty(property, track);
             }
         }
 
@@ -1019,27 +1019,27 @@ namespace Warehouse.Business.Operations
         /// Called after the line was read from the database: what it was loaded with is
         /// remembered to tell changes later.
         /// </summary>
-        internal void OnLoaded ()
+        internal void OnLoaded()
         {
             OriginalItemId = itemId;
             originalQuantity = quantity;
             originalNote = note;
             originalDiscount = discount;
-            if (Number.IsZero ( maxQuantity ))
+            if (Number.IsZero(maxQuantity))
                 maxQuantity = quantity;
             isDirty = false;
         }
 
-        internal void CopyFrom ( OperationDetail detail, bool fullCopy )
+        internal void CopyFrom(OperationDetail detail, bool fullCopy)
         {
-            Populate ( detail, fullCopy );
+            Populate(detail, fullCopy);
         }
 
         /// <summary>
         /// Copies the item, quantity, prices and lot of another line. A full copy also takes its
         /// id, note, reference and properties.
         /// </summary>
-        protected virtual void Populate ( OperationDetail detail, bool fullCopy )
+        protected virtual void Populate(OperationDetail detail, bool fullCopy)
         {
             if (detail == null)
                 return;
@@ -1069,7 +1069,7 @@ namespace Warehouse.Business.Operations
             productionDate = detail.productionDate;
             lotLocation = detail.lotLocation;
             manualSalePrice = detail.manualSalePrice;
-            PopulatePriceRules ( detail );
+            PopulatePriceRules(detail);
             isDirty = true;
 
             if (!fullCopy)
@@ -1083,14 +1083,14 @@ namespace Warehouse.Business.Operations
             referenceDocumentId = detail.referenceDocumentId;
             createdAt = detail.createdAt;
             timeStamp = detail.timeStamp;
-            properties = detail.properties?.Select ( p => (OperationProperty) p.Clone () ).ToList ();
+            properties = detail.properties?.Select(p => (OperationProperty)p.Clone()).ToList();
         }
 
-        public virtual object Clone ()
+        public virtual object Clone()
         {
-            var clone = (OperationDetail) MemberwiseClone ();
-            clone.properties = properties?.Select ( p => (OperationProperty) p.Clone () ).ToList ();
-            clone.removedProperties = new List<OperationProperty> ();
+            var clone = (OperationDetail)MemberwiseClone();
+            clone.properties = properties?.Select(p => (OperationProperty)p.Clone()).ToList();
+            clone.removedProperties = new List<OperationProperty>();
             clone.PropertyChanged = null;
             return clone;
         }
@@ -1098,10 +1098,10 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// A copy of the line as another line type. A new copy gets no id.
         /// </summary>
-        public T Clone<T> ( bool fullCopy, bool keepId ) where T : OperationDetail, new()
+        public T Clone<T>(bool fullCopy, bool keepId) where T : OperationDetail, new()
         {
-            var copy = new T ();
-            copy.Populate ( this, fullCopy );
+            var copy = new T();
+            copy.Populate(this, fullCopy);
             if (!keepId)
                 copy.detailId = -1;
 
@@ -1113,11 +1113,11 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Copies what price rules did to a line (implemented with the price rules).
         /// </summary>
-        partial void PopulatePriceRules ( OperationDetail detail );
+        partial void PopulatePriceRules(OperationDetail detail);
 
-        protected virtual void OnPropertyChanged ( string property = null )
+        protected virtual void OnPropertyChanged(string property = null)
         {
-            PropertyChanged?.Invoke ( this, new PropertyChangedEventArgs ( property ) );
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(property));
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// True when the day of the moment lies between the promotion's start and end days.
         /// </summary>
-        public bool ContainsDate ( DateTime moment )
+        public bool ContainsDate(DateTime moment)
         {
             return Start.Date <= moment.Date && moment.Date <= End.Date;
         }
@@ -18,7 +18,7 @@ namespace Warehouse.Business.Operations
         /// promotion. A promotion whose start and end have no time of day lasts the whole day;
         /// one whose end time is before its start time runs over midnight.
         /// </summary>
-        public bool ContainsTime ( DateTime moment )
+        public bool ContainsTime(DateTime moment)
         {
             TimeSpan from = Start.TimeOfDay;
             TimeSpan to = End.TimeOfDay;
@@ -31,7 +31,7 @@ namespace Warehouse.Business.Operations
                 : time >= from || time <= to;
         }
 
-        public bool ContainsPriceGroup ( PriceGroup priceGroup )
+        public bool ContainsPriceGroup(PriceGroup priceGroup)
         {
             return PriceGroup == priceGroup;
         }

@@ -46,7 +46,7 @@ namespace Warehouse.Business.Operations
         {
             get
             {
-                return details.Count > 0 && details.All ( d => Item.Cache.GetById ( d.ItemId )?.IsNonInventory == true ) ?
+                return details.Count > 0 && details.All(d => Item.Cache.GetById(d.ItemId)?.IsNonInventory == true) ?
                     SaleType.Service : SaleType.Goods;
             }
         }

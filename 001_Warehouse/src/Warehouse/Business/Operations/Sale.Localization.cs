@@ -13,7 +13,7 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// Sets the currency, its rate and the locale the sale is printed in (a localized receipt).
         /// </summary>
-        public void SetLocalization ( long currencyId, double currencyRate, string locale )
+        public void SetLocalization(long currencyId, double currencyRate, string locale)
         {
             CurrencyId = currencyId;
             CurrencyRate = currencyRate;

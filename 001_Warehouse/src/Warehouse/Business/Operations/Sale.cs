@@ -25,7 +25,7 @@ namespace Warehouse.Business.Operations
         /// </summary>
         public const string SALE_TIME_KEY = "SaleTime";
 
-        public Sale ()
+        public Sale()
         {
             operationType = OperationType.Sale;
         }
@@ -41,7 +41,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public string ChildLocation
         {
-            get { return childLocationId > 0 ? Entities.Location.Cache.GetById ( childLocationId.Value )?.Name : null; }
+            get { return childLocationId > 0 ? Entities.Location.Cache.GetById(childLocationId.Value)?.Name : null; }
         }
 
         public override bool CanUseAdvancePayments
@@ -62,10 +62,10 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public double TotalWithoutVAT
         {
-            get { return Currency.Round ( details.Sum ( d => d.TotalWithoutVAT ), TotalsPriceType ); }
+            get { return Currency.Round(details.Sum(d => d.TotalWithoutVAT), TotalsPriceType); }
         }
 
-        public void SetState ( OperationState newState )
+        public void SetState(OperationState newState)
         {
             State = newState;
         }
@@ -74,15 +74,15 @@ namespace Warehouse.Business.Operations
         /// Takes the change back from the cash payments: what was paid above the total. With no
         /// amount given the change is worked out from the payments.
         /// </summary>
-        public void SubtractChange ( double? change )
+        public void SubtractChange(double? change)
         {
-            double toSubtract = change ?? payments.Where ( p => p.Mode == PaymentMode.Paid ).Sum ( p => p.Quantity ) - TotalPlusVAT;
+            double toSubtract = change ?? payments.Where(p => p.Mode == PaymentMode.Paid).Sum(p => p.Quantity) - TotalPlusVAT;
             if (toSubtract <= 0)
                 return;
 
-            foreach (Payment payment in payments.Where ( p => p.Mode == PaymentMode.Paid && p.Type.BaseType == BasePaymentType.Cash ).Reverse ())
+            foreach (Payment payment in payments.Where(p => p.Mode == PaymentMode.Paid && p.Type.BaseType == BasePaymentType.Cash).Reverse())
             {
-                double taken = Math.Min ( payment.Quantity, toSubtract );
+                double taken = Math.Min(payment.Quantity, toSubtract);
                 payment.Quantity -= taken;
                 toSubtract -= taken;
                 if (toSubtract <= 0)
@@ -94,113 +94,113 @@ namespace Warehouse.Business.Operations
         /// Saves the sale: items leave the location, the payments are written and the price rules
         /// that act on saving are applied.
         /// </summary>
-        public override void Commit ()
+        public override void Commit()
         {
-            if (isPendingEdit && BusinessDomain.RequestOperationEdit ( this ))
+            if (isPendingEdit && BusinessDomain.RequestOperationEdit(this))
                 return;
 
             var config = BusinessDomain.AppConfiguration;
-            using (DbTransaction transaction = new DbTransaction ( BusinessDomain.DataAccessProvider ))
+            using (DbTransaction transaction = new DbTransaction(BusinessDomain.DataAccessProvider))
             {
-                transaction.SnapshotObject ( this );
+                transaction.SnapshotObject(this);
                 if (config.AutoProduction)
-                    AutomaticProduction ();
+                    AutomaticProduction();
 
                 bool editMode = true;
                 if (State == OperationState.New || State == OperationState.Temporary || State == OperationState.Deleted || State == OperationState.Cancelled)
                 {
-                    id = CreateNewId ();
+                    id = CreateNewId();
                     editMode = false;
                 }
                 else
-                    LoadAllProperties ();
+                    LoadAllProperties();
 
-                LotsEvaluate ( details );
-                BusinessDomain.DataAccessProvider.AddUpdateOperation ( this, details.Concat ( RemovedDetails ), config.SubtractRestaurantOrdersFromAvailability, config.ItemsManagementType, config.AllowNegativeAvailability );
-                InvalidateItemsCache ();
+                LotsEvaluate(details);
+                BusinessDomain.DataAccessProvider.AddUpdateOperation(this, details.Concat(RemovedDetails), config.SubtractRestaurantOrdersFromAvailability, config.ItemsManagementType, config.AllowNegativeAvailability);
+                InvalidateItemsCache();
 
-                bool isEmpty = editMode && Number.IsZero ( details.Sum ( d => d.Quantity ) );
-                CommitProperties ( true, isEmpty );
+                bool isEmpty = editMode && Number.IsZero(details.Sum(d => d.Quantity));
+                CommitProperties(true, isEmpty);
 
-                Payment [] paidPayments, duePayments;
-                CreatePayments ( out paidPayments, out duePayments );
-                CommitPayments ( paidPayments, duePayments, editMode, isEmpty );
+                Payment[] paidPayments, duePayments;
+                CreatePayments(out paidPayments, out duePayments);
+                CommitPayments(paidPayments, duePayments, editMode, isEmpty);
 
-                AfterOperationSaved ( editMode );
-                transaction.Complete ();
+                AfterOperationSaved(editMode);
+                transaction.Complete();
             }
         }
 
-        public void CommitProperties ()
+        public void CommitProperties()
         {
-            CommitProperties ( true, false );
+            CommitProperties(true, false);
         }
 
         /// <summary>
         /// Annuls the sale (stock goes back, payments become zero). Returns false when the sale
         /// was not saved.
         /// </summary>
-        public bool AnnulAndPrint ()
+        public bool AnnulAndPrint()
         {
             if (id <= 0)
                 return false;
 
-            Annul ();
+            Annul();
             return true;
         }
 
-        public void LoadDetails ()
+        public void LoadDetails()
         {
-            LoadDetails ( false );
+            LoadDetails(false);
         }
 
-        public override void AppendDetail ( OperationDetail detail, bool fullCopy )
+        public override void AppendDetail(OperationDetail detail, bool fullCopy)
         {
-            details.Add ( new SaleDetail ( detail, fullCopy ) );
+            details.Add(new SaleDetail(detail, fullCopy));
         }
 
         #region Static methods
 
-        public static Sale GetById ( long saleId )
+        public static Sale GetById(long saleId)
         {
-            Sale sale = BusinessDomain.DataAccessProvider.GetOperationWithPartnerById<Sale> ( OperationType.Sale, saleId );
+            Sale sale = BusinessDomain.DataAccessProvider.GetOperationWithPartnerById<Sale>(OperationType.Sale, saleId);
             if (sale != null)
             {
-                sale.LoadDetails ( false );
+                sale.LoadDetails(false);
                 sale.IsDirty = false;
             }
 
             return sale;
         }
 
-        public static Sale GetPending ( long partnerId, long locationId )
+        public static Sale GetPending(long partnerId, long locationId)
         {
-            Sale sale = BusinessDomain.DataAccessProvider.GetPendingOperationWithPartner<Sale> ( OperationType.Sale, partnerId, locationId );
+            Sale sale = BusinessDomain.DataAccessProvider.GetPendingOperationWithPartner<Sale>(OperationType.Sale, partnerId, locationId);
             if (sale != null)
             {
-                sale.LoadDetails ( false );
+                sale.LoadDetails(false);
                 sale.IsDirty = false;
             }
 
             return sale;
         }
 
-        public static LazyListModel<Sale> GetAll ( DataQuery dataQuery )
+        public static LazyListModel<Sale> GetAll(DataQuery dataQuery)
         {
-            AddPartnerLocationFilters ( ref dataQuery );
-            return BusinessDomain.DataAccessProvider.GetAllSales<Sale> ( dataQuery );
+            AddPartnerLocationFilters(ref dataQuery);
+            return BusinessDomain.DataAccessProvider.GetAllSales<Sale>(dataQuery);
         }
 
         /// <summary>
         /// The paid payments of a sale; a sale of an open booking has none yet.
         /// </summary>
-        public static List<Payment> GetPayments ( long saleId, OperationState bookingState, long? locationId )
+        public static List<Payment> GetPayments(long saleId, OperationState bookingState, long? locationId)
         {
-            Sale sale = BusinessDomain.DataAccessProvider.GetOperationWithPartnerById<Sale> ( OperationType.Sale, saleId );
+            Sale sale = BusinessDomain.DataAccessProvider.GetOperationWithPartnerById<Sale>(OperationType.Sale, saleId);
             if (sale == null)
-                return new List<Payment> ();
+                return new List<Payment>();
 
-            return Payment.GetForOperation ( sale, PaymentMode.Paid ).ToList ();
+            return Payment.GetForOperation(sale, PaymentMode.Paid).ToList();
         }
 
         #endregion

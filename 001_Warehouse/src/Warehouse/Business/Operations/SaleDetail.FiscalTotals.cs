@@ -15,7 +15,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public double PriceOutWithoutVAT
         {
-            get { return GetWithoutVAT ( PriceOut, PriceType.Sale ); }
+            get { return GetWithoutVAT(PriceOut, PriceType.Sale); }
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public double NetDiscountAmount
         {
-            get { return GetWithoutVAT ( Currency.Round ( Quantity * OriginalPriceOut * Discount / 100, TotalsPriceType ), TotalsPriceType ); }
+            get { return GetWithoutVAT(Currency.Round(Quantity * OriginalPriceOut * Discount / 100, TotalsPriceType), TotalsPriceType); }
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Warehouse.Business.Operations
         [JsonIgnore]
         public long SP_NEWPR
         {
-            get { return (long) VatPercent; }
+            get { return (long)VatPercent; }
         }
 
         /// <summary>

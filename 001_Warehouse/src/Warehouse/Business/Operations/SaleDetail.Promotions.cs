@@ -7,12 +7,12 @@ namespace Warehouse.Business.Operations
         /// <summary>
         /// After the item is set, a promotion active for the price group gives the line its price.
         /// </summary>
-        public override bool ItemEvaluate ( ItemEvaluateArgs a )
+        public override bool ItemEvaluate(ItemEvaluateArgs a)
         {
-            if (!base.ItemEvaluate ( a ))
+            if (!base.ItemEvaluate(a))
                 return false;
 
-            CheckForActivePromotion ( a.PriceGroup );
+            CheckForActivePromotion(a.PriceGroup);
             return true;
         }
     }

@@ -7,22 +7,22 @@ namespace Warehouse.Business.Operations
     /// </summary>
     public partial class SaleDetail : PriceOutOperationDetail
     {
-        public SaleDetail ()
+        public SaleDetail()
         {
             sign = -1;
             lotId = BusinessDomain.AppConfiguration.ItemsManagementUseLots ? -1 : 1;
         }
 
-        public SaleDetail ( OperationDetail detail )
-            : this ( detail, false )
+        public SaleDetail(OperationDetail detail)
+            : this(detail, false)
         {
         }
 
-        public SaleDetail ( OperationDetail detail, bool fullCopy )
-            : this ()
+        public SaleDetail(OperationDetail detail, bool fullCopy)
+            : this()
         {
             if (detail != null)
-                Populate ( detail, fullCopy );
+                Populate(detail, fullCopy);
         }
 
         public override bool UsesSavedLots

@@ -5,9 +5,9 @@ namespace Warehouse.Business.Operations
     /// </summary>
     public static class Sale<T> where T : SaleDetail
     {
-        public static Sale GetById ( long saleId )
+        public static Sale GetById(long saleId)
         {
-            return Sale.GetById ( saleId );
+            return Sale.GetById(saleId);
         }
     }
 }

@@ -13,27 +13,27 @@ namespace Warehouse.Business.Operations
         private double enteredQuantity;
         private double expectedQuantity;
 
-        public StockTakingDetail ()
+        public StockTakingDetail()
         {
             sign = 1;
             lotId = BusinessDomain.AppConfiguration.ItemsManagementUseLots ? -1 : 1;
         }
 
-        public StockTakingDetail ( OperationDetail detail, bool fullCopy )
-            : this ()
+        public StockTakingDetail(OperationDetail detail, bool fullCopy)
+            : this()
         {
-            Populate ( detail, fullCopy );
+            Populate(detail, fullCopy);
         }
 
         [JsonIgnore]
         public double EnteredQuantity
         {
-            get { return detailId > 0 && Number.IsZero ( enteredQuantity ) ? Quantity : enteredQuantity; }
+            get { return detailId > 0 && Number.IsZero(enteredQuantity) ? Quantity : enteredQuantity; }
             set
             {
                 enteredQuantity = value;
                 Quantity = value;
-                OnPropertyChanged ( nameof ( EnteredQuantity ) );
+                OnPropertyChanged(nameof(EnteredQuantity));
             }
         }
 
@@ -44,7 +44,7 @@ namespace Warehouse.Business.Operations
             set
             {
                 expectedQuantity = value;
-                OnPropertyChanged ( nameof ( ExpectedQuantity ) );
+                OnPropertyChanged(nameof(ExpectedQuantity));
             }
         }
 
@@ -53,14 +53,14 @@ namespace Warehouse.Business.Operations
             get { return true; }
         }
 
-        public override bool GetUsePriceIn ()
+        public override bool GetUsePriceIn()
         {
             return usePriceIn ?? !BusinessDomain.LoggedInUser.HideItemsPurchasePrice;
         }
 
-        protected override void Populate ( OperationDetail detail, bool fullCopy )
+        protected override void Populate(OperationDetail detail, bool fullCopy)
         {
-            base.Populate ( detail, fullCopy );
+            base.Populate(detail, fullCopy);
             var other = detail as StockTakingDetail;
             if (other == null)
                 return;

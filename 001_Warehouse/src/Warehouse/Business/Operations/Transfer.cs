@@ -13,7 +13,7 @@ namespace Warehouse.Business.Operations
         private long targetLocationId = -1;
         private string targetLocation;
 
-        public Transfer ()
+        public Transfer()
         {
             operationType = OperationType.Transfer;
         }
@@ -62,30 +62,30 @@ namespace Warehouse.Business.Operations
 
                 targetLocationId = value;
                 isDirty = true;
-                OnPropertyChanged ( nameof ( TargetLocationId ) );
+                OnPropertyChanged(nameof(TargetLocationId));
             }
         }
 
         [JsonIgnore]
         public string TargetLocation
         {
-            get { return targetLocation ?? (targetLocation = Entities.Location.Cache.GetById ( targetLocationId )?.Name); }
+            get { return targetLocation ?? (targetLocation = Entities.Location.Cache.GetById(targetLocationId)?.Name); }
             set { targetLocation = value; }
         }
 
         public override PriceType TotalsPriceType
         {
-            get { return GetUsePriceIn () ? PriceType.PurchaseTotal : PriceType.SaleTotal; }
+            get { return GetUsePriceIn() ? PriceType.PurchaseTotal : PriceType.SaleTotal; }
         }
 
-        public override bool GetUsePriceIn ()
+        public override bool GetUsePriceIn()
         {
             return usePriceIn ?? !BusinessDomain.LoggedInUser.HideItemsPurchasePrice;
         }
 
-        public override void Commit ()
+        public override void Commit()
         {
-            CommitChanges ( true, true );
+            CommitChanges(true, true);
         }
 
         /// <summary>
@@ -93,62 +93,62 @@ namespace Warehouse.Business.Operations
         /// increaseStoreAvailability is set, arrive at the target one. When an annulled transfer
         /// is saved, the target gives them back only with increaseStoreAvailabilityOnAnnul.
         /// </summary>
-        public void CommitChanges ( bool increaseStoreAvailability, bool increaseStoreAvailabilityOnAnnul )
+        public void CommitChanges(bool increaseStoreAvailability, bool increaseStoreAvailabilityOnAnnul)
         {
-            if (isPendingEdit && BusinessDomain.RequestOperationEdit ( this ))
+            if (isPendingEdit && BusinessDomain.RequestOperationEdit(this))
                 return;
 
             var config = BusinessDomain.AppConfiguration;
-            using (DbTransaction transaction = new DbTransaction ( BusinessDomain.DataAccessProvider ))
+            using (DbTransaction transaction = new DbTransaction(BusinessDomain.DataAccessProvider))
             {
-                transaction.SnapshotObject ( this );
+                transaction.SnapshotObject(this);
                 bool editMode = true;
                 if (State == OperationState.New || State == OperationState.Temporary || State == OperationState.Deleted || State == OperationState.Cancelled)
                 {
-                    id = CreateNewId ();
+                    id = CreateNewId();
                     editMode = false;
                 }
                 else
-                    LoadAllProperties ();
+                    LoadAllProperties();
 
-                LotsEvaluate ( details );
-                BusinessDomain.DataAccessProvider.AddUpdateTransfer ( this, details.Concat ( RemovedDetails ), increaseStoreAvailability, increaseStoreAvailabilityOnAnnul, config.ItemsManagementType, config.AllowNegativeAvailability );
-                InvalidateItemsCache ();
+                LotsEvaluate(details);
+                BusinessDomain.DataAccessProvider.AddUpdateTransfer(this, details.Concat(RemovedDetails), increaseStoreAvailability, increaseStoreAvailabilityOnAnnul, config.ItemsManagementType, config.AllowNegativeAvailability);
+                InvalidateItemsCache();
 
-                CommitProperties ( true, editMode && Number.IsZero ( details.Sum ( d => d.Quantity ) ) );
-                AfterOperationSaved ( editMode );
-                transaction.Complete ();
+                CommitProperties(true, editMode && Number.IsZero(details.Sum(d => d.Quantity)));
+                AfterOperationSaved(editMode);
+                transaction.Complete();
             }
         }
 
-        public override void AppendDetail ( OperationDetail detail, bool fullCopy )
+        public override void AppendDetail(OperationDetail detail, bool fullCopy)
         {
-            details.Add ( new TransferDetail ( detail, fullCopy ) );
+            details.Add(new TransferDetail(detail, fullCopy));
         }
 
-        public void LoadDetails ()
+        public void LoadDetails()
         {
-            LoadDetails ( false );
+            LoadDetails(false);
         }
 
-        public static Transfer GetById ( long transferId )
+        public static Transfer GetById(long transferId)
         {
-            Transfer transfer = BusinessDomain.DataAccessProvider.GetOperationWithPartnerById<Transfer> ( OperationType.Transfer, transferId );
+            Transfer transfer = BusinessDomain.DataAccessProvider.GetOperationWithPartnerById<Transfer>(OperationType.Transfer, transferId);
             if (transfer != null)
             {
-                transfer.LoadDetails ( false );
+                transfer.LoadDetails(false);
                 transfer.IsDirty = false;
             }
 
             return transfer;
         }
 
-        public static Transfer GetPending ( long partnerId, long locationId )
+        public static Transfer GetPending(long partnerId, long locationId)
         {
-            Transfer transfer = BusinessDomain.DataAccessProvider.GetPendingOperationWithPartner<Transfer> ( OperationType.Transfer, partnerId, locationId );
+            Transfer transfer = BusinessDomain.DataAccessProvider.GetPendingOperationWithPartner<Transfer>(OperationType.Transfer, partnerId, locationId);
             if (transfer != null)
             {
-                transfer.LoadDetails ( false );
+                transfer.LoadDetails(false);
                 transfer.IsDirty = false;
             }
 

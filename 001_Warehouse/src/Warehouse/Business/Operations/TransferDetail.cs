@@ -6,16 +6,16 @@ namespace Warehouse.Business.Operations
     /// </summary>
     public class TransferDetail : PriceInOperationDetail
     {
-        public TransferDetail ()
+        public TransferDetail()
         {
             sign = -1;
             lotId = BusinessDomain.AppConfiguration.ItemsManagementUseLots ? -1 : 1;
         }
 
-        public TransferDetail ( OperationDetail detail, bool fullCopy )
-            : this ()
+        public TransferDetail(OperationDetail detail, bool fullCopy)
+            : this()
         {
-            Populate ( detail, fullCopy );
+            Populate(detail, fullCopy);
         }
 
         public override bool UsesSavedLots
@@ -23,7 +23,7 @@ namespace Warehouse.Business.Operations
             get { return true; }
         }
 
-        public override bool GetUsePriceIn ()
+        public override bool GetUsePriceIn()
         {
             return usePriceIn ?? !BusinessDomain.LoggedInUser.HideItemsPurchasePrice;
         }

@@ -18,18 +18,18 @@ namespace Warehouse.Business.Reporting
         /// <param name="columnVisible">Whether the column of the filtered fields is in the result.</param>
         /// <param name="fieldFunction">The label shown for the filter.</param>
         /// <param name="fields">The fields the filter applies to; a row passes when any of them matches.</param>
-        protected FilterBase ( bool canChangeVisibility, bool columnVisible, DataFilterLabel fieldFunction, params DbField [] fields )
+        protected FilterBase(bool canChangeVisibility, bool columnVisible, DataFilterLabel fieldFunction, params DbField[] fields)
         {
             ConstantVisibility = !canChangeVisibility;
             defaultColumnVisible = columnVisible;
             this.columnVisible = columnVisible;
             FieldFunction = fieldFunction;
-            FilteredFields = fields ?? new DbField [0];
+            FilteredFields = fields ?? new DbField[0];
         }
 
         public DataFilterLabel FieldFunction { get; private set; }
 
-        public DbField [] FilteredFields { get; private set; }
+        public DbField[] FilteredFields { get; private set; }
 
         /// <summary>
         /// True when the user may not show or hide the column: the report always shows it (it
@@ -59,15 +59,15 @@ namespace Warehouse.Business.Reporting
         /// <summary>
         /// The text shown before the filter's value.
         /// </summary>
-        public virtual string GetLabel ()
+        public virtual string GetLabel()
         {
-            return Translator.GetReportFilterName ( FieldFunction );
+            return Translator.GetReportFilterName(FieldFunction);
         }
 
         /// <summary>
         /// Clears the entered value and restores the column's visibility.
         /// </summary>
-        public virtual void Clear ()
+        public virtual void Clear()
         {
             columnVisible = defaultColumnVisible;
         }
@@ -76,14 +76,14 @@ namespace Warehouse.Business.Reporting
         /// The condition for the query: the filtered fields, the comparison and the values; it is
         /// valid only when the user entered a value.
         /// </summary>
-        public DataFilter GetDataFilter ()
+        public DataFilter GetDataFilter()
         {
-            var dataFilter = new DataFilter ( GetLogic (), FilteredFields )
-                {
-                    Values = GetValues (),
-                    IsValid = IsValid,
-                    ShowColumns = ColumnVisible
-                };
+            var dataFilter = new DataFilter(GetLogic(), FilteredFields)
+            {
+                Values = GetValues(),
+                IsValid = IsValid,
+                ShowColumns = ColumnVisible
+            };
             return dataFilter;
         }
 
@@ -92,37 +92,37 @@ namespace Warehouse.Business.Reporting
         /// <see cref="GetDataFilter"/> (such as a remembered query); conditions on other fields
         /// are ignored.
         /// </summary>
-        public void SetDataFilter ( DataFilter dataFilter )
+        public void SetDataFilter(DataFilter dataFilter)
         {
-            if (dataFilter == null || !AppliesTo ( dataFilter ))
+            if (dataFilter == null || !AppliesTo(dataFilter))
                 return;
 
             ColumnVisible = dataFilter.ShowColumns;
             if (dataFilter.IsValid)
-                SetValues ( dataFilter.Logic, dataFilter.Values );
+                SetValues(dataFilter.Logic, dataFilter.Values);
             else
-                ClearValues ();
+                ClearValues();
         }
 
         /// <summary>
         /// True when the condition is on the same fields as this filter.
         /// </summary>
-        public bool AppliesTo ( DataFilter dataFilter )
+        public bool AppliesTo(DataFilter dataFilter)
         {
             return dataFilter.FilteredFields.Length == FilteredFields.Length &&
-                dataFilter.FilteredFields.All ( f => FilteredFields.Contains ( f ) );
+                dataFilter.FilteredFields.All(f => FilteredFields.Contains(f));
         }
 
-        protected abstract DataFilterLogic GetLogic ();
+        protected abstract DataFilterLogic GetLogic();
 
-        protected abstract object [] GetValues ();
+        protected abstract object[] GetValues();
 
-        protected abstract void SetValues ( DataFilterLogic logic, object [] values );
+        protected abstract void SetValues(DataFilterLogic logic, object[] values);
 
-        private void ClearValues ()
+        private void ClearValues()
         {
             var visible = columnVisible;
-            Clear ();
+            Clear();
             columnVisible = visible;
         }
     }

@@ -12,19 +12,19 @@ namespace Warehouse.Business.Reporting
     /// </summary>
     public class FilterChoose<T> : FilterBase
     {
-        private readonly KeyValuePair<T, string> [] values;
+        private readonly KeyValuePair<T, string>[] values;
 
-        public FilterChoose ( bool canChangeVisibility, bool columnVisible, KeyValuePair<T, string> [] values, DataFilterLabel fieldFunction, params DbField [] fields )
-            : base ( canChangeVisibility, columnVisible, fieldFunction, fields )
+        public FilterChoose(bool canChangeVisibility, bool columnVisible, KeyValuePair<T, string>[] values, DataFilterLabel fieldFunction, params DbField[] fields)
+            : base(canChangeVisibility, columnVisible, fieldFunction, fields)
         {
-            this.values = values ?? new KeyValuePair<T, string> [0];
-            Value = this.values.Length > 0 ? this.values [0].Key : default (T);
+            this.values = values ?? new KeyValuePair<T, string>[0];
+            Value = this.values.Length > 0 ? this.values[0].Key : default(T);
         }
 
         /// <summary>
         /// The choices offered.
         /// </summary>
-        public KeyValuePair<T, string> [] Values
+        public KeyValuePair<T, string>[] Values
         {
             get { return values; }
         }
@@ -41,53 +41,53 @@ namespace Warehouse.Business.Reporting
 
         public override bool IsValid
         {
-            get { return !EqualityComparer<T>.Default.Equals ( Value, InvalidValue ); }
+            get { return !EqualityComparer<T>.Default.Equals(Value, InvalidValue); }
         }
 
         /// <summary>
         /// Takes the chosen key (as a T, or a value that converts to one).
         /// </summary>
-        public void SetData ( object data )
+        public void SetData(object data)
         {
-            Value = ToKey ( data );
+            Value = ToKey(data);
         }
 
-        public override void Clear ()
+        public override void Clear()
         {
-            base.Clear ();
-            Value = values.Length > 0 ? values [0].Key : InvalidValue;
+            base.Clear();
+            Value = values.Length > 0 ? values[0].Key : InvalidValue;
         }
 
-        protected override DataFilterLogic GetLogic ()
+        protected override DataFilterLogic GetLogic()
         {
             return DataFilterLogic.Equal;
         }
 
-        protected override object [] GetValues ()
+        protected override object[] GetValues()
         {
-            return new object [] { Value };
+            return new object[] { Value };
         }
 
-        protected override void SetValues ( DataFilterLogic logic, object [] values )
+        protected override void SetValues(DataFilterLogic logic, object[] values)
         {
-            Value = values.Length > 0 ? ToKey ( values [0] ) : InvalidValue;
+            Value = values.Length > 0 ? ToKey(values[0]) : InvalidValue;
         }
 
-        private T ToKey ( object data )
+        private T ToKey(object data)
         {
             if (data is T)
-                return (T) data;
+                return (T)data;
 
             if (data == null)
                 return InvalidValue;
 
-            var type = Nullable.GetUnderlyingType ( typeof (T) ) ?? typeof (T);
+            var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
             try
             {
                 if (type.IsEnum)
-                    return (T) Enum.ToObject ( type, Convert.ToInt64 ( data ) );
+                    return (T)Enum.ToObject(type, Convert.ToInt64(data));
 
-                return (T) Convert.ChangeType ( data, type );
+                return (T)Convert.ChangeType(data, type);
             }
             catch (FormatException)
             {
@@ -99,7 +99,7 @@ namespace Warehouse.Business.Reporting
             {
             }
 
-            var match = values.FirstOrDefault ( v => Equals ( v.Value, data ) );
+            var match = values.FirstOrDefault(v => Equals(v.Value, data));
             return match.Value != null ? match.Key : InvalidValue;
         }
     }

@@ -10,8 +10,8 @@ namespace Warehouse.Business.Reporting
     /// </summary>
     public class FilterCompare : FilterBase
     {
-        public FilterCompare ( bool canChangeVisibility, bool columnVisible, DataFilterLabel fieldFunction, params DbField [] fields )
-            : base ( canChangeVisibility, columnVisible, fieldFunction, fields )
+        public FilterCompare(bool canChangeVisibility, bool columnVisible, DataFilterLabel fieldFunction, params DbField[] fields)
+            : base(canChangeVisibility, columnVisible, fieldFunction, fields)
         {
             Logic = DataFilterLogic.Equal;
         }
@@ -31,33 +31,33 @@ namespace Warehouse.Business.Reporting
             get { return Value.HasValue; }
         }
 
-        public override void Clear ()
+        public override void Clear()
         {
-            base.Clear ();
+            base.Clear();
             Logic = DataFilterLogic.Equal;
             Value = null;
         }
 
-        protected override DataFilterLogic GetLogic ()
+        protected override DataFilterLogic GetLogic()
         {
             return Logic;
         }
 
-        protected override object [] GetValues ()
+        protected override object[] GetValues()
         {
-            return new object [] { Value };
+            return new object[] { Value };
         }
 
-        protected override void SetValues ( DataFilterLogic logic, object [] values )
+        protected override void SetValues(DataFilterLogic logic, object[] values)
         {
             Logic = logic;
             Value = null;
-            if (values.Length == 0 || values [0] == null)
+            if (values.Length == 0 || values[0] == null)
                 return;
 
             try
             {
-                Value = Convert.ToDouble ( values [0], CultureInfo.InvariantCulture );
+                Value = Convert.ToDouble(values[0], CultureInfo.InvariantCulture);
             }
             catch (FormatException)
             {

@@ -19,8 +19,8 @@ namespace Warehouse.Business.Reporting
         /// <param name="allowMinMaxDateRanges">Whether the date column is in the result, as the second flag of every filter.</param>
         /// <param name="fieldFunction">The label shown for the filter.</param>
         /// <param name="fields">The date fields the filter applies to.</param>
-        public FilterDateRange ( bool required, bool allowMinMaxDateRanges, DataFilterLabel fieldFunction, params DbField [] fields )
-            : base ( required, allowMinMaxDateRanges, fieldFunction, fields )
+        public FilterDateRange(bool required, bool allowMinMaxDateRanges, DataFilterLabel fieldFunction, params DbField[] fields)
+            : base(required, allowMinMaxDateRanges, fieldFunction, fields)
         {
             DateRange = DateRanges.Custom;
         }
@@ -42,13 +42,13 @@ namespace Warehouse.Business.Reporting
         {
             get
             {
-                RefreshPreset ();
+                RefreshPreset();
                 return fromDate;
             }
             set
             {
                 DateRange = DateRanges.Custom;
-                fromDate = Normalize ( value );
+                fromDate = Normalize(value);
             }
         }
 
@@ -56,13 +56,13 @@ namespace Warehouse.Business.Reporting
         {
             get
             {
-                RefreshPreset ();
+                RefreshPreset();
                 return toDate;
             }
             set
             {
                 DateRange = DateRanges.Custom;
-                toDate = Normalize ( value );
+                toDate = Normalize(value);
             }
         }
 
@@ -74,15 +74,15 @@ namespace Warehouse.Business.Reporting
         /// <summary>
         /// Sets the period to a preset one; Custom keeps the dates as they are.
         /// </summary>
-        public void SetDateRange ( DateRanges dateRange )
+        public void SetDateRange(DateRanges dateRange)
         {
             DateRange = dateRange;
-            RefreshPreset ();
+            RefreshPreset();
         }
 
-        public override void Clear ()
+        public override void Clear()
         {
-            base.Clear ();
+            base.Clear();
             DateRange = DateRanges.Custom;
             fromDate = DateTime.MinValue;
             toDate = DateTime.MinValue;
@@ -91,28 +91,28 @@ namespace Warehouse.Business.Reporting
         /// <summary>
         /// The period in words: the preset's name, or the picked dates.
         /// </summary>
-        public string GetExplanation ()
+        public string GetExplanation()
         {
             if (DateRange != DateRanges.Custom)
-                return GetDateRangeName ( DateRange );
+                return GetDateRangeName(DateRange);
 
             var from = FromDate;
             var to = ToDate;
             if (from == DateTime.MinValue && to == DateTime.MinValue)
                 return string.Empty;
 
-            return string.Format ( "{0} - {1}", FormatDate ( from ), FormatDate ( to ) );
+            return string.Format("{0} - {1}", FormatDate(from), FormatDate(to));
         }
 
-        private string FormatDate ( DateTime date )
+        private string FormatDate(DateTime date)
         {
             if (date == DateTime.MinValue)
                 return "...";
 
-            return UsesTime ? BusinessDomain.GetFormattedDateTime ( date ) : BusinessDomain.GetFormattedDate ( date );
+            return UsesTime ? BusinessDomain.GetFormattedDateTime(date) : BusinessDomain.GetFormattedDate(date);
         }
 
-        protected override DataFilterLogic GetLogic ()
+        protected override DataFilterLogic GetLogic()
         {
             return DataFilterLogic.InRange;
         }
@@ -121,34 +121,34 @@ namespace Warehouse.Business.Reporting
         /// The first and the last moment of the period as DateTime values (whole days: the end of
         /// <see cref="ToDate"/>); an unset side is DateTime.MinValue.
         /// </summary>
-        protected override object [] GetValues ()
+        protected override object[] GetValues()
         {
             var to = ToDate;
             if (!UsesTime && to != DateTime.MinValue)
-                to = to.Date.AddDays ( 1 ).AddTicks ( -1 );
+                to = to.Date.AddDays(1).AddTicks(-1);
 
-            return new object [] { FromDate, to };
+            return new object[] { FromDate, to };
         }
 
-        protected override void SetValues ( DataFilterLogic logic, object [] values )
+        protected override void SetValues(DataFilterLogic logic, object[] values)
         {
-            FromDate = values.Length > 0 && values [0] is DateTime ? (DateTime) values [0] : DateTime.MinValue;
-            ToDate = values.Length > 1 && values [1] is DateTime ? (DateTime) values [1] : DateTime.MinValue;
+            FromDate = values.Length > 0 && values[0] is DateTime ? (DateTime)values[0] : DateTime.MinValue;
+            ToDate = values.Length > 1 && values[1] is DateTime ? (DateTime)values[1] : DateTime.MinValue;
         }
 
-        private DateTime Normalize ( DateTime value )
+        private DateTime Normalize(DateTime value)
         {
             return UsesTime || value == DateTime.MinValue ? value : value.Date;
         }
 
-        private void RefreshPreset ()
+        private void RefreshPreset()
         {
             if (DateRange == DateRanges.Custom)
                 return;
 
             DateTime from;
             DateTime to;
-            GetPeriod ( DateRange, DateTime.Now, out from, out to );
+            GetPeriod(DateRange, DateTime.Now, out from, out to);
             fromDate = UsesTime ? from : from.Date;
             toDate = UsesTime ? to : to.Date;
         }
@@ -157,14 +157,14 @@ namespace Warehouse.Business.Reporting
         /// The first and the last moment of a preset period as seen at <paramref name="now"/>. Past
         /// periods count back from now; Last periods are the previous calendar ones.
         /// </summary>
-        public static void GetPeriod ( DateRanges dateRange, DateTime now, out DateTime from, out DateTime to )
+        public static void GetPeriod(DateRanges dateRange, DateTime now, out DateTime from, out DateTime to)
         {
             var today = now.Date;
-            var endOfToday = today.AddDays ( 1 ).AddTicks ( -1 );
-            var weekStart = today.AddDays ( -(((int) today.DayOfWeek - (int) CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7) );
-            var monthStart = new DateTime ( today.Year, today.Month, 1 );
-            var quarterStart = new DateTime ( today.Year, (today.Month - 1) / 3 * 3 + 1, 1 );
-            var yearStart = new DateTime ( today.Year, 1, 1 );
+            var endOfToday = today.AddDays(1).AddTicks(-1);
+            var weekStart = today.AddDays(-(((int)today.DayOfWeek - (int)CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 7) % 7));
+            var monthStart = new DateTime(today.Year, today.Month, 1);
+            var quarterStart = new DateTime(today.Year, (today.Month - 1) / 3 * 3 + 1, 1);
+            var yearStart = new DateTime(today.Year, 1, 1);
 
             switch (dateRange)
             {
@@ -173,88 +173,88 @@ namespace Warehouse.Business.Reporting
                     to = endOfToday;
                     break;
                 case DateRanges.Past24h:
-                    from = now.AddHours ( -24 );
+                    from = now.AddHours(-24);
                     to = now;
                     break;
                 case DateRanges.Yesterday:
-                    from = today.AddDays ( -1 );
-                    to = today.AddTicks ( -1 );
+                    from = today.AddDays(-1);
+                    to = today.AddTicks(-1);
                     break;
                 case DateRanges.ThisWeek:
                     from = weekStart;
-                    to = weekStart.AddDays ( 7 ).AddTicks ( -1 );
+                    to = weekStart.AddDays(7).AddTicks(-1);
                     break;
                 case DateRanges.PastWeek:
-                    from = today.AddDays ( -7 );
+                    from = today.AddDays(-7);
                     to = endOfToday;
                     break;
                 case DateRanges.LastWeek:
-                    from = weekStart.AddDays ( -7 );
-                    to = weekStart.AddTicks ( -1 );
+                    from = weekStart.AddDays(-7);
+                    to = weekStart.AddTicks(-1);
                     break;
                 case DateRanges.ThisMonth:
                     from = monthStart;
-                    to = monthStart.AddMonths ( 1 ).AddTicks ( -1 );
+                    to = monthStart.AddMonths(1).AddTicks(-1);
                     break;
                 case DateRanges.PastMonth:
-                    from = today.AddMonths ( -1 );
+                    from = today.AddMonths(-1);
                     to = endOfToday;
                     break;
                 case DateRanges.LastMonth:
-                    from = monthStart.AddMonths ( -1 );
-                    to = monthStart.AddTicks ( -1 );
+                    from = monthStart.AddMonths(-1);
+                    to = monthStart.AddTicks(-1);
                     break;
                 case DateRanges.ThisQuarter:
                     from = quarterStart;
-                    to = quarterStart.AddMonths ( 3 ).AddTicks ( -1 );
+                    to = quarterStart.AddMonths(3).AddTicks(-1);
                     break;
                 case DateRanges.PastQuarter:
-                    from = today.AddMonths ( -3 );
+                    from = today.AddMonths(-3);
                     to = endOfToday;
                     break;
                 case DateRanges.LastQuarter:
-                    from = quarterStart.AddMonths ( -3 );
-                    to = quarterStart.AddTicks ( -1 );
+                    from = quarterStart.AddMonths(-3);
+                    to = quarterStart.AddTicks(-1);
                     break;
                 case DateRanges.ThisYear:
                     from = yearStart;
-                    to = yearStart.AddYears ( 1 ).AddTicks ( -1 );
+                    to = yearStart.AddYears(1).AddTicks(-1);
                     break;
                 case DateRanges.PastYear:
-                    from = today.AddYears ( -1 );
+                    from = today.AddYears(-1);
                     to = endOfToday;
                     break;
                 case DateRanges.LastYear:
-                    from = yearStart.AddYears ( -1 );
-                    to = yearStart.AddTicks ( -1 );
+                    from = yearStart.AddYears(-1);
+                    to = yearStart.AddTicks(-1);
                     break;
                 case DateRanges.LastYearAndThis:
-                    from = yearStart.AddYears ( -1 );
-                    to = yearStart.AddYears ( 1 ).AddTicks ( -1 );
+                    from = yearStart.AddYears(-1);
+                    to = yearStart.AddYears(1).AddTicks(-1);
                     break;
                 case DateRanges.Past2Years:
-                    from = today.AddYears ( -2 );
+                    from = today.AddYears(-2);
                     to = endOfToday;
                     break;
                 case DateRanges.Last2Years:
-                    from = yearStart.AddYears ( -2 );
-                    to = yearStart.AddTicks ( -1 );
+                    from = yearStart.AddYears(-2);
+                    to = yearStart.AddTicks(-1);
                     break;
                 case DateRanges.Last2YearsAndThis:
-                    from = yearStart.AddYears ( -2 );
-                    to = yearStart.AddYears ( 1 ).AddTicks ( -1 );
+                    from = yearStart.AddYears(-2);
+                    to = yearStart.AddYears(1).AddTicks(-1);
                     break;
                 case DateRanges.Past3Years:
-                    from = today.AddYears ( -3 );
+                    from = today.AddYears(-3);
                     to = endOfToday;
                     break;
                 case DateRanges.Last3Years:
-                    from = yearStart.AddYears ( -3 );
-                    to = yearStart.AddTicks ( -1 );
+                    from = yearStart.AddYears(-3);
+                    to = yearStart.AddTicks(-1);
                     break;
                 case DateRanges.Last3YearsAndThis:
-                    from = yearStart.AddYears ( -3 );
-                    to = yearStart.AddYears ( 1 ).AddTicks ( -1 );
+                    from = yearStart.AddYears(-3);
+                    to = yearStart.AddYears(1).AddTicks(-1);
                     break;
                 default:
                     from = DateTime.MinValue;
@@ -266,56 +266,56 @@ namespace Warehouse.Business.Reporting
         /// <summary>
         /// The name of a preset period as shown to the user.
         /// </summary>
-        public static string GetDateRangeName ( DateRanges dateRange )
+        public static string GetDateRangeName(DateRanges dateRange)
         {
             switch (dateRange)
             {
                 case DateRanges.Today:
-                    return Translator.GetString ( "Today" );
+                    return Translator.GetString("Today");
                 case DateRanges.Past24h:
-                    return Translator.GetString ( "Past 24 hours" );
+                    return Translator.GetString("Past 24 hours");
                 case DateRanges.Yesterday:
-                    return Translator.GetString ( "Yesterday" );
+                    return Translator.GetString("Yesterday");
                 case DateRanges.ThisWeek:
-                    return Translator.GetString ( "This week" );
+                    return Translator.GetString("This week");
                 case DateRanges.PastWeek:
-                    return Translator.GetString ( "Past week" );
+                    return Translator.GetString("Past week");
                 case DateRanges.LastWeek:
-                    return Translator.GetString ( "Last week" );
+                    return Translator.GetString("Last week");
                 case DateRanges.ThisMonth:
-                    return Translator.GetString ( "This month" );
+                    return Translator.GetString("This month");
                 case DateRanges.PastMonth:
-                    return Translator.GetString ( "Past month" );
+                    return Translator.GetString("Past month");
                 case DateRanges.LastMonth:
-                    return Translator.GetString ( "Last month" );
+                    return Translator.GetString("Last month");
                 case DateRanges.ThisYear:
-                    return Translator.GetString ( "This year" );
+                    return Translator.GetString("This year");
                 case DateRanges.PastYear:
-                    return Translator.GetString ( "Past year" );
+                    return Translator.GetString("Past year");
                 case DateRanges.LastYear:
-                    return Translator.GetString ( "Last year" );
+                    return Translator.GetString("Last year");
                 case DateRanges.ThisQuarter:
-                    return Translator.GetString ( "This quarter" );
+                    return Translator.GetString("This quarter");
                 case DateRanges.PastQuarter:
-                    return Translator.GetString ( "Past quarter" );
+                    return Translator.GetString("Past quarter");
                 case DateRanges.LastQuarter:
-                    return Translator.GetString ( "Last quarter" );
+                    return Translator.GetString("Last quarter");
                 case DateRanges.LastYearAndThis:
-                    return Translator.GetString ( "Last year and this" );
+                    return Translator.GetString("Last year and this");
                 case DateRanges.Past2Years:
-                    return Translator.GetString ( "Past 2 years" );
+                    return Translator.GetString("Past 2 years");
                 case DateRanges.Last2Years:
-                    return Translator.GetString ( "Last 2 years" );
+                    return Translator.GetString("Last 2 years");
                 case DateRanges.Last2YearsAndThis:
-                    return Translator.GetString ( "Last 2 years and this" );
+                    return Translator.GetString("Last 2 years and this");
                 case DateRanges.Past3Years:
-                    return Translator.GetString ( "Past 3 years" );
+                    return Translator.GetString("Past 3 years");
                 case DateRanges.Last3Years:
-                    return Translator.GetString ( "Last 3 years" );
+                    return Translator.GetString("Last 3 years");
                 case DateRanges.Last3YearsAndThis:
-                    return Translator.GetString ( "Last 3 years and this" );
+                    return Translator.GetString("Last 3 years and this");
                 default:
-                    return Translator.GetString ( "Custom" );
+                    return Translator.GetString("Custom");
             }
         }
     }

@@ -8,8 +8,8 @@ namespace Warehouse.Business.Reporting
     /// </summary>
     public class FilterDateTimeRange : FilterDateRange
     {
-        public FilterDateTimeRange ( bool canChangeVisibility, bool columnVisible, DataFilterLabel fieldFunction, params DbField [] fields )
-            : base ( canChangeVisibility, columnVisible, fieldFunction, fields )
+        public FilterDateTimeRange(bool canChangeVisibility, bool columnVisible, DataFilterLabel fieldFunction, params DbField[] fields)
+            : base(canChangeVisibility, columnVisible, fieldFunction, fields)
         {
         }
 

@@ -7,8 +7,8 @@ namespace Warehouse.Business.Reporting
     /// </summary>
     public class FilterFind : FilterBase
     {
-        public FilterFind ( bool canChangeVisibility, bool columnVisible, DataFilterLabel fieldFunction, params DbField [] fields )
-            : base ( canChangeVisibility, columnVisible, fieldFunction, fields )
+        public FilterFind(bool canChangeVisibility, bool columnVisible, DataFilterLabel fieldFunction, params DbField[] fields)
+            : base(canChangeVisibility, columnVisible, fieldFunction, fields)
         {
         }
 
@@ -19,28 +19,28 @@ namespace Warehouse.Business.Reporting
 
         public override bool IsValid
         {
-            get { return !string.IsNullOrWhiteSpace ( Text ); }
+            get { return !string.IsNullOrWhiteSpace(Text); }
         }
 
-        public override void Clear ()
+        public override void Clear()
         {
-            base.Clear ();
+            base.Clear();
             Text = string.Empty;
         }
 
-        protected override DataFilterLogic GetLogic ()
+        protected override DataFilterLogic GetLogic()
         {
             return DataFilterLogic.Contains;
         }
 
-        protected override object [] GetValues ()
+        protected override object[] GetValues()
         {
-            return new object [] { IsValid ? Text.Trim () : string.Empty };
+            return new object[] { IsValid ? Text.Trim() : string.Empty };
         }
 
-        protected override void SetValues ( DataFilterLogic logic, object [] values )
+        protected override void SetValues(DataFilterLogic logic, object[] values)
         {
-            Text = values.Length > 0 && values [0] != null ? values [0].ToString () : string.Empty;
+            Text = values.Length > 0 && values[0] != null ? values[0].ToString() : string.Empty;
         }
     }
 }

@@ -9,13 +9,13 @@ namespace Warehouse.Business.Reporting
     /// </summary>
     public class Order
     {
-        public Order ( params DbField [] fields )
+        public Order(params DbField[] fields)
         {
-            Fields = fields ?? new DbField [0];
+            Fields = fields ?? new DbField[0];
             Direction = SortDirection.Ascending;
         }
 
-        public DbField [] Fields { get; private set; }
+        public DbField[] Fields { get; private set; }
 
         /// <summary>
         /// The field chosen to sort by; null for the report's own order.
@@ -27,24 +27,24 @@ namespace Warehouse.Business.Reporting
         /// <summary>
         /// The fields with the names shown to the user.
         /// </summary>
-        public System.Collections.Generic.KeyValuePair<DbField, string> [] GetChoices ()
+        public System.Collections.Generic.KeyValuePair<DbField, string>[] GetChoices()
         {
-            return Fields.Select ( f => new System.Collections.Generic.KeyValuePair<DbField, string> ( f, Translator.GetReportFieldColumnName ( f ) ) ).ToArray ();
+            return Fields.Select(f => new System.Collections.Generic.KeyValuePair<DbField, string>(f, Translator.GetReportFieldColumnName(f))).ToArray();
         }
 
         /// <summary>
         /// Sets the query's order to the chosen field, when it is one of the offered fields.
         /// </summary>
-        public void Apply ( DataQuery dataQuery )
+        public void Apply(DataQuery dataQuery)
         {
-            if (dataQuery == null || Selected == null || !Fields.Contains ( Selected ))
+            if (dataQuery == null || Selected == null || !Fields.Contains(Selected))
                 return;
 
             dataQuery.OrderBy = Selected;
             dataQuery.OrderDirection = Direction;
         }
 
-        public void Clear ()
+        public void Clear()
         {
             Selected = null;
             Direction = SortDirection.Ascending;

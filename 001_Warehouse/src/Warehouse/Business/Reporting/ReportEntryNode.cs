@@ -11,11 +11,11 @@ namespace Warehouse.Business.Reporting
     /// </summary>
     public class ReportEntryNode
     {
-        public ReportEntryNode ( string name, Type reportType, params ReportEntryNode [] children )
+        public ReportEntryNode(string name, Type reportType, params ReportEntryNode[] children)
         {
             Name = name;
             ReportType = reportType;
-            Children = new List<ReportEntryNode> ( children ?? new ReportEntryNode [0] );
+            Children = new List<ReportEntryNode>(children ?? new ReportEntryNode[0]);
         }
 
         public string Name { get; private set; }
@@ -30,44 +30,44 @@ namespace Warehouse.Business.Reporting
         /// <summary>
         /// A new instance of the entry's report; null for a group.
         /// </summary>
-        public ReportQueryBase CreateReport ()
+        public ReportQueryBase CreateReport()
         {
-            return ReportType == null ? null : (ReportQueryBase) Activator.CreateInstance ( ReportType );
+            return ReportType == null ? null : (ReportQueryBase)Activator.CreateInstance(ReportType);
         }
 
         /// <summary>
         /// This entry or the entry with the name below it; null when there is none.
         /// </summary>
-        public ReportEntryNode FindNode ( string name )
+        public ReportEntryNode FindNode(string name)
         {
             if (Name == name)
                 return this;
 
-            return Children.Select ( child => child.FindNode ( name ) ).FirstOrDefault ( node => node != null );
+            return Children.Select(child => child.FindNode(name)).FirstOrDefault(node => node != null);
         }
 
         /// <summary>
         /// Removes the entry with the name (and its entries) from below this one. Returns false
         /// when there is none.
         /// </summary>
-        public bool RemoveNode ( string name )
+        public bool RemoveNode(string name)
         {
             for (var i = 0; i < Children.Count; i++)
             {
-                if (Children [i].Name == name)
+                if (Children[i].Name == name)
                 {
-                    Children.RemoveAt ( i );
+                    Children.RemoveAt(i);
                     return true;
                 }
 
-                if (Children [i].RemoveNode ( name ))
+                if (Children[i].RemoveNode(name))
                     return true;
             }
 
             return false;
         }
 
-        public override string ToString ()
+        public override string ToString()
         {
             return Name;
         }

@@ -12,9 +12,9 @@ namespace Warehouse.Business.Reporting
     /// </summary>
     public abstract class ReportQueryBase
     {
-        private static readonly Dictionary<OperationType, List<Func<FilterBase>>> operTypeAddonFilters = new Dictionary<OperationType, List<Func<FilterBase>>> ();
-        private readonly List<FilterBase> filters = new List<FilterBase> ();
-        private readonly List<Order> orders = new List<Order> ();
+        private static readonly Dictionary<OperationType, List<Func<FilterBase>>> operTypeAddonFilters = new Dictionary<OperationType, List<Func<FilterBase>>>();
+        private readonly List<FilterBase> filters = new List<FilterBase>();
+        private readonly List<Order> orders = new List<Order>();
 
         public string Name { get; set; }
 
@@ -23,7 +23,7 @@ namespace Warehouse.Business.Reporting
         /// </summary>
         public virtual string ReportType
         {
-            get { return GetType ().FullName; }
+            get { return GetType().FullName; }
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace Warehouse.Business.Reporting
         /// </summary>
         public virtual string ReportTypeName
         {
-            get { return GetType ().Name; }
+            get { return GetType().Name; }
         }
 
         /// <summary>
@@ -52,53 +52,53 @@ namespace Warehouse.Business.Reporting
             get { return orders; }
         }
 
-        protected void AppendFilter ( FilterBase filter )
+        protected void AppendFilter(FilterBase filter)
         {
             if (filter != null)
-                filters.Add ( filter );
+                filters.Add(filter);
         }
 
-        protected void AppendOrder ( Order order )
+        protected void AppendOrder(Order order)
         {
             if (order != null)
-                orders.Add ( order );
+                orders.Add(order);
         }
 
         /// <summary>
         /// Appends the filters that extensions registered for the operation type (see
         /// <see cref="RegisterOperTypeAddonFilter"/>), a new instance of each.
         /// </summary>
-        protected void AppendOperTypeAddonFilters ( OperationType operationType )
+        protected void AppendOperTypeAddonFilters(OperationType operationType)
         {
             List<Func<FilterBase>> factories;
             lock (operTypeAddonFilters)
             {
-                if (!operTypeAddonFilters.TryGetValue ( operationType, out factories ))
+                if (!operTypeAddonFilters.TryGetValue(operationType, out factories))
                     return;
 
-                factories = factories.ToList ();
+                factories = factories.ToList();
             }
 
             foreach (var factory in factories)
-                AppendFilter ( factory () );
+                AppendFilter(factory());
         }
 
         /// <summary>
         /// Lets an extension that stores more data on operations of a type offer a filter on it in
         /// the reports of that type.
         /// </summary>
-        public static void RegisterOperTypeAddonFilter ( OperationType operationType, Func<FilterBase> factory )
+        public static void RegisterOperTypeAddonFilter(OperationType operationType, Func<FilterBase> factory)
         {
             if (factory == null)
-                throw new ArgumentNullException ( nameof (factory) );
+                throw new ArgumentNullException(nameof(factory));
 
             lock (operTypeAddonFilters)
             {
                 List<Func<FilterBase>> factories;
-                if (!operTypeAddonFilters.TryGetValue ( operationType, out factories ))
-                    operTypeAddonFilters [operationType] = factories = new List<Func<FilterBase>> ();
+                if (!operTypeAddonFilters.TryGetValue(operationType, out factories))
+                    operTypeAddonFilters[operationType] = factories = new List<Func<FilterBase>>();
 
-                factories.Add ( factory );
+                factories.Add(factory);
             }
         }
 
@@ -106,14 +106,14 @@ namespace Warehouse.Business.Reporting
         /// The query the filters and the chosen order make: one condition per filter (valid when
         /// the user entered a value), with the configured price settings.
         /// </summary>
-        public DataQuery GetDataQuery ()
+        public DataQuery GetDataQuery()
         {
-            var dataQuery = ReportProvider.CreateDataQuery ();
+            var dataQuery = ReportProvider.CreateDataQuery();
             foreach (var filter in filters)
-                dataQuery.Filters.Add ( filter.GetDataFilter () );
+                dataQuery.Filters.Add(filter.GetDataFilter());
 
             foreach (var order in orders)
-                order.Apply ( dataQuery );
+                order.Apply(dataQuery);
 
             return dataQuery;
         }
@@ -121,9 +121,9 @@ namespace Warehouse.Business.Reporting
         /// <summary>
         /// Runs the report for the query (see <see cref="GetDataQuery"/>) and returns its rows.
         /// </summary>
-        public abstract DataQueryResult ExecuteReport ( DataQuery dataQuery );
+        public abstract DataQueryResult ExecuteReport(DataQuery dataQuery);
 
-        public override string ToString ()
+        public override string ToString()
         {
             return Name ?? ReportTypeName;
         }

@@ -9,12 +9,12 @@ namespace Warehouse.Business.Suggestion
     /// </summary>
     public static class AddinManager
     {
-        public static IEnumerable<ExtensionNode> FindDrivers ( string path )
+        public static IEnumerable<ExtensionNode> FindDrivers(string path)
         {
-            return Mono.Addins.ExtensionAttribute.GetAllTypes ( path )
-                .Where ( t => !t.IsAbstract )
-                .Select ( t => new ExtensionNode ( t ) )
-                .ToList ();
+            return Mono.Addins.ExtensionAttribute.GetAllTypes(path)
+                .Where(t => !t.IsAbstract)
+                .Select(t => new ExtensionNode(t))
+                .ToList();
         }
     }
 }

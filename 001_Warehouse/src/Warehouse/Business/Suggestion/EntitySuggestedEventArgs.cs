@@ -7,7 +7,7 @@ namespace Warehouse.Business.Suggestion
     /// </summary>
     public class EntitySuggestedEventArgs : EventArgs
     {
-        public EntitySuggestedEventArgs ( object entity )
+        public EntitySuggestedEventArgs(object entity)
         {
             Entity = entity;
         }

@@ -7,7 +7,7 @@ namespace Warehouse.Business.Suggestion
     /// </summary>
     public class ExtensionNode
     {
-        public ExtensionNode ( Type type )
+        public ExtensionNode(Type type)
         {
             Type = type;
         }
@@ -17,9 +17,9 @@ namespace Warehouse.Business.Suggestion
         /// <summary>
         /// A new instance of the add-in type.
         /// </summary>
-        public object GetInstance ()
+        public object GetInstance()
         {
-            return Activator.CreateInstance ( Type, true );
+            return Activator.CreateInstance(Type, true);
         }
     }
 }

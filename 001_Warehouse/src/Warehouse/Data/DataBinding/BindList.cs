@@ -15,37 +15,37 @@ namespace Warehouse.Data.DataBinding
         private bool removing;
         private object removedItem;
 
-        public BindList ()
+        public BindList()
         {
         }
 
         /// <summary>
         /// A list holding a copy of <paramref name="items"/>.
         /// </summary>
-        public BindList ( IEnumerable<T> items )
-            : base ( items == null ? new List<T> () : items.ToList () )
+        public BindList(IEnumerable<T> items)
+            : base(items == null ? new List<T>() : items.ToList())
         {
         }
 
         /// <summary>
         /// Adds the items one by one, each reported as added.
         /// </summary>
-        public void AddRange ( IEnumerable<T> items )
+        public void AddRange(IEnumerable<T> items)
         {
             if (items == null)
                 return;
 
-            foreach (T item in items.ToList ())
-                Add ( item );
+            foreach (T item in items.ToList())
+                Add(item);
         }
 
-        protected override void RemoveItem ( int index )
+        protected override void RemoveItem(int index)
         {
             removing = true;
-            removedItem = this [index];
+            removedItem = this[index];
             try
             {
-                base.RemoveItem ( index );
+                base.RemoveItem(index);
             }
             finally
             {
@@ -54,12 +54,12 @@ namespace Warehouse.Data.DataBinding
             }
         }
 
-        protected override void OnListChanged ( ListChangedEventArgs e )
+        protected override void OnListChanged(ListChangedEventArgs e)
         {
             if (removing && e.ListChangedType == ListChangedType.ItemDeleted && !(e is CustomListChangedEventArgs))
-                e = new CustomListChangedEventArgs ( ListChangedType.ItemDeleted, e.NewIndex, removedItem );
+                e = new CustomListChangedEventArgs(ListChangedType.ItemDeleted, e.NewIndex, removedItem);
 
-            base.OnListChanged ( e );
+            base.OnListChanged(e);
         }
     }
 }

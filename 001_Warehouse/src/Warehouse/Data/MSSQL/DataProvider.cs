@@ -10,69 +10,69 @@ namespace Warehouse.Data.MSSQL
     /// </summary>
     public class DataProvider : SQL.DataProvider
     {
-        public DataProvider ()
+        public DataProvider()
         {
             ServerPort = 1433;
         }
 
         public override string TypeName => "Warehouse.Data.MSSQL.DataProvider";
 
-        protected override DbConnection CreateConnection ( string databaseName )
+        protected override DbConnection CreateConnection(string databaseName)
         {
-            throw new NotSupportedException ( "No MSSQL client library in this build." );
+            throw new NotSupportedException("No MSSQL client library in this build.");
         }
 
         protected override string LastAutoIdStatement => "SELECT CAST(SCOPE_IDENTITY() AS BIGINT)";
 
         protected override string AutoIdColumnType => "BIGINT IDENTITY(1,1) PRIMARY KEY";
 
-        protected override string GetColumnType ( Type type, int? size )
+        protected override string GetColumnType(Type type, int? size)
         {
-            type = Nullable.GetUnderlyingType ( type ) ?? type;
-            if ( type.IsEnum || type == typeof ( long ) || type == typeof ( int ) || type == typeof ( bool ) )
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            if (type.IsEnum || type == typeof(long) || type == typeof(int) || type == typeof(bool))
                 return "BIGINT";
-            if ( type == typeof ( double ) || type == typeof ( float ) || type == typeof ( decimal ) )
+            if (type == typeof(double) || type == typeof(float) || type == typeof(decimal))
                 return "FLOAT";
-            if ( type == typeof ( DateTime ) )
+            if (type == typeof(DateTime))
                 return "DATETIME";
-            if ( type == typeof ( byte [] ) )
+            if (type == typeof(byte[]))
                 return "VARBINARY(MAX)";
             return size.HasValue ? "VARCHAR(" + size.Value + ")" : "NVARCHAR(MAX)";
         }
 
-        public override bool CheckDatabaseExists ( string databaseName )
+        public override bool CheckDatabaseExists(string databaseName)
         {
-            throw new NotSupportedException ( "No MSSQL client library in this build." );
+            throw new NotSupportedException("No MSSQL client library in this build.");
         }
 
-        public override string [] GetDatabases ()
+        public override string[] GetDatabases()
         {
-            throw new NotSupportedException ( "No MSSQL client library in this build." );
+            throw new NotSupportedException("No MSSQL client library in this build.");
         }
 
-        public override void DropDatabase ( string databaseName )
+        public override void DropDatabase(string databaseName)
         {
-            throw new NotSupportedException ( "No MSSQL client library in this build." );
+            throw new NotSupportedException("No MSSQL client library in this build.");
         }
 
-        protected override void CreateEmptyDatabase ( string databaseName )
+        protected override void CreateEmptyDatabase(string databaseName)
         {
-            throw new NotSupportedException ( "No MSSQL client library in this build." );
+            throw new NotSupportedException("No MSSQL client library in this build.");
         }
 
-        public override string [] GetAllTables ()
+        public override string[] GetAllTables()
         {
-            throw new NotSupportedException ( "No MSSQL client library in this build." );
+            throw new NotSupportedException("No MSSQL client library in this build.");
         }
 
-        public override void ConvertTableForBigIds ( string table, params string [] columns )
+        public override void ConvertTableForBigIds(string table, params string[] columns)
         {
-            throw new NotSupportedException ( "No MSSQL client library in this build." );
+            throw new NotSupportedException("No MSSQL client library in this build.");
         }
 
-        public override string GetDatabaseVersion ()
+        public override string GetDatabaseVersion()
         {
-            throw new NotSupportedException ( "No MSSQL client library in this build." );
+            throw new NotSupportedException("No MSSQL client library in this build.");
         }
     }
 }

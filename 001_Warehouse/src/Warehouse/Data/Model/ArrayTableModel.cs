@@ -11,10 +11,10 @@ namespace Warehouse.Data.Model
     {
         private readonly List<string> columns;
 
-        public ArrayTableModel ( IEnumerable<LazyTableDataRow> rows, IEnumerable<string> columns )
-            : base ( rows )
+        public ArrayTableModel(IEnumerable<LazyTableDataRow> rows, IEnumerable<string> columns)
+            : base(rows)
         {
-            this.columns = new List<string> ( columns ?? Enumerable.Empty<string> () );
+            this.columns = new List<string>(columns ?? Enumerable.Empty<string>());
         }
 
         /// <summary>
@@ -25,15 +25,15 @@ namespace Warehouse.Data.Model
             get { return columns; }
         }
 
-        protected override object GetPropertyValue ( LazyTableDataRow row, string propertyName )
+        protected override object GetPropertyValue(LazyTableDataRow row, string propertyName)
         {
-            int index = columns.FindIndex ( c => string.Equals ( c, propertyName, StringComparison.OrdinalIgnoreCase ) );
-            return index < 0 || row == null ? null : row [index];
+            int index = columns.FindIndex(c => string.Equals(c, propertyName, StringComparison.OrdinalIgnoreCase));
+            return index < 0 || row == null ? null : row[index];
         }
 
-        protected override string [] GetColumnNames ()
+        protected override string[] GetColumnNames()
         {
-            return columns.ToArray ();
+            return columns.ToArray();
         }
     }
 }

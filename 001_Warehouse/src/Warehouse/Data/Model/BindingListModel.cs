@@ -9,20 +9,20 @@ namespace Warehouse.Data.Model
     /// </summary>
     public class BindingListModel<T> : LazyListModelBase<T>
     {
-        public BindingListModel ()
-            : base ( new List<T> () )
+        public BindingListModel()
+            : base(new List<T>())
         {
         }
 
-        public BindingListModel ( IEnumerable<T> items )
-            : this ( items, false )
+        public BindingListModel(IEnumerable<T> items)
+            : this(items, false)
         {
         }
 
         /// <param name="items">the entities</param>
         /// <param name="takeNow">true reads the items at once instead of on first use</param>
-        public BindingListModel ( IEnumerable<T> items, bool takeNow )
-            : base ( takeNow ? (items ?? Enumerable.Empty<T> ()).ToList () : items )
+        public BindingListModel(IEnumerable<T> items, bool takeNow)
+            : base(takeNow ? (items ?? Enumerable.Empty<T>()).ToList() : items)
         {
         }
 
@@ -30,8 +30,8 @@ namespace Warehouse.Data.Model
         /// The entities of a list whose items are typed object (e.g. clones); each must be a
         /// <typeparamref name="T"/>.
         /// </summary>
-        public BindingListModel ( IEnumerable items, bool takeNow )
-            : this ( items == null ? null : items.Cast<T> (), takeNow )
+        public BindingListModel(IEnumerable items, bool takeNow)
+            : this(items == null ? null : items.Cast<T>(), takeNow)
         {
         }
     }

@@ -9,25 +9,25 @@ namespace Warehouse.Data.Model
     /// </summary>
     public class FilterProperties
     {
-        private readonly List<string> names = new List<string> ();
-        private readonly List<string> overrides = new List<string> ();
+        private readonly List<string> names = new List<string>();
+        private readonly List<string> overrides = new List<string>();
 
-        public void Add ( params string [] propertyNames )
+        public void Add(params string[] propertyNames)
         {
             foreach (string name in propertyNames)
-                if (!string.IsNullOrEmpty ( name ) && !names.Contains ( name ))
-                    names.Add ( name );
+                if (!string.IsNullOrEmpty(name) && !names.Contains(name))
+                    names.Add(name);
         }
 
-        public void AddOverride ( string propertyName )
+        public void AddOverride(string propertyName)
         {
-            if (!string.IsNullOrEmpty ( propertyName ) && !overrides.Contains ( propertyName ))
-                overrides.Add ( propertyName );
+            if (!string.IsNullOrEmpty(propertyName) && !overrides.Contains(propertyName))
+                overrides.Add(propertyName);
         }
 
-        public void ClearOverride ()
+        public void ClearOverride()
         {
-            overrides.Clear ();
+            overrides.Clear();
         }
 
         /// <summary>
@@ -35,7 +35,7 @@ namespace Warehouse.Data.Model
         /// </summary>
         public IList<string> Active
         {
-            get { return (overrides.Count > 0 ? overrides : names).ToList (); }
+            get { return (overrides.Count > 0 ? overrides : names).ToList(); }
         }
     }
 }

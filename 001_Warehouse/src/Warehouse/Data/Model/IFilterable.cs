@@ -11,6 +11,6 @@ namespace Warehouse.Data.Model
         /// Keeps only the rows in which one of the filter properties contains
         /// <paramref name="filter"/> (case-insensitive); null or empty shows every row.
         /// </summary>
-        void SetFilter ( string filter );
+        void SetFilter(string filter);
     }
 }

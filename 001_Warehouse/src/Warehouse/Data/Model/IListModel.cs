@@ -10,9 +10,9 @@ namespace Warehouse.Data.Model
     {
         int Count { get; }
 
-        string [] GetColumnCaptions ();
+        string[] GetColumnCaptions();
 
         /// <param name="captionsAsColumnNames">true names the table's columns by their captions</param>
-        DataTable ToDataTable ( bool captionsAsColumnNames );
+        DataTable ToDataTable(bool captionsAsColumnNames);
     }
 }

@@ -9,11 +9,11 @@ namespace Warehouse.Data.Model
     {
         new int Count { get; }
 
-        new T this [int index] { get; set; }
+        new T this[int index] { get; set; }
 
         /// <summary>
         /// Orders the rows by the value of the named property.
         /// </summary>
-        void Sort ( string propertyName, SortDirection direction );
+        void Sort(string propertyName, SortDirection direction);
     }
 }

@@ -7,12 +7,12 @@ namespace Warehouse.Data.Model
     /// </summary>
     public class LazyListModel<T> : LazyListModelBase<T>
     {
-        public LazyListModel ()
+        public LazyListModel()
         {
         }
 
-        public LazyListModel ( IEnumerable<T> source )
-            : base ( source )
+        public LazyListModel(IEnumerable<T> source)
+            : base(source)
         {
         }
     }

@@ -20,16 +20,16 @@ namespace Warehouse.Data.Model
         private List<T> allRows;
         private List<T> rows;
         private string filter;
-        private readonly FilterProperties filterProperties = new FilterProperties ();
+        private readonly FilterProperties filterProperties = new FilterProperties();
 
-        public LazyListModelBase ()
-            : this ( Enumerable.Empty<T> () )
+        public LazyListModelBase()
+            : this(Enumerable.Empty<T>())
         {
         }
 
-        public LazyListModelBase ( IEnumerable<T> source )
+        public LazyListModelBase(IEnumerable<T> source)
         {
-            this.source = source ?? Enumerable.Empty<T> ();
+            this.source = source ?? Enumerable.Empty<T>();
         }
 
         /// <summary>
@@ -39,24 +39,24 @@ namespace Warehouse.Data.Model
         {
             get
             {
-                EnsureLoaded ();
+                EnsureLoaded();
                 return rows;
             }
         }
 
-        private void EnsureLoaded ()
+        private void EnsureLoaded()
         {
             if (allRows != null)
                 return;
 
-            allRows = new List<T> ( source );
-            ApplyFilter ();
+            allRows = new List<T>(source);
+            ApplyFilter();
         }
 
         /// <summary>
         /// Forgets the rows read so far; the next use reads the source again.
         /// </summary>
-        public void Restart ()
+        public void Restart()
         {
             allRows = null;
             rows = null;
@@ -64,16 +64,16 @@ namespace Warehouse.Data.Model
 
         #region IList<T>
 
-        public T this [int index]
+        public T this[int index]
         {
-            get { return Rows [index]; }
+            get { return Rows[index]; }
             set
             {
-                T old = Rows [index];
-                int allIndex = allRows.IndexOf ( old );
+                T old = Rows[index];
+                int allIndex = allRows.IndexOf(old);
                 if (allIndex >= 0)
-                    allRows [allIndex] = value;
-                rows [index] = value;
+                    allRows[allIndex] = value;
+                rows[index] = value;
             }
         }
 
@@ -87,72 +87,72 @@ namespace Warehouse.Data.Model
             get { return false; }
         }
 
-        public void Add ( T item )
+        public void Add(T item)
         {
-            EnsureLoaded ();
-            allRows.Add ( item );
-            if (!ReferenceEquals ( rows, allRows ))
-                rows.Add ( item );
+            EnsureLoaded();
+            allRows.Add(item);
+            if (!ReferenceEquals(rows, allRows))
+                rows.Add(item);
         }
 
-        public void Clear ()
+        public void Clear()
         {
-            EnsureLoaded ();
-            allRows.Clear ();
-            rows.Clear ();
+            EnsureLoaded();
+            allRows.Clear();
+            rows.Clear();
         }
 
-        public bool Contains ( T item )
+        public bool Contains(T item)
         {
-            return Rows.Contains ( item );
+            return Rows.Contains(item);
         }
 
-        public void CopyTo ( T [] array, int arrayIndex )
+        public void CopyTo(T[] array, int arrayIndex)
         {
-            Rows.CopyTo ( array, arrayIndex );
+            Rows.CopyTo(array, arrayIndex);
         }
 
-        public int IndexOf ( T item )
+        public int IndexOf(T item)
         {
-            return Rows.IndexOf ( item );
+            return Rows.IndexOf(item);
         }
 
-        public void Insert ( int index, T item )
+        public void Insert(int index, T item)
         {
-            EnsureLoaded ();
-            if (ReferenceEquals ( rows, allRows ))
+            EnsureLoaded();
+            if (ReferenceEquals(rows, allRows))
             {
-                allRows.Insert ( index, item );
+                allRows.Insert(index, item);
                 return;
             }
 
-            rows.Insert ( index, item );
-            allRows.Add ( item );
+            rows.Insert(index, item);
+            allRows.Add(item);
         }
 
-        public bool Remove ( T item )
+        public bool Remove(T item)
         {
-            EnsureLoaded ();
-            bool removed = allRows.Remove ( item );
-            if (!ReferenceEquals ( rows, allRows ))
-                removed = rows.Remove ( item ) || removed;
+            EnsureLoaded();
+            bool removed = allRows.Remove(item);
+            if (!ReferenceEquals(rows, allRows))
+                removed = rows.Remove(item) || removed;
 
             return removed;
         }
 
-        public void RemoveAt ( int index )
+        public void RemoveAt(int index)
         {
-            Remove ( Rows [index] );
+            Remove(Rows[index]);
         }
 
-        public IEnumerator<T> GetEnumerator ()
+        public IEnumerator<T> GetEnumerator()
         {
-            return Rows.GetEnumerator ();
+            return Rows.GetEnumerator();
         }
 
-        IEnumerator IEnumerable.GetEnumerator ()
+        IEnumerator IEnumerable.GetEnumerator()
         {
-            return GetEnumerator ();
+            return GetEnumerator();
         }
 
         #endregion
@@ -164,14 +164,14 @@ namespace Warehouse.Data.Model
             get { return filterProperties; }
         }
 
-        public void SetFilter ( string filter )
+        public void SetFilter(string filter)
         {
-            this.filter = string.IsNullOrEmpty ( filter ) ? null : filter;
+            this.filter = string.IsNullOrEmpty(filter) ? null : filter;
             if (allRows != null)
-                ApplyFilter ();
+                ApplyFilter();
         }
 
-        private void ApplyFilter ()
+        private void ApplyFilter()
         {
             IList<string> properties = filterProperties.Active;
             if (filter == null || properties.Count == 0)
@@ -180,45 +180,45 @@ namespace Warehouse.Data.Model
                 return;
             }
 
-            rows = allRows.Where ( row => properties.Any ( p =>
+            rows = allRows.Where(row => properties.Any(p =>
             {
-                object value = GetPropertyValue ( row, p );
-                return value != null && Convert.ToString ( value, CultureInfo.CurrentCulture )
-                    .IndexOf ( filter, StringComparison.CurrentCultureIgnoreCase ) >= 0;
-            } ) ).ToList ();
+                object value = GetPropertyValue(row, p);
+                return value != null && Convert.ToString(value, CultureInfo.CurrentCulture)
+                    .IndexOf(filter, StringComparison.CurrentCultureIgnoreCase) >= 0;
+            })).ToList();
         }
 
-        public void Sort ( string propertyName, SortDirection direction )
+        public void Sort(string propertyName, SortDirection direction)
         {
-            EnsureLoaded ();
-            Comparison<T> comparison = ( x, y ) => Comparer.Default.Compare ( GetPropertyValue ( x, propertyName ), GetPropertyValue ( y, propertyName ) );
+            EnsureLoaded();
+            Comparison<T> comparison = (x, y) => Comparer.Default.Compare(GetPropertyValue(x, propertyName), GetPropertyValue(y, propertyName));
             if (direction == SortDirection.Descending)
             {
                 Comparison<T> ascending = comparison;
-                comparison = ( x, y ) => ascending ( y, x );
+                comparison = (x, y) => ascending(y, x);
             }
 
             // A stable order: equal values keep their places.
-            List<KeyValuePair<int, T>> sorted = allRows.Select ( ( row, index ) => new KeyValuePair<int, T> ( index, row ) ).ToList ();
-            sorted.Sort ( ( a, b ) =>
+            List<KeyValuePair<int, T>> sorted = allRows.Select((row, index) => new KeyValuePair<int, T>(index, row)).ToList();
+            sorted.Sort((a, b) =>
             {
-                int result = comparison ( a.Value, b.Value );
-                return result != 0 ? result : a.Key.CompareTo ( b.Key );
-            } );
-            allRows = sorted.Select ( p => p.Value ).ToList ();
-            ApplyFilter ();
+                int result = comparison(a.Value, b.Value);
+                return result != 0 ? result : a.Key.CompareTo(b.Key);
+            });
+            allRows = sorted.Select(p => p.Value).ToList();
+            ApplyFilter();
         }
 
         /// <summary>
         /// The value of the named property (or column) of a row.
         /// </summary>
-        protected virtual object GetPropertyValue ( T row, string propertyName )
+        protected virtual object GetPropertyValue(T row, string propertyName)
         {
             if (row == null)
                 return null;
 
-            PropertyInfo property = row.GetType ().GetProperty ( propertyName, BindingFlags.Instance | BindingFlags.Public );
-            return property == null ? null : property.GetValue ( row, null );
+            PropertyInfo property = row.GetType().GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public);
+            return property == null ? null : property.GetValue(row, null);
         }
 
         #endregion
@@ -228,48 +228,48 @@ namespace Warehouse.Data.Model
         /// <summary>
         /// The names of the columns of the table form of the rows.
         /// </summary>
-        protected virtual string [] GetColumnNames ()
+        protected virtual string[] GetColumnNames()
         {
-            return typeof (T).GetProperties ( BindingFlags.Instance | BindingFlags.Public )
-                .Where ( p => p.CanRead && p.GetIndexParameters ().Length == 0 && IsSimple ( p.PropertyType ) )
-                .Where ( p => p.GetCustomAttributes ( typeof (BrowsableAttribute), true ).Cast<BrowsableAttribute> ().All ( b => b.Browsable ) )
-                .Select ( p => p.Name )
-                .ToArray ();
+            return typeof(T).GetProperties(BindingFlags.Instance | BindingFlags.Public)
+                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType))
+                .Where(p => p.GetCustomAttributes(typeof(BrowsableAttribute), true).Cast<BrowsableAttribute>().All(b => b.Browsable))
+                .Select(p => p.Name)
+                .ToArray();
         }
 
-        private static bool IsSimple ( Type type )
+        private static bool IsSimple(Type type)
         {
-            type = Nullable.GetUnderlyingType ( type ) ?? type;
-            return type.IsPrimitive || type.IsEnum || type == typeof (string) || type == typeof (decimal) || type == typeof (DateTime);
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime);
         }
 
-        public virtual string [] GetColumnCaptions ()
+        public virtual string[] GetColumnCaptions()
         {
-            return GetColumnNames ();
+            return GetColumnNames();
         }
 
-        public DataTable ToDataTable ( bool captionsAsColumnNames )
+        public DataTable ToDataTable(bool captionsAsColumnNames)
         {
-            string [] names = GetColumnNames ();
-            string [] captions = GetColumnCaptions ();
-            DataTable table = new DataTable ( typeof (T).Name );
+            string[] names = GetColumnNames();
+            string[] captions = GetColumnCaptions();
+            DataTable table = new DataTable(typeof(T).Name);
             for (int i = 0; i < names.Length; i++)
             {
-                string caption = i < captions.Length ? captions [i] : names [i];
-                string columnName = captionsAsColumnNames ? caption : names [i];
-                if (table.Columns.Contains ( columnName ))
-                    columnName = names [i];
+                string caption = i < captions.Length ? captions[i] : names[i];
+                string columnName = captionsAsColumnNames ? caption : names[i];
+                if (table.Columns.Contains(columnName))
+                    columnName = names[i];
 
-                table.Columns.Add ( new DataColumn ( columnName, typeof (object) ) { Caption = caption } );
+                table.Columns.Add(new DataColumn(columnName, typeof(object)) { Caption = caption });
             }
 
             foreach (T row in Rows)
             {
-                object [] values = new object [names.Length];
+                object[] values = new object[names.Length];
                 for (int i = 0; i < names.Length; i++)
-                    values [i] = GetPropertyValue ( row, names [i] ) ?? DBNull.Value;
+                    values[i] = GetPropertyValue(row, names[i]) ?? DBNull.Value;
 
-                table.Rows.Add ( values );
+                table.Rows.Add(values);
             }
 
             return table;

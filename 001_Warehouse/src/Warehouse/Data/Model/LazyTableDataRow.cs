@@ -10,28 +10,28 @@ namespace Warehouse.Data.Model
     {
         private readonly List<object> values;
 
-        public LazyTableDataRow ()
+        public LazyTableDataRow()
         {
-            values = new List<object> ();
+            values = new List<object>();
         }
 
-        public LazyTableDataRow ( object [] values )
+        public LazyTableDataRow(object[] values)
         {
-            this.values = new List<object> ( values ?? new object [0] );
+            this.values = new List<object>(values ?? new object[0]);
         }
 
         /// <summary>
         /// The value of a cell; null past the end of the row.
         /// </summary>
-        public object this [int index]
+        public object this[int index]
         {
-            get { return index >= 0 && index < values.Count ? values [index] : null; }
+            get { return index >= 0 && index < values.Count ? values[index] : null; }
             set
             {
                 while (values.Count <= index)
-                    values.Add ( null );
+                    values.Add(null);
 
-                values [index] = value;
+                values[index] = value;
             }
         }
 

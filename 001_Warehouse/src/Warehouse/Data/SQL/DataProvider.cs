@@ -19,13 +19,13 @@ namespace Warehouse.Data.SQL
         public virtual int MaxInsertedRows => 1000;
 
         /// <summary>SQL that casts an expression to a 64 bit integer.</summary>
-        public virtual string GetCastAsLongStatement ( string expression )
+        public virtual string GetCastAsLongStatement(string expression)
         {
             return "CAST(" + expression + " AS INTEGER)";
         }
 
         /// <summary>SQL that tells whether an expression holds a number.</summary>
-        public virtual string GetIsNumericStatement ( string expression )
+        public virtual string GetIsNumericStatement(string expression)
         {
             return "(" + expression + " GLOB '*[0-9]*' AND NOT " + expression + " GLOB '*[^0-9.-]*')";
         }
@@ -40,38 +40,38 @@ namespace Warehouse.Data.SQL
         /// Inserts many rows with one statement per chunk: the columns, then one parameter list per
         /// row (in the order of the columns); suffix ends each statement.
         /// </summary>
-        public void BulkInsert ( string table, string [] columns, List<List<DbParam>> rows, string suffix = null )
+        public void BulkInsert(string table, string[] columns, List<List<DbParam>> rows, string suffix = null)
         {
-            if ( rows == null || rows.Count == 0 )
+            if (rows == null || rows.Count == 0)
                 return;
 
-            var perStatement = Math.Max ( 1, Math.Min ( MaxInsertedRows, ( MaxParams ?? int.MaxValue ) / Math.Max ( 1, columns.Length ) ) );
-            BeginTransaction ();
+            var perStatement = Math.Max(1, Math.Min(MaxInsertedRows, (MaxParams ?? int.MaxValue) / Math.Max(1, columns.Length)));
+            BeginTransaction();
             try
             {
-                for ( var start = 0; start < rows.Count; start += perStatement )
+                for (var start = 0; start < rows.Count; start += perStatement)
                 {
-                    var parameters = new List<DbParam> ();
-                    var values = new List<string> ();
-                    foreach ( var row in rows.Skip ( start ).Take ( perStatement ) )
+                    var parameters = new List<DbParam>();
+                    var values = new List<string>();
+                    foreach (var row in rows.Skip(start).Take(perStatement))
                     {
-                        var names = new List<string> ();
-                        foreach ( var value in row )
+                        var names = new List<string>();
+                        foreach (var value in row)
                         {
-                            var name = "@b" + parameters.Count.ToString ( CultureInfo.InvariantCulture );
-                            parameters.Add ( new DbParam ( name, value?.Value ) );
-                            names.Add ( name );
+                            var name = "@b" + parameters.Count.ToString(CultureInfo.InvariantCulture);
+                            parameters.Add(new DbParam(name, value?.Value));
+                            names.Add(name);
                         }
-                        values.Add ( "( " + string.Join ( ", ", names ) + " )" );
+                        values.Add("( " + string.Join(", ", names) + " )");
                     }
-                    ExecuteNonQuery ( "INSERT INTO " + table + " ( " + string.Join ( ", ", columns ) + " ) VALUES " + string.Join ( ", ", values ) + ( suffix ?? string.Empty ),
-                        parameters.ToArray () );
+                    ExecuteNonQuery("INSERT INTO " + table + " ( " + string.Join(", ", columns) + " ) VALUES " + string.Join(", ", values) + (suffix ?? string.Empty),
+                        parameters.ToArray());
                 }
-                CommitTransaction ();
+                CommitTransaction();
             }
             catch
             {
-                RollbackTransaction ();
+                RollbackTransaction();
                 throw;
             }
         }
@@ -80,13 +80,13 @@ namespace Warehouse.Data.SQL
         /// Average purchase price of the item's stock: the purchase lines (in the location when not
         /// 0, of the lot when not 0) weighted by quantity; 0 when there are none.
         /// </summary>
-        public double CalculateAveragePrice ( long itemId, long locationId, long lotId, bool perLocation, bool perLot, DateTime? toDate, bool includePending )
+        public double CalculateAveragePrice(long itemId, long locationId, long lotId, bool perLocation, bool perLot, DateTime? toDate, bool includePending)
         {
             var sql = "SELECT COALESCE(SUM(OperationDetailQuantity * OperationDetailPriceIn) / NULLIF(SUM(OperationDetailQuantity), 0), 0) FROM Operations " +
-                "WHERE OperationType = @purchase AND ItemId = @item" + ( locationId > 0 ? " AND LocationId = @location" : string.Empty ) +
-                ( lotId > 0 ? " AND LotId = @lot" : string.Empty ) + ( toDate.HasValue ? " AND OperationDate <= @to" : string.Empty );
-            return ExecuteScalar<double> ( sql, new DbParam ( "@purchase", OperationType.Purchase ), new DbParam ( "@item", itemId ), new DbParam ( "@location", locationId ),
-                new DbParam ( "@lot", lotId ), new DbParam ( "@to", toDate ) );
+                "WHERE OperationType = @purchase AND ItemId = @item" + (locationId > 0 ? " AND LocationId = @location" : string.Empty) +
+                (lotId > 0 ? " AND LotId = @lot" : string.Empty) + (toDate.HasValue ? " AND OperationDate <= @to" : string.Empty);
+            return ExecuteScalar<double>(sql, new DbParam("@purchase", OperationType.Purchase), new DbParam("@item", itemId), new DbParam("@location", locationId),
+                new DbParam("@lot", lotId), new DbParam("@to", toDate));
         }
 
         /// <summary>
@@ -94,22 +94,22 @@ namespace Warehouse.Data.SQL
         /// (numbers only), so that long lists do not exceed MaxParams; for any other value it gives
         /// the parameter's name, and the parameter is passed with the statement.
         /// </summary>
-        public bool TryGetInlinedParameter ( DbParam parameter, out string value )
+        public bool TryGetInlinedParameter(DbParam parameter, out string value)
         {
-            var dbValue = ToDbValue ( parameter?.Value );
-            switch ( dbValue )
+            var dbValue = ToDbValue(parameter?.Value);
+            switch (dbValue)
             {
                 case long l:
-                    value = l.ToString ( System.Globalization.CultureInfo.InvariantCulture );
+                    value = l.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     return true;
                 case int i:
-                    value = i.ToString ( System.Globalization.CultureInfo.InvariantCulture );
+                    value = i.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     return true;
                 case double d:
-                    value = d.ToString ( "R", System.Globalization.CultureInfo.InvariantCulture );
+                    value = d.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
                     return true;
                 default:
-                    value = NormalizeParameterName ( parameter?.ParameterName );
+                    value = NormalizeParameterName(parameter?.ParameterName);
                     return false;
             }
         }

@@ -23,19 +23,19 @@ namespace Warehouse.Hardware.Drivers
             }
         }
 
-        public override void Connect (ConnectParametersCollection parameters)
+        public override void Connect(ConnectParametersCollection parameters)
         {
-            Connector.ConfigureFromParameters ( parameters );
-            base.Connect ( parameters );
+            Connector.ConfigureFromParameters(parameters);
+            base.Connect(parameters);
         }
 
-        public override void GetStatus ()
+        public override void GetStatus()
         {
         }
 
-        public override void GetWeight (out double weight)
+        public override void GetWeight(out double weight)
         {
-            throw new System.NotSupportedException ();
+            throw new System.NotSupportedException();
         }
     }
 }

@@ -28,54 +28,54 @@ namespace Warehouse.Hardware.Drivers
             }
         }
 
-        public override void Connect (ConnectParametersCollection parameters)
+        public override void Connect(ConnectParametersCollection parameters)
         {
-            SetEncoding ( parameters );
-            Connector.ConfigureFromParameters ( parameters );
+            SetEncoding(parameters);
+            Connector.ConfigureFromParameters(parameters);
             if (!Connector.IsConnected)
-                Connector.Connect ();
+                Connector.Connect();
 
-            Initialize ();
+            Initialize();
         }
 
         /// <summary>
         /// Connects when needed and resets the printer (ESC @).
         /// </summary>
-        public override void Initialize ()
+        public override void Initialize()
         {
             if (!Connector.IsConnected)
-                Connector.Connect ();
+                Connector.Connect();
 
-            SendMessage ( ESC, (byte) '@' );
+            SendMessage(ESC, (byte)'@');
             currentAlignment = TextAlign.Left;
         }
 
-        public override void GetStatus ()
+        public override void GetStatus()
         {
-            CheckEscPosPaperStatus ();
+            CheckEscPosPaperStatus();
         }
 
-        public override void OpenNonFiscal (bool isServiceReceipt)
+        public override void OpenNonFiscal(bool isServiceReceipt)
         {
         }
 
-        public override void PrintTextNonFiscal (string text)
+        public override void PrintTextNonFiscal(string text)
         {
-            PrintFreeText ( text == "---" ? GetSeparatorLine ( TextCharsPerLine ) : text );
+            PrintFreeText(text == "---" ? GetSeparatorLine(TextCharsPerLine) : text);
         }
 
-        public override void CloseNonFiscal ()
+        public override void CloseNonFiscal()
         {
-            PaperFeed ();
-            PaperCut ();
+            PaperFeed();
+            PaperCut();
         }
 
         /// <summary>
         /// ESC p 0: pulses the drawer kick-out connector.
         /// </summary>
-        public override void OpenCashDrawer ()
+        public override void OpenCashDrawer()
         {
-            SendMessage ( ESC, (byte) 'p', 0, 25, 250 );
+            SendMessage(ESC, (byte)'p', 0, 25, 250);
         }
     }
 }

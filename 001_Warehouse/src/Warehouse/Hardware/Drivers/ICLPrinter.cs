@@ -13,9 +13,9 @@ namespace Warehouse.Hardware.Drivers
         /// Adds a sold line to the running balance: quantity times price with the percentage
         /// surcharge (positive) or discount (negative), rounded to cents.
         /// </summary>
-        public static void IncrementBalance (double quantity, double price, double percent, ref double balance)
+        public static void IncrementBalance(double quantity, double price, double percent, ref double balance)
         {
-            balance += Math.Round ( quantity * price * (100 + percent) / 100, 2, MidpointRounding.AwayFromZero );
+            balance += Math.Round(quantity * price * (100 + percent) / 100, 2, MidpointRounding.AwayFromZero);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace LanviTia.Feedback.Matomo
     /// Where MatomoProvider sends its tracking requests. The code names no Matomo server, so the tracker
     /// address is empty by default and nothing is sent until it is set.
     /// </summary>
-    [Extension ( "/Warehouse/Business/Config" )]
+    [Extension("/Warehouse/Business/Config")]
     internal class MatomoConfiguration : ConfigurationBase, IConfigurationAddin
     {
         private string matomoTrackerUrl;
@@ -16,26 +16,26 @@ namespace LanviTia.Feedback.Matomo
 
         public static MatomoConfiguration Addin
         {
-            get { return (MatomoConfiguration) BusinessDomain.AppConfiguration.Addins [typeof (MatomoConfiguration)]; }
+            get { return (MatomoConfiguration)BusinessDomain.AppConfiguration.Addins[typeof(MatomoConfiguration)]; }
         }
 
         /// <summary>
         /// Address of the tracking endpoint, e.g. https://host/matomo.php.
         /// </summary>
-        [ConfigurationMember ( "" )]
-        [Obfuscation ( Feature = "renaming" )]
+        [ConfigurationMember("")]
+        [Obfuscation(Feature = "renaming")]
         public string MatomoTrackerUrl
         {
             get { return matomoTrackerUrl; }
-            set { SetClassConfig ( ref matomoTrackerUrl, value ); }
+            set { SetClassConfig(ref matomoTrackerUrl, value); }
         }
 
-        [ConfigurationMember ( "1" )]
-        [Obfuscation ( Feature = "renaming" )]
+        [ConfigurationMember("1")]
+        [Obfuscation(Feature = "renaming")]
         public string MatomoSiteId
         {
             get { return matomoSiteId; }
-            set { SetClassConfig ( ref matomoSiteId, value ); }
+            set { SetClassConfig(ref matomoSiteId, value); }
         }
     }
 }

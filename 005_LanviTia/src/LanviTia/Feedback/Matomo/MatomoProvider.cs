@@ -16,86 +16,86 @@ namespace LanviTia.Feedback.Matomo
     /// </summary>
     public class MatomoProvider : IFeedbackProvider
     {
-        private readonly BlockingCollection<Dictionary<string, string>> queue = new BlockingCollection<Dictionary<string, string>> ();
-        private readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds ( 30 ) };
-        private readonly string visitorId = Guid.NewGuid ().ToString ( "N" ).Substring ( 0, 16 );
+        private readonly BlockingCollection<Dictionary<string, string>> queue = new BlockingCollection<Dictionary<string, string>>();
+        private readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        private readonly string visitorId = Guid.NewGuid().ToString("N").Substring(0, 16);
         private readonly Thread sender;
 
-        public MatomoProvider ()
+        public MatomoProvider()
         {
-            sender = new Thread ( Send ) { Name = "Matomo Feedback", IsBackground = true };
-            sender.Start ();
+            sender = new Thread(Send) { Name = "Matomo Feedback", IsBackground = true };
+            sender.Start();
         }
 
-        public void InitFirstTimeUse ()
+        public void InitFirstTimeUse()
         {
-            TrackEvent ( "Application", "FirstTimeUse" );
+            TrackEvent("Application", "FirstTimeUse");
         }
 
-        public void TrackPageOpened ( string pageName )
+        public void TrackPageOpened(string pageName)
         {
-            Enqueue ( new Dictionary<string, string> { { "action_name", pageName }, { "url", "app://lanvitia/" + pageName } } );
+            Enqueue(new Dictionary<string, string> { { "action_name", pageName }, { "url", "app://lanvitia/" + pageName } });
         }
 
-        public void TrackEvent ( string category, string eventName )
+        public void TrackEvent(string category, string eventName)
         {
-            Enqueue ( new Dictionary<string, string> { { "e_c", category }, { "e_a", eventName } } );
+            Enqueue(new Dictionary<string, string> { { "e_c", category }, { "e_a", eventName } });
         }
 
-        public void TrackError ( string description, ErrorSeverity severity )
+        public void TrackError(string description, ErrorSeverity severity)
         {
-            Enqueue ( new Dictionary<string, string> { { "e_c", "Error" }, { "e_a", severity.ToString () }, { "e_n", description } } );
+            Enqueue(new Dictionary<string, string> { { "e_c", "Error" }, { "e_a", severity.ToString() }, { "e_n", description } });
         }
 
-        public void TrackException ( string description, ErrorSeverity severity )
+        public void TrackException(string description, ErrorSeverity severity)
         {
-            Enqueue ( new Dictionary<string, string> { { "e_c", "Exception" }, { "e_a", severity.ToString () }, { "e_n", description } } );
+            Enqueue(new Dictionary<string, string> { { "e_c", "Exception" }, { "e_a", severity.ToString() }, { "e_n", description } });
         }
 
-        public void Dispose ()
+        public void Dispose()
         {
-            queue.CompleteAdding ();
-            sender.Join ( 5000 );
-            client.Dispose ();
+            queue.CompleteAdding();
+            sender.Join(5000);
+            client.Dispose();
         }
 
-        private void Enqueue ( Dictionary<string, string> fields )
+        private void Enqueue(Dictionary<string, string> fields)
         {
-            if ( queue.IsAddingCompleted )
+            if (queue.IsAddingCompleted)
                 return;
 
-            fields ["rand"] = Guid.NewGuid ().ToString ( "N" );
-            fields ["_id"] = visitorId;
-            fields ["h"] = DateTime.Now.Hour.ToString ( CultureInfo.InvariantCulture );
-            fields ["m"] = DateTime.Now.Minute.ToString ( CultureInfo.InvariantCulture );
-            fields ["s"] = DateTime.Now.Second.ToString ( CultureInfo.InvariantCulture );
+            fields["rand"] = Guid.NewGuid().ToString("N");
+            fields["_id"] = visitorId;
+            fields["h"] = DateTime.Now.Hour.ToString(CultureInfo.InvariantCulture);
+            fields["m"] = DateTime.Now.Minute.ToString(CultureInfo.InvariantCulture);
+            fields["s"] = DateTime.Now.Second.ToString(CultureInfo.InvariantCulture);
             try
             {
-                queue.Add ( fields );
+                queue.Add(fields);
             }
-            catch ( InvalidOperationException )
+            catch (InvalidOperationException)
             {
             }
         }
 
-        private void Send ()
+        private void Send()
         {
-            foreach ( Dictionary<string, string> fields in queue.GetConsumingEnumerable () )
+            foreach (Dictionary<string, string> fields in queue.GetConsumingEnumerable())
             {
                 try
                 {
                     MatomoConfiguration config = MatomoConfiguration.Addin;
-                    if ( string.IsNullOrWhiteSpace ( config.MatomoTrackerUrl ) )
+                    if (string.IsNullOrWhiteSpace(config.MatomoTrackerUrl))
                         continue;
 
-                    fields ["idsite"] = config.MatomoSiteId;
-                    fields ["rec"] = "1";
-                    fields ["apiv"] = "1";
-                    string query = string.Join ( "&", fields.Select ( f => Uri.EscapeDataString ( f.Key ) + "=" + Uri.EscapeDataString ( f.Value ?? string.Empty ) ) );
-                    string url = config.MatomoTrackerUrl + ( config.MatomoTrackerUrl.Contains ( "?" ) ? "&" : "?" ) + query;
-                    client.GetAsync ( url ).Wait ();
+                    fields["idsite"] = config.MatomoSiteId;
+                    fields["rec"] = "1";
+                    fields["apiv"] = "1";
+                    string query = string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value ?? string.Empty)));
+                    string url = config.MatomoTrackerUrl + (config.MatomoTrackerUrl.Contains("?") ? "&" : "?") + query;
+                    client.GetAsync(url).Wait();
                 }
-                catch ( Exception )
+                catch (Exception)
                 {
                     // Feedback is best effort; an unreachable tracker must not disturb the application.
                 }

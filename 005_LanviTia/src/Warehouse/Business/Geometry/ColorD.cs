@@ -5,7 +5,7 @@ namespace Warehouse.Business.Geometry
     /// </summary>
     public struct ColorD
     {
-        public ColorD ( double r, double g, double b )
+        public ColorD(double r, double g, double b)
         {
             R = r;
             G = g;

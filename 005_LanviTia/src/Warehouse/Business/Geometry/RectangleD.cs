@@ -5,7 +5,7 @@ namespace Warehouse.Business.Geometry
     /// </summary>
     public struct RectangleD
     {
-        public RectangleD ( double x, double y, double width, double height )
+        public RectangleD(double x, double y, double width, double height)
         {
             X = x;
             Y = y;
@@ -41,7 +41,7 @@ namespace Warehouse.Business.Geometry
             get { return Y + Height; }
         }
 
-        public override string ToString ()
+        public override string ToString()
         {
             return $"({X}, {Y}) {Width} x {Height}";
         }

@@ -5,7 +5,7 @@ namespace Warehouse.Business.Geometry
     /// </summary>
     public struct SizeD
     {
-        public SizeD ( double width, double height )
+        public SizeD(double width, double height)
         {
             Width = width;
             Height = height;
@@ -15,7 +15,7 @@ namespace Warehouse.Business.Geometry
 
         public double Height { get; set; }
 
-        public override string ToString ()
+        public override string ToString()
         {
             return $"{Width} x {Height}";
         }

@@ -17,26 +17,26 @@ namespace Warehouse.Component.Managers
         private readonly BindRowCollection rows;
         private readonly BindColumnCollection columns;
 
-        public BindManager ( object source )
+        public BindManager(object source)
         {
-            var items = new List<object> ();
-            if ( source is DataTable table )
+            var items = new List<object>();
+            if (source is DataTable table)
             {
-                foreach ( DataRow row in table.Rows )
-                    items.Add ( row );
+                foreach (DataRow row in table.Rows)
+                    items.Add(row);
             }
-            else if ( source is IEnumerable enumerable && !( source is string ) )
+            else if (source is IEnumerable enumerable && !(source is string))
             {
-                foreach ( object item in enumerable )
-                    items.Add ( item );
+                foreach (object item in enumerable)
+                    items.Add(item);
             }
-            else if ( source != null )
+            else if (source != null)
             {
-                items.Add ( source );
+                items.Add(source);
             }
 
-            rows = new BindRowCollection ( items );
-            columns = new BindColumnCollection ( items.Find ( i => i != null ) );
+            rows = new BindRowCollection(items);
+            columns = new BindColumnCollection(items.Find(i => i != null));
         }
 
         public BindRowCollection Rows
@@ -53,12 +53,12 @@ namespace Warehouse.Component.Managers
     /// <summary>The rows of a <see cref="BindManager"/>, in the source's order.</summary>
     public class BindRowCollection
     {
-        private readonly List<BindRow> rows = new List<BindRow> ();
+        private readonly List<BindRow> rows = new List<BindRow>();
 
-        internal BindRowCollection ( IEnumerable<object> items )
+        internal BindRowCollection(IEnumerable<object> items)
         {
-            foreach ( object item in items )
-                rows.Add ( new BindRow ( item ) );
+            foreach (object item in items)
+                rows.Add(new BindRow(item));
         }
 
         public int Count
@@ -66,9 +66,9 @@ namespace Warehouse.Component.Managers
             get { return rows.Count; }
         }
 
-        public BindRow this [ int index ]
+        public BindRow this[int index]
         {
-            get { return rows [ index ]; }
+            get { return rows[index]; }
         }
     }
 
@@ -77,7 +77,7 @@ namespace Warehouse.Component.Managers
     {
         private readonly object value;
 
-        internal BindRow ( object value )
+        internal BindRow(object value)
         {
             this.value = value;
         }
@@ -89,30 +89,30 @@ namespace Warehouse.Component.Managers
         }
 
         /// <summary>The named member of the row's object (DataRow column, dictionary entry, property or field); null when it has none.</summary>
-        public object this [ string member ]
+        public object this[string member]
         {
             get
             {
-                if ( value == null || string.IsNullOrEmpty ( member ) )
+                if (value == null || string.IsNullOrEmpty(member))
                     return value;
 
-                if ( value is DataRow dataRow )
-                    return dataRow.Table.Columns.Contains ( member ) ? dataRow [ member ] : null;
+                if (value is DataRow dataRow)
+                    return dataRow.Table.Columns.Contains(member) ? dataRow[member] : null;
 
-                if ( value is IDictionary dictionary && !( value is ICustomTypeDescriptor ) && dictionary.Contains ( member ) )
-                    return dictionary [ member ];
+                if (value is IDictionary dictionary && !(value is ICustomTypeDescriptor) && dictionary.Contains(member))
+                    return dictionary[member];
 
-                Type type = value.GetType ();
-                PropertyInfo property = type.GetProperty ( member, BindingFlags.Public | BindingFlags.Instance );
-                if ( property != null && property.GetIndexParameters ().Length == 0 )
-                    return property.GetValue ( value, null );
+                Type type = value.GetType();
+                PropertyInfo property = type.GetProperty(member, BindingFlags.Public | BindingFlags.Instance);
+                if (property != null && property.GetIndexParameters().Length == 0)
+                    return property.GetValue(value, null);
 
-                FieldInfo field = type.GetField ( member, BindingFlags.Public | BindingFlags.Instance );
-                if ( field != null )
-                    return field.GetValue ( value );
+                FieldInfo field = type.GetField(member, BindingFlags.Public | BindingFlags.Instance);
+                if (field != null)
+                    return field.GetValue(value);
 
-                PropertyDescriptor descriptor = TypeDescriptor.GetProperties ( value ).Find ( member, false );
-                return descriptor != null ? descriptor.GetValue ( value ) : null;
+                PropertyDescriptor descriptor = TypeDescriptor.GetProperties(value).Find(member, false);
+                return descriptor != null ? descriptor.GetValue(value) : null;
             }
         }
     }
@@ -122,13 +122,13 @@ namespace Warehouse.Component.Managers
     {
         private readonly bool namedColumns;
 
-        internal BindColumnCollection ( object sample )
+        internal BindColumnCollection(object sample)
         {
-            if ( sample == null )
+            if (sample == null)
                 return;
 
-            Type type = sample.GetType ();
-            namedColumns = !( type.IsPrimitive || type.IsEnum || sample is string || sample is decimal || sample is DateTime || sample is TimeSpan || sample is Guid );
+            Type type = sample.GetType();
+            namedColumns = !(type.IsPrimitive || type.IsEnum || sample is string || sample is decimal || sample is DateTime || sample is TimeSpan || sample is Guid);
         }
 
         public bool NamedColumns

@@ -14,13 +14,13 @@ namespace Warehouse.Data.ThreadPool
 
         private readonly string name;
         private readonly bool isBackground;
-        private readonly Queue<JobWrapper> jobs = new Queue<JobWrapper> ();
-        private readonly List<Thread> workers = new List<Thread> ();
-        private readonly object sync = new object ();
+        private readonly Queue<JobWrapper> jobs = new Queue<JobWrapper>();
+        private readonly List<Thread> workers = new List<Thread>();
+        private readonly object sync = new object();
         private int idleWorkers;
         private bool disposed;
 
-        public CustomThreadPool ( string name, bool isBackground )
+        public CustomThreadPool(string name, bool isBackground)
         {
             this.name = name;
             this.isBackground = isBackground;
@@ -35,110 +35,110 @@ namespace Warehouse.Data.ThreadPool
         /// </summary>
         public int MaxWorkerSleepTime { get; set; }
 
-        public void EnqueueJob ( JobWrapper job )
+        public void EnqueueJob(JobWrapper job)
         {
-            lock ( sync )
+            lock (sync)
             {
-                if ( disposed )
-                    throw new ApplicationException ( "The thread pool " + name + " is disposed." );
+                if (disposed)
+                    throw new ApplicationException("The thread pool " + name + " is disposed.");
 
-                jobs.Enqueue ( job );
-                if ( idleWorkers == 0 && workers.Count < MaxWorkers )
-                    StartWorker ();
+                jobs.Enqueue(job);
+                if (idleWorkers == 0 && workers.Count < MaxWorkers)
+                    StartWorker();
                 else
-                    Monitor.Pulse ( sync );
+                    Monitor.Pulse(sync);
             }
         }
 
         /// <summary>
         /// Removes a queued job, or aborts the worker thread that is running it.
         /// </summary>
-        public void AbortJob ( JobWrapper job )
+        public void AbortJob(JobWrapper job)
         {
             Thread thread;
-            lock ( sync )
+            lock (sync)
             {
-                if ( job.IsFinished )
+                if (job.IsFinished)
                     return;
 
                 thread = job.Thread;
-                if ( thread == null )
+                if (thread == null)
                 {
-                    List<JobWrapper> rest = new List<JobWrapper> ( jobs );
-                    if ( rest.Remove ( job ) )
+                    List<JobWrapper> rest = new List<JobWrapper>(jobs);
+                    if (rest.Remove(job))
                     {
-                        jobs.Clear ();
-                        foreach ( JobWrapper j in rest )
-                            jobs.Enqueue ( j );
+                        jobs.Clear();
+                        foreach (JobWrapper j in rest)
+                            jobs.Enqueue(j);
                     }
                 }
             }
 
-            if ( thread == null )
-                job.SetFinished ( null );
+            if (thread == null)
+                job.SetFinished(null);
             else
-                thread.Abort ();
+                thread.Abort();
         }
 
-        private void StartWorker ()
+        private void StartWorker()
         {
-            Thread worker = new Thread ( Work ) { Name = name, IsBackground = isBackground };
-            workers.Add ( worker );
-            worker.Start ();
+            Thread worker = new Thread(Work) { Name = name, IsBackground = isBackground };
+            workers.Add(worker);
+            worker.Start();
         }
 
-        private void Work ()
+        private void Work()
         {
-            while ( true )
+            while (true)
             {
                 JobWrapper job;
-                lock ( sync )
+                lock (sync)
                 {
-                    while ( jobs.Count == 0 && !disposed )
+                    while (jobs.Count == 0 && !disposed)
                     {
                         idleWorkers++;
-                        bool signalled = Monitor.Wait ( sync, MaxWorkerSleepTime );
+                        bool signalled = Monitor.Wait(sync, MaxWorkerSleepTime);
                         idleWorkers--;
-                        if ( !signalled && jobs.Count == 0 && workers.Count > MinWorkers )
+                        if (!signalled && jobs.Count == 0 && workers.Count > MinWorkers)
                         {
-                            workers.Remove ( Thread.CurrentThread );
+                            workers.Remove(Thread.CurrentThread);
                             return;
                         }
                     }
 
-                    if ( disposed )
+                    if (disposed)
                     {
-                        workers.Remove ( Thread.CurrentThread );
+                        workers.Remove(Thread.CurrentThread);
                         return;
                     }
 
-                    job = jobs.Dequeue ();
+                    job = jobs.Dequeue();
                     job.Thread = Thread.CurrentThread;
                 }
 
-                job.Execute ();
+                job.Execute();
             }
         }
 
         /// <summary>
         /// Stops the workers once they finish their current job; queued jobs are dropped.
         /// </summary>
-        public void Dispose ()
+        public void Dispose()
         {
             List<JobWrapper> dropped;
-            lock ( sync )
+            lock (sync)
             {
-                if ( disposed )
+                if (disposed)
                     return;
 
                 disposed = true;
-                dropped = new List<JobWrapper> ( jobs );
-                jobs.Clear ();
-                Monitor.PulseAll ( sync );
+                dropped = new List<JobWrapper>(jobs);
+                jobs.Clear();
+                Monitor.PulseAll(sync);
             }
 
-            foreach ( JobWrapper job in dropped )
-                job.SetFinished ( null );
+            foreach (JobWrapper job in dropped)
+                job.SetFinished(null);
         }
     }
 }

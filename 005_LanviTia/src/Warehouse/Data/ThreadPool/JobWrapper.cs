@@ -11,12 +11,12 @@ namespace Warehouse.Data.ThreadPool
     {
         private readonly WaitCallback job;
         private readonly object state;
-        private readonly ManualResetEvent finishedEvent = new ManualResetEvent ( false );
+        private readonly ManualResetEvent finishedEvent = new ManualResetEvent(false);
         private volatile bool isFinished;
 
         public event EventHandler<WorkFinishedEventArgs> Finished;
 
-        public JobWrapper ( WaitCallback job, object state )
+        public JobWrapper(WaitCallback job, object state)
         {
             this.job = job;
             this.state = state;
@@ -32,40 +32,40 @@ namespace Warehouse.Data.ThreadPool
         /// </summary>
         internal Thread Thread { get; set; }
 
-        public void WaitFinished ()
+        public void WaitFinished()
         {
-            finishedEvent.WaitOne ();
+            finishedEvent.WaitOne();
         }
 
-        internal void Execute ()
+        internal void Execute()
         {
             Exception error = null;
             try
             {
-                job ( state );
+                job(state);
             }
-            catch ( ThreadAbortException ex )
+            catch (ThreadAbortException ex)
             {
                 error = ex;
-                Thread.ResetAbort ();
+                Thread.ResetAbort();
             }
-            catch ( Exception ex )
+            catch (Exception ex)
             {
                 error = ex;
             }
 
-            SetFinished ( error );
+            SetFinished(error);
         }
 
-        internal void SetFinished ( Exception error )
+        internal void SetFinished(Exception error)
         {
-            if ( isFinished )
+            if (isFinished)
                 return;
 
             isFinished = true;
             Thread = null;
-            finishedEvent.Set ();
-            Finished?.Invoke ( this, new WorkFinishedEventArgs ( error ) );
+            finishedEvent.Set();
+            Finished?.Invoke(this, new WorkFinishedEventArgs(error));
         }
     }
 }

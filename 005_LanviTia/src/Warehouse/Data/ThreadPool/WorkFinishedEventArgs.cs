@@ -7,7 +7,7 @@ namespace Warehouse.Data.ThreadPool
     /// </summary>
     internal class WorkFinishedEventArgs : EventArgs
     {
-        public WorkFinishedEventArgs ( Exception exception )
+        public WorkFinishedEventArgs(Exception exception)
         {
             Exception = exception;
         }

@@ -7,7 +7,7 @@ namespace Warehouse.Sync.FinderService
     /// Client proxy of the SeldaNex finder service (Finder.asmx). The code only creates it with an address
     /// (SyncConfigurationBase.FinderServiceUrl) and a timeout; no operation of it is called anywhere.
     /// </summary>
-    [WebServiceBinding ( Name = "FinderSoap", Namespace = "http://obrarix.net/" )]
+    [WebServiceBinding(Name = "FinderSoap", Namespace = "http://obrarix.net/")]
     public class Finder : SoapHttpClientProtocol
     {
     }

@@ -7,16 +7,16 @@ namespace Warehouse.Sync.Suggestion
     public abstract class EntityFromSeldaNexControllerBase
     {
         /// <summary>The text asking the user to add the database to SeldaNex.</summary>
-        public abstract string GetAddDatabaseToSeldaNexMessage ();
+        public abstract string GetAddDatabaseToSeldaNexMessage();
 
         /// <summary>The image shown next to suggestions that come from SeldaNex.</summary>
-        public abstract object GetSeldaNexImage ();
+        public abstract object GetSeldaNexImage();
 
         /// <summary>Asks whether the items of an rs.ge waybill should be imported.</summary>
-        public abstract bool AskImportItemsFromRsGe ( string rsGeWaybillNumber );
+        public abstract bool AskImportItemsFromRsGe(string rsGeWaybillNumber);
 
-        public abstract void ShowAddDatabaseToSeldaNexDialog ();
+        public abstract void ShowAddDatabaseToSeldaNexDialog();
 
-        public abstract void ShowPartnerNotFoundDialog ();
+        public abstract void ShowPartnerNotFoundDialog();
     }
 }

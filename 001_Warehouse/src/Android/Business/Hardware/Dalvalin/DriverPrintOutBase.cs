@@ -12,45 +12,45 @@ namespace Android.Business.Hardware.Dalvalin
         /// <summary>
         /// Takes the print settings (line width, double text) from the device settings.
         /// </summary>
-        protected void ApplyPrintParameters (ConnectParametersCollection parameters)
+        protected void ApplyPrintParameters(ConnectParametersCollection parameters)
         {
-            InitializeConnect ( parameters );
+            InitializeConnect(parameters);
         }
 
-        public virtual void PrepareForPrint ()
+        public virtual void PrepareForPrint()
         {
         }
 
-        public virtual void StartPrinting ()
+        public virtual void StartPrinting()
         {
         }
 
         /// <summary>
         /// The zoom (width and height multipliers) of the next lines.
         /// </summary>
-        protected virtual void SetZoom (int width, int height)
+        protected virtual void SetZoom(int width, int height)
         {
         }
 
-        protected override void SetScale (int x, int y)
+        protected override void SetScale(int x, int y)
         {
-            SetZoom ( x, y );
+            SetZoom(x, y);
         }
 
-        public override void OpenNonFiscal (bool printHeader)
+        public override void OpenNonFiscal(bool printHeader)
         {
-            PrepareForPrint ();
+            PrepareForPrint();
         }
 
-        public override void OpenFiscal ()
+        public override void OpenFiscal()
         {
-            base.OpenFiscal ();
-            PrepareForPrint ();
+            base.OpenFiscal();
+            PrepareForPrint();
         }
 
-        public override void FlushLines ()
+        public override void FlushLines()
         {
-            StartPrinting ();
+            StartPrinting();
         }
     }
 }

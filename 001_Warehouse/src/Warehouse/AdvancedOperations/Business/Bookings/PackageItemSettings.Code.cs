@@ -11,7 +11,7 @@ namespace Warehouse.AdvancedOperations.Business.Bookings
         [JsonIgnore]
         public string Code
         {
-            get { return Item.Cache.GetById ( ItemId )?.Code ?? string.Empty; }
+            get { return Item.Cache.GetById(ItemId)?.Code ?? string.Empty; }
         }
     }
 }

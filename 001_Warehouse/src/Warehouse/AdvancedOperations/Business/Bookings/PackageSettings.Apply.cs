@@ -5,14 +5,14 @@ namespace Warehouse.AdvancedOperations.Business.Bookings
 {
     public partial class PackageSettings
     {
-        private string [] _codes;
+        private string[] _codes;
 
         /// <summary>
         /// The codes of the booking lines whose sale lines the package's discount applies to.
         /// </summary>
-        public string [] Codes
+        public string[] Codes
         {
-            get { return _codes ?? (_codes = new string [0]); }
+            get { return _codes ?? (_codes = new string[0]); }
             set { _codes = value; }
         }
 
@@ -64,10 +64,10 @@ namespace Warehouse.AdvancedOperations.Business.Bookings
         /// The period named by <paramref name="text"/> (a BookingPeriod name, any case); Any when
         /// the text names none.
         /// </summary>
-        public static BookingPeriod ToBookingPeriod ( this string text )
+        public static BookingPeriod ToBookingPeriod(this string text)
         {
             BookingPeriod period;
-            if (string.IsNullOrWhiteSpace ( text ) || !Enum.TryParse ( text.Trim (), true, out period ) || !Enum.IsDefined ( typeof ( BookingPeriod ), period ))
+            if (string.IsNullOrWhiteSpace(text) || !Enum.TryParse(text.Trim(), true, out period) || !Enum.IsDefined(typeof(BookingPeriod), period))
                 return BookingPeriod.Any;
 
             return period;

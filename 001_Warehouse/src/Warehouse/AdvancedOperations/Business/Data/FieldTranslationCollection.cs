@@ -11,23 +11,23 @@ namespace Warehouse.AdvancedOperations.Business.Data
         /// <summary>
         /// The column the field is read from.
         /// </summary>
-        public string GetFieldName ( DataField field )
+        public string GetFieldName(DataField field)
         {
-            return field.ToString ();
+            return field.ToString();
         }
 
         /// <summary>
         /// The name the field has in query results.
         /// </summary>
-        public string GetFieldAlias ( DataField field )
+        public string GetFieldAlias(DataField field)
         {
-            return field.ToString ();
+            return field.ToString();
         }
-    
+
         /// <summary>
         /// As GetFieldName ( DataField ); a field given by name is its own column.
         /// </summary>
-        public string GetFieldName ( DbField field )
+        public string GetFieldName(DbField field)
         {
             return field.Field;
         }
@@ -35,7 +35,7 @@ namespace Warehouse.AdvancedOperations.Business.Data
         /// <summary>
         /// As GetFieldAlias ( DataField ); a field given by name is its own alias.
         /// </summary>
-        public string GetFieldAlias ( DbField field )
+        public string GetFieldAlias(DbField field)
         {
             return field.Field;
         }
@@ -43,9 +43,9 @@ namespace Warehouse.AdvancedOperations.Business.Data
         /// <summary>
         /// The full column name of the field as it is written in SQL.
         /// </summary>
-        public string GetFieldFullName ( DataField field )
+        public string GetFieldFullName(DataField field)
         {
-            return GetFieldName ( field );
+            return GetFieldName(field);
         }
 
         /// <summary>

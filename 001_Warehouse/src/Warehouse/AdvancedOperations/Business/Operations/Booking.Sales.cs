@@ -17,8 +17,8 @@ namespace Warehouse.AdvancedOperations.Business.Operations
             {
                 if (cachedSales == null)
                     cachedSales = id > 0
-                        ? GetAllSaleIdsById ( id ).Select ( t => t.Item1 ).Distinct ().Select ( Sale.GetById ).Where ( s => s != null ).ToList ()
-                        : new List<Sale> ();
+                        ? GetAllSaleIdsById(id).Select(t => t.Item1).Distinct().Select(Sale.GetById).Where(s => s != null).ToList()
+                        : new List<Sale>();
 
                 return cachedSales;
             }

@@ -11,12 +11,12 @@ namespace Warehouse.AdvancedOperations.Business.Operations
         /// details, whose start lies in [startStart, startEnd]; a null bound is open. The start
         /// is the booking's arrival, else the earliest arrival of its details.
         /// </summary>
-        public static List<Booking> GetAll ( long? locationId = null, DateTime? startStart = null, DateTime? startEnd = null )
+        public static List<Booking> GetAll(long? locationId = null, DateTime? startStart = null, DateTime? startEnd = null)
         {
-            var result = new List<Booking> ();
-            foreach (Booking booking in GetAll ( locationId, null, null, null, null, false, true ))
+            var result = new List<Booking>();
+            foreach (Booking booking in GetAll(locationId, null, null, null, null, false, true))
             {
-                DateTime? start = booking.Arrival ?? booking.AdditionalDetails.Where ( d => d.Arrival.HasValue ).Select ( d => d.Arrival ).Min ();
+                DateTime? start = booking.Arrival ?? booking.AdditionalDetails.Where(d => d.Arrival.HasValue).Select(d => d.Arrival).Min();
                 if (start == null)
                     continue;
 
@@ -26,7 +26,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
                 if (startEnd.HasValue && start.Value > startEnd.Value)
                     continue;
 
-                result.Add ( booking );
+                result.Add(booking);
             }
 
             return result;

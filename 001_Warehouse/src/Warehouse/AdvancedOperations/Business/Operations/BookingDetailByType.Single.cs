@@ -5,8 +5,8 @@ namespace Warehouse.AdvancedOperations.Business.Operations
         /// <summary>
         /// A group that starts with one booking line.
         /// </summary>
-        public BookingDetailByType ( Booking booking, BookingDetail sourceDetail )
-            : this ( booking, new [] { sourceDetail } )
+        public BookingDetailByType(Booking booking, BookingDetail sourceDetail)
+            : this(booking, new[] { sourceDetail })
         {
         }
     }

@@ -6,7 +6,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
 {
     public partial class BookingSaleDetail
     {
-        public BookingSaleDetail ()
+        public BookingSaleDetail()
         {
         }
 
@@ -14,12 +14,12 @@ namespace Warehouse.AdvancedOperations.Business.Operations
         /// A booking line made from a line of one of the booking's sales; the booking line it was
         /// sold for is looked up among the booking's own lines.
         /// </summary>
-        public BookingSaleDetail ( SaleDetail saleDetail, Booking booking )
+        public BookingSaleDetail(SaleDetail saleDetail, Booking booking)
         {
-            CopyFrom ( saleDetail, true );
+            CopyFrom(saleDetail, true);
             long? sourceDetailId = SourceDetailId;
             if (sourceDetailId != null && booking != null)
-                SourceDetail = booking.AdditionalDetails.FirstOrDefault ( bd => bd.DetailId == sourceDetailId );
+                SourceDetail = booking.AdditionalDetails.FirstOrDefault(bd => bd.DetailId == sourceDetailId);
         }
 
         /// <summary>
@@ -49,11 +49,11 @@ namespace Warehouse.AdvancedOperations.Business.Operations
         [JsonIgnore]
         public bool LockedToLinkedSaleDetail
         {
-            get { return (GetIntPropertyValue ( nameof ( LockedToLinkedSaleDetail ) ) ?? 0) > 0; }
+            get { return (GetIntPropertyValue(nameof(LockedToLinkedSaleDetail)) ?? 0) > 0; }
             set
             {
-                if (SetPropertyValue ( nameof ( LockedToLinkedSaleDetail ), value ? (object) 1L : null ))
-                    OnPropertyChanged ();
+                if (SetPropertyValue(nameof(LockedToLinkedSaleDetail), value ? (object)1L : null))
+                    OnPropertyChanged();
             }
         }
 
@@ -82,11 +82,11 @@ namespace Warehouse.AdvancedOperations.Business.Operations
         [JsonIgnore]
         public string PartnerCode
         {
-            get { return GetStringPropertyValue ( nameof ( PartnerCode ) ); }
+            get { return GetStringPropertyValue(nameof(PartnerCode)); }
             set
             {
-                if (SetPropertyValue ( nameof ( PartnerCode ), value ))
-                    OnPropertyChanged ();
+                if (SetPropertyValue(nameof(PartnerCode), value))
+                    OnPropertyChanged();
             }
         }
     }

@@ -8,13 +8,13 @@ namespace Warehouse.AdvancedOperations.Business.Operations
     /// </summary>
     public class CustomListChangedEventArgs : ListChangedEventArgs
     {
-        public CustomListChangedEventArgs ( ListChangedType listChangedType, int newIndex )
-            : base ( listChangedType, newIndex )
+        public CustomListChangedEventArgs(ListChangedType listChangedType, int newIndex)
+            : base(listChangedType, newIndex)
         {
         }
 
-        public CustomListChangedEventArgs ( ListChangedType listChangedType, int newIndex, object deletedObject )
-            : base ( listChangedType, newIndex )
+        public CustomListChangedEventArgs(ListChangedType listChangedType, int newIndex, object deletedObject)
+            : base(listChangedType, newIndex)
         {
             DeletedObject = deletedObject;
         }

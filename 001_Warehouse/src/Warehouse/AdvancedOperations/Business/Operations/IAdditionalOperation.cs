@@ -11,8 +11,8 @@ namespace Warehouse.AdvancedOperations.Business.Operations
     {
         OperationType Type { get; }
 
-        Operation GetByOperationId ( long operationId );
+        Operation GetByOperationId(long operationId);
 
-        Operation GetPendingOperation ( long pId, long lId );
+        Operation GetPendingOperation(long pId, long lId);
     }
 }

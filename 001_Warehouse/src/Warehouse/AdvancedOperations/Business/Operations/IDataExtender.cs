@@ -14,42 +14,42 @@ namespace Warehouse.AdvancedOperations.Business.Operations
     /// </summary>
     public interface IDataExtender
     {
-        void Initialize ( DataProvider provider );
+        void Initialize(DataProvider provider);
 
-        void Deinitialize ();
+        void Deinitialize();
 
-        bool CanUseLocationInOperation ( Operation operation, long locationId, out string error, out string warning );
+        bool CanUseLocationInOperation(Operation operation, long locationId, out string error, out string warning);
 
-        bool WaitForPendingOperationToComplete ( Operation operation, int msecs );
+        bool WaitForPendingOperationToComplete(Operation operation, int msecs);
 
-        bool WaitForPendingOperationToComplete ( long detailId, int msecs );
+        bool WaitForPendingOperationToComplete(long detailId, int msecs);
 
-        bool CanEditOperation ( object operation, out string message, out bool readOnlyView );
+        bool CanEditOperation(object operation, out string message, out bool readOnlyView);
 
-        bool RequestOperationEdit ( Operation operation );
+        bool RequestOperationEdit(Operation operation);
 
-        bool CanAnnulOperation ( object operation, out string error, out string warning );
+        bool CanAnnulOperation(object operation, out string error, out string warning);
 
-        void RequestOperationAnnul ( Operation operation );
+        void RequestOperationAnnul(Operation operation);
 
-        HashSet<long> GetAllOperationAnnulmentRequests ( OperationType operationType );
+        HashSet<long> GetAllOperationAnnulmentRequests(OperationType operationType);
 
-        HashSet<long> GetAllOperationEditRequests ( OperationType operationType );
+        HashSet<long> GetAllOperationEditRequests(OperationType operationType);
 
-        bool CanEditPayment ( Payment payment, out string message );
+        bool CanEditPayment(Payment payment, out string message);
 
-        bool RequestPaymentEdit ( Payment payment );
+        bool RequestPaymentEdit(Payment payment);
 
-        HashSet<string> GetAllPaymentEditRequests ();
+        HashSet<string> GetAllPaymentEditRequests();
 
-        void OnDocumentAdded ( InvoiceBase document, Operation operation );
+        void OnDocumentAdded(InvoiceBase document, Operation operation);
 
-        bool CanIncreaseStoreAvailabilityOnTransfer ( object transfer );
+        bool CanIncreaseStoreAvailabilityOnTransfer(object transfer);
 
-        bool CanIncreaseStoreAvailabilityOnTransferAnnul ( object transfer );
+        bool CanIncreaseStoreAvailabilityOnTransferAnnul(object transfer);
 
-        HashSet<long> GetAllLocationsWithOperationsAccess ();
+        HashSet<long> GetAllLocationsWithOperationsAccess();
 
-        DateTime GetDatabaseLastSyncTime ();
+        DateTime GetDatabaseLastSyncTime();
     }
 }

@@ -24,7 +24,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
             get
             {
                 return Reason == ErrorReason.IssuedInvoice
-                    ? string.Format ( "Sale {0} cannot be changed: invoice {1} was issued for it.", SaleId, InvoiceNumber )
+                    ? string.Format("Sale {0} cannot be changed: invoice {1} was issued for it.", SaleId, InvoiceNumber)
                     : base.Message;
             }
         }

@@ -11,7 +11,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
     /// </summary>
     public class Waste : OperationWithPropertiesBase<WasteDetail>, IAdditionalOperation
     {
-        public Waste ()
+        public Waste()
         {
             operationType = OperationType.Waste;
         }
@@ -23,10 +23,10 @@ namespace Warehouse.AdvancedOperations.Business.Operations
 
         public override PriceType TotalsPriceType
         {
-            get { return GetUsePriceIn () ? PriceType.PurchaseTotal : PriceType.SaleTotal; }
+            get { return GetUsePriceIn() ? PriceType.PurchaseTotal : PriceType.SaleTotal; }
         }
 
-        public override bool GetUsePriceIn ()
+        public override bool GetUsePriceIn()
         {
             return usePriceIn ?? !BusinessDomain.LoggedInUser.HideItemsPurchasePrice;
         }
@@ -35,68 +35,68 @@ namespace Warehouse.AdvancedOperations.Business.Operations
         /// Saves the waste: the items leave the location (made first by automatic production when
         /// configured).
         /// </summary>
-        public override void Commit ()
+        public override void Commit()
         {
-            if (isPendingEdit && BusinessDomain.RequestOperationEdit ( this ))
+            if (isPendingEdit && BusinessDomain.RequestOperationEdit(this))
                 return;
 
             var config = BusinessDomain.AppConfiguration;
-            using (DbTransaction transaction = new DbTransaction ( BusinessDomain.DataAccessProvider ))
+            using (DbTransaction transaction = new DbTransaction(BusinessDomain.DataAccessProvider))
             {
-                transaction.SnapshotObject ( this );
+                transaction.SnapshotObject(this);
                 if (config.AutoProduction)
-                    AutomaticProduction ();
+                    AutomaticProduction();
 
                 bool editMode = true;
                 if (State == OperationState.New || State == OperationState.Temporary || State == OperationState.Deleted || State == OperationState.Cancelled)
                 {
-                    id = CreateNewId ();
+                    id = CreateNewId();
                     editMode = false;
                 }
                 else
-                    LoadAllProperties ();
+                    LoadAllProperties();
 
-                LotsEvaluate ( details );
-                BusinessDomain.DataAccessProvider.AddUpdateOperation ( this, details.Concat ( RemovedDetails ), config.SubtractRestaurantOrdersFromAvailability, config.ItemsManagementType, config.AllowNegativeAvailability );
-                InvalidateItemsCache ();
-                CommitProperties ( true, editMode && Number.IsZero ( details.Sum ( d => d.Quantity ) ) );
-                AfterOperationSaved ( editMode );
-                transaction.Complete ();
+                LotsEvaluate(details);
+                BusinessDomain.DataAccessProvider.AddUpdateOperation(this, details.Concat(RemovedDetails), config.SubtractRestaurantOrdersFromAvailability, config.ItemsManagementType, config.AllowNegativeAvailability);
+                InvalidateItemsCache();
+                CommitProperties(true, editMode && Number.IsZero(details.Sum(d => d.Quantity)));
+                AfterOperationSaved(editMode);
+                transaction.Complete();
             }
         }
 
-        public static Waste GetById ( long wasteId )
+        public static Waste GetById(long wasteId)
         {
-            Waste waste = BusinessDomain.DataAccessProvider.GetOperationWithPartnerById<Waste> ( OperationType.Waste, wasteId );
+            Waste waste = BusinessDomain.DataAccessProvider.GetOperationWithPartnerById<Waste>(OperationType.Waste, wasteId);
             if (waste != null)
             {
-                waste.LoadDetails ( false );
+                waste.LoadDetails(false);
                 waste.IsDirty = false;
             }
 
             return waste;
         }
 
-        public static Waste GetPending ( long partnerId, long locationId )
+        public static Waste GetPending(long partnerId, long locationId)
         {
-            Waste waste = BusinessDomain.DataAccessProvider.GetPendingOperationWithPartner<Waste> ( OperationType.Waste, partnerId, locationId );
+            Waste waste = BusinessDomain.DataAccessProvider.GetPendingOperationWithPartner<Waste>(OperationType.Waste, partnerId, locationId);
             if (waste != null)
             {
-                waste.LoadDetails ( false );
+                waste.LoadDetails(false);
                 waste.IsDirty = false;
             }
 
             return waste;
         }
 
-        public Operation GetByOperationId ( long operationId )
+        public Operation GetByOperationId(long operationId)
         {
-            return GetById ( operationId );
+            return GetById(operationId);
         }
 
-        public Operation GetPendingOperation ( long pId, long lId )
+        public Operation GetPendingOperation(long pId, long lId)
         {
-            return GetPending ( pId, lId );
+            return GetPending(pId, lId);
         }
     }
 }

@@ -10,9 +10,9 @@ namespace Warehouse.Hardware.Obrarix.PrintServer
     /// </summary>
     public class PrintServerReceipt
     {
-        private readonly List<PrintServerReceiptLine> lines = new List<PrintServerReceiptLine> ();
-        private readonly List<PrintServerReceiptLineItem> details = new List<PrintServerReceiptLineItem> ();
-        private readonly List<PrintServerReceiptLineModifiedItem> modifiedDetails = new List<PrintServerReceiptLineModifiedItem> ();
+        private readonly List<PrintServerReceiptLine> lines = new List<PrintServerReceiptLine>();
+        private readonly List<PrintServerReceiptLineItem> details = new List<PrintServerReceiptLineItem>();
+        private readonly List<PrintServerReceiptLineModifiedItem> modifiedDetails = new List<PrintServerReceiptLineModifiedItem>();
 
         /// <summary>False for receipts for internal use, which do not go to the client.</summary>
         public bool ToClient { get; set; }
@@ -59,7 +59,7 @@ namespace Warehouse.Hardware.Obrarix.PrintServer
 
     public class PrintServerReceiptLineText : PrintServerReceiptLine
     {
-        public PrintServerReceiptLineText (string text)
+        public PrintServerReceiptLineText(string text)
         {
             Text = text;
         }
@@ -72,7 +72,7 @@ namespace Warehouse.Hardware.Obrarix.PrintServer
     /// </summary>
     public class PrintServerReceiptLineKeyValue : PrintServerReceiptLine
     {
-        public PrintServerReceiptLineKeyValue (string key, string value, string separator)
+        public PrintServerReceiptLineKeyValue(string key, string value, string separator)
         {
             Key = key;
             Value = value;
@@ -91,7 +91,7 @@ namespace Warehouse.Hardware.Obrarix.PrintServer
     /// </summary>
     public class PrintServerReceiptLineItem : PrintServerReceiptLine
     {
-        public PrintServerReceiptLineItem (long itemId, double quantity, string measUnit, double price, double discount,
+        public PrintServerReceiptLineItem(long itemId, double quantity, string measUnit, double price, double discount,
             FiscalPrinterTaxGroup taxGroup, string note)
         {
             ItemId = itemId;
@@ -123,9 +123,9 @@ namespace Warehouse.Hardware.Obrarix.PrintServer
     /// </summary>
     public class PrintServerReceiptLineModifiedItem : PrintServerReceiptLineItem
     {
-        public PrintServerReceiptLineModifiedItem (long itemId, double quantity, double modifiedQuantity, string measUnit, double price,
+        public PrintServerReceiptLineModifiedItem(long itemId, double quantity, double modifiedQuantity, string measUnit, double price,
             double discount, FiscalPrinterTaxGroup taxGroup, string note, string modifierText)
-            : base ( itemId, quantity, measUnit, price, discount, taxGroup, note )
+            : base(itemId, quantity, measUnit, price, discount, taxGroup, note)
         {
             ModifiedQuantity = modifiedQuantity;
             ModifierText = modifierText;

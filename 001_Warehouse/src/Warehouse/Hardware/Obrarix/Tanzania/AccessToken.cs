@@ -12,15 +12,15 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
         private readonly DateTime receivedAt = DateTime.UtcNow;
 
         /// <summary>The token itself.</summary>
-        [JsonProperty ( "access_token" )]
+        [JsonProperty("access_token")]
         public string dje_z8XDJPNF6_ejd { get; set; }
 
         /// <summary>The token type sent before the token (e.g. bearer).</summary>
-        [JsonProperty ( "token_type" )]
+        [JsonProperty("token_type")]
         public string dje_zGS56U9U8_ejd { get; set; }
 
         /// <summary>Seconds the token is valid from when it was received.</summary>
-        [JsonProperty ( "expires_in" )]
+        [JsonProperty("expires_in")]
         public long ExpiresIn { get; set; }
 
         /// <summary>
@@ -30,27 +30,27 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
         [JsonIgnore]
         public bool IsExpired
         {
-            get { return DateTime.UtcNow >= receivedAt.AddSeconds ( ExpiresIn - 60 ); }
+            get { return DateTime.UtcNow >= receivedAt.AddSeconds(ExpiresIn - 60); }
         }
 
         /// <summary>The payload part of the access token.</summary>
         [JsonIgnore]
         public string Payload
         {
-            get { return GetPart ( 1 ); }
+            get { return GetPart(1); }
         }
 
         /// <summary>The signature part of the access token.</summary>
         [JsonIgnore]
         public string Signature
         {
-            get { return GetPart ( 2 ); }
+            get { return GetPart(2); }
         }
 
-        private string GetPart (int index)
+        private string GetPart(int index)
         {
-            string [] parts = (dje_z8XDJPNF6_ejd ?? string.Empty).Split ( '.' );
-            return parts.Length > index ? parts [index] : string.Empty;
+            string[] parts = (dje_z8XDJPNF6_ejd ?? string.Empty).Split('.');
+            return parts.Length > index ? parts[index] : string.Empty;
         }
     }
 }

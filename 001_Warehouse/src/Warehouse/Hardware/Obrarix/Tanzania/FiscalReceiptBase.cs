@@ -22,7 +22,7 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
 
         public override string Name
         {
-            get { return Translator.GetString ( "FiscalReceipt" ); }
+            get { return Translator.GetString("FiscalReceipt"); }
         }
 
         public override string FormName

@@ -11,7 +11,7 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
         /// </summary>
         public static RegistrationResponse Response { get; private set; }
 
-        public static void SetResponse ( RegistrationResponse response )
+        public static void SetResponse(RegistrationResponse response)
         {
             Response = response;
         }

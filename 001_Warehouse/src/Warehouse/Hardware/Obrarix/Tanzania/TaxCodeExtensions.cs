@@ -8,9 +8,9 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
         /// The fiscal tax group of a TRA tax code ("A" to "E", as the registration lists them), or
         /// null for any other code, such as the unnamed exempt code "".
         /// </summary>
-        public static FiscalPrinterTaxGroup? MapToFiscalEnum ( this string taxCode )
+        public static FiscalPrinterTaxGroup? MapToFiscalEnum(this string taxCode)
         {
-            switch (taxCode?.Trim ().ToUpperInvariant ())
+            switch (taxCode?.Trim().ToUpperInvariant())
             {
                 case "A":
                     return FiscalPrinterTaxGroup.A;

@@ -20,18 +20,18 @@ namespace Warehouse.Payments.Processors.BGBank
         private const byte NACK = 0x15;
         private const byte FS = 28;
 
-        private readonly List<BGBankDataField> fields = new List<BGBankDataField> ();
+        private readonly List<BGBankDataField> fields = new List<BGBankDataField>();
 
         public BGBankHeader Header { get; private set; }
 
         public IEnumerable<BGBankDataField> Fields => fields;
 
-        public BGBankMessage ()
+        public BGBankMessage()
         {
-            Header = new BGBankHeader ();
+            Header = new BGBankHeader();
         }
 
-        private BGBankMessage ( BGBankHeader header )
+        private BGBankMessage(BGBankHeader header)
         {
             Header = header;
         }
@@ -39,53 +39,53 @@ namespace Warehouse.Payments.Processors.BGBank
         /// <summary>
         /// Sets a field, replacing an earlier value of the same field.
         /// </summary>
-        public BGBankMessage SetField ( DataFieldId id, string value )
+        public BGBankMessage SetField(DataFieldId id, string value)
         {
-            BGBankDataField field = fields.FirstOrDefault ( f => f.Tag == id );
-            if ( field == null )
+            BGBankDataField field = fields.FirstOrDefault(f => f.Tag == id);
+            if (field == null)
             {
-                field = new BGBankDataField ( id );
-                fields.Add ( field );
+                field = new BGBankDataField(id);
+                fields.Add(field);
             }
 
-            field.SetData ( value ?? string.Empty );
+            field.SetData(value ?? string.Empty);
             return this;
         }
 
-        public bool HasField ( DataFieldId id )
+        public bool HasField(DataFieldId id)
         {
-            return fields.Any ( f => f.Tag == id );
+            return fields.Any(f => f.Tag == id);
         }
 
         /// <summary>
         /// The data of a field as text; null when the message has no such field.
         /// </summary>
-        public string GetStringData ( DataFieldId id )
+        public string GetStringData(DataFieldId id)
         {
-            return fields.FirstOrDefault ( f => f.Tag == id )?.GetStringData ();
+            return fields.FirstOrDefault(f => f.Tag == id)?.GetStringData();
         }
 
-        public void Send ( DeviceConnector connector )
+        public void Send(DeviceConnector connector)
         {
             var frame = new List<byte> { STX };
-            frame.AddRange ( Header.GetBytes () );
-            foreach ( BGBankDataField field in fields )
+            frame.AddRange(Header.GetBytes());
+            foreach (BGBankDataField field in fields)
             {
-                frame.Add ( FS );
-                frame.AddRange ( field.GetBytes () );
+                frame.Add(FS);
+                frame.AddRange(field.GetBytes());
             }
 
-            frame.Add ( ETX );
-            frame.Add ( CalculateCrc ( frame, frame.Count - 1 ) );
+            frame.Add(ETX);
+            frame.Add(CalculateCrc(frame, frame.Count - 1));
 
-            connector.SendMessage ( frame.ToArray () );
-            connector.LogTextData ( "SND: " + this );
+            connector.SendMessage(frame.ToArray());
+            connector.LogTextData("SND: " + this);
         }
 
-        public static void SendAck ( DeviceConnector connector )
+        public static void SendAck(DeviceConnector connector)
         {
-            connector.SendMessage ( ACK );
-            connector.LogTextData ( "SND: ACK" );
+            connector.SendMessage(ACK);
+            connector.LogTextData("SND: ACK");
         }
 
         /// <summary>
@@ -94,77 +94,77 @@ namespace Warehouse.Payments.Processors.BGBank
         /// A NACK from the terminal throws <see cref="CommandNotAcknowledgedException"/>; a read
         /// timeout of the connector passes as <see cref="TimeoutException"/>.
         /// </summary>
-        public static BGBankMessage Receive ( DeviceConnector connector, ManualResetEvent exitEvent )
+        public static BGBankMessage Receive(DeviceConnector connector, ManualResetEvent exitEvent)
         {
             byte first;
             do
             {
-                if ( exitEvent.WaitOne ( 0 ) )
+                if (exitEvent.WaitOne(0))
                     return null;
 
-                first = connector.ReceiveByte ();
-                if ( first == ACK )
+                first = connector.ReceiveByte();
+                if (first == ACK)
                 {
-                    connector.LogTextData ( "RCV: ACK" );
-                    return new BGBankMessage ( new BGBankHeader { MessageType = MessageType.ACK } );
+                    connector.LogTextData("RCV: ACK");
+                    return new BGBankMessage(new BGBankHeader { MessageType = MessageType.ACK });
                 }
 
-                if ( first == NACK )
+                if (first == NACK)
                 {
-                    connector.LogTextData ( "RCV: NACK" );
-                    throw new CommandNotAcknowledgedException ();
+                    connector.LogTextData("RCV: NACK");
+                    throw new CommandNotAcknowledgedException();
                 }
-            } while ( first != STX );
+            } while (first != STX);
 
             var frame = new List<byte> { STX };
-            var header = new BGBankHeader ( connector, frame, exitEvent );
-            if ( frame.Count < 1 + BGBankHeader.HEADER_SIZE )
+            var header = new BGBankHeader(connector, frame, exitEvent);
+            if (frame.Count < 1 + BGBankHeader.HEADER_SIZE)
                 return null;
 
-            while ( true )
+            while (true)
             {
-                if ( exitEvent.WaitOne ( 0 ) )
+                if (exitEvent.WaitOne(0))
                     return null;
 
-                byte b = connector.ReceiveByte ();
-                frame.Add ( b );
-                if ( b == ETX )
+                byte b = connector.ReceiveByte();
+                frame.Add(b);
+                if (b == ETX)
                     break;
             }
 
-            byte crc = connector.ReceiveByte ();
-            if ( crc != CalculateCrc ( frame, frame.Count - 1 ) )
+            byte crc = connector.ReceiveByte();
+            if (crc != CalculateCrc(frame, frame.Count - 1))
             {
-                connector.SendMessage ( NACK );
-                connector.LogTextData ( "SND: NACK" );
+                connector.SendMessage(NACK);
+                connector.LogTextData("SND: NACK");
                 return null;
             }
 
-            var message = new BGBankMessage ( header );
-            var body = frame.Skip ( 1 + BGBankHeader.HEADER_SIZE ).ToList ();
+            var message = new BGBankMessage(header);
+            var body = frame.Skip(1 + BGBankHeader.HEADER_SIZE).ToList();
             int start = 0;
-            while ( start < body.Count && body [start] == FS )
-                message.fields.Add ( new BGBankDataField ( body, ref start ) );
+            while (start < body.Count && body[start] == FS)
+                message.fields.Add(new BGBankDataField(body, ref start));
 
-            connector.LogTextData ( "RCV: " + message );
-            SendAck ( connector );
+            connector.LogTextData("RCV: " + message);
+            SendAck(connector);
             return message;
         }
 
         /// <summary>
         /// XOR of bytes 1 through lastIndex inclusive; index 0 (STX) is skipped.
         /// </summary>
-        private static byte CalculateCrc ( List<byte> frame, int lastIndex )
+        private static byte CalculateCrc(List<byte> frame, int lastIndex)
         {
             byte crc = 0;
-            for ( int i = 1; i <= lastIndex; i++ )
-                crc ^= frame [i];
+            for (int i = 1; i <= lastIndex; i++)
+                crc ^= frame[i];
             return crc;
         }
 
-        public override string ToString ()
+        public override string ToString()
         {
-            return Header + ( fields.Count > 0 ? ", " + string.Join ( ", ", fields ) : string.Empty );
+            return Header + (fields.Count > 0 ? ", " + string.Join(", ", fields) : string.Empty);
         }
     }
 }

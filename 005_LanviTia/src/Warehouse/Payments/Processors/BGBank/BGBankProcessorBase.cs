@@ -27,7 +27,7 @@ namespace Warehouse.Payments.Processors.BGBank
         private const int RESPONSE_MAX_WAIT = 120000;
         private const int MAX_SEND_ATTEMPTS = 3;
 
-        private readonly SerialDeviceConnector connector = new SerialDeviceConnector ();
+        private readonly SerialDeviceConnector connector = new SerialDeviceConnector();
         private int transmissionNumber;
 
         /// <summary>
@@ -45,15 +45,15 @@ namespace Warehouse.Payments.Processors.BGBank
         /// The system id the bank gave the register; sent with each request when set.
         /// </summary>
         public override bool UsesLocationId => true;
-        public override string LocationIdLabel => Translator.GetString ( "System ID:" );
+        public override string LocationIdLabel => Translator.GetString("System ID:");
 
         /// <summary>
         /// Sends a request and returns the terminal's response to it; null when the exit event is
         /// set, the terminal does not answer, or the cashier gives up on a port error.
         /// </summary>
-        protected BGBankMessage ProcessTransactionMessage ( ManualResetEvent exitEvent, BGBankMessage message )
+        protected BGBankMessage ProcessTransactionMessage(ManualResetEvent exitEvent, BGBankMessage message)
         {
-            var errorResponse = new HardwareErrorResponse ();
+            var errorResponse = new HardwareErrorResponse();
 
             do
             {
@@ -61,63 +61,63 @@ namespace Warehouse.Payments.Processors.BGBank
 
                 try
                 {
-                    Connect ();
+                    Connect();
 
                     message.Header.Version = ProtocolVersion;
                     message.Header.MessageClass = MessageClass.Request;
                     message.Header.ErrorCode = ErrorCode.OK;
                     message.Header.TransmissionNumber = transmissionNumber = transmissionNumber % 999 + 1;
 
-                    string systemId = connectParams.GetValue<string> ( PaymentProcessorParameters.PaymentLocationId );
-                    if ( !string.IsNullOrWhiteSpace ( systemId ) && !message.HasField ( DataFieldId.SystemId ) )
-                        message.SetField ( DataFieldId.SystemId, systemId.Trim () );
+                    string systemId = connectParams.GetValue<string>(PaymentProcessorParameters.PaymentLocationId);
+                    if (!string.IsNullOrWhiteSpace(systemId) && !message.HasField(DataFieldId.SystemId))
+                        message.SetField(DataFieldId.SystemId, systemId.Trim());
 
-                    return SendMessageWithResponse ( exitEvent, message );
+                    return SendMessageWithResponse(exitEvent, message);
                 }
-                catch ( HardwareErrorException ex )
+                catch (HardwareErrorException ex)
                 {
-                    errorResponse = BusinessDomain.DeviceManager.HandleHardwareError ( ex, MessageButtons.CancelCancelIgnoreRetry );
+                    errorResponse = BusinessDomain.DeviceManager.HandleHardwareError(ex, MessageButtons.CancelCancelIgnoreRetry);
                 }
-            } while ( errorResponse.Retry );
+            } while (errorResponse.Retry);
 
             return null;
         }
 
-        private BGBankMessage SendMessageWithResponse ( ManualResetEvent exitEvent, BGBankMessage message )
+        private BGBankMessage SendMessageWithResponse(ManualResetEvent exitEvent, BGBankMessage message)
         {
-            for ( int attempt = 0; attempt < MAX_SEND_ATTEMPTS; attempt++ )
+            for (int attempt = 0; attempt < MAX_SEND_ATTEMPTS; attempt++)
             {
-                if ( exitEvent.WaitOne ( 0 ) )
+                if (exitEvent.WaitOne(0))
                     return null;
 
                 try
                 {
-                    message.Send ( connector );
+                    message.Send(connector);
 
                     int waited = 0;
                     int wait = ACK_MAX_WAIT;
                     bool acknowledged = false;
-                    while ( waited < wait )
+                    while (waited < wait)
                     {
                         BGBankMessage response;
                         try
                         {
-                            response = BGBankMessage.Receive ( connector, exitEvent );
+                            response = BGBankMessage.Receive(connector, exitEvent);
                         }
-                        catch ( TimeoutException )
+                        catch (TimeoutException)
                         {
                             waited += PORT_READ_TIMEOUT;
                             continue;
                         }
 
-                        if ( exitEvent.WaitOne ( 0 ) )
+                        if (exitEvent.WaitOne(0))
                             return null;
 
-                        if ( response == null )
+                        if (response == null)
                             continue;
 
                         waited = 0;
-                        switch ( response.Header.MessageType )
+                        switch (response.Header.MessageType)
                         {
                             case MessageType.ACK:
                                 acknowledged = true;
@@ -129,27 +129,27 @@ namespace Warehouse.Payments.Processors.BGBank
                                 continue;
                         }
 
-                        if ( response.Header.MessageClass == MessageClass.Response &&
-                            response.Header.MessageType == message.Header.MessageType )
+                        if (response.Header.MessageClass == MessageClass.Response &&
+                            response.Header.MessageType == message.Header.MessageType)
                             return response;
                     }
 
                     // An acknowledged request is not sent again: the terminal has it and may
                     // already have charged the card.
-                    if ( acknowledged )
+                    if (acknowledged)
                         return null;
                 }
-                catch ( System.IO.IOException )
+                catch (System.IO.IOException)
                 {
-                    Thread.Sleep ( 3000 );
+                    Thread.Sleep(3000);
                 }
-                catch ( UnauthorizedAccessException )
+                catch (UnauthorizedAccessException)
                 {
-                    Thread.Sleep ( 3000 );
+                    Thread.Sleep(3000);
                 }
-                catch ( CommandNotAcknowledgedException )
+                catch (CommandNotAcknowledgedException)
                 {
-                    Thread.Sleep ( 3000 );
+                    Thread.Sleep(3000);
                 }
             }
 
@@ -160,79 +160,79 @@ namespace Warehouse.Payments.Processors.BGBank
         /// True when the terminal approved the request. Otherwise the cashier is told why (unless
         /// the payment was cancelled) and the result is false.
         /// </summary>
-        protected bool ProcessTransactionResult ( ManualResetEvent exitEvent, BGBankMessage response )
+        protected bool ProcessTransactionResult(ManualResetEvent exitEvent, BGBankMessage response)
         {
-            if ( exitEvent.WaitOne ( 0 ) )
+            if (exitEvent.WaitOne(0))
                 return false;
 
-            if ( response == null )
+            if (response == null)
             {
-                PaymentUIController.Controller.ShowWarningMessage ( () => Translator.GetString ( "The payment terminal does not respond!" ) );
+                PaymentUIController.Controller.ShowWarningMessage(() => Translator.GetString("The payment terminal does not respond!"));
                 return false;
             }
 
-            switch ( response.Header.ErrorCode )
+            switch (response.Header.ErrorCode)
             {
                 case ErrorCode.OK:
                     return true;
                 case ErrorCode.TransactionDeclined:
-                    PaymentUIController.Controller.ShowWarningMessage ( () => Translator.GetString ( "The transaction was declined!" ) );
+                    PaymentUIController.Controller.ShowWarningMessage(() => Translator.GetString("The transaction was declined!"));
                     break;
                 case ErrorCode.CurrencyNotSupported:
-                    PaymentUIController.Controller.ShowWarningMessage ( () => Translator.GetString ( "Currency not supported!" ) );
+                    PaymentUIController.Controller.ShowWarningMessage(() => Translator.GetString("Currency not supported!"));
                     break;
                 case ErrorCode.TimeoutToHost:
-                    PaymentUIController.Controller.ShowWarningMessage ( () => Translator.GetString ( "Timeout while connecting to the bank!" ) );
+                    PaymentUIController.Controller.ShowWarningMessage(() => Translator.GetString("Timeout while connecting to the bank!"));
                     break;
                 case ErrorCode.UserBreak:
-                    PaymentUIController.Controller.ShowWarningMessage ( () => Translator.GetString ( "The user interrupted the payment!" ) );
+                    PaymentUIController.Controller.ShowWarningMessage(() => Translator.GetString("The user interrupted the payment!"));
                     break;
                 case ErrorCode.Busy:
-                    PaymentUIController.Controller.ShowWarningMessage ( () => Translator.GetString ( "The payment terminal is busy!" ) );
+                    PaymentUIController.Controller.ShowWarningMessage(() => Translator.GetString("The payment terminal is busy!"));
                     break;
                 case ErrorCode.UnsupportedProtocolVersion:
                 case ErrorCode.MessageFormatError:
                 case ErrorCode.MessageNumberMismatch:
                 case ErrorCode.InvalidMessageSequence:
-                    PaymentUIController.Controller.ShowWarningMessage ( () => Translator.GetString ( "Message format error!" ) );
+                    PaymentUIController.Controller.ShowWarningMessage(() => Translator.GetString("Message format error!"));
                     break;
                 default:
-                    PaymentUIController.Controller.ShowWarningMessage ( () => Translator.GetString ( "Technical error!" ) );
+                    PaymentUIController.Controller.ShowWarningMessage(() => Translator.GetString("Technical error!"));
                     break;
             }
 
             return false;
         }
 
-        private void Connect ()
+        private void Connect()
         {
             try
             {
-                if ( connector.IsConnected )
+                if (connector.IsConnected)
                     return;
 
-                connector.PortName = connectParams.GetValue<string> ( PaymentProcessorParameters.PaymentSerialPortId );
-                int baudRate = connectParams.GetValue<int> ( PaymentProcessorParameters.PaymentBaudRate );
+                connector.PortName = connectParams.GetValue<string>(PaymentProcessorParameters.PaymentSerialPortId);
+                int baudRate = connectParams.GetValue<int>(PaymentProcessorParameters.PaymentBaudRate);
                 connector.BaudRate = baudRate > 0 ? baudRate : DEFAULT_BAUD_RATE;
                 connector.DataBits = 8;
                 connector.Parity = Parity.None;
                 connector.StopBits = StopBits.One;
                 connector.ReadTimeout = PORT_READ_TIMEOUT;
-                connector.Connect ();
+                connector.Connect();
             }
-            catch ( Exception ex ) when ( ex is System.IO.IOException || ex is UnauthorizedAccessException )
+            catch (Exception ex) when (ex is System.IO.IOException || ex is UnauthorizedAccessException)
             {
-                Disconnect ();
-                throw new HardwareErrorException ( new ErrorState ( "BadSerialPort", HardwareErrorSeverity.Critical ), ex );
+                Disconnect();
+                throw new HardwareErrorException(new ErrorState("BadSerialPort", HardwareErrorSeverity.Critical), ex);
             }
         }
 
-        public override void Disconnect ()
+        public override void Disconnect()
         {
-            if ( connector.IsConnected )
-                connector.Disconnect ();
+            if (connector.IsConnected)
+                connector.Disconnect();
 
-            base.Disconnect ();
+            base.Disconnect();
         }
     }
 }

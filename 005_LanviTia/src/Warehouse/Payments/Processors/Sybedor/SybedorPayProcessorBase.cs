@@ -48,82 +48,82 @@ namespace Warehouse.Payments.Processors.Sybedor
         /// <summary>
         /// Opens <see cref="connector"/> to the pinpad.
         /// </summary>
-        protected abstract void Connect ();
+        protected abstract void Connect();
 
-        public override PaymentProcessorResult ProcessPayment ( Payment payment )
+        public override PaymentProcessorResult ProcessPayment(Payment payment)
         {
-            if ( payment == null || payment.Id > 0 || payment.Mode != PaymentMode.Paid || payment.Sign <= 0 || payment.Quantity.IsZero () ||
-                !connectParams.GetValue ( PaymentProcessorParameters.ActivePaymentTypes, new long [0] ).Contains ( payment.TypeId ) ||
-                ( payment.TransactionNumber != null && payment.TransactionNumber.StartsWith ( CardCompletedPrefix ) ) )
+            if (payment == null || payment.Id > 0 || payment.Mode != PaymentMode.Paid || payment.Sign <= 0 || payment.Quantity.IsZero() ||
+                !connectParams.GetValue(PaymentProcessorParameters.ActivePaymentTypes, new long[0]).Contains(payment.TypeId) ||
+                (payment.TransactionNumber != null && payment.TransactionNumber.StartsWith(CardCompletedPrefix)))
                 return PaymentProcessorResult.NotExecuted;
 
-            if ( PaymentUIController.Controller.DisplayLicenseLimitationWarning () )
+            if (PaymentUIController.Controller.DisplayLicenseLimitationWarning())
                 return PaymentProcessorResult.NotExecuted;
 
             // Only sales are paid on the terminal; other operations go on without it.
-            if ( payment.OperationType != Data.OperationType.Sale )
+            if (payment.OperationType != Data.OperationType.Sale)
                 return PaymentProcessorResult.Continue;
 
-            return Purchase ( payment );
+            return Purchase(payment);
         }
 
-        private PaymentProcessorResult Purchase ( Payment payment )
+        private PaymentProcessorResult Purchase(Payment payment)
         {
-            var cancel = new ManualResetEvent ( false );
+            var cancel = new ManualResetEvent(false);
             promptPayment = payment;
             promptCancel = cancel;
-            OnShowSwipeCardPrompt ();
+            OnShowSwipeCardPrompt();
 
             try
             {
-                long amount = (long) Math.Round ( payment.Quantity * Math.Pow ( 10, Currency.Default.MinorUnitDigits ) );
-                Transaction transaction = RunTransaction ( BoricaTransactionType.PURCHASE, amount, cancel );
+                long amount = (long)Math.Round(payment.Quantity * Math.Pow(10, Currency.Default.MinorUnitDigits));
+                Transaction transaction = RunTransaction(BoricaTransactionType.PURCHASE, amount, cancel);
 
-                if ( cancel.WaitOne ( 0 ) )
+                if (cancel.WaitOne(0))
                 {
-                    BusinessDomain.FeedbackProvider.TrackEvent ( "Payment", "Sale cancelled by SybedorPay" );
+                    BusinessDomain.FeedbackProvider.TrackEvent("Payment", "Sale cancelled by SybedorPay");
                     return PaymentProcessorResult.Cancelled;
                 }
 
-                if ( transaction == null )
+                if (transaction == null)
                 {
-                    PaymentUIController.Controller.ShowWarningMessage ( () => Translator.GetString ( "The payment terminal does not respond!" ) );
+                    PaymentUIController.Controller.ShowWarningMessage(() => Translator.GetString("The payment terminal does not respond!"));
                     return PaymentProcessorResult.Failed;
                 }
 
-                if ( !transaction.IsSuccessful () || transaction.GetResult () != TRANSACTION_RESULT.APPROVED )
+                if (!transaction.IsSuccessful() || transaction.GetResult() != TRANSACTION_RESULT.APPROVED)
                 {
-                    string error = transaction.GetErrorMessage ();
-                    PaymentUIController.Controller.ShowWarningMessage ( () => string.IsNullOrEmpty ( error ) ? Translator.GetString ( "The transaction was declined!" ) : error );
-                    BusinessDomain.FeedbackProvider.TrackEvent ( "Payment", "Sale failed by SybedorPay" );
+                    string error = transaction.GetErrorMessage();
+                    PaymentUIController.Controller.ShowWarningMessage(() => string.IsNullOrEmpty(error) ? Translator.GetString("The transaction was declined!") : error);
+                    BusinessDomain.FeedbackProvider.TrackEvent("Payment", "Sale failed by SybedorPay");
                     return PaymentProcessorResult.Failed;
                 }
 
                 // Authorization code, reference number and masked card number, after the prefix
                 // that ProcessPayment checks.
-                payment.TransactionNumber = CardCompletedPrefix + transaction.GetAuthorizationCode () + ";" +
-                    transaction.GetReferenceNumber () + ";" + transaction.GetMaskedPAN ();
-                BusinessDomain.FeedbackProvider.TrackEvent ( "Payment", "Sale succeeded by SybedorPay" );
+                payment.TransactionNumber = CardCompletedPrefix + transaction.GetAuthorizationCode() + ";" +
+                    transaction.GetReferenceNumber() + ";" + transaction.GetMaskedPAN();
+                BusinessDomain.FeedbackProvider.TrackEvent("Payment", "Sale succeeded by SybedorPay");
                 return PaymentProcessorResult.Approved;
             }
-            catch ( HardwareErrorException ex )
+            catch (HardwareErrorException ex)
             {
-                BusinessDomain.DeviceManager.HandleHardwareError ( ex, MessageButtons.OK );
+                BusinessDomain.DeviceManager.HandleHardwareError(ex, MessageButtons.OK);
                 return PaymentProcessorResult.Failed;
             }
-            catch ( Exception ex )
+            catch (Exception ex)
             {
                 // Cancelling closes the connection, so the wait may end with an error of its own.
-                if ( cancel.WaitOne ( 0 ) )
+                if (cancel.WaitOne(0))
                     return PaymentProcessorResult.Cancelled;
 
-                ErrorHandling.LogException ( ex );
-                PaymentUIController.Controller.ShowWarningMessage ( () => ex is PinpadException ? ex.Message : Translator.GetString ( "Technical error!" ) );
+                ErrorHandling.LogException(ex);
+                PaymentUIController.Controller.ShowWarningMessage(() => ex is PinpadException ? ex.Message : Translator.GetString("Technical error!"));
                 return PaymentProcessorResult.Failed;
             }
             finally
             {
-                OnHideSwipeCardPrompt ();
+                OnHideSwipeCardPrompt();
                 promptPayment = null;
                 promptCancel = null;
             }
@@ -132,23 +132,23 @@ namespace Warehouse.Payments.Processors.Sybedor
         /// <summary>
         /// Closes the period on the pinpad (end of day), so the day's payments are settled.
         /// </summary>
-        public void Reconciliation ()
+        public void Reconciliation()
         {
             var succeeded = false;
             try
             {
-                Transaction transaction = RunTransaction ( BoricaTransactionType.END_OF_DAY, 0, new ManualResetEvent ( false ) );
-                succeeded = transaction != null && transaction.IsSuccessful ();
-                if ( transaction != null && !succeeded )
-                    ErrorHandling.LogError ( "SybedorPay reconciliation failed: " + transaction.GetErrorMessage () );
+                Transaction transaction = RunTransaction(BoricaTransactionType.END_OF_DAY, 0, new ManualResetEvent(false));
+                succeeded = transaction != null && transaction.IsSuccessful();
+                if (transaction != null && !succeeded)
+                    ErrorHandling.LogError("SybedorPay reconciliation failed: " + transaction.GetErrorMessage());
             }
-            catch ( Exception ex )
+            catch (Exception ex)
             {
-                ErrorHandling.LogException ( ex );
+                ErrorHandling.LogException(ex);
             }
             finally
             {
-                BusinessDomain.FeedbackProvider.TrackEvent ( "Payment", succeeded ? "Reconciliation succeeded by SybedorPay" : "Reconciliation failed by SybedorPay" );
+                BusinessDomain.FeedbackProvider.TrackEvent("Payment", succeeded ? "Reconciliation succeeded by SybedorPay" : "Reconciliation failed by SybedorPay");
             }
         }
 
@@ -156,38 +156,38 @@ namespace Warehouse.Payments.Processors.Sybedor
         /// Runs one transaction on the pinpad and returns its record; null when the pinpad gives no
         /// record. Setting <paramref name="cancel"/> closes the connection, which ends the wait.
         /// </summary>
-        private Transaction RunTransaction ( BoricaTransactionType type, long amount, ManualResetEvent cancel )
+        private Transaction RunTransaction(BoricaTransactionType type, long amount, ManualResetEvent cancel)
         {
-            Connect ();
-            pinpad = new Pinpad ( connector );
+            Connect();
+            pinpad = new Pinpad(connector);
             pinpad.onEMVData += OnEmvData;
 
             RegisteredWaitHandle cancelWait = null;
             try
             {
-                pinpad.Connect ();
-                cancelWait = ThreadPool.RegisterWaitForSingleObject ( cancel, ( state, timedOut ) => DisconnectPinpad (), null, Timeout.Infinite, true );
+                pinpad.Connect();
+                cancelWait = ThreadPool.RegisterWaitForSingleObject(cancel, (state, timedOut) => DisconnectPinpad(), null, Timeout.Infinite, true);
 
-                byte [] request = Tlv.EncodeTags ( new []
+                byte[] request = Tlv.EncodeTags(new[]
                     {
                         Tlv.TlvWithInt ( (uint) BoricaTags.TAG_DF10_TRANSACTION_TYPE, (int) type, 1 ),
                         Tlv.TlvWithInt ( (uint) BoricaTags.TAG_81_AMOUNT_AUTHORIZED, (ulong) amount, 4 )
-                    } );
+                    });
 
-                byte [] answer = pinpad.SendCommand ( CMD_PAYMENT_APPLICATION, SUB_RUN_TRANSACTION, request, request.Length, TRANSACTION_TIMEOUT );
-                if ( answer == null || answer.Length == 0 )
+                byte[] answer = pinpad.SendCommand(CMD_PAYMENT_APPLICATION, SUB_RUN_TRANSACTION, request, request.Length, TRANSACTION_TIMEOUT);
+                if (answer == null || answer.Length == 0)
                     return null;
 
-                return new Transaction ( Tlv.DecodeTags ( answer ) );
+                return new Transaction(Tlv.DecodeTags(answer));
             }
-            catch ( TimeoutException ) when ( cancel.WaitOne ( 0 ) )
+            catch (TimeoutException) when (cancel.WaitOne(0))
             {
                 return null;
             }
             finally
             {
-                cancelWait?.Unregister ( null );
-                DisconnectPinpad ();
+                cancelWait?.Unregister(null);
+                DisconnectPinpad();
             }
         }
 
@@ -195,48 +195,48 @@ namespace Warehouse.Payments.Processors.Sybedor
         /// Shows the customer's next step (present or insert the card, enter the PIN, ...) on the
         /// swipe card prompt.
         /// </summary>
-        private void OnEmvData ( byte [] data )
+        private void OnEmvData(byte[] data)
         {
-            if ( data == null || data.Length == 0 || promptPayment == null )
+            if (data == null || data.Length == 0 || promptPayment == null)
                 return;
 
             var controller = PaymentUIController.Controller;
-            switch ( (EMVUIStatusMessage) data [0] )
+            switch ((EMVUIStatusMessage)data[0])
             {
                 case EMVUIStatusMessage.PAY_CL_UI_IDLE:
                 case EMVUIStatusMessage.PresentCard:
                 case EMVUIStatusMessage.PresentCardAgain:
                 case EMVUIStatusMessage.PAY_CL_UI_TRY_AGAIN:
-                    controller.SetSwipeCardImage ( CardImage.Contactless );
-                    controller.SetSwipeCardPromptMessage ( Translator.GetString ( "Please present the card" ) );
+                    controller.SetSwipeCardImage(CardImage.Contactless);
+                    controller.SetSwipeCardPromptMessage(Translator.GetString("Please present the card"));
                     break;
                 case EMVUIStatusMessage.InsertCard:
                 case EMVUIStatusMessage.UseChipReader:
                 case EMVUIStatusMessage.TryOtherInterface:
-                    controller.SetSwipeCardImage ( CardImage.InsertCard );
-                    controller.SetSwipeCardPromptMessage ( Translator.GetString ( "Please insert the card" ) );
+                    controller.SetSwipeCardImage(CardImage.InsertCard);
+                    controller.SetSwipeCardPromptMessage(Translator.GetString("Please insert the card"));
                     break;
                 case EMVUIStatusMessage.PAY_CL_UI_ENTER_PIN:
-                    controller.SetSwipeCardImage ( CardImage.None );
-                    controller.SetSwipeCardPromptMessage ( Translator.GetString ( "Please enter the PIN" ) );
+                    controller.SetSwipeCardImage(CardImage.None);
+                    controller.SetSwipeCardPromptMessage(Translator.GetString("Please enter the PIN"));
                     break;
                 case EMVUIStatusMessage.Processing:
                 case EMVUIStatusMessage.OnlineAuthorization:
-                    controller.SetSwipeCardImage ( CardImage.None );
-                    controller.SetSwipeCardPromptMessage ( Translator.GetString ( "Processing..." ) );
+                    controller.SetSwipeCardImage(CardImage.None);
+                    controller.SetSwipeCardPromptMessage(Translator.GetString("Processing..."));
                     break;
                 case EMVUIStatusMessage.RemoveCard:
                 case EMVUIStatusMessage.CardOkRemoveCard:
                 case EMVUIStatusMessage.PAY_CL_UI_CARD_REMOVED:
-                    controller.SetSwipeCardPromptMessage ( Translator.GetString ( "Please remove the card" ) );
+                    controller.SetSwipeCardPromptMessage(Translator.GetString("Please remove the card"));
                     break;
                 case EMVUIStatusMessage.SeePhone:
-                    controller.SetSwipeCardPromptMessage ( Translator.GetString ( "See phone for instructions" ) );
+                    controller.SetSwipeCardPromptMessage(Translator.GetString("See phone for instructions"));
                     break;
                 case EMVUIStatusMessage.TryOtherCard:
                 case EMVUIStatusMessage.TryAnotherCard:
                 case EMVUIStatusMessage.PAY_CL_UI_CARD_COLLISION:
-                    controller.SetSwipeCardPromptMessage ( Translator.GetString ( "Please use another card" ) );
+                    controller.SetSwipeCardPromptMessage(Translator.GetString("Please use another card"));
                     break;
             }
         }
@@ -244,34 +244,34 @@ namespace Warehouse.Payments.Processors.Sybedor
         /// <summary>
         /// Opens the swipe card prompt for the payment being processed.
         /// </summary>
-        protected virtual void OnShowSwipeCardPrompt ()
+        protected virtual void OnShowSwipeCardPrompt()
         {
-            PaymentUIController.Controller.ShowSwipeCardPrompt ( promptPayment, onCancel: promptCancel );
-            PaymentUIController.Controller.SetSwipeCardImage ( CardImage.Contactless );
+            PaymentUIController.Controller.ShowSwipeCardPrompt(promptPayment, onCancel: promptCancel);
+            PaymentUIController.Controller.SetSwipeCardImage(CardImage.Contactless);
         }
 
-        protected virtual void OnHideSwipeCardPrompt ()
+        protected virtual void OnHideSwipeCardPrompt()
         {
-            PaymentUIController.Controller.HideSwipeCardPrompt ();
+            PaymentUIController.Controller.HideSwipeCardPrompt();
         }
 
-        private void DisconnectPinpad ()
+        private void DisconnectPinpad()
         {
-            Pinpad current = Interlocked.Exchange ( ref pinpad, null );
-            if ( current == null )
+            Pinpad current = Interlocked.Exchange(ref pinpad, null);
+            if (current == null)
                 return;
 
             current.onEMVData -= OnEmvData;
-            current.Disconnect ();
+            current.Disconnect();
         }
 
-        public override void Disconnect ()
+        public override void Disconnect()
         {
-            DisconnectPinpad ();
-            if ( connector != null && connector.IsConnected )
-                connector.Disconnect ();
+            DisconnectPinpad();
+            if (connector != null && connector.IsConnected)
+                connector.Disconnect();
 
-            base.Disconnect ();
+            base.Disconnect();
         }
     }
 }

@@ -12,18 +12,18 @@ namespace Warehouse.Sync.Data.SQL
         /// PrepareDatabaseAdapter). Change tracking is off inside each transaction the handler opens, so the
         /// deletion is not sent back to the server as changes.
         /// </summary>
-        public OptimizationResultType DeletePeriod ( Dictionary<string, object> pars, Action<double> progressHandler )
+        public OptimizationResultType DeletePeriod(Dictionary<string, object> pars, Action<double> progressHandler)
         {
-            ISyncCommandHandler deletePeriodHandler = customSyncCommandHandlers.FirstOrDefault ( c => c.CommandName == "DeletePeriod" );
+            ISyncCommandHandler deletePeriodHandler = customSyncCommandHandlers.FirstOrDefault(c => c.CommandName == "DeletePeriod");
 
-            if ( deletePeriodHandler == null )
+            if (deletePeriodHandler == null)
                 return OptimizationResultType.CommandNotSupported;
 
-            Dictionary<string, object> handlerPars = new Dictionary<string, object> ( pars );
-            handlerPars ["TransactionStarted"] = (Action) ( () => db.DisableTracking () );
-            handlerPars ["TransactionFinished"] = (Action) ( () => db.EnableTracking () );
+            Dictionary<string, object> handlerPars = new Dictionary<string, object>(pars);
+            handlerPars["TransactionStarted"] = (Action)(() => db.DisableTracking());
+            handlerPars["TransactionFinished"] = (Action)(() => db.EnableTracking());
 
-            return (OptimizationResultType) Convert.ToInt32 ( deletePeriodHandler.Execute ( handlerPars, progressHandler ?? ( p => { } ) ) );
+            return (OptimizationResultType)Convert.ToInt32(deletePeriodHandler.Execute(handlerPars, progressHandler ?? (p => { })));
         }
     }
 }
