@@ -56,52 +56,52 @@ namespace Tests.App
         /// replicas (no screen of the app writes it), so the test puts the rows in the database, pointing at the Mews stand-in;
         /// the payment type "Room charge" (id 2) is made in Settings, then two Dinner are sold and finished with it.</summary>
         [Fact]
-        public void RoomChargeStopsAtTheProLicenceCheckForANewUserAndTheSaleIsPaidWithoutTheHotel ()
+        public void RoomChargeStopsAtTheProLicenceCheckForANewUserAndTheSaleIsPaidWithoutTheHotel()
         {
-            string data = AppHost.Shop ();
-            var hotel = Process.Start ( new ProcessStartInfo ( "mono", "\"" + Path.Combine ( AppHost.Repo, "stubs/Payments/bin/Debug/net48/PaymentStandIn.exe" ) +
-                "\" --mews 0 --reservation 101:Ana:Petrova" ) { UseShellExecute = false, RedirectStandardOutput = true } );
+            string data = AppHost.Shop();
+            var hotel = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppHost.Repo, "stubs/Payments/bin/Debug/net48/PaymentStandIn.exe") +
+                "\" --mews 0 --reservation 101:Ana:Petrova") { UseShellExecute = false, RedirectStandardOutput = true });
             try
             {
                 string line;
-                while ( ( line = hotel.StandardOutput.ReadLine () ) != null && !line.Contains ( "[http] listening" ) )
+                while ((line = hotel.StandardOutput.ReadLine()) != null && !line.Contains("[http] listening"))
                     ;
-                string url = Regex.Match ( line ?? "", @"http://127\.0\.0\.1:\d+" ).Value;
-                System.Threading.Tasks.Task.Run ( () => hotel.StandardOutput.ReadToEnd () );
-                long workstation = (long) AppHost.Scalar ( data, "SELECT WorkstationId FROM Workstations WHERE WorkstationName = 'till1'" );
-                using ( var connection = new SqliteConnection ( "Data Source=" + Path.Combine ( data, "shop.db3" ) ) )
+                string url = Regex.Match(line ?? "", @"http://127\.0\.0\.1:\d+").Value;
+                System.Threading.Tasks.Task.Run(() => hotel.StandardOutput.ReadToEnd());
+                long workstation = (long)AppHost.Scalar(data, "SELECT WorkstationId FROM Workstations WHERE WorkstationName = 'till1'");
+                using (var connection = new SqliteConnection("Data Source=" + Path.Combine(data, "shop.db3")))
                 {
-                    connection.Open ();
-                    foreach ( var entry in new Dictionary<string, string> { ["HotelLinkEnabled"] = "True", ["HotelLinkType"] = "MewsSystemsConnectorApi",
+                    connection.Open();
+                    foreach (var entry in new Dictionary<string, string> { ["HotelLinkEnabled"] = "True", ["HotelLinkType"] = "MewsSystemsConnectorApi",
                         ["HotelLinkPaymentTypeId"] = "2", ["HotelLinkMewsServerUrl"] = url, ["HotelLinkAccessSecret"] = "token",
-                        ["HotelLinkServiceId"] = "6b6a3c2e-0000-4000-8000-000000000001" } )
-                        using ( var command = new SqliteCommand ( "DELETE FROM Configuration WHERE ConfigurationKey = @key AND ConfigurationWorkstationID = @ws; " +
-                            "INSERT INTO Configuration (ConfigurationKey, UserID, ConfigurationWorkstationID, ConfigurationValue) VALUES (@key, -1, @ws, @value)", connection ) )
+                        ["HotelLinkServiceId"] = "6b6a3c2e-0000-4000-8000-000000000001" })
+                        using (var command = new SqliteCommand("DELETE FROM Configuration WHERE ConfigurationKey = @key AND ConfigurationWorkstationID = @ws; " +
+                            "INSERT INTO Configuration (ConfigurationKey, UserID, ConfigurationWorkstationID, ConfigurationValue) VALUES (@key, -1, @ws, @value)", connection))
                         {
-                            command.Parameters.AddWithValue ( "@key", entry.Key );
-                            command.Parameters.AddWithValue ( "@value", entry.Value );
-                            command.Parameters.AddWithValue ( "@ws", workstation );
-                            command.ExecuteNonQuery ();
+                            command.Parameters.AddWithValue("@key", entry.Key);
+                            command.Parameters.AddWithValue("@value", entry.Value);
+                            command.Parameters.AddWithValue("@ws", workstation);
+                            command.ExecuteNonQuery();
                         }
                 }
 
-                string output = AppHost.LoggedIn ( data, "until OperationSale\nitem left_drawer 14\nuntil Settings\nclick lblPaymentTypes\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
+                string output = AppHost.LoggedIn(data, "until OperationSale\nitem left_drawer 14\nuntil Settings\nclick lblPaymentTypes\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
                     "click btnFab\nuntil EditNewPaymentType\ntype txtName \"Room charge\"\ntype txtCode P2\nselect spnType 1\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
                     "item left_drawer 0\nuntil OperationSale\nwait 3000\nlongclick \"\"\nwait 2000\ndialog 0\nuntil ChooseEditItems\nwait 2000\nclick btnFab\nuntil EditNewItem\nwait 2000\n" +
                     "type txtCode D1\ntype txtName Dinner\ntype txtMesUnit pcs\ntype txtRegularPrice 6.50\ncheck chkNonInventory\nmenu Save\nuntil ChooseEditItems\nwait 3000\nitem livBaseList 1\nuntil OperationSale\nwait 3000\n" +
-                    "click \"Dinner\\n6.50\"\nwait 1500\nclick \"Dinner\\n6.50\"\nwait 1500\nmenu btnFinish\nwait 3000\nselect spnPaymentTypes 1\ndialog positive\nwait 5000\ndialog neutral\nwait 4000" );
+                    "click \"Dinner\\n6.50\"\nwait 1500\nclick \"Dinner\\n6.50\"\nwait 1500\nmenu btnFinish\nwait 3000\nselect spnPaymentTypes 1\ndialog positive\nwait 5000\ndialog neutral\nwait 4000");
 
-                Assert.Contains ( "message: \"The Hotel Link module requires a Pro license! To use this module please purchase a license.\"", output );
+                Assert.Contains("message: \"The Hotel Link module requires a Pro license! To use this module please purchase a license.\"", output);
                 // Past the check the sale goes on as an ordinary one: paid with Room charge, no reservation chosen, nothing posted to the hotel.
-                Assert.DoesNotContain ( "ChooseHotelReservation", output );
-                Assert.Equal ( "13.0|Room charge|", AppHost.Scalar ( data, "SELECT PaymentQuantity || '|' || PaymentType_Name || '|' || IFNULL(PaymentTransactionNumber, '') " +
-                    "FROM Payments JOIN PaymentTypes ON PaymentType = PaymentTypeId WHERE PaymentMode = 1" ) );
-                using ( var client = new WebClient () )
-                    Assert.Contains ( "\"Charges\":[]", client.DownloadString ( url + "/charges" ) );
+                Assert.DoesNotContain("ChooseHotelReservation", output);
+                Assert.Equal("13.0|Room charge|", AppHost.Scalar(data, "SELECT PaymentQuantity || '|' || PaymentType_Name || '|' || IFNULL(PaymentTransactionNumber, '') " +
+                    "FROM Payments JOIN PaymentTypes ON PaymentType = PaymentTypeId WHERE PaymentMode = 1"));
+                using (var client = new WebClient())
+                    Assert.Contains("\"Charges\":[]", client.DownloadString(url + "/charges"));
             }
             finally
             {
-                hotel.Kill ();
+                hotel.Kill();
             }
         }
     }
