@@ -27,9 +27,10 @@ namespace Tests.App
         [Fact]
         public void FirstSignInOpensTheAccountsGroupsAndAfterLogoutAWrongPasswordShowsTheProgramsMessage()
         {
-            using (var server = new StandIn())
+            using (var server = new SeldaNexStandIn())
             {
-                string output = server.Run(Login + SeldaNex + SignIn("owner@shop.test", "secret1") +
+                string shop = server.Prepare(AppHost.Shop());
+                string output = AppHost.Run(shop, Login + SeldaNex + SignIn("owner@shop.test", "secret1") +
                     "menu mnuLogout\nwait 2500\n" + SignIn("owner@shop.test", "wrong"));
 
                 int manage = output.IndexOf("== LanviTia.Activities.SyncManage", StringComparison.Ordinal);
@@ -44,9 +45,10 @@ namespace Tests.App
         [Fact]
         public void TheGroupIsRenamedInSeldaNex()
         {
-            using (var server = new StandIn())
+            using (var server = new SeldaNexStandIn())
             {
-                string output = server.Run(Login + SeldaNex + SignIn("rename@shop.test", "secret1") +
+                string shop = server.Prepare(AppHost.Shop());
+                string output = AppHost.Run(shop, Login + SeldaNex + SignIn("rename@shop.test", "secret1") +
                     "longitem livBaseList 0\ndialog 0\ntype \"rename@shop.test\" Shops\ndialog positive\nwait 2500");
 
                 Assert.Contains("textView1 \"Shops\" | textView3 \"No databases\"", output);
@@ -57,9 +59,10 @@ namespace Tests.App
         [Fact]
         public void ALicenceCodeTheServiceRefusesShowsTheProgramsMessage()
         {
-            using (var server = new StandIn())
+            using (var server = new SeldaNexStandIn())
             {
-                string output = server.Run(Login + SeldaNex + SignIn("licence@shop.test", "secret1") +
+                string shop = server.Prepare(AppHost.Shop());
+                string output = AppHost.Run(shop, Login + SeldaNex + SignIn("licence@shop.test", "secret1") +
                     "item livBaseList 1\nwait 1500\nmenu mnuiAddLicense\ntype txtLicenseCode ABCDE-12345-XYZ\ndialog positive\nwait 3000");
 
                 int licensing = output.IndexOf("== LanviTia.Activities.Licensing", StringComparison.Ordinal);
@@ -72,11 +75,12 @@ namespace Tests.App
         [Fact]
         public void TheStartSendsTheInstalledLicencesToTheUpdateServer()
         {
-            using (var server = new StandIn())
+            using (var server = new SeldaNexStandIn())
             {
-                string errors = Path.Combine(server.Data, "errors.log");
+                string shop = server.Prepare(AppHost.Shop());
+                string errors = Path.Combine(shop, "errors.log");
                 string before = File.ReadAllText(errors);
-                server.Run("wait 3000");
+                AppHost.Run(shop, "wait 3000");
 
                 Assert.Contains("GetUpdates: the client has 0 licence file(s)", server.Output);
                 Assert.DoesNotContain("UpdatesHelper", File.ReadAllText(errors).Substring(before.Length));
@@ -88,14 +92,15 @@ namespace Tests.App
         [Fact]
         public void ANewGroupTakesThisDatabaseAsItsReplicaWhichSendsItsRows()
         {
-            using (var server = new StandIn())
+            using (var server = new SeldaNexStandIn())
             {
-                string output = server.Run(Login + SeldaNex + SignIn("group@shop.test", "secret1") + CreateGroup);
+                string shop = server.Prepare(AppHost.Shop());
+                string output = AppHost.Run(shop, Login + SeldaNex + SignIn("group@shop.test", "secret1") + CreateGroup);
 
                 Assert.Contains("textView1 \"Shops\" | textView3 \"1 database\" | textView2 \"current group\"", AppHost.After(output, "wait 6000"));
                 Assert.Contains("Replica till1 sent all its", server.Output);
-                string replica = (string)AppHost.Scalar(server.Data, "SELECT ConfigurationValue FROM Configuration WHERE ConfigurationKey = 'ICReplicaId'");
-                Assert.Equal(replica, AppHost.Scalar(server.Data, "SELECT ManagingReplicaID FROM objects WHERE ID = 1"));
+                string replica = (string)AppHost.Scalar(shop, "SELECT ConfigurationValue FROM Configuration WHERE ConfigurationKey = 'ICReplicaId'");
+                Assert.Equal(replica, AppHost.Scalar(shop, "SELECT ManagingReplicaID FROM objects WHERE ID = 1"));
                 Assert.Contains("\"Id\": \"" + replica + "\"", server.Store());
             }
         }
@@ -103,37 +108,39 @@ namespace Tests.App
         [Fact]
         public void AnItemSavedInOneReplicaReachesTheOtherThroughBackgroundSync()
         {
-            using (var server = new StandIn())
+            using (var server = new SeldaNexStandIn())
             {
-                server.Run(Login + SeldaNex + SignIn("sync@shop.test", "secret1") + CreateGroup);
+                string shop = server.Prepare(AppHost.Shop());
+                AppHost.Run(shop, Login + SeldaNex + SignIn("sync@shop.test", "secret1") + CreateGroup);
                 // The second device joins the group with a new database restored from SeldaNex.
                 string second = AppHost.NewDataFolder();
-                server.PointAtStandIn(second);
+                server.Prepare(second);
                 AppHost.Run(second, "until NewDatabase\ntype txtNewDatabaseName shop2\ncheck rbnRestoreFromSeldaNex\nclick btnNewDatabaseOK\nwait 1500\ndialog positive\nwait 1500\n" +
                     SignIn("sync@shop.test", "secret1") + "menu menu_ok\nwait 6000");
 
-                server.Run(Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtCode T1\ntype txtName Tea\n" +
+                AppHost.Run(shop, Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtCode T1\ntype txtName Tea\n" +
                     "type txtMesUnit pcs\ntype txtRegularPrice 2.40\nmenu Save\nuntil ChooseEditItems\nwait 3000");
                 string output = AppHost.Run(second, "until Login\nclick btnLOGLogin\nwait 5000\nitem left_drawer 9\nuntil ChooseEditItems\nwait 1000\nscreen");
 
                 Assert.Contains("text1 \"Tea\" | text2 \"T1\" | text3 \"0 x 2.40\"", AppHost.After(output, "screen"));
-                Assert.Equal(AppHost.Scalar(server.Data, "SELECT ItemId FROM goods WHERE ItemName = 'Tea'"), AppHost.Scalar(second, "SELECT ItemId FROM goods WHERE ItemName = 'Tea'", "shop2.db3"));
+                Assert.Equal(AppHost.Scalar(shop, "SELECT ItemId FROM goods WHERE ItemName = 'Tea'"), AppHost.Scalar(second, "SELECT ItemId FROM goods WHERE ItemName = 'Tea'", "shop2.db3"));
             }
         }
 
         [Fact]
         public void APurchaseAndASaleMadeInOneReplicaReachTheOtherThroughBackgroundSyncWithTheStockMoved()
         {
-            using (var server = new StandIn())
+            using (var server = new SeldaNexStandIn())
             {
-                server.Run(Login + SeldaNex + SignIn("stock@shop.test", "secret1") + CreateGroup);
+                string shop = server.Prepare(AppHost.Shop());
+                AppHost.Run(shop, Login + SeldaNex + SignIn("stock@shop.test", "secret1") + CreateGroup);
                 string second = AppHost.NewDataFolder();
-                server.PointAtStandIn(second);
+                server.Prepare(second);
                 AppHost.Run(second, "until NewDatabase\ntype txtNewDatabaseName shop2\ncheck rbnRestoreFromSeldaNex\nclick btnNewDatabaseOK\nwait 1500\ndialog positive\nwait 1500\n" +
                     SignIn("stock@shop.test", "secret1") + "menu menu_ok\nwait 6000");
 
                 // A new item Apple, a purchase of 2 (the item put on the purchase grid), then a sale of 1 paid in cash.
-                server.Run(Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtName Apple\n" +
+                AppHost.Run(shop, Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtName Apple\n" +
                     "type txtMesUnit pcs\ntype txtRegularPrice 2.50\nmenu Save\nuntil ChooseEditItems\nwait 1000\n" +
                     "item left_drawer 1\nwait 2500\nitem android:list 0\nwait 2500\nitem android:list 0\nwait 2500\nlongclick \"\"\ndialog 0\nwait 2000\nitem livBaseList 0\nwait 1500\n" +
                     "click \"Apple\\n0.00\"\nwait 800\nclick \"Apple\\n0.00\"\nwait 800\nmenu btnFinish\nwait 2000\n" +
@@ -143,88 +150,6 @@ namespace Tests.App
                 Assert.Contains("text1 \"Apple\" | text2 \"\" | text3 \"1 x 2.50\"", AppHost.After(output, "screen"));
                 Assert.Equal("143|2.0,171|1.0", AppHost.Scalar(second, "SELECT group_concat(OperationType || '|' || OperationDetailQuantity) FROM " +
                     "(SELECT o.OperationType, o.OperationDetailQuantity FROM Operations o JOIN goods i ON i.ItemId = o.ItemId WHERE i.ItemName = 'Apple' ORDER BY o.OperationType)", "shop2.db3"));
-            }
-        }
-
-        /// <summary>The SeldaNex stand-in on a free port, and a copy of the prepared shop whose settings point at it.</summary>
-        sealed class StandIn : IDisposable
-        {
-            readonly Process process;
-            readonly StringBuilder output = new StringBuilder();
-            readonly int port;
-            public readonly string Data = AppHost.Shop();
-
-            public StandIn()
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-
-                string key = Path.Combine(Data, "seldanex-public.xml");
-                var start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppHost.Repo, "stubs/SeldaNexServer/bin/Debug/net48/SeldaNexServer.exe") +
-                    "\" --port " + port + " --public-key-out \"" + key + "\"")
-                { UseShellExecute = false, RedirectStandardOutput = true };
-                process = Process.Start(start);
-                var listening = new System.Threading.ManualResetEventSlim();
-                process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); if (e.Data != null && e.Data.Contains("listening")) listening.Set(); };
-                process.BeginOutputReadLine();
-                if (!listening.Wait(20000))
-                {
-                    Dispose();
-                    Assert.Fail("The SeldaNex stand-in did not start: " + Output);
-                }
-
-                PointAtStandIn(Data);
-            }
-
-            /// <summary>Sets the data folder's settings to the stand-in (a folder without settings gets them).</summary>
-            public void PointAtStandIn(string data)
-            {
-                string prefs = Path.Combine(data, "shared_prefs", "lanvitia.app_preferences.xml");
-                Directory.CreateDirectory(Path.GetDirectoryName(prefs));
-                var map = File.Exists(prefs) ? XDocument.Load(prefs) : new XDocument(new XElement("map"));
-                string url = "http://127.0.0.1:" + port, key = File.ReadAllText(Path.Combine(Data, "seldanex-public.xml"));
-                Set(map, "ICSyncServiceUrl", url + "/Api/SyncPoll.asmx");
-                Set(map, "ICSyncPublicKey", key);
-                Set(map, "UpdateServerUrl", url + "/Admin/UpdateServer.asmx");
-                Set(map, "UpdateServerPublicKey", key);
-                map.Save(prefs);
-            }
-
-            static void Set(XDocument map, string name, string value)
-            {
-                map.Root.Elements("string").Where(e => (string)e.Attribute("name") == name).Remove();
-                map.Root.Add(new XElement("string", new XAttribute("name", name), value));
-            }
-
-            public string Output
-            {
-                get { lock (output) return output.ToString(); }
-            }
-
-            public string Run(string commands)
-            {
-                return AppHost.Run(Data, commands);
-            }
-
-            /// <summary>What the stand-in holds (its plain admin page).</summary>
-            public string Store()
-            {
-                using (var client = new WebClient())
-                    return client.DownloadString("http://127.0.0.1:" + port + "/Admin/Store");
-            }
-
-            public void Dispose()
-            {
-                try
-                {
-                    process.Kill();
-                    process.WaitForExit(10000);
-                }
-                catch (InvalidOperationException)
-                {
-                }
             }
         }
     }

@@ -46,28 +46,17 @@ namespace Tests.App
         [Fact]
         public void ASaleIsSentToRsGeAsAWaybillWithItsItems()
         {
-            string data = AppHost.Shop();
-            using (var seldaNex = StandIn.Start("stubs/SeldaNexServer/bin/Debug/net48/SeldaNexServer.exe", "--public-key-out \"" + Path.Combine(data, "key.xml") + "\""))
+            using (var seldaNex = new SeldaNexStandIn())
             using (var rsGe = StandIn.Start("stubs/RsGe/bin/Debug/net48/RsGeServer.exe", "--user seller:pw:206322102"))
             {
-                string prefs = Path.Combine(data, "shared_prefs", "lanvitia.app_preferences.xml");
-                var map = XDocument.Load(prefs);
-                string key = File.ReadAllText(Path.Combine(data, "key.xml"));
-                foreach (var setting in new[] { "ICSyncServiceUrl", seldaNex.Url + "/Api/SyncPoll.asmx", "ICSyncPublicKey", key, "UpdateServerPublicKey", key,
-                    "UpdateServerUrl", seldaNex.Url + "/Admin/UpdateServer.asmx", "RsGeServiceUrl", rsGe.Url + "/WayBillService/WayBillService.asmx" }
-                    .Select((v, i) => new { v, i }).GroupBy(p => p.i / 2, p => p.v))
-                {
-                    map.Root.Elements("string").Where(e => (string)e.Attribute("name") == setting.First()).Remove();
-                    map.Root.Add(new XElement("string", new XAttribute("name", setting.First()), setting.Last()));
-                }
-                map.Save(prefs);
+                string data = seldaNex.Prepare(AppHost.Shop(), "RsGeServiceUrl", rsGe.Url + "/WayBillService/WayBillService.asmx");
 
                 // Cola 2.50 on the grid; SeldaNex: sign in, create the group of this database.
-                Run(data, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 3000\nlongclick \"\"\nwait 1500\ndialog 0\nwait 4000\nclick btnFab\nwait 4000\n" +
+                AppHost.Run(data, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 3000\nlongclick \"\"\nwait 1500\ndialog 0\nwait 4000\nclick btnFab\nwait 4000\n" +
                     "type txtCode C1\ntype txtName Cola\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\ncheck chkNonInventory\nmenu Save\nwait 4000\nitem livBaseList 0\nwait 4000\n" +
                     "item left_drawer 16\nwait 2000\ndialog positive\nwait 1500\ntype txtSyncEmail owner@shop.test\ntype txtSyncPassword secret1\nclick btnLogin\nwait 3000\n" +
                     "click btnFab\nwait 1500\ntype txtGroup Shops\ndialog positive\nwait 15000");
-                string group = Regex.Match(seldaNex.Get("/Admin/Store"), "\"Groups\": \\[\\s*\\{\\s*\"Id\": \"([0-9a-f-]+)\"").Groups[1].Value;
+                string group = Regex.Match(seldaNex.Store(), "\"Groups\": \\[\\s*\\{\\s*\"Id\": \"([0-9a-f-]+)\"").Groups[1].Value;
                 using (var client = new WebClient())
                     client.UploadString(seldaNex.Url + "/Admin/Groups/" + group + "/RsGeConnectorSettings", "PUT",
                         "{\"ServiceUser\":\"seller\",\"ServicePassword\":\"pw\",\"SellerId\":1,\"UserId\":1}");
@@ -82,7 +71,7 @@ namespace Tests.App
                         }
                 }
 
-                string output = Run(data, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 3000\nclick \"Cola\\n2.50\"\nwait 1500\nclick \"Cola\\n2.50\"\nwait 1500\n" +
+                string output = AppHost.Run(data, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 3000\nclick \"Cola\\n2.50\"\nwait 1500\nclick \"Cola\\n2.50\"\nwait 1500\n" +
                     "menu btnFinish\nwait 2500\ncheck chkSendToRsGe\ndialog positive\nuntil NewRsGeWaybill\nwait 3000\n" +
                     "type txtToUIC 204567890\ntype txtVehicleId AA123BB\ntype txtDriverName Driver\ntype txtDriverId 01001012345\nmenu mnuSave\nwait 6000");
 
@@ -95,26 +84,6 @@ namespace Tests.App
                 Assert.Equal(new[] { "204567890", "AA123BB", "01001012345" }, new[] { "BUYER_TIN", "CAR_NUMBER", "DRIVER_TIN" }.Select(e => (string)waybill.Element(e)));
                 var item = waybill.Descendants("WAYBILL_ITEM").Single();
                 Assert.Equal(new[] { "Cola", "2", "2.5" }, new[] { "W_NAME", "QUANTITY", "PRICE" }.Select(e => (string)item.Element(e)));
-            }
-        }
-
-        /// <summary>Like AppHost.Run, but ends the host once it has taken "quit": after the app has called SeldaNex, the host's
-        /// exit waits on the app's sync workers.</summary>
-        static string Run(string data, string commands)
-        {
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppHost.Repo, "stubs/AndroidHost/bin/Debug/net48/AndroidHost.exe") + "\" --files \"" + data + "\"")
-            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
-            using (var host = Process.Start(start))
-            {
-                host.StandardInput.Write(commands + "\nquit\n");
-                host.StandardInput.Close();
-                var screens = new StringBuilder();
-                string line;
-                while ((line = host.StandardOutput.ReadLine()) != null && line != "> quit")
-                    screens.AppendLine(line);
-                if (!host.WaitForExit(3000))
-                    host.Kill();
-                return screens.ToString();
             }
         }
 
@@ -136,12 +105,6 @@ namespace Tests.App
                 Assert.Contains("listening", standIn.process.StandardOutput.ReadLine());
                 System.Threading.Tasks.Task.Run(() => standIn.process.StandardOutput.ReadToEnd());
                 return standIn;
-            }
-
-            public string Get(string path)
-            {
-                using (var client = new WebClient())
-                    return client.DownloadString(Url + path);
             }
 
             /// <summary>A call of the rs.ge service, its answer as XML text.</summary>
