@@ -37,6 +37,7 @@ namespace LanviTia
             bool result = false;
             var answered = new AutoResetEvent(false);
             new AlertDialog.Builder(ApplicationDomain.CurrentActivity).
+                SetCancelable(false).
                 SetMessage(Translator.GetString("This transfer is moving items to a location managed by SeldaNex. Do you want to login to SeldaNex and request for annullment?")).
                 SetPositiveButton(Translator.GetString("Yes"),
                     delegate(object sender, DialogClickEventArgs args)
@@ -102,6 +103,7 @@ namespace LanviTia
             bool result = false;
             var answered = new AutoResetEvent(false);
             new AlertDialog.Builder(ApplicationDomain.CurrentActivity).
+                SetCancelable(false).
                 SetMessage(Translator.GetString("This sale is made from a location managed by SeldaNex. Do you want to login to SeldaNex and request for annullment?")).
                 SetPositiveButton(Translator.GetString("Yes"),
                     delegate(object sender, DialogClickEventArgs args)
@@ -167,6 +169,7 @@ namespace LanviTia
             bool result = false;
             var answered = new AutoResetEvent(false);
             new AlertDialog.Builder(ApplicationDomain.CurrentActivity).
+                SetCancelable(false).
                 SetMessage(Translator.GetString("This stock-taking is made from a location managed by SeldaNex. Do you want to login to SeldaNex and request for annullment?")).
                 SetPositiveButton(Translator.GetString("Yes"),
                     delegate(object sender, DialogClickEventArgs args)
