@@ -1,11 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Xml.Linq;
 using Xunit;
 
 namespace Tests.App
