@@ -89,7 +89,6 @@ namespace Tests.App
             Assert.Contains("livBaseList ListView (12 rows)", tree);
 
             string result = AppHost.After(output, "menu miTotals");
-            Assert.DoesNotContain("miExport", result);
             string[] rows = Rows(result.Substring(0, result.IndexOf("lilFooter", StringComparison.Ordinal)));
             Assert.Equal(2, rows.Length);
             Assert.Contains("textView1 \"0000000002\" | textView2 \"" + DateTime.Today.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) +
@@ -98,6 +97,22 @@ namespace Tests.App
             Assert.Contains("textView1 \"0000000003\"", rows[1]);
             Assert.EndsWith("textView6 \"2.50\"", rows[1]);
             Assert.Contains("textView6 TextView \"10.00\"", result.Substring(result.IndexOf("lilFooter", StringComparison.Ordinal)));
+        }
+
+        [Fact]
+        public void SalesReportExportsItsRowsAndTotalsToACsvFile()
+        {
+            string data = ShopWithSales();
+            string output = AppHost.LoggedIn(data, Reports + "item livBaseList 0\nuntil ReportFilter\nclick btnRunReport\nuntil ReportResult\n" +
+                "menu miTotals\nwait 500\nmenu miExport\nwait 500\ndialog positive\nwait 500\npick sales.csv\nwait 1500");
+
+            Assert.Contains("spReportExportType Spinner selected 0 \"CSV\"", output);
+            Assert.Contains("toast: \"File saved at: report.csv\"", output);
+            // The captions, the three sales and the totals row.
+            string[] lines = File.ReadAllLines(Path.Combine(data, "Download", "sales.csv"));
+            Assert.Equal(5, lines.Length);
+            Assert.Equal("2," + DateTime.Today.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",Default,Boris,7.5", lines[2]);
+            Assert.Equal(",,,,15", lines[4]);
         }
 
         [Fact]

@@ -300,7 +300,8 @@ namespace LanviTia.Activities
 				object[] vals;
 				try
 				{
-					vals = result.GetExportValues(this.totalsRow);
+					// A cell without a total is empty text, which a number or date column can't hold: it goes in as null.
+					vals = result.GetExportValues(this.totalsRow).Select(v => string.Empty.Equals(v) ? null : v).ToArray();
 				}
 				catch (Exception)
 				{
