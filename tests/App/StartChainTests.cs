@@ -22,6 +22,7 @@ namespace Tests.App
             Assert.True(0 <= newDatabase && newDatabase < workstation && workstation < login && login < sale, output);
             Assert.DoesNotContain("== LanviTia.Activities.ChooseEditLocations", output);
             Assert.Contains("btnOrderCustomer Button \"Default\"", output.Substring(sale));
+            Assert.Equal(1L, AppHost.Scalar(data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage = 'Workstation till1 Added.'"));
             Assert.True(File.Exists(Path.Combine(data, "shop.db3")) || Directory.GetFiles(data, "shop*", SearchOption.AllDirectories).Length > 0);
         }
     }

@@ -37,7 +37,8 @@ namespace Tests.App
             string data = AppHost.Shop();
             string output = AppHost.Run(data, "until Login\nmenu MenuLOGChangeDatabase\nwait 1500\nclick btnFab\nwait 1000\n" +
                 "type txtNewDatabaseName cafe\ncheck rbnSampleRestaurant\nclick btnNewDatabaseOK\nuntil ChooseWorkstation\n" +
-                "type txtCreateNew till2\nmenu mnuDone\nuntil Login\nwait 3000");
+                "type txtCreateNew till2\nmenu mnuDone\nuntil Login\nwait 3000\nclick btnLOGLogin\nwait 3000\nitem android:list 5\nwait 3000\n" +
+                "click \"Beer\"\nwait 2000\nclick \"heineken\\n0.00\"\nwait 1500\nmenu btnFinish\nwait 2500\ndialog positive\nwait 8000");
 
             Assert.Contains("== LanviTia.Activities.Login", AppHost.After(output, "menu mnuDone"));
             Assert.Contains("<string name=\"DbDatabase\">cafe</string>", Preferences(data));
@@ -45,6 +46,10 @@ namespace Tests.App
             string layout = (string)AppHost.Scalar(data, "SELECT CAST(Data AS TEXT) FROM CustomConfig WHERE Category = 'touchscreenentities'", "cafe.db3");
             Assert.Contains("\"Name\":\"Alcoholic\"", layout);
             Assert.Equal("till2", AppHost.Scalar(data, "SELECT WorkstationName FROM Workstations", "cafe.db3"));
+            // Its tables, customers and items are in the database: table "3" opens a sale for customer "307", and a beer is sold.
+            Assert.DoesNotContain("The selected location cannot be found!", output);
+            Assert.Contains("== LanviTia.Activities.OperationSale \"Sale\" / \"3\"", AppHost.After(output, "item android:list 5"));
+            Assert.Equal(7L, AppHost.Scalar(data, "SELECT ItemId FROM Operations WHERE PartnerId = 307", "cafe.db3"));
 
             output = AppHost.Run(data, "until Login\nmenu MenuLOGChangeDatabase\nwait 1500\nitem livBaseList 1\nwait 3000");
 

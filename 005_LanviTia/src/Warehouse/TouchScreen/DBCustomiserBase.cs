@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Warehouse.Business.Entities;
 
 namespace Warehouse.TouchScreen
 {
@@ -3284,6 +3285,31 @@ namespace Warehouse.TouchScreen
                 // Second commit of the same row. It now stores the real parent id, the platform
                 // icon path and any changes made by the hook.
                 entry.CommitChanges();
+            }
+
+            if (type == Data.CreateDatabaseType.RestaurantSample)
+                AddPlacedRows(entities);
+        }
+
+        /// <summary>
+        /// The restaurant set places locations, customers and items by their ids, so the new
+        /// database gets them in their plainest form: named by their id (items by their icon's
+        /// file), each item a service (so it sells without stock) in the item group the layout
+        /// shows it in.
+        /// </summary>
+        static void AddPlacedRows(Entity[] entities)
+        {
+            var provider = Business.BusinessDomain.DataAccessProvider;
+            foreach (var entry in entities.Where(e => e.Type == "Location" || e.Type == "LocationGroup"))
+                provider.AddUpdateLocation(new Location { Id = entry.EntityId, Name = entry.EntityId.ToString(), IsGroup = entry.Type == "LocationGroup" });
+            foreach (var entry in entities.Where(e => e.Type == "Customer"))
+                provider.AddUpdatePartner(new Partner { Id = entry.EntityId, Name = entry.EntityId.ToString() });
+            foreach (var entry in entities.Where(e => e.Type == "Item"))
+            {
+                string path = null;
+                for (var group = entities.First(e => e.Id == entry.ParentEntityId); group != null; group = entities.FirstOrDefault(e => e.Id == group.ParentEntityId))
+                    path = group.Name + ItemsGroup.PathSeparator + path;
+                provider.AddUpdateItem(new Item { Id = entry.EntityId, Name = System.IO.Path.GetFileNameWithoutExtension(entry.Icon), Type = ItemType.Service, GroupId = ItemsGroup.EnsureByPath(path, ItemsGroup.Cache).Id });
             }
         }
 

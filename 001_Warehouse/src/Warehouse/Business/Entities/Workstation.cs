@@ -67,8 +67,8 @@ namespace Warehouse.Business.Entities
 			bool savingNew = Id < 0;
 			BusinessDomain.DataAccessProvider.AddUpdateWorkstation(this);
 			ApplicationLogEntry.AddNew(savingNew
-				? string.Format(Translator.GetString("Workstation %1 Added."), Name)
-				: string.Format(Translator.GetString("Workstation %1 Updated."), Name));
+				? string.Format(Translator.GetString("Workstation {0} Added."), Name)
+				: string.Format(Translator.GetString("Workstation {0} Updated."), Name));
 
 			// The cache is updated only after the database write succeeds, and the cached instance
 			// is what gets returned.
@@ -386,7 +386,7 @@ namespace Warehouse.Business.Entities
 			Workstation checkWorkstation = GetByName(Name);
 			if (checkWorkstation != null && checkWorkstation.Id != Id)
 			{
-				if (!callback(new ValidationErrorArgs(string.Format(Translator.GetString("There is already a workstation named '%1'."),
+				if (!callback(new ValidationErrorArgs(string.Format(Translator.GetString("There is already a workstation named '{0}'."),
 					Name), ErrorSeverity.Warning, (int)ErrorCodes.NameInUse, state, checkWorkstation)))
 				{
 					return false;
@@ -398,7 +398,7 @@ namespace Warehouse.Business.Entities
 				checkWorkstation = GetByCode(Code);
 				if (checkWorkstation != null && checkWorkstation.Id != Id)
 				{
-						if (!callback(new ValidationErrorArgs(string.Format(Translator.GetString("There is already a workstation with code '%1'."),
+						if (!callback(new ValidationErrorArgs(string.Format(Translator.GetString("There is already a workstation with code '{0}'."),
 						Code), ErrorSeverity.Warning, (int)ErrorCodes.CodeInUse, state, checkWorkstation)))
 					{
 						return false;
