@@ -35,8 +35,8 @@ namespace Tests.App
                 "type txtNetworkPort " + server.Ports["icl"] + "\ntype txtDevicePassword 0000\nclick btnDeviceTest\nwait 2000\ndialog negative\n" +
                 // A Bluetooth display: its address picked from the discovered devices.
                 "select spnMake 6\nwait 500\nselect spnModel 4\nwait 500\nclick btnMacAddress\nuntil BluetoothDiscovery\nitem livBaseList 0\nuntil EditNewDevice\n" +
-                // A scale on the USB serial port, tested and saved.
-                "select spnMake 29\nwait 500\ntype txtDeviceName Scale\ncheck chkMeasureWeight\nclick btnDeviceTest\nwait 1500\nmenu menu_ok\nuntil ChooseEditDevices",
+                // A scale (HSA) on the USB serial port, tested and saved.
+                "select spnMake 19\nwait 500\ntype txtDeviceName Scale\ncheck chkMeasureWeight\nclick btnDeviceTest\nwait 1500\nmenu menu_ok\nuntil ChooseEditDevices",
                 settings));
 
             int edit = output.IndexOf("== LanviTia.Activities.EditNewDevice", StringComparison.Ordinal);
@@ -59,7 +59,13 @@ namespace Tests.App
                 Assert.Contains("\"SerialPort\":\"/dev/bus/usb/001/002\"", devices);
                 Assert.Contains("\"MeasureWeight\":true", devices);
                 Assert.DoesNotContain("Till printer", devices);
+                new SqliteCommand("UPDATE goods SET ItemIsAutoWeighing = 1", db).ExecuteNonQuery();
             }
+
+            // After a restart the sale's line dialog weighs the weighed item on the scale stand-in.
+            output = AppHost.LoggedIn(data, "until OperationSale\nwait 3000\nclick \"Default\\n0.00\"\nwait 1000\n" +
+                "item listViewOrder 0\nwait 1000\nclick btnQtyMeasure\nwait 1000", settings);
+            Assert.Contains("btnQuantity Button \"1.234\"", AppHost.After(output, "click btnQtyMeasure"));
         }
 
         [Fact]

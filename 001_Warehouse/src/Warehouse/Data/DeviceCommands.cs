@@ -117,7 +117,6 @@ namespace Warehouse.Data
         GetAxesWithGrab,
         GetDateTime,
         GetDiagnosticInfo,
-        GetElectronicScaleWeight,
         GetExtendedDeviceStatus,
         GetFWVersion,
         GetInfoAboutLastReceiptFiscalPrinted,
@@ -137,7 +136,6 @@ namespace Warehouse.Data
         GetUltrasonic,
         GetUltrasonicAndAxes,
         GetVATRatesInfo,
-        GetWeight,
         GrabOff,
         GrabOn,
         GrabSlightlyLess,
@@ -375,6 +373,10 @@ namespace Warehouse.Data
         DisplayPaymentReceivedId = DisplayLowerText,
         ExternalDisplayLowerText = DisplayLowerText,
         DisplayLowerTextRequest = DisplayLowerText,
+
+        // The scale drivers name the weight command differently from the device manager.
+        GetElectronicScaleWeight = ElectronicScaleGetWeightId,
+        GetWeight = ElectronicScaleGetWeightId,
 
         // The fiscal report commands as the app's report menu and some drivers name them.
         PrintXDayReport = DailyXReport,

@@ -169,6 +169,10 @@ namespace LanviTia.Activities
             if (AutoLoginUser())
                 return;
 
+            // Every device (scale, display, cash drawer...) starts here once its settings changed or the app started.
+            if (!BusinessDomain.DeviceManager.HardwareInitialized)
+                DataHelper.FireAndForget(BusinessDomain.DeviceManager.InitAllHardware);
+
             if (locationId <= 0)
                 locationId = Intent.GetLongExtra("locationId", 1);
             operationId = Intent.GetLongExtra("operationId", -1);
