@@ -62,9 +62,10 @@ namespace Tests.App
                 new SqliteCommand("UPDATE goods SET ItemIsAutoWeighing = 1", db).ExecuteNonQuery();
             }
 
-            // After a restart the sale's line dialog weighs the weighed item on the scale stand-in.
+            // After a restart the weighed item is added with the scale stand-in's weight, and its line dialog weighs it again.
             output = AppHost.LoggedIn(data, "until OperationSale\nwait 3000\nclick \"Default\\n0.00\"\nwait 1000\n" +
                 "item listViewOrder 0\nwait 1000\nclick btnQtyMeasure\nwait 1000", settings);
+            Assert.Contains("1.234", AppHost.After(output, "click \"Default", "item listViewOrder"));
             Assert.Contains("btnQuantity Button \"1.234\"", AppHost.After(output, "click btnQtyMeasure"));
         }
 

@@ -452,7 +452,9 @@ namespace LanviTia.Activities
                 return null;
             }
 
-            SetDetailQuantity(detail, quantity, true);
+            // A weighed item keeps the weight the scale gave it.
+            if (!detail.CheckMeasuringWeightIsAvailable() || !BusinessDomain.AppConfiguration.ElectronicScaleEnabled)
+                SetDetailQuantity(detail, quantity, true);
             if (discount.HasValue && discount.Value > 0 && CanShowDiscount())
                 detail.Discount = discount.Value;
 
