@@ -382,7 +382,8 @@ namespace SeldaNexServer
         /// <summary>
         /// Annulment of an operation (table "operations", one row per line; Number is its OperationNumber) made at a
         /// location SeldaNex manages (its "objects" row has ManagingReplicaID = the SeldaNex replica id, as set in the
-        /// SeldaNex portal): SeldaNex removes its lines from the group's data and sends the removal to every replica.
+        /// SeldaNex portal): SeldaNex removes its lines from the group's data and, as the app's own annulment does, gives
+        /// back the stock each line moved and zeroes the operation's payments; it sends these changes to every replica.
         /// </summary>
         private byte[] Annul(Account account, Dictionary<string, string> p, int operationType, string locationField)
         {
@@ -409,10 +410,49 @@ namespace SeldaNexServer
                 removal["ChangeType"] = (int)'D';
                 return removal;
             }).ToList();
-            group.AddChanges(removals, SeldaNexReplicaId, true);
+            // A line put StockApplied into its location's store (a transfer took it from there and put
+            // TargetStockApplied into its target): the annulment takes it back.
+            Dictionary<string, JObject> stock = new Dictionary<string, JObject>();
+            foreach (JToken line in lines.Select(l => l["Values"]))
+            {
+                bool transfer = line["TargetLocationId"] != null && line["TargetLocationId"].Type != JTokenType.Null;
+                double applied = (double?)line["StockApplied"] ?? 0;
+                ChangeStore(group, stock, line, (long?)line["LocationId"], transfer ? applied : -applied);
+                if (transfer)
+                    ChangeStore(group, stock, line, (long?)line["TargetLocationId"], -((double?)line["TargetStockApplied"] ?? applied));
+            }
+            List<JObject> payments = group.Snapshot.Select(s => s.Entity).Where(e => (string)e["Table"] == "payments" &&
+                (long?)e["Values"]["PaymentOperationType"] == operationType && (long?)e["Values"]["PaymentOperationId"] == number).Select(e =>
+            {
+                JObject payment = (JObject)e.DeepClone();
+                payment["ChangeType"] = (int)'U';
+                payment["Values"]["PaymentQuantity"] = 0.0;
+                return payment;
+            }).ToList();
+            group.AddChanges(removals.Concat(stock.Values).Concat(payments), SeldaNexReplicaId, true);
             store.Save();
             Console.WriteLine("Operation {0} No. {1} of group {2} annulled ({3} lines)", operationType, number, group.Name, lines.Count);
             return Json(new Dictionary<string, string>());
+        }
+
+        /// <summary>
+        /// Adds the quantity to the group's store row of the line's item and lot at the location, kept in changes.
+        /// </summary>
+        private static void ChangeStore(Group group, Dictionary<string, JObject> changes, JToken line, long? locationId, double quantity)
+        {
+            long lotId = (long?)line["LotId"] ?? 1;
+            string key = line["ItemId"] + ":" + locationId + ":" + lotId;
+            JObject row;
+            if (!changes.TryGetValue(key, out row))
+            {
+                row = group.Snapshot.Select(s => s.Entity).FirstOrDefault(e => (string)e["Table"] == "store" && (long?)e["Values"]["ItemId"] == (long?)line["ItemId"] &&
+                    (long?)e["Values"]["LocationId"] == locationId && ((long?)e["Values"]["LotId"] ?? 1) == lotId);
+                if (row == null || quantity == 0)
+                    return;
+                changes[key] = row = (JObject)row.DeepClone();
+                row["ChangeType"] = (int)'U';
+            }
+            row["Values"]["Qtty"] = ((double?)row["Values"]["Qtty"] ?? 0) + quantity;
         }
 
         private byte[] FindOwnGroup(Account account, string id, out Group group)

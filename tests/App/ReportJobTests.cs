@@ -20,7 +20,7 @@ namespace Tests.App
         const string Reports = "item left_drawer 8\nuntil ReportsList\n";
 
         /// <summary>A prepared shop whose database holds an item "Tea" (2.50), bought 10 from "Vera" (purchase 1) and sold
-        /// 2 to "Ana", 3 to "Boris", 1 to "Ana" (sales 1, 2, 3).</summary>
+        /// 2 to "Ana", 3 to "Boris", 1 to "Ana" (sales 1, 2, 3, paid in cash).</summary>
         static string ShopWithSales()
         {
             string data = AppHost.Shop();
@@ -45,6 +45,8 @@ namespace Tests.App
             var detail = operation.AddNewDetail();
             detail.ItemEvaluate(new ItemEvaluateArgs { Item = Item.GetById(item.Id), LocationId = 1, UpdatePrice = true });
             detail.Quantity = quantity;
+            if (operation is Sale)
+                operation.Payments.Add(new Payment(operation, 1, Warehouse.Data.PaymentMode.Paid));
             operation.Commit();
         }
 
@@ -118,9 +120,10 @@ namespace Tests.App
             Assert.Contains("== LanviTia.Activities.OperationPurchase", purchase);
             Assert.Contains("text1 \"Tea\" | text3 \"10 pcs x", purchase);
 
-            // Sale 1 is annulled: its lines are gone and the application log holds the void.
+            // Sale 1 is annulled: its lines are gone, its paid money is zero and the application log holds the void.
             Assert.Equal(0L, AppHost.Scalar(data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171 AND OperationNumber = 1"));
             Assert.Equal(2L, AppHost.Scalar(data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171"));
+            Assert.Equal("0.0,7.5,2.5", AppHost.Scalar(data, "SELECT GROUP_CONCAT(PaymentQuantity) FROM Payments WHERE PaymentMode = 1"));
             Assert.Equal(1L, AppHost.Scalar(data, "SELECT COUNT(*) FROM ApplicationLog WHERE AppLogMessage LIKE '%0000000001 | void%'"));
         }
     }

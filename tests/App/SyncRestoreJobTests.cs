@@ -83,6 +83,8 @@ namespace Tests.App
                 Assert.Contains("message: \"The operation completed successfully. The updated information will be synchronized from SeldaNex shortly.\"", output);
                 Assert.Contains("Operation 171 No. 1 of group Shops annulled (1 lines)", seldaNex.Output);
                 Assert.Equal(0L, AppHost.Scalar(shop, "SELECT COUNT(*) FROM operations WHERE OperationType = 171"));
+                // As the app's own annulment leaves them: Cola's stock back, the sale's payments zero.
+                Assert.Equal("0.0|0.0", AppHost.Scalar(shop, "SELECT (SELECT SUM(Qtty) FROM store) || '|' || (SELECT SUM(PaymentQuantity) FROM payments)"));
             }
         }
     }

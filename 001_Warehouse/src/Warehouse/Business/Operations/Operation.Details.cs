@@ -405,7 +405,7 @@ namespace Warehouse.Business.Operations
 
         /// <summary>
         /// Writes the payments of the operation. With an empty (annulled) operation the due
-        /// payment becomes zero. Paid cash payments go to the cash book.
+        /// payment and the stored paid ones become zero. Paid cash payments go to the cash book.
         /// </summary>
         protected void CommitPayments(Payment[] paidPayments, Payment[] duePayments, bool editMode, bool isEmpty)
         {
@@ -419,10 +419,14 @@ namespace Warehouse.Business.Operations
                 payment.CommitChanges();
             }
 
+            if (isEmpty)
+                paidPayments = Payment.GetForOperation(this, PaymentMode.Paid).ToArray();
             foreach (Payment payment in paidPayments)
             {
                 payment.OperationId = id;
                 payment.OperationType = operationType;
+                if (isEmpty)
+                    payment.Quantity = 0;
                 payment.CommitChanges();
             }
 
