@@ -19,7 +19,7 @@ namespace Tests.App
     {
         const string Reports = "item left_drawer 8\nuntil ReportsList\n";
 
-        /// <summary>A prepared shop whose database holds an item "Tea" (2.50), bought 10 from "Vera" (purchase 1) and sold
+        /// <summary>A prepared shop whose database holds an item "Tea" (2.50, bought at 1.00), bought 10 from "Vera" (purchase 1) and sold
         /// 2 to "Ana", 3 to "Boris", 1 to "Ana" (sales 1, 2, 3).</summary>
         static string ShopWithSales()
         {
@@ -27,7 +27,7 @@ namespace Tests.App
             InShop(data, () =>
             {
                 var vat = new VATGroup { Name = "V20", VatValue = 20 }.CommitChanges();
-                var tea = new Item { Name = "Tea", Code = "T1", RetailPrice = 2.5, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges();
+                var tea = new Item { Name = "Tea", Code = "T1", RetailPrice = 2.5, Cost = 1, VatGroupId = vat.Id, MUnit = "pcs" }.CommitChanges();
                 Commit(new Purchase(), tea, new Partner { Name = "Vera" }.CommitChanges(), 10);
                 Commit(new Sale(), tea, new Partner { Name = "Ana" }.CommitChanges(), 2);
                 Commit(new Sale(), tea, new Partner { Name = "Boris" }.CommitChanges(), 3);
@@ -44,6 +44,7 @@ namespace Tests.App
             operation.Date = DateTime.Today;
             var detail = operation.AddNewDetail();
             detail.ItemEvaluate(new ItemEvaluateArgs { Item = Item.GetById(item.Id), LocationId = 1, UpdatePrice = true });
+            detail.OriginalPriceIn = item.Cost;
             detail.Quantity = quantity;
             operation.Commit();
         }
@@ -106,7 +107,8 @@ namespace Tests.App
             string data = ShopWithSales();
             string output = AppHost.LoggedIn(data, Reports + "item livBaseList 0\nuntil ReportFilter\nclick btnRunReport\nuntil ReportResult\n" +
                 "longitem livBaseList 0\nwait 500\ndialog 0\nwait 500\ndialog positive\nwait 2000\nscreen\nback\nback\nuntil ReportsList\n" +
-                "item livBaseList 1\nuntil ReportFilter\nclick btnRunReport\nuntil ReportResult\nlongitem livBaseList 0\nwait 500\ndialog 0\nuntil OperationPurchase\nwait 1000");
+                "item livBaseList 1\nuntil ReportFilter\nclick btnRunReport\nuntil ReportResult\nlongitem livBaseList 0\nwait 500\ndialog 0\nuntil OperationPurchase\nwait 1000\n" +
+                "item listViewOrder 0\nwait 500\nclick btnQuantity\nclick btnNumpadClear\nclick btnNumpad1\nclick btnNumpad2\ndialog positive\nwait 500\nmenu btnFinish\nwait 3000");
 
             Assert.Contains("-- dialog \"Sale No. 0000000001\" --", output);
             Assert.Contains("message: \"Are you sure you want to annul this sale?\"", output);
@@ -117,6 +119,8 @@ namespace Tests.App
             string purchase = AppHost.After(output, "wait 1000");
             Assert.Contains("== LanviTia.Activities.OperationPurchase", purchase);
             Assert.Contains("text1 \"Tea\" | text3 \"10 pcs x", purchase);
+            // Saved with 12, the purchase goes back to its report, which shows the new amount.
+            Assert.Contains("textView4 \"Vera\" | textView5 \"Currency\" | textView6 \"12.00\"", AppHost.After(output, "wait 3000"));
 
             // Sale 1 is annulled: its lines are gone and the application log holds the void.
             Assert.Equal(0L, AppHost.Scalar(data, "SELECT COUNT(*) FROM Operations WHERE OperationType = 171 AND OperationNumber = 1"));

@@ -108,7 +108,7 @@ namespace Tests.App
             int saved = output.IndexOf("> menu btnSave", StringComparison.Ordinal);
             string reopened = output.Substring(output.IndexOf("> wait 10000", saved, StringComparison.Ordinal));
             Shows(reopened, "[0] text1 \"Cola\" | text3 \"2.50\"\n        [1] text1 \"Tea\" | text3 \"1.20\"");
-            Shows(reopened, "menu: btnSave \"Save\" (disabled) | btnFinish \"Finish\"\n");
+            Shows(reopened, " btnSave \"Save\" (disabled) | btnFinish \"Finish\"\n");
             Shows(output, "-- dialog \"Total: 3.70\" --");
             Assert.Equal(new[] { "171|2|1", "171|3|1" }, Rows(data, "SELECT OperationType, ItemId, OperationDetailQuantity FROM Operations WHERE OperationType = 171 ORDER BY ItemId"));
             Assert.Equal(new[] { "171|3.7" }, Rows(data, "SELECT DISTINCT PaymentOperationType, PaymentQuantity FROM Payments"));
@@ -155,6 +155,14 @@ namespace Tests.App
             Shows(output, "spnPaymentTypes Spinner selected 1 \"Card\" of [\"Cash\" | \"Card\"]");
             Assert.Equal(new[] { "2|Card|2" }, Rows(data, "SELECT PaymentTypeId, PaymentType_Name, PaymentType_Type FROM PaymentTypes WHERE PaymentTypeId > 1"));
             Assert.Equal(new[] { "171|2.5|2" }, Rows(data, "SELECT PaymentOperationType, PaymentQuantity, PaymentType FROM Payments WHERE PaymentMode = 1"));
+        }
+        [Fact]
+        public void CashierScansAnItemWithTheCameraAndIsToldAnUnknownBarcodeIsNoItem()
+        {
+            string output = Stocked("camera 4800002\nmenu btnBarcodeScan\nwait 2500\ncamera 4899999\nmenu btnBarcodeScan\nwait 2500", out _);
+
+            Shows(output, "listViewOrder ListView (1 row)\n        [0] text1 \"Tea\" | text3 \"1.20\"");
+            Shows(output.Substring(output.IndexOf("> camera 4899999", StringComparison.Ordinal)), "toast: \"The item was not found!\"");
         }
     }
 }

@@ -165,6 +165,15 @@ namespace LanviTia.Activities
 			}
 		}
 
+		protected internal override void OnBarcodeScanned(object sender, Warehouse.Business.Devices.BarcodeScannedArgs e)
+		{
+			Location location = Location.GetByCode(e.Barcode);
+			if(location == null)
+				LongToast(Translator.GetString("The selected location cannot be found!"));
+			else
+				SelectLocation(location.Id);
+		}
+
 		public void EnterLocationGroup(long locationId, bool autoChooseLocations)
 		{
 			Intent intent = AutoEnterGroups(this, (OperationType)Intent.GetIntExtra("operationType", -1), locationId, Intent.GetLongExtra("source", -1L), autoChooseLocations);

@@ -292,6 +292,10 @@ namespace LanviTia.Activities
             menuFinish = menu.FindItem(Resource.Id.btnFinish);
             menuFinish.SetTitle(Translator.GetString("Finish"));
 
+            var scanItem = menu.FindItem(Resource.Id.btnBarcodeScan);
+            scanItem.SetTitle(Translator.GetString("Scan"));
+            scanItem.SetVisible(BusinessDomain.AppConfiguration.ShowScanBarcodeInOperations);
+
             UpdateMenuVisibility();
 
             return base.OnCreateOptionsMenu(menu);
@@ -302,6 +306,12 @@ namespace LanviTia.Activities
             if (item.ItemId == Resource.Id.btnFinish)
             {
                 OnMenuFinishSelected(null);
+                return true;
+            }
+
+            if (item.ItemId == Resource.Id.btnBarcodeScan)
+            {
+                BarcodeScanner.InitiateScan(this);
                 return true;
             }
 
@@ -843,7 +853,8 @@ namespace LanviTia.Activities
 
         /// <summary>
         /// Called by the subclass when its operation is saved: shows the change, drops the
-        /// auto-saved state and opens the next screen (a new operation, or the login).
+        /// auto-saved state and opens the next screen (a new operation, or the login); an operation
+        /// opened for editing (from its report) goes back to the report with Ok instead.
         /// </summary>
         protected virtual void FinishOperation(PaymentDialogResult info)
         {
@@ -855,6 +866,13 @@ namespace LanviTia.Activities
             RunOnUiThread(() =>
             {
                 DismissSavingDialog();
+
+                if (editMode)
+                {
+                    SetResult(Result.Ok);
+                    Finish();
+                    return;
+                }
 
                 Intent next;
                 if (LayoutConfiguration.Addin.AutoLogoutOnOperationSave)

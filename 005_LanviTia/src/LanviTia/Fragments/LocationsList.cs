@@ -48,6 +48,8 @@ namespace LanviTia.Fragments
         {
             base.OnCreate(savedInstanceState);
 
+            HasOptionsMenu = true;
+
             // The mode set before attaching is kept in the arguments for a recreated fragment.
             if (savedInstanceState == null)
                 Arguments.PutBoolean("showAllLocations", showAllLocations);
@@ -72,6 +74,26 @@ namespace LanviTia.Fragments
             // The full list offers a new location (the custom layout places existing ones).
             if (showAllLocations && BusinessDomain.RestrictionTree.HasAccess("mnuEditObjectsbtnNew"))
                 btnFab.Visibility = ViewStates.Visible;
+        }
+
+        public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)
+        {
+            inflater.Inflate(Resource.Menu.LocationsList, menu);
+
+            var scanItem = menu.FindItem(Resource.Id.mnuLocationsBarcodeScan);
+            ComponentHelper.SetTitle(scanItem, Translator.GetString("Scan"));
+            scanItem.SetVisible(BusinessDomain.AppConfiguration.ShowScanBarcodeInLocations);
+
+            base.OnCreateOptionsMenu(menu, inflater);
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item.ItemId != Resource.Id.mnuLocationsBarcodeScan)
+                return base.OnOptionsItemSelected(item);
+
+            BarcodeScanner.InitiateScan(Activity);
+            return true;
         }
 
         protected override void OnBtnFabClicked(object sender, EventArgs e)
