@@ -27,7 +27,7 @@ namespace Warehouse.Data
         /// </summary>
         protected static int GetDebtSign(OperationType type)
         {
-            if (type.ToString() == "Advance")
+            if (type == OperationType.Advance)
                 return 1;
 
             return -GetStockSign(type);
@@ -155,15 +155,15 @@ namespace Warehouse.Data
         }
 
         /// <summary>
-        /// One payment row per operation: its due payment (or, with onlyPaid, its paid payments),
-        /// in the period, of the location and partner when locked, of the partner type, and fully
+        /// One payment row per operation: its due payment (or, with onlyPaid, its paid payments), and
+        /// the paid rows of advances, which have no due payment, in the period, of the location and partner when locked, of the partner type, and fully
         /// or partly paid as asked.
         /// </summary>
         public LazyListModel<T> GetAllPaymentsPerOperation<T>(DateTime? fromDate, DateTime? toDate, long? locationId, long? partnerId, bool onlyPaid,
             PartnerType partnerType, PaymentBalanceState paidState, bool includeDocumentData)
         {
-            var where = new List<string> { "pay.PaymentMode = @mode" };
-            var parameters = new List<DbParam> { new DbParam("@mode", onlyPaid ? PaymentMode.Paid : PaymentMode.Due) };
+            var where = new List<string> { "(pay.PaymentMode = @mode OR pay.PaymentOperationType = @advance)" };
+            var parameters = new List<DbParam> { new DbParam("@mode", onlyPaid ? PaymentMode.Paid : PaymentMode.Due), new DbParam("@advance", OperationType.Advance) };
             if (fromDate.HasValue)
             {
                 where.Add("pay.PaymentDate >= @from");

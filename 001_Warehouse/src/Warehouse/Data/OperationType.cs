@@ -23,7 +23,7 @@ namespace Warehouse.Data
         AddonUnitItemsClosing = 2,
         AddonUnitItemsOpening = 3,
         Advance = 4,
-        AdvancePayment = 5,
+        AdvancePayment = Advance,
         Ask = 6,
         ASNReceipt = 7,
         Balance = 8,

@@ -32,6 +32,11 @@ public class RestaurantOrder : OperationWithPropertiesBase<RestaurantOrderDetail
 
     public ECRReceipt Receipt { get; set; }
 
+    /// <summary>
+    /// The sale screen finishes the order as a sale, so its payment may use the partner's advances.
+    /// </summary>
+    public override bool CanUseAdvancePayments { get { return true; } }
+
     #endregion
 
 

@@ -105,11 +105,12 @@ namespace Warehouse.Business.Reporting
         }
 
         /// <summary>
-        /// True when the condition is on the same fields as this filter.
+        /// True when the condition is on the same fields as this filter, or names none (a condition
+        /// made for this filter, such as a screen's default period).
         /// </summary>
         public bool AppliesTo(DataFilter dataFilter)
         {
-            return dataFilter.FilteredFields.Length == FilteredFields.Length &&
+            return dataFilter.FilteredFields.Length == 0 || dataFilter.FilteredFields.Length == FilteredFields.Length &&
                 dataFilter.FilteredFields.All(f => FilteredFields.Contains(f));
         }
 

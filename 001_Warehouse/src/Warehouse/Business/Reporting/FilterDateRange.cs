@@ -134,6 +134,8 @@ namespace Warehouse.Business.Reporting
         {
             FromDate = values.Length > 0 && values[0] is DateTime ? (DateTime)values[0] : DateTime.MinValue;
             ToDate = values.Length > 1 && values[1] is DateTime ? (DateTime)values[1] : DateTime.MinValue;
+            if (values.Length > 2 && values[2] is DateRanges)
+                SetDateRange((DateRanges)values[2]);
         }
 
         private DateTime Normalize(DateTime value)
