@@ -47,7 +47,8 @@ namespace Tests.App
             string output = AppHost.LoggedIn(data, Items + Open(1) + Grid +
                 "click \"Apple\\n0.00\"\nwait 800\nclick \"Banana\\n0.00\"\nwait 800\nclick \"Apple\\n0.00\"\nwait 800\n" +
                 "item listViewOrder 1\nwait 500\nclick btnQuantity\nclick btnNumpadMinus\nclick btnNumpad3\ndialog positive\nwait 500\nmenu btnFinish\nwait 1000\n" +
-                "click btnQuantity\nclick btnNumpadClear\nclick btnNumpad4\ndialog positive\nwait 500\nmenu btnFinish\nwait 3000");
+                "click btnQuantity\nclick btnNumpadClear\nclick btnNumpad4\ndialog positive\nwait 500\n" +
+                "click btnPriceIn\nclick btnNumpad2\nclick btnNumpadDot\nclick btnNumpad1\ndialog positive\nwait 500\nmenu btnFinish\nwait 3000");
 
             Assert.Contains("== LanviTia.Activities.OperationPurchase \"Purchase\" / \"Default\"", output);
             Assert.Contains("toast: \"The quantity of item \\\"Banana\\\" is not valid!\"", output);
@@ -55,6 +56,7 @@ namespace Tests.App
             Assert.Equal(1L, AppHost.Scalar(data, "SELECT COUNT(DISTINCT OperationNumber) FROM Operations WHERE OperationType = " + (int)OperationType.Purchase));
             Assert.Equal(2.0, Stock(data, "Apple"));
             Assert.Equal(4.0, Stock(data, "Banana"));
+            Assert.Equal(2.1, Convert.ToDouble(AppHost.Scalar(data, "SELECT ItemPurchasePrice FROM goods WHERE ItemName = 'Banana'")));
         }
         [Fact]
         public void StockTakingOfTwoItemsSetsTheCountedStock()

@@ -379,6 +379,42 @@ namespace Warehouse.Data
             bool allowNegativeAvailability, DataField? priceField = null, bool keepOtherLines = false)
         {
             SaveOperation(operation, details.Cast<object>(), false, false, true, true, allowNegativeAvailability);
+            if (ToLong(GetEntityValue(operation, DataField.OperationType)) == (long)OperationType.Purchase && StateMovesStock(GetSavedState(operation)))
+                foreach (var detail in details)
+                    UpdatePurchasePrice(detail, ToLong(GetEntityValue(operation, DataField.LocationId)), itemsManagement);
+        }
+
+        /// <summary>
+        /// Sets the purchase price of a purchased line's item as the items management names it: the
+        /// average of the price held and the line's, weighted by the stock held before the line (in
+        /// its location for AverageLocation), or the line's price (Price, PriceLocation).
+        /// </summary>
+        private void UpdatePurchasePrice(object detail, long locationId, ItemsManagementType itemsManagement)
+        {
+            var item = new DbParam("@item", ToLong(GetEntityValue(detail, DataField.ItemId)));
+            var quantity = ToDouble(GetEntityValue(detail, DataField.OperationDetailQuantity));
+            var price = ToDouble(GetEntityValue(detail, DataField.OperationDetailPriceIn));
+            if (quantity <= 0)
+                return;
+
+            switch (itemsManagement)
+            {
+                case ItemsManagementType.Average:
+                case ItemsManagementType.AverageLocation:
+                case ItemsManagementType.AveragePrice:
+                    var held = Math.Max(0, ExecuteScalar<double>("SELECT COALESCE(SUM(Qtty), 0) FROM Store WHERE ItemId = @item" +
+                        (itemsManagement == ItemsManagementType.AverageLocation ? " AND LocationId = @location" : string.Empty), item, new DbParam("@location", locationId)) - quantity);
+                    var cost = ExecuteScalar<double>("SELECT COALESCE(ItemPurchasePrice, 0) FROM goods WHERE ItemId = @item", item);
+                    price = (held * cost + quantity * price) / (held + quantity);
+                    break;
+                case ItemsManagementType.Price:
+                case ItemsManagementType.PriceLocation:
+                    break;
+                default:
+                    return;
+            }
+            ExecuteNonQuery("UPDATE goods SET ItemPurchasePrice = @price WHERE ItemId = @item",
+                new DbParam("@price", Warehouse.Business.Entities.Currency.Round(price, Warehouse.Business.Entities.PriceType.Purchase)), item);
         }
 
         /// <summary>
