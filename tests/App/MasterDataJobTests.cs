@@ -112,13 +112,13 @@ namespace Tests.App
             string output = AppHost.LoggedIn(data, "until OperationSale\nitem left_drawer 14\nuntil Settings\nclick lblPaymentTypes\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
                 "click btnFab\nuntil EditNewPaymentType\ntype txtName Card\ntype txtCode P2\nselect spnType 2\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
                 "click btnFab\nuntil EditNewPaymentType\ntype txtName Voucher\ntype txtCode P2\nselect spnType 3\nmenu mnuDone\nwait 1500\ntype txtCode P3\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
-                "item livBaseList 2\nuntil EditNewPaymentType\ntype txtName \"Gift voucher\"\ncheck chkPrintCashReceiptByDefault\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\nscreen");
+                "item livBaseList 3\nuntil EditNewPaymentType\ntype txtName \"Gift voucher\"\ncheck chkPrintCashReceiptByDefault\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\nscreen");
 
             Assert.Contains("toast: \"Payment type code P2 is already in use\"", output);
             string list = AppHost.After(output, "screen");
             Assert.Contains("title \"Card\"", list);
             Assert.Contains("title \"Gift voucher\"", list);
-            Assert.Equal("P2|Card|2|1;P3|Gift voucher|7|0", AppHost.Scalar(data, "SELECT group_concat(PaymentTypeCode || '|' || PaymentType_Name || '|' || PaymentType_Type || '|' || PaymentTypePrintCashReceiptByDefault, ';') " +
+            Assert.Equal("|Advance Payment|14|1;P2|Card|2|1;P3|Gift voucher|7|0", AppHost.Scalar(data, "SELECT group_concat(PaymentTypeCode || '|' || PaymentType_Name || '|' || PaymentType_Type || '|' || PaymentTypePrintCashReceiptByDefault, ';') " +
                 "FROM (SELECT * FROM PaymentTypes WHERE PaymentTypeId > 1 ORDER BY PaymentTypeCode)"));
         }
 

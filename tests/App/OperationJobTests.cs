@@ -127,23 +127,26 @@ namespace Tests.App
         }
 
         /// <summary>An advance taken from a partner on the payments screen (the new-payment button, the partner, the amount):
-        /// it is listed in this month's payments, the partner's next payment dialog counts it, and a sale to the partner offers it.</summary>
+        /// it is listed in this month's payments, a sale to the partner (Default priced 20 on the item screen) offers it and is
+        /// paid from it, and the partner's next payment dialog counts what is left.</summary>
         [Fact]
         public void AdvanceFromAPartnerIsSavedAsAPaidAdvance()
         {
             string data = AppHost.Shop();
-            string output = AppHost.LoggedIn(data, "item left_drawer 13\nwait 2500\nclick btnFab\nwait 2500\nitem android:list 0\nwait 2000\n" +
-                "click btnNumpad2\nclick btnNumpad5\ndialog positive\nwait 3000\nclick btnFab\nwait 2500\nitem android:list 0\nwait 2000\ndialog negative\n" +
-                "item left_drawer 0\nwait 3000\nclick \"Default\\n0.00\"\nwait 1000\nmenu btnFinish\nwait 3000");
+            string output = AppHost.LoggedIn(data, "item left_drawer 9\nwait 2000\nitem livBaseList 0\nwait 2000\ntype txtMesUnit pcs\ntype txtRegularPrice 20\ncheck chkNonInventory\nmenu Save\nwait 2000\n" +
+                "item left_drawer 13\nwait 2500\nclick btnFab\nwait 2500\nitem android:list 0\nwait 2000\nclick btnNumpad5\nclick btnNumpad0\ndialog positive\nwait 3000\n" +
+                "item left_drawer 0\nwait 3000\nclick \"Default\\n20.00\"\nwait 1000\nmenu btnFinish\nwait 3000\ncheck chkUseAdvances\ndialog positive\nwait 5000\n" +
+                "item left_drawer 13\nwait 2500\nclick btnFab\nwait 2500\nitem android:list 0\nwait 2000");
 
             Assert.Contains("== LanviTia.Activities.ChooseEditPartners \"All Partners\"", output);
-            Assert.Contains("lblPayment TextView \"25\"", AppHost.After(output, "click btnNumpad5"));
-            string list = AppHost.After(output, "dialog positive", "click btnFab");
+            Assert.Contains("lblPayment TextView \"50\"", AppHost.After(output, "click btnNumpad0"));
+            string list = AppHost.After(output, "click btnNumpad0", "item left_drawer 0");
             Assert.Contains("- TextView \"This month\"\n", list);
-            Assert.Contains("[0] textView1 \"Default\" | textView2 \"25.00\"", list);
-            Assert.Contains("-- dialog \"We owe: 25.00\" --", AppHost.After(output, "item android:list 0", "dialog negative"));
-            Assert.Contains("chkUseAdvances CheckBox [ ] \"Use advance payments (total: 25.00)\"\n", AppHost.After(output, "menu btnFinish"));
-            Assert.Equal(25.0, Convert.ToDouble(AppHost.Scalar(data, "SELECT SUM(PaymentQuantity * PaymentSign) FROM Payments WHERE PaymentPartnerId = 1 AND PaymentMode = " +
+            Assert.Contains("[0] textView1 \"Default\" | textView2 \"50.00\"", list);
+            Assert.Contains("chkUseAdvances CheckBox [ ] \"Use advance payments (total: 50.00)\"\n", AppHost.After(output, "menu btnFinish"));
+            Assert.Contains("[0] textView1 \"Default\" | textView2 \"-20.00\"", AppHost.After(output, "item left_drawer 13", "click btnFab"));
+            Assert.Contains("-- dialog \"We owe: 30.00\" --", AppHost.After(output, "item android:list 0"));
+            Assert.Equal(30.0, Convert.ToDouble(AppHost.Scalar(data, "SELECT SUM(PaymentQuantity * PaymentSign) FROM Payments WHERE PaymentPartnerId = 1 AND PaymentMode = " +
                 (int)PaymentMode.Paid + " AND PaymentOperationType = " + (int)OperationType.AdvancePayment)));
         }
     }

@@ -54,7 +54,7 @@ namespace Tests.App
 
         /// <summary>A room charge: the hotel link is on when the workstation's configuration says so, which SeldaNex gives its
         /// replicas (no screen of the app writes it), so the test puts the rows in the database, pointing at the Mews stand-in;
-        /// the payment type "Room charge" (id 2) is made in Settings, then two Dinner are sold and finished with it.</summary>
+        /// the payment type "Room charge" (id 5, after the default types 1 and 4) is made in Settings, then two Dinner are sold and finished with it.</summary>
         [Fact]
         public void RoomChargeStopsAtTheProLicenceCheckForANewUserAndTheSaleIsPaidWithoutTheHotel()
         {
@@ -73,7 +73,7 @@ namespace Tests.App
                 {
                     connection.Open();
                     foreach (var entry in new Dictionary<string, string> { ["HotelLinkEnabled"] = "True", ["HotelLinkType"] = "MewsSystemsConnectorApi",
-                        ["HotelLinkPaymentTypeId"] = "2", ["HotelLinkMewsServerUrl"] = url, ["HotelLinkAccessSecret"] = "token",
+                        ["HotelLinkPaymentTypeId"] = "5", ["HotelLinkMewsServerUrl"] = url, ["HotelLinkAccessSecret"] = "token",
                         ["HotelLinkServiceId"] = "6b6a3c2e-0000-4000-8000-000000000001" })
                         using (var command = new SqliteCommand("DELETE FROM Configuration WHERE ConfigurationKey = @key AND ConfigurationWorkstationID = @ws; " +
                             "INSERT INTO Configuration (ConfigurationKey, UserID, ConfigurationWorkstationID, ConfigurationValue) VALUES (@key, -1, @ws, @value)", connection))
@@ -89,7 +89,7 @@ namespace Tests.App
                     "click btnFab\nuntil EditNewPaymentType\ntype txtName \"Room charge\"\ntype txtCode P2\nselect spnType 1\nmenu mnuDone\nuntil ChooseEditPaymentTypes\nwait 1000\n" +
                     "item left_drawer 0\nuntil OperationSale\nwait 3000\nlongclick \"\"\nwait 2000\ndialog 0\nuntil ChooseEditItems\nwait 2000\nclick btnFab\nuntil EditNewItem\nwait 2000\n" +
                     "type txtCode D1\ntype txtName Dinner\ntype txtMesUnit pcs\ntype txtRegularPrice 6.50\ncheck chkNonInventory\nmenu Save\nuntil ChooseEditItems\nwait 3000\nitem livBaseList 1\nuntil OperationSale\nwait 3000\n" +
-                    "click \"Dinner\\n6.50\"\nwait 1500\nclick \"Dinner\\n6.50\"\nwait 1500\nmenu btnFinish\nwait 3000\nselect spnPaymentTypes 1\ndialog positive\nwait 5000\ndialog neutral\nwait 4000");
+                    "click \"Dinner\\n6.50\"\nwait 1500\nclick \"Dinner\\n6.50\"\nwait 1500\nmenu btnFinish\nwait 3000\nselect spnPaymentTypes 2\ndialog positive\nwait 5000\ndialog neutral\nwait 4000");
 
                 Assert.Contains("message: \"The Hotel Link module requires a Pro license! To use this module please purchase a license.\"", output);
                 // Past the check the sale goes on as an ordinary one: paid with Room charge, no reservation chosen, nothing posted to the hotel.

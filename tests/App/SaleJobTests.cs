@@ -150,11 +150,11 @@ namespace Tests.App
         {
             string output = Stocked("item left_drawer 14\nwait 5000\nclick lblPaymentTypes\nwait 4000\nclick btnFab\nwait 3000\n" +
                 "type txtName Card\nselect spnType 2\nmenu mnuDone\nwait 3000\nitem left_drawer 0\nwait 8000\n" +
-                "click \"Cola\\n2.50\"\nwait 1500\nmenu btnFinish\nwait 2500\nselect spnPaymentTypes 1\nwait 500\ndialog positive\nwait 8000", out string data);
+                "click \"Cola\\n2.50\"\nwait 1500\nmenu btnFinish\nwait 2500\nselect spnPaymentTypes 2\nwait 500\ndialog positive\nwait 8000", out string data);
 
-            Shows(output, "spnPaymentTypes Spinner selected 1 \"Card\" of [\"Cash\" | \"Card\"]");
-            Assert.Equal(new[] { "2|Card|2" }, Rows(data, "SELECT PaymentTypeId, PaymentType_Name, PaymentType_Type FROM PaymentTypes WHERE PaymentTypeId > 1"));
-            Assert.Equal(new[] { "171|2.5|2" }, Rows(data, "SELECT PaymentOperationType, PaymentQuantity, PaymentType FROM Payments WHERE PaymentMode = 1"));
+            Shows(output, "spnPaymentTypes Spinner selected 2 \"Card\" of [\"Cash\" | \"Advance Payment\" | \"Card\"]");
+            Assert.Equal(new[] { "4|Advance Payment|14", "5|Card|2" }, Rows(data, "SELECT PaymentTypeId, PaymentType_Name, PaymentType_Type FROM PaymentTypes WHERE PaymentTypeId > 1"));
+            Assert.Equal(new[] { "171|2.5|5" }, Rows(data, "SELECT PaymentOperationType, PaymentQuantity, PaymentType FROM Payments WHERE PaymentMode = 1"));
         }
         [Fact]
         public void CashierScansAnItemWithTheCameraAndIsToldAnUnknownBarcodeIsNoItem()

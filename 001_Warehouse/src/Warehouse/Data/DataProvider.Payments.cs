@@ -33,7 +33,7 @@ namespace Warehouse.Data
             return -GetStockSign(type);
         }
 
-        /// <summary>One operation's due amount, paid amount and latest due date.</summary>
+        /// <summary>One operation's due amount, paid amount (of an advance: what is left after its usages, Sign -1) and latest due date.</summary>
         private sealed class OperationBalance
         {
             public OperationType Type;
@@ -49,9 +49,10 @@ namespace Warehouse.Data
 
         private List<OperationBalance> GetBalances(string where, params DbParam[] parameters)
         {
-            var all = new List<DbParam>(parameters) { new DbParam("@due", PaymentMode.Due), new DbParam("@paid", PaymentMode.Paid) };
+            var all = new List<DbParam>(parameters) { new DbParam("@due", PaymentMode.Due), new DbParam("@paid", PaymentMode.Paid), new DbParam("@advance", OperationType.Advance) };
             return ExecuteList<ObjectsContainer<OperationType, long, double, double, DateTime>>("SELECT PaymentOperationType, PaymentOperationId, " +
-                "SUM(CASE WHEN PaymentMode = @due THEN PaymentQuantity ELSE 0 END), SUM(CASE WHEN PaymentMode = @paid THEN PaymentQuantity ELSE 0 END), " +
+                "SUM(CASE WHEN PaymentMode = @due THEN PaymentQuantity ELSE 0 END), " +
+                "SUM(CASE WHEN PaymentMode = @paid AND PaymentOperationType = @advance THEN PaymentQuantity * PaymentSign WHEN PaymentMode = @paid THEN PaymentQuantity ELSE 0 END), " +
                 "MAX(CASE WHEN PaymentMode = @due THEN PaymentEndDate END) FROM Payments pay" + (where == null ? string.Empty : " WHERE " + where) +
                 " GROUP BY PaymentOperationType, PaymentOperationId", all.ToArray())
                 .Select(r => new OperationBalance { Type = r.Value1, OperationId = r.Value2, Due = r.Value3, Paid = r.Value4, EndDate = r.Value5 })
@@ -219,11 +220,19 @@ namespace Warehouse.Data
             return ToModel(GetOpenDuePayments<T>(partnerId, b => incoming ? GetDebtSign(b.Type) > 0 : GetDebtSign(b.Type) < 0));
         }
 
-        /// <summary>The paid advances of the partner.</summary>
+        /// <summary>
+        /// The paid advances of the partner that are not used up, their Quantity being what is left:
+        /// the advance less its usages (rows of its operation with Sign -1).
+        /// </summary>
         public IManageableListModel<T> GetAdvancePaymentsInfo<T>(long partnerId)
         {
-            return ToModel(ExecuteList<T>(PaymentSelect + " WHERE pay.PaymentPartnerId = @partner AND pay.PaymentOperationType = @type AND pay.PaymentMode = @paid " +
-                "ORDER BY pay.PaymentDate, pay.PaymentId", new DbParam("@partner", partnerId), new DbParam("@type", OperationType.Advance), new DbParam("@paid", PaymentMode.Paid)));
+            var left = GetBalances("PaymentPartnerId = @partner AND PaymentOperationType = @type", new DbParam("@partner", partnerId), new DbParam("@type", OperationType.Advance))
+                .ToDictionary(b => b.OperationId, b => b.Paid);
+            var advances = ExecuteList<T>(PaymentSelect + " WHERE pay.PaymentPartnerId = @partner AND pay.PaymentOperationType = @type AND pay.PaymentMode = @paid AND pay.PaymentSign > 0 " +
+                "ORDER BY pay.PaymentDate, pay.PaymentId", new DbParam("@partner", partnerId), new DbParam("@type", OperationType.Advance), new DbParam("@paid", PaymentMode.Paid));
+            foreach (var advance in advances)
+                SetEntityValue(advance, DataField.PaymentQuantity, left[ToLong(GetEntityValue(advance, DataField.PaymentOperationId))]);
+            return ToModel(advances.Where(a => left[ToLong(GetEntityValue(a, DataField.PaymentOperationId))] > 0.000001));
         }
 
         /// <summary>The advances that pass the query's filters.</summary>

@@ -240,8 +240,8 @@ namespace Warehouse.Data
 
         /// <summary>
         /// The rows the program expects in every database: location, partner, item and VAT group 1,
-        /// payment type 1 (cash), payment account 1 and the base turnover types (their ids are
-        /// the BaseTurnoverType values).
+        /// payment types 1 (cash) and 4 (advance payment, the type of a payment drawn from advances),
+        /// payment account 1 and the base turnover types (their ids are the BaseTurnoverType values).
         /// </summary>
         private void InsertDefaultRows()
         {
@@ -252,6 +252,8 @@ namespace Warehouse.Data
             InsertRow("VATGroups", Col("VATGroupId", 1L), Col("VATGroupCode", string.Empty), Col("VATGroupName", "Default"), Col("VATGroupValue", 0.0));
             InsertRow("PaymentTypes", Col("PaymentTypeId", 1L), Col("PaymentTypeCode", string.Empty), Col("PaymentType_Name", "Cash"),
                 Col("PaymentType_Type", BasePaymentType.Cash), Col("PaymentTypePrintCashReceiptByDefault", true));
+            InsertRow("PaymentTypes", Col("PaymentTypeId", 4L), Col("PaymentTypeCode", string.Empty), Col("PaymentType_Name", "Advance Payment"),
+                Col("PaymentType_Type", BasePaymentType.AdvancePayment), Col("PaymentTypePrintCashReceiptByDefault", true));
             InsertRow("PaymentAccounts", Col("PaymentAccountId", 1L), Col("PaymentAccountCode", string.Empty), Col("PaymentAccountName", "Default"));
             foreach (Warehouse.Business.Entities.BaseTurnoverType type in Enum.GetValues(typeof(Warehouse.Business.Entities.BaseTurnoverType)))
                 InsertRow("TurnoverTypes", Col("TurnoverTypeId", (long)type), Col("TurnoverTypeCode", string.Empty), Col("TurnoverTypeName", type.ToString()),

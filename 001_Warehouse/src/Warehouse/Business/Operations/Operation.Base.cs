@@ -331,8 +331,8 @@ namespace Warehouse.Business.Operations
         }
 
         /// <summary>
-        /// Payments made outside the program (card terminals, web shops) that are to be saved with
-        /// the operation.
+        /// Payments of other operations that are to be saved with the operation: the usages of the
+        /// advances its payment drew from.
         /// </summary>
         [JsonIgnore]
         public List<Payment> ExternalPayments { get; } = new List<Payment>();

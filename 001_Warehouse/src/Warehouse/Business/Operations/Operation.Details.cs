@@ -405,7 +405,8 @@ namespace Warehouse.Business.Operations
 
         /// <summary>
         /// Writes the payments of the operation. With an empty (annulled) operation the due
-        /// payment and the stored paid ones become zero. Paid cash payments go to the cash book.
+        /// payment and the stored paid ones become zero. The external payments (the usages of the advances
+        /// the payment drew from) are saved as they are. Paid cash payments go to the cash book.
         /// </summary>
         protected void CommitPayments(Payment[] paidPayments, Payment[] duePayments, bool editMode, bool isEmpty)
         {
@@ -429,6 +430,8 @@ namespace Warehouse.Business.Operations
                     payment.Quantity = 0;
                 payment.CommitChanges();
             }
+            foreach (Payment payment in ExternalPayments)
+                payment.CommitChanges();
 
             UpdateCashBook(paidPayments);
         }
