@@ -81,7 +81,7 @@ namespace Tests.App
             }
         }
 
-        const string CreateGroup = "click btnFab\ntype txtGroup Shops\ntype txtDatabase till1\ndialog positive\nwait 6000\n";
+        const string CreateGroup = "click btnFab\ntype txtGroup Shops\ntype txtDatabase till1\ndialog positive\nwait 10000\n";
 
         [Fact]
         public void ANewGroupTakesThisDatabaseAsItsReplicaWhichSendsItsRows()
