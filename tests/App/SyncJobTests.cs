@@ -10,7 +10,7 @@ namespace Tests.App
     /// UpdateServerPublicKey point at.</summary>
     public class SyncJobTests
     {
-        const string Login = "wait 1500\nclick btnLOGLogin\nwait 2500\n";
+        const string Login = "until Login\nclick btnLOGLogin\nwait 2500\n";
         const string SeldaNex = "item left_drawer 16\nwait 2000\ndialog positive\nwait 1500\n";
 
         static string SignIn(string email, string password)
@@ -81,7 +81,7 @@ namespace Tests.App
             }
         }
 
-        const string CreateGroup = "click btnFab\ntype txtGroup Shops\ntype txtDatabase till1\ndialog positive\nwait 10000\n";
+        const string CreateGroup = "click btnFab\ntype txtGroup Shops\ntype txtDatabase till1\ndialog positive\nwait 6000\n";
 
         [Fact]
         public void ANewGroupTakesThisDatabaseAsItsReplicaWhichSendsItsRows()
@@ -110,7 +110,7 @@ namespace Tests.App
                 string second = AppHost.NewDataFolder();
                 server.Prepare(second);
                 AppHost.Run(second, "until NewDatabase\ntype txtNewDatabaseName shop2\ncheck rbnRestoreFromSeldaNex\nclick btnNewDatabaseOK\nwait 1500\ndialog positive\nwait 1500\n" +
-                    SignIn("sync@shop.test", "secret1") + "menu menu_ok\nwait 10000");
+                    SignIn("sync@shop.test", "secret1") + "menu menu_ok\nwait 6000");
 
                 AppHost.Run(shop, Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtCode T1\ntype txtName Tea\n" +
                     "type txtMesUnit pcs\ntype txtRegularPrice 2.40\nmenu Save\nuntil ChooseEditItems\nwait 3000");
@@ -131,7 +131,7 @@ namespace Tests.App
                 string second = AppHost.NewDataFolder();
                 server.Prepare(second);
                 AppHost.Run(second, "until NewDatabase\ntype txtNewDatabaseName shop2\ncheck rbnRestoreFromSeldaNex\nclick btnNewDatabaseOK\nwait 1500\ndialog positive\nwait 1500\n" +
-                    SignIn("stock@shop.test", "secret1") + "menu menu_ok\nwait 10000");
+                    SignIn("stock@shop.test", "secret1") + "menu menu_ok\nwait 6000");
 
                 // A new item Apple, a purchase of 2 (the item put on the purchase grid), then a sale of 1 paid in cash.
                 AppHost.Run(shop, Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtName Apple\n" +
