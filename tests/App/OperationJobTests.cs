@@ -58,6 +58,7 @@ namespace Tests.App
             Assert.Equal(4.0, Stock(data, "Banana"));
             Assert.Equal(2.1, Convert.ToDouble(AppHost.Scalar(data, "SELECT ItemPurchasePrice FROM goods WHERE ItemName = 'Banana'")));
         }
+
         [Fact]
         public void StockTakingOfTwoItemsSetsTheCountedStock()
         {
