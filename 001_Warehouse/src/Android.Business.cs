@@ -176,7 +176,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 
 			// The check runs before the detail is saved, so a throw leaves this item and all later
 			// items unsaved. Items saved earlier in the loop are not rolled back here.
-			if (amount < remainingLotAmount)
+			if (amount > remainingLotAmount)
 				throw new InsufficientItemAvailabilityException((string)sqlHelper.GetObjectValue(DataField.ItemName), (long)sqlHelper.GetObjectValue(DataField.OperationItem));
 
 			((DataProvider)dataProvider).AddUpdateDetail(model, item, validateDuplicates, itemsManagement, checkExchangeRate, DataField.UnitPricePolicy, true);
