@@ -22,6 +22,7 @@ internal sealed class FiscalSocketConnector : DeviceConnector
     private DebounceHelper debouncer;
 
     private bool isConnected;
+    private volatile bool stopRequested;
     private Thread dataListenerThread;
     /// <summary>
     /// Starts signalled so the reader thread runs at once. The debouncer resets it after 2000 ms
@@ -46,8 +47,8 @@ internal sealed class FiscalSocketConnector : DeviceConnector
 
     public override int BytesToRead
     {
-        // Reports bytes still on the socket, not those already moved into bufferedData.
-        get { return (int)(fiscalSocket?.InputStream.Length ?? 0); }
+        // Reports bytes already moved into bufferedData by the reader thread.
+        get { lock (bufferedData) { return bufferedData.Count; } }
     }
 
     public override int ReadTimeout
@@ -204,19 +205,21 @@ internal sealed class FiscalSocketConnector : DeviceConnector
     private void ReadDataThread()
     {
         var buffer = new byte[255];
-        while (true)
+        FiscalSocket socket = null;
+        while (!stopRequested)
         {
             try
             {
                 // Blocks here while in sleep mode.
                 sleepNotification.WaitOne();
-                if (fiscalSocket == null || !isConnected)
+                socket = fiscalSocket;
+                if (socket == null || !isConnected)
                 {
                     Thread.Sleep(100);
                     continue;
                 }
 
-                int bytesRead = fiscalSocket.InputStream.Read(buffer);
+                int bytesRead = socket.InputStream.Read(buffer);
                 if (bytesRead < 1)
                 {
                     Thread.Sleep(100);
@@ -235,8 +238,13 @@ internal sealed class FiscalSocketConnector : DeviceConnector
             }
             catch (Exception)
             {
-                // Any read error ends the thread and clears the field, so the next Connect starts
+                // A read error on a socket that a reconnect already replaced is ignored; any other
+                // read error ends the thread and clears the field, so the next Connect starts
                 // a new reader.
+                if (!stopRequested && !ReferenceEquals(socket, fiscalSocket))
+                {
+                    continue;
+                }
                 Disconnect();
                 dataListenerThread = null;
                 break;
@@ -250,7 +258,9 @@ internal sealed class FiscalSocketConnector : DeviceConnector
         var runningThread = dataListenerThread;
         if (runningThread != null && !runningThread.ThreadState.IsIn(ThreadState.AbortRequested, ThreadState.Aborted))
         {
-            runningThread.Abort();
+            stopRequested = true;
+            Disconnect();
+            sleepNotification.Set();
             dataListenerThread = null;
         }
         debouncer?.Dispose();
