@@ -42,10 +42,9 @@ namespace Android.Business.Hardware.Sybedor.SDK
 		public override bool IsConnected => connected;
 
 		/// <summary>
-		/// Reports what the socket stream holds, not the queued bytes that ReceiveByte actually
-		/// returns.
+		/// Reports the queued bytes that ReceiveByte actually returns.
 		/// </summary>
-		public override int BytesToRead => (int)(socket?.InputStream.Length ?? 0);
+		public override int BytesToRead { get { lock (buffer) return buffer.Count; } }
 
 		public override int ReadTimeout
 		{
@@ -151,10 +150,9 @@ namespace Android.Business.Hardware.Sybedor.SDK
 					}
 					catch (Exception) // presume any other error is fatal and close the connection
 					{
-						// Disconnect aborts this same thread, so in that case the lines after it
-						// may not run.
-						Disconnect();
+						// The field is cleared first, so Disconnect does not abort this same thread.
 						listener = null;
+						Disconnect();
 						break;
 					}
 				}
@@ -269,6 +267,10 @@ namespace Android.Business.Hardware.Sybedor.SDK
 
 			debounce?.Dispose();
 			debounce = null;
+
+			connected = false;
+			socket?.Close();
+			socket = null;
 		}
 
 		/// <summary>
