@@ -33,7 +33,7 @@ namespace Android.Business.Reporting
 			return new AndroidDataQueryResult(BusinessDomain.DataAccessProvider.ReportAppLogEntries(dataQuery))
 						.GenerateViewModel(
 							Translator.GetReportFieldColumnName(DataField.AppLogTimeStamp), DataField.AppLogTimeStamp,
-							DataField.AppLogMessage, string.Empty,
+							string.Empty, DataField.AppLogMessage,
 							Translator.GetReportFieldColumnName(DataField.UserName), DataField.UserName,
 							Translator.GetReportFieldColumnName(DataField.UserAccessLevel), DataField.UserAccessLevel);
 		}
