@@ -193,6 +193,12 @@ sealed class AndroidPdfPrinterDriver : DeviceDriver<EmptyDeviceConnector>
 
     public override void FlushLines()
     {
+        if (_items.Count == 0)
+        {
+            base.FlushLines();
+            return;
+        }
+
         var totalItemsHeight = _items.Sum(it => GetItemHeight(it));
         var pageWidth = textCharsPerLine * _charWidth;
         var document = new PdfDocument();
@@ -216,12 +222,12 @@ sealed class AndroidPdfPrinterDriver : DeviceDriver<EmptyDeviceConnector>
                 switch (text.GetAlignment())
                 {
                     case TextAlign.Center:
-                        // The centering shift is measured on unscaled text width, while the canvas
-                        // is then scaled by the line's scale factors.
-                        shiftX = (int)((pageWidth - _painter.MeasureText(text.GetText())) / 2);
+                        // The centering shift is measured on the text width times the line's
+                        // horizontal scale, matching the scaled drawing below.
+                        shiftX = (int)((pageWidth - _painter.MeasureText(text.GetText()) * text.GetScaleX()) / 2);
                         break;
                     case TextAlign.Right:
-                        shiftX = (int)(pageWidth - _painter.MeasureText(text.GetText()));
+                        shiftX = (int)(pageWidth - _painter.MeasureText(text.GetText()) * text.GetScaleX());
                         break;
                 }
 
