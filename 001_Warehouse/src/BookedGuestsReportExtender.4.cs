@@ -72,7 +72,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
         // A given operationId also restricts the rows to operations whose status_operation is 1.
         if (operationId != null)
         {
-            filterParts.Add("op.status_operation = 1");
+            filterParts.Add("id_operation IN (SELECT op.id_operation FROM [operation] op WHERE op.status_operation = 1)");
         }
         if (itemIds.Length != 0)
         {
@@ -275,6 +275,8 @@ ON si.id_store_item = data.id_store_item;", join, joinKeywords, conditions, unit
     public void DeletePayableOperationsBefore(System.DateTime date, bool checkExpirations, bool filterLinked, bool excludeDependent, long partnerId, bool includeAllHeadings)
     {
         System.Collections.Generic.List<ObjectsContainer<int, long>> operations;
+        var lastOperationDate = new Warehouse.Data.DbParam("lastOperationDate", null);
+        var lastOperationId = new Warehouse.Data.DbParam("lastOperationId", null);
 
         var parameters = new Warehouse.Data.DbParam[]
             {
@@ -288,7 +290,9 @@ ON si.id_store_item = data.id_store_item;", join, joinKeywords, conditions, unit
                 new Warehouse.Data.DbParam("dje_zCY568SJLZHQMTPER3YZ8BL2BD29C", 26),
                 new Warehouse.Data.DbParam("dje_zDXCSQPTM4SVRXULKJVWLCZN68457", 37),
                 new Warehouse.Data.DbParam("dje_z76ZRSMQ85PBQGP6S74XXA2EH4H7Z", 27),
-                new Warehouse.Data.DbParam("dje_zDLDMVK8Y45BKC7HFF7LJF8Q6RS2H", 38)
+                new Warehouse.Data.DbParam("dje_zDLDMVK8Y45BKC7HFF7LJF8Q6RS2H", 38),
+                lastOperationDate,
+                lastOperationId
             };
         // Per-partner local balance adjustments are gathered across all pages and saved once,
         // after every page has been processed.
@@ -304,8 +308,8 @@ ON si.id_store_item = data.id_store_item;", join, joinKeywords, conditions, unit
             // page resumes after the last row of the previous one. This relies on the row-value
             // comparison syntax being supported by the database.
             if (lastOperation != null)
-                conditions = string.Format(@"
-                        AND (o.registration_date,o.id_operation)>({0},{1})", lastOperation.Value1, lastOperation.Value2);
+                conditions = @"
+                        AND (o.registration_date,o.id_operation)>(@lastOperationDate,@lastOperationId)";
             if (!includeAllHeadings)
                 conditions +=
                     @"
@@ -364,6 +368,13 @@ ORDER BY o.registration_date, o.id_operation;", parameters);
                 lastOperation = operations.LastOrDefault();
             }
 
+            // The paging key is read before the page's rows are removed.
+            if (lastOperation != null)
+            {
+                lastOperationId.Value = lastOperation.Value2;
+                lastOperationDate.Value = dataProvider.ExecuteScalar<DateTime>("SELECT registration_date FROM [operation] WHERE id_operation = @lastOperationId", lastOperationId);
+            }
+
             if (excludeDependent)
             {
                 var excludedCollector =
@@ -385,7 +396,7 @@ ORDER BY o.registration_date, o.id_operation;", parameters);
             ProcessInBatches(operations, RemoveLotRecords);
             operations.AddRange(context.Rows);
             MergeLocalAdjustments(adjustments, operations, partnerId);
-        } while (operations.Count > 0);
+        } while (lastOperation != null);
 
         SaveLocalAdjustments(adjustments);
     }
