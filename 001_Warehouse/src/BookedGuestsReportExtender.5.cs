@@ -183,7 +183,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 
   /// <summary>
   /// Same insert-or-update pattern as AddUpdateOperation, keyed on the pay id. New rows take their
-  /// parameters without the pay id, yet the insert columns exclude the four listed fields.
+  /// parameters without the four listed fields, matching the insert columns.
   /// </summary>
   public void AddUpdatePayments(IEnumerable<object> paymentDetails)
   {
@@ -203,7 +203,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
       long objectAs = Convert.ToInt64(sqlHelper.GetObjectValue(DataField.PayId));
       Dictionary<string, object> dictionary = objectAs <= 0L ? (Dictionary<string, object>) null : dataProvider.ExecuteObject(StringTable.GetString2(-1981931450), sqlHelper.Parameters);
       if (dictionary == null)
-        dbParamListList.Add(sqlHelper.GetParameters(new DataField[1] { DataField.PayId }));
+        dbParamListList.Add(sqlHelper.GetParameters(dataFieldArray));
       else if (sqlHelper.CheckForChanges(dictionary, dataFieldArray))
         dataProvider.ExecuteNonQuery(string.Format(StringTable.GetString2(-1981931478), (object) sqlHelper.GetSetStatement(dataFieldArray)), sqlHelper.Parameters);
     }
