@@ -107,7 +107,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 
                 INNER JOIN WarehouseMovementDetail ON (WarehouseMovementDetail. WarehouseMovementId = Operations.Id)
 
-                LEFT JOIN EntityLogicalGroups ON (EntityLogicalGroups.LogicalAreaId = LogicalAreaId)
+                LEFT JOIN EntityLogicalGroups ON (EntityLogicalGroups.LogicalAreaId = WarehouseMovementDetail.LogicalAreaId)
 
                 LEFT JOIN WarehouseMovements ON (WarehouseMovements. WarehouseMovementDetailId = WarehouseMovementDetail.Id And Radiactive = 0)
 
