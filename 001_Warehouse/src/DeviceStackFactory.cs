@@ -76,9 +76,9 @@ internal sealed class MicroSTAR2301 : ICLPrinter<UsbDeviceConnector>
             Connector.SetProductIdFilter(22336);
             Connector.SetEndpointTypeFilter(Android.Hardware.Usb.UsbAddressing.XferBulk);
             SetPassword(parameters);
-            // The encoding passed here is WINDOWS_CEE_CODE_PAGE, while the attributes below
-            // advertise "CP866" as the default encoding.
-            SetEncoding(WINDOWS_CEE_CODE_PAGE);
+            // The encoding passed here is code page 866, matching the "CP866" default encoding
+            // advertised by the attributes below.
+            SetEncoding(DOS_RUS_CODE_PAGE);
         }
 
         base.Connect(parameters);
