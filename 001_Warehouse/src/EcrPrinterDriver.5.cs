@@ -31,9 +31,8 @@ sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDeviceConnec
         {
             BusinessDomain.DataAccessProvider.FieldsTable.GetFieldFullName(DataField.BP_FRMNUM),
             BusinessDomain.DataAccessProvider.FieldsTable.GetFieldFullName(DataField.BP_FRMCOD),
-            StringTable.GetString2(-1981903656),
-            registration.Serial, 1
-        }), Array.Empty<DbParam>());
+            StringTable.GetString2(-1981903656)
+        }), new DbParam("0", registration.Serial), new DbParam("1", 1));
         // Zero first, so a group with no matching row reports 0 rather than a stale value.
         counters.TotalNetA = 0;
         counters.TotalTaxA = 0;
