@@ -127,9 +127,9 @@ internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDev
             return;
         }
 
-        // Signing is refused while the last server state reads "YES", with the last server
+        // Signing is refused while the last server state reads "ERR", with the last server
         // description or "unknown" in the error.
-        if (this.deviceState == "YES")
+        if (this.deviceState == "ERR")
         {
             throw new HardwareErrorException(new ErrorState("DEVICE_STATE_ERROR", HardwareErrorSeverity.Error), new Exception("Device state error: " + (this.lastServerResponseDesc ?? "unknown")));
         }
@@ -147,12 +147,12 @@ internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDev
             receipt.ReceiptId = Operation.CreateNewFiscalSaleId(this.registration.Serial);
         }
 
-        // Receipt numbers never fall below the registered global counter: a stored or newly
-        // created id that is lower is raised to it, so numbering resumes after the last counter
+        // Receipt numbers always stay above the registered global counter: a stored or newly
+        // created id that is not higher is raised past it, so numbering resumes after the last counter
         // reported at registration.
-        if (receipt.ReceiptId < this.registration.GlobalCounter)
+        if (receipt.ReceiptId <= this.registration.GlobalCounter)
         {
-            receipt.ReceiptId = this.registration.GlobalCounter;
+            receipt.ReceiptId = this.registration.GlobalCounter + 1;
         }
 
         sale.Receipt = receipt;
