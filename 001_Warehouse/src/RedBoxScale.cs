@@ -226,8 +226,12 @@ internal abstract class RedBoxScale : ElectronicScaleBase<SerialDeviceConnector>
 
 		// The time is stamped only on a successful parse, so GetWeight keeps waiting through
 		// frames it cannot read.
-		if (this.TryParseWeight(receiveMsg.ToArray(), out m_Measurement))
+		double measurement;
+		if (this.TryParseWeight(receiveMsg.ToArray(), out measurement))
+		{
+			m_Measurement = measurement;
 			m_DateOfLastMeasurement = DateTime.Now;
+		}
 	}
 
 	protected virtual bool TryParseWeight(byte[] data, out double weight)
