@@ -267,11 +267,11 @@ internal class UsbDeviceConnector : DeviceConnector
 				var sent = Connection.BulkTransfer(OutEndpoint, chunk, outgoingLength, ReadTimeout);
 				Log.Info(StringTable.GetString2(-1981896980), StringTable.GetString2(-1981893316) + sent);
 
-				// Clearing Connection without closing it makes the next send or receive call
-				// Connect, which closes it through Disconnect.
+				// Disconnecting releases the interface and closes the connection, so the next send
+				// or receive call reconnects through Connect.
 				if (sent <= 0)
 				{
-					Connection = null; // Force reconnect next time.
+					Disconnect(); // Force reconnect next time.
 					return false;
 				}
 
