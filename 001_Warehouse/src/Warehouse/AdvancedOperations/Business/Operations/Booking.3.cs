@@ -225,7 +225,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
                 }
             }
 
-            return new BindingListModel<Warehouse.Business.Entities.Location>(locationTagIds.SelectMany(t => Warehouse.Business.Entities.Location.GetAllForTag(null, t, includeDescendants: true)).Where(l => !l.IsGroup || !locationIds.Contains(l.Id)).ToList(), true);
+            return new BindingListModel<Warehouse.Business.Entities.Location>(locationTagIds.SelectMany(t => Warehouse.Business.Entities.Location.GetAllForTag(null, t, includeDescendants: true)).Where(l => !l.IsGroup && !locationIds.Contains(l.Id)).ToList(), true);
         }
 
         /// <summary>
