@@ -253,10 +253,14 @@ namespace Warehouse.AdvancedOperations.Business.Operations
                 }
             }
 
+            // A stored place removed earlier stays in the list with quantity 0 and is not counted;
+            // a new place is counted before its rate gives it a quantity.
+            Func<BookingDetail, bool> isActive = x => x.DetailId <= 0 || x.Quantity != 0;
+
             // Without an explicit count the current number of places is kept, with at least 1.
-            if (locations == null && additionalDetails.Count > 0)
+            if (locations == null && additionalDetails.Any(isActive))
             {
-                locations = additionalDetails.Count;
+                locations = additionalDetails.Count(isActive);
             }
 
             if (locations == null)
@@ -266,7 +270,7 @@ namespace Warehouse.AdvancedOperations.Business.Operations
 
             // New places copy the booking dates, get one adult and the partner as guest, then have
             // their sale lines built.
-            for (int i = additionalDetails.Count; i < locations; i++)
+            for (int i = additionalDetails.Count(isActive); i < locations; i++)
             {
                 BookingDetail detail = (BookingDetail)additionalDetails.AddNew();
 
@@ -284,9 +288,12 @@ namespace Warehouse.AdvancedOperations.Business.Operations
             }
 
             // Surplus places are removed from the end, so the earliest rows survive.
-            for (int i = additionalDetails.Count - 1; i >= locations; i--)
+            for (int i = additionalDetails.Count - 1; i >= 0 && additionalDetails.Count(isActive) > locations; i--)
             {
-                RemoveLocationDetail(profile, i);
+                if (isActive(additionalDetails[i]))
+                {
+                    RemoveLocationDetail(profile, i);
+                }
             }
         }
 
