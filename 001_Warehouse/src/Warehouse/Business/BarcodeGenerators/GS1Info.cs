@@ -63,11 +63,17 @@ namespace Warehouse.Business.BarcodeGenerators
                 }
                 else if (code == SERIAL_PREFIX)
                 {//Serial
-                    if (i + SERIAL_LEN <= data.Length)
+                    var sb = new StringBuilder();
+                    for (; i < data.Length; i++)
                     {
-                        gs1Info.Serial = data.Substring(i, SERIAL_LEN);
+                        if (data[i] == SEPARATOR)
+                        {
+                            i++;
+                            break;
+                        }
+                        sb.Append(data[i]);
                     }
-                    i += SERIAL_LEN;
+                    gs1Info.Serial = sb.ToString();
                 }
                 else if(code == EXPIRATION_DATE_PREFIX || code == PRODUCTION_DATE_PREFIX)
                 {
