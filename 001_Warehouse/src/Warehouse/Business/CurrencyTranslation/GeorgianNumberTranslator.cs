@@ -88,21 +88,25 @@ namespace Warehouse.Business.CurrencyTranslation
 
 			string strWord;
 			// For example, 47 / 20 = 2 and 47 % 20 = 7, so the case-2 prefix is followed by the
-			// word for 7. Values 21 to 39 give 1 and get the empty default prefix.
+			// word for 7. Values 21 to 39 give 1 and get the case-1 prefix.
 			int intTemp = intTens / 20;
 
 			switch (intTemp)
 			{
-				case 2:
+				case 1:
 					strWord = "ოცდა";
 					break;
 
-				case 3:
+				case 2:
 					strWord = "ორმოცდა";
 					break;
 
-				case 4:
+				case 3:
 					strWord = "სამოცდა";
+					break;
+
+				case 4:
+					strWord = "ოთხმოცდა";
 					break;
 
 				default:
@@ -110,10 +114,10 @@ namespace Warehouse.Business.CurrencyTranslation
 					break;
 			}
 
-			// Exact multiples of 20 end with a fixed suffix instead of a remainder word.
+			// Exact multiples of 20 drop the "and" of the prefix and end with "ი", e.g. forty.
 			if (intTens % 20 == 0)
 			{
-				return strWord + "ათი";
+				return strWord.Substring(0, strWord.Length - 2) + "ი";
 			}
 
 			strTens = (intTens % 20).ToString();
@@ -141,16 +145,20 @@ namespace Warehouse.Business.CurrencyTranslation
 		{
 			string strWord;
 
-			// Only the first digit is read here. '0' and '1' fall to the default and give an empty
+			// Only the first digit is read here. '0' falls to the default and gives an empty
 			// stem.
 			switch (strNum[0])
 			{
+				case '1':
+					strWord = "ას";
+					break;
+
 				case '2':
 					strWord = "ორას";
 					break;
 
 				case '3':
-					strWord = "ორმოცდა";
+					strWord = "სამას";
 					break;
 
 				case '4':
