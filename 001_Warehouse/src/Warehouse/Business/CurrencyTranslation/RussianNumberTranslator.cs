@@ -34,6 +34,15 @@ namespace Warehouse.Business.CurrencyTranslation
 				case "1":
 					return "сто" + GetSeparator();
 
+				case "2":
+					return "двести" + GetSeparator();
+
+				case "3":
+					return "триста" + GetSeparator();
+
+				case "4":
+					return "четыреста" + GetSeparator();
+
 				case "7":
 				case "8":
 					return ConvertDigit(strHundreds) + "сот" + GetSeparator();
@@ -79,30 +88,30 @@ namespace Warehouse.Business.CurrencyTranslation
 				// which get none.
 				if (dividend % 10 == 1)
 				{
-					return hundreds + (dividend == 11 ? string.Empty : "од") + newPlace + GetSeparator() + result;
+					return hundreds + (dividend == 11 ? string.Empty : "од") + (dividend % 100 == 11 ? newPlace.Substring(0, newPlace.Length - 1) : place[count]) + GetSeparator() + result;
 				}
 				else if (dividend % 10 == 2)
 				{
-					return hundreds + (dividend == 12 ? string.Empty : "од") + newPlace + GetSeparator() + result;
+					return hundreds + (dividend == 12 ? string.Empty : "од") + (dividend % 100 == 12 ? newPlace.Substring(0, newPlace.Length - 1) : newPlace) + GetSeparator() + result;
 				}
-				else if (dividend % 10 > 1 && dividend % 10 < 5)
+				else if (dividend % 10 > 1 && dividend % 10 < 5 && dividend % 100 / 10 != 1)
 				{
 					return hundreds + newPlace + GetSeparator() + result;
 				}
 
-				// The remaining endings, 0 and 5 to 9, drop the "и" just added. The net result is
+				// The remaining endings, 0 and 5 to 9, and the teens 13 and 14, drop the "и" just added. The net result is
 				// the place word minus its last letter.
 				return hundreds + newPlace.Substring(0, newPlace.Length - 1) + GetSeparator() + result;
 			}
 
-			// Above place 2, 1 uses the bare word, 2 to 4 add "а", and every other value,
-			// including 0, adds "ов".
-			if (dividend == 1)
+			// Above place 2, a last digit of 1 uses the bare word, 2 to 4 add "а", and every other value,
+			// including 0 and the teens, adds "ов".
+			if (dividend % 10 == 1 && dividend % 100 != 11)
 			{
 				return hundreds + newPlace + GetSeparator() + result;
 			}
 
-			if (dividend > 0 && dividend < 5)
+			if (dividend % 10 > 1 && dividend % 10 < 5 && dividend % 100 / 10 != 1)
 			{
 				return hundreds + newPlace + "а" + GetSeparator() + result;
 			}
