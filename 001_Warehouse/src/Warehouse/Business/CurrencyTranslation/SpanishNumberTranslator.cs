@@ -31,9 +31,8 @@ namespace Warehouse.Business.CurrencyTranslation
 					return string.Format("CIENTO{0}", GetSeparator());
 
 				default:
-					// Hundreds above one add the plural suffix and, unlike the other branches, no
-					// separator.
-					return ConvertDigit(strHundreds) + "CIENTOS";
+					// Hundreds above one add the plural suffix followed by the separator.
+					return ConvertDigit(strHundreds) + "CIENTOS" + GetSeparator();
 			}
 		}
 
