@@ -269,9 +269,9 @@ namespace Warehouse.Business
                     // Different from Warehouse
                     throw new HardwareErrorException(new ErrorState(StringTable.GetString2(-1981922841), HardwareErrorSeverity.Error));
                 }
-                // This throws when the sale has any detail in this group, even when the rates
-                // match.
-                if ((sale != null) && sale.Details.Any(d => d.VATGroup == vatGroup))
+                // This throws when a detail of the sale in this group carries a rate that the
+                // device group does not match.
+                if ((sale != null) && sale.Details.Any(d => d.VATGroup == vatGroup && !Number.IsEqualTo(tr, d.VATGroup.VatValue)))
                 {
                     throw new HardwareErrorException(new ErrorState(StringTable.GetString2(-1981922841), HardwareErrorSeverity.Error));
                 }
