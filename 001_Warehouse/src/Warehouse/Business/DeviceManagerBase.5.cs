@@ -253,7 +253,7 @@ namespace Warehouse.Business
 
         /// <summary>
         /// Removes, in place, every detail whose item is not tagged with the device's kitchen tag
-        /// and whose group is not a direct child of one of the device's kitchen groups. The group
+        /// and whose group is neither one of the device's kitchen groups nor a direct child of one. The group
         /// list is built lazily on first need and handed back by ref, so callers can reuse it
         /// across devices or calls.
         /// </summary>
@@ -289,9 +289,9 @@ namespace Warehouse.Business
                             kitchenItemGroups = deviceInfo.KitchenItemGroups.Select(item => ItemsGroup.Cache.GetById(item.Key)).Where(item => item != null).ToList();
                         }
 
-                        // This compares only the direct parent of the item's group with the
-                        // kitchen groups, not the group itself or deeper ancestors.
-                        if (kitchenItemGroups.All(itmGroup => itemGroup.ParentId != itmGroup.Id))
+                        // This compares the item's group itself and its direct parent with the
+                        // kitchen groups, not deeper ancestors.
+                        if (kitchenItemGroups.All(itmGroup => itemGroup.Id != itmGroup.Id && itemGroup.ParentId != itmGroup.Id))
                         {
                             kitchenOrderSale.Details.RemoveAt(i);
                         }
