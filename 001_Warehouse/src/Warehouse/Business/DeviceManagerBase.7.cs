@@ -276,7 +276,7 @@ namespace Warehouse.Business
                 if (!BusinessDomain.WorkflowManager.OnSaleItemEvaluating(sale))
                     throw new HardwareErrorException(new ErrorState("SC_Workflow_OnSaleItemEvaluating"));
 
-                TryDeviceCommand(() => salesDataController.KitchenPrinterStartDocument(), options.SilentMode);
+                TryDeviceCommand(() => salesDataController.PrintCashReceipt(sale), options.SilentMode);
             }
             finally
             {

@@ -656,7 +656,7 @@ namespace Warehouse.Business.Devices
             PaperCut();
         }
 
-        public virtual void KitchenPrinterStartDocument()
+        public virtual void PrintCashReceipt(Operations.Sale sale)
         {
         }
 

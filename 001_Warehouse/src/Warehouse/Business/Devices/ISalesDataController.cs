@@ -1,3 +1,5 @@
+using Warehouse.Business.Operations;
+
 namespace Warehouse.Business.Devices
 {
     /// <summary>
@@ -5,6 +7,6 @@ namespace Warehouse.Business.Devices
     /// </summary>
     public interface ISalesDataController : IConnectableDevice
     {
-        void KitchenPrinterStartDocument ();
+        void PrintCashReceipt (Sale sale);
     }
 }
