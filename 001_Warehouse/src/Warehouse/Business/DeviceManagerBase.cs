@@ -183,6 +183,7 @@ namespace Warehouse.Business
                     InitCustomerOrderPrinter(false);
                     InitExternalDisplay();
                     InitCashDrawer();
+                    InitCardReader(false);
                     InitElectronicScale();
                     InitKitchenPrinters(false);
                     InitSalesDataController(false);
