@@ -76,6 +76,7 @@ namespace Warehouse.Business
                 if (isBodyHtml)
                 {
                     body = body.Replace("&nbsp;", " ");
+                    body = body.Replace("\r\n", "\n");
                     body = body.Replace('\r', '\n');
                     var lines = body.Split('\n');
                     for (var i = 0; i < lines.Length; i++)
