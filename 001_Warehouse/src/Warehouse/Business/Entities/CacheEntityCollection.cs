@@ -360,10 +360,10 @@ namespace Warehouse.Business.Entities
 					foreach(T ent in this.empty.GetAllEntities())
 						collection[ent.Id] = new CacheEntry<T>(ent, true);
 					
+					// The timestamp is renewed only on a reload, so repeated calls do not
+					// keep the window open.
+					this.SetLastRefresh(DateTime.Now);
 				}
-				// The timestamp is renewed on every call, even without a reload, so repeated calls
-				// keep the window open.
-				this.SetLastRefresh(DateTime.Now);
 			}
 		}
 
@@ -512,7 +512,11 @@ namespace Warehouse.Business.Entities
 		public virtual void Remove(Int64 id)
 		{
 			this.GetCacheRefreshChecker().SetCollectionHasChanged();
-			this.Collection.Remove(id);
+			Dictionary<Int64, CacheEntry<T>> collection = this.Collection;
+			lock (collection)
+			{
+				collection.Remove(id);
+			}
 		}
 
 		public virtual void Clear()
