@@ -267,7 +267,7 @@ namespace Warehouse.Business.Entities
 			// Looks for the rule by entity id, not by key, and skips entries without an entity;
 			// returning right after Remove ends the loop before the changed dictionary is
 			// enumerated again.
-			foreach (var item in items) {
+			lock (items) foreach (var item in items) {
 				var ent = item.Value.Entity;
 				if (ent == null) {
 					continue;
