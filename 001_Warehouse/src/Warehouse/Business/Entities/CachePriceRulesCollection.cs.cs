@@ -305,13 +305,17 @@ namespace Warehouse.Business.Entities
 				foreach (DbColumnManager mgr in DataProvider.GetDBManagers(typeof(T)))
 					mgr.CorrectMaxLength(ent);
 			}
-			foreach (T prop in ent)
+			lock (collection)
 			{
-				CacheEntry<Dictionary<long, T>> cachedProperties;
-				if (collection.TryGetValue(prop.EntityId, out cachedProperties))
-					cachedProperties.Entity[prop.Id] = prop;
-				else
-					collection[prop.EntityId] = new CacheEntry<Dictionary<long, T>>(new Dictionary<long, T> { { prop.Id, prop } }, false);
+				foreach (T prop in ent)
+				{
+					CacheEntry<Dictionary<long, T>> cachedProperties;
+					Dictionary<long, T> props;
+					if (collection.TryGetValue(prop.EntityId, out cachedProperties) && (props = cachedProperties.Entity) != null)
+						props[prop.Id] = prop;
+					else
+						collection[prop.EntityId] = new CacheEntry<Dictionary<long, T>>(new Dictionary<long, T> { { prop.Id, prop } }, false);
+				}
 			}
 			return ent;
 		}
