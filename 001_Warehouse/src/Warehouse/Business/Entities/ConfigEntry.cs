@@ -53,7 +53,15 @@ namespace Warehouse.Business.Entities
         public string Value
         {
             get { return m_value; }
-            set { m_value = value; }
+            set
+            {
+                m_value = value;
+                m_intValue = null;
+                m_longValue = null;
+                m_doubleValue = null;
+                m_booleanValue = null;
+                m_dateValue = null;
+            }
         }
 
         public int? IntValue
@@ -138,10 +146,11 @@ namespace Warehouse.Business.Entities
         {
             get
             {
-                // Reads through IntValue, so any nonzero integer reads as true, while zero, empty
-                // text or text that is not an integer reads as false. The result is kept, so this
-                // getter never returns null.
-                return m_booleanValue ?? (m_booleanValue = IntValue.GetValueOrDefault() != 0);
+                // The words "true" and "false" are read as such; otherwise reads through IntValue,
+                // so any nonzero integer reads as true, while zero, empty text or other text reads
+                // as false. The result is kept, so this getter never returns null.
+                bool parsed;
+                return m_booleanValue ?? (m_booleanValue = bool.TryParse(m_value, out parsed) ? parsed : IntValue.GetValueOrDefault() != 0);
             }
             set
             {
@@ -161,7 +170,7 @@ namespace Warehouse.Business.Entities
             {
                 DateTime value;
 
-                if (m_dateValue == null && DateTime.TryParse(m_value, out value))
+                if (m_dateValue == null && (DateTime.TryParseExact(m_value, "yyyyMMdd HHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out value) || DateTime.TryParse(m_value, out value)))
                 {
                     m_dateValue = value;
                 }
@@ -175,7 +184,7 @@ namespace Warehouse.Business.Entities
                     return;
 
                 // Null clears Value to empty text.
-                m_value = (value != null) ? value.Value.ToString("yyyyMMdd hhmmss") : string.Empty;
+                m_value = (value != null) ? value.Value.ToString("yyyyMMdd HHmmss", CultureInfo.InvariantCulture) : string.Empty;
                 m_dateValue = value;
             }
         }
