@@ -430,15 +430,22 @@ namespace Warehouse.Business.Entities
 
 		public T GetObject<T>(string key) where T : class
 		{
-			if (!_objectCache.TryGetValue(key, out object value))
-				return null;
+			object value;
+			lock (_objectCache)
+			{
+				if (!_objectCache.TryGetValue(key, out value))
+					return null;
+			}
 				
 			return (T)value;
 		}
 
 		public T SetObject<T>(string key, T value)
 		{
-			_objectCache[key] = value;
+			lock (_objectCache)
+			{
+				_objectCache[key] = value;
+			}
 			return value;
 		}
 
@@ -446,13 +453,16 @@ namespace Warehouse.Business.Entities
 		{
 			var fullKey = "//CRC//" + objectKey;
 
-			var result = GetObject<CacheRefreshChecker>(fullKey);
-			if(result == null)
+			lock (_objectCache)
 			{
-				result = new CacheRefreshChecker(objectKey);
-				SetObject<CacheRefreshChecker>(fullKey, result);
+				var result = GetObject<CacheRefreshChecker>(fullKey);
+				if(result == null)
+				{
+					result = new CacheRefreshChecker(objectKey);
+					SetObject<CacheRefreshChecker>(fullKey, result);
+				}
+				return result;
 			}
-			return result;
 		}
 
 		public void Dispose()
