@@ -264,8 +264,7 @@ namespace Warehouse.Business.Entities
 				return this;
 
 			var property = (ItemProperty)Activator.CreateInstance(type);
-			// Order, CreatedAt, Timestamp and Status are not copied, so the new instance keeps
-			// their default values.
+			// Order, CreatedAt, Timestamp and Status are copied along with the values.
 			property._id = _id;
 			property._itemId = _itemId;
 			property._typeId = _typeId;
@@ -273,6 +272,10 @@ namespace Warehouse.Business.Entities
 			property._numberValue = _numberValue;
 			property._stringValue = _stringValue;
 			property._dateValue = _dateValue;
+			property._order = _order;
+			property._createdAt = _createdAt;
+			property._timestamp = _timestamp;
+			property._status = _status;
 			// Copying through fields and not setters avoids marking the new instance dirty.
 			property.IsDirty = IsDirty;
 
