@@ -336,7 +336,7 @@ namespace Warehouse.Business.Entities
 				if (String.IsNullOrWhiteSpace(transactionNumber))
 					return null;
 
-				Match match = Regex.Match(transactionNumber, "VHR-(?<id>[0-9A-F]{11})");
+				Match match = Regex.Match(transactionNumber, "VHR-(?<id>[0-9]+)");
 
 				if (!match.Success)
 					return null;
