@@ -230,9 +230,11 @@ namespace Warehouse.Business.Entities
 			if (parts.Length != 2) 
 				return false;
 			var leftPart = parts[0];
-			// The left side splits at the first " and "; the operation list is the remainder,
-			// starting with " and ".
-			var idx = leftPart.IndexOf(" and ", StringComparison.Ordinal);
+			// The left side splits at the last " and ", since the conditions are joined by " and "
+			// too; the operation list is the remainder, starting with " and ".
+			var idx = leftPart.LastIndexOf(" and ", StringComparison.Ordinal);
+			if (idx < 0)
+				return false;
 			var conditionString = leftPart.Substring(0, idx);
 			var operationsString = leftPart.Substring(idx);
 			var rightPart = parts[1];
@@ -381,11 +383,11 @@ namespace Warehouse.Business.Entities
 			{
 				throw new InvalidOperationException("Операции не выбраны");
 			}
-			Formula = string.Format("{0} => assign ({1}, {2}){3}", 
+			Formula = string.Format("{0} and operations={1} => {2}{3}", 
 				PriceRuleCondition.GetFormula(m_Conditions),
-				string.Join(" || ", m_Operations.Cast<int>()),
+				string.Join(",", m_Operations.Cast<int>()),
 				m_PaymentAccountId.ToString(CultureInfo.InvariantCulture),
-				m_TurnoverTypeId.HasValue ? ", " + m_TurnoverTypeId.Value.ToString(CultureInfo.InvariantCulture) : string.Empty);
+				m_TurnoverTypeId.HasValue ? "|" + m_TurnoverTypeId.Value.ToString(CultureInfo.InvariantCulture) : string.Empty);
 			// Over 1000 characters the text moves into a config record and the column gets the
 			// marker.
 			if (Formula.Length > 1000)
@@ -637,16 +639,8 @@ namespace Warehouse.Business.Entities
 		{
 			unchecked
 			{
-				var hashCode = m_Enabled.GetHashCode();
-				hashCode = (hashCode*397) ^ (m_Conditions?.GetHashCode() ?? 0);
-				hashCode = (hashCode*397) ^ m_PaymentAccountId.GetHashCode();
+				var hashCode = m_PaymentAccountId.GetHashCode();
 				hashCode = (hashCode*397) ^ (m_TurnoverTypeId?.GetHashCode() ?? 0);
-				hashCode = (hashCode*397) ^ (m_Operations?.GetHashCode() ?? 0);
-				hashCode = (hashCode*397) ^ Id.GetHashCode();
-				hashCode = (hashCode*397) ^ (Name?.GetHashCode() ?? 0);
-				hashCode = (hashCode*397) ^ (FormulaConfig()?.GetHashCode() ?? 0);
-				hashCode = (hashCode*397) ^ (Formula?.GetHashCode() ?? 0);
-				hashCode = (hashCode*397) ^ Priority;
 				return hashCode;
 			}
 		}
