@@ -21,7 +21,7 @@ namespace Warehouse.Business.Entities
       hasMaximum = false;
 
       dje_zSTEJ34FKA72PNFQ_ejd = json;
-      // Every early return below leaves this null, so the final check marks the condition disabled
+      // Every early exit below leaves this null, so the final check marks the condition disabled
       // whenever the text cannot be parsed.
       conditionParameters = null; // mark condition values as not set
 
@@ -179,7 +179,7 @@ namespace Warehouse.Business.Entities
             else if (logicValue == StringTable.GetString2(-1981816593))
               logic = DataFilterLogic.IsNotEqualTo;
             else
-              return;
+              break;
 
             string priceGroupName = m.Groups[StringTable.GetString2(-1981816586)].Value;
             // The key whose alias equals the captured name is used; with no match this is the key
@@ -200,7 +200,7 @@ namespace Warehouse.Business.Entities
             else if (operatorValue == StringTable.GetString2(-1981915396))
               sourcePriceOperator = OperatorType.Divide;
             else
-              return;
+              break;
 
             conditionParameters = new object[]
             {
@@ -228,7 +228,7 @@ namespace Warehouse.Business.Entities
             else if (logicValue == StringTable.GetString2(-1981816593))
               logic = DataFilterLogic.IsNotEqualTo;
             else
-              return;
+              break;
 
             conditionParameters = new object[]
             {
