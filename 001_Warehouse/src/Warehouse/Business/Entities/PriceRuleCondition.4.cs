@@ -698,9 +698,9 @@ namespace Warehouse.Business.Entities
 						// Every parameter is cast to long. A boxed int throws here, because
 						// Cast<long> unboxes and does not convert.
 						List<PaymentType> paymentTypes = conditionParameters.Cast<long>().Select<long, PaymentType>((long pid) => BusinessDomain.GetPaymentTypeById(pid)).ToList<PaymentType>();
-						// Because of the "||", any non-empty list passes even when some ids did
-						// not resolve. Those null entries are then handed to the name delegate.
-						if (!paymentTypes.Any<PaymentType>((PaymentType p) => p == null) || paymentTypes.Count != 0)
+						// The list must be non-empty and every id must resolve before the
+						// names are handed to the name delegate.
+						if (!paymentTypes.Any<PaymentType>((PaymentType p) => p == null) && paymentTypes.Count != 0)
 						{
 							return string.Format((isNegated ? Translator.GetString(StringTable.GetString2(-1981811385), null) : Translator.GetString(StringTable.GetString2(-1981811302), null)), string.Join(StringTable.GetString2(-1981893726) + Translator.GetString(StringTable.GetString2(-1981814113), null) + StringTable.GetString2(-1981893726), paymentTypes.Select<PaymentType, string>(resolver.TransformPaymentTypeName).ToArray<string>()));
 						}
