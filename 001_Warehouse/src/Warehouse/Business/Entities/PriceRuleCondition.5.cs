@@ -56,7 +56,6 @@ namespace Warehouse.Business.Entities
             {
                 var result = dje_zT843SHGB_ejd.GetHashCode();
                 result = (result * 397) ^ (int)dje_zAFE3CX2H_ejd;
-                result = (result * 397) ^ (dje_zSTEJ34FKA72PNFQ_ejd?.GetHashCode() ?? 0);
                 return result;
             }
         }
