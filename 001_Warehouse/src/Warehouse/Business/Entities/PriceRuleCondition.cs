@@ -63,9 +63,7 @@ namespace Warehouse.Business.Entities
                     var objectPropId = operation.GetIntPropertyValue(SysProp.IntObject);
                     if (objectPropId > 0)
                     {
-                        return isNegated
-                            ? conditionParameters.All(x => (long) x != objectPropId)
-                            : conditionParameters.Any(x => (long) x == objectPropId);
+                        return MatchesIdCollection(LocationsTag.Cache, tagId => Location.Cache.GetById(objectPropId.Value)?.TagsIds.Contains(tagId) == true);
                     }
 
                     return false;
