@@ -225,8 +225,12 @@ namespace Warehouse.Business.Entities
 			inst._numberValue = _numberValue;
 			inst._stringValue = _stringValue;
 			inst._dateValue = _dateValue;
-			// Order, CreatedAt, TimeStamp and Status are not copied, so the subtype instance keeps
-			// its defaults for them.
+			// Order, CreatedAt, TimeStamp and Status are copied as well, so the subtype instance
+			// keeps every loaded value.
+			inst._order = _order;
+			inst._createdAt = _createdAt;
+			inst._timestamp = _timestamp;
+			inst._status = _status;
 			inst.IsDirty = IsDirty;
 			return inst;
 		}
