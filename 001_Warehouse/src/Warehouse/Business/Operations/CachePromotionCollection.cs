@@ -245,6 +245,7 @@ namespace Warehouse.Business.Operations
 
                     dic.Clear();
                     RequestClearRequested = false;
+                    RequestTimeoutStart = null;
                     _collectionLoaded = today;
                 }
             }
