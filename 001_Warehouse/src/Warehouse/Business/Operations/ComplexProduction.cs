@@ -30,9 +30,9 @@ namespace Warehouse.Business.Operations
 		{
 			get
 			{
-				// Loads from storage only while the list is empty. A document whose rows were all
-				// removed loads again on the next access.
-				if (details.Count == 0)
+				// Loads from storage only while the list is empty and details are not loaded yet. A
+				// document whose rows were all removed after loading stays empty.
+				if (details.Count == 0 && !detailsLoaded)
 				{
 					LoadMatDetails();
 				}
@@ -46,7 +46,7 @@ namespace Warehouse.Business.Operations
 		{
 			get
 			{
-				if (additionalDetails.Count == 0)
+				if (additionalDetails.Count == 0 && !detailsLoaded)
 				{
 					LoadProdDetails();
 				}
