@@ -249,10 +249,10 @@ namespace Warehouse.Business.Operations
                 CommitProperties(true, newOperation && Persons.IsZero(), null);
 
                 RestaurantOrder order = GetRestaurantOrder();
-                // An order is written only when the clone has lines. It reuses this id, and its
+                // An order is written only when the clone has lines or removed lines. It reuses this id, and its
                 // properties are cleared so the reservation's properties are not committed a
                 // second time.
-                if (order.Details.Count > 0)
+                if (order.Details.Count > 0 || order.RemovedDetails.Count > 0)
                 {
                     order.Id = id;
                     order.Properties.Clear();
