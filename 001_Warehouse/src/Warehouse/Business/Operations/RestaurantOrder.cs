@@ -358,9 +358,9 @@ public class RestaurantOrder : OperationWithPropertiesBase<RestaurantOrderDetail
     {
         if (property.StringValue != null)
         {
-            // Keeps only the "a/b/c//" prefix, so after commit and load the value held in memory
-            // is the tag alone.
-            property.StringValue = Regex.Replace(property.StringValue, @"^(\d+/\d+/\d+)//(.|\n)+$", "$1//");
+            // Removes the "a/b/c//" prefix, so after commit and load the value held in memory
+            // is the value without its tag.
+            property.StringValue = Regex.Replace(property.StringValue, @"^\d+/\d+/\d+//", "");
         }
     }
 
@@ -418,9 +418,8 @@ public class RestaurantOrder : OperationWithPropertiesBase<RestaurantOrderDetail
             {
                 var logInfo = $"{locationId}/{partnerId}/{userId}//";
 
-                // The tag is used as a regex pattern and may match anywhere in the value, not only
-                // at the start.
-                this.properties = allProperties.Where(x => x.StringValue != null && Regex.IsMatch(x.StringValue, logInfo) && x.OperationDetailId == null)
+                // The tag must appear at the start of the value.
+                this.properties = allProperties.Where(x => x.StringValue != null && x.StringValue.StartsWith(logInfo, StringComparison.Ordinal) && x.OperationDetailId == null)
                                                .Select(x =>
                                                        {
                                                            AfterPropertyCommit(x);
