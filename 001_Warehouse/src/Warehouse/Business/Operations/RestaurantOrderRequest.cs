@@ -83,7 +83,7 @@ namespace Warehouse.Business.Operations
             {
                 // Header properties are kept only if their StringValue matches this location,
                 // partner and user, and they have no detail id.
-                string pattern = string.Format("^{0}-{1}:{2}$", this.locationId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.partnerId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.userId.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+                string pattern = string.Format("^{0}-{1}:{2}:", this.locationId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.partnerId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.userId.ToString((IFormatProvider)CultureInfo.InvariantCulture));
                 operationPropertyList = OperationProperty.GetAll(new OperationType?(this.operationType), new long?(this.id));
                 this.properties = operationPropertyList.Where<OperationProperty>((Func<OperationProperty, bool>)(property => property.StringValue != null && Regex.IsMatch(property.StringValue, pattern) && !property.OperationDetailId.HasValue)).Select<OperationProperty, OperationProperty>(property => this.AfterPropertyLoad(property)).ToList<OperationProperty>();
             }
@@ -116,7 +116,7 @@ namespace Warehouse.Business.Operations
         public override void BeforePropertyCommit(OperationProperty property)
         {
             // The tag is built from the same ids as the load filter in LoadProperties.
-            string str = string.Format("^{0}-{1}:{2}$", this.locationId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.partnerId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.userId.ToString((IFormatProvider)CultureInfo.InvariantCulture));
+            string str = string.Format("{0}-{1}:{2}", this.locationId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.partnerId.ToString((IFormatProvider)CultureInfo.InvariantCulture), this.userId.ToString((IFormatProvider)CultureInfo.InvariantCulture));
             // A null value still gets the tag, so it can be matched later.
             if (property.StringValue == null)
                 property.StringValue = str + ":";
@@ -125,13 +125,13 @@ namespace Warehouse.Business.Operations
         }
 
         /// <summary>
-        /// Removes a leading "digits-digits:" part. "5-12:3:abc" becomes "3:abc".
+        /// Removes the leading "digits-digits:digits:" tag. "5-12:3:abc" becomes "abc".
         /// </summary>
         public override void AfterPropertyCommit(OperationProperty property)
         {
             if (property.StringValue == null)
                 return;
-            property.StringValue = Regex.Replace(property.StringValue, "^\\d+-\\d+:", "");
+            property.StringValue = Regex.Replace(property.StringValue, "^\\d+-\\d+:\\d+:", "");
         }
 
         /// <summary>
