@@ -47,9 +47,9 @@ namespace Warehouse.Business.Suggestion
 					Translator.GetString("Bar kod:"), barcode
 				));
 
-			// The item code takes precedence over the catalog value; the catalog is used only when
-			// the code is null.
-			var catalog = operDetail?.ItemCode ?? operDetail?.ItemCatalog;
+			// The catalog value takes precedence over the item code; the code is used only when
+			// the catalog is null.
+			var catalog = operDetail?.ItemCatalog ?? operDetail?.ItemCode;
 
 			if (!string.IsNullOrWhiteSpace(catalog))
 			{
