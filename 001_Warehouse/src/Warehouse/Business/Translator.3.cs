@@ -108,7 +108,7 @@ namespace Warehouse.Business
 
 		public static string GetPluralString(string singleMsg, string pluralMsg, int number)
 		{
-			return translationProvider.GetPluralString(singleMsg, pluralMsg, number);
+			return translationProvider?.GetPluralString(singleMsg, pluralMsg, number) ?? (number == 1 ? singleMsg : pluralMsg);
 		}
 
 		public static ITranslationProvider GetHelper()
