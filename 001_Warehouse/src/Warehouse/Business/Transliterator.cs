@@ -45,8 +45,8 @@ namespace Warehouse.Business
                 return;
 
             // Only the properties of collection elements are visited. An element that is itself a
-            // string goes through the object overload, so its own properties are visited and its
-            // text is never transliterated. There is no guard against cycles, so an object
+            // string is transliterated in place when the collection is a writable list, and is
+            // skipped otherwise. There is no guard against cycles, so an object
             // reachable from itself recurses until the stack overflows.
             foreach (var property in obj.GetType().GetProperties())
             {
@@ -69,8 +69,23 @@ namespace Warehouse.Business
                     var collection = value as IEnumerable;
                     if (collection != null)
                     {
-                        foreach (var element in collection)
-                            Transliterate(element);
+                        var list = collection as IList;
+                        if (list != null && !list.IsReadOnly)
+                        {
+                            for (int i = 0; i < list.Count; i++)
+                            {
+                                if (list[i] is string)
+                                    list[i] = Transliterate((string)list[i]);
+                                else
+                                    Transliterate(list[i]);
+                            }
+                        }
+                        else
+                        {
+                            foreach (var element in collection)
+                                if (!(element is string))
+                                    Transliterate(element);
+                        }
                     }
                 }
             }
