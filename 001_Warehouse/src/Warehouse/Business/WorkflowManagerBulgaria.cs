@@ -204,7 +204,7 @@ namespace Warehouse.Business
         {
             if (resourceName == CashReceiptBase.ResourceNameBgNoSupto)
             {
-                return CashReceiptBase.ResourceNameBgFull;
+                return CashReceiptBase.ResourceNameBgNoSupto;
             }
 
             return base.ResolveResourceName(resourceName);

@@ -402,5 +402,23 @@ namespace Warehouse.Business
 
             return base.TryGetReceiptTitleString(orderTitle, device, out title);
         }
+
+        /// <summary>
+        /// Resolve send receipt resource name in specific translation
+        /// </summary>
+        /// <param name="resourceName">The receipt resource name</param>
+        /// <returns>
+        /// Resolved resource name
+        /// </returns>
+        public override String ResolveResourceName(String resourceName)
+        {
+            // With SUPTO support the receipt carries the SUPTO lines.
+            if (resourceName == Warehouse.Hardware.Obrarix.Receipts.CashReceiptBase.ResourceNameBgNoSupto)
+            {
+                return Warehouse.Hardware.Obrarix.Receipts.CashReceiptBase.ResourceNameBgFull;
+            }
+
+            return base.ResolveResourceName(resourceName);
+        }
     }
 }
