@@ -93,7 +93,7 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
             receipt.ECRReceiptID = registration.ReceiptCode + (receipt.ReceiptId).ToString();
             // TryGetReceiptCounters parses this layout back, so changes to it must keep the
             // tab-separated RC/OP/DC/DATE fields in step with that regex.
-            receipt.Description = $"RC: {registration.ReceiptCode}{receipt.ReceiptId}\tOP: {dailyCounter}\tDC: {zNum}\tDATE: {sale.TimeStamp}";
+            receipt.Description = $"RC: {registration.ReceiptCode}{receipt.ReceiptId}\tOP: {dailyCounter}\tDC: {zNum}\tDATE: {sale.TimeStamp:HH':'mm':'ss}";
 
             // Counters are persisted only when the day rolls over, because the daily counter is
             // derived from ReceiptId and needs no per-receipt save.
@@ -114,7 +114,7 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
 
         public static DateTime GetZReportDate(int zNum)
         {
-            if (zNum > 10_000_000 && zNum < 99_999_999)
+            if (zNum >= 100_000 && zNum <= 999_999)
             {
                 return DateTime.ParseExact(zNum.ToString(System.Globalization.CultureInfo.InvariantCulture), "yyMMdd", null, System.Globalization.DateTimeStyles.AssumeLocal);
             }
