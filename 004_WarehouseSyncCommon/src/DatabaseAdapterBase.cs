@@ -284,7 +284,7 @@ namespace Warehouse.Sync.Common
                         operationPendingCreating[string.Format("{0}-{1}-{2}", item.Value1, item.Value2, item.Value3)] = item;
             }
 
-            // Longer prefixes must be tested before "@@", but "@@" comes first in this chain, and
+            // Longer prefixes must be tested before "@@", so "@@" comes last in this chain, and
             // each Try method checks its own format.
             const string operationResultsPrefix = "@@";
             const string operationInsertSwitchDetailPrefix = "@@D";
@@ -298,15 +298,7 @@ namespace Warehouse.Sync.Common
             {
                 string message = item.Message;
 
-                if (message.StartsWith(operationResultsPrefix))
-                {
-                    // A false result means the entry is malformed, so it is deleted. A true result
-                    // means it was queued or belongs to a non-local location, and it stays in the
-                    // log.
-                    if (!TryProcessOperationResultRequest(message, item.Id))
-                        itemsToDelete.Add(item.Id);
-                }
-                else if (message.StartsWith(operationInsertSwitchDetailPrefix))
+                if (message.StartsWith(operationInsertSwitchDetailPrefix))
                 {
                     if (!TryProcessOperationSwitchDocumentDetailRequest(message, item.Id))
                         itemsToDelete.Add(item.Id);
@@ -329,6 +321,14 @@ namespace Warehouse.Sync.Common
                 else if (message.StartsWith(operationLocationManagementChangesPrefix))
                 {
                     if (!TryProcessOperationLocationManagementChangeRequest(message, item.Id))
+                        itemsToDelete.Add(item.Id);
+                }
+                else if (message.StartsWith(operationResultsPrefix))
+                {
+                    // A false result means the entry is malformed, so it is deleted. A true result
+                    // means it was queued or belongs to a non-local location, and it stays in the
+                    // log.
+                    if (!TryProcessOperationResultRequest(message, item.Id))
                         itemsToDelete.Add(item.Id);
                 }
             }
@@ -413,7 +413,7 @@ namespace Warehouse.Sync.Common
                 return false;
 
             // format: <operationResultsPrefix><operation type>|<operation number>|<location id>[|<user id>]
-            string[] strings = message.Substring(4).Split('|');
+            string[] strings = message.Substring(2).Split('|');
             long locId;
             if (strings.Length < 3 || !long.TryParse(strings[2], out locId) || locId <= 0)
                 return false;
@@ -501,7 +501,7 @@ namespace Warehouse.Sync.Common
             if (processedInternalLogEntries.Contains(itemId))
                 return true;
 
-            Match match = Regex.Match(message, @"^@@P(\d+)\|(\d+)\|(\d+)$");
+            Match match = Regex.Match(message, @"^@@P(\d+)\|(\d+)\|(\d+)\|(.+)$");
             if (!match.Success)
                 return false;
 
@@ -542,7 +542,7 @@ namespace Warehouse.Sync.Common
                 return false;
 
             // The latest request for an operation id replaces earlier ones.
-            operationInvoiceDetailChanges[opId] = new ObjectsContainer<string, long>(match.Groups[5].Value, itemId);
+            operationInvoiceDetailChanges[opId] = new ObjectsContainer<string, long>(match.Groups[3].Value, itemId);
 
             processedInternalLogEntries.Add(itemId);
 
@@ -554,7 +554,7 @@ namespace Warehouse.Sync.Common
             if (processedInternalLogEntries.Contains(itemId))
                 return true;
 
-            Match match = Regex.Match(message, @"^@@OD(\d+)\|(\d+)$");
+            Match match = Regex.Match(message, @"^@@OD(\d+)\|(\d+)\|(\d+)$");
             if (!match.Success)
                 return false;
 
