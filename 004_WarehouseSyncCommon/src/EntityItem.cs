@@ -155,7 +155,7 @@ namespace Warehouse.Sync.Common
                     if (dateFieldObjValue != null)
                     {
                         dateFieldValue =
-                            dateFieldObjValue.HasValues
+                            dateFieldObjValue.Type != JTokenType.Null
                             ? (DateTime?)dateFieldObjValue
                             : null ;
                     }
@@ -185,7 +185,7 @@ namespace Warehouse.Sync.Common
                             if (blobFieldObjValue != null)
                             {
                                 val =
-                                    blobFieldObjValue.HasValues
+                                    blobFieldObjValue.Type != JTokenType.Null
                                     ? (byte[])blobFieldObjValue
                                     : null ;
                             }
@@ -208,7 +208,7 @@ namespace Warehouse.Sync.Common
                             if (blobFieldObjValue != null)
                             {
                                 val =
-                                    blobFieldObjValue.HasValues
+                                    blobFieldObjValue.Type != JTokenType.Null
                                     ? (String)blobFieldObjValue
                                     : null ;
                             }
@@ -496,9 +496,8 @@ namespace Warehouse.Sync.Common
         {
             unchecked
             {
-                var hashCode = (this._Values != null ? this._Values.GetHashCode() : 0) ;
-                hashCode = (hashCode * 397) ^ (Table    != null ? Table.GetHashCode() : 0) ;
-                hashCode = (hashCode * 397) ^ (IdField  != null ? IdField.GetHashCode() : 0) ;
+                var hashCode = (Table != null ? Table.GetHashCode() : 0) ;
+                hashCode = (hashCode * 397) ^ (this._Values != null && IdField != null && this._Values.ContainsKey(IdField) ? IdValue.GetHashCode() : 0) ;
                 return hashCode ;
             }
         }
