@@ -388,7 +388,7 @@ namespace Warehouse.Sync.Common.GDPR
 			}
 			catch(Exception)
 			{
-				return value;
+				throw;
 			}
 		}
 
