@@ -119,8 +119,8 @@ namespace LanviTia.Activities
         {
             base.OnCreate(bundle);
 
-            // When auto-login takes over, no receiver is registered, yet OnDestroy still
-            // unregisters it; that path depends on receiver being set.
+            // When auto-login takes over, no receiver is registered, so OnDestroy skips
+            // unregistering it.
             if (AutoLoginUser()) return;
 
             receiver = new Receiver(this);
@@ -145,7 +145,8 @@ namespace LanviTia.Activities
         {
             base.OnDestroy();
             // The receiver is unregistered after base.OnDestroy has already stopped discovery.
-            UnregisterReceiver(receiver);
+            if (receiver != null)
+                UnregisterReceiver(receiver);
         }
 
         protected override void StartAdapterDiscovery()
