@@ -63,6 +63,7 @@ namespace LanviTia.Activities
 			{
 				if (BusinessDomain.RestrictionTree.HasAccess("mnuEditDevicesbtnEdit"))
 				{
+					oldDevice = device;
 					var intent = new Intent(this, typeof(EditNewDevice));
 					intent.PutExtra("deviceId", device.Id);
 					StartActivityForResult(intent, REQUEST_EDIT_ENTITY);
