@@ -85,9 +85,10 @@ namespace LanviTia.Activities
 							SelectNavigationRadioId(RADIO_FULL_LIST_ID);
 							break;
 					}
-					// The fragment is chosen from the saved setting, not the local override, so
-					// the radio and the fragment can differ when the override applies.
-					SupportFragmentManager.BeginTransaction().Add(Resource.Id.fragment_holder, GetFragmentForView()).Commit();
+					// The fragment follows the local override when it applies, so the radio and
+					// the fragment match.
+					Android.Support.V4.App.Fragment fragment = entityView == BusinessDomain.AppConfiguration.LocationsEntityView ? GetFragmentForView() : new LocationsList { ShowAllLocations = true };
+					SupportFragmentManager.BeginTransaction().Add(Resource.Id.fragment_holder, fragment).Commit();
 				});
 			}, null, 500, true);
         }
