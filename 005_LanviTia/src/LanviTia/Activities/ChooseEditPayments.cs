@@ -690,6 +690,7 @@ namespace LanviTia.Activities
 													this.RefreshModelAndAdapterInBackground();
 												});
 											});
+				return;
 			}
 
 			// Check if the payment is mutable.
