@@ -164,9 +164,9 @@ namespace LanviTia.Activities
             {
                 var lConfig = HotelLinkConfig.Addin;
 
-                // A card read switches the saved search type to Key only when Key is not among the
+                // A card read switches the saved search type to Key only when Key is among the
                 // available types and is not already selected.
-                if (!AvailableSearchTypes.Contains(HotelReservationSearchType.Key) &&
+                if (AvailableSearchTypes.Contains(HotelReservationSearchType.Key) &&
                     lConfig.LastSearchType != HotelReservationSearchType.Key)
                 {
                     lConfig.LastSearchType = HotelReservationSearchType.Key;
