@@ -1084,14 +1084,14 @@ namespace LanviTia.Activities
                         {
                             if (a.Severity == ErrorSeverity.Warning)
                             {
-                                new AlertDialog.Builder(this)
+                                RunOnUiThread(() => new AlertDialog.Builder(this)
                                     .SetMessage(a.Message)
                                     .SetPositiveButton(Translator.GetString("Yes"), (o, args) =>
                                     {
                                         DataHelper.FireAndForget(FinishDeviceSave);
                                     })
                                     .SetNegativeButton(Translator.GetString("No"), (o, args) => { })
-                                    .Show();
+                                    .Show());
                             }
                             else
                                 LongToast(a.Message);
