@@ -27,6 +27,8 @@ namespace LanviTia.Activities
 
 		private PaymentProcessor processor;
 
+		private string appliedProcessorType;
+
 		#region Widgets
 
 		#pragma warning disable 11414
@@ -242,6 +244,9 @@ namespace LanviTia.Activities
 			// programmatic call, so the stored baud rate, endpoint, location and receipt values
 			// are kept rather than replaced by the type's defaults.
 			SpnProcessorTypeItemSelected(null, null);
+			// A new processor still takes its type's defaults from the spinner's first selection event.
+			if (processor.Id <= 0)
+				appliedProcessorType = null;
 
 			#endregion
 		}
@@ -286,6 +291,11 @@ namespace LanviTia.Activities
 		private void SpnProcessorTypeItemSelected(object sender, EventArgs e)
 		{
 			string selectedType = (string)ComponentHelper.GetSelectedValue(spnProcessorType);
+
+			// A selection event for the type that is already applied changes nothing.
+			if (sender != null && selectedType == appliedProcessorType)
+				return;
+			appliedProcessorType = selectedType;
 
 			PaymentProcessorInfo pi = (
 				from p in BusinessDomain.AllPaymentProcessors
