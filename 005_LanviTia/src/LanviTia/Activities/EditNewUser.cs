@@ -156,9 +156,8 @@ namespace LanviTia.Activities
             if (Intent.HasExtra("userId"))
                 user = User.Cache.GetById(Intent.GetLongExtra("userId", 1L));
             // On restore, only the spinner and the ids come back from the bundle, and the return
-            // skips the user field setup. The password handlers are not attached on this path, so
-            // a password typed after a rotation is not saved unless passwordChanged is set
-            // elsewhere.
+            // skips the user field setup. The password handlers are attached on this path too,
+            // and passwordChanged is restored after the views in OnRestoreInstanceState.
             if (bundle != null)
             {
                 ComponentHelper.LoadState(spnAccessLevel, bundle, "spnAccessLevel", this);
@@ -167,6 +166,8 @@ namespace LanviTia.Activities
                 selectedCompanyId = bundle.GetLong("selectedCompanyId");
                 SetSelectedLocation();
                 SetSelectedPartner();
+                txtPassword1.TextChanged += (sender1, args1) => { passwordChanged = true; };
+                txtPassword2.TextChanged += (sender2, args2) => { passwordChanged = true; };
                 return;
             }
             var users = User.GetAll();
@@ -282,7 +283,14 @@ namespace LanviTia.Activities
             outState.PutLong("selectedLocationId", selectedLocationId);
             outState.PutLong("selectedPartnerId", selectedPartnerId);
             outState.PutLong("selectedCompanyId", selectedCompanyId);
+            outState.PutBoolean("passwordChanged", passwordChanged);
             base.OnSaveInstanceState(outState);
+        }
+
+        protected override void OnRestoreInstanceState(Bundle savedInstanceState)
+        {
+            base.OnRestoreInstanceState(savedInstanceState);
+            passwordChanged = savedInstanceState.GetBoolean("passwordChanged");
         }
 
         /// <summary>
