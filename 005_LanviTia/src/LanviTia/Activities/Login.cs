@@ -130,7 +130,7 @@ namespace LanviTia.Activities
 
         /// <summary>
         /// Card and barcode scans both look the user up by card value on a background action,
-        /// skipping the password check and the workstation check done by the button.
+        /// skipping the password check done by the button.
         /// </summary>
         private void TryFindPartner(string value)
         {
@@ -138,7 +138,8 @@ namespace LanviTia.Activities
             {
                 var user = User.GetByCard(value);
 
-                if (user == null)
+                if (user == null || !user.IsAvailableOnWorkstation ||
+                    (action == LoginAction.ConfirmPassword && user.Id != BusinessDomain.LoggedInUser.Id))
                 {
                     LongToast(Translator.GetString("The user was not found!"));
                     return;
@@ -165,7 +166,11 @@ namespace LanviTia.Activities
         {
             // The selected position indexes users directly, which relies on the spinner being
             // filled from the same list in the same order.
-            var selUser = users[spnLOGUser.SelectedItemPosition];
+            var selPos = spnLOGUser.SelectedItemPosition;
+            if (users == null || selPos < 0 || selPos >= users.Count)
+                return;
+
+            var selUser = users[selPos];
             var user = selUser;
             var password = txtLOGPassword.Text;
 
@@ -318,7 +323,8 @@ namespace LanviTia.Activities
             // Enter from a keyboard or scanner submits the form the same way as the button.
             if (e.KeyCode == Keycode.Enter || e.KeyCode == Keycode.NumpadEnter)
             {
-                btnLOGLogin_Click(null, null);
+                if (e.Action == KeyEventActions.Up)
+                    btnLOGLogin_Click(null, null);
                 return true;
             }
 
