@@ -268,6 +268,7 @@ namespace LanviTia.Activities
 				// Waits up to 60 seconds for the sale to be written; on timeout saving stops.
 				if (!BusinessDomain.WaitForPendingOperationToComplete(detailId, 60000))
 				{
+					DismissSavingDialog();
 					return;
 				}
 
@@ -275,6 +276,7 @@ namespace LanviTia.Activities
 
 				if (saleId == null)
 				{
+					DismissSavingDialog();
 					return;
 				}
 
@@ -333,8 +335,9 @@ namespace LanviTia.Activities
 					}
 					catch (InvoiceNumberInUseException)
 					{
-						txtNumber.RequestFocus();
+						RunOnUiThread(() => txtNumber.RequestFocus());
 						LongToast(Translator.GetString("The entered document number already exists!"));
+						DismissSavingDialog();
 						return;
 					}
 					catch (HardwareErrorException ex)
@@ -353,18 +356,20 @@ namespace LanviTia.Activities
 									.SetPositiveButton(Translator.GetString("Yes"), (sender, args) => DataHelper.FireAndForget(() => SyncHelper.OpenManagement(true, true)))
 									.Show();
 							});
+							DismissSavingDialog();
 							return;
 						}
 						else
 						{
 							hardwareResponse = BusinessDomain.DeviceManager.HandleHardwareError(ex);
-							if (!hardwareResponse.Retry) return;
+							if (!hardwareResponse.Retry) { DismissSavingDialog(); return; }
 						}
 					}
 					catch (Exception ex)
 					{
 						ErrorHandling.LogException(ex);
 						LongToast(Translator.GetString("An error occurred while saving the document!"));
+						DismissSavingDialog();
 						return;
 					}
 				} while (hardwareResponse.Retry);
