@@ -594,11 +594,9 @@ namespace LanviTia.Activities
 
 					// When the location is busy with a pending operation, waits up to 60000 ms; if
 					// that wait fails the transformation link to the sales order is not written.
-					if (!BusinessDomain.CanUseLocationInOperation(sale, this.locationId, out _, out var waitMessageIfUnable)
-						&& waitMessageIfUnable != null
-						&& !BusinessDomain.WaitForPendingOperationToComplete(sale, 60000))
-						return;
-
+					if (BusinessDomain.CanUseLocationInOperation(sale, this.locationId, out _, out var waitMessageIfUnable)
+						|| waitMessageIfUnable == null
+						|| BusinessDomain.WaitForPendingOperationToComplete(sale, 60000))
 					new Transformation
 					{
 						RootOperationId = this.order.Id,
