@@ -330,6 +330,8 @@ namespace LanviTia.Activities
 			List<double> sums = new List<double>();
 
 			var res = ReportFilter.LastReportResult;
+			if (res == null)
+				return;
 			var data = res.Result;
 
 			for (int i = 0; i < data.Columns.Count; i++)
@@ -891,7 +893,7 @@ namespace LanviTia.Activities
                     settings.ToFile = true;
                     settings.CustomSaveLines = lines =>
                     {
-                        using (var tw = new StreamWriter(stream))
+                        using (var tw = new StreamWriter(stream, new UTF8Encoding(false), 1024, true))
                         {
                             foreach (var line in lines)
                             {
