@@ -182,7 +182,7 @@ namespace LanviTia
                 return;
             }
 
-            Guid groupId = Guid.Parse(currentActivity.ProxyCallResultData.GetStringExtra("groupId"));
+            Guid.TryParse(currentActivity.ProxyCallResultData.GetStringExtra("groupId"), out Guid groupId);
             groupDescription = profile.Groups.FirstOrDefault(g => g.Id == groupId);
 
             string replicaDescriptionJSON = currentActivity.ProxyCallResultData.GetStringExtra("replicaDescription");

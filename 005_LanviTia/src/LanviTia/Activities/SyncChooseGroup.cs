@@ -204,6 +204,7 @@ namespace LanviTia.Activities
 			// Restoring the last group Id keeps the spinner's restore selection from triggering a
 			// reset through Load.
 			lastSelectedGroupDescription = savedInstanceState.GetString("lastSelectedGroupDescription");
+			ReapplyGroupRestrictions(groupDescriptions?.FirstOrDefault(d => d.Id.ToString() == lastSelectedGroupDescription));
 			OnChkReadOnlyModeOnCheckedChange(null, null);
 			OnChkLocalDataOnlyOnCheckedChange(null, null);
 			OnChkOptimizeOnCheckedChange(null, null);
@@ -214,9 +215,14 @@ namespace LanviTia.Activities
 
 		private void SpnGroupOnItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
 		{
-			// Programmatic calls pass null args, so they act on the first group; this throws if
-			// the profile has no initialized groups.
-			GroupDescription description = groupDescriptions[e?.Position ?? 0];
+			// Programmatic calls pass null args, so they act on the first group; nothing is loaded
+			// if the profile has no initialized groups.
+			int position = e?.Position ?? 0;
+			if (position < 0 || position >= groupDescriptions.Length)
+			{
+				return;
+			}
+			GroupDescription description = groupDescriptions[position];
 			string current = description.Id.ToString();
 			// Re-selecting the same group, or the spinner re-firing after a restore, must not
 			// reset the user's edits with defaults.
@@ -232,6 +238,37 @@ namespace LanviTia.Activities
 					OptimizeAvailable = description?.Services?.FirstOrDefault(s => s.Type == ServiceType.DatabaseOptimizer)?.IsEnabled == true
 				});
 		}
+
+		private void ReapplyGroupRestrictions(GroupDescription description)
+		{
+			if (description == null)
+			{
+				return;
+			}
+			chkOptimize.Visibility = description.Services?.FirstOrDefault(s => s.Type == ServiceType.DatabaseOptimizer)?.IsEnabled == true ? ViewStates.Visible : ViewStates.Gone;
+			switch (description.Access)
+			{
+				case GroupAccessLevel.Administrator:
+				case GroupAccessLevel.Manager:
+				case GroupAccessLevel.ReadWrite:
+					break;
+				case GroupAccessLevel.LocalDataOnly:
+					chkLocalDataOnly.Checked = true;
+					chkLocalDataOnly.Enabled = false;
+					break;
+				case GroupAccessLevel.ReadOnlyLocalDataOnly:
+					chkReadOnlyMode.Checked = true;
+					chkReadOnlyMode.Enabled = false;
+					chkLocalDataOnly.Checked = true;
+					chkLocalDataOnly.Enabled = false;
+					break;
+				default:
+					chkReadOnlyMode.Checked = true;
+					chkReadOnlyMode.Enabled = false;
+					break;
+			}
+		}
+
 		private void Load(GroupDescription groupDescription, ReplicaDescription replica)
 		{
 			chkReadOnlyMode.Checked = replica.Mode == ReplicationMode.ReadOnly;
