@@ -389,9 +389,9 @@ namespace LanviTia.Activities
                 bool error = asyncDeleteGroup.Error;
                 string errorMessage = asyncDeleteGroup.TryGetErrorMessage();
 
-                // Common errors are handled by SyncHelper and the method returns early, without
-                // dismissing the progress dialog or refreshing the list.
-                if (SyncHelper.HandleCommonError(errorMessage)) return;
+                // Common errors are handled by SyncHelper and the method returns early, after
+                // dismissing the progress dialog but without refreshing the list.
+                if (SyncHelper.HandleCommonError(errorMessage)) { RunOnUiThread(() => progressDialog.Dismiss()); return; }
                 if (errorMessage != null || error)
                 {
                     RunOnUiThread(() =>
