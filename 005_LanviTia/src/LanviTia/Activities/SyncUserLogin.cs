@@ -135,9 +135,9 @@ namespace LanviTia.Activities
 								}
 								break;
 
-							// Other errors leave inputNeeded as it was, so the loop stops after
-							// the toast unless an earlier prompt set it.
+							// Other errors clear inputNeeded, so the loop stops after the toast.
 							default:
+								inputNeeded = false;
 								RunOnUiThread(() =>
 								{
 									ApplicationDomain.HideBackgroundActionDialog();
