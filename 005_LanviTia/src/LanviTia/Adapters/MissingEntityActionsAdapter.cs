@@ -60,13 +60,18 @@ namespace LanviTia.Adapters
 			var title = convertView.FindViewById<TextView>(Resource.Id.textViewTitle);
 			title.Text = action.Title;
 
-			// The subtitle is only made visible here and never hidden again, so a recycled view
-			// can keep a subtitle from an earlier row.
+			// The subtitle is cleared when there is no long value, so a recycled view does not
+			// keep a subtitle from an earlier row.
 			if (!string.IsNullOrEmpty(action.LongValue))
 			{
 				title = convertView.FindViewById<TextView>(Resource.Id.subtitle);
 				title.Text = action.LongValue;
 				title.Visibility = ViewStates.Visible;
+			}
+			else
+			{
+				var subtitle = convertView.FindViewById<TextView>(Resource.Id.subtitle);
+				subtitle.Text = string.Empty;
 			}
 
 			var elements = convertView.FindViewById<LinearLayout>(Resource.Id.valuesList);
