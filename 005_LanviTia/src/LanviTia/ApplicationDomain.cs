@@ -492,13 +492,13 @@ namespace LanviTia
                 return;
             }
 
-            // Blocks the calling print thread until the user taps OK. This must never be raised on
+            // Blocks the calling print thread until the dialog closes. This must never be raised on
             // the UI thread, because the dialog is posted to that same thread and would never be
             // shown.
             if (e.PauseRequested)
             {
-                // There is no timeout and no cancel path. If the dialog is dismissed any way other
-                // than OK, the printing thread stays blocked.
+                // There is no timeout. Dismissing the dialog in any way, OK included, releases the
+                // printing thread.
                 ManualResetEvent wait = new ManualResetEvent(false);
 
                 activity.RunOnUiThread(() =>
@@ -506,7 +506,7 @@ namespace LanviTia
                     new AlertDialog.Builder(activity).SetPositiveButton(Translator.GetString("OK"), (obj, a) =>
                     {
                         wait.Set();
-                    }).SetMessage(Translator.GetString("Proceed with next receipt?")).Show();
+                    }).SetMessage(Translator.GetString("Proceed with next receipt?")).Show().DismissEvent += (s, a) => wait.Set();
                 });
 
                 wait.WaitOne();
@@ -917,7 +917,7 @@ namespace LanviTia
         }
 
         /// <summary>
-        /// Blocks the device thread until the user picks a button. Retry is false unless the Retry
+        /// Blocks the device thread until the dialog closes. Retry is false unless the Retry
         /// button is chosen, and with no current activity the handler returns at once without
         /// retry.
         /// </summary>
@@ -1007,12 +1007,11 @@ namespace LanviTia
                         });
                     }
 
-                    alert.Show();
+                    alert.Show().DismissEvent += (s, a) => syncEnd.Set();
                 });
 
-                // There is no timeout, and the dialog is cancelable by default. Dismissing it
-                // without tapping a button leaves this thread blocked, and the same happens if the
-                // posted callback never runs.
+                // There is no timeout. Dismissing the dialog in any way releases this thread, but it
+                // stays blocked if the posted callback never runs.
                 syncEnd.WaitOne();
 
                 if (backgroundActionDialogWasRunning)
