@@ -51,6 +51,11 @@ public abstract class Layout : Java.Lang.Object
 
 	public int GetLineTop (int line) => (int) (LineHeight * line);
 
+	public int LineCount => lines.Count;
+
+	/// <summary>A line's width without its trailing spaces.</summary>
+	public float GetLineWidth (int line) => Paint.MeasureText (lines [line].TrimEnd ());
+
 	void Wrap (string paragraph)
 	{
 		if (paragraph.Length == 0 || Width <= 0) {

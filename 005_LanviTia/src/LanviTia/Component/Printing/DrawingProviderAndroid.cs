@@ -87,7 +87,7 @@ namespace LanviTia.Component.Printing
                 y1 = Math.Round(y1);
                 y2 = Math.Round(y2);
             }
-            var paint = new Android.Graphics.Paint {Color = ComponentHelper.ToAndroidColor(color)};
+            var paint = new Android.Graphics.Paint {Color = ComponentHelper.ToAndroidColor(color), StrokeWidth = (float)(thickness * this.drawingScaleX)};
             this.canvas.DrawLine((float)x1, (float)y1, (float)x2, (float)y2, paint);
         }
 
@@ -205,9 +205,9 @@ namespace LanviTia.Component.Printing
             this.canvas.Save();
             if (clip)
             {
-                // The clip is set before the translate, so it covers the area from the canvas
-                // origin to the text's width and height.
-                this.canvas.ClipRect(0f, 0f, (float) w, (float) h);
+                // The clip is set before the translate, so it is given in canvas coordinates
+                // covering the text's position, width and height.
+                this.canvas.ClipRect((float) x, (float) y, (float) (x + w), (float) (y + h));
             }
             this.canvas.Translate((float)x, (float)y);
             layoutReq.Draw(this.canvas);
@@ -262,8 +262,15 @@ namespace LanviTia.Component.Printing
                 .SetLineSpacing(0, 1f)
                 .SetIncludePad(false)
                 .Build();
+            double measuredWidth = layoutReq.Width;
+            if (!(width > 0))
+            {
+                measuredWidth = 0;
+                for (int i = 0; i < layoutReq.LineCount; i++)
+                    measuredWidth = Math.Max(measuredWidth, layoutReq.GetLineWidth(i));
+            }
             // The size is divided by density to turn it back into the dp units the document uses.
-            return new SizeD(layoutReq.Width/density, layoutReq.Height/density);
+            return new SizeD(measuredWidth/density, layoutReq.Height/density);
         }
 
         #region IDisposable Implementation
