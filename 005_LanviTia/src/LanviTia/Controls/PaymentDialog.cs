@@ -162,9 +162,9 @@ namespace LanviTia.Controls
 					// Options are read only from visible checkboxes, so a hidden box never
 					// contributes its Checked state.
 					var useAdvances = chkUseAdvances.Visibility == ViewStates.Visible && chkUseAdvances.Checked;
-					// This mirrors the checkbox handler, so the required amount matches what the
-					// dialog showed.
-					var totalToPay = useAdvances ? Math.Max(0, balance - advances.Sum(p => p.Quantity)) : operation.TotalPlusVAT;
+					// With advances this mirrors the checkbox handler; without them the required
+					// amount is the balance left after saved payments.
+					var totalToPay = useAdvances ? Math.Max(0, balance - advances.Sum(p => p.Quantity)) : balance;
 					var printInvoice = chkPrintInvoice.Visibility == ViewStates.Visible && chkPrintInvoice.Checked;
 
 					// Only sales are validated. Underpayment is rejected when configuration
