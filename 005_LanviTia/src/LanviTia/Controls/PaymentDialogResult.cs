@@ -155,10 +155,8 @@ namespace LanviTia.Controls
         /// </summary>
         public bool PrintPayments(IList<Payment> payments, Operation operation = null, bool deletePaymentsOnHardwareError = true)
         {
-            // A cash receipt is printed by default unless the operation forbids it.
-            FinalizeAction printerAction = (operation == null || operation.AllowCashReceipt)
-                ? FinalizeAction.PrintCashReceipt
-                : FinalizeAction.NoAction;
+            // A cash receipt is printed only when requested.
+            FinalizeAction printerAction = FinalizeAction.NoAction;
 
             if (PrintCashReceipt)
             {
