@@ -315,7 +315,7 @@ namespace LanviTia.Fragments
 						return;
 
 					location = Location.Cache.GetById(locationId);
-					var view = this.locations.First(t => (int)t.Tag == entity.EntityId);
+					var view = this.locations.First(t => (long)t.Tag == entity.EntityId);
 					view.Text = location.Name;
 					break;
 			}
@@ -487,8 +487,11 @@ namespace LanviTia.Fragments
 										Entity.Delete(locationsGrid.Id);
 
 									Entity.Delete(entity.Id);
-									this.locations.Remove(view);
-									this.relativeLayoutLocations.RemoveView(view);
+									this.Activity.RunOnUiThread(() =>
+									{
+										this.locations.Remove(view);
+										this.relativeLayoutLocations.RemoveView(view);
+									});
 									break;
 								case Resource.Id.menuMakeGroup:
 									// Turning a table into a group is refused while it has
@@ -503,13 +506,16 @@ namespace LanviTia.Fragments
 									// SetButtonIconAndText.
 									entity.Type = "LocationGroup";
 									entity.CommitChanges();
-									view.SetTag(Resource.Id.tagKeyIsLocationGroup, true);
-									view.Background.SetColorFilter(ComponentHelper.GetColorFromResource(this.Context, Resource.Color.restaurant_location_group_background), PorterDuff.Mode.SrcAtop);
-									view.SetTextColor(ComponentHelper.GetColorFromResource(this.Context, Resource.Color.restaurant_location_group_foreground));
+									this.Activity.RunOnUiThread(() =>
+									{
+										view.SetTag(Resource.Id.tagKeyIsLocationGroup, true);
+										view.Background.SetColorFilter(ComponentHelper.GetColorFromResource(this.Context, Resource.Color.restaurant_location_group_background), PorterDuff.Mode.SrcAtop);
+										view.SetTextColor(ComponentHelper.GetColorFromResource(this.Context, Resource.Color.restaurant_location_group_foreground));
 
-									Drawable d = ContextCompat.GetDrawable(this.Context, Resource.Drawable.ic_location_group);
-									d.SetColorFilter(ComponentHelper.GetColorFromResource(this.Context, Resource.Color.restaurant_location_group_foreground), PorterDuff.Mode.SrcAtop);
-									view.SetCompoundDrawablesWithIntrinsicBounds(null, null, null, d);
+										Drawable d = ContextCompat.GetDrawable(this.Context, Resource.Drawable.ic_location_group);
+										d.SetColorFilter(ComponentHelper.GetColorFromResource(this.Context, Resource.Color.restaurant_location_group_foreground), PorterDuff.Mode.SrcAtop);
+										view.SetCompoundDrawablesWithIntrinsicBounds(null, null, null, d);
+									});
 									break;
 							}
 						}, waitBeforeMessage: 500);
