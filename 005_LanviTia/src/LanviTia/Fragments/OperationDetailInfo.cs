@@ -691,7 +691,7 @@ internal class OperationDetailInfo : BaseFragment
             modifiers.Add(new(null, null)); // add custom note
 
             // Split comma separated modifiers, we will compare them by name
-            var selectedStrings = note.Split(',').ToList();
+            var selectedStrings = (note ?? string.Empty).Split(',').ToList();
 
             // Show dialog on UI thread
             activity.RunOnUiThread(() =>
@@ -724,14 +724,13 @@ internal class OperationDetailInfo : BaseFragment
                     checkBox.CheckedChange += ModifierCheckedChange;
                     mainLayout.AddView(checkBox);
                     modifierCheckBoxes.Add(checkBox);
-                    // Only the first unmatched string is put back into the note box; any others
-                    // are dropped when OK is pressed.
+                    // The unmatched strings are put back into the note box, joined by commas.
                     selectedStrings.Remove(member);
                 }
 
                 modifierEditText = new EditText(activity)
                 {
-                    Text = selectedStrings.Count > 0 ? selectedStrings[0] : string.Empty,
+                    Text = selectedStrings.Count > 0 ? string.Join(",", selectedStrings) : string.Empty,
                     Hint = Translator.GetString("Add note...")
                 };
                 mainLayout.AddView(modifierEditText);
