@@ -55,8 +55,8 @@ namespace LanviTia.Reporting
             {
                 var today = DateTime.Today;
                 // Invalid ranges fall back to the previous calendar month. For example, on 15
-                // March the start is 15 February moved back 14 days, giving 1 February.
-                startDate = today.AddMonths(-1).AddDays(1 - today.Day);
+                // March the start is 1 March moved back a month, giving 1 February.
+                startDate = today.AddDays(1 - today.Day).AddMonths(-1);
                 // Subtracting today's day number lands on the last day of the previous month. For
                 // example, 15 March gives 28 or 29 February.
                 endDate = today.AddDays(-today.Day);
