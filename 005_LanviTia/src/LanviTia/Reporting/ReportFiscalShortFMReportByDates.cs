@@ -37,7 +37,7 @@ namespace LanviTia.Reporting
             if (!dataFilter.IsValid || dateTime == DateTime.MinValue || dateTime2 == DateTime.MinValue || dateTime > dateTime2)
             {
                 DateTime today = DateTime.Today;
-                dateTime = today.AddMonths(-1).AddDays(1 - today.Day);
+                dateTime = today.AddDays(1 - today.Day).AddMonths(-1);
                 dateTime2 = today.AddDays(-today.Day);
             }
             ExecuteReport(delegate (ICashReceiptPrinterController cashReceiptDriver)
