@@ -101,7 +101,7 @@ namespace LanviTia.Sync
 					    isStarted = false;
 
 					    StatusNotification(Translator.GetString("Disconnected"));
-					    StopSelf(NOTIFICATION_ID_SERVICE);
+					    StopSelf();
                     }
 					break;
 				case SyncClientStatus.Connecting:
