@@ -104,6 +104,7 @@ namespace LanviTia
               dialog.Dismiss();
               sync.Set();
             });
+          dialog.SetCancelable(false);
           dialog.Show();
         });
       // Only the OK button sets the event; the dialog has no other path that releases this wait.
@@ -137,7 +138,7 @@ namespace LanviTia
         cont.Orientation = Orientation.Vertical;
         cont.AddView(input);
 
-        new AlertDialog.Builder(currentActivity).SetTitle(Translator.GetString("Confirmation Code Required")).SetView(cont).SetPositiveButton(Translator.GetString("OK"), (object s, DialogClickEventArgs a) =>
+        new AlertDialog.Builder(currentActivity).SetTitle(Translator.GetString("Confirmation Code Required")).SetCancelable(false).SetView(cont).SetPositiveButton(Translator.GetString("OK"), (object s, DialogClickEventArgs a) =>
         {
           dialogConfirmationCode = input.Text;
           ret = true;
