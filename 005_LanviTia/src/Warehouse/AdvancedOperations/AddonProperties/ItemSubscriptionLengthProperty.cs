@@ -63,16 +63,16 @@ namespace Warehouse.AdvancedOperations.AddonProperties {
                         case LengthTypes.Weeks:     property.DateValue = date.AddDays(7 * (NumberValue ?? 1));      break;
                         case LengthTypes.Months:    property.DateValue = date.AddMonths((int)(NumberValue ?? 1));   break;
                         case LengthTypes.Years:     property.DateValue = date.AddYears((int)(NumberValue ?? 1));    break;
-                        // Walks back to the current culture's first weekday and adds 6. With
+                        // Walks back to the current culture's first weekday and adds 7 (the start of the next week). With
                         // Monday first, a Wednesday gives the following Sunday.
                         case LengthTypes.EndOfThisWeek:
                             var d = date;
                             while (d.DayOfWeek != System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek)
                                 d = d.AddDays(-1);
-                            property.DateValue = d.AddDays(6);
+                            property.DateValue = d.AddDays(7);
                             break;
-                        case LengthTypes.EndOfThisMonth:    property.DateValue = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)); break;
-                        case LengthTypes.EndOfThisYear:     property.DateValue = new DateTime(date.Year, 12, 31);   break;
+                        case LengthTypes.EndOfThisMonth:    property.DateValue = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month)).AddDays(1); break;
+                        case LengthTypes.EndOfThisYear:     property.DateValue = new DateTime(date.Year, 12, 31).AddDays(1);   break;
                         case LengthTypes.SelectedEndDate:   property.DateValue = DateValue;  break;
                     }
                     // Example: a start of 14.10.20 00:00 with a length of 1 day gives 15.10.20
