@@ -222,6 +222,8 @@ namespace Warehouse.AdvancedOperations.HotelLink
 				payment.TransactionNumber = COMPLETION_PREFIX + transactionId;
 				payment.CommitChanges(true);
 
+				try
+				{
 				var user = User.Cache.GetById(sale.LoggedInUserId);
 				string table = "Tbl " + (Location.Cache.GetById(sale.ChildLocationId ?? 0)?.Name ?? "1") + "/1";
 				string guests = string.Format("Gst {0}", numberOfPeople);
@@ -254,6 +256,11 @@ namespace Warehouse.AdvancedOperations.HotelLink
 				            // This is the footer
 				            + Str.AlignCenter(string.Format("{0} Check Closed", user.Code), 32, '-') + "\n"
 				            + Str.AlignCenter(now.ToString("MM/dd/yy HH:mm:ss"), 32, '-') + "\n");
+				}
+				catch (Exception receiptEx)
+				{
+					ErrorHandling.LogException(receiptEx);
+				}
 
 				payment.ParentOperation = sale;
 				return true;
@@ -433,9 +440,9 @@ namespace Warehouse.AdvancedOperations.HotelLink
 			StopAutoPing();
 			// Frame layout: terminal id padded to 9 with zeros, system id padded to 16, STX, FS, a
 			// two-digit frame counter, a space, the body, then ETX. The response regexes expect
-			// this same 9-digit plus 16-character header. The frame counter is not wrapped, so
-			// past 99 it grows to three digits.
-			message = string.Format("{0}{1}{2}{3}{4} {5}{6}", TERMINAL_ID.PadLeft(9, '0'), SYSTEM_ID.PadRight(16), STX, FS, (frame++).ToString().PadLeft(2, '0'), message, ETX);
+			// this same 9-digit plus 16-character header. The frame counter wraps after 99, so
+			// it always stays two digits.
+			message = string.Format("{0}{1}{2}{3}{4} {5}{6}", TERMINAL_ID.PadLeft(9, '0'), SYSTEM_ID.PadRight(16), STX, FS, (frame++ % 100).ToString().PadLeft(2, '0'), message, ETX);
 			List<byte> messageBytes = encoding.GetBytes(message).ToList();
 			// The checksum is the byte sum of everything from the terminal id through ETX, taken
 			// before SOH is inserted, so SOH is never counted. It is sent as uppercase hex padded
