@@ -173,11 +173,11 @@ namespace Warehouse.AdvancedOperations.HotelLink
                     var detail = new Dictionary<string, object>
                     {
                         {"Name", saleDetail.ItemName},
-                        {"UnitCount", (int)saleDetail.Quantity},
+                        {"UnitCount", saleDetail.Quantity % 1 == 0 ? (int)saleDetail.Quantity : 1},
                         {
                             "UnitCost", new Dictionary<string, object>
                             {
-                                {"Amount", saleDetail.PriceOutPlusVAT},
+                                {"Amount", saleDetail.Quantity % 1 == 0 ? saleDetail.PriceOutPlusVAT : saleDetail.PriceOutPlusVAT * saleDetail.Quantity},
                                 {"Currency", Currency.Default.Name},
                                 {"Tax", saleDetail.VatPercent / 100},
                             }
@@ -273,16 +273,16 @@ namespace Warehouse.AdvancedOperations.HotelLink
                     sale.LoadDetails(false);
                     foreach (SaleDetail saleDetail in sale.Details)
                     {
-                        // The cast drops any fraction of the quantity, so 2.5 units are sent as 2.
+                        // A fractional quantity is sent as one unit costing the whole line total.
                         var item = new Dictionary<string, object>
                         {
                             {"Type", "Revenue"},
                             {"Name", saleDetail.ItemName},
-                            {"UnitCount", (int)saleDetail.Quantity},
+                            {"UnitCount", saleDetail.Quantity % 1 == 0 ? (int)saleDetail.Quantity : 1},
                             {
                                 "UnitCost", new Dictionary<string, object>
                                 {
-                                    {"Amount", saleDetail.PriceOutPlusVAT},
+                                    {"Amount", saleDetail.Quantity % 1 == 0 ? saleDetail.PriceOutPlusVAT : saleDetail.PriceOutPlusVAT * saleDetail.Quantity},
                                     {"Currency", Currency.Default.Name},
                                     {"Tax", saleDetail.VatPercent / 100},
                                 }
