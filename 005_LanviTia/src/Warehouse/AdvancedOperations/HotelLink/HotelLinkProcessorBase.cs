@@ -173,7 +173,8 @@ namespace Warehouse.AdvancedOperations.HotelLink
 			BusinessDomain.FeedbackProvider.TrackEvent("HotelLink", "Payment transferred");
 
 			if (BusinessDomain.AppConfiguration.CustomerOrdersPrinterEnabled &&
-				HotelLinkConfig.Addin.ReceiptCopies > 0)
+				HotelLinkConfig.Addin.ReceiptCopies > 0 &&
+				payment.ParentOperation != null)
 			{
 				// A clone carries the signature footer, so the stored sale keeps its own footer.
 				var guestCopy = (Sale)payment.ParentOperation.Clone();
