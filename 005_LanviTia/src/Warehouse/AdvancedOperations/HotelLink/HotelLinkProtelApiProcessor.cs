@@ -248,6 +248,8 @@ namespace Warehouse.AdvancedOperations.HotelLink
 				}
 			}
 
+			var completedPayments = new List<Payment>();
+
 			foreach (var payment in sale.Payments)
 			{
 				if (payment.Id <= 0 || payment.Mode != PaymentMode.Credit)
@@ -275,10 +277,8 @@ namespace Warehouse.AdvancedOperations.HotelLink
 							new XElement("Type", "Payment"),
 							new XElement("ResNo", reservationId)));
 
-						// Marked completed only while the request is being built, before it is
-						// sent; the mark is saved even if the send then fails.
-						payment.TransactionNumber = COMPLETION_PREFIX + reservationId;
-						payment.CommitChanges(true);
+						// Marked completed only after the server confirms the posting.
+						completedPayments.Add(payment);
 					}
 				}
 			}
@@ -323,6 +323,15 @@ namespace Warehouse.AdvancedOperations.HotelLink
 
 				// Only a response containing "Success: 0" counts as posted.
 				var result = response.Contains("Success: 0");
+
+				if (result)
+				{
+					foreach (var completed in completedPayments)
+					{
+						completed.TransactionNumber = COMPLETION_PREFIX + reservationId;
+						completed.CommitChanges(true);
+					}
+				}
 
 				return result;
 			}
