@@ -79,14 +79,13 @@ namespace Warehouse.AdvancedOperations.Operations {
 				provider.CommandTimeout *= MAX_STOCKTAKING_DETAILS;
 				progressTitleCallback(Translator.GetString("Getting used locations..."));
 				string error, warning;
-				// With global deletion, a location is kept only if it passes
-				// CanUseLocationInOperation; otherwise every location used before the date is
-				// processed.
+				// With global deletion, every location used before the date is processed;
+				// otherwise a location is kept only if it passes CanUseLocationInOperation.
 				var locationIds =
 					DataProviderExtender.GetUsedLocationIdsBefore(date)
 						.Where(
 							id =>
-								!globalDeletion ||
+								globalDeletion ||
 								BusinessDomain.CanUseLocationInOperation(new Operation { OperationType = OperationType.Any }, id, out error, out warning)).ToArray();
 				var useLots = BusinessDomain.AppConfiguration.ItemsManagementUseLots;
 				var context = TransactionContext.GetCurrent(provider);
