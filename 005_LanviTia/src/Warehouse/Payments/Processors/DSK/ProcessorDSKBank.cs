@@ -93,7 +93,7 @@ namespace Warehouse.Payments.Processors.DSK
 				}
 			});
 
-			if (result == PaymentProcessorResult.Completed)
+			if (result == PaymentProcessorResult.Cancelled)
 				payment.TransactionNumber = null;
 
 			return result;
