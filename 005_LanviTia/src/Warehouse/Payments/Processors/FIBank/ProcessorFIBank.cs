@@ -97,7 +97,7 @@ namespace Warehouse.Payments.Processors.FIBank
 				}
 			});
 
-			if (result == PaymentProcessorResult.Completed)
+			if (result == PaymentProcessorResult.Cancelled)
 				payment.TransactionNumber = null;
 
 			return result;
