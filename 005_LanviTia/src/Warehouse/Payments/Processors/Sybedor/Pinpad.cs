@@ -139,12 +139,16 @@ class Pinpad
     public Pinpad(Warehouse.Business.Devices.DeviceConnector port)
     {
         connector = port;
+        initialConnector = port;
     }
+
+    private readonly Warehouse.Business.Devices.DeviceConnector initialConnector;
 
     public virtual void Connect()
     {
         connected = false;
         cpuSerial = null;
+        connector ??= initialConnector;
         connector.Connect();
         // Gives the link a moment to settle before the reader thread starts pulling bytes.
         Thread.Sleep(100);
