@@ -280,8 +280,8 @@ namespace Warehouse.Payments.Processors.Sybedor
 
         /// <summary>
         /// Returns null if the data is malformed or runs past the end of the array, or if any value
-        /// is longer than 4096 bytes, because any exception is caught. The loop stops at the
-        /// absolute index length, not at offset plus length.
+        /// is longer than 4096 bytes, because any exception is caught. The loop stops at
+        /// offset plus length.
         /// </summary>
         public static Tlv[] DecodeTags(byte[] data, int offset, int length)
         {
@@ -294,7 +294,7 @@ namespace Warehouse.Payments.Processors.Sybedor
                 var size = 0;
                 // Parse TLV
                 int idx = offset;
-                while (idx < length)
+                while (idx < offset + length)
                 {
                     // Get tag
                     byte tlvTag = data[idx++];
