@@ -449,11 +449,11 @@ namespace Warehouse.Payments.Processors.Sybedor
         }
 
         /// <summary>
-        /// The total is amount plus service plus cashback, all in minor units.
+        /// The total is amount without tip plus service plus cashback, all in minor units.
         /// </summary>
         public int GetTotalInt()
         {
-            return GetAmountInt() + GetServiceInt() + GetAmountCashbackInt();
+            return GetAmountWithoutTipInt() + GetServiceInt() + GetAmountCashbackInt();
         }
 
         public string GetTotal()
