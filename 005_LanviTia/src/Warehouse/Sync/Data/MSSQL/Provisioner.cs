@@ -143,7 +143,7 @@ BEGIN
 		SELECT TOP 1 @new_id as [{1}], {4} FROM (
 				SELECT *, ROW_NUMBER() OVER (ORDER BY [{1}]) AS ROW_NUM
 				FROM inserted) x
-			WHERE ROW_NUM > @skip
+			WHERE ROW_NUM = @skip + 1
 
 		SET @skip = @skip + 1
 		IF @skip < @totalInserted
