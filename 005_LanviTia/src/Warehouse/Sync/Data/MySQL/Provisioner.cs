@@ -69,7 +69,7 @@ CREATE TABLE `syncdata` (
 FOR EACH ROW
 BEGIN
 DECLARE test_lock int;
-DECLARE new_id int;
+DECLARE new_id {5};
 DECLARE lock_result int;
 if (IFNULL(@DISABLE_AUTOID_TRIGER,0) <> 1) then
     -- Try to read this row. If it is being modified from another transaction an exclusive lock will
@@ -93,7 +93,7 @@ if (IFNULL(@DISABLE_AUTOID_TRIGER,0) <> 1) then
 else
     SET @LAST_AUTOID_FROM_TRIGGER = null;
 end if;
-END", table.Table, table.IdField, offset, step, triggerName));
+END", table.Table, table.IdField, offset, step, triggerName, useBigIds ? "BIGINT" : "int"));
             }
             triggerName = string.Format("{0}_insert_trigger", table.Table);
             SafeDeleteTrigger(triggerName);
