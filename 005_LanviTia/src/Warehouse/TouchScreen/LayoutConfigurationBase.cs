@@ -359,6 +359,8 @@ namespace Warehouse.TouchScreen
                     new RestrictionNode("mnuOperTouchScreenEditUI", () => Translator.GetString("Edit User Interface"), Array.Empty<RestrictionNode>()).RestrictByDefaultFor(UserAccessLevel.Operator),
                     new RestrictionNode("mnuOperTouchScreenExcludeVAT", () => Translator.GetString("Allow VAT exempt orders"), Array.Empty<RestrictionNode>()).RestrictByDefaultFor(UserAccessLevel.Operator),
                     new RestrictionNode("mnuOperTouchScreenModifiers", () => Translator.GetString("Modifiers"), Array.Empty<RestrictionNode>()),
+                    new RestrictionNode("mnuOperTouchScreenCorrections", () => Translator.GetString("Corrections"), Array.Empty<RestrictionNode>()),
+                    new RestrictionNode("mnuOperTouchScreenNewDetailCorrections", () => Translator.GetString("Corrections of new details"), Array.Empty<RestrictionNode>()),
                     new RestrictionNode("mnuOperTouchScreenCustomer", () => Translator.GetString("Customer"),
                         new RestrictionNode("mnuOperTouchScreenAddSecondOrder", () => Translator.GetString("Add another client to the same location"), Array.Empty<RestrictionNode>()),
                         new RestrictionNode("mnuOperTouchScreenSplitBill", () => Translator.GetString("Split Bill"), Array.Empty<RestrictionNode>()),
