@@ -29,8 +29,8 @@ namespace Tests.Payments
             HotelLinkUIController.Controller = chooser;
         }
 
-        /// <summary>Charges a sale of 2 x 6.50 to the reservation the search finds and returns what the stand-in logged.</summary>
-        private string ChargeSale(HotelLinkType type, HotelReservationSearchType searchType, string searchTerm, Action<HotelLinkConfig> settings)
+        /// <summary>Charges a sale of 2 (or the given quantity) x 6.50 to the reservation the search finds and returns what the stand-in logged.</summary>
+        private string ChargeSale(HotelLinkType type, HotelReservationSearchType searchType, string searchTerm, Action<HotelLinkConfig> settings, double quantity = 2)
         {
             // The hotel link's settings, as its settings page saves them: bills sent to the hotel system for the room charge payment type.
             HotelLinkConfig config = HotelLinkConfig.Addin;
@@ -48,12 +48,12 @@ namespace Tests.Payments
             Item item = new Item { Name = "Dinner", GroupId = group.Id, RetailPrice = 6.5, WholesalePrice = 6.5, MUnit = "pcs" }.CommitChanges();
             var purchase = new Purchase { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
             purchase.AddNewDetail().ItemEvaluate(new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true });
-            purchase.Details[0].Quantity = 2;
+            purchase.Details[0].Quantity = quantity;
             purchase.Commit();
             var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
             SaleDetail detail = sale.AddNewDetail();
             detail.ItemEvaluate(new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true });
-            detail.Quantity = 2;
+            detail.Quantity = quantity;
             var payment = new Payment(sale, RoomChargeTypeId, PaymentMode.Paid) { Quantity = sale.TotalPlusVAT };
             sale.Payments.Add(payment);
 
@@ -87,6 +87,19 @@ namespace Tests.Payments
             });
 
             Assert.Contains("of 13.00 on room 101 (Ana Petrova)", logged);
+        }
+
+        [Fact]
+        public void MewsChargesAWeighedQuantityInFull()
+        {
+            string logged = ChargeSale(HotelLinkType.MewsSystemsConnectorApi, HotelReservationSearchType.Guest, "Petrova", c =>
+            {
+                c.MewsServerUrl = "http://127.0.0.1:" + standIn.Ports["http"];
+                c.AccessSecret = "token";
+                c.ServiceId = "6b6a3c2e-0000-4000-8000-000000000001";
+            }, 1.5);
+
+            Assert.Contains("of 9.75 on room 101 (Ana Petrova)", logged);
         }
 
         [Fact]
