@@ -210,7 +210,7 @@ namespace Warehouse.Business.Entities
 		public void Remove(long id)
 		{
 			var collection = GetCollection();
-			foreach (var entry in collection)
+			lock (collection) foreach (var entry in collection)
 			{
 				var entity = entry.Value.Entity;
 				if (entity != null && entity.Id == id)
