@@ -393,7 +393,7 @@ namespace Warehouse.Business.Entities
          var pool = Collection;
          // Removes only the first entry with this id; other positions or thumbnails of the same
          // item stay.
-         foreach (var kvp in pool)
+         lock (pool) foreach (var kvp in pool)
          {
             var ent = kvp.Value.Entity;
             if (ent != null && ent.Id == id)
