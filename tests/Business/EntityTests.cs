@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
@@ -66,6 +67,16 @@ namespace Tests.Business
                 BusinessDomain.LoggedInUser = owner;
             }
             Assert.True(tree.HasAccess(right));
+        }
+
+        [Fact]
+        public void SavedSettingIsReadBack()
+        {
+            ConfigEntry.SaveValue("tests.flag", true, 1);
+            Assert.True(ConfigEntry.GetBoolValue("tests.flag", 1));
+
+            var entry = new ConfigEntry { Key = "tests.date", UserId = 1, DateValue = new DateTime(2024, 5, 6, 15, 30, 0) }.CommitChanges();
+            Assert.Equal(new DateTime(2024, 5, 6, 15, 30, 0), ConfigEntry.GetByName(entry.Key, 1).DateValue);
         }
 
         [Fact]
