@@ -33,5 +33,21 @@ namespace Tests.Business
             Assert.Equal(10, detail.Discount);
             Assert.Equal(18, sale.TotalPlusVAT);
         }
+
+        [Fact]
+        public void SavedPaymentAccountRuleIsReadBack()
+        {
+            var account = new PaymentAccount { Name = "Bank" }.CommitChanges();
+            var rule = new PaymentAccountRule { Name = "Bank for sales", PaymentAccount = account };
+            rule.Conditions.Add(new PriceRuleCondition(PriceRuleCondition.ConditionType.Partner, new object[] { 1L }, false));
+            rule.Conditions.Add(new PriceRuleCondition(PriceRuleCondition.ConditionType.User, new object[] { 1L }, false));
+            rule.Operations.Add(OperationType.Sale);
+            rule.CommitChanges();
+
+            PaymentAccountRule read = Assert.Single(PaymentAccountRule.GetAll(), r => r.Id == rule.Id);
+            Assert.Equal(2, read.Conditions.Count);
+            Assert.Equal(OperationType.Sale, Assert.Single(read.Operations));
+            Assert.Equal(account.Id, read.PaymentAccount.Id);
+        }
     }
 }
