@@ -42,7 +42,7 @@ namespace Warehouse.Business.CurrencyTranslation
 		/// <returns>A string value</returns>
 		protected override string GetTensSeparator()
 		{
-			return "Y";
+			return " Y ";
 		}
 	}
 }
