@@ -31,6 +31,14 @@ namespace Tests.Business
         }
 
         [Fact]
+        public void Gs1SerialEndsAtTheGroupSeparator()
+        {
+            Assert.True(GS1Info.TryParse("0104600439931256" + "21ABC123" + "\u001D" + "10LOT1", out GS1Info info));
+            Assert.Equal("ABC123", info.Serial);
+            Assert.Equal("LOT1", info.Lot);
+        }
+
+        [Fact]
         public void MoCatalogIsRead()
         {
             // GNU .mo layout: header, table of originals, table of translations (length, offset), then the strings.
