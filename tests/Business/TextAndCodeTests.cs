@@ -21,6 +21,15 @@ namespace Tests.Business
             Assert.Equal(words, new EnglishNumberTranslator().Translate(amount));
         }
 
+        [Theory]
+        [InlineData(40, "ორმოცი")]
+        [InlineData(100, "ასი")]
+        [InlineData(300, "სამასი")]
+        public void GeorgianAmountIsWrittenInWords(double amount, string words)
+        {
+            Assert.Equal(words, new GeorgianNumberTranslator().Translate(amount));
+        }
+
         [Fact]
         public void GeneratedEanBarcodesCarryTheirCheckDigit()
         {
