@@ -242,6 +242,14 @@ namespace Tests.Devices
             Assert.Contains("turnOn.()V", calls);
         }
 
+        [Fact]
+        public void TanzaniaDayNumbersStepFromTheGivenDay()
+        {
+            // Day numbers are yyMMdd, as GetZReportNumber makes them.
+            Assert.Equal(250301, Warehouse.Hardware.Obrarix.Tanzania.Counters.GetNextZReportNumber(250228));
+            Assert.Equal(250228, Warehouse.Hardware.Obrarix.Tanzania.Counters.GetPrevZReportNumber(250301));
+        }
+
         /// <summary>The module's socket stream: Length is the count of bytes waiting, as the connector reads it.</summary>
         private sealed class SocketStream : NetworkStream
         {
