@@ -348,9 +348,6 @@ namespace Warehouse.Sync.Common
 
             // The handlers are tried in turn. The first one that accepts the message stops the
             // chain. Entries already in processedInternalLogEntries are accepted by every handler.
-            if (TryProcessOperationResultRequest(message, itemId))
-                return;
-
             // process switch operation from document
             if (TryProcessOperationSwitchDocumentDetailRequest(message, itemId))
                 return;
@@ -366,7 +363,11 @@ namespace Warehouse.Sync.Common
             if (TryProcessConfirmDocumentOperationNumberRequest(message, itemId))
                 return;
 
-            TryProcessOperationLocationManagementChangeRequest(message, itemId);
+            if (TryProcessOperationLocationManagementChangeRequest(message, itemId))
+                return;
+
+            // The bare "@@" prefix matches every request, so it is tried last.
+            TryProcessOperationResultRequest(message, itemId);
         }
 
 
