@@ -96,6 +96,7 @@ namespace Warehouse.Sync {
                         // Any other error clears the stored token before the interactive login, so
                         // the final result depends on whether that login stored a new one.
                         SyncConfiguration.Addin.ICAccessToken = String.Empty;
+                        retry = false;
                         SyncUserLogin();
                         break;
                 }
