@@ -150,6 +150,7 @@ namespace LanviTia
                 delegate()
                 {
                     new AlertDialog.Builder(ApplicationDomain.CurrentActivity ?? currentActivity).
+                        SetCancelable(false).
                         SetPositiveButton(Translator.GetString("OK"), delegate(object sender, DialogClickEventArgs args) 
                         {
                             sync.Set();
