@@ -123,6 +123,32 @@ namespace Tests.Sync
         }
 
         /// <summary>
+        /// A location-management request in the internal log ("@@LMC<location>|<replica>") for a location this
+        /// replica manages moves the location to the replica it names.
+        /// </summary>
+        [Fact]
+        public void LocationManagementRequestInTheLogIsApplied()
+        {
+            OnMySql(() =>
+            {
+                if (SyncHelper.SyncHelperBase == null)
+                    LanviTia.SyncHelperAndroid.Configure();
+                IClientManagingAdapter adapter = SyncHelper.GetSyncAdapter();
+                adapter.Provision(7, 100, false, null, Guid.NewGuid());
+                adapter.EnablePendingOperationsProcessing();
+                Guid other = Guid.NewGuid();
+                InternalLogEntry.AddNew("@@LMC1|" + other);
+                ChangeSet changes = adapter.GetChangeSet(0, 100);
+                adapter.CleanupChanges(changes.First().Id, changes.Last().Id);
+
+                adapter.GetCurrentTickCount();
+                adapter.GetChangeSet(0, 100);
+
+                Assert.Contains(adapter.GetAllLocationsManagement(), m => m.Key == 1 && m.Value == other.ToString());
+            });
+        }
+
+        /// <summary>
         /// An item saved in a SQLite replica reaches the MariaDB replica the way the relay passes changes:
         /// GetChangeSet and GetEntities on the SQLite adapter, SaveEntities on the MySQL adapter, both provisioned
         /// for the tables of DatabaseRegistry (the MariaDB one by its provisioner: the adapter keeps its settings
