@@ -38,6 +38,18 @@ namespace Tests.App
             Assert.Equal("4.0|-1,6.0|-1", AppHost.Scalar(data, "SELECT GROUP_CONCAT(PaymentQuantity || '|' || PaymentSign) " + payments + (int)PaymentMode.Paid));
         }
 
+        [Fact]
+        public void APurchasesDebtPaidInPartIsSettledWithMoreThanTheRestAndOnlyTheRestIsBooked()
+        {
+            string data = AppHost.Shop();
+            // As above, but the rest (6.00) is paid with 10.
+            AppHost.LoggedIn(data, UnpaidPurchase + "item left_drawer 13\nwait 3000\nclick \"AllEntities\"\nwait 1000\ndialog 1\nwait 2500\n" +
+                "item livBaseList 0\nwait 2500\nclick btnNumpad4\ndialog positive\nwait 4000\nitem livBaseList 0\nwait 2500\nclick btnNumpad1\nclick btnNumpad0\ndialog positive\nwait 4000");
+
+            string payments = "FROM Payments WHERE PaymentOperationType = " + (int)OperationType.Purchase + " AND PaymentMode = " + (int)PaymentMode.Paid;
+            Assert.Equal("4.0|-1,6.0|-1", AppHost.Scalar(data, "SELECT GROUP_CONCAT(PaymentQuantity || '|' || PaymentSign) " + payments));
+        }
+
         /// <summary>The shop's database is made a SeldaNex replica (group "Shops", from the SeldaNex screen) whose group has
         /// the rs.ge service; a sale of two Cola is then sent to rs.ge from the payment dialog's "Send to Rs.Ge".
         /// Nothing in the app sets ICSRsGeConnectorEnabled / ICSRsGeConnectorConfigured (SeldaNex would give them to its
