@@ -119,7 +119,7 @@ namespace Warehouse.Hardware
             int offset = 0;
             while (offset < data.Length)
             {
-                int chunkLength = Math.Min(data.Length - offset, 64);
+                int chunkLength = Math.Min(data.Length - offset, PACKET_SIZE);
                 var chunk = new byte[chunkLength];
                 Array.Copy(data, offset, chunk, 0, chunkLength);
                 int sent = Connection.BulkTransfer(OutEndpoint, chunk, chunkLength, WriteTimeout);
