@@ -145,11 +145,11 @@ namespace Warehouse.Business.BarcodeGenerators
                 }
                 else if(code == "02")
                 {//GTIN вложенных единиц
-                    i += 14;
+                    i += ID_LEN;
                 }
                 else if(code == "16" || code == "12" || code == "15" || code == "13")
                 {//пропускаем, даты не нужны
-                    i += 6;
+                    i += DATE_LEN;
                 }
                 else if (code == "20")
                 {
