@@ -211,9 +211,7 @@ namespace LanviTia.Activities
 
             btnMacAddress.Click += btnMacAddress_Click;
 			btnDeviceTest.Click += btnDeviceTest_Click;
-            // The literal 4 must stay equal to REQUEST_CHOOSE_CERTIFICATE, or OnActivityResult
-            // ignores the chosen certificate.
-            btnCertificate.Click += (sender, e) => { StartActivityForResult(typeof(ChooseEditX509Certificate), 4); } ;
+            btnCertificate.Click += (sender, e) => { StartActivityForResult(typeof(ChooseEditX509Certificate), REQUEST_CHOOSE_CERTIFICATE); } ;
 
 			if (Intent.HasExtra("deviceId"))
 				this.device = Device.GetById(Intent.GetLongExtra("deviceId", -1));
