@@ -257,9 +257,7 @@ namespace Warehouse.Payments.Processors.Borica
 
                     // The operation itself gets its own event that is never set, so once approval
                     // is given the cashier can no longer stop the wait.
-                    var operationResponse = SendMessageWithResponse(new ManualResetEvent(false), message);
-
-                    return operationResponse;
+                    return SendMessageWithResponse(new ManualResetEvent(false), message);
                 }
                 catch (HardwareErrorException ex)
                 {

@@ -159,8 +159,7 @@ namespace Warehouse.Payments.Processors.Sybedor
             Tlv tTime = Tlv.FindLastTag(0x009F21, tags);
             if (tDate == null && tTime == null)
                 return DateTime.Now;
-            DateTime dt = DateTime.ParseExact(tDate.HexStringValue + tTime.HexStringValue, "yyMMddHHmmss", CultureInfo.InvariantCulture);
-            return dt;
+            return DateTime.ParseExact(tDate.HexStringValue + tTime.HexStringValue, "yyMMddHHmmss", CultureInfo.InvariantCulture);
         }
 
         public string GetCardholderName()
