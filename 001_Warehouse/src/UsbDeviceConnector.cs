@@ -362,8 +362,7 @@ internal class UsbDeviceConnector : DeviceConnector
 			{
 				if (receivedBytes.Count > 0)
 				{
-					var value = receivedBytes.Dequeue();
-					return value;
+					return receivedBytes.Dequeue();
 				}
 			}
 			Thread.Sleep(100);
