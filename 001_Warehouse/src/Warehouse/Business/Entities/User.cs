@@ -1924,8 +1924,7 @@ namespace Warehouse.Business.Entities
 
         public static IManageableListModel<User> GetAll ( long? groupId = null, long[] tagIds = null )
         {
-            var users = BusinessDomain.DataAccessProvider.GetAllUsers<User> ( groupId, tagIds );
-            return users;
+            return BusinessDomain.DataAccessProvider.GetAllUsers<User> ( groupId, tagIds );
         }
 
         /// <summary>
