@@ -1348,8 +1348,7 @@ namespace LanviTia
                 new RestrictionNode("mnuRepWaste", () => Translator.GetString("Wastes..."))
             );
 
-            // This assumes "mnuEditAdminFReports" already exists in the base restriction tree. The
-            // children are appended on every Initialize call.
+            // The children are appended on every Initialize call.
             // The base tree's keys are hidden strings (StringTable), so without them the node is not found: it is then
             // added to the tree under its own name, so the per-device restrictions below still reach the fiscal reports.
             RestrictionNode reports = BusinessDomain.RestrictionTree.FindNode("mnuEditAdminFReports");

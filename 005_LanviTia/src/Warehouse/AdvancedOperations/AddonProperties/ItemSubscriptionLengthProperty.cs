@@ -63,8 +63,9 @@ namespace Warehouse.AdvancedOperations.AddonProperties {
                         case LengthTypes.Weeks:     property.DateValue = date.AddDays(7 * (NumberValue ?? 1));      break;
                         case LengthTypes.Months:    property.DateValue = date.AddMonths((int)(NumberValue ?? 1));   break;
                         case LengthTypes.Years:     property.DateValue = date.AddYears((int)(NumberValue ?? 1));    break;
-                        // Walks back to the current culture's first weekday and adds 7 (the start of the next week). With
-                        // Monday first, a Wednesday gives the following Sunday.
+                        // Walks back to the current culture's first weekday and adds 7, the start of the
+                        // next week. With Monday first, a Wednesday gives the following Monday, which is
+                        // stored below as Sunday 23:59:59.
                         case LengthTypes.EndOfThisWeek:
                             var d = date;
                             while (d.DayOfWeek != System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek)
