@@ -187,7 +187,7 @@ internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDev
 
         request.Headers["Cache-Control"] = "no-cache";
         request.Headers["sdcid"] = Convert.ToBase64String(Encoding.Unicode.GetBytes(certificate.SerialNumber));
-        request.Headers["token"] = accessToken.dje_zGS56U9U8_ejd + " " + accessToken.dje_z8XDJPNF6_ejd;
+        request.Headers["token"] = accessToken.TokenType + " " + accessToken.Token;
 
         var data = BuildReceiptXml(certificate, sale);
         var bytes = Encoding.UTF8.GetBytes(data);

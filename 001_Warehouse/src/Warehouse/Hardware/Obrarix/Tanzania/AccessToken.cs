@@ -13,11 +13,11 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
 
         /// <summary>The token itself.</summary>
         [JsonProperty("access_token")]
-        public string dje_z8XDJPNF6_ejd { get; set; }
+        public string Token { get; set; }
 
         /// <summary>The token type sent before the token (e.g. bearer).</summary>
         [JsonProperty("token_type")]
-        public string dje_zGS56U9U8_ejd { get; set; }
+        public string TokenType { get; set; }
 
         /// <summary>Seconds the token is valid from when it was received.</summary>
         [JsonProperty("expires_in")]
@@ -49,7 +49,7 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
 
         private string GetPart(int index)
         {
-            string[] parts = (dje_z8XDJPNF6_ejd ?? string.Empty).Split('.');
+            string[] parts = (Token ?? string.Empty).Split('.');
             return parts.Length > index ? parts[index] : string.Empty;
         }
     }
