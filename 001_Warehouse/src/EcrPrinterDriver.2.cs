@@ -15,7 +15,7 @@ using Warehouse.Hardware;
 using Warehouse.Hardware.Drivers;
 using Warehouse.Hardware.Obrarix.Tanzania;
 
-internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDeviceConnector>, dje_z3TA2YQVGJ69AQ7D72T6WXFZEJJ52PCJF9RDEUET7_ejd, ISalesDataController, IConnectableDevice, IDisposable
+internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDeviceConnector>, IVirtualFiscalDeviceDriver, ISalesDataController, IConnectableDevice, IDisposable
 {
     void RegisterClient(X509Certificate2 certificate)
     {
