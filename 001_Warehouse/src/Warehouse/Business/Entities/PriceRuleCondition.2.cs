@@ -83,7 +83,7 @@ namespace Warehouse.Business.Entities
                 case ConditionType.GoodQttySum:
                     {
                         const bool isWholeOperation = false;
-                        ParseNumericRange(dje_zSTEJ34FKA72PNFQ_ejd, conditionType, out var lowerLimit, out var upperLimit);
+                        ParseNumericRange(valueText, conditionType, out var lowerLimit, out var upperLimit);
                         // Only lines with the same operation type and item count toward the sum.
                         // Whole-invoice lines and lines that are part of a discount are left out,
                         // so those never raise the total.
@@ -111,7 +111,7 @@ namespace Warehouse.Business.Entities
 
                 case ConditionType.Discount:
                     {
-                        ParseNumericRange(dje_zSTEJ34FKA72PNFQ_ejd, conditionType, out var lowerLimit, out var upperLimit);
+                        ParseNumericRange(valueText, conditionType, out var lowerLimit, out var upperLimit);
                         var checkValue = operationDetail.Discount;
                         return ((lowerLimit <= checkValue) && (checkValue <= upperLimit)) == !isNegated;
                     }
@@ -194,7 +194,7 @@ namespace Warehouse.Business.Entities
 
         private List<DayOfWeek> GetWeekDays()
         {
-            var active = PriceRule.GetStringValue(dje_zSTEJ34FKA72PNFQ_ejd, '=');
+            var active = PriceRule.GetStringValue(valueText, '=');
             var weekDays = new List<DayOfWeek>(active.Length);
             for (var i = 0; i < active.Length; i++)
             {
@@ -215,7 +215,7 @@ namespace Warehouse.Business.Entities
         private List<long> ParsePartnerTypes()
         {
             var ids = new List<long>();
-            var active = PriceRule.GetStringValue(dje_zSTEJ34FKA72PNFQ_ejd, '=');
+            var active = PriceRule.GetStringValue(valueText, '=');
 
             if (active.StartsWith(@"tag:"))
             {

@@ -12,7 +12,7 @@ namespace Warehouse.Business.Entities
     private void SetConditionValue(string json)
     {
       // setting unchanged value will not execute the params conversion
-      if (dje_zSTEJ34FKA72PNFQ_ejd == json) { return; } // compare strings with ==
+      if (valueText == json) { return; } // compare strings with ==
 
       // The range flags are cleared before the type switch so that only the range and birthday
       // branches leave them set, and flags from an earlier value never survive.
@@ -20,7 +20,7 @@ namespace Warehouse.Business.Entities
       hasMinimum = false;
       hasMaximum = false;
 
-      dje_zSTEJ34FKA72PNFQ_ejd = json;
+      valueText = json;
       // Every early exit below leaves this null, so the final check marks the condition disabled
       // whenever the text cannot be parsed.
       conditionParameters = null; // mark condition values as not set
@@ -51,7 +51,7 @@ namespace Warehouse.Business.Entities
         case ConditionType.Workstation:
         case ConditionType.TargetOperationType:
         case ConditionType.OperationStatus:
-          conditionParameters = PriceRule.GetLongValues(dje_zSTEJ34FKA72PNFQ_ejd);
+          conditionParameters = PriceRule.GetLongValues(valueText);
           break;
 
         // single string condition
@@ -65,7 +65,7 @@ namespace Warehouse.Business.Entities
         case ConditionType.ContainsGGroup:
         case ConditionType.WorkstationGroup:
         case ConditionType.Event:
-          conditionParameters = PriceRule.GetStringValues(dje_zSTEJ34FKA72PNFQ_ejd);
+          conditionParameters = PriceRule.GetStringValues(valueText);
           break;
 
         // date range condition
@@ -75,7 +75,7 @@ namespace Warehouse.Business.Entities
         case ConditionType.Time:
         case ConditionType.Date:
         case ConditionType.TurnoverPeriod:
-          ParseDateRange(dje_zSTEJ34FKA72PNFQ_ejd, conditionType, out startDate, out endDate,
+          ParseDateRange(valueText, conditionType, out startDate, out endDate,
                          out dateRange);
           conditionParameters = new object[] { startDate, endDate, dateRange };
           hasRange = true;
@@ -102,7 +102,7 @@ namespace Warehouse.Business.Entities
         case ConditionType.PaymentSum:
         case ConditionType.UnpaidDocumentsSum:
         case ConditionType.Discount:
-          ParseNumericRange(dje_zSTEJ34FKA72PNFQ_ejd, conditionType, out min, out max);
+          ParseNumericRange(valueText, conditionType, out min, out max);
           hasRange = true;
           // Missing bounds come back as the extreme double values, so a bound counts as present
           // only when it differs from them.
@@ -112,7 +112,7 @@ namespace Warehouse.Business.Entities
           // turnover sum condition also carries the turnover period date range
           if (conditionType == ConditionType.TurnoverSum)
           {
-            ParseDateRange(dje_zSTEJ34FKA72PNFQ_ejd, ConditionType.TurnoverPeriod, out startDate, out endDate,
+            ParseDateRange(valueText, ConditionType.TurnoverPeriod, out startDate, out endDate,
                            out dateRange);
             // Turnover sum holds five slots: min, max, then the start, end and kind of the
             // turnover period, read from the same stored text.
@@ -143,7 +143,7 @@ namespace Warehouse.Business.Entities
           break;
 
         case ConditionType.PartnersBirthday:
-          ParseNumericRange(dje_zSTEJ34FKA72PNFQ_ejd, conditionType, out min, out max);
+          ParseNumericRange(valueText, conditionType, out min, out max);
           hasRange = true;
           hasMinimum = !Number.IsEqualTo(min, double.MinValue);
           hasMaximum = !Number.IsEqualTo(max, double.MaxValue);
@@ -161,7 +161,7 @@ namespace Warehouse.Business.Entities
         case ConditionType.SalePrice:
           // The fuller pattern with a price group and operator is tried first; the shorter
           // logic-and-value pattern is tried only if it does not match.
-          m = Regex.Match(dje_zSTEJ34FKA72PNFQ_ejd, StringTable.GetString2(-1981815952));
+          m = Regex.Match(valueText, StringTable.GetString2(-1981815952));
           if (m.Success)
           {
             DataFilterLogic logic;
@@ -210,7 +210,7 @@ namespace Warehouse.Business.Entities
               double.Parse(m.Groups[StringTable.GetString2(-1981816626)].Value, CultureInfo.InvariantCulture)
             };
           }
-          else if ((m = Regex.Match(dje_zSTEJ34FKA72PNFQ_ejd, StringTable.GetString2(-1981816622)))
+          else if ((m = Regex.Match(valueText, StringTable.GetString2(-1981816622)))
                    .Success)
           {
             DataFilterLogic logic;
@@ -251,7 +251,7 @@ namespace Warehouse.Business.Entities
         case ConditionType.RuleAppliedCount:
           // Stored items in order are the count, time distance, time unit and logged-in user flag;
           // missing or unparsable items keep 0, the default unit or false.
-          conditionParameters = PriceRule.GetStringValues(dje_zSTEJ34FKA72PNFQ_ejd);
+          conditionParameters = PriceRule.GetStringValues(valueText);
 
           var valueNo = 0;
           if (conditionParameters.Length > 0 && conditionParameters[0] != null)

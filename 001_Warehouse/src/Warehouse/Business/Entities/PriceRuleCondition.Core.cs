@@ -28,7 +28,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The value text, "Type = value|value".
         /// </summary>
-        private string dje_zSTEJ34FKA72PNFQ_ejd;
+        private string valueText;
         private object[] conditionParameters;
         private string formula;
         private bool isNegated;
@@ -159,7 +159,7 @@ namespace Warehouse.Business.Entities
         /// </summary>
         private IEnumerable<long> GetPaymentTypesUsed()
         {
-            return PriceRule.GetLongValues(dje_zSTEJ34FKA72PNFQ_ejd).Cast<long>();
+            return PriceRule.GetLongValues(valueText).Cast<long>();
         }
 
         #region Formula of a rule

@@ -16,7 +16,7 @@ namespace Warehouse.Business.Entities
         /// </summary>
         private string conditionValue
         {
-            get { return dje_zSTEJ34FKA72PNFQ_ejd; }
+            get { return valueText; }
         }
 
         /// <summary>
