@@ -14,16 +14,16 @@ namespace Warehouse.Business.Entities
 
             if (Equals(a, null)) { return false; }
 
-            if (a.dje_zAFE3CX2H_ejd != dje_zAFE3CX2H_ejd) { return false; }
+            if (a.EqualityType != EqualityType) { return false; }
             if (ignoreValues == false)
             {
                 // Both subset checks together compare the values as sets, ignoring order and
                 // duplicates: {1, 1, 2} equals {2, 1}.
-                if (a.dje_z3Y3SGU79_ejd.Any(e => !b.dje_z3Y3SGU79_ejd.Contains(e))) { return false; }
-                if (b.dje_z3Y3SGU79_ejd.Any(e => !a.dje_z3Y3SGU79_ejd.Contains(e))) { return false; }
+                if (a.EqualityValues.Any(e => !b.EqualityValues.Contains(e))) { return false; }
+                if (b.EqualityValues.Any(e => !a.EqualityValues.Contains(e))) { return false; }
             }
 
-            if (a.dje_zT843SHGB_ejd != dje_zT843SHGB_ejd) { return false; }
+            if (a.EqualityIsException != EqualityIsException) { return false; }
 
             return true;
         }
@@ -54,8 +54,8 @@ namespace Warehouse.Business.Entities
             // builds.
             unchecked
             {
-                var result = dje_zT843SHGB_ejd.GetHashCode();
-                result = (result * 397) ^ (int)dje_zAFE3CX2H_ejd;
+                var result = EqualityIsException.GetHashCode();
+                result = (result * 397) ^ (int)EqualityType;
                 return result;
             }
         }

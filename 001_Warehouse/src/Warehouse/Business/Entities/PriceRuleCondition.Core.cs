@@ -78,7 +78,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The type compared by IsEqual.
         /// </summary>
-        private ConditionType dje_zAFE3CX2H_ejd
+        private ConditionType EqualityType
         {
             get { return conditionType; }
         }
@@ -86,7 +86,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The values compared by IsEqual.
         /// </summary>
-        private object[] dje_z3Y3SGU79_ejd
+        private object[] EqualityValues
         {
             get { return conditionParameters ?? new object[0]; }
         }
@@ -94,7 +94,7 @@ namespace Warehouse.Business.Entities
         /// <summary>
         /// The exception flag compared by IsEqual.
         /// </summary>
-        private bool dje_zT843SHGB_ejd
+        private bool EqualityIsException
         {
             get { return isException; }
         }
