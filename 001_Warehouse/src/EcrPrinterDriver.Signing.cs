@@ -84,8 +84,7 @@ internal sealed partial class EcrPrinterDriver : CashReceiptPrinterBase<EmptyDev
         var x509 = new X509Certificate2(cert);
         var csp = (RSACryptoServiceProvider)x509.PublicKey.Key;
         var hash = ComputeSha1(payloadBase64);
-        var verifySignature = csp.VerifyHash(hash, CryptoConfig.MapNameToOID("SHA1"), signature);
-        return verifySignature;
+        return csp.VerifyHash(hash, CryptoConfig.MapNameToOID("SHA1"), signature);
     }
 
     private void UseCertificate(Action<X509Certificate2> action)
