@@ -26,8 +26,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 		// Identifies report rows by operation number combined with operation type, so numbers
 		// shared with other operation types stay distinct.
 		query.SetComplexId(DbTable.Operations, DataField.OperationNumber, DataField.OperationType, OperationType.Purchase);
-		var result = dataProvider.ExecuteDataQuery(query, select + from);
-		return result;
+		return dataProvider.ExecuteDataQuery(query, select + from);
 	}
 
 	public DataQueryResult ReportPurchaseOrdersByTotal(DataQuery query)
@@ -45,8 +44,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 
 		// Same composite id as the detailed purchase report, so both views key rows identically.
 		query.SetComplexId(DbTable.Operations, DataField.OperationNumber, DataField.OperationType, OperationType.Purchase);
-		var result = dataProvider.ExecuteDataQuery(query, select);
-		return result;
+		return dataProvider.ExecuteDataQuery(query, select);
 	}
 
 	public IManageableListModel<T> GetAllPurchaseReturns<T>(DataQuery query)
@@ -54,8 +52,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 		var select = string.Format(StringTable.GetString2(-1981926343),
 			dataProvider.OperationMainLocationPartnerAliases, dataProvider.OperationMainLocationPartnerGroupBy);
 
-		var result = dataProvider.ExecuteDataQuery<T>(query, select);
-		return result;
+		return dataProvider.ExecuteDataQuery<T>(query, select);
 	}
 
 	public DataQueryResult ReportPurchaseReturns(DataQuery query)
@@ -74,8 +71,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 		// Purchase returns use their own operation type in the composite id, so their numbers do
 		// not collide with purchases.
 		query.SetComplexId(DbTable.Operations, DataField.OperationNumber, DataField.OperationType, OperationType.PurchaseReturn);
-		var result = dataProvider.ExecuteDataQuery(query, select + from);
-		return result;
+		return dataProvider.ExecuteDataQuery(query, select + from);
 	}
 
 	public IManageableListModel<T> GetAllReturns<T>(DataQuery query)
@@ -83,8 +79,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 		var select = string.Format(StringTable.GetString2(-1981924734),
 			dataProvider.OperationMainLocationPartnerAliases, dataProvider.OperationMainLocationPartnerGroupBy);
 
-		var result = dataProvider.ExecuteDataQuery<T>(query, select);
-		return result;
+		return dataProvider.ExecuteDataQuery<T>(query, select);
 	}
 
 	public DataQueryResult ReportReturns(DataQuery query)
@@ -103,8 +98,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 
 		// Customer returns are keyed with the Return operation type.
 		query.SetComplexId(DbTable.Operations, DataField.OperationNumber, DataField.OperationType, OperationType.Return);
-		var result = dataProvider.ExecuteDataQuery(query, select + from);
-		return result;
+		return dataProvider.ExecuteDataQuery(query, select + from);
 	}
 
 	public IManageableListModel<T> GetAllSaleDescriptions<T>(DataQuery query)
@@ -145,8 +139,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 			// The status clause picked above goes between the select list and the group-by part.
 			select += StringTable.GetString2(-1981924917) + filterOperationType + StringTable.GetString2(-1981923711) + dataProvider.OperationMainLocationPartnerGroupBy + StringTable.GetString2(-1981923752);
 
-			var result = dataProvider.ExecuteDataQuery<T>(query, select);
-			return result;
+			return dataProvider.ExecuteDataQuery<T>(query, select);
 	}
 
 	public LazyListModel<T> GetAllSalesOrders<T>(DataQuery query)
@@ -154,8 +147,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 			var select = string.Format(StringTable.GetString2(-1981923350),
 				dataProvider.OperationMainLocationPartnerAliases, dataProvider.OperationMainLocationPartnerGroupBy);
 
-			var result = dataProvider.ExecuteDataQuery<T>(query, select);
-			return result;
+			return dataProvider.ExecuteDataQuery<T>(query, select);
 	}
 
 	public DataQueryResult ReportSalesOrders(DataQuery query)
@@ -175,8 +167,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 		// Sales orders are keyed with the Sale operation type.
 		query.SetComplexId(DbTable.Operations, DataField.OperationNumber, DataField.OperationType, OperationType.Sale
 		);
-		var result = dataProvider.ExecuteDataQuery(query, select + from);
-		return result;
+		return dataProvider.ExecuteDataQuery(query, select + from);
 	}
 
 	public DataQueryResult ReportSalesOrdersByTotal(DataQuery query)
@@ -194,23 +185,20 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 
 		// Same composite id as the detailed sales report.
 		query.SetComplexId(DbTable.Operations, DataField.OperationNumber, DataField.OperationType, OperationType.Sale);
-		var result = dataProvider.ExecuteDataQuery(query, select);
-		return result;
+		return dataProvider.ExecuteDataQuery(query, select);
 	}
 
 	public LazyListModel<T> GetAllTransformations<T>()
 	{
 			var select = string.Format(StringTable.GetString2(-1981938722), GetTransformationAliases());
-			var result = dataProvider.ExecuteLazyModel<T>(select);
-			return result;
+			return dataProvider.ExecuteLazyModel<T>(select);
 	}
 
 	public T GetTransformationById<T>(long id)
 	{
 			var query = string.Format(StringTable.GetString2(-1981938844), GetTransformationAliases());
 			// The same parameter name is used by DeleteTransformation to bind the id.
-			var transformation = dataProvider.ExecuteObject<T>(query, new DbParam(StringTable.GetString2(-1981939487), id));
-			return transformation;
+			return dataProvider.ExecuteObject<T>(query, new DbParam(StringTable.GetString2(-1981939487), id));
 	}
 
 	public void AddUpdateTransformation(object transformation)
@@ -281,8 +269,7 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 			var select = string.Format(StringTable.GetString2(-1981939299),
 				dataProvider.OperationMainLocationPartnerAliases, (int)OperationType.WarrantyCard, dataProvider.OperationMainLocationPartnerGroupBy);
 
-			var result = dataProvider.ExecuteDataQuery<T>(query, select);
-			return result;
+			return dataProvider.ExecuteDataQuery<T>(query, select);
 	}
 
 	public DataQueryResult ReportWarrantyCards(DataQuery query)
@@ -296,7 +283,6 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
 		// Warranty cards are keyed with the WarrantyCard type, which is also passed into the query
 		// text as an integer.
 		query.SetComplexId(DbTable.Operations, DataField.OperationNumber, DataField.OperationType, OperationType.WarrantyCard);
-		var result = dataProvider.ExecuteDataQuery(query, select);
-		return result;
+		return dataProvider.ExecuteDataQuery(query, select);
 	}
 }
