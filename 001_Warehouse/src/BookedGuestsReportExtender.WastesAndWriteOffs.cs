@@ -131,10 +131,9 @@ internal sealed partial class BookedGuestsReportExtender : IDataAccessExtender
             AND ISNULL(WarehouseMovements.Radiactive, 0)=0
             {dataProvider.GetReportLotGroup(filter)}";
 
-        // The filter is bound to the Operations table with the WarehouseReceipt operation type
-        // before it runs, so the provider limits the results to that type in addition to the WHERE
-        // clause above.
-        filter.SetComplexId(DbTable.Operations, DataField.OperationId, DataField.OperationType, OperationType.WarehouseReceipt);
+        // The filter is bound to the Operations table with the Waste operation type
+        // before it runs, so each row's id names a waste operation.
+        filter.SetComplexId(DbTable.Operations, DataField.OperationId, DataField.OperationType, OperationType.Waste);
         return dataProvider.ExecuteDataQuery(filter, totalDescription);
     }
 
