@@ -94,9 +94,11 @@ namespace Warehouse.AdvancedOperations.Business.Operations
             var locationTypesUsage = new Dictionary<long, DateTimeHourlyUsageContainer>();
             foreach (var usage in bookingUsages)
             {
-                // Only pending and confirmed bookings take up space; any other status is ignored.
+                // Only pending, confirmed and ongoing bookings take up space; any other status is
+                // ignored.
                 if (!(usage.BookingStatus == BookingStatus.Pending ||
-                    usage.BookingStatus == BookingStatus.Confirmed))
+                    usage.BookingStatus == BookingStatus.Confirmed ||
+                    usage.BookingStatus == BookingStatus.Ongoing))
                 {
                     continue;
                 }
