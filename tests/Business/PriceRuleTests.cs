@@ -35,6 +35,28 @@ namespace Tests.Business
         }
 
         [Fact]
+        public void SavedQuantityRangeRuleAppliesFromItsLowerLimit()
+        {
+            var item = new Item { Name = "Muffin", RetailPrice = 10, MUnit = "pcs" }.CommitChanges();
+            var rule = new PriceRule { Name = "Muffin 3+ -10%", Enabled = true };
+            rule.Conditions.Add(new PriceRuleCondition(PriceRuleCondition.ConditionType.Good, new object[] { item.Id }, false));
+            rule.Conditions.Add(new PriceRuleCondition(PriceRuleCondition.ConditionType.GoodQttySum, new object[] { 3d, null }, false));
+            rule.Actions.Add(new PriceRuleAction(PriceRuleAction.ActionType.Discount, 10));
+            rule.Operations.Add(OperationType.Sale);
+            rule.CommitChanges();
+
+            foreach (var quantity in new[] { 2d, 3d })
+            {
+                var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
+                SaleDetail detail = sale.AddNewDetail();
+                detail.ItemEvaluate(new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true });
+                detail.Quantity = quantity;
+                detail.ApplyPriceRules(sale, PriceGroup.RegularPrice, PriceGroup.RegularPrice);
+                Assert.Equal(quantity < 3 ? 0 : 10, detail.Discount);
+            }
+        }
+
+        [Fact]
         public void SavedPaymentAccountRuleIsReadBack()
         {
             var account = new PaymentAccount { Name = "Bank" }.CommitChanges();

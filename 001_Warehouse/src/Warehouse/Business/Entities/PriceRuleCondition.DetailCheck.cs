@@ -303,10 +303,10 @@ namespace Warehouse.Business.Entities
             userInput = null;
             negation = false;
 
-            // The condition type's name is inserted into the pattern. The doubled braces keep the
-            // {2} quantifier through string.Format.
+            // The condition type's name is inserted into the pattern, which reads the value text
+            // "Type = from|to|range" that SetValues writes; an empty part is a missing limit.
             var matches = Regex.Matches(definition,
-                string.Format(@"([\!]+|)(^|&&|[\.]{{2}})?(group)?\((.*?)\|{0}(:|;)((.*?):(.*?))(;.*?)*\)(&&|$)", conditionType));
+                string.Format(@"^([\!]+|)\s*{0}\s*=([^|]*)\|?([^|]*)\|?([^|]*)", conditionType));
 
             foreach (Match match in matches)
             {
@@ -314,12 +314,12 @@ namespace Warehouse.Business.Entities
                 // Any '!' prefix on a matched part sets negation.
                 if (!string.IsNullOrWhiteSpace(match.Groups[1].Value))
                     negation = true;
-                if (match.Groups[3].Value == "[<><=")
-                    actual = match.Groups[6].Value.Trim();
-                if (match.Groups[3].Value == "[<><=<=")
-                    wanted = match.Groups[6].Value.Trim();
-                if (match.Groups[3].Value == "[==")
-                    userInput = match.Groups[6].Value.Trim();
+                if (!string.IsNullOrWhiteSpace(match.Groups[2].Value))
+                    actual = match.Groups[2].Value.Trim();
+                if (!string.IsNullOrWhiteSpace(match.Groups[3].Value))
+                    wanted = match.Groups[3].Value.Trim();
+                if (!string.IsNullOrWhiteSpace(match.Groups[4].Value))
+                    userInput = match.Groups[4].Value.Trim();
             }
         }
     }
