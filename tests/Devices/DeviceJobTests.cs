@@ -243,6 +243,32 @@ namespace Tests.Devices
         }
 
         [Fact]
+        public void FiscalDeviceBusyRestartsTheAppOnlyWhenTheCashierChoosesRestart()
+        {
+            int restarts = 0;
+            MessageButtons choice = MessageButtons.Cancel;
+            System.EventHandler restart = (s, e) => restarts++;
+            System.EventHandler<HandleHardwareErrorArgs> cashier = (s, e) => e.Response = new HardwareErrorResponse { Button = choice & e.Buttons };
+            DeviceManagerBase.AppRestartRequested += restart;
+            BusinessDomain.DeviceManager.HardwareErrorMessage += cashier;
+            try
+            {
+                var busy = new HardwareErrorException("FiscalDeviceBusy");
+                BusinessDomain.DeviceManager.HandleHardwareError(busy);
+                choice = MessageButtons.Restart;
+                BusinessDomain.DeviceManager.HandleHardwareError(busy, MessageButtons.RetryCancel);
+                Assert.Equal(0, restarts);
+                BusinessDomain.DeviceManager.HandleHardwareError(busy);
+                Assert.Equal(1, restarts);
+            }
+            finally
+            {
+                DeviceManagerBase.AppRestartRequested -= restart;
+                BusinessDomain.DeviceManager.HardwareErrorMessage -= cashier;
+            }
+        }
+
+        [Fact]
         public void TanzaniaDayNumbersStepFromTheGivenDay()
         {
             // Day numbers are yyMMdd, as GetZReportNumber makes them.

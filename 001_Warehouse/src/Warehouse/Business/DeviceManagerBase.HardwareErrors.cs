@@ -131,8 +131,9 @@ namespace Warehouse.Business
                 message = Translator.GetString("FiscalDeviceIsBusyMessage");
                 buttons |= MessageButtons.Restart;
                 buttonTags[MessageButtons.Restart] = Translator.GetString("RestartAppAgain");
-                // The restart runs only after the handler returns and only if a handler is
-                // subscribed, so the cashier sees the message before the app restarts.
+                // The restart runs only after the handler returns, only if a handler is
+                // subscribed and the cashier chose Restart, so the cashier sees the message
+                // before the app restarts.
                 buttonAction = RestartAppAgain;
             }
             else if (error.Check(FISCAL_OPENED))
@@ -271,7 +272,7 @@ namespace Warehouse.Business
                 // returned.
                 returnValue = args.Response;
 
-                if (buttonAction != null)
+                if (buttonAction != null && returnValue.Button == MessageButtons.Restart)
                     buttonAction();
             }
 
