@@ -498,7 +498,7 @@ namespace Warehouse.Business
 				if (customerOrder != null && customerOrder.Id > 0)
 				{
 					// link two operations by id
-					sale.SetPropertyValue(PropertyNamesConstants.MainOrderLocation, customerOrder.Id);
+					sale.SetPropertyValue(OperationProperty.SOURCE_ORDER_KEY, customerOrder.Id);
 
 					// link order and open order dates
 					sale.SetPropertyValue(PropertyNamesConstants.MainOrderLocation, customerOrder.Date);
