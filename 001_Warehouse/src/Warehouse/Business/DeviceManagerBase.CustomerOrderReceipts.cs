@@ -72,7 +72,8 @@ namespace Warehouse.Business
                         printer.PrintReceiptTitle();
                     
                     printer.PrintText(title);
-                    printer.BeginReceipt();
+                    if (commands.Contains(DeviceCommands.BeginReceipt))
+                        printer.BeginReceipt();
                     {
                         if (saleIdCaption != null)
                             printer.PrintText(saleIdCaption);
