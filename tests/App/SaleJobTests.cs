@@ -112,9 +112,9 @@ namespace Tests.App
             Shows(output, "-- dialog \"Total: 3.70\" --");
             Assert.Equal(new[] { "171|2|1", "171|3|1" }, Rows(data, "SELECT OperationType, ItemId, OperationDetailQuantity FROM Operations WHERE OperationType = 171 ORDER BY ItemId"));
             Assert.Equal(new[] { "171|3.7" }, Rows(data, "SELECT DISTINCT PaymentOperationType, PaymentQuantity FROM Payments"));
-            // Finished, the order (type 166) is gone; the sale keeps the order's number (the shop's first, 1) as its source order.
+            // Finished, the order (type 166) is gone; the sale keeps the order's number (the shop's first, 1) as its source order, and its date.
             Assert.Empty(Rows(data, "SELECT OperationDetailId FROM Operations WHERE OperationType = 166"));
-            Assert.Equal(new[] { "1" }, Rows(data, "SELECT IntValue FROM OperationsProperties WHERE OperationType = 171 AND \"Key\" = 'SourceOrder'"));
+            Assert.Equal(new[] { "MainOrderDate|", "SourceOrder|1" }, Rows(data, "SELECT \"Key\", IntValue FROM OperationsProperties WHERE OperationType = 171 ORDER BY \"Key\""));
         }
 
         [Fact]

@@ -431,8 +431,8 @@ namespace Warehouse.Business
                 if (commitSale)
 				{
 					mainOrderLocation = customerOrderReceipt.GetIntPropertyValue(PropertyNamesConstants.MainOrderLocation);
-					mainOrderDateTime = customerOrderReceipt.GetDateTimePropertyValue(PropertyNamesConstants.MainOrderLocation);
-					forkedOrderCode = customerOrderReceipt.GetStringPropertyValue(PropertyNamesConstants.MainOrderLocation);
+					mainOrderDateTime = customerOrderReceipt.GetDateTimePropertyValue(PropertyNamesConstants.MainOrderDateTime);
+					forkedOrderCode = customerOrderReceipt.GetStringPropertyValue(PropertyNamesConstants.ForkedOrderCode);
 					forkedOrderTable = customerOrderReceipt.GetStringPropertyValue(PropertyNamesConstants.MainOrderObjectWorkstationName);					
 
 					pointsUri = customerOrderReceipt.GetStringPropertyValue(PropertyNamesConstants._POINTS_URI);
@@ -501,13 +501,13 @@ namespace Warehouse.Business
 					sale.SetPropertyValue(OperationProperty.SOURCE_ORDER_KEY, customerOrder.Id);
 
 					// link order and open order dates
-					sale.SetPropertyValue(PropertyNamesConstants.MainOrderLocation, customerOrder.Date);
+					sale.SetPropertyValue(PropertyNamesConstants.MainOrderDate, customerOrder.Date);
 
 					sale.SetPropertyValue(PropertyNamesConstants.MainOrderLocation, mainOrderLocation);
-					sale.SetPropertyValue(PropertyNamesConstants.MainOrderLocation, mainOrderDateTime);
+					sale.SetPropertyValue(PropertyNamesConstants.MainOrderDateTime, mainOrderDateTime);
 
 					// link forked order details if any
-					sale.SetPropertyValue(PropertyNamesConstants.MainOrderLocation, forkedOrderCode, true);
+					sale.SetPropertyValue(PropertyNamesConstants.ForkedOrderCode, forkedOrderCode, true);
 
 					sale.SetPropertyValue(PropertyNamesConstants.MainOrderObjectWorkstationName, forkedOrderTable, true);
 					if (forkedOrderTable != null)

@@ -7,6 +7,9 @@ namespace Warehouse.Business.Devices
     public static class PropertyNamesConstants
     {
         public const string MainOrderLocation = "MainOrderLocation";
+        public const string MainOrderDate = "MainOrderDate";
+        public const string MainOrderDateTime = "MainOrderDateTime";
+        public const string ForkedOrderCode = "ForkedOrderCode";
         public const string MainOrderObjectWorkstationName = "MainOrderObjectWorkstationName";
         public const string _POINTS_URI = "_POINTS_URI";
         public const string _POINTS_REDEEM_URI = "_POINTS_REDEEM_URI";
