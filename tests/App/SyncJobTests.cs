@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Warehouse.Sync;
 using Xunit;
 
 namespace Tests.App
@@ -79,6 +81,21 @@ namespace Tests.App
                 Assert.Contains("GetUpdates: the client has 0 licence file(s)", server.Output);
                 Assert.DoesNotContain("UpdatesHelper", File.ReadAllText(errors).Substring(before.Length));
             }
+        }
+
+        /// <summary>Two requests with the same parameters while one session key lives go with IVs of their own, and
+        /// a reply is read with its request's IV.</summary>
+        [Fact]
+        public void EachRequestIsEncryptedWithAnIVOfItsOwn()
+        {
+            var pars = new Dictionary<string, string> { { "AccessToken", "token" } };
+            byte[] first, second;
+            SyncHelper.GetEncryptedIV(out first);
+            SyncHelper.GetEncryptedIV(out second);
+
+            Assert.NotEqual(first, second);
+            Assert.NotEqual(SyncHelper.GetEncryptedParams(pars, first), SyncHelper.GetEncryptedParams(pars, second));
+            Assert.Equal("{\"AccessToken\":\"token\"}", SyncHelper.GetDecryptedString(SyncHelper.GetEncryptedParams(pars, first), first));
         }
 
         const string CreateGroup = "click btnFab\ntype txtGroup Shops\ntype txtDatabase till1\ndialog positive\nwait 6000\n";

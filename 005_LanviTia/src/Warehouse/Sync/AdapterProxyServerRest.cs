@@ -313,14 +313,15 @@ namespace Warehouse.Sync
             pars["TimeStamp"] = SyncClient.Now.ToUniversalTime().ToString(CultureInfo.InvariantCulture);
             pars["ReplicaId"] = replicaId.ToString();
 
-            byte[] encIV = SyncHelper.GetEncryptedIV();
+            byte[] iv;
+            byte[] encIV = SyncHelper.GetEncryptedIV(out iv);
             byte[] encKey = SyncHelper.GetEncryptedKey();
-            byte[] encParams = SyncHelper.GetEncryptedParams(pars);
+            byte[] encParams = SyncHelper.GetEncryptedParams(pars, iv);
             byte[] reply = method(encIV, encKey, encParams);
             if (reply == null)
                 throw new ApplicationException("The sync service returned no reply.");
 
-            Dictionary<string, string> result = SyncHelper.GetDecryptedResult(reply) ?? new Dictionary<string, string>();
+            Dictionary<string, string> result = SyncHelper.GetDecryptedResult(reply, iv) ?? new Dictionary<string, string>();
             string error;
             if (result.TryGetValue("Error", out error) && !string.IsNullOrEmpty(error))
                 throw new SyncServiceErrorException(error);

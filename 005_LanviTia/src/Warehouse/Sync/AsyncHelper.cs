@@ -20,7 +20,7 @@ namespace Warehouse.Sync
       if (this.result == null)
         return null;
 
-      return SyncHelper.GetDecryptedResult(this.result);
+      return SyncHelper.GetDecryptedResult(this.result, this.iv);
     }
 
     public string GetDecryptedString()
@@ -28,14 +28,14 @@ namespace Warehouse.Sync
       if (this.result == null)
         return null;
 
-      return SyncHelper.GetDecryptedString(this.result);
+      return SyncHelper.GetDecryptedString(this.result, this.iv);
     }
     public string GetGUnZipString()
     {
       if (this.result == null)
         return null;
 
-      return SyncHelper.GetGUnZipString(this.result);
+      return SyncHelper.GetGUnZipString(this.result, this.iv);
     }
 
     public string TryGetErrorMessage()
@@ -63,6 +63,8 @@ namespace Warehouse.Sync
     const int sleepInterval = 70;
     bool error;
     protected TResult result;
+    // The IV of the last request, which its reply is encrypted with.
+    protected byte[] iv;
     bool finished;
     bool timeoutError;
     Exception lastError;
@@ -127,9 +129,9 @@ namespace Warehouse.Sync
           pars["AccessToken"] = SyncConfiguration.Addin.ICAccessToken;
           pars["TimeStamp"] = SyncClient.Now.ToUniversalTime().ToString(CultureInfo.InvariantCulture);
         }
-        var encIV = SyncHelper.GetEncryptedIV();
+        var encIV = SyncHelper.GetEncryptedIV(out this.iv);
         var encKey = SyncHelper.GetEncryptedKey();
-        var encPars = SyncHelper.GetEncryptedParams(pars);
+        var encPars = SyncHelper.GetEncryptedParams(pars, this.iv);
 
         asyncMethod(encIV, encKey, encPars);
 

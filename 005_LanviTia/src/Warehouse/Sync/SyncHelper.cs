@@ -115,11 +115,19 @@ namespace Warehouse.Sync {
         private static byte[] encIV;
         private static byte[] encKey;
 
-        internal static byte[] GetEncryptedIV() {
-            // Called for its side effect: it makes sure the wrapped IV belongs to the key
-            // currently in use.
-            GetSymmetricProvider();
-            return encIV;
+        internal static byte[] GetEncryptedIV(out byte[] iv) {
+            // Every message gets an IV of its own: the server reads it from the message and
+            // encrypts its reply with it, so the caller keeps it for the parameters and the reply.
+            lock (symmetricRegenerationLock) {
+                GetSymmetricProvider().GenerateIV();
+                iv = csp.IV;
+
+                byte[] source = rsaPublic.Encrypt(iv, false);
+                encIV = new byte[source.Length + 1];
+                encIV[0] = 1;
+                Array.Copy(source, 0, encIV, 1, source.Length);
+                return encIV;
+            }
         }
 
         internal static byte[] GetEncryptedKey() {
@@ -127,23 +135,25 @@ namespace Warehouse.Sync {
             return encKey;
         }
 
-        internal static byte[] GetEncryptedParams(Dictionary<string, string> parameters) {
+        internal static byte[] GetEncryptedParams(Dictionary<string, string> parameters, byte[] iv) {
 
             string json = JsonConvert.SerializeObject(parameters);
-            // Parameters travel as UTF-8 JSON encrypted with the current session key, so the
-            // server needs the matching wrapped key and IV from the same period.
-            return Encryption.EncryptArray(Encoding.UTF8.GetBytes(json), GetSymmetricProvider().CreateEncryptor());
+            // Parameters travel as UTF-8 JSON encrypted with the current session key and the
+            // message's IV, so the server needs the matching wrapped key from the same period.
+            SymmetricAlgorithm provider = GetSymmetricProvider();
+            return Encryption.EncryptArray(Encoding.UTF8.GetBytes(json), provider.CreateEncryptor(provider.Key, iv));
         }
 
         #endregion
 
         #region Encoding
 
-        internal static string GetDecryptedString(byte[] encParams) {
+        internal static string GetDecryptedString(byte[] encParams, byte[] iv) {
 
             // Uses the current key directly without regenerating, so a reply must be decrypted
             // before the key rotates; the field is null until a request has been encrypted.
-            byte[] result = Encryption.DecryptArray(encParams, csp.CreateDecryptor());
+            // The IV is the one of the request the reply answers.
+            byte[] result = Encryption.DecryptArray(encParams, csp.CreateDecryptor(csp.Key, iv));
 
             if (result == null)
                 return null;
@@ -151,9 +161,9 @@ namespace Warehouse.Sync {
             return Encoding.UTF8.GetString(result);
         }
 
-        internal static string GetGUnZipString(byte[] encParams) {
+        internal static string GetGUnZipString(byte[] encParams, byte[] iv) {
 
-            byte[] result = Encryption.DecryptArray(encParams, csp.CreateDecryptor());
+            byte[] result = Encryption.DecryptArray(encParams, csp.CreateDecryptor(csp.Key, iv));
 
             if (result == null)
                 return null;
@@ -161,9 +171,9 @@ namespace Warehouse.Sync {
             return Encoding.UTF8.GetString(DataHelper.GUnZip(result));
         }
 
-        internal static Dictionary<string, string> GetDecryptedResult(byte[] encParams) {
+        internal static Dictionary<string, string> GetDecryptedResult(byte[] encParams, byte[] iv) {
 
-            string values = GetDecryptedString(encParams);
+            string values = GetDecryptedString(encParams, iv);
 
             // A reply that cannot be decrypted or parsed becomes an empty dictionary, so callers
             // see missing keys instead of an exception.
