@@ -78,6 +78,33 @@ namespace Tests.Payments
             Assert.Matches("  Sales  .*Default.*TotalWithVat +7.50.*Sales by items", printed);
         }
 
+        /// <summary>With the kiosk on, an operator's kitchen display settings right, granted and saved as EditNewUser does,
+        /// stays granted: the kiosk's settings are a right of their own.</summary>
+        [Fact]
+        public void KitchenDisplaySettingsGrantedWithTheKioskOnStaysGranted()
+        {
+            RestrictionNode tree = BusinessDomain.RestrictionTree;
+            User owner = BusinessDomain.LoggedInUser;
+            try
+            {
+                BusinessDomain.RestrictionTree = new RestrictionNode("root", null, new RestrictionNode("mnuOperTransfer", null));
+                LayoutConfigurationBase.AdjustRestrictionTree("mnuOperTransfer", true);
+                User cook = new User { Name = "Cook", UserLevel = UserAccessLevel.Operator }.CommitChanges();
+                BusinessDomain.RestrictionTree.ResetLevelRestrictions(cook.Id, cook.UserLevel);
+                BusinessDomain.RestrictionTree.SetRestriction(cook.Id, "mnuOperKitchenDisplaySettings", UserRestrictionState.Allowed);
+                BusinessDomain.RestrictionTree.SaveRestrictions();
+                BusinessDomain.RestrictionTree.ReloadRestrictions();
+
+                BusinessDomain.LoggedInUser = cook;
+                Assert.True(BusinessDomain.RestrictionTree.HasAccess("mnuOperKitchenDisplaySettings"));
+            }
+            finally
+            {
+                BusinessDomain.RestrictionTree = tree;
+                BusinessDomain.LoggedInUser = owner;
+            }
+        }
+
         /// <summary>The report of a touch-screen button, as the app's EndOfDayReport runs it once the cashier is confirmed.</summary>
         private class Report : EndOfDayReportBase
         {

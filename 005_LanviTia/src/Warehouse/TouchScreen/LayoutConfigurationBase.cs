@@ -402,7 +402,7 @@ namespace Warehouse.TouchScreen
             {
                 tree.InsertAfter("mnuOperKitchenDisplay",
                     new RestrictionNode("mnuOperKiosk", () => Translator.GetString("Kiosk"),
-                        new RestrictionNode("mnuOperKitchenDisplaySettings", () => Translator.GetString("Settings"), Array.Empty<RestrictionNode>()).RestrictByDefaultFor(UserAccessLevel.Operator)
+                        new RestrictionNode("mnuOperKioskSettings", () => Translator.GetString("Settings"), Array.Empty<RestrictionNode>()).RestrictByDefaultFor(UserAccessLevel.Operator)
                     )
                 );
             }
