@@ -14,11 +14,14 @@ namespace Tests.Business
         {
             Assert.False(BusinessDomain.SetCurrentDatabase("missing"));
             Assert.True(BusinessDomain.IsDatabaseConnected);
+            BusinessDomain.AppConfiguration.LastLoggedInUserId = 5000000001;
+            BusinessDomain.AppConfiguration.Save();
 
             BusinessDomain.Deinitialize();
             BusinessDomain.InitAppConfiguration(new Context());
             string database = BusinessDomain.AppConfiguration.DbDatabase;
             Assert.Equal("tests", database);
+            Assert.Equal(5000000001, BusinessDomain.AppConfiguration.LastLoggedInUserId);
             Assert.True(BusinessDomain.SetCurrentDatabase(database));
 
             Workstation workstation = Workstation.GetCurrent();

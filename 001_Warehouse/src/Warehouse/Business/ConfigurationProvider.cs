@@ -339,11 +339,11 @@ namespace Warehouse.Business
             else if (typeName == "double")
                 SetValue(configHolder, member, Convert.ToDouble(value, CultureInfo.InvariantCulture));
             else if (typeName.StartsWith("int"))
-                SetValue(configHolder, member, Convert.ToInt32(value, CultureInfo.InvariantCulture));
+                SetValue(configHolder, member, Convert.ChangeType(value, type, CultureInfo.InvariantCulture));
             else if (typeName.StartsWith("long"))
                 SetValue(configHolder, member, Convert.ToInt64(value, CultureInfo.InvariantCulture));
             else if (typeName.StartsWith("uint"))
-                SetValue(configHolder, member, Convert.ToUInt32(value));
+                SetValue(configHolder, member, Convert.ChangeType(value, type));
             else if (typeName.StartsWith("ulong"))
                 SetValue(configHolder, member, Convert.ToUInt64(value));
             else if (type.IsEnum)
