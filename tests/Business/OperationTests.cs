@@ -163,5 +163,17 @@ namespace Tests.Business
             Assert.Equal(0, Item.GetAvailability(item.Id, 1));
             Assert.Single(Sale.GetById(sale.Id).Details);
         }
+
+        /// <summary>The payment dialog reads the advance's type, then PaymentDialogResult draws on it as a card usage.</summary>
+        [Fact]
+        public void AdvanceUsageLeavesTheAdvanceCash()
+        {
+            var advance = new Payment { TypeId = 1, OperationType = OperationType.Advance, Quantity = 50 };
+            Assert.Equal(BasePaymentType.Cash, advance.Type.BaseType);
+
+            Payment usage = advance.CreateAdvanceUsage(null);
+            Assert.Equal(BasePaymentType.ElctronicCreditCard, usage.Type.BaseType);
+            Assert.Equal(BasePaymentType.Cash, advance.Type.BaseType);
+        }
     }
 }

@@ -199,7 +199,7 @@ namespace Warehouse.Business.Entities
 		public long TypeId
 		{
 			get => typeId;
-			set => typeId = value;
+			set { typeId = value; type = null; }
 		}
 
 		[JsonIgnore]
@@ -207,7 +207,8 @@ namespace Warehouse.Business.Entities
 		{
 			get
 			{
-				// Reloaded from the cache whenever TypeId changes.
+				// Reloaded from the cache whenever TypeId is set, so a clone that sets it gets a
+				// type of its own.
 				if (type == null || type.Id != typeId)
 					type = PaymentType.Cache.GetById(typeId);
 
