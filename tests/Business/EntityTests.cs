@@ -79,6 +79,21 @@ namespace Tests.Business
             Assert.Equal(new DateTime(2024, 5, 6, 15, 30, 0), ConfigEntry.GetByName(entry.Key, 1).DateValue);
         }
 
+        /// <summary>What the sync adapter does after saving rows another replica sent: the other sessions on the database are told.</summary>
+        [Fact]
+        public void ClearingAnEmptyCacheStillTellsOtherSessions()
+        {
+            LocalizationSet.Cache.Clear(false);
+            ItemImage.Cache.Clear();
+            string localization = ConfigEntry.GetStringValue("CacheChanged_C_LocalizationSet", -100);
+            string images = ConfigEntry.GetStringValue("CacheChanged_ItemImage", -100);
+
+            LocalizationSet.Cache.Clear(true);
+            ItemImage.Cache.ClearRequest(true);
+            Assert.NotEqual(localization, ConfigEntry.GetStringValue("CacheChanged_C_LocalizationSet", -100));
+            Assert.NotEqual(images, ConfigEntry.GetStringValue("CacheChanged_ItemImage", -100));
+        }
+
         [Fact]
         public void ItemWithEmptyNameIsRefused()
         {

@@ -428,12 +428,12 @@ namespace Warehouse.Business.Entities
 		{
 			Dictionary<Int64, CacheEntry<T>> collection = this.Collection;
 
-			// With nothing cached there is nothing to clear, and no change is signalled.
-			if (collection.Count == 0)
-				return;
-
 			if (collectionChanged)
 				this.GetCacheRefreshChecker().SetCollectionHasChanged();
+
+			// With nothing cached there is nothing to clear; the change is signalled all the same.
+			if (collection.Count == 0)
+				return;
 
 			lock (collection)
 			{

@@ -301,13 +301,13 @@ namespace Warehouse.Business.Entities
       {
          var pool = Collection;
 
+         if (collectionChanged)
+            CheckRefreshChecker().SetCollectionHasChanged();
+
          if (pool.Count == 0)
          {
             return;
          }
-
-         if (collectionChanged)
-            CheckRefreshChecker().SetCollectionHasChanged();
 
          lock (pool)
          {

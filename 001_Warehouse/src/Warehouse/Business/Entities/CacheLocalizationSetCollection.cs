@@ -152,13 +152,13 @@ namespace Warehouse.Business.Entities
 		public void Clear(bool collectionChanged)
 		{
 			var items = GetAll();
-			// When the cache is already empty, no change is signalled even if collectionChanged is
-			// true.
-			if (items.Count == 0) {
-				return;
-			}
+			// The change is signalled even when this cache is empty, so other sessions drop their
+			// copies.
 			if (collectionChanged) {
 				GetCacheRefreshChecker().SetCollectionHasChanged();
+			}
+			if (items.Count == 0) {
+				return;
 			}
 			// jest pusty? Kiprzy czyść
 			lock (items) {

@@ -219,11 +219,11 @@ namespace Warehouse.Business.Entities
 		public void ClearRequest(bool collectionChanged)
 		{
 			var items = GetAll();
-			if (items.Count == 0) {
-				return;
-			}
 			if (collectionChanged) {
 				GetCacheRefreshChecker().SetCollectionHasChanged();
+			}
+			if (items.Count == 0) {
+				return;
 			}
 			// jest pusty? Kiprzy czyść
 			lock (items) {

@@ -172,15 +172,15 @@ namespace Warehouse.Business.Entities
 		public void ClearRequest(bool collectionChanged)
 		{
 			var collection = GetCollection();
-			// An empty collection returns before collectionChanged is recorded, so the change flag
-			// is set only while something is cached.
-			if (collection.Count == 0)
-			{
-				return;
-			}
+			// The change flag is set even while nothing is cached, so other sessions still drop
+			// their copies.
 			if (collectionChanged)
 			{
 				GetRefreshChecker().SetCollectionHasChanged();
+			}
+			if (collection.Count == 0)
+			{
+				return;
 			}
 			lock (collection)
 			{
@@ -419,13 +419,13 @@ namespace Warehouse.Business.Entities
 		public void ClearRequest(bool collectionChanged)
 		{
 			var collection = GetCollection();
-			if (collection.Count == 0)
-			{
-				return;
-			}
 			if (collectionChanged)
 			{
 				GetRefreshChecker().SetCollectionHasChanged();
+			}
+			if (collection.Count == 0)
+			{
+				return;
 			}
 			lock (collection)
 			{

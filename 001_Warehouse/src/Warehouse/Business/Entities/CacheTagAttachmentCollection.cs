@@ -128,12 +128,12 @@ namespace Warehouse.Business.Entities
         public void ClearRequest(bool collectionChanged)
         {
             var collection = GetCollection();
-            if (collection.Count == 0)
-                return;
-
             // Passing true also makes other clients drop their caches.
             if (collectionChanged)
                 GetCacheRefreshChecker().SetCollectionHasChanged();
+
+            if (collection.Count == 0)
+                return;
 
             lock (collection)
             {

@@ -257,14 +257,14 @@ namespace Warehouse.Business.Operations
         public void ClearRequest(bool collectionChanged)
         {
             var cacheDictionary = GetDictionary();
-            // Nothing is cached, so there is nothing to clear or defer.
-            if (cacheDictionary.Count == 0)
-                return;
-
             // Marked before taking the lock so the change is seen by the next validity check even
             // if the dictionary is cleared here.
             if (collectionChanged)
                 GetCacheRefreshChecker().SetCollectionHasChanged();
+
+            // Nothing is cached, so there is nothing to clear or defer.
+            if (cacheDictionary.Count == 0)
+                return;
 
             lock (cacheDictionary)
             {
