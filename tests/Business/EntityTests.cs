@@ -94,6 +94,19 @@ namespace Tests.Business
             Assert.NotEqual(images, ConfigEntry.GetStringValue("CacheChanged_ItemImage", -100));
         }
 
+        /// <summary>A full load of the pictures stays valid for a minute; calling EnsureCompleteLoad again does not renew it.</summary>
+        [Fact]
+        public void ImageCacheLoadTimeIsNotRenewedWithoutReload()
+        {
+            ItemImage.Cache.Set(new ItemImage { ItemId = 1 }, false);
+            DateTime loaded = DateTime.Now.AddSeconds(-50);
+            DataCachingContext.Current.SetObject<object>("LastLoadTime_ItemImage", loaded);
+
+            ItemImage.Cache.EnsureCompleteLoad();
+            Assert.Equal(loaded, DataCachingContext.Current.GetObject<object>("LastLoadTime_ItemImage"));
+            ItemImage.Cache.Clear();
+        }
+
         [Fact]
         public void ItemWithEmptyNameIsRefused()
         {

@@ -228,8 +228,8 @@ namespace Warehouse.Business.Entities
 
          lock (pool)
          {
-            // Reloads everything only when empty or expired, then restamps the load time either
-            // way.
+            // Reloads everything only when empty or expired, and only a reload restamps the load
+            // time, so repeated calls do not keep the cache valid.
             if (pool.Count == 0 || !CacheIsValid())
             {
                Clear(pool);
@@ -241,8 +241,8 @@ namespace Warehouse.Business.Entities
                   pool[new ObjectsContainer<long, int, bool>(ent.EntityId, ent.Position, ent.IsThumbnail)]
                      = new CacheEntry<T>(ent, true);
                }
+               LastLoadTime = DateTime.Now;
             }
-            LastLoadTime = DateTime.Now;
          }
       }
 
