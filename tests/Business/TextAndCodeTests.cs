@@ -48,6 +48,14 @@ namespace Tests.Business
         }
 
         [Fact]
+        public void TranslationInitWithoutCultureKeepsTheThreadCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            new Android.Business.AndroidTranslationProvider().Init("AndroidExs", System.Threading.Thread.CurrentThread, null);
+            Assert.Same(culture, System.Threading.Thread.CurrentThread.CurrentCulture);
+        }
+
+        [Fact]
         public void MoCatalogIsRead()
         {
             // GNU .mo layout: header, table of originals, table of translations (length, offset), then the strings.

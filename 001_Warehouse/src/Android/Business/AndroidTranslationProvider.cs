@@ -29,13 +29,13 @@ namespace Android.Business
 		}
 
 		/// <summary>
-		/// The thread culture is changed even when culture is null, which leaves the previously
-		/// loaded catalog in place. The full name is tried first, then the language alone. For
-		/// example "pt-BR" tries "pt_br", then "pt".
+		/// A null culture leaves the thread culture and the previously loaded catalog in place.
+		/// The full name is tried first, then the language alone. For example "pt-BR" tries
+		/// "pt_br", then "pt".
 		/// </summary>
 		public void Init(string packageName, Thread thread, CultureInfo culture)
 		{
-			if (thread != null && !object.Equals(thread.CurrentCulture, culture))
+			if (thread != null && culture != null && !object.Equals(thread.CurrentCulture, culture))
 			{
 				thread.CurrentCulture = culture;
 				thread.CurrentUICulture = culture;
