@@ -129,10 +129,10 @@ namespace Warehouse.Business.Entities
 					{
 						collection[dbItem.Id] = new CacheEntry<PriceRule>(dbItem, true);
 					}
+					// Only a reload stamps the refresh time, so repeated calls do not keep the
+					// cache valid.
+					SetFullRefreshTime(DateTime.Now);
 				}
-				// The refresh time is stamped even when nothing was reloaded, so each call moves
-				// the one-minute window forward.
-				SetFullRefreshTime(DateTime.Now);
 			}
 		}
 
@@ -365,8 +365,8 @@ namespace Warehouse.Business.Entities
 				{
 					collection.Clear();
 					refItem.GetAllProperties();
+					SetFullRefreshTime(DateTime.Now);
 				}
-				SetFullRefreshTime(DateTime.Now);
 			}
 		}
 
