@@ -7,6 +7,7 @@ using Warehouse.Business.Entities;
 using Warehouse.Business.Operations;
 using Warehouse.Data;
 using Warehouse.Data.DataBinding;
+using Warehouse.Hardware.Obrarix.Tanzania;
 using Xunit;
 
 namespace Tests.Devices
@@ -266,6 +267,30 @@ namespace Tests.Devices
                 DeviceManagerBase.AppRestartRequested -= restart;
                 BusinessDomain.DeviceManager.HardwareErrorMessage -= cashier;
             }
+        }
+
+        [Fact]
+        public void SignedSaleFooterPrintsTheFiscalDevicesRegistration()
+        {
+            // The signed-sale layout on the built-in ZCS520 printer (its SDK answered by the Java stand-in), after the
+            // Tanzania fiscal device has kept its registration.
+            var printer = (DriverBase)System.Activator.CreateInstance(typeof(DriverBase).Assembly.GetType("Android.Business.ZCS520FP02Driver"), true);
+            printer.Owner = new Device();
+            object layout = System.Activator.CreateInstance(typeof(DriverBase).Assembly.GetType("ClsReceiptPrinter`1").MakeGenericType(typeof(EmptyDeviceConnector)), printer);
+            var sale = new Sale { Signature = new SaleSignature { CompanyName = "Shop", CompanyAddress = "Main St", ReceiptId = 12, ZReportId = 7, DailyReceiptId = 3 } };
+            ObraRixClient.SetResponse(new RegistrationResponse { City = "Dodoma", Mobile = "0712 345", TIN = "100-200", VRN = "40-300", Serial = "10TZ", UIN = "U-9", TaxOffice = "Central" });
+            JavaStandIn.Reset();
+            try
+            {
+                layout.GetType().GetMethod("PrintPreFooter").Invoke(layout, new object[] { "", sale });
+            }
+            finally
+            {
+                ObraRixClient.SetResponse(null);
+            }
+
+            string[] printed = JavaStandIn.Calls.Where(c => c.MemberId.StartsWith("printString.")).Select(c => (string)c.Arguments[0]).ToArray();
+            Assert.Equal(new[] { "Main St Dodoma", "0712 345", "100-200", "40-300", "Serial: 10TZ", "UIN: U-9", "Dir. Finante: Central" }, printed.Skip(3).Take(7));
         }
 
         [Fact]

@@ -14,6 +14,8 @@ namespace Warehouse.Hardware.Obrarix.Tanzania
         public static void SetResponse(RegistrationResponse response)
         {
             Response = response;
+            // Receipts print the shop details of the same registration.
+            FiscalReceipt.SetResponse(response);
         }
     }
 }
