@@ -80,7 +80,7 @@ internal sealed class ClsReceiptPrinter<TConnector> : LocalizedReceiptPrinter<TC
             Printer.PrintTextNonFiscal(new string('-', Printer.NonFiscalTextCharsPerLine));
 
             Printer.PrintFreeText(String.Format("Receipt No.:{0}", signature.ReceiptId));
-            Printer.PrintFreeText(String.Format("Z:{0}  No.:{1}", signature.DailyReceiptId, signature.ZReportId));
+            Printer.PrintFreeText(String.Format("Z:{0}  No.:{1}", signature.ZReportId, signature.DailyReceiptId));
 
             dateText = "Data: " + BusinessDomain.GetFormattedDate(signature.FiscalDateTime);
             timeText = "Ora: " + signature.FiscalDateTime.ToString("HH:mm:ss");

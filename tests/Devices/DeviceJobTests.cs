@@ -291,6 +291,7 @@ namespace Tests.Devices
 
             string[] printed = JavaStandIn.Calls.Where(c => c.MemberId.StartsWith("printString.")).Select(c => (string)c.Arguments[0]).ToArray();
             Assert.Equal(new[] { "Main St Dodoma", "0712 345", "100-200", "40-300", "Serial: 10TZ", "UIN: U-9", "Dir. Finante: Central" }, printed.Skip(3).Take(7));
+            Assert.Contains("Z:7 No.:3", printed);
         }
 
         [Fact]
