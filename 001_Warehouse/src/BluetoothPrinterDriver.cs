@@ -74,7 +74,7 @@ internal sealed class BluetoothPrinterDriver : FiscalPrinterDriver3<BluetoothLeD
         if (!Connector.IsConnected)
         {
             Connector.SetBluetoothAdress(parameters);
-            Connector.SetReadCallback(new GattResponseWaiter());
+            Connector.SetReadCallback(new GattResponseWaiter(Connector));
 
             // Width, line length and cut spacing are fixed at 32 characters and 3 blank lines for
             // this device.
@@ -227,12 +227,18 @@ internal sealed class BluetoothPrinterDriver : FiscalPrinterDriver3<BluetoothLeD
 
     /// <summary>
     /// Two auto-reset events link GATT callbacks to the calling thread: one for acknowledgements
-    /// and one for finished writes.
+    /// and one for finished writes, each waited for up to the connector's timeouts.
     /// </summary>
     private sealed class GattResponseWaiter : GattCallbackHandler
     {
         private readonly AutoResetEvent ackReceived = new AutoResetEvent(false);
         private readonly AutoResetEvent writeCompleted = new AutoResetEvent(false);
+        private readonly DeviceConnector connector;
+
+        public GattResponseWaiter(DeviceConnector connector)
+        {
+            this.connector = connector;
+        }
 
         public override void OnCharacteristicChanged(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic)
         {
@@ -267,9 +273,10 @@ internal sealed class BluetoothPrinterDriver : FiscalPrinterDriver3<BluetoothLeD
 
         public override void OnServicesFound()
         {
-            // Blocks with no timeout until a write succeeds; if none ever arrives, this call never
-            // returns.
-            writeCompleted.WaitOne();
+            // Blocks until a write succeeds; if none arrives within the write timeout, the write
+            // fails.
+            if (!writeCompleted.WaitOne(connector.WriteTimeout))
+                throw new IOException(CommonResources.ErrorMessage_WriteTimeoutExpired);
         }
 
         public override void OnCharacteristicRead()
@@ -279,8 +286,10 @@ internal sealed class BluetoothPrinterDriver : FiscalPrinterDriver3<BluetoothLeD
 
         public override void OnCharacteristicWrite2()
         {
-            // Blocks with no timeout until a notification carries an acknowledgement.
-            ackReceived.WaitOne();
+            // Blocks until a notification carries an acknowledgement; if none arrives within the
+            // read timeout (the printer is off or out of reach), the message fails.
+            if (!ackReceived.WaitOne(connector.ReadTimeout))
+                throw new IOException(CommonResources.ErrorMessage_ReadTimeoutExpired);
         }
     }
     #endregion

@@ -222,6 +222,32 @@ namespace Tests.Devices
         }
 
         [Fact]
+        public void BluetoothLePrinterThatNeverAcknowledgesFailsTheCommandInsteadOfWaitingForever()
+        {
+            var printer = (DriverBase)System.Activator.CreateInstance(typeof(DriverBase).Assembly.GetType("BluetoothPrinterDriver"), true);
+            printer.Owner = new Device { MacAddress = DeviceServerFixture.BluetoothPrinter };
+            Assert.Throws<HardwareErrorException>(() => printer.Connect());
+            // The link stays up; its characteristics are set as the driver sets them by their UUIDs (hidden strings).
+            var connector = (DeviceConnector)printer.GetType().GetProperty("Connector").GetValue(printer);
+            var gatt = (Android.Bluetooth.BluetoothGatt)connector.GetType().GetMethod("GetGatt").Invoke(connector, null);
+            var characteristics = gatt.Services[0].Characteristics;
+            gatt.SetCharacteristicNotification(characteristics.First(c => c.Properties == Android.Bluetooth.GattProperty.Notify), true);
+            connector.GetType().GetMethod("SetWriteCharacteristic").Invoke(connector, new object[] { characteristics.First(c => c.Properties.HasFlag(Android.Bluetooth.GattProperty.Write)), 19 });
+
+            // The icl stand-in takes the frame for an unfinished one of its own and never answers, as a printer switched off.
+            var cut = System.Threading.Tasks.Task.Run(() => printer.PaperCut());
+            try
+            {
+                Assert.True(((System.IAsyncResult)cut).AsyncWaitHandle.WaitOne(10000), "still waiting for the acknowledgement");
+                Assert.IsType<HardwareErrorException>(cut.Exception.InnerException);
+            }
+            finally
+            {
+                connector.Disconnect();
+            }
+        }
+
+        [Fact]
         public void SdkFiscalModuleConnectsThroughTheBindingWithStatus()
         {
             var device = server.Save("BluetoothSybedor", d => d.PrintCashReceipts = true);
