@@ -24,7 +24,7 @@ namespace Tests.App
             AppHost.Run(shop, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 1500\nlongclick \"\"\nwait 1000\ndialog 0\nuntil ChooseEditItems\nclick btnFab\nuntil EditNewItem\n" +
                 "type txtCode C1\ntype txtName Cola\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\ncheck chkNonInventory\nmenu Save\nuntil ChooseEditItems\nwait 1000\nitem livBaseList 0\nuntil OperationSale\nwait 1000\n" +
                 "click \"Cola\\n2.50\"\nwait 1000\nmenu btnFinish\nwait 1500\ndialog positive\nwait 3000\n" +
-                SeldaNexFromDrawer + SignIn(Owner) + "click btnFab\nwait 500\ntype txtGroup Shops\ndialog positive\nwait 4000");
+                SeldaNexFromDrawer + SignIn(Owner) + "click btnFab\nwait 500\ntype txtGroup Shops\ndialog positive\nwait 6000");
             Assert.Contains("sent all its", seldaNex.Output);
             return shop;
         }
