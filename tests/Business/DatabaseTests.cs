@@ -31,5 +31,14 @@ namespace Tests.Business
             BusinessDomain.LoggedInUser = User.GetById(1);
             Assert.Equal("Owner", BusinessDomain.LoggedInUser.Name);
         }
+
+        [Fact]
+        public void WorkstationRowLeavesTheGlobalRowOfItsKey()
+        {
+            ConfigEntry.SaveValue("tests.shared", "global", -1);
+            ConfigEntry.SaveValue("tests.shared", "till", -1, BusinessDomain.CurrentWorkstation.Id);
+            BusinessDomain.AppConfiguration.DatabaseLoad();
+            Assert.Equal("global", ConfigEntry.GetStringValue("tests.shared", -1));
+        }
     }
 }

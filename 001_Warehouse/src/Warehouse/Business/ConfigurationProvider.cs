@@ -123,7 +123,8 @@ namespace Warehouse.Business
                 }
 
                 // Workstation rows are read after the global ones so they replace a global entry
-                // with the same key; the replaced row joins the duplicates and is deleted.
+                // with the same key; only a replaced row of the same workstation joins the
+                // duplicates and is deleted, the global row stays for the other workstations.
                 if (workstation.IsSaved)
                 {
                     foreach (ConfigEntry entry in
@@ -131,7 +132,7 @@ namespace Warehouse.Business
                                .OrderBy(e => e.Id))
                     {
                         ConfigEntry existing;
-                        if (dbEntries.TryGetValue(entry.Key, out existing))
+                        if (dbEntries.TryGetValue(entry.Key, out existing) && existing.WorkstationId == entry.WorkstationId)
                         {
                             duplicates.Add(existing);
                         }
