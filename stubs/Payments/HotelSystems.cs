@@ -24,7 +24,9 @@
 //     <Body><Reservation><ResNo/><Room/><FirstName/><LastName/><Blocked/></Reservation>...</Body>;
 //     "POST CloseInvoice" -> "Success: 0" (the Payment items with a known ResNo are kept as charges;
 //     an unknown ResNo gets "Success: 1").
-//   Fidelio/Opera (--fidelio PORT): frames SOH TERMINAL9 SYSTEM16 STX FS NN ' ' MESSAGE ETX CHECK4 EOT;
+//   Fidelio/Opera (--fidelio PORT): frames SOH TERMINAL9 SYSTEM16 STX FS NN ' ' MESSAGE ETX CHECK4 EOT,
+//     CHECK4 the byte sum of TERMINAL9 through ETX mod 65536 in uppercase hex (a frame whose CHECK4 is
+//     wrong is logged as a checksum mismatch and not answered);
 //     a ping (SOH ... STX ETX EOT) is answered with a ping; IFC_CHG_PST FS term FS 302 (a search) ->
 //     IFC_GST_SEL FS term FS IFC_CHG_PST FS 302 (FS room/guest)*; IFC_CHG_PST FS term FS room/guest FS
 //     S1 FS 302 FS total ... (a charge) -> IFC_CHG_PST FS ... FS transaction id, or "Unprocessible
@@ -329,6 +331,12 @@ namespace PaymentStandIn
 					link.Write (encoding.GetBytes (SOH + "0".PadLeft (9, ' ') + "".PadRight (16) + STX + ETX + EOT), "ping");
 					continue;
 				}
+				string check = text.Substring (etx + 1, text.Length - etx - 2);
+				string expected = (frame.Skip (1).Take (etx).Sum (x => (int) x) % 65536).ToString ("X").PadLeft (4, '0');
+				if (check != expected) {
+					Program.Log ("fidelio", "checksum mismatch: " + check + " sent, " + expected + " expected");
+					continue;
+				}
 				// STX FS NN ' ' MESSAGE ETX
 				string message = text.Substring (stx + 1, etx - stx - 1).TrimStart (FS);
 				message = message.Length > 3 ? message.Substring (3) : message;
@@ -352,7 +360,7 @@ namespace PaymentStandIn
 				} else
 					answer = fields [0];
 				string body = "000000099" + "Fidelio".PadRight (16) + STX + FS + (frameNumber++ % 100).ToString ("D2", CultureInfo.InvariantCulture) + " " + answer + ETX;
-				int sum = encoding.GetBytes (body).Sum (x => (int) x) % 65535;
+				int sum = encoding.GetBytes (body).Sum (x => (int) x) % 65536;
 				link.Write (encoding.GetBytes (SOH + body + sum.ToString ("X").PadLeft (4, '0') + EOT), "answer");
 			}
 		}

@@ -29,8 +29,9 @@ namespace Tests.Payments
             HotelLinkUIController.Controller = chooser;
         }
 
-        /// <summary>Charges a sale of 2 (or the given quantity) x 6.50 to the reservation the search finds and returns what the stand-in logged.</summary>
-        private string ChargeSale(HotelLinkType type, HotelReservationSearchType searchType, string searchTerm, Action<HotelLinkConfig> settings, double quantity = 2)
+        /// <summary>Charges a sale of 2 (or the given quantity) x 6.50 on one line (or on each of the given number of lines) to the
+        /// reservation the search finds and returns what the stand-in logged.</summary>
+        private string ChargeSale(HotelLinkType type, HotelReservationSearchType searchType, string searchTerm, Action<HotelLinkConfig> settings, double quantity = 2, int lines = 1)
         {
             // The hotel link's settings, as its settings page saves them: bills sent to the hotel system for the room charge payment type.
             HotelLinkConfig config = HotelLinkConfig.Addin;
@@ -48,12 +49,15 @@ namespace Tests.Payments
             Item item = new Item { Name = "Dinner", GroupId = group.Id, RetailPrice = 6.5, WholesalePrice = 6.5, MUnit = "pcs" }.CommitChanges();
             var purchase = new Purchase { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
             purchase.AddNewDetail().ItemEvaluate(new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true });
-            purchase.Details[0].Quantity = quantity;
+            purchase.Details[0].Quantity = quantity * lines;
             purchase.Commit();
-            var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id };
-            SaleDetail detail = sale.AddNewDetail();
-            detail.ItemEvaluate(new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true });
-            detail.Quantity = quantity;
+            var sale = new Sale { LocationId = 1, PartnerId = 1, UserId = BusinessDomain.LoggedInUser.Id, LoggedInUserId = BusinessDomain.LoggedInUser.Id };
+            for (int i = 0; i < lines; i++)
+            {
+                SaleDetail detail = sale.AddNewDetail();
+                detail.ItemEvaluate(new ItemEvaluateArgs { Item = item, LocationId = 1, PriceGroup = PriceGroup.RegularPrice, UpdatePrice = true });
+                detail.Quantity = quantity;
+            }
             var payment = new Payment(sale, RoomChargeTypeId, PaymentMode.Paid) { Quantity = sale.TotalPlusVAT };
             sale.Payments.Add(payment);
 
@@ -142,6 +146,20 @@ namespace Tests.Payments
             });
 
             Assert.Contains("of 13.00 on room 101 (Ana Petrova)", logged);
+        }
+
+        [Fact]
+        public void FidelioSendsALongReceiptWithItsChecksumModulo65536()
+        {
+            // 40 receipt lines of about 1,440 in byte sum each take the final tender message's byte sum over 65535.
+            string logged = ChargeSale(HotelLinkType.FidelioOperaM87, HotelReservationSearchType.Room, "101", c =>
+            {
+                c.Server = "127.0.0.1";
+                c.Port = standIn.Ports["fidelio"];
+            }, 1, 40);
+
+            Assert.DoesNotContain("checksum mismatch", logged);
+            Assert.Contains("message FO_FI_FINAL_TENDER", logged);
         }
 
         /// <summary>The cashier's reservation chooser: searches as the cashier types and takes the first reservation found.</summary>

@@ -447,7 +447,7 @@ namespace Warehouse.AdvancedOperations.HotelLink
 			// The checksum is the byte sum of everything from the terminal id through ETX, taken
 			// before SOH is inserted, so SOH is never counted. It is sent as uppercase hex padded
 			// to 4 characters; for example a sum of 700 is sent as "02BC".
-			int checkSum = messageBytes.Sum(b => (int)b) % 65535;
+			int checkSum = messageBytes.Sum(b => (int)b) % 65536;
 			messageBytes.Insert(0, (byte)SOH);
 			messageBytes.AddRange(encoding.GetBytes(checkSum.ToString("X").PadLeft(4, '0')));
 			messageBytes.Add((byte)EOT);
