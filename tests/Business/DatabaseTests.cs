@@ -40,5 +40,16 @@ namespace Tests.Business
             BusinessDomain.AppConfiguration.DatabaseLoad();
             Assert.Equal("global", ConfigEntry.GetStringValue("tests.shared", -1));
         }
+
+        [Fact]
+        public void DatabaseSaveWritesWhatALocalSaveLeft()
+        {
+            BusinessDomain.AppConfiguration.ShowUserCodeInAutoComplete = true;
+            BusinessDomain.AppConfiguration.Save(false);
+            BusinessDomain.AppConfiguration.Save(true);
+            Assert.True(ConfigEntry.GetBoolValue("ShowUserCodeInAutoComplete", -1));
+            BusinessDomain.AppConfiguration.ShowUserCodeInAutoComplete = false;
+            BusinessDomain.AppConfiguration.Save(true);
+        }
     }
 }

@@ -749,9 +749,10 @@ namespace Warehouse.Business
                     }
                 }
 
-                // The dirty flag is cleared even when saveConfigToDb is false and nothing was
-                // written for a DbKey member.
-                config?.DirtyProperties.Remove(member.Name);
+                // A DbKey member that was not written because saveConfigToDb is false stays dirty,
+                // so a later save to the database writes it.
+                if (isObsolete || saveConfigToDb || string.IsNullOrEmpty(attrib.DbKey))
+                    config?.DirtyProperties.Remove(member.Name);
             }
         }
 
