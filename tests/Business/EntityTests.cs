@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Warehouse.Business;
 using Warehouse.Business.Entities;
 using Xunit;
@@ -77,6 +79,29 @@ namespace Tests.Business
 
             var entry = new ConfigEntry { Key = "tests.date", UserId = 1, DateValue = new DateTime(2024, 5, 6, 15, 30, 0) }.CommitChanges();
             Assert.Equal(new DateTime(2024, 5, 6, 15, 30, 0), ConfigEntry.GetByName(entry.Key, 1).DateValue);
+        }
+
+        /// <summary>Settings are written with the invariant culture and read back so under a comma-decimal culture.</summary>
+        [Fact]
+        public void SettingsAreReadBackUnderACommaDecimalCulture()
+        {
+            ConfigurationProvider config = BusinessDomain.AppConfiguration;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                config.SetLocalSetting("tests.ratio", 2.5);
+                config.SaveLocalSettings();
+                Assert.True(config.TryGetLocalSetting("tests.ratio", out double local));
+                Assert.Equal(2.5, local);
+                ConfigurationProvider.SetUserSetting("tests.ratio", 2.5);
+                Assert.True(ConfigurationProvider.TryGetUserSetting("tests.ratio", out double user));
+                Assert.Equal(2.5, user);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         /// <summary>What the sync adapter does after saving rows another replica sent: the other sessions on the database are told.</summary>

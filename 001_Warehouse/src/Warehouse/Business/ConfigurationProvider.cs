@@ -529,9 +529,8 @@ namespace Warehouse.Business
             {
                 try
                 {
-                    // Values are converted with the current culture, unlike SetMember, which uses
-                    // the invariant culture.
-                    value = (T)Convert.ChangeType(entry.Value, typeof(T));
+                    // Values are converted with the invariant culture, as SerializeValue writes them.
+                    value = (T)Convert.ChangeType(entry.Value, typeof(T), CultureInfo.InvariantCulture);
                     return true;
                 }
                 catch (Exception)
@@ -573,7 +572,7 @@ namespace Warehouse.Business
 
             try
             {
-                value = (T)Convert.ChangeType(stored, typeof(T));
+                value = (T)Convert.ChangeType(stored, typeof(T), CultureInfo.InvariantCulture);
                 return true;
             }
             catch (Exception)
@@ -610,7 +609,7 @@ namespace Warehouse.Business
             if (entry == null) return false;
             try
             {
-                value = (T)Convert.ChangeType(entry.Value, typeof(T));
+                value = (T)Convert.ChangeType(entry.Value, typeof(T), CultureInfo.InvariantCulture);
                 return true;
             }
             catch (Exception)
