@@ -94,6 +94,10 @@ namespace Tests.Business
                 config.SaveLocalSettings();
                 Assert.True(config.TryGetLocalSetting("tests.ratio", out double local));
                 Assert.Equal(2.5, local);
+                config.SetLocalSetting("tests.price", 2.5m);
+                config.SaveLocalSettings();
+                Assert.True(config.TryGetLocalSetting("tests.price", out decimal price));
+                Assert.Equal(2.5m, price);
                 ConfigurationProvider.SetUserSetting("tests.ratio", 2.5);
                 Assert.True(ConfigurationProvider.TryGetUserSetting("tests.ratio", out double user));
                 Assert.Equal(2.5, user);

@@ -683,9 +683,9 @@ namespace Warehouse.Business
             }
             else
             {
-                // Decimal, float and long use ToString() with the current culture, while SetMember
-                // reads them back with the invariant culture.
-                text = value.ToString();
+                // Decimal, float and long are written with the invariant culture, as SetMember
+                // reads them back.
+                text = Convert.ToString(value, CultureInfo.InvariantCulture);
             }
 
             // The key file is always KeyFile here, even on non-Windows platforms, whereas loading
