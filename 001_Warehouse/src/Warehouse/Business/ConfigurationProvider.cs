@@ -688,12 +688,13 @@ namespace Warehouse.Business
                 text = Convert.ToString(value, CultureInfo.InvariantCulture);
             }
 
-            // The key file is always KeyFile here, even on non-Windows platforms, whereas loading
-            // prefers UnixKeyFile.
             if (!attrib.Encrypted) return text;
 
+            // The key file is chosen as SetMember chooses it: on non-Windows platforms UnixKeyFile
+            // when it is set, otherwise KeyFile.
+            string keyFile = (PlatformHelper.Platform == PlatformTypes.Windows ? attrib.KeyFile : (string.IsNullOrWhiteSpace(attrib.UnixKeyFile) ? attrib.KeyFile : attrib.UnixKeyFile));
             string encrypted;
-            if (string.IsNullOrEmpty(attrib.KeyFile))
+            if (string.IsNullOrEmpty(keyFile))
             {
                 encrypted = Encryption.EncryptString(text);
             }
@@ -701,7 +702,7 @@ namespace Warehouse.Business
             {
                 try
                 {
-                    encrypted = Encryption.EncryptString(text, attrib.KeyFile);
+                    encrypted = Encryption.EncryptString(text, keyFile);
                 }
                 catch (Exception ex)
                 {
