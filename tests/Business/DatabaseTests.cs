@@ -49,6 +49,9 @@ namespace Tests.Business
             BusinessDomain.AppConfiguration.Save(true);
             Assert.True(ConfigEntry.GetBoolValue("ShowUserCodeInAutoComplete", -1));
             BusinessDomain.AppConfiguration.ShowUserCodeInAutoComplete = false;
+            BusinessDomain.AppConfiguration.ReloadDatabaseSetting(() => BusinessDomain.AppConfiguration.ShowUserCodeInAutoComplete);
+            Assert.True(BusinessDomain.AppConfiguration.ShowUserCodeInAutoComplete);
+            BusinessDomain.AppConfiguration.ShowUserCodeInAutoComplete = false;
             BusinessDomain.AppConfiguration.Save(true);
         }
     }

@@ -101,6 +101,9 @@ namespace Tests.Business
                 ConfigurationProvider.SetUserSetting("tests.ratio", 2.5);
                 Assert.True(ConfigurationProvider.TryGetUserSetting("tests.ratio", out double user));
                 Assert.Equal(2.5, user);
+                ConfigurationProvider.SaveWorkstationSetting("tests.share", 2.5);
+                Assert.True(config.TryGetWorkstationSetting("tests.share", out double workstation));
+                Assert.Equal(2.5, workstation);
             }
             finally
             {

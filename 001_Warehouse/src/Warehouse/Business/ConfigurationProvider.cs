@@ -466,7 +466,7 @@ namespace Warehouse.Business
             // Per-workstation members are read only from the current workstation's row, with no
             // fall back to the global row.
             string value = ConfigEntry.GetByName(attrib.DbKey,
-                                                 null,
+                                                 -1,
                                                  (attrib.PerWorkstation ? (long?)BusinessDomain.CurrentWorkstation.Id : null))?.Value;
             string localKey = attrib.GetLocalKey(member);
             if (value == null)
@@ -523,7 +523,7 @@ namespace Warehouse.Business
         {
             value = default(T);
             ConfigEntry entry = ConfigEntry.GetByName(key,
-                                                      null,
+                                                      -1,
                                                       BusinessDomain.CurrentWorkstation.Id);
             if (entry != null)
             {
