@@ -101,7 +101,7 @@ sealed class LoopbackUsbConnection : UsbDeviceConnection
 				return length;
 			}
 			// Interrupt-in (the Comm notifications): nothing to report.
-			if (endpoint.Type != UsbAddressing.XferBulk || !client.Client.Poll (timeout > 0 ? timeout * 1000 : -1, SelectMode.SelectRead)) {
+			if (endpoint.Type != UsbAddressing.XferBulk || !WaitReadable (timeout)) {
 				if (endpoint.Type != UsbAddressing.XferBulk)
 					Thread.Sleep (Math.Max (timeout, 10));
 				return -1;
@@ -121,6 +121,19 @@ sealed class LoopbackUsbConnection : UsbDeviceConnection
 		} catch (Exception ex) when (ex is IOException || ex is SocketException || ex is ObjectDisposedException) {
 			return -1;
 		}
+	}
+
+	/// <summary>Waits for bytes to read in short sleeps, not in a blocking poll: Mono 6.8 aborts the process when a thread
+	/// blocked in a socket call is interrupted by Close and aborted at once, as UsbDeviceConnector.Disconnect does.</summary>
+	bool WaitReadable (int timeout)
+	{
+		var deadline = DateTime.UtcNow.AddMilliseconds (timeout);
+		while (client.Available == 0) {
+			if (IsClosed || (timeout > 0 && DateTime.UtcNow >= deadline))
+				return false;
+			Thread.Sleep (5);
+		}
+		return true;
 	}
 
 	public override int ControlTransfer (UsbAddressing requestType, int request, int value, int index, byte[]? buffer, int offset, int length, int timeout)
