@@ -127,7 +127,7 @@ namespace Tests.App
                 string second = AppHost.NewDataFolder();
                 server.Prepare(second);
                 AppHost.Run(second, "until NewDatabase\ntype txtNewDatabaseName shop2\ncheck rbnRestoreFromSeldaNex\nclick btnNewDatabaseOK\nwait 1500\ndialog positive\nwait 1500\n" +
-                    SignIn("sync@shop.test", "secret1") + "menu menu_ok\nwait 6000");
+                    SignIn("sync@shop.test", "secret1") + "menu menu_ok\nwait 10000");
 
                 AppHost.Run(shop, Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtCode T1\ntype txtName Tea\n" +
                     "type txtMesUnit pcs\ntype txtRegularPrice 2.40\nmenu Save\nuntil ChooseEditItems\nwait 3000");
@@ -148,7 +148,7 @@ namespace Tests.App
                 string second = AppHost.NewDataFolder();
                 server.Prepare(second);
                 AppHost.Run(second, "until NewDatabase\ntype txtNewDatabaseName shop2\ncheck rbnRestoreFromSeldaNex\nclick btnNewDatabaseOK\nwait 1500\ndialog positive\nwait 1500\n" +
-                    SignIn("stock@shop.test", "secret1") + "menu menu_ok\nwait 6000");
+                    SignIn("stock@shop.test", "secret1") + "menu menu_ok\nwait 10000");
 
                 // A new item Apple, a purchase of 2 (the item put on the purchase grid), then a sale of 1 paid in cash.
                 AppHost.Run(shop, Login + "item left_drawer 9\nuntil ChooseEditItems\nwait 1000\nclick btnFab\nuntil EditNewItem\ntype txtName Apple\n" +

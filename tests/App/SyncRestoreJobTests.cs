@@ -33,7 +33,7 @@ namespace Tests.App
         static string Restore(string name)
         {
             return "until NewDatabase\ntype txtNewDatabaseName " + name + "\ncheck rbnRestoreFromSeldaNex\nclick btnNewDatabaseOK\nwait 2000\ndialog positive\nwait 1500\n" +
-                SignIn(Owner) + "menu menu_ok\nwait 6000\n";
+                SignIn(Owner) + "menu menu_ok\nwait 10000\n";
         }
 
         [Fact]

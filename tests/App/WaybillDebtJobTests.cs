@@ -65,7 +65,7 @@ namespace Tests.App
                 // Cola 2.50 on the grid; SeldaNex: sign in, create the group of this database.
                 AppHost.Run(data, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 3000\nlongclick \"\"\nwait 1500\ndialog 0\nwait 4000\nclick btnFab\nwait 4000\n" +
                     "type txtCode C1\ntype txtName Cola\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\ncheck chkNonInventory\nmenu Save\nwait 4000\nitem livBaseList 0\nwait 4000\n" +
-                    "item left_drawer 16\nwait 2000\ndialog positive\nwait 1500\ntype txtSyncEmail owner@shop.test\ntype txtSyncPassword secret1\nclick btnLogin\nwait 3000\n" +
+                    "item left_drawer 16\nwait 2000\ndialog positive\nuntil SyncUserLogin\ntype txtSyncEmail owner@shop.test\ntype txtSyncPassword secret1\nclick btnLogin\nuntil SyncManage\nwait 1000\n" +
                     "click btnFab\nwait 1500\ntype txtGroup Shops\ndialog positive\nwait 15000");
                 string group = Regex.Match(seldaNex.Store(), "\"Groups\": \\[\\s*\\{\\s*\"Id\": \"([0-9a-f-]+)\"").Groups[1].Value;
                 using (var client = new WebClient())
