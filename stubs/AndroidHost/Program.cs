@@ -11,7 +11,7 @@
 //   item ID N           a tap on row N of the list (an auto-complete box picks suggestion N)
 //   longitem ID N       a long press on row N of the list
 //   menu ID             the options-menu item, by id name or title (ID "home": the action bar's up button)
-//   dialog positive|negative|neutral|N   a button of the dialog on top, or its list row N
+//   dialog positive|negative|neutral|N   a button of the dialog on top, or its list row N (waits up to 10 s for one)
 //   camera CODE         the camera sees the barcode CODE: the app's next camera scan reads it (else a scan is cancelled)
 //   pick [NAME]         the open document picker (ACTION_OPEN_DOCUMENT / ACTION_CREATE_DOCUMENT) returns the file
 //                       NAME in <data folder>/Download (to create: made empty; NAME defaults to the suggested title)
@@ -500,6 +500,14 @@ static class Program
 	static void DialogCommand (string which)
 	{
 		string? error = null;
+		// A dialog that the app's background work opens may come late: up to 10 s is given it.
+		var deadline = DateTime.UtcNow.AddSeconds (10);
+		bool late = true;
+		while (late && DateTime.UtcNow < deadline) {
+			ActivityThread.Send (() => late = Dialog.OpenDialogs.LastOrDefault () is not AlertDialog);
+			if (late)
+				Thread.Sleep (100);
+		}
 		ActivityThread.Send (() => {
 			var dialog = Dialog.OpenDialogs.LastOrDefault ();
 			if (dialog is not AlertDialog alert) {
