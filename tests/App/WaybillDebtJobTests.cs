@@ -63,8 +63,8 @@ namespace Tests.App
                 string data = seldaNex.Prepare(AppHost.Shop(), "RsGeServiceUrl", rsGe.Url + "/WayBillService/WayBillService.asmx");
 
                 // Cola 2.50 on the grid; SeldaNex: sign in, create the group of this database.
-                AppHost.Run(data, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 3000\nlongclick \"\"\nwait 1500\ndialog 0\nwait 4000\nclick btnFab\nwait 4000\n" +
-                    "type txtCode C1\ntype txtName Cola\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\ncheck chkNonInventory\nmenu Save\nwait 4000\nitem livBaseList 0\nwait 4000\n" +
+                AppHost.Run(data, "until Login\nclick btnLOGLogin\nuntil OperationSale\nwait 3000\nlongclick \"\"\nwait 1500\ndialog 0\nuntil ChooseEditItems\nclick btnFab\nuntil EditNewItem\n" +
+                    "type txtCode C1\ntype txtName Cola\ntype txtMesUnit pcs\ntype txtRegularPrice 2.50\ncheck chkNonInventory\nmenu Save\nuntil ChooseEditItems\nwait 2000\nitem livBaseList 0\nuntil OperationSale\nwait 2000\n" +
                     "item left_drawer 16\nwait 2000\ndialog positive\nuntil SyncUserLogin\ntype txtSyncEmail owner@shop.test\ntype txtSyncPassword secret1\nclick btnLogin\nuntil SyncManage\nwait 1000\n" +
                     "click btnFab\nwait 1500\ntype txtGroup Shops\ndialog positive\nwait 15000");
                 string group = Regex.Match(seldaNex.Store(), "\"Groups\": \\[\\s*\\{\\s*\"Id\": \"([0-9a-f-]+)\"").Groups[1].Value;
