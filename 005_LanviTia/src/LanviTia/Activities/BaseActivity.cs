@@ -113,6 +113,14 @@ namespace LanviTia.Activities
             SetAsCurrent();
         }
 
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            // Brought back on top (ClearTop | SingleTop) it is current at once, as the work that the
+            // new intent starts (Root's routing) reads the current screen before OnResume.
+            SetAsCurrent();
+        }
+
         protected override void OnStop()
         {
             IsStarted = false;
